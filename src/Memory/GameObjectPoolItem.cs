@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Memory
+{
+	public class GameObjectPoolItem : MonoBehaviour
+    {
+        public AssetIndex AssetIndex;
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class ServerShowInfo : MonoBehaviour
+{
+	public UISprite srvState;
+
+	public UILabel srvName;
+}

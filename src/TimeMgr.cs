@@ -1,0 +1,7 @@
+using UnityEngine;
+using GameFramework;
+
+/// <summary>
+/// The callback receives the CallMeAfterTm whose time has come.
+/// </summary>
+public delegate void TimeReachedFunc(CallMeAfterTm who);

@@ -1,0 +1,11 @@
+using GameFramework;
+
+/// <summary>
+/// Explicit values starting at 0.
+/// </summary>
+public enum eBattleResultType
+{
+	eJiangHuShiLian			= 0,
+	eEndlessTower			= 1,
+    eLockMonsterTower		= 2,
+}

@@ -1,0 +1,10 @@
+using GameFramework;
+
+/// <summary>
+/// Which login screen is shown.
+/// </summary>
+public enum eLoginUI
+{
+    Login = 0,
+    ServerLst = 1,
+}

@@ -1,0 +1,13 @@
+using GameFramework;
+
+/// <summary>
+/// None is 0.
+/// </summary>
+public enum eShowSearchPlayerType
+{
+    None,
+    Friend,
+    Around,
+    Kin,
+    Tong,
+}

@@ -1,0 +1,16 @@
+using GameFramework;
+
+/// <summary>
+/// num is the count of relation types.
+/// </summary>
+public enum eTeammateRelation
+{
+	couple,
+	friend,
+	kin,
+	tong,
+	student,
+	teacher,
+	sworn,
+	num,
+}
