@@ -55,7 +55,7 @@ public class ActionNodeMoveActor : ActionNodeGeneric<ActionNodeMoveActor, Action
         Actor actor = cutSceneActor.GetActor();
         if (actor != null)
         {
-            AIController controller = actor.AddOrRetrieveAIController();
+            AIBaseController controller = actor.AddOrRetrieveAIController();
             controller.OrderMoveTo(movePos.transform.position);
         }
         base.OnBegin();

@@ -82,7 +82,7 @@ public class ActionPlaySoundNode : ActionNodeGeneric<ActionPlaySoundNode, Action
     {
         // Loaded in the high-priority queue so the clip is likely to be ready before playback
         // reaches this step.
-        instance = SoundEffectMgr.GetInstance().CreateSfxInst(abName, clipName, desc, eAssetLoadQueue.High);
+        instance = SoundEffectMgr.GetInstance().CreateSfxInst(abName, clipName, desc, eAssetLoadQueue.Front);
 
         base.PreloadResourceImpl();
     }

@@ -436,14 +436,14 @@ public class Actor : MonoBehaviour
         if (_mCurrAuthority == eActorAuthority.LocalControl)
         {
             _mMesh.ActivateShaderLayer(2, true);
-            _mDesc.vfxGroup = VisualEffectGroup.eVisualEffectGroup_Self;
+            _mDesc.vfxGroup = VisualEffectGroup.Player;
 
             HideModel(false);
         }
         else
         {
             _mMesh.ActivateShaderLayer(2, false);
-            _mDesc.vfxGroup = VisualEffectGroup.eVisualEffectGroup_Other;
+            _mDesc.vfxGroup = VisualEffectGroup.Other;
         }
     }
 
@@ -1130,7 +1130,7 @@ public class Actor : MonoBehaviour
                 }
                 else if (npcData.kind == NpcKind.Pet)
                 {
-                    _mDesc.queue = eAssetLoadQueue.Q3;
+                    _mDesc.queue = eAssetLoadQueue.Back;
                     //自己的宠物优先级较高 其他宠物较低
                     if (npcData.ownerId == Player.me.GetNpc().ownerId)
                     {

@@ -165,7 +165,7 @@ public class ActorSpecialEffect : SpecialEffectBase {
         }
 
         // Fallback group when no Actor has been cached yet.
-        return VisualEffectGroup.PerspectiveSkillEffect;
+        return VisualEffectGroup.Skill;
     }
 
     /// <summary>

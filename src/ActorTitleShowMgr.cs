@@ -1,5 +1,4 @@
 using GalmeNo;
-using Debug;
 using Engine;
 using System;
 using UnityEngine;
@@ -284,7 +283,7 @@ public class ActorTitleShowMgr : MonoBehaviour
 
 		// Monster titles record the current health ratio and start the 10 second hide timer;
 		// HandleBlood re-shows them when health falls below this ratio.
-		if (npc.kind == NpcKind.Monster)
+		if (npc.kind == NpcKind.Normal)
 		{
 			actorTitleInfo.mBloodFill = (float)npc.currentLife / npc.currentLifeMax;
 			actorTitleInfo.mHideTime = Time.time;
@@ -540,7 +539,7 @@ public class ActorTitleShowMgr : MonoBehaviour
 
 				// Hidden monster titles still go through the checks below, so a monster coming
 				// back into range can be shown again.
-				if (mTmpItem.mShowItem.IsHide() && (mTmpItem.mNpc == null || mTmpItem.mNpc.kind != NpcKind.Monster))
+				if (mTmpItem.mShowItem.IsHide() && (mTmpItem.mNpc == null || mTmpItem.mNpc.kind != NpcKind.Normal))
 				{
 					continue;
 				}
@@ -814,7 +813,7 @@ public class ActorTitleShowMgr : MonoBehaviour
 				}
 
 				string name = getDisplayName(info);
-				if (npc.kind == NpcKind.Monster)
+				if (npc.kind == NpcKind.Normal)
 				{
 					if (npc.series == SERIES_TYPE.series_metal)
 					{
@@ -849,7 +848,7 @@ public class ActorTitleShowMgr : MonoBehaviour
 				}
 			}
 		}
-		if ((!npc.IsHideBlood) && (npc.kind == NpcKind.Monster || npc.kind == NpcKind.Pet || npc.kind == NpcKind.Guard || (npc.kind == NpcKind.Player && !titleItem.IsMainPlayer)))
+		if ((!npc.IsHideBlood) && (npc.kind == NpcKind.Normal || npc.kind == NpcKind.Pet || npc.kind == NpcKind.Guard || (npc.kind == NpcKind.Player && !titleItem.IsMainPlayer)))
 		{
 			titleItem.SetBloodState(true, GetNpcBlood(isEnemy),45,false);
 		}
@@ -989,7 +988,7 @@ public class ActorTitleShowMgr : MonoBehaviour
 
 					// While mounted, the title height covers both rider and mount bounds plus the
 					// mount's own offset; it waits until the mount mesh is ready.
-					if (info.mNpc.isInDomainChangeState == false && info.mNpc.GetRideMode () != RideMode.NoMounted) {
+					if (info.mNpc.isInDomainChangeState == false && info.mNpc.GetRideMode () != emRIDEMODE.RM_NULL) {
 						if (actor.GetMountAvatarMesh () == null || actor.GetMountAvatarMesh ().IsReady () == false) {
 							return;
 						}
@@ -1044,7 +1043,7 @@ public class ActorTitleShowMgr : MonoBehaviour
 	{
 		if (relation == NPC_RELATION.relation_enemy)
 		{
-			if (npc.kind == NpcKind.Monster && fightState == NpcFightState.eNFS_NOFIGHT)
+			if (npc.kind == NpcKind.Normal && fightState == NpcFightState.eNFS_PEACE)
 			{
 				return npc.name;
 			}

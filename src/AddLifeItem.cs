@@ -34,7 +34,7 @@ public class AddLifeItem : MonoBehaviour {
     private void Awake()
     {
         Messenger<uint, byte>.AddListener("AddItem", OnAddItem);
-        Messenger<uint, ushort>.AddListener(ClientMsgID.Key_SyncItemCount, ItemCount);
+        Messenger<uint, ushort>.AddListener("Key_SyncItemCount", ItemCount);
 
     }
     /// <summary>
@@ -43,7 +43,7 @@ public class AddLifeItem : MonoBehaviour {
     private void OnDestroy()
     {
         Messenger<uint, byte>.RemoveListener("AddItem", OnAddItem);
-        Messenger<uint, ushort>.RemoveListener(ClientMsgID.Key_SyncItemCount, ItemCount);
+        Messenger<uint, ushort>.RemoveListener("Key_SyncItemCount", ItemCount);
     }
 
     void OnAddItem(uint itemId, byte way)

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Corpse;
 public class AttributeTips : MonoBehaviour
 {
     public UIScrollView ScrollView;

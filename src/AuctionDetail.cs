@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Toolbox;
 using Networking;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using System.Toolbox;
 
 /// <summary>
 /// One zone in the filter. It clones a button from the template for each kind in the settings.

@@ -1,5 +1,4 @@
 using Networking;
-using System.Toolbox;
 using UnityEngine;
 /// <summary>
 /// Row for one lot. Its timer and marker are driven each frame from times cached in RefreshUI.

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Toolbox;
 using UnityEngine;
 
 /// <summary>

@@ -140,7 +140,7 @@ public class AutoPath
     /// frame does not restart the walk. The nested checks skip it only when callback presence and
     /// target type match the current trip.
     /// </summary>
-    public static void GotoPos(MapPos pos, AutoPathCallBack cb)
+    public static void GotoPos(MapPos pos, AutoPathCallBack cb = null)
     {
         if (cb != null || callBack == null)
         {
@@ -228,7 +228,7 @@ public class AutoPath
         {
             return false;
         }
-        if ((int)mynpc.GetRideMode() != (int)RideMode.eRideMode_None)
+        if ((int)mynpc.GetRideMode() != (int)emRIDEMODE.RM_NULL)
         {
             return false;
         }
@@ -349,7 +349,7 @@ public class AutoPath
             MapPos lastpos = lstRoute[lstRoute.Count - 1];
             SetFinishCallBackTmp(new AutoPathCallBack(CBCheFu, teleType, lastpos.mapId, eAutoPathTargetType.pos));
         }
-        else if (curGoPos.type == MapPosType.emChuanSong)
+        else if (curGoPos.type == MapPosType.emTrap)
         {
             // A callback with a null delegate still differs from no callback, so OnStop sees this
             // leg as an intermediate stop and does not finish the trip.

@@ -1,6 +1,4 @@
-using GAME_STATE;
 using Engine;
-using Engine.Helper;
 using UnityEngine;
 
 /// <summary>
@@ -44,7 +42,7 @@ public class AutoPathCallBack
     public int objParamCache = 0;
     public int objParamCacheTwo = 0;
     public eAutoPathTargetType targetType=eAutoPathTargetType.pos;
-    public AutoPathCallBack(Callback_AutoPath cb, int param,eAutoPathTargetType type = eAutoPathTargetType.pos)
+    public AutoPathCallBack(Callback_AutoPath cb, int param = 0,eAutoPathTargetType type = eAutoPathTargetType.pos)
     {
         callback = cb;
         objParamCache = param;

@@ -173,7 +173,7 @@ public class AvatarMesh : MonoBehaviour
         foreach (var e in other._mAllBinded)
         {
             // Only weapon parts load again, because SetMesh starts no load for any other part.
-            SetMesh(e.Key, e.Value.abName, e.Value.resName, eAssetLoadQueue.Default);
+            SetMesh(e.Key, e.Value.abName, e.Value.resName, eAssetLoadQueue.Normal);
         }
 
         SetAllColor();
@@ -189,7 +189,7 @@ public class AvatarMesh : MonoBehaviour
 
     public void CopySkeletonFrom(AvatarMesh other)
     {
-        SetSkeletonPath(other.GetSkeletonAbName(), other.GetSkeletonResName(), eAssetLoadQueue.High);
+        SetSkeletonPath(other.GetSkeletonAbName(), other.GetSkeletonResName(), eAssetLoadQueue.Front);
     }
 
     /// <summary>
@@ -478,7 +478,7 @@ public class AvatarMesh : MonoBehaviour
         _mSkeletonAb = EMPTYNPC_ABNAME;
         _mSkeletonName = EMPTYNPC_RESNAME;
 
-        ResourceManager<GameObject, ModelManager>.GetInstance().CreateSkeleton(EMPTYNPC_ABNAME, EMPTYNPC_RESNAME, this, eAssetLoadQueue.Skill);
+        ResourceManager<GameObject, ModelManager>.GetInstance().CreateSkeleton(EMPTYNPC_ABNAME, EMPTYNPC_RESNAME, this, eAssetLoadQueue.Normal);
     }
 
     /// <summary>
@@ -612,7 +612,7 @@ public class AvatarMesh : MonoBehaviour
     //customized mesh related
 
     //add mesh by prefabed gameobject, old mesh of the same bodyPart will be deleted
-    public void SetMesh(int part, string abName, string resName, eAssetLoadQueue queue = eAssetLoadQueue.Default)
+    public void SetMesh(int part, string abName, string resName, eAssetLoadQueue queue = eAssetLoadQueue.Normal)
     {
         BindedMeshDesc desc;
 

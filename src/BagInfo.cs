@@ -433,7 +433,7 @@ public class BagInfo
                 if (itemId > 0)
                 {
                     itemList.Add(ItemManager.instance.GetItemByID(itemId));
-                    itemPosDic[itemId] = new ItemPos(ITEM_ROOM.MAINBAG, j, i);
+                    itemPosDic[itemId] = new ItemPos((int)ITEM_ROOM.MAINBAG, j, i);
                 }
             }
         }
@@ -589,8 +589,8 @@ public class BagInfo
             for (int i = 0; i < lstSwitch.Count; ++i)
             {
                 PlayerItem.switchItem.ItemSwitch(
-                    new ItemPos(ITEM_ROOM.MAINBAG, lstSwitch[i].byPickX, lstSwitch[i].byPickY),
-                    new ItemPos(ITEM_ROOM.MAINBAG, lstSwitch[i].byDropX, lstSwitch[i].byDropY));
+                    new ItemPos((int)ITEM_ROOM.MAINBAG, lstSwitch[i].byPickX, lstSwitch[i].byPickY),
+                    new ItemPos((int)ITEM_ROOM.MAINBAG, lstSwitch[i].byDropX, lstSwitch[i].byDropY));
             }
 
             ItemSwitchs isw = new ItemSwitchs();
@@ -622,7 +622,7 @@ public class BagInfo
                 if (itemId > 0)
                 {
                     itemList.Add(ItemManager.instance.GetItemByID(itemId));
-                    itemPosDic[itemId] = new ItemPos(ITEM_ROOM.REPOSITORY, j, i);
+                    itemPosDic[itemId] = new ItemPos((int)ITEM_ROOM.REPOSITORY, j, i);
                 }
             }
         }
@@ -744,8 +744,8 @@ public class BagInfo
             for (int i = 0; i < lstSwitch.Count; ++i)
             {
                 PlayerItem.switchItem.ItemSwitch(
-                    new ItemPos(ITEM_ROOM.REPOSITORY, lstSwitch[i].byPickX, lstSwitch[i].byPickY),
-                    new ItemPos(ITEM_ROOM.REPOSITORY, lstSwitch[i].byDropX, lstSwitch[i].byDropY));
+                    new ItemPos((int)ITEM_ROOM.REPOSITORY, lstSwitch[i].byPickX, lstSwitch[i].byPickY),
+                    new ItemPos((int)ITEM_ROOM.REPOSITORY, lstSwitch[i].byDropX, lstSwitch[i].byDropY));
             }
 
             ItemSwitchs isw = new ItemSwitchs();

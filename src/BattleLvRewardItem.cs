@@ -1,5 +1,4 @@
 using UnityEngine;
-using GameCmd;
 
 /// <summary>
 /// Serialized view references for one battle level reward row.

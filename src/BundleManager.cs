@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Collections;
 using System.Collections.Generic;
-using ZensaDex.Util;
 using UnityEngine;
 using UnityEngine.UI;
 using Object = UnityEngine.Object;

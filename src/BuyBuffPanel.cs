@@ -281,7 +281,7 @@ public class BuyBuffPanel : MonoBehaviour
         if (type != 0)
         {
             ItemIndex index = new ItemIndex();
-            index.nGenre = (int)eThingType.tEquipment;
+            index.nGenre = (int)ITEM_GENRE.item_equip_general;
             index.nDetailType = type;
             index.nParticular = 1;
             index.nLevel = 1;//1级装备

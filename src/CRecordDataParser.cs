@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Debuger;
 using UnityEngine;
 
 public class CRecordDataParser

@@ -2,7 +2,6 @@ using System;
 using Networking;
 
 
-using Games.GlobeDefine;
 using UnityEngine;
 
 public class City : MonoBehaviour

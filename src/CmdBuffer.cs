@@ -25,7 +25,7 @@ public class CmdBuffer
 
             var curCmd = _mCmds.Peek();
             // One pass can begin, update and end the same command if it finishes at once.
-            if (curCmd.GetState() == CmdBase.State.Waiting)
+            if (curCmd.GetState() == CmdBase.State.Wait)
             {
                 curCmd.OnBegin();
             }

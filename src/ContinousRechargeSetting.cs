@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Games.GlobeDefine;
 using System.Text;
 using UnityEngine;
   

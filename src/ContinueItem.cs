@@ -1,5 +1,4 @@
 using UnityEngine;
-using Games.GlobeDefine;
 
 /// <summary>
 /// One row of the cumulative reward list, for the day count in its info.

@@ -35,7 +35,7 @@ public class CountryGuardingProxy
 
         mCountryGuardingData.country = response.source.origin.country;                 
 
-        LogMgr.Log(LogType.Protocol, SocketLogStyle.m_eRichTextColor,
+        LogMgr.Log(LogMgr.LogType.Protocol, SocketLogStyle.m_eRichTextColor,
             string.Format("ProActivityCountryProgressResp,eActivityName = {0}", response.source.eName));
     }
 
@@ -63,10 +63,19 @@ public class CountryGuardingProxy
           "UpdateCountryGuardingData", true, (LuaTable)LuaScriptMgr.GetLuaObject(response.remain));
         EnterCountryGuardingMgr();
 
-        LogMgr.Log(LogType.Protocol, SocketLogStyle.m_eRichTextColor,
+        LogMgr.Log(LogMgr.LogType.Protocol, SocketLogStyle.m_eRichTextColor,
             string.Format("ProActivityCountryProgressResp, EventDig Successful!,{0}", response.source.eName));
 
     }
+    /// <summary>
+    /// Hands the activity state that came with the progress to the activity script, which opens or
+    /// refreshes its panel for it.
+    /// </summary>
+    private static void EnterCountryGuardingMgr()
+    {
+        LuaScriptMgr.GetLuaTable("CountryGuardingMgr.mData").Invoke("EnterCountryGuarding", mState);
+    }
+
        public static void OnRefreshEnd()
        {
            LuaScriptMgr.GetLuaTable("CountryGuardingMgr.mData").Invoke("CountryGuarding");

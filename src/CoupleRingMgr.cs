@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using GprotoMessage;
 
 using Prosper = Networking.RemoteProcedureCall;
 

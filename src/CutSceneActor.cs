@@ -73,7 +73,7 @@ public class CutSceneActor : MonoBehaviour
                 actorDesc = cutSceneParent.cutDynamicActorDesc[Player.me.GetNpc().factionId - 1];
                 actorDesc.name = Player.me.GetPlayerName();
             }
-            actorDesc.queue = eAssetLoadQueue.ONLY_WAIT_AVATAR_READY;
+            actorDesc.queue = eAssetLoadQueue.Front;
             _mActor = ClientActorMgr.GetInstance().Create(actorDesc,
                                                           this.transform.position,
                                                           this.transform.localScale,
@@ -84,7 +84,7 @@ public class CutSceneActor : MonoBehaviour
 		}
 		else
 		{
-            actorDesc.queue = eAssetLoadQueue.ONLY_WAIT_AVATAR_READY;  // must wait avatar to be ready
+            actorDesc.queue = eAssetLoadQueue.Front;  // must wait avatar to be ready
 			_mActor = ClientActorMgr.GetInstance().Create(actorDesc,
 			                                              this.transform.position,
 			                                              this.transform.localScale,

@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using XDict;
-using DataTable;
 using System;
 
 public class CutSceneMgr : ResourceManager<GameObject, CutSceneMgr>
@@ -100,7 +98,7 @@ public class CutSceneMgr : ResourceManager<GameObject, CutSceneMgr>
     /// </summary>
     IEnumerator PlayCutSceneWithEnterEffectsCoroutine(string abName, string cutSceneName, string effectBundle, string effectName, float delayTime)
     {
-        VisualEffect visualEffect = VisualEffectManager.GetInstance().CreateVisualEffect(effectBundle, effectName);
+        VisualEffect visualEffect = VisualEffectManager.GetInstance().CreateVisualEffect(effectBundle, effectName, VisualEffectGroup.Normal);
         if (visualEffect != null)
         {
             VfxDesc vfxDesc = visualEffect.VfxDescription;

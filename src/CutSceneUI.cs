@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using Networking;
 using LuaInterface;
-using SG;
 
 public class CutSceneUI : MonoBehaviour
 {

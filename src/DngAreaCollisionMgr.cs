@@ -35,7 +35,7 @@ public class DngAreaCollisionMgr : Singleton<DngAreaCollisionMgr>
 
     private void OnSceneLoad(MSG_LevelLoad load)
     {
-        if (load.operaType == LevelManager.MapOperationType.SCENE_RELEASE)
+        if (load.operaType == MSG_LevelLoad.OperaType.Begin)
         {
             ClearDngAreaCollision();
         }

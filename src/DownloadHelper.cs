@@ -1,4 +1,3 @@
-using ZensaDex.Util;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

@@ -114,7 +114,7 @@ public class DropItem : MonoBehaviour
         // only if a previous target is still held.
         if (PlayerView.GetLocal().GetActor() != null && PlayerView.GetLocal().GetActor().gameObject == targetActor)
         {
-            group = VisualEffectGroup.Local;
+            group = VisualEffectGroup.Player;
         }
 
         if (!string.IsNullOrEmpty(vanishEffectName))

@@ -436,7 +436,7 @@ public class DynamicAtlasMgr
         if (!mIsEditorMode && UseResource == false)
         {
             AssetRequestData request = CSPool<AssetRequestData>.GetInstance().Spawn();
-            request.Init("icon", null, null, null, StringToHashPool.GetHash("icon"), 0, eAssetLoadQueue.eCommon);
+            request.Init("icon", null, null, null, StringToHashPool.GetHash("icon"), 0, eAssetLoadQueue.Normal);
             AssetBundleManager.GetInstance().DownloadAssetBundle(request, this.resourceReadyCallback);
         }
         else

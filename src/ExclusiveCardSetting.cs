@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using GameData;
 
 
 public class ExclusiveCardSetting : Singleton<ExclusiveCardSetting>

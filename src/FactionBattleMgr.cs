@@ -159,12 +159,12 @@ public class FactionBattleMgr
             Debug.LogErrorFormat("faction battle player count need {0},but now is {1}", TotalPlayerCount, players.Count);
         }
 
-        Messenger.Broadcast(EventName.Key_UpdateFactionBattleData);
+        Messenger.Broadcast(MessengerKeyDefine.Key_UpdateFactionBattleData);
     }
 
     public void UpdateDamageInfo(int self, int other)
     {
-        Messenger<int, int>.Broadcast(EventName.Key_UpdateFactionBattleDamage, self, other);
+        Messenger<int, int>.Broadcast(MessengerKeyDefine.Key_UpdateFactionBattleDamage, self, other);
     }
 
     /// <summary>

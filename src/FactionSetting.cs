@@ -81,7 +81,7 @@ public class FactionSetting
 
             mAttributes[fid].name = faction.Attribute("name");
             int series = System.Convert.ToInt32(faction.Attributes["series"]);
-            mAttributes[fid].series = (GameDataDef.KE_SERIES_TYPE)series;
+            mAttributes[fid].series = (SERIES_TYPE)series;
             // Routes are indexed from 1 to 3, and slot 0 stays empty unless a route with id 0 is
             // listed.
             mAttributes[fid].aryRoute = new Route[KD_FACTION_MAX_ROUTE+1];
@@ -149,7 +149,7 @@ public class FactionSetting
 
     public struct FactionAttribute
     {
-        public GameDataDef.KE_SERIES_TYPE series;
+        public SERIES_TYPE series;
         public string name;
         public Route[] aryRoute;
         public int routeCnt;

@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using FendeDex;
 using System.Collections.Generic;
-using pbdll;
 
 /// <summary>
 /// Own-guild panel: the city, its attack and defence neighbours, and a countdown to the weekly

@@ -329,6 +329,7 @@ public enum Job
     /// 0 is Unknown, so a zero-initialised job is never a real class. J_Count is 6.
     /// </summary>
     J_Unknown = 0,
+    MIN = J_Unknown,      // 任意职业
     J_QiJue = 1,
     J_TianYa = 2,
     J_Annie = 3,

@@ -56,6 +56,7 @@ public struct BuyVipData
     public int count;
 }
 
+#if DUPLICATE_DEFINITION // the same struct stands in CastLink.cs, beside the link that fills it
 public struct CastLinkInfo
 {
     public int skillId;
@@ -63,6 +64,7 @@ public struct CastLinkInfo
     public int posX;
     public int posY;
 }
+#endif
 
 /// <summary>
 /// Points into a shared byte buffer rather than holding its own copy. Records start at

@@ -4,7 +4,6 @@ using System.Security.Cryptography;
 using System;
 using System.Net;
 using System.IO;
-using SimpleJson;
 using UnityEngine;
 using UnityEngine.AI;
 

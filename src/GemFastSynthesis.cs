@@ -1,11 +1,8 @@
-using Debug;
 using Engine;
 using Engine.Utility;
-using ItemAsset;
 using Mall;
 using System.Collections.Generic;
 using UnityEngine;
-using Prefer;
 
 public class GemFastSynthesis : MonoBehaviour
 {

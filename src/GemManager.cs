@@ -48,3 +48,53 @@ public enum MagicAttribute
     MA_ShieldCD = 10, // 护盾冷却时间
     MA_Count, // 属性数目
 };
+
+/// <summary>
+/// The gems the synthesis panels show, read from the gemShowData table (TableMgr hands its bytes
+/// to Load): one row a gem, its item index and name.
+/// </summary>
+public class GemManager
+{
+    public static readonly GemManager Instance = new GemManager();
+
+    public System.Collections.Generic.List<GemShowData> mGemShowDataList = new System.Collections.Generic.List<GemShowData>();
+
+    public void Load(byte[] data)
+    {
+        mGemShowDataList.Clear();
+        TabFileEx tabFile = new TabFileEx(data);
+        int rows = tabFile.GetHeight();
+        // Row 1 holds the column names.
+        for (int i = 2; i <= rows; ++i)
+        {
+            GemShowData gem = new GemShowData();
+            gem.Index.nGenre = tabFile.GetInteger(i, "Genre", 0);
+            gem.Index.nDetailType = tabFile.GetInteger(i, "DetailType", 0);
+            gem.Index.nParticular = tabFile.GetInteger(i, "Particular", 0);
+            gem.Index.nLevel = tabFile.GetInteger(i, "Level", 0);
+            gem.Name = tabFile.GetString(i, "Name", "");
+            mGemShowDataList.Add(gem);
+        }
+    }
+
+    /// <summary>
+    /// The name of the gem of that genre, detail type and particular (any level); empty if none.
+    /// </summary>
+    public string GetGemNameByGDP(ItemIndex id)
+    {
+        foreach (GemShowData gem in mGemShowDataList)
+        {
+            if (gem.Index.nGenre == id.nGenre && gem.Index.nDetailType == id.nDetailType && gem.Index.nParticular == id.nParticular)
+                return gem.Name;
+        }
+        return string.Empty;
+    }
+
+    /// <summary>
+    /// The script's word that a shop's goods changed: an open gem panel asks for the market prices again.
+    /// </summary>
+    public static void UpdateShopGemInfo(int shopID)
+    {
+        GameMessage<string>.Call(shopID.ToString());
+    }
+}

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using GameClient;
 using UnityEngine;
 
 /// <summary>
@@ -351,7 +350,7 @@ public class GodEquipmentManager : Singleton<GodEquipmentManager>
     /// </summary>
     private void OnTaskValueChange(int nGroupId, int nTaskId)
     {
-        if (GameClient.GameClient.Instance.IsLoginEnd && nGroupId == GodEquipmentManager.GroupId && nTaskId == GodEquipmentLvlTaskId)
+        if (GameClient.Instance.IsLoginEnd && nGroupId == GodEquipmentManager.GroupId && nTaskId == GodEquipmentLvlTaskId)
         {
             //刷新属性，计算战力
             UpdateGodEquipmentMagic(GetGodEquipmentLvl());
@@ -384,7 +383,7 @@ public class GodEquipmentManager : Singleton<GodEquipmentManager>
     /// </summary>
     private void NoticeRedTips(UInt32 itemId = 0)
     {
-        if (GameClient.GameClient.Instance.IsLoginEnd &&OpenSystemManager.Instance.IsOpened("UIGodEquipmentSystem"))
+        if (GameClient.Instance.IsLoginEnd &&OpenSystemManager.Instance.IsOpened("UIGodEquipmentSystem"))
         {
             if(itemId < UInt32.MaxValue)
             {

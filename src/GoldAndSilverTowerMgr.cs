@@ -1,4 +1,3 @@
-using DalleTorAction;
 using System.Collections.Generic;
 using Networking;
 

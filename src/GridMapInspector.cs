@@ -103,13 +103,14 @@ public class GridMap
 		GetCellIndex( pos, out w, out h);
 		return GetCellAt(w, h);
 	}
-	public void GetCellIndex(Vector3 pos, out int w, out int h)
+	public bool GetCellIndex(Vector3 pos, out int w, out int h)
 	{
 		// Casting truncates toward zero, so positions up to one cell left of or below leftBot
-		// still map to index 0 rather than -1.
+		// still map to index 0 rather than -1. True when the cell lies on the map.
 		Vector3 gridPos = pos - aabb.leftBot;
 		w = (int)(gridPos.x / cellSize);
 		h = (int)(gridPos.z / cellSize);
+		return w >= 0 && w < width && h >= 0 && h < height;
 	}
 
 

@@ -17,14 +17,14 @@ public class HelpTitle : MonoBehaviour
 	/// </summary>
 	private void OnEnable()
 	{
-		DataPool.GameMessage<int>.msgHandlers += OnClickCallBack;
+		GameMessage<int>.msgHandlers += OnClickCallBack;
 		UIEventListener.Get(BackgroundClick).onClick += OnBackgroundClick;
 		UIEventListener.Get(BackgroundClick2).onClick += OnBackgroundClick;
 	}
 	
 	private void OnDisable()
 	{
-		DataPool.GameMessage<int>.msgHandlers -= OnClickCallBack;
+		GameMessage<int>.msgHandlers -= OnClickCallBack;
 		UIEventListener.Get(BackgroundClick).onClick -= OnBackgroundClick;
 		UIEventListener.Get(BackgroundClick2).onClick -= OnBackgroundClick;
 	}
@@ -55,7 +55,7 @@ public class HelpTitle : MonoBehaviour
 	/// </summary>
 	public void OnTitleClick(int rIndex)
 	{
-		DataPool.GameMessage<int>.Call(rIndex);	
+		GameMessage<int>.Call(rIndex);	
 	}
 	
 	public void OnClickCallBack(int rIndex)

@@ -1,3 +1,4 @@
+using LuaInterface;
 /// <summary>
 /// Binds the ITEM_ROOM enum into Lua as a library table. Each member becomes a named getter, plus
 /// IntToEnum for turning a number back into a location. Scripts see only the names listed in the

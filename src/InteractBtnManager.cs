@@ -559,7 +559,7 @@ public class InteractBtnManager
             {
                 PlayerInteractInfo info = new PlayerInteractInfo();
                 // The first teammate is treated as the captain.
-                info.teamState = TeamMgr.Instance.Teammates[0].mPlayerName.Equals(playerName) ? enumPLAYER_TEAM_STATE.PLAYER_TEAM_STATE_CAPTAIN : enumPLAYER_TEAM_STATE.PLAYER_TEAM_STATE_MEMBER;
+                info.teamState = TeamMgr.Instance.Teammates[0].mPlayerName.Equals(playerName) ? enumPLAYER_TEAM_STATE.emPLAYER_TEAM_STATE_CAPTAIN : enumPLAYER_TEAM_STATE.emPLAYER_TEAM_STATE_MEMBER;
                 info.playerName = playerName;
                 for (int i = 0; i < lst.Count; i++)
                 {
@@ -663,7 +663,7 @@ public class InteractBtnManager
                 {
                     // && binds tighter than ||. The button hides if the target is in any team, or
                     // if the player is in a team and is either not captain or the team is full.
-                    if (TeamMgr.Instance.IsInTheTeam() && (!TeamMgr.Instance.IsCaptain() || TeamMgr.Instance.IsTeamFull()) || info.teamState != enumPLAYER_TEAM_STATE.PLAYER_TEAM_STATE_NONE)
+                    if (TeamMgr.Instance.IsInTheTeam() && (!TeamMgr.Instance.IsCaptain() || TeamMgr.Instance.IsTeamFull()) || info.teamState != enumPLAYER_TEAM_STATE.emPLAYER_TEAM_STATE_NONE)
                     {
                         return false;
                     }
@@ -673,7 +673,7 @@ public class InteractBtnManager
                 {
                     // Applying to join is offered only when the player has no team and the target
                     // has one.
-                    if (TeamMgr.Instance.IsInTheTeam() || info.teamState == enumPLAYER_TEAM_STATE.PLAYER_TEAM_STATE_NONE)
+                    if (TeamMgr.Instance.IsInTheTeam() || info.teamState == enumPLAYER_TEAM_STATE.emPLAYER_TEAM_STATE_NONE)
                     {
                         return false;
                     }
@@ -876,7 +876,7 @@ public class InteractBtnManager
         info.familyStr = result.szFamilyName;
         info.honorLevel = result.byAbilityTitle;
         // Any team id above 0 maps to MEMBER; the reply never yields CAPTAIN.
-        info.teamState = result.nTeamId > 0 ? enumPLAYER_TEAM_STATE.PLAYER_TEAM_STATE_MEMBER : enumPLAYER_TEAM_STATE.PLAYER_TEAM_STATE_NONE;
+        info.teamState = result.nTeamId > 0 ? enumPLAYER_TEAM_STATE.emPLAYER_TEAM_STATE_MEMBER : enumPLAYER_TEAM_STATE.emPLAYER_TEAM_STATE_NONE;
         info.callUI = mCurRequestUI;
         // After one reply the caller resets to UIMain, so a reply with no matching open is treated
         // as coming from the main UI.

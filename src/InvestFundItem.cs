@@ -22,11 +22,11 @@ public class InvestFundItem : MonoBehaviour
     }
     void OnEnable()
     {
-        Messenger<int, int>.AddListener(MsgString.Key_TaskValueChange, OnTaskValueChange);
+        Messenger<int, int>.AddListener(MessengerKeyDefine.Key_TaskValueChange, OnTaskValueChange);
     }
     void OnDisable()
     {
-        Messenger<int, int>.RemoveListener(MsgString.Key_TaskValueChange, OnTaskValueChange);
+        Messenger<int, int>.RemoveListener(MessengerKeyDefine.Key_TaskValueChange, OnTaskValueChange);
     }
 
     /// <summary>

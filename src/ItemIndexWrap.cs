@@ -1,3 +1,4 @@
+using LuaInterface;
 public class ItemIndexWrap
 {
 	public static void Register(System.IntPtr L)

@@ -805,7 +805,7 @@ public class ItemManager
 
     public static string GetISpriteNameOfRewardType(eRewardType type)
     {
-        eEcType ecType = UIHelper.RewardType2CurrencyType(type);
+        eCurrencyType ecType = UIHelper.RewardType2CurrencyType(type);
         return UIHelper.GetEC_IconName(ecType);
     }
 

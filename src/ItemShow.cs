@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using JaldeLio.Table;
-using JaldeLio;
 /// <summary>
 /// Shows a fixed item, set up in the inspector by its index fields, with its icon, quality
 /// background and count.

@@ -67,9 +67,9 @@ public enum KE_ITEM_REQUIREMENT
 {
     emEQUIP_REQ_NONE = 0,
     emEQUIP_REQ_ROUTE = 1,
-    /// <summary>
-    /// Values 2 to 4 are skipped, so these cannot be used as contiguous indexes.
-    /// </summary>
+    emEQUIP_REQ_TIRE = 2,
+    emEQUIP_REQ_FORCE = 3,
+    emEQUIP_REQ_AGILITY = 4,
     emEQUIP_REQ_LEVEL = 5,
     emEQUIP_REQ_FACTION = 6,
     emEQUIP_REQ_SERIES = 7,

@@ -353,7 +353,7 @@ public static class LevelManager
             if (loadMapInfo.lightPath != null)
             {
                 SimpleGeneralResMgr lightResMgr = (SimpleGeneralResMgr)ResourceManager<UObject, SimpleGeneralResMgr>.GetInstance();
-                lightResMgr.Load(loadMapInfo.lightPath.ToLower(), loadMapInfo.lightPath.Replace("SceneLight/", "").ToLower(), OnSceneLightLoaded);
+                lightResMgr.Load(loadMapInfo.lightPath.ToLower(), loadMapInfo.lightPath.Replace("SceneLight/", "").ToLower(), OnSceneLightLoaded, null);
                 float factor = 0.6f;
 				RenderSettings.ambientMode = AmbientMode.Flat;
                 RenderSettings.ambientLight = new Color(factor, factor, factor);
@@ -379,7 +379,7 @@ public static class LevelManager
             foreach (var trans in transs)
             {
                 var info = trans.Value;
-                var vfx = ResourceManager<GameObject, VisualEffectManager>.GetInstance().CreateVisualEffect(info.abName, info.resName);
+                var vfx = ResourceManager<GameObject, VisualEffectManager>.GetInstance().CreateVisualEffect(info.abName, info.resName, VisualEffectGroup.Normal);
                 if (vfx != null)
                 {
                     m_MapTransformEffect.Add(vfx);

@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using JaldeLio;
-using JaldeLio.Table;
 using UnityEngine;
 
 public class LifeSkill

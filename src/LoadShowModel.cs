@@ -157,7 +157,7 @@ public class LoadShowModel : MonoBehaviour
         this.mesh = mesh;
         mesh.updateWhenOffscreen = true;
         mesh.SetLayer(Layers.UIMesh);
-        mesh.SetSkeletonPath(this.abName, this.resName, eAssetLoadQueue.Hight);
+        mesh.SetSkeletonPath(this.abName, this.resName, eAssetLoadQueue.Front);
 
         string[] firstArray = offset.Split(';');
         var firstoffset = firstArray[0].Split(',');
@@ -180,7 +180,7 @@ public class LoadShowModel : MonoBehaviour
             AvatarMesh mesh_2 = model_2.gameObject.AddComponent<AvatarMesh>();
             this.mesh_2 = mesh_2;
             mesh_2.updateWhenOffscreen = true;
-            mesh_2.SetSkeletonPath(this.abName2, this.resName2, eAssetLoadQueue.Hight);
+            mesh_2.SetSkeletonPath(this.abName2, this.resName2, eAssetLoadQueue.Front);
             mesh_2.SetLayer(Layers.UIMesh);
 
             var secondoffset = firstArray[1].Split(',');

@@ -1,6 +1,3 @@
-using BehaviorOperation.Condition;
-using BehaviorOperation.Event;
-using ManyMgrs.TaskMgr;
 using UnityEngine;
 
 /// <summary>

@@ -120,11 +120,11 @@ public class MagicModifyHelper
     static void AddAttribState()
     {
         // State groups take ten ids each, starting at MAGIC_NPCSTATE_STUN. The first state uses
-        // ids STUN+1 to STUN+8 and the next uses STUN+11 to STUN+18. Adding a state between STUN
-        // and BACK_FANLIFT shifts every later block.
+        // ids STUN+1 to STUN+8 and the next uses STUN+11 to STUN+18. Adding a state between BEGIN
+        // and SPECIAL_END shifts every later block.
         int magic = (int)MAGIC_DEFINE.MAGIC_NPCSTATE_STUN;
 
-        for (var i = NPC_STATE.emKNPC_STATE_STUN; i <= NPC_STATE.emKNPC_STATE_BACK_FANLIFT; i++)
+        for (var i = NPC_STATE.emSTATE_BEGIN; i <= NPC_STATE.emSTATE_SPECIAL_END; i++)
         {
             // The object is not stored here; the constructor adds itself to the static list and
             // fills _handlers.

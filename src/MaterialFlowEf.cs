@@ -65,7 +65,7 @@ public class MaterialFlowEf : MonoBehaviour
 
     void Start()
     {
-        EffectLoad.Instance.InitLocalResource(this, _mEfPath, Path.GetFileNameWithoutExtension(_mEfPath), OnResLoad);
+        EffectLoad.Instance.InitLocalResource(this, _mEfPath, Path.GetFileNameWithoutExtension(_mEfPath), OnResLoad, string.Empty);
     }
 
     private void OnResLoad(string path, string name, UnityEngine.Object obj, string customData)

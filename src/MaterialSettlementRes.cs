@@ -14,7 +14,7 @@ public class MaterialSettlementRes : SettlementBase {
         int killNum = (int)(double)param["nKillCount"];
         int rewardNum = (int)(double)param["nScore"];
         // Any material type other than experience or money leaves the labels as they were.
-        if (materialType == (int)eMaterialType.eExp)
+        if (materialType == (int)emMaterialType.Material_Exp)
         {
             infos[0].mExtLabel.text = "擊殺怪物：";
             infos[0].mDes.text = killNum.ToString();
@@ -30,7 +30,7 @@ public class MaterialSettlementRes : SettlementBase {
                 infos[1].mDes.text = rewardNum.ToString();
             }
         }
-        else if (materialType == (int)eMaterialType.eMoney) {
+        else if (materialType == (int)emMaterialType.Material_Silv) {
             infos[0].mExtLabel.text = "擊殺怪物：";
             infos[0].mDes.text = killNum.ToString();
 

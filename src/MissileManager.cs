@@ -43,7 +43,7 @@ public class MissileManager
         // return value.
         IDCreater = 100;
         missileRes = Resources.Load<GameObject>("MissileRes");
-        ObjectPools.CreatePoolTools(missileRes, -1, 120, ObjectPools.PoolType.Effect);
+        ObjectPools.CreatePoolTools(missileRes, -1, 120, ObjectPools.PoolType.Effect, null, null, null);
     }
 
     uint GenID()
@@ -125,9 +125,9 @@ public class MissileManager
         dicMissileRes[nMissileId] = go.gameObject;
         dicMissileBaseInfo.Remove(nMissileId);
         uint launcherID = baseInfo.LauncherID;
-        VisualEffectGroup group = VisualEffectGroup.InternalEffect;
+        VisualEffectGroup group = VisualEffectGroup.Other;
         // Effects of the local player's own missiles go to the Player group, and all others to
-        // InternalEffect.
+        // Other.
         if (Player.me != null && Player.me.GetNpc() != null && launcherID == Player.me.GetNpc().id)
         {
             group = VisualEffectGroup.Player;

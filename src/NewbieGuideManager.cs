@@ -1,14 +1,8 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Cyrivan;
 using System;
-using SkillSystem;
 using FendeDex;
-using DragonAlliance.Battle;
-using Cyrivan.FenveniaGameCore.GameDataLayer;
 using Google.ProtocolBuffers;
-using Cyrivan.PlayerNs;
-using Cyrivan.FenveniaDB;
 
 public class NewbieGuideManager
 {
@@ -150,7 +144,7 @@ public class NewbieGuideManager
         get { return mQueryJumpInfo; }
         set
         {
-            mQueryJumpInfo = null;
+            mQueryJumpInfo = value;
         }
     }
 
@@ -308,7 +302,7 @@ public class NewbieGuideManager
 
     void OnSceneLoaded(MSG_LevelLoad load)
     {
-        if (MSG_LevelLoad.OperaType.Start == load.operaType)
+        if (MSG_LevelLoad.OperaType.Begin == load.operaType)
         {
             mSceneLoading = true;
         }

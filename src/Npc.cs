@@ -497,7 +497,7 @@ public class Npc : IPoolObjectInterface
     // GM此脚本种对应的属性   
     //-----------------------------------------------------------------
     public NpcAttribGroupState[] arrStates = new NpcAttribGroupState[(int)NPC_STATE.emSTATE_NUM];
-    public NpcAttribGroupDamage[] arrDamages = new NpcAttribGroupDamage[(int)DAMAGE_TYPE.damage_type_num];
+    public NpcAttribGroupDamage[] arrDamages = new NpcAttribGroupDamage[(int)DAMAGE_TYPE.damage_num];
     public int forbitMove;
     public int forbitSkill;
     public int forbitUse;
@@ -2150,7 +2150,7 @@ public class Npc : IPoolObjectInterface
 				Vector3 lookAtPos = new Vector3(jumpPos.x, this.GetActor().transform.position.y, jumpPos.z);
 				this.GetActor().transform.LookAt(lookAtPos);
 			}
-            this.mActor.DodgeTo(jumpPos);
+            this.mActor.DodgeTo(jumpPos, 0);
         }
         return true;
     }
@@ -2537,7 +2537,7 @@ public class Npc : IPoolObjectInterface
         commond.CmdKind = NPC_DOING.do_none;
     }
 
-    public void SendCommand(NPC_DOING cmd, int nParamX = 0, int nParamY = 0, int nParamZ = 0, Vector3 p = default(Vector3), string szParam = null)
+    public void SendCommand(NPC_DOING cmd, int nParamX = 0, int nParamY = 0, int nParamZ = 0, Vector3 pos = default(Vector3), string szParam = null)
     {
         // While a skill, anim or fly command is still pending, walk, run and stand requests are
         // dropped so they can't overwrite it before ProcessCommand runs.
@@ -2561,7 +2561,7 @@ public class Npc : IPoolObjectInterface
         commond.Param_X = nParamX;
         commond.Param_Y = nParamY;
         commond.Param_Z = nParamZ;
-        commond.pos = p;
+        commond.pos = pos;
         commond.szParam = szParam;
     }
 
@@ -2643,7 +2643,7 @@ public class Npc : IPoolObjectInterface
             {
                 case NPC_DOING.do_run:
                 case NPC_DOING.do_walk:
-                    if (kind == NpcKind.PartyHero && commond.CmdKind == NPC_DOING.do_run)
+                    if (kind == NpcKind.Partener && commond.CmdKind == NPC_DOING.do_run)
                     {
                         fightState = NpcFightState.eNFS_FIGHT;
                     }
@@ -3336,7 +3336,7 @@ public class Npc : IPoolObjectInterface
 	
 #endregion
     #region 属性处理
-	public void ChangeLifeMax(int baseChange, int addPChange, int addVChange)
+	public void ChangeLifeMax(int baseChange, int addPChange = 0, int addVChange = 0)
 	{
 		// Undoes only the old percentage part, applies the change, then adds the new percentage
 		// part plus the base and flat deltas. Example: lifeMax 1000 at 10%, then +200 base and
@@ -3350,7 +3350,7 @@ public class Npc : IPoolObjectInterface
 		this.currentLifeMax += this.lifeMax*this.lifeMaxAddP/100 + baseChange + addVChange;
 	}
 	
-	public void ChangeManaMax(int baseChange, int addPChange, int addVChange)
+	public void ChangeManaMax(int baseChange, int addPChange = 0, int addVChange = 0)
 	{
 		this.currentManaMax -= this.manaMax*this.manaMaxAddP/100;
 		this.manaMax += baseChange;
@@ -3358,7 +3358,7 @@ public class Npc : IPoolObjectInterface
 		this.currentManaMax += this.manaMax*this.manaMaxAddP/100 + baseChange + addVChange;
 	}
 	
-	public void ChangeStaminaMax(int baseChange, int addPChange, int addVChange)
+	public void ChangeStaminaMax(int baseChange, int addPChange = 0, int addVChange = 0)
 	{
 		this.currentStaminaMax -= this.staminaMax*this.staminaMaxAddP/100;
 		this.staminaMax += baseChange;
@@ -3366,7 +3366,7 @@ public class Npc : IPoolObjectInterface
 		this.currentStaminaMax += this.staminaMax*this.staminaMaxAddP/100 + baseChange + addVChange;
 	}
 	
-	public void ChangeRunSpeed(int baseChange, int addPChange, int addVChange)
+	public void ChangeRunSpeed(int baseChange, int addPChange = 0, int addVChange = 0)
 	{
 		// Speed uses runSpeedAddV/10, so the flat bonus is stored at ten times its effect.
 		// Example: runSpeedAddV 35 adds 3 to currentRunSpeed.
@@ -3380,7 +3380,7 @@ public class Npc : IPoolObjectInterface
 		this.SetMoveSpeed(this.currentRunSpeed);
 	}
 	
-	public void ChangeDefend(int nBaseChange, int nAddPChange, int nAddVChange)
+	public void ChangeDefend(int nBaseChange, int nAddPChange = 0, int nAddVChange = 0)
 	{
 		this.currentDefend -= this.defend*this.defendAddP/100;
 		this.defend += nBaseChange;
@@ -3401,7 +3401,7 @@ public class Npc : IPoolObjectInterface
 		this.magicDamage.value[0] = Math.Min(this.magicDamage.value[0], this.magicDamage.value[2]);
 	}
 	
-	public void ChangeAttackRating(int nBaseChange, int nAddPChange, int nAddVChange)
+	public void ChangeAttackRating(int nBaseChange, int nAddPChange = 0, int nAddVChange = 0)
 	{
 		this.currentAttackRating -= this.attackRating*this.attackRatingAddP/100;
 		this.attackRating += nBaseChange;
@@ -3573,7 +3573,7 @@ public class Npc : IPoolObjectInterface
     {
 		if(mActor == null) return false;
 
-        if (layer != eNpcResPartLayer.ePartLayer_Default)
+        if (layer != eNpcResPartLayer.Layer_Base)
         {
             return false;
         }
@@ -3605,14 +3605,14 @@ public class Npc : IPoolObjectInterface
 		
 		// Returns early only when both the mode and the horse model match. Changing the model
 		// alone remounts.
-		if(mCurRideMode == eRideMode && npcFeature.m_asCurPartInfo[(int)eNpcResPartLayer.ePartLayer_Default, (int)ePlayerActorEquipPart.Horse].nResId == horseType)
+		if(mCurRideMode == eRideMode && npcFeature.m_asCurPartInfo[(int)eNpcResPartLayer.Layer_Base, (int)ePlayerActorEquipPart.Horse].nResId == horseType)
 		{
 			return false;
 		}
 
         // The new horse id is stored before the mount finishes. If Mount fails it is not retried
         // until the id changes.
-        npcFeature.m_asCurPartInfo[(int)eNpcResPartLayer.ePartLayer_Default, (int)ePlayerActorEquipPart.Horse].nResId = horseType;
+        npcFeature.m_asCurPartInfo[(int)eNpcResPartLayer.Layer_Base, (int)ePlayerActorEquipPart.Horse].nResId = horseType;
 
         // 移除旧的骑乘模式
         switch (mCurRideMode)
@@ -3670,7 +3670,7 @@ public class Npc : IPoolObjectInterface
             return false;
         }
 
-        int oldWingType = npcFeature.m_asCurPartInfo[(int)eNpcResPartLayer.ePartLayer_Default, (int)ePlayerActorEquipPart.Back].nResId;
+        int oldWingType = npcFeature.m_asCurPartInfo[(int)eNpcResPartLayer.Layer_Base, (int)ePlayerActorEquipPart.Back].nResId;
         if (oldWingType == WingType)
         {
             return false;
@@ -3678,7 +3678,7 @@ public class Npc : IPoolObjectInterface
 
         // The id is stored even when it is zero or the layer doesn't match, so the same value is
         // not applied twice.
-        npcFeature.m_asCurPartInfo[(int)eNpcResPartLayer.ePartLayer_Default, (int)ePlayerActorEquipPart.Back].nResId = WingType;
+        npcFeature.m_asCurPartInfo[(int)eNpcResPartLayer.Layer_Base, (int)ePlayerActorEquipPart.Back].nResId = WingType;
 
         // An id of zero or less removes the wing, and the method returns false for this removal.
         if (WingType <= 0)
@@ -3687,7 +3687,7 @@ public class Npc : IPoolObjectInterface
             return false;
         }
 
-        if (layer != eNpcResPartLayer.ePartLayer_Default)
+        if (layer != eNpcResPartLayer.Layer_Base)
         {
             return false;
         }
@@ -3712,13 +3712,13 @@ public class Npc : IPoolObjectInterface
             return false;
         }
 
-        int oldMask = npcFeature.m_asCurPartInfo[(int)eNpcResPartLayer.ePartLayer_Default, (int)ePlayerActorEquipPart.Mask].nResId;
+        int oldMask = npcFeature.m_asCurPartInfo[(int)eNpcResPartLayer.Layer_Base, (int)ePlayerActorEquipPart.Mask].nResId;
         if (oldMask == MaskType)
         {
             return false;
         }
 
-        npcFeature.m_asCurPartInfo[(int)eNpcResPartLayer.ePartLayer_Default, (int)ePlayerActorEquipPart.Mask].nResId = MaskType;
+        npcFeature.m_asCurPartInfo[(int)eNpcResPartLayer.Layer_Base, (int)ePlayerActorEquipPart.Mask].nResId = MaskType;
 
         if (MaskType <= 0)
         {
@@ -3726,7 +3726,7 @@ public class Npc : IPoolObjectInterface
             return false;
         }
 
-        if (layer != eNpcResPartLayer.ePartLayer_Default)
+        if (layer != eNpcResPartLayer.Layer_Base)
         {
             return false;
         }
@@ -3740,7 +3740,7 @@ public class Npc : IPoolObjectInterface
 
     private void SetClothColorConfig(eNpcResPartLayer layer, ePlayerActorEquipPart part, uint color, int _factionId = -1)
     {
-        if (layer != eNpcResPartLayer.ePartLayer_Default)
+        if (layer != eNpcResPartLayer.Layer_Base)
         {
             return;
         }
@@ -3762,7 +3762,7 @@ public class Npc : IPoolObjectInterface
 
     private void SetSecondClothColorConfig(eNpcResPartLayer layer, ePlayerActorEquipPart part, uint color, int _factionId = -1)
     {
-        if (layer != eNpcResPartLayer.ePartLayer_Default)
+        if (layer != eNpcResPartLayer.Layer_Base)
         {
             return;
         }
@@ -3784,7 +3784,7 @@ public class Npc : IPoolObjectInterface
 
     private void SetHairColorConfig(eNpcResPartLayer layer,ePlayerActorEquipPart part, uint color, int _factionId = -1)
     {
-        if (layer != eNpcResPartLayer.ePartLayer_Default)
+        if (layer != eNpcResPartLayer.Layer_Base)
         {
             return;
         }
@@ -3806,7 +3806,7 @@ public class Npc : IPoolObjectInterface
 
     private void SetMesh(eNpcResPartLayer layer, ePlayerActorEquipPart part, int resId, int _factionId = -1)
     {
-        if (layer != eNpcResPartLayer.ePartLayer_Default)
+        if (layer != eNpcResPartLayer.Layer_Base)
         {
             return;
         }
@@ -3828,10 +3828,10 @@ public class Npc : IPoolObjectInterface
         }
         _factionId = _factionId == -1 ? this.factionId : _factionId;
         SetRoleMeshAndCacheMeshInfo(part, resName);
-		eAssetLoadQueue queue = eAssetLoadQueue.LOW_PRIORITY;
+		eAssetLoadQueue queue = eAssetLoadQueue.Back;
 		if(IsMainPlayer())
 		{
-			queue = eAssetLoadQueue.HIGH_PRIORITY;
+			queue = eAssetLoadQueue.Front;
 		}
         mActor.GetAvatarMesh().SetMesh((int)part, ActorDefine.GetPlayerEquipmentBundleName((ePlayerDefId)_factionId, 1, part, resName), resName, queue);
         npcFeature.m_asCurPartInfo[(int)layer, (int)part].nResId = resId;
@@ -3942,7 +3942,7 @@ public class Npc : IPoolObjectInterface
                 this.mActor.enableActorPlaneShadow = true;
 
                 ActorDesc desc = this.mActor.GetDesc();
-                this.mActor.GetAvatarMesh().SetSkeletonPath(desc.skeletonBuddle, desc.skeletonName, eAssetLoadQueue.HIGH_PRIORITY);
+                this.mActor.GetAvatarMesh().SetSkeletonPath(desc.skeletonBuddle, desc.skeletonName, eAssetLoadQueue.Front);
                 if (!string.IsNullOrEmpty(desc.vfxDefCollectionBundle) && !string.IsNullOrEmpty(desc.vfxDefCollectionName))
                 {
                     this.mActor.GetAvatarMesh().SetVfxDefine(desc.vfxDefCollectionBundle, desc.vfxDefCollectionName, desc.vfxGroup);
@@ -4011,7 +4011,7 @@ public class Npc : IPoolObjectInterface
             }
 
 			ActorDesc desc = NpcResManager.instance.CreateNpcActorDesc(template);
-            this.mActor.GetAvatarMesh().SetSkeletonPath(desc.skeletonBuddle, desc.skeletonName, eAssetLoadQueue.HIGH_PRIORITY);
+            this.mActor.GetAvatarMesh().SetSkeletonPath(desc.skeletonBuddle, desc.skeletonName, eAssetLoadQueue.Front);
 
 			if(!string.IsNullOrEmpty(desc.vfxDefCollectionBundle) && !string.IsNullOrEmpty(desc.vfxDefCollectionName))
             {
@@ -4095,7 +4095,7 @@ public class Npc : IPoolObjectInterface
                 speed = currentMaxRunSpeed;
             }            
             mActor.SetMoveSpeed(GameUtils.ServerToUnitySpeed(speed));
-            if ((this.kind == NpcKind.Player) || (this.kind == NpcKind.PartyHero))
+            if ((this.kind == NpcKind.Player) || (this.kind == NpcKind.Partener))
             {
                 // Player animation speed is scaled against the level 1 run speed of the faction,
                 // so a run speed of twice that plays at 2x.
@@ -4182,7 +4182,7 @@ public class Npc : IPoolObjectInterface
             return;
         }
 
-        int horseId = npcFeature.m_asCurPartInfo[(int)eNpcResPartLayer.ePartLayer_Default, (int)ePlayerActorEquipPart.Horse].nResId;
+        int horseId = npcFeature.m_asCurPartInfo[(int)eNpcResPartLayer.Layer_Base, (int)ePlayerActorEquipPart.Horse].nResId;
         string horseName = ItemSetting.ResId2Name(horseId, this.sex, (int)ePlayerActorEquipPart.Horse);
         mActor.Mount(ActorDefine.GetPlayerEquipmentBundleName((ePlayerDefId)this.factionId, 1, ePlayerActorEquipPart.Horse, horseName),
                      horseName, null, 0);
@@ -4225,7 +4225,7 @@ public class Npc : IPoolObjectInterface
     /// </summary>
     public void UnOptimize()
     {
-        if (kind == NpcKind.Player || kind == NpcKind.PartyHero)
+        if (kind == NpcKind.Player || kind == NpcKind.Partener)
         {
             npcFeature.ResetBaseFeature(this.sex);
         }
@@ -4233,7 +4233,7 @@ public class Npc : IPoolObjectInterface
         if (mActor != null)
         {
             ActorDesc desc = mActor.GetDesc();
-            mActor.GetAvatarMesh().SetSkeletonPath(desc.skeletonBuddle, desc.skeletonName, eAssetLoadQueue.HIGH_PRIORITY);
+            mActor.GetAvatarMesh().SetSkeletonPath(desc.skeletonBuddle, desc.skeletonName, eAssetLoadQueue.Front);
             if (!string.IsNullOrEmpty(desc.vfxDefCollectionBundle) && !string.IsNullOrEmpty(desc.vfxDefCollectionName))
             {
                 mActor.GetAvatarMesh().SetVfxDefine(desc.vfxDefCollectionBundle, desc.vfxDefCollectionName, desc.vfxGroup);
@@ -4273,7 +4273,7 @@ public class Npc : IPoolObjectInterface
 
     public bool CheckIsSetSkeletonForHide()
     {
-        if (kind == NpcKind.PartyHero)
+        if (kind == NpcKind.Partener)
         {
             return true;
         }
@@ -4482,7 +4482,7 @@ public class Npc : IPoolObjectInterface
             ActorDesc desc = mActor.GetDesc();
             if (kind == NpcKind.Pet && ownerId == Player.me.GetNpc().ownerId)
             {
-                desc.queue = eAssetLoadQueue.HIGH_PRIORITY;
+                desc.queue = eAssetLoadQueue.Front;
             }
             mActor.GetAvatarMesh().SetSkeletonPath(desc.skeletonBuddle, desc.skeletonName, desc.queue);
             if (!string.IsNullOrEmpty(desc.vfxDefCollectionBundle) && !string.IsNullOrEmpty(desc.vfxDefCollectionName))
@@ -4799,7 +4799,7 @@ public class Npc : IPoolObjectInterface
             KE_STATE_REPLACETYPE ReplaceType = skill.GetStateGroupReplaceType();
 
             #region 判断是否可覆盖
-            if (ReplaceType == KE_STATE_REPLACETYPE.emKEREPLACETYPE_NON)//类型替代方式：不替代
+            if (ReplaceType == KE_STATE_REPLACETYPE.emKEREPLACETYPE_NONE)//类型替代方式：不替代
             {
                 //目前状态状态时间
                 if (dicStates[replacedSkillId].skillLevel > skillLevel)

@@ -1,5 +1,4 @@
 using UnityEngine;
-using GameFramework;
 
 /// <summary>
 /// Holds frame timing for an NPC; the two percent fields are fractions of totalFrame.

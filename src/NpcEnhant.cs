@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Engine.Utility;
 
 /// <summary>
 /// Keeps enhancement levels by id and rebuilds the per-skill index after every successful change.

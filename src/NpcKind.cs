@@ -1,4 +1,3 @@
-using GameFramework;
 
 /// <summary>
 /// Values 6, 7 and 9 are skipped; the explicit 8, 10 and 11 pin the later members, so Guard is 13

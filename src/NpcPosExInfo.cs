@@ -1,5 +1,4 @@
 using UnityEngine;
-using GameFramework;
 
 /// <summary>
 /// Like NpcPosInfo, but it also carries a map position for the NPC.

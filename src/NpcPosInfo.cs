@@ -1,5 +1,4 @@
 using UnityEngine;
-using GameFramework;
 
 /// <summary>
 /// Finds an NPC by template id and map, with no coordinates.

@@ -192,7 +192,7 @@ public class NpcProtocol
         {
             // Lie and death are taken directly as the current state, without playing a command,
             // when they differ from what the client shows.
-            if (toDoing != (int)npc.doing && (toDoing == (int)NPC_DOING.do_lie || toDoing == (int)NPC_DOING.do_death))
+            if (toDoing != (int)npc.doing && (toDoing == (int)NPC_DOING.do_sit || toDoing == (int)NPC_DOING.do_death))
             {
                 npc.doing = (NPC_DOING)toDoing;
             }
@@ -300,7 +300,7 @@ public class NpcProtocol
                             npc.SetDoing(NPC_DOING.do_stand);
                             npc.SendCommand((NPC_DOING)info.byDoing, pos: position);
                         }
-                        else if (info.byDoing == (int)NPC_DOING.do_death || info.byDoing == (int)NPC_DOING.do_lie)
+                        else if (info.byDoing == (int)NPC_DOING.do_death || info.byDoing == (int)NPC_DOING.do_sit)
                         {
                             npc.SetDoing(NPC_DOING.do_death);
                         }

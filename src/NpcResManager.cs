@@ -36,12 +36,12 @@ public class NpcResManager
         string meshName = string.Format("SClass{0:D2}", desc.defId);
 		desc.skeletonBuddle = string.Format("actorskeleton/player_{0:D2}/{1}", desc.defId, meshName.ToLower());
         desc.skeletonName = meshName;
-		desc.vfxGroup = VisualEffectGroup.Group_Player;
+		desc.vfxGroup = VisualEffectGroup.Player;
 		desc.vfxDefCollectionBundle = desc.skeletonBuddle;
 		desc.vfxDefCollectionName = string.Format("SClass{0:D2}_Vfx", desc.defId);
 		desc.sfxDefCollectionBundle = desc.skeletonBuddle;
 		desc.sfxDefCollectionName = string.Format("SClass{0:D2}_Sfx", desc.defId);
-		desc.queue = eAssetLoadQueue.SceneDependence;
+		desc.queue = eAssetLoadQueue.Front;
 		return desc;
 	}
 
@@ -69,7 +69,7 @@ public class NpcResManager
         string meshName = string.Format("Class{0:D2}", desc.defId);
         desc.skeletonBuddle = string.Format("actorskeleton/player_{0:D2}/{1}", desc.defId, meshName.ToLower());
         desc.skeletonName = meshName;
-        desc.vfxGroup = VisualEffectGroup.Group_Player;
+        desc.vfxGroup = VisualEffectGroup.Player;
         desc.vfxDefCollectionBundle = desc.skeletonBuddle;
         desc.vfxDefCollectionName = string.Format("Class{0:D2}_Vfx", desc.defId);
         desc.sfxDefCollectionBundle = desc.skeletonBuddle;
@@ -125,7 +125,7 @@ public class NpcResManager
         desc.vfxDefCollectionName = string.IsNullOrEmpty(info.vfx) ? null : info.vfx + "_Vfx";
         desc.skillDataBundle = desc.skeletonBuddle;
         desc.skillData = string.IsNullOrEmpty(info.skill) ? null : info.skill + "_Skill";
-        desc.vfxGroup = VisualEffectGroup.Group_Npc;
+        desc.vfxGroup = VisualEffectGroup.Npc;
         return desc;
     }
 

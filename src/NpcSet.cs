@@ -569,7 +569,7 @@ public class NpcSet
     {
         // Bounds match the ushort and byte fields of the cache key; template id 65535 is rejected.
         if (nTemplateId < 0 || nTemplateId >= 65535) return null;
-        if (eSeries < SERIES_TYPE.series_none || eSeries >= SERIES_TYPE.series_count) return null;
+        if (eSeries < SERIES_TYPE.series_none || eSeries >= SERIES_TYPE.series_num) return null;
         if (nLevel < 0 || nLevel > 65535) return null;
 
         if (!NpcSetting.IsContainTemplateId(nTemplateId))
@@ -624,7 +624,7 @@ public class NpcSet
     public NpcTemplate GetSpTemplate(int nTemplateId, SERIES_TYPE eSeries, int nLevel, string szAIParam, string szSkillParam, string szPropParam)
     {
         if (nTemplateId < 0 || nTemplateId >= 65535) return null;
-        if (eSeries < SERIES_TYPE.series_none || eSeries >= SERIES_TYPE.series_count) return null;
+        if (eSeries < SERIES_TYPE.series_none || eSeries >= SERIES_TYPE.series_num) return null;
 
         // Parameters are concatenated to form the sub-key, so different splits with the same
         // joined text share one entry.

@@ -641,7 +641,7 @@ public class Obj
                 // kind is announced through an addDrop message instead.
                 effect = ResourceManager<GameObject, VisualEffectManager>.GetInstance().
                     CreateVisualEffect(data.effectAssetBundleName, data.effectName,
-                        VisualEffectGroup.Number_1, null);
+                        VisualEffectGroup.Normal, null);
                 if (effect != null)
                 {
                     VfxDesc desc = new VfxDesc

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using SGDef;
-using GameDefine;
 
 public class NpcSkill
 {

@@ -1,3 +1,4 @@
+using LuaInterface;
 public partial class NpcWrap
 {
 	/// <summary>

@@ -1,5 +1,4 @@
 using UnityEngine;
-using GameFramework;
 
 /// <summary>
 /// All follows the two real sources, so code that tests for All should handle both.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using GameFramework;
 
 /// <summary>
 /// kind selects an ObjKind; curDir is read against totalDir.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using GameFramework;
 
 /// <summary>
 /// Counted from emMapObj = 0, so inserting a member shifts every value after it.

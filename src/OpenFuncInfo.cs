@@ -1,5 +1,4 @@
 using UnityEngine;
-using GameFramework;
 
 /// <summary>
 /// Pairs a function id with the map and position of the NPC that opens it.

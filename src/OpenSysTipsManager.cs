@@ -382,7 +382,7 @@ public class OpenSysTipsManager : IManager
                 return trans.transform;
             }
         }
-        else if (data.type == enUplevelShowData.en_sys)
+        else if (data.type == enUplevelShowData.en_ui)
         {
             Transform trans = null;
             trans = getUITrans(data);

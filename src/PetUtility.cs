@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using GameFramework;
 
     /// <summary>
     /// skillIds and skillLvls are parallel lists, so entry i of one goes with entry i of the other.

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
-using DataSetting;
 using ManyMgrs;
 
 /// <summary>
@@ -242,7 +241,7 @@ public class PickupManager : MonoBehaviour
     /// </summary>
     void OnDropMsg(MSG_ObjDrop msg)
     {
-        if (msg.dropType == MSG_ObjDrop.DropType.Drop)
+        if (msg.dropType == MSG_ObjDrop.DropType.addDrop)
         {
             ObjData tData;
 

@@ -568,7 +568,7 @@ public class Player
                 {
                     UseSkill(activeSkillID);
                     activeSkillID = 0;
-                    AutoTask.PauseTask();
+                    AutoTask.PauseTask(true);
                     return true;
                 }
                 else
@@ -587,7 +587,7 @@ public class Player
             if (pSkill != null)
             {
                 UseSkill(activeSkillID);
-                AutoTask.PauseTask();
+                AutoTask.PauseTask(true);
                 activeSkillID = 0;
                 return true;
             }
@@ -946,7 +946,7 @@ public class Player
         if (selectPos.HasValue || !pSkill.IsRunToTarget())
         {
             UseSkill(skillID);
-            AutoTask.PauseTask();
+            AutoTask.PauseTask(true);
         }
         else if (!IsNormalSkill(activeSkillID))
         {
@@ -1463,7 +1463,7 @@ public class Player
             {
                 mesh.SetMesh((int)iter.Current.Key,
                     ActorDefine.GetPlayerEquipmentBundleName((ePlayerDefId)mNpc.factionId, 1, iter.Current.Key, iter.Current.Value),
-                    iter.Current.Value, eAssetLoadQueue.Critical);
+                    iter.Current.Value, eAssetLoadQueue.Front);
             }
         }
     }
@@ -1477,7 +1477,7 @@ public class Player
             mesh.SetMesh((int)part,
                 ActorDefine.GetPlayerEquipmentBundleName((ePlayerDefId)mNpc.factionId, 1, part,
                 mNpc.mMeshInfo[part]),
-                mNpc.mMeshInfo[part], eAssetLoadQueue.Critical);
+                mNpc.mMeshInfo[part], eAssetLoadQueue.Front);
         }
     }
     public void ChangeBattlePoint(int change, bool broadcast = false) {
@@ -1511,7 +1511,7 @@ public class Player
             case emRIDEMODE.RM_MULTI_PASSENGER:
                 {
                     //单人或车主☆在上坐骑就返回，不同换车主其他逻辑和进入坐骑一样，会清除上一个的车主
-                    if (eRideMode != emRIDEMODE.RM_NONE)
+                    if (eRideMode != emRIDEMODE.RM_NULL)
                     {
                         return false;
                     }
@@ -1547,7 +1547,7 @@ public class Player
         {
             return UseClickSkill(513);
         }
-        if (msgType == JumpLimitMsgType.Success)
+        if (msgType == JumpLimitMsgType.Ok)
         {
             if (isNewBieJump)
             {
@@ -1685,13 +1685,13 @@ public class Player
         return mTaskValue.GetTaskValueEx((uint)GameDefine.TASKVALUE_CHARMLEVEL);
     }
     /// <summary>
-    /// Channel numbers outside the open range NULL..MAX are ignored. Team and family channels first
+    /// Channel numbers outside Current..Recruit are ignored. Team and family channels first
     /// require membership. The send time is recorded so the chat cooldown applies.
     /// </summary>
     public void GuessGameHelp(int channelType, int questionId) {
-        if(channelType <= (int)ChannelType.NULL || channelType >= (int)ChannelType.MAX) return;
+        if(channelType < (int)ChannelType.Current || channelType > (int)ChannelType.Recruit) return;
         ChannelType channel = (ChannelType)channelType;
-        if (channel == ChannelType.TEAM)
+        if (channel == ChannelType.Team)
         {
             if (!TeamMgr.Instance.IsInTheTeam())
             {
@@ -1699,7 +1699,7 @@ public class Player
                 return;
             }
         }
-        else if (channel == ChannelType.FAMILY)
+        else if (channel == ChannelType.Family)
         {
             if (me.GetNpc().FamilyId == 0)
             {
@@ -1725,7 +1725,7 @@ public class Player
     /// Out-of-range channels have no cooldown.
     /// </summary>
     public float GetChatCoolDownTime(int channelType) {
-        if(channelType <= (int)ChannelType.NULL || channelType >= (int)ChannelType.MAX) return 0f;
+        if(channelType < (int)ChannelType.Current || channelType > (int)ChannelType.Recruit) return 0f;
         ChannelType channel = (ChannelType) channelType;
         return ChatManager.instance.GetChatCoolDownTime(channel);
     }

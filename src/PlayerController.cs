@@ -133,7 +133,7 @@ public class PlayerController : MonoBehaviour
 
         // The move direction is applied only in the normal or move-skill AI states; other states
         // keep their own movement.
-        if (_mActor.AddOrRetrieveAIController().GetState() == AIBaseController.eAIState.normal || _mActor.AddOrRetrieveAIController().GetState() == AIBaseController.eAIState.moveskill)
+        if (_mActor.AddOrRetrieveAIController().GetState() == AIBaseController.eAIState.idle || _mActor.AddOrRetrieveAIController().GetState() == AIBaseController.eAIState.moveskill)
 		_mActor.SetTargetDir(temp);
     }
 

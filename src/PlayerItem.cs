@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-using NetMsg = Networking.NetMsg;
 using NetConnection = Networking.KgNetAgent;
 
 public class PlayerItem

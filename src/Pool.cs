@@ -1,15 +1,6 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// 对象池接口
-/// </summary>
-public interface IPoolObjectInterface
-{
-    void Destroy();
-    void ClearAllData();
-}
-
-/// <summary>
 /// There is one shared pool per T, reached through GetInstance, because the constructor is private.
 /// </summary>
 public class CSPool<T> where T : IPoolObjectInterface, new()

@@ -1,4 +1,3 @@
-using GameFramework;
 
 /// <summary>
 /// Tiers run from 0 to 12; 253 to 255 sit at the top of a byte range, apart from the tiers.

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Networking;
-using GameCmd;
-using FamilyDefine;
 using FendeDex;
 
 /// <summary>
@@ -339,7 +337,7 @@ public class ProtocolFuns
         {
             // Server-index bytes come first, then the message, so allData is exactly the sum of
             // both lengths.
-            byte[] serverIndexData = ChatManager.GetLinkData(eChatLinkType.serverIndex);
+            byte[] serverIndexData = ChatManager.GetLinkData(eChatLinkType.serverIndex, null);
             byte[] allData = new byte[chatContent.Length + serverIndexData.Length];
             serverIndexData.CopyTo(allData, 0);
             chatContent.CopyTo(allData, serverIndexData.Length);

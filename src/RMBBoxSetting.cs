@@ -2,8 +2,6 @@ using UnityEngine;
 using Item.Manager;
 using System.Collections.Generic;
 using System;
-using Vip;
-using Mole;
 
 
 public class RMBBoxSetting : Singleton<RMBBoxSetting>

@@ -1,4 +1,3 @@
-using Engine.Utility;
 using System.Collections.Generic;
 using UnityEngine;
 public class RecipeKindItem : MonoBehaviour

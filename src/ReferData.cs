@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using GameFramework;
 
 /// <summary>
 /// taskDesc and fixAward carry the text and the fixed awards for one refer entry.

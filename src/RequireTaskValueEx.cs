@@ -1,10 +1,4 @@
 using System;
-using QUASALIACommand;
-using QUASALIACommand.Msg;
-using QUASALIACommand.SkillInfo;
-using QUASALIACommand.Utils;
-using QUASALIACommand.Lab;
-using QUASALIACommand.Map;
 
 public class RequireTaskValueEx : RequireTaskValue
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Security.Cryptography;
 using System;
-using GameFramework;
 using Object = UnityEngine.Object;
 
 /// <summary>

@@ -280,7 +280,7 @@ public class ResourceManager<T, ManagerT> : MonoBehaviour where T : UnityEngine.
                             {
                                 if (!abRef.mAllAsset.ContainsKey(rReq.mAssetHash))
                                 {
-                                    abRef.mAllAsset.Add(rReq.mAssetHash, rReq.mAsset);
+                                    abRef.mAllAsset.Add(rReq.mAssetHash, res);
                                 }
 
                                 var req_list = _mLoadedRequest[rReq.mHash];
@@ -388,12 +388,11 @@ public class ResourceManager<T, ManagerT> : MonoBehaviour where T : UnityEngine.
     }
 
     /// <summary>
-    /// High-priority level loads pause the per-frame delivery of assets. Any other queue type
-    /// resumes it.
+    /// A level load that begins pauses the per-frame delivery of assets; its end resumes it.
     /// </summary>
     protected virtual void OnLevelManagerLoad(MSG_LevelLoad load)
     {
-        if (load.operaType == eAssetLoadQueue.HighPriority)
+        if (load.operaType == MSG_LevelLoad.OperaType.Begin)
         {
             canLoad = false;
         }

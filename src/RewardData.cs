@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using GameFramework;
 
     /// <summary>
     /// How lstParams is read depends on type.

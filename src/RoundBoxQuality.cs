@@ -1,4 +1,3 @@
-using GameFramework;
 
 /// <summary>
 /// Explicit values from 0 to 5, matching the first PropQuality tiers up to orange.

@@ -1,4 +1,3 @@
-using GameFramework;
 
 /// <summary>
 /// series_num is one past series_earth, so it counts the elements including none.

@@ -1,4 +1,3 @@
-using GameFramework;
 
 /// <summary>
 /// 0 is the error value; real suites start at 1.

@@ -1,4 +1,3 @@
-using SG;
 using UnityEngine;
 using System.Collections;
 using ManyMgrs;
@@ -81,13 +80,13 @@ public class SceneLoading : UIBase {
     private ManyMgrs.LevelManagerLoadProgress _mProgress;
 
     /// <summary>
-    /// Only ALL_START shows the overlay; any other operation type drops the progress source, so
+    /// Only Begin shows the overlay; any other operation type drops the progress source, so
     /// UpdateProgress falls back to easing toward mTargetProgressValue.
     /// </summary>
     private void LevelLoadStart(MSG_LevelLoad load) {
         _mProgress = load.progress;
 
-        if (load.operaType == LOAD_OPERATYPE.ALL_START) {
+        if (load.operaType == MSG_LevelLoad.OperaType.Begin) {
             EnableLoading();
             RandomTips();
             // An "emptyscene" load keeps the bar at 0 instead of showing real progress.
@@ -123,7 +122,7 @@ public class SceneLoading : UIBase {
     }
 
     public void EnableLoading() {
-        if (EvtaRen.Singleton<EvtaRen.VersionMgr>.Instance.isFobidIOS()) {
+        if (Singleton<MXPack.VersionMgr>.Instance.isFobidIOS()) {
             progressBar.gameObject.SetActive(true);
         } else {
             progressBar.gameObject.SetActive(true);

@@ -1,5 +1,3 @@
-using EvtaRen;
-using SG;
 using UnityEngine;
 using System.Collections;
 

@@ -1,9 +1,3 @@
-using QUASALIACommand;
-using QUASALIACommand.Msg;
-using QUASALIACommand.SkillInfo;
-using QUASALIACommand.Utils;
-using QUASALIACommand.Lab;
-using QUASALIACommand.Map;
 
 # region 直接传送
 public class Send2NewWorld : TaskTarget

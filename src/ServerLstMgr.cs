@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
-using Debuger;
 using UnityEngine;
 
 public class ServerLstMgr
@@ -96,7 +95,7 @@ public class ServerLstMgr
 			this.mLastLoginDic = CRecordDataParser.Parse(@string);
 			if (this.mLastLoginDic == null)
 			{
-				MyDebug.LogWarning("config file error~!", new object[0]);
+				MyDebug.LogWarning("config file error~!");
 				this.mLastLoginDic = null;
 				return false;
 			}

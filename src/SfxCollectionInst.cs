@@ -34,7 +34,7 @@ public class SfxCollectionInst
                 _mDatas[name].abName,
                 _mDatas[name].clipName,
                 _mDatas[name].desc,
-                eAssetLoadQueue.Sfx
+                eAssetLoadQueue.Normal
             );
             inst = _mAllInsts[name];
         }
@@ -94,7 +94,7 @@ public class SfxCollectionInst
                 _mDatas[name].abName,
                 _mDatas[name].clipName,
                 _mDatas[name].desc,
-                eAssetLoadQueue.Sfx
+                eAssetLoadQueue.Normal
             );
             inst = _mAllInsts[name];
         }

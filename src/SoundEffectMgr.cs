@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using GameLogic;
 using Memory;
 
 /// <summary>
@@ -120,7 +119,7 @@ public class SoundEffectMgr : ResourceManager<AudioClip, SoundEffectMgr>
         return CreateSfxInst(abName, clipName, sfxDesc);
     }
 
-    public SfxInstance CreateSfxInst(string abName, string clipName, SfxDesc desc, eAssetLoadQueue assetQueue = eAssetLoadQueue.EBackground)
+    public SfxInstance CreateSfxInst(string abName, string clipName, SfxDesc desc, eAssetLoadQueue assetQueue = eAssetLoadQueue.Back)
     {
         // The bundle name becomes "bundle/clip" in lower case unless it already contains the
         // lower-case clip name; e.g. ("UI", "Click") becomes "ui/click". The clip name keeps its
@@ -511,7 +510,7 @@ public class SoundEffectMgr : ResourceManager<AudioClip, SoundEffectMgr>
             des.spatialBlend = 0.0f;
             des.volume = 1.0f;
 
-            SfxInstance sfxInstance = CreateSfxInst(info.abName, info.resName, des, eAssetLoadQueue.EForeground);
+            SfxInstance sfxInstance = CreateSfxInst(info.abName, info.resName, des, eAssetLoadQueue.Front);
             if (sfxInstance != null)
                 sfxInstance.Play();
         }
@@ -521,7 +520,7 @@ public class SoundEffectMgr : ResourceManager<AudioClip, SoundEffectMgr>
     /// Caches the instance by id for PlayAudioById. A repeated preload replaces the entry without
     /// disposing the old instance.
     /// </summary>
-    public SfxInstance PreloadAudio(int mId, eAssetLoadQueue queue = eAssetLoadQueue.EForeground)
+    public SfxInstance PreloadAudio(int mId, eAssetLoadQueue queue = eAssetLoadQueue.Front)
     {
         SfxSetting.SfxInfo info = Singleton<SfxSetting>.Instance.GetSfxByID(mId);
         if (info != null)
@@ -551,7 +550,7 @@ public class SoundEffectMgr : ResourceManager<AudioClip, SoundEffectMgr>
             SfxInstance sfxInstance = loopSfxList[mId];
             // Resets the play state so the same cached instance can be played again.
             sfxInstance.SetPlayState(false);
-            sfxInstance.Play(forceActive: false);
+            sfxInstance.Play(false);
         }
     }
 
@@ -581,7 +580,7 @@ public class SoundEffectMgr : ResourceManager<AudioClip, SoundEffectMgr>
             des.spatialBlend = 0.0f;
             des.volume = 1.0f;
             des.loop = _isLoop;
-            SfxInstance sfxInstance = ResourceManager<AudioClip, SoundEffectMgr>.GetInstance().CreateSfxInst(info.abName, info.resName, des, eAssetLoadQueue.EForeground);
+            SfxInstance sfxInstance = ResourceManager<AudioClip, SoundEffectMgr>.GetInstance().CreateSfxInst(info.abName, info.resName, des, eAssetLoadQueue.Front);
             sfxInstance.Play();
             m_loopSfx.Add(sfxInstance);
         }
@@ -762,7 +761,7 @@ public class SoundEffectMgr : ResourceManager<AudioClip, SoundEffectMgr>
             des.spatialBlend = 0.0f;
             des.volume = 1.0f;
 
-            SfxInstance sfxInstance = ResourceManager<AudioClip, SoundEffectMgr>.GetInstance().CreateSfxInst(abName, clipName, des, eAssetLoadQueue.EForeground);
+            SfxInstance sfxInstance = ResourceManager<AudioClip, SoundEffectMgr>.GetInstance().CreateSfxInst(abName, clipName, des, eAssetLoadQueue.Front);
             SetDialogAudioState(sfxInstance, audioType);
         }
     }
@@ -817,12 +816,11 @@ public class SoundEffectMgr : ResourceManager<AudioClip, SoundEffectMgr>
             }
             mDialogAudio = ins;
             mCurDialogType = audioType;
-            // Chat clips play with forceActive false; other dialogue types force their source
-            // active.
+            // Chat clips are kept after playing; other dialogue types are disposed when done.
             if (audioType == eDialogAduioType.Chat)
-                mDialogAudio.Play(forceActive: false, srcName: "IMAudio");
+                mDialogAudio.Play(false, "IMAudio");
             else
-                mDialogAudio.Play(forceActive: true, srcName: "IMAudio");
+                mDialogAudio.Play(true, "IMAudio");
             CutDownAudioAndMusic(true, mCurDialogType);
         }
     }
@@ -872,7 +870,7 @@ public class SoundEffectMgr : ResourceManager<AudioClip, SoundEffectMgr>
             if (component.bind != null)
             {
                 if (null != inst)
-                    inst.PlayOn(component.bind, forceBind: true);
+                    inst.PlayOn(component.bind, true);
             }
             else
             {

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Net;
 using System.IO;
-using Framework.Managers;
 using MXPack;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using GameFramework;
 
 /// <summary>
 /// The comment marks name as unused; lstSteps keeps the order of the steps.

@@ -2,8 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using System.Text;
-using JaldeLio.Table;
-using JaldeLio;
 
 public class SuitInfo
 {

@@ -1,4 +1,3 @@
-using GameFramework;
 
 /// <summary>
 /// 0 is success; every later value is a reason for failure.

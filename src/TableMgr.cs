@@ -457,7 +457,7 @@ public class TableMgr : MonoBehaviour
             // The loaded bundle is fetched through a non-public method by reflection. A null
             // result means nothing is parsed.
             var gotAssetBundleFunc = t.InvokeMember(@"GetLoadedAssetBundle",
-                System.Reflection.BindingFlags.NonPublic |
+                System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance |
                 System.Reflection.BindingFlags.InvokeMethod
                 , null, AssetBundleManager.GetInstance(), new object[] { rRequest.mAssetBundleName });
 

@@ -1,11 +1,5 @@
 using System;
 using System.Collections.Generic;
-using QUASALIACommand;
-using QUASALIACommand.Msg;
-using QUASALIACommand.SkillInfo;
-using QUASALIACommand.Utils;
-using QUASALIACommand.Lab;
-using QUASALIACommand.Map;
 
 # region TalkWithNpc
 public class TalkWithNpc : TaskTarget

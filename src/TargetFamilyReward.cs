@@ -1,9 +1,3 @@
-using QUASALIACommand;
-using QUASALIACommand.Msg;
-using QUASALIACommand.SkillInfo;
-using QUASALIACommand.Utils;
-using QUASALIACommand.Lab;
-using QUASALIACommand.Map;
 
 # region TargetFamilyReward
 

@@ -1,10 +1,4 @@
 using System;
-using QUASALIACommand;
-using QUASALIACommand.Msg;
-using QUASALIACommand.SkillInfo;
-using QUASALIACommand.Utils;
-using QUASALIACommand.Lab;
-using QUASALIACommand.Map;
 
 # region 使用指定物品
 //values {paersonal} notuse -999999 -999999 150

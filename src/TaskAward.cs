@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using GameFramework;
 
 /// <summary>
 /// For an item award, values holds the id and itemCnt holds the count.

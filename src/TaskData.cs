@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using GameFramework;
 
 /// <summary>
 /// referIds maps each refer id to its row index, which is ReferData.referIdx.

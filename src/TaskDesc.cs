@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using GameFramework;
 
 /// <summary>
 /// lstStepsDesc has one line of dialogue per sub-task step, in step order.

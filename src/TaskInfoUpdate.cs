@@ -24,7 +24,7 @@ public class TaskInfoUpdate
 
         offset += 1;
 
-        state = BitConverter.ToBoolean(data, offset) ? enTaskState.ets_submited : enTaskState.ets_completed;
+        state = BitConverter.ToBoolean(data, offset) ? enTaskState.ets_over : enTaskState.ets_completed;
         offset += 1;
 
         int len = BitConverter.ToInt32(data, offset);

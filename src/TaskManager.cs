@@ -6,7 +6,6 @@ using System.Security;
 using System.Collections.Generic;
 using Networking;
 using LuaInterface;
-using Kodo;
 
 // Client side TaskManager
 public class TaskManager : IManager
@@ -1333,8 +1332,8 @@ public class TaskManager : IManager
         if (item != null && item.index == itemIndexTask)
         {
             itemIndexTask.Clear();
-            UIManager.Instance.CloseAllUI();
-            AutoTask.PauseTask();
+            UIManager.Instance.CloseAllUI(false);
+            AutoTask.PauseTask(true);
             AutoTask.PauseTask(true);
         }
     }

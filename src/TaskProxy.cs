@@ -1,6 +1,5 @@
 using UnityEngine;
 using Networking;
-using TheLegendOfCyber.Language;
 public class TaskProxy
 {
     /// <summary>

@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Engine.Utility;
-using TheLegendOfCyber.Language;
 using UnityEngine;
 
 /// <summary>

@@ -387,7 +387,7 @@ public class TaskTargetModelProxy
         // Empty picture names mean no load, and the slot stays hidden.
         if (!string.IsNullOrEmpty(tempresAbPicName) && !string.IsNullOrEmpty(tempresPicName))
         {
-            ResourceManager<Texture, TextureManager>.GetInstance().Load(tempresAbPicName, resPicName, OnTexureLoaded);
+            ResourceManager<Texture, TextureManager>.GetInstance().Load(tempresAbPicName, resPicName, OnTexureLoaded, null);
         }
     }
     public static void ReleasePic()

@@ -1,6 +1,4 @@
-using LibClient;
 using System.Collections.Generic;
-using TheLegendOfCyber.Language;
 using UnityEngine;
 
 public class TaskTypeTemplate

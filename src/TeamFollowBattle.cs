@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Networking;
 using TeamClient;
-using CustomData;
 
 public class TeamFollowBattle
 {

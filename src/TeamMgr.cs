@@ -2,8 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using Networking;
-using Engine;
-using Engine.Utility;
 using Google.ProtocolBuffers;
 using TeamClient;
 
@@ -151,7 +149,7 @@ public class TeamMgr
         //队伍状态信息
         Messenger<eTeamState>.Broadcast("OnTeamStateChange", eTeamState.Team);
 
-        IMManager.Instance.JoinChatRoom(ChannelType.CT_Team, (int)TeamID);
+        IMManager.Instance.JoinChatRoom(ChannelType.Team, (int)TeamID);
     }
 
     /// <summary>
@@ -421,7 +419,7 @@ public class TeamMgr
         builder.AddRangeTeams(teamIds);
         // A targetId of -1 switches the server to look up the given team IDs. Any other value
         // matches teams by predefined target, and teamIds is normally empty.
-        builder.QueryTeamsType = targetId == -1 ? QueryTeamsType.SpecifyTeamIds : QueryTeamsType.MatchPredefinedTargetId;
+        builder.QueryTeamsType = targetId == -1 ? QueryTeamsType.SpecifyTeamIds : QueryTeamsType.SpecifyTargetId;
 
         var info = builder.Build().ToByteArray();
         tpb.data = info;
@@ -676,7 +674,7 @@ public class TeamMgr
                     //队伍状态信息
                     Messenger<eTeamState>.Broadcast("OnTeamStateChange", eTeamState.TeamSearch);
 
-                    IMManager.Instance.LeaveChatRoom(ChannelType.CT_Team, (int)teamId);
+                    IMManager.Instance.LeaveChatRoom(ChannelType.Team, (int)teamId);
                 }
                 else
                 {
@@ -713,7 +711,7 @@ public class TeamMgr
                     //队伍状态信息
                     Messenger<eTeamState>.Broadcast("OnTeamStateChange", eTeamState.TeamSearch);
 
-                    IMManager.Instance.LeaveChatRoom(ChannelType.CT_Team, (int)teamId);
+                    IMManager.Instance.LeaveChatRoom(ChannelType.Team, (int)teamId);
                 }
                 else
                 {
@@ -778,7 +776,7 @@ public class TeamMgr
             ProtocolFuns.TeamJoinSearch();
         }
 
-        IMManager.Instance.JoinChatRoom(ChannelType.CT_Team, (int)TeamID);
+        IMManager.Instance.JoinChatRoom(ChannelType.Team, (int)TeamID);
     }
 
     /// <summary>
@@ -1007,7 +1005,7 @@ public class TeamMgr
             // Time.realtimeSinceStartup. The two clocks are not interchangeable.
             tTempInfo.mStartTime = Time.time;
 
-            Messenger<ChannelType, bool>.Broadcast("Key_QuickChatMsgHandle", ChannelType.CT_Team, true);
+            Messenger<ChannelType, bool>.Broadcast("Key_QuickChatMsgHandle", ChannelType.Team, true);
             //通知UI显示未处理的组队邀请
             Messenger.Broadcast("NewTeammateApplyInfo");
         }
@@ -1025,7 +1023,7 @@ public class TeamMgr
         // without adding it again, and without replaying the sound.
         for (index = 0; index < mTotalVoteInfo.Count; index++)
         {
-            if (mTotalVoteInfo[index].mOpType == eTeamOptionType.InviteTeam
+            if (mTotalVoteInfo[index].mOpType == eTeamOptionType.Invitation
                 && (int)mTotalVoteInfo[index].mPlayerId == info.nIdx)
             {
                 tempInfo = mTotalVoteInfo[index];
@@ -1077,7 +1075,7 @@ public class TeamMgr
     public void RemoveAllApply()
     {
         mTotalApplyInfo.Clear();
-        Messenger<ChannelType, bool>.Broadcast("Key_QuickChatMsgHandle", ChannelType.CT_Team, false);
+        Messenger<ChannelType, bool>.Broadcast("Key_QuickChatMsgHandle", ChannelType.Team, false);
         Messenger.Broadcast("NewTeammateApplyInfo");
     }
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using GameFramework;
 
 /// <summary>
 /// The callback receives the CallMeAfterTm whose time has come.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UIWidgets;
 
 /// <summary>
 /// Data for a named item label; pooled and reset with ClearAllData.

@@ -1,4 +1,3 @@
-using GameFramework;
 
 /// <summary>
 /// None is 3, not 0, so a default-initialised value reads as Item.

@@ -300,7 +300,7 @@ public class TongRestaurantTips : MonoBehaviour
             
             // Closing the bar leaves a quick-chat tip so it can be reopened through
             // quickChatActivityBtn.
-            UIManager.Instance.mUIMain.mChat.AddQuickChatUITip(ChannelType.TongParty);
+            UIManager.Instance.mUIMain.mChat.AddQuickChatUITip(ChannelType.Family);
         }
         else
         {//显示

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using TabRelated;
 
 /// <summary>
 /// Prize table grouped by class and level band; each Kind id is one prize.

@@ -1,5 +1,6 @@
 using System;
 
+#if DUPLICATE_DEFINITION // a shorter enum of this name; ePhtotoOption.cs holds the one whose members the callers use
 public enum ePhtotoOption
 {
     // 玩家
@@ -9,6 +10,7 @@ public enum ePhtotoOption
     // 玩家宠物
     eOp_PlayerPet = 2,
 }
+#endif
 
 public class UIDataPhotoGraphic : UIData
 {
@@ -43,16 +45,16 @@ public class UIDataPhotoGraphic : UIData
         int opCode = 0;
         if (kind == NpcKind.Player)
         {
-            opCode = (1 << (int)ePhtotoOption.eOp_Player);
+            opCode = (1 << (int)ePhtotoOption.Player);
         }
         else if (kind == NpcKind.Pet)
         {
-            opCode = (1 << (int)ePhtotoOption.eOp_PlayerPet);
+            opCode = (1 << (int)ePhtotoOption.Pet);
         }
         else
         {
-            // Every kind other than Player and Pet falls back to the mount bit.
-            opCode = (1 << (int)ePhtotoOption.eOp_PlayerMount);
+            // Every kind other than Player and Pet is an NPC.
+            opCode = (1 << (int)ePhtotoOption.Npc);
         }
 
         return (HideMask & opCode) == 0;

@@ -39,7 +39,7 @@ public class UIDayRecharge : MonoBehaviour
     private void Awake()
     {
         mTitleTexContext = UIHelper.LoadTex(TextureDefine.TEX_PATH_GCEREMONY + "sd_14", "sd_14", mTitleTex);
-        Messenger<int, int>.AddListener(MsgString.Key_TaskValueChange, OnTaskValueChange);
+        Messenger<int, int>.AddListener(MessengerKeyDefine.Key_TaskValueChange, OnTaskValueChange);
     }
 
     private void OnDestroy()
@@ -51,7 +51,7 @@ public class UIDayRecharge : MonoBehaviour
 
         mTitleTexContext = null;
 
-        Messenger<int, int>.RemoveListener(MsgString.Key_TaskValueChange, OnTaskValueChange);
+        Messenger<int, int>.RemoveListener(MessengerKeyDefine.Key_TaskValueChange, OnTaskValueChange);
     }
 
     private void OnEnable()

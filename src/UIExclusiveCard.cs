@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using GameData;
 
 
 public class UIExclusiveCard : UIBase
@@ -40,12 +39,12 @@ public class UIExclusiveCard : UIBase
         mDicTaskId.Add(2, new CardTaskId() { nTimeId = 102, nAwardId = 103 });
         mDicTaskId.Add(3, new CardTaskId() { nTimeId = 104, nAwardId = 105 });
 
-        Messenger<int, int>.AddListener(EventName.Key_TaskValueChange, OnTaskValueChange);
+        Messenger<int, int>.AddListener(MessengerKeyDefine.Key_TaskValueChange, OnTaskValueChange);
     }
 
     private void OnDestroy()
     {
-        Messenger<int, int>.RemoveListener(EventName.Key_TaskValueChange, OnTaskValueChange);
+        Messenger<int, int>.RemoveListener(MessengerKeyDefine.Key_TaskValueChange, OnTaskValueChange);
     }
 
     //改变领取情况

@@ -11,7 +11,7 @@ public class UIFactionBattle : UIBase
     {
         base.OpenWindow(font, info);
 
-        Messenger.AddListener(EventName.Key_UpdateFactionBattleData, Refresh);
+        Messenger.AddListener(MessengerKeyDefine.Key_UpdateFactionBattleData, Refresh);
 
         Refresh();
     }
@@ -20,7 +20,7 @@ public class UIFactionBattle : UIBase
     {
         base.CloseWindow();
 
-        Messenger.RemoveListener(EventName.Key_UpdateFactionBattleData, Refresh);
+        Messenger.RemoveListener(MessengerKeyDefine.Key_UpdateFactionBattleData, Refresh);
     }
 
     void Refresh()

@@ -31,14 +31,14 @@ public class UIFactionBattleNotice : MonoBehaviour
 
     public void RegEvent()
     {
-        Messenger.AddListener(EventName.Key_UpdateFactionBattleData, Refresh);
-        Messenger<int, int>.AddListener(EventName.Key_UpdateFactionBattleDamage, RefreshDamage);
+        Messenger.AddListener(MessengerKeyDefine.Key_UpdateFactionBattleData, Refresh);
+        Messenger<int, int>.AddListener(MessengerKeyDefine.Key_UpdateFactionBattleDamage, RefreshDamage);
     }
 
     public void UnRegEvent()
     {
-        Messenger.RemoveListener(EventName.Key_UpdateFactionBattleData, Refresh);
-        Messenger<int, int>.RemoveListener(EventName.Key_UpdateFactionBattleDamage, RefreshDamage);
+        Messenger.RemoveListener(MessengerKeyDefine.Key_UpdateFactionBattleData, Refresh);
+        Messenger<int, int>.RemoveListener(MessengerKeyDefine.Key_UpdateFactionBattleDamage, RefreshDamage);
     }
 
     void Refresh()

@@ -507,8 +507,8 @@ public class UIFamilyMilitaryHouse : MonoBehaviour
             mFamilyCurrencyCost.text = string.Format("{0}", cfgData.familyCurrencyCost);
             mFamilyCurrencyOwn.text = string.Format("{0}", FamilyManager.Instance.SelfFamily.SelfMoney);
 
-            mUpgradeCurrencyCost.mDes.text = string.Format("{0}", Utils.NormalizeCountFor8(cfgData.currencyCost));
-            mUpgradeCurrecyOwn.mDes.text = string.Format("{0}", Utils.NormalizeCountFor8(Player.me.GetMyECNum((eCurrencyType)cfgData.currencyType)));
+            mUpgradeCurrencyCost.mDes.text = string.Format("{0}", UIHelper.NormalizeCountFor8(cfgData.currencyCost));
+            mUpgradeCurrecyOwn.mDes.text = string.Format("{0}", UIHelper.NormalizeCountFor8(Player.me.GetMyECNum((eCurrencyType)cfgData.currencyType)));
 
             mUpgradeCurrecyOwn.mIcon.spriteName = mUpgradeCurrencyCost.mIcon.spriteName = UIHelper.GetMoneySpriteName((byte)cfgData.currencyType);
         }

@@ -20,12 +20,12 @@ public class UIFreeVip : MonoBehaviour
     private int selectId = 1;
     void OnEnable()
     {
-        Messenger.AddListener(MsgString.Key_GetFreeVipRewardCallback, GetRewarCallback);
+        Messenger.AddListener(MessengerKeyDefine.Key_GetFreeVipRewardCallback, GetRewarCallback);
     }
 
     void OnDisable()
     {
-        Messenger.RemoveListener(MsgString.Key_GetFreeVipRewardCallback, GetRewarCallback);
+        Messenger.RemoveListener(MessengerKeyDefine.Key_GetFreeVipRewardCallback, GetRewarCallback);
     }
 
     /// <summary>

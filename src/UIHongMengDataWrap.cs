@@ -1,3 +1,4 @@
+#define DLLLua
 #if DLLLua
 using LuaInterface;
 using System;

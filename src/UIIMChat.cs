@@ -1,7 +1,6 @@
 using Engine;
 using Engine.Utility;
 using UnityEngine;
-using pb = global::Google.ProtocolBuffersLite;
 
 public class UIIMChat : MonoBehaviour {
     /// <summary>

@@ -35,14 +35,14 @@ public class UIInvestFund : MonoBehaviour
     private int selectFundId = 0;
     void OnEnable()
     {
-        Messenger.AddListener(MsgString.Key_DoFundCallback, DoFundCallback);
-        Messenger.AddListener(MsgString.Key_GetProfitCallback, GetProfitCallback);
+        Messenger.AddListener(MessengerKeyDefine.Key_DoFundCallback, DoFundCallback);
+        Messenger.AddListener(MessengerKeyDefine.Key_GetProfitCallback, GetProfitCallback);
     }
 
     void OnDisable()
     {
-        Messenger.RemoveListener(MsgString.Key_DoFundCallback, DoFundCallback);
-        Messenger.RemoveListener(MsgString.Key_GetProfitCallback, GetProfitCallback);
+        Messenger.RemoveListener(MessengerKeyDefine.Key_DoFundCallback, DoFundCallback);
+        Messenger.RemoveListener(MessengerKeyDefine.Key_GetProfitCallback, GetProfitCallback);
     }
 
     void DoFundCallback()

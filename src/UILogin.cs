@@ -1,6 +1,5 @@
 using Engine;
 using MXPack;
-using SDK;
 using System;
 using System.Collections;
 using System.Collections.Generic;

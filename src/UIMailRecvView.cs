@@ -1,4 +1,3 @@
-using UIWidgets;
 using UnityEngine;
 using System.Collections.Generic;
 using GameCenter.Mail;

@@ -1,5 +1,4 @@
 using Relations;
-using UIWidgets;
 using UnityEngine;
 using System.Collections.Generic;
 using System;

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Linq;
 
 //需要显示在地图上的信息
+#if DUPLICATE_DEFINITION // a shorter enum of this name; eWorldMapNpcShowType.cs holds the fuller one
 public enum eWorldMapNpcShowType
 {
     npc,
@@ -16,6 +17,7 @@ public enum eWorldMapNpcShowType
     self,
     teammate
 }
+#endif
 
 public class UIMapWrold : MonoBehaviour
 {

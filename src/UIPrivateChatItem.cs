@@ -1,5 +1,4 @@
 using UnityEngine;
-using ExitGames.Client.Photon.StructWrapping;
 using KSN;
 using ProductionValuesFile;
 using PlayerSet;

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using ccU3DEngine;
-using JaldeLio;
 
 /// <summary>
 /// Screen showing another player's pets: a fixed row of left slots, the chosen pet's summary and 3D

@@ -1,4 +1,3 @@
-using GameFramework;
 
 /// <summary>
 /// Implicit from SELECTDIALOG = 0, so order sets the values; COUNT gives the number of entries and

@@ -195,7 +195,7 @@ public class UpdateManager : MonoBehaviour
 
         if (download != null && download.bytes != null)
         {
-            TabFileImp file = new TabFileImp(download.bytes);
+            TabFileEx file = new TabFileEx(download.bytes);
 
             for (int i = 2; i <= file.GetHeight(); i++)
             {
@@ -582,7 +582,7 @@ public class UpdateManager : MonoBehaviour
         string strBuf = sr.ReadToEnd();
 
         byte[] strByte = System.Text.Encoding.Default.GetBytes(strBuf);
-        TabFileImp file = new TabFileImp(strByte);
+        TabFileEx file = new TabFileEx(strByte);
 
         for (int i = 2; i <= file.GetHeight(); i++)
         {

@@ -1,5 +1,4 @@
 using System;
-using GameFramework;
 
 /// <summary>
 /// Status 1 marks the notice as new.

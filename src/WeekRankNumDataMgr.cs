@@ -1,5 +1,4 @@
 using UnityEngine;
-using Engine;
 using System.Collections.Generic;
 
 public class WeekRankNumData

@@ -1,10 +1,4 @@
 using System;
-using QUASALIACommand;
-using QUASALIACommand.Msg;
-using QUASALIACommand.SkillInfo;
-using QUASALIACommand.Utils;
-using QUASALIACommand.Lab;
-using QUASALIACommand.Map;
 
 # region 与NPC对话,针对一个NPC有多个任务的情况
 public class WithProcess : TaskTarget

@@ -172,7 +172,7 @@ public class WorldBossHomeItem  : WorldBossItemBase
                 }
             case "goshop":
                 { 
-                    UIManager.Instance.OpenUI("UIIBShop", new UIIBshopData(eFunctionType.IBShop_Boss));
+                    UIManager.Instance.OpenUI("UIIBShop", new UIIBshopData(eFunctionType.IBShop_Boss, ""));
                     break;
                 }
         }
@@ -500,7 +500,7 @@ public class WorldBossHomeGlbItem : WorldBossHomeItem
                 }
             case "goshop":
                 {
-                    UIManager.Instance.OpenUI("UIIBShop", new UIIBshopData(eFunctionType.IBShop_Boss));
+                    UIManager.Instance.OpenUI("UIIBShop", new UIIBshopData(eFunctionType.IBShop_Boss, ""));
                     break;
                 }
         }

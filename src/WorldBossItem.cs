@@ -44,7 +44,7 @@ public class WorldBossItem : WorldBossItemBase
                 }
             case "goshop":
                 {
-                    UIManager.Instance.OpenUI("UIIBShop", new UIIBshopData(eFunctionType.IBShop_Boss));
+                    UIManager.Instance.OpenUI("UIIBShop", new UIIBshopData(eFunctionType.IBShop_Boss, ""));
                     break;
                 }
         }

@@ -387,7 +387,7 @@ public class WorldBossItemBase : MonoBehaviour
         camera.transform.localPosition = mInfo.m_cameraPos;
         camera.transform.localEulerAngles = mInfo.m_cameraRot;
 
-        GoodsMesh.SetSkeletonPath(skPath, mshPath, eAssetLoadQueue.Efficiency);
+        GoodsMesh.SetSkeletonPath(skPath, mshPath, eAssetLoadQueue.Normal);
         GoodsMesh.SetLayer(Layers.UIMesh);
         // The rotate control turns the anchor, not the root, so the scale set on the anchor is
         // kept.

@@ -233,7 +233,7 @@ public class WorldBossSingleItem : WorldBossItemBase
                 }
             case "goshop":
                 {
-                    UIManager.Instance.OpenUI("UIIBShop", new UIIBshopData(eFunctionType.IBShop_Boss));
+                    UIManager.Instance.OpenUI("UIIBShop", new UIIBshopData(eFunctionType.IBShop_Boss, ""));
                     break;
                 }
         }

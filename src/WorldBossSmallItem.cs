@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using Games.Column;
-using Games.TableSetting;
 using Networking;
 using UnityEngine;
 

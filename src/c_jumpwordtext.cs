@@ -13,7 +13,7 @@ public class c_jumpwordtext
     public int fontszie;
     public string style;
 
-    private c_jumpwordtext(JaldeLio.Table.TabFileEx file, int row) 
+    private c_jumpwordtext(TabFileEx file, int row) 
     {
         string templstr = file.GetString(row, "style");
         // Drops the first character of the style column.
@@ -43,7 +43,7 @@ public class c_jumpwordtext
 
     public static void Load( byte[] data)
     {
-        JaldeLio.Table.TabFileEx file = new JaldeLio.Table.TabFileEx(data);
+        TabFileEx file = new TabFileEx(data);
         // Rows start at 2 and include the last row; a repeated type overwrites the earlier style.
         for (int i = 2; i <= file.GetHeight(); i++)
         {

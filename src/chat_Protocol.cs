@@ -1,4 +1,3 @@
-using GameFramework;
 
 /// <summary>
 /// Starts at 31; the members from chat_someonechat_sell on are implicit and take 40, 41 and 42.

@@ -2,12 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using UnityEngine.UI;
-using com.game.module.test;
-using com.game.Public.Message;
-using com.game.module.Map;
-using com.game.module.Effect;
-using com.game.module.core;
-using com.game.Public;
 
 public class UITargetNpc : MonoBehaviour
 {

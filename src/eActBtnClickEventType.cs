@@ -1,4 +1,3 @@
-using GameFramework;
 
 #region 活动界面BTN点击事件类型
 

@@ -1,4 +1,3 @@
-using GameFramework;
 
 #region 活动日期类型
 

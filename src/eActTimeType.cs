@@ -1,4 +1,3 @@
-using GameFramework;
 
 #region 活动时间类型
 

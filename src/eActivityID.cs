@@ -1,4 +1,3 @@
-using GameFramework;
 
 /// <summary>
 /// eCount is 2; it counts the activities and must stay after the last one.

@@ -1,4 +1,3 @@
-using GameFramework;
 
 /// <summary>
 /// Max is 3, one past Monster.

@@ -1,4 +1,3 @@
-using GameFramework;
 
 /// <summary>
 /// none is 0; the other values say what kind of target auto-pathing heads for.

@@ -1,4 +1,3 @@
-using GameFramework;
 
 /// <summary>
 /// Explicit values starting at 0.

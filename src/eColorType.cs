@@ -1,4 +1,3 @@
-using GameFramework;
 
 public enum eColorType
 {

@@ -1,4 +1,3 @@
-using GameFramework;
 
 /// <summary>
 /// -1 is unknown, so a default 0 reads as the first currency.

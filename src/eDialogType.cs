@@ -1,4 +1,3 @@
-using GameFramework;
 
 /// <summary>
 /// non is 0, so an unset type shows no dialog.

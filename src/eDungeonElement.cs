@@ -1,4 +1,3 @@
-using GameFramework;
 
 #region 副本元素生命周期枚举
 

@@ -1,4 +1,3 @@
-using GameFramework;
 
 #region 副本类型
 

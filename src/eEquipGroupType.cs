@@ -1,4 +1,3 @@
-using GameFramework;
 
 /// <summary>
 /// Count is 3 and follows Attack.

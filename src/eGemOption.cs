@@ -1,4 +1,3 @@
-using GameFramework;
 
 /// <summary>
 /// Unknow is 0; the operations run from 1 to 5.

@@ -1,4 +1,3 @@
-using GameFramework;
 
 /// <summary>
 /// Steps run in order; l_faild can follow any of them.

@@ -1,4 +1,3 @@
-using GameFramework;
 
 /// <summary>
 /// Which login screen is shown.

@@ -1,4 +1,3 @@
-using GameFramework;
 
 /// <summary>
 /// Starts at 1, so 0 matches no map type.

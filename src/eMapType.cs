@@ -1,4 +1,3 @@
-using GameFramework;
 
 /// <summary>
 /// map_none is 255, well apart from the real types starting at 0.

@@ -1,4 +1,3 @@
-using GameFramework;
 
 /// <summary>
 /// How a message closes: on a click or after a countdown.

@@ -1,4 +1,3 @@
-using GameFramework;
 
 /// <summary>
 /// o_max is the count.

@@ -1,4 +1,3 @@
-using GameFramework;
 
 /// <summary>
 /// Explicit from 1 to 12; REWARD_Type_Max takes 13.

@@ -1,4 +1,3 @@
-using GameFramework;
 
 /// <summary>
 /// s_over means fetched and valid, while s_error means the fetch failed.

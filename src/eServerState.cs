@@ -1,4 +1,3 @@
-using GameFramework;
 
 /// <summary>
 /// Close is 0 and cannot be logged into.

@@ -1,4 +1,3 @@
-using GameFramework;
 
 /// <summary>
 /// None is 0.

@@ -1,4 +1,3 @@
-using GameFramework;
 
 /// <summary>
 /// Implicit from 0.

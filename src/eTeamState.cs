@@ -1,4 +1,3 @@
-using GameFramework;
 
 /// <summary>
 /// None is 0, meaning not in a team.

@@ -1,4 +1,3 @@
-using GameFramework;
 
 /// <summary>
 /// num is the count of relation types.

@@ -1,4 +1,3 @@
-using GameFramework;
 
 /// <summary>
 /// CloseAfterLoad marks a close request made while the UI was still loading.

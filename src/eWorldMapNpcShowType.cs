@@ -1,4 +1,3 @@
-using GameFramework;
 
 /// <summary>
 /// noshow is 0.

@@ -1,4 +1,3 @@
-using GameFramework;
 
 /// <summary>
 /// RM_NULL is 0 and means unknown.

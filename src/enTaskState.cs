@@ -1,4 +1,3 @@
-using GameFramework;
 
 /// <summary>
 /// Implicit from ets_none = 0, so order sets the state numbers.

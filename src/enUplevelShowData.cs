@@ -1,4 +1,3 @@
-using GameFramework;
 
 /// <summary>
 /// Explicit values from 0 to 2.

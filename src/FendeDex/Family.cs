@@ -29,7 +29,7 @@ namespace FendeDex
                 for (int i = 0, length = _mAllMemberIdLst.Count; i < length; i++)
                 {
                     FamilyMember curMember = _mAllMember[_mAllMemberIdLst[i]];
-                    if (curMember != null && curMember.Position == FamilyPosition.Viceleader)
+                    if (curMember != null && curMember.Position == FamilyPosition.VICE_CAPTAIN)
                     {
                         viceIdArray[amount++] = curMember.Id;
                     }

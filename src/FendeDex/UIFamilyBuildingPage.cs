@@ -1,7 +1,7 @@
 namespace FendeDex
 {
     using Engine;
-    using Debugger;
+    using static Debugger;
     using UnityEngine;
 
     /// <summary>

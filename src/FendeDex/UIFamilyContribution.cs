@@ -1,8 +1,7 @@
 namespace FendeDex
 {
     using Engine;
-    using Debugger;
-    using Engine.Utility;
+    using static Debugger;
     using UnityEngine;
 
     /// <summary>

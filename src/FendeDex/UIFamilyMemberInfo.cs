@@ -3,7 +3,7 @@ namespace FendeDex
     using System;
     using Engine;
     using UnityEngine;
-    using Debugger;
+    using static Debugger;
 
     /// <summary>
     /// One row of the member list: status, contribution, help request and teleport.

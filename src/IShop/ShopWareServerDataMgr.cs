@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 using IShop;
 using Networking;
-using Protocol;
 
 namespace IShop
 {

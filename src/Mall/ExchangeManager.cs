@@ -1,4 +1,4 @@
-using PlayerPets;
+using static PlayerPets;
 using Networking;
 
 namespace Mall

@@ -1,6 +1,4 @@
 using UnityEngine;
-using Framework.Managers;
-using Framework.Bundle;
 
 namespace ManyMgrs
 {

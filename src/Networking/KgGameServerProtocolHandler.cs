@@ -162,6 +162,7 @@ namespace Networking
             AddHandler(S2CProto.s2c_queryinteractioninfo, OnQueryPlayerInteractInfo);
             AddHandler(S2CProto.s2c_auction, AuctionManager.Instance.OnAuction);
             AddHandler(S2CProto.s2c_adventure, AdventureManager.Instance.ProtocolProcess);
+            AddHandler(S2CProto.s2c_spectator, OnS2CSpector);
 		}
 		
 		public void HandleProtocol(byte[] data, ushort size)

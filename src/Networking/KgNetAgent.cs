@@ -106,7 +106,7 @@ namespace Networking
             }
             if (NetConnectionState == ConnectionState.GameServer)
             {
-                int size = proto.Serialize(_protocolBuffer);
+                int size = proto.Serialize(_protocolBuffer, 0);
                 NetClient.Send(_protocolBuffer, size);
                 return true;
             }
@@ -125,7 +125,7 @@ namespace Networking
             }
             if (NetConnectionState == ConnectionState.Gateway)
             {
-                int size = proto.Serialize(_protocolBuffer);
+                int size = proto.Serialize(_protocolBuffer, 0);
                 NetClient.Send(_protocolBuffer, size);
                 return true;
             }

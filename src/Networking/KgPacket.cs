@@ -150,7 +150,7 @@ namespace Networking
         /// <param name="pe"></param>
         protected override void Encode(PacketEncoder pe)
         {
-            pe.Pack<byte>(ProtocolType);
+            pe.Pack(ProtocolType);
         }
 
         /// <summary>

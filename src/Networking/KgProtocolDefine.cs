@@ -20,10 +20,10 @@ namespace Networking
 
         public void Encode(PacketEncoder pe)
         {
-            pe.Pack<uint>(this.Data1);
-            pe.Pack<ushort>(this.Data2);
-            pe.Pack<ushort>(this.Data3);
-            pe.Pack<byte>(this.Data4, -1);
+            pe.Pack(this.Data1);
+            pe.Pack(this.Data2);
+            pe.Pack(this.Data3);
+            pe.Pack(this.Data4, -1);
         }
         public void Decode(PacketDecoder pd)
         {
@@ -86,33 +86,33 @@ namespace Networking
         protected override void Encode(PacketEncoder pe)
         {
             base.Encode(pe);
-            pe.Pack<Int32>(Channel.Length);
-            pe.Pack<Int32>(Token.Length);
-            pe.Pack<Int32>(AppKey.Length);
-            pe.Pack<Int32>(UserId.Length);
-            pe.Pack<Int32>(Version.Length);
-            pe.Pack<Int32>(SdkVersion.Length);
-            pe.Pack<Int32>(DeviceId.Length);
-            pe.Pack<Int32>(GameChannel.Length);
-            pe.Pack<Int32>(RechargeChannel.Length);
-            pe.Pack<Int32>(Account.Length);
-            pe.Pack<Int32>(ExtraData.Length);
+            pe.Pack(Channel.Length);
+            pe.Pack(Token.Length);
+            pe.Pack(AppKey.Length);
+            pe.Pack(UserId.Length);
+            pe.Pack(Version.Length);
+            pe.Pack(SdkVersion.Length);
+            pe.Pack(DeviceId.Length);
+            pe.Pack(GameChannel.Length);
+            pe.Pack(RechargeChannel.Length);
+            pe.Pack(Account.Length);
+            pe.Pack(ExtraData.Length);
             // The game-server version is written before the gateway version, the reverse of the
             // field declaration order.
-            pe.Pack<Int32>(GameServerProtocolVersion);
-            pe.Pack<Int32>(BishopProtocolVersion);
+            pe.Pack(GameServerProtocolVersion);
+            pe.Pack(BishopProtocolVersion);
 
-            pe.Pack<byte>(Encoding.UTF8.GetBytes(Channel), -1);
-            pe.Pack<byte>(Encoding.UTF8.GetBytes(Token), -1);
-            pe.Pack<byte>(Encoding.UTF8.GetBytes(AppKey), -1);
-            pe.Pack<byte>(Encoding.UTF8.GetBytes(UserId), -1);
-            pe.Pack<byte>(Encoding.UTF8.GetBytes(Version), -1);
-            pe.Pack<byte>(Encoding.UTF8.GetBytes(SdkVersion), -1);
-            pe.Pack<byte>(Encoding.UTF8.GetBytes(DeviceId), -1);
-            pe.Pack<byte>(Encoding.UTF8.GetBytes(GameChannel), -1);
-            pe.Pack<byte>(Encoding.UTF8.GetBytes(RechargeChannel), -1);
-            pe.Pack<byte>(Encoding.UTF8.GetBytes(Account), -1);
-            pe.Pack<byte>(Encoding.UTF8.GetBytes(ExtraData), -1);
+            pe.Pack(Encoding.UTF8.GetBytes(Channel), -1);
+            pe.Pack(Encoding.UTF8.GetBytes(Token), -1);
+            pe.Pack(Encoding.UTF8.GetBytes(AppKey), -1);
+            pe.Pack(Encoding.UTF8.GetBytes(UserId), -1);
+            pe.Pack(Encoding.UTF8.GetBytes(Version), -1);
+            pe.Pack(Encoding.UTF8.GetBytes(SdkVersion), -1);
+            pe.Pack(Encoding.UTF8.GetBytes(DeviceId), -1);
+            pe.Pack(Encoding.UTF8.GetBytes(GameChannel), -1);
+            pe.Pack(Encoding.UTF8.GetBytes(RechargeChannel), -1);
+            pe.Pack(Encoding.UTF8.GetBytes(Account), -1);
+            pe.Pack(Encoding.UTF8.GetBytes(ExtraData), -1);
 
         }
     }
@@ -146,19 +146,19 @@ namespace Networking
         protected override void Encode(PacketEncoder pe)
         {
             base.Encode(pe);
-            pe.Pack<byte>(this.byRoleNo);
-            pe.Pack<byte>(this.bySeries);
-            pe.Pack<ushort>(this.wNativePlaceId);
-            pe.Pack<ushort>(this.wFaceResId);
-            pe.Pack<byte>(this.byBaseHairId);
-            pe.Pack<uint>(this.dwBaseHairColor);
-            pe.Pack<byte>(this.byBaseFeatureId);
-            pe.Pack<byte>(this.byEyeColor);
+            pe.Pack(this.byRoleNo);
+            pe.Pack(this.bySeries);
+            pe.Pack(this.wNativePlaceId);
+            pe.Pack(this.wFaceResId);
+            pe.Pack(this.byBaseHairId);
+            pe.Pack(this.dwBaseHairColor);
+            pe.Pack(this.byBaseFeatureId);
+            pe.Pack(this.byEyeColor);
             // The fixed widths 21, 32 and 7 must match the MarshalAs sizes above.
             pe.PackFixedSizeString(equips,21);
             pe.PackFixedSizeString(szRoleName, 32);
             pe.PackFixedSizeString(szVerifyCode, 7);
-            pe.Pack<byte>(this.byProfession);
+            pe.Pack(this.byProfession);
             // sbCmap is widened to a 2-byte short on the wire, not one byte.
             pe.Pack((short)sbCmap);
 
@@ -172,7 +172,7 @@ namespace Networking
         protected override void Encode(PacketEncoder pe)
         {
             base.Encode(pe);
-            pe.Pack<Int32>(AuraSkill);
+            pe.Pack(AuraSkill);
         }
     }
 }

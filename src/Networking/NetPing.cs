@@ -18,7 +18,7 @@ namespace Networking
 
         public float Ping { get; private set; }
 
-        private KgNetAgent.ConnectionState CurConnectState = KgNetAgent.ConnectionState.None;
+        private KgNetAgent.ConnectionState CurConnectState = KgNetAgent.ConnectionState.Idle;
         private float _lastClientPingTime;
         private bool _pingEnabled;
         private float _lastPauseTime;
@@ -68,8 +68,8 @@ namespace Networking
             protected override void Encode(PacketEncoder pe)
             {
                 base.Encode(pe);
-                pe.Pack<UInt32>(this.ReplyServerTime);
-                pe.Pack<UInt32>(this.ClientTime);
+                pe.Pack(this.ReplyServerTime);
+                pe.Pack(this.ClientTime);
             }
 
             protected override void Decode(PacketDecoder pd)

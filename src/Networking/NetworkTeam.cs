@@ -18,7 +18,7 @@ namespace Networking
 
         public C2S_APPLY_TEAM_SEARCH_INFO_PAGE()
         {
-            btMsgID = (byte)ProtoHeadDef.c2s_team_apply_search_info_page;
+            btMsgID = (byte)TeamMsgId.enumTEAM_COMMAND_APPLY_SEARCH_INFO;
             // Adds the payload size to the header length: two bytes, two ints and two more bytes,
             // 12 in all, matching the six Pack calls in Encode.
             wLength += sizeof(byte) * 2 + sizeof(int) * 2 + sizeof(byte) * 2;
@@ -49,7 +49,7 @@ namespace Networking
 
         public C2S_TEAM_SELF_SEARCH_INFO()
         {
-            btMsgID = (byte)ProtoHeadDef.c2s_team_self_search_info;
+            btMsgID = (byte)TeamMsgId.enumTEAM_COMMAND_APPLY_SELF_SEARCH_INFO;
             // One byte for the search type; if a field is added to Encode, wLength must grow by
             // the same size.
             wLength += sizeof(byte);
@@ -70,7 +70,7 @@ namespace Networking
 
         public C2S_SOMEPLAYER_FEATURE()
         {
-            btMsgID = (byte)ProtoHeadDef.c2s_someplayer_feature;
+            btMsgID = (byte)TeamMsgId.enumTEAM_COMMAND_SOMEPLAYER_FEATURE;
             // The name takes a fixed 32-byte slot, so wLength grows by 32 whatever the name's
             // length.
             wLength += 32;
@@ -89,7 +89,7 @@ namespace Networking
 
         public C2S_APPLY_TEAM_KICK_SOMEONE()
         {
-            btMsgID = (byte)ProtoHeadDef.c2s_team_apply_kick_someone;
+            btMsgID = (byte)TeamMsgId.enumTEAM_COMMAND_APPLY_KICK_SOMEONE;
             wLength += sizeof(int);
         }
 
@@ -109,7 +109,7 @@ namespace Networking
 
         public C2S_ANSWER_TEAM_KICK_SOMEONE()
         {
-            btMsgID = (byte)ProtoHeadDef.c2s_team_answer_kick_someone;
+            btMsgID = (byte)TeamMsgId.enumTEAM_COMMAND_ANSWER_KICK_SOMEONE;
             wLength += sizeof(int);
         }
 

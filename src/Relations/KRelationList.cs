@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Proto;
-using ProtoTable;
 using UnityEngine;
 
 namespace Relations

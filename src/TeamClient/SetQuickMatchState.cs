@@ -3,7 +3,6 @@
 
 using pb = global::Google.ProtocolBuffers;
 using pbc = global::Google.ProtocolBuffers.Collections;
-using pbd = global::Google.ProtocolBuffers.Descriptors;
 using scg = global::System.Collections.Generic;
 namespace TeamClient {
   [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]

@@ -1,0 +1,20 @@
+/// <summary>
+/// Chat channel of a message on the client. ChatManager maps it to and from the server's
+/// ChatChannel; the chat cost table and UIManager's chat calls give it as a number.
+/// </summary>
+public enum ChannelType
+{
+    Current = 0,
+    Systerm,
+    Screen,
+    World,
+    Team,
+    Family,
+    Private,
+    ChatRoom,
+    Say,
+    /// <summary>
+    /// The server's recruit channel arrives as ChatManager.channelsResourceNum.
+    /// </summary>
+    Recruit = ChatManager.channelsResourceNum,
+}

@@ -1,0 +1,11 @@
+namespace FendeDex
+{
+    /// <summary>
+    /// Who a family mail goes to.
+    /// </summary>
+    public enum FamilyMailType
+    {
+        All,
+        Manager,
+    }
+}

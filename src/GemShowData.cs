@@ -1,0 +1,8 @@
+/// <summary>
+/// One gem row of the gemShowData table.
+/// </summary>
+public class GemShowData
+{
+    public ItemIndex Index;
+    public string Name;
+}

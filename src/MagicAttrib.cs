@@ -1,0 +1,15 @@
+/// <summary>
+/// One magic attribute: its code and three values (their meaning depends on the code). The server
+/// sends it as four ints; a default MagicAttrib has no value array until one is given.
+/// </summary>
+public struct MagicAttrib
+{
+    public MAGIC_ATTRIB attribType;
+    public int[] value;
+
+    public MagicAttrib(MAGIC_ATTRIB type, int value1, int value2, int value3)
+    {
+        attribType = type;
+        value = new int[] { value1, value2, value3 };
+    }
+}

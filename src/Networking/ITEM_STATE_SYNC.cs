@@ -1,0 +1,20 @@
+namespace Networking
+{
+    /// <summary>
+    /// A change of one state of an item (s2c_syncitem_state): the item, the state (ITEM_STATE) and its value.
+    /// </summary>
+    public class ITEM_STATE_SYNC : KgProtocol
+    {
+        public uint dwID;
+        public byte byChild;
+        public int dwData;
+
+        protected override void Decode(PacketDecoder pd)
+        {
+            base.Decode(pd);
+            dwID = pd.UnpackUInt();
+            byChild = pd.UnpackByte();
+            dwData = pd.UnpackInt();
+        }
+    }
+}

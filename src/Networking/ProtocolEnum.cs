@@ -1,0 +1,35 @@
+namespace Networking
+{
+    /// <summary>
+    /// Message codes the client sends that have a name (others are still written as numbers at
+    /// their senders). Values are wire numbers the server agrees on; they stay clear of the
+    /// numbered ones.
+    /// </summary>
+    public enum ProtocolEnum
+    {
+        // The local player's move (NPC_RUN_COMMAND).
+        s2cCheckTime = 1,
+        // The local player's move while casting a skill (NPC_RUN_COMMAND).
+        SkillRun = 2,
+        NpcRequest = 3,
+        NpcSkillCommand = 4,
+        PlayerTaskValueSync = 5,
+        NpcRevive = 6,
+        NpcFlyAnim = 7,
+        PlayerDoRecipe = 8,
+        PlayerPotentialAssign = 9,
+        ItemRide = 10,
+        ItemRepair = 11,
+        PlayerProfile = 12,
+        NpcJump = 13,
+        s2cPlayerRequestQuit = 14,
+        s2cRequestRoleData = 15,
+        RPCCmd = 16,
+        // Player extend requests (PLAYER_PROTOCOL_BASE, wProtocol a KE_PLAYER_PROTOCOL).
+        PlayerExtend = 17,
+        PkApplyFlag = 18,
+        ChannelChat = 19,
+        PlayerDoCmd = 20,
+        UiScriptSubmitGift = 21,
+    }
+}

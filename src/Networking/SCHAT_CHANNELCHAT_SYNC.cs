@@ -1,0 +1,37 @@
+using System.Text;
+
+namespace Networking
+{
+    /// <summary>
+    /// A chat line of a channel (ChatManager.ChatChannel) from the server, inside the extend chat
+    /// message: the sender, its level, title, faction and VIP level, then the text, or binary
+    /// chat data (links, a family position byte first) when the text is empty. Text and data
+    /// each come with a 2-byte length.
+    /// </summary>
+    public class SCHAT_CHANNELCHAT_SYNC : KgProtocol
+    {
+        public byte channelType;
+        public string someone;
+        public int nLevel;
+        public byte byTitle;
+        public byte byFaction;
+        public int nVipLevel;
+        public uint packageID;
+        public string msg;
+        public byte[] data;
+
+        protected override void Decode(PacketDecoder pd)
+        {
+            base.Decode(pd);
+            channelType = pd.UnpackByte();
+            someone = pd.UnpackString(32, true);
+            nLevel = pd.UnpackInt();
+            byTitle = pd.UnpackByte();
+            byFaction = pd.UnpackByte();
+            nVipLevel = pd.UnpackInt();
+            packageID = pd.UnpackUInt();
+            msg = Encoding.UTF8.GetString(pd.UnpackByteArray(pd.UnpackUShort()));
+            data = pd.UnpackByteArray(pd.UnpackUShort());
+        }
+    }
+}

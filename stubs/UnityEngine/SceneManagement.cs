@@ -1,0 +1,73 @@
+// Stands in for the Unity engine (no Unity here): UnityEngine.SceneManagement — a scene is a set of root objects.
+using System;
+using System.Collections.Generic;
+using UnityEngine.Events;
+
+namespace UnityEngine.SceneManagement
+{
+    public enum LoadSceneMode { Single, Additive }
+
+    public struct Scene
+    {
+        internal string sceneName;
+        internal int index;
+        public string name { get { return sceneName; } }
+        public int buildIndex { get { return index; } }
+        public bool isLoaded { get { return true; } }
+        public bool IsValid() { return sceneName != null; }
+        public GameObject[] GetRootGameObjects()
+        {
+            var l = new List<GameObject>();
+            foreach (GameObject go in EngineLoop.AllObjects()) if (go.transform.parent == null) l.Add(go);
+            return l.ToArray();
+        }
+    }
+
+    public static class SceneManager
+    {
+        static Scene active = new Scene { sceneName = "", index = 0 };
+        static readonly List<(Scene scene, LoadSceneMode mode, AsyncOperation op)> pending = new List<(Scene, LoadSceneMode, AsyncOperation)>();
+
+        public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
+        public static event UnityAction<Scene> sceneUnloaded;
+        public static event UnityAction<Scene, Scene> activeSceneChanged;
+        public static int sceneCount { get { return 1; } }
+
+        public static Scene GetActiveScene() { return active; }
+
+        public static void LoadScene(string sceneName) { LoadScene(sceneName, LoadSceneMode.Single); }
+        public static void LoadScene(string sceneName, LoadSceneMode mode) { Queue(new Scene { sceneName = sceneName, index = -1 }, mode); }
+        public static void LoadScene(int sceneBuildIndex) { Queue(new Scene { sceneName = "Scene" + sceneBuildIndex, index = sceneBuildIndex }, LoadSceneMode.Single); }
+        public static AsyncOperation LoadSceneAsync(string sceneName) { return LoadSceneAsync(sceneName, LoadSceneMode.Single); }
+        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode) { return Queue(new Scene { sceneName = sceneName, index = -1 }, mode); }
+        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) { return Queue(new Scene { sceneName = "Scene" + sceneBuildIndex, index = sceneBuildIndex }, LoadSceneMode.Single); }
+
+        static AsyncOperation Queue(Scene scene, LoadSceneMode mode)
+        {
+            var op = new AsyncOperation();
+            pending.Add((scene, mode, op));
+            return op;
+        }
+
+        internal static void RunPendingLoads()
+        {
+            foreach (var p in pending.ToArray())
+            {
+                if (!p.op.allowSceneActivation) { p.op.prog = 0.9f; continue; }
+                pending.Remove(p);
+                Scene old = active;
+                if (p.mode == LoadSceneMode.Single)
+                {
+                    foreach (GameObject go in EngineLoop.AllObjects())
+                        if (go && go.transform.parent == null && !go.keepOnLoad) go.DestroyNow();
+                    sceneUnloaded?.Invoke(old);
+                    active = p.scene;
+                    Time.levelLoadTime = Time.time;
+                    activeSceneChanged?.Invoke(old, active);
+                }
+                sceneLoaded?.Invoke(p.scene, p.mode);
+                p.op.Finish();
+            }
+        }
+    }
+}

@@ -1,0 +1,156 @@
+// Stands in for the Unity player (no Unity here): it builds the boot scene's objects with the
+// components the scene holds, runs the engine stand-in's frame loop at 30 frames a second, and
+// takes typed lines on standard input for what a player does on screen:
+//   click <path or name>   sends OnClick to the object, as NGUI's camera does on a tap
+//   type <path> <text>     sets the text of the UIInput there
+//   show <window>          prints the labels, sprites and values of what is shown in a window
+//   wait <frames>          lets frames pass before the next line
+//   quit                   ends (so does the end of the input)
+// It prints each change of game state and each window that opens. The server list and the game
+// server are reached at the host given by --host (default 127.0.0.1:8080), a setting of the scene.
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Text;
+using System.Threading;
+using UnityEngine;
+
+static class Program
+{
+    const float FrameTime = 1f / 30f;
+
+    static int Main(string[] args)
+    {
+        string host = "127.0.0.1:8080";
+        for (int i = 0; i + 1 < args.Length; i++)
+            if (args[i] == "--host") host = args[i + 1];
+        BuildBootScene(host);
+
+        var lines = new BlockingCollection<string>();
+        new Thread(() => { string l; while ((l = Console.ReadLine()) != null) lines.Add(l); lines.CompleteAdding(); }) { IsBackground = true }.Start();
+
+        string state = "";
+        var windows = new HashSet<string>();
+        int waitFrames = 0;
+        var clock = Stopwatch.StartNew();
+        for (long frame = 1; ; frame++)
+        {
+            EngineLoop.Tick(FrameTime);
+            if (StateManager.Instance != null && StateManager.Instance.CurrentStateName != state)
+                Console.WriteLine("[state] " + (state = StateManager.Instance.CurrentStateName));
+            var open = new HashSet<string>(UIManager.Instance.getOpenedUiNameList());
+            foreach (string w in open) if (windows.Add(w)) Console.WriteLine("[window] " + w + " opened");
+            windows.IntersectWith(open);
+
+            if (waitFrames > 0) waitFrames--;
+            else if (lines.TryTake(out string line))
+            {
+                if (!Run(line.Trim(), ref waitFrames)) return 0;
+            }
+            else if (lines.IsCompleted) return 0;
+
+            long due = (long)(frame * FrameTime * 1000);
+            if (clock.ElapsedMilliseconds < due) Thread.Sleep((int)(due - clock.ElapsedMilliseconds));
+        }
+    }
+
+    // The boot scene: _SceneRoot with the game's lasting data and sign-in module, its start and
+    // managers, and its UI root with the camera; the scene's fields are set before it wakes.
+    static void BuildBootScene(string host)
+    {
+        UpdateManager.ServerURL = "http://" + host + "/";
+        var root = new GameObject("_SceneRoot");
+        root.SetActive(false);
+        root.AddComponent<GameData>().ntModule = root.AddComponent<NtModule>();
+        var ui = new GameObject("UI");
+        ui.transform.SetParent(root.transform, false);
+        ui.transform.localScale = Vector3.one * 0.0025f;
+        var uiCamera = new GameObject("Camera");
+        uiCamera.transform.SetParent(ui.transform, false);
+        uiCamera.AddComponent<Camera>();
+        uiCamera.AddComponent<UICamera>();
+        var font = new GameObject("Font");
+        font.transform.SetParent(root.transform, false);
+
+        foreach (string name in new[] { "UpdateManager", "ManyMgrs.SimpleGeneralResMgr", "ManyMgrs.TextureManager", "SoundEffectMgr",
+                                        "LuaScriptBehaviour", "Networking.KgNetAgent" })
+        {
+            Type t = Type.GetType(name + ", Game");
+            if (t == null) Console.WriteLine("[scene] missing component " + name);
+            else root.AddComponent(t);
+        }
+        var init = root.AddComponent<GameInit>();
+        init.mUIRoot = ui.transform;
+        init.mUICamera = uiCamera.GetComponent<Camera>();
+        init.mTopCamera = init.mUICamera;
+        init.mFont = font.AddComponent<UIFont>();
+        init.accountType = "AT_NT";
+        init.mSelectPayType = "PT_NT";
+        var client = root.AddComponent<GameClient>();
+        client.serverListHost = host;
+        root.AddComponent<Client>();
+        root.AddComponent<StateManager>();
+        root.AddComponent<SceneRoot>();
+        root.SetActive(true);
+    }
+
+    static bool Run(string line, ref int waitFrames)
+    {
+        if (line.Length == 0) return true;
+        Console.WriteLine("> " + line);
+        string[] parts = line.Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+        switch (parts[0])
+        {
+            case "quit": return false;
+            case "wait": waitFrames = parts.Length > 1 ? int.Parse(parts[1]) : 1; break;
+            case "click":
+                GameObject target = Find(parts.Length > 1 ? line.Substring(6).Trim() : "");
+                if (target != null) target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+                break;
+            case "type":
+                GameObject field = parts.Length > 2 ? Find(parts[1]) : null;
+                UIInput input = field != null ? field.GetComponent<UIInput>() : null;
+                if (input != null) input.value = parts[2];
+                else if (field != null) Console.WriteLine("no UIInput on " + parts[1]);
+                break;
+            case "show":
+                GameObject window = parts.Length > 1 ? Find(parts[1]) : null;
+                if (window != null) Show(window.transform, "");
+                break;
+            default: Console.WriteLine("commands: click <path>, type <path> <text>, show <window>, wait <frames>, quit"); break;
+        }
+        return true;
+    }
+
+    // A path from a root ("_SceneRoot/UI/UILogin/btnLogin"), or the name of any object shown.
+    static GameObject Find(string path)
+    {
+        GameObject go = GameObject.Find(path);
+        if (go == null)
+            foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
+                if (t.gameObject.activeInHierarchy && (t.name == path || Path(t).EndsWith("/" + path))) { go = t.gameObject; break; }
+        if (go == null) Console.WriteLine("not found: " + path);
+        return go;
+    }
+
+    static string Path(Transform t) { return t.parent == null ? t.name : Path(t.parent) + "/" + t.name; }
+
+    static void Show(Transform t, string indent)
+    {
+        if (!t.gameObject.activeSelf) return;
+        var what = new StringBuilder(indent + t.name);
+        foreach (Component c in t.GetComponents<Component>())
+        {
+            if (c is UILabel label) what.Append("  label \"" + label.text + "\"");
+            else if (c is UISprite sprite) what.Append("  sprite " + sprite.spriteName);
+            else if (c is UITexture tex) what.Append("  texture " + (tex.mainTexture != null ? tex.mainTexture.name : "-"));
+            else if (c is UIInput input) what.Append("  input \"" + input.value + "\"");
+            else if (c is UIToggle toggle) what.Append("  toggle " + toggle.value);
+            else if (c is UIProgressBar bar) what.Append("  value " + bar.value.ToString("0.00"));
+            else if (c is UIButton) what.Append("  [button]");
+        }
+        Console.WriteLine(what);
+        for (int i = 0; i < t.childCount; i++) Show(t.GetChild(i), indent + "  ");
+    }
+}
