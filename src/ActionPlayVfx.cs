@@ -66,7 +66,7 @@ public class ActionNodePlayVfx : ActionNodeGeneric<ActionNodePlayVfx, ActionPlay
     protected override void PreloadResourceImpl()
     {
         // This node is passed as the callback argument so the static callback can find it.
-        ResourceManager<GameObject, PrefabManager>.GetInstance().Load(assetbundleName, vfxName, ResCallback, this);
+        ResourceManager<GameObject, ManyMgrs.PrefabManager>.GetInstance().Load(assetbundleName, vfxName, ResCallback, this);
         base.PreloadResourceImpl();
     }
 
@@ -81,7 +81,7 @@ public class ActionNodePlayVfx : ActionNodeGeneric<ActionNodePlayVfx, ActionPlay
     {
         if (vfx != null)
         {
-            ResourceManager<GameObject, PrefabManager>.GetInstance().Release(assetbundleName, vfxName, vfx);
+            ResourceManager<GameObject, ManyMgrs.PrefabManager>.GetInstance().Release(assetbundleName, vfxName, vfx);
         }
         base.ReleaseResourceImpl();
     }
@@ -117,7 +117,7 @@ public class ActionNodePlayVfx : ActionNodeGeneric<ActionNodePlayVfx, ActionPlay
         ActionNodePlayVfx node = (arg as ActionNodePlayVfx);
         if (node == null)
         {
-            ResourceManager<GameObject, PrefabManager>.GetInstance().Release(abName, resName, vfx);
+            ResourceManager<GameObject, ManyMgrs.PrefabManager>.GetInstance().Release(abName, resName, vfx);
             return;
         }
             
@@ -125,7 +125,7 @@ public class ActionNodePlayVfx : ActionNodeGeneric<ActionNodePlayVfx, ActionPlay
         node.loadFail = true;
         if (vfx == null)
         {
-            ResourceManager<GameObject, PrefabManager>.GetInstance().Release(abName, resName, vfx);
+            ResourceManager<GameObject, ManyMgrs.PrefabManager>.GetInstance().Release(abName, resName, vfx);
             return;
         }
 

@@ -41,7 +41,7 @@ public class AssetBundleManager : MonoBehaviour
 
     static AssetBundleManager _instance;
     Dictionary<ulong, AssetBundleRef> _mBundles = new Dictionary<ulong, AssetBundleRef>();
-    List<PendingRequest>[] _mQueues;
+    List<PendingRequest>[] _mQueues = NewQueues();
 
     public static AssetBundleManager GetInstance()
     {
@@ -54,14 +54,19 @@ public class AssetBundleManager : MonoBehaviour
         return _instance;
     }
 
+    static List<PendingRequest>[] NewQueues()
+    {
+        List<PendingRequest>[] queues = new List<PendingRequest>[System.Enum.GetValues(typeof(eAssetLoadQueue)).Length];
+        for (int i = 0; i < queues.Length; ++i)
+        {
+            queues[i] = new List<PendingRequest>();
+        }
+        return queues;
+    }
+
     void Awake()
     {
         _instance = this;
-        _mQueues = new List<PendingRequest>[System.Enum.GetValues(typeof(eAssetLoadQueue)).Length];
-        for (int i = 0; i < _mQueues.Length; ++i)
-        {
-            _mQueues[i] = new List<PendingRequest>();
-        }
         LoadManifest();
     }
 

@@ -682,7 +682,7 @@ public class ChatManager
 
         UIManager.Instance.ShowSpeakerMsg(
             string.Format("[0000ff][{0}][-]{1}", info.mTarget, info.mParam)
-            , 1, uiSpeakerMsgUI.SpeakerType.redpacket);
+            , 1, (int)uiSpeakerMsgUI.SpeakerType.redpacket);
     }
 
     public void AddChat(int channel,string msg)
@@ -735,7 +735,7 @@ public class ChatManager
 
         UIManager.Instance.ShowSpeakerMsg(
             string.Format("[0000ff][{0}][-]{1}", info.mTarget, info.mChatContent)
-            , 1, uiSpeakerMsgUI.SpeakerType.normal);
+            , 1, (int)uiSpeakerMsgUI.SpeakerType.normal);
 
         AddChat(info);
     }

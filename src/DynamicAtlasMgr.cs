@@ -451,7 +451,7 @@ public class DynamicAtlasMgr
         {
             // Reads the loaded bundle through reflection because the manager's lookup method is
             // not public.
-            object v = AssetBundleManager.GetInstance().GetType().InvokeMember("GetLoadedAssetBundle", System.Reflection.BindingFlags.InvokeMethod | System.Reflection.BindingFlags.NonPublic, null, AssetBundleManager.GetInstance(), new object[] { rRequest.mAssetBundleName });
+            object v = AssetBundleManager.GetInstance().GetType().InvokeMember("GetLoadedAssetBundle", System.Reflection.BindingFlags.InvokeMethod | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance, null, AssetBundleManager.GetInstance(), new object[] { rRequest.mAssetBundleName });
             if (v != null)
             {
                 this.mIconAsset = v as UnityEngine.AssetBundle;

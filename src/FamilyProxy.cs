@@ -347,7 +347,7 @@ public class FamilyProxy
         FamilyMember _mb =  FamilyManager.Instance.SelfFamily.GetMember(rMemberID);
         if (_mb != null)
         {
-            UIManager.Instance.SendChat(ChannelType.CHANNELTYPE_FAMILY, string.Empty, string.Format(StringsMgr.GetString("FamilyPositionChange"),_mb.Name,FamilyHelper.GetFamilyPostionDesc ( (FamilyPosition)rPosition)),null );
+            UIManager.Instance.SendChat(ChannelType.Family, string.Empty, string.Format(StringsMgr.GetString("FamilyPositionChange"),_mb.Name,FamilyHelper.GetFamilyPostionDesc ( (FamilyPosition)rPosition)),null );
         }
     }
 

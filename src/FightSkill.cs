@@ -21,6 +21,11 @@ public class FightSkill
     public string GetSkillIcon() { return mTemplate.szIcon; }
     public string GetClassName() { return mTemplate.szClassName; }
     public string GetStaticDes() { return mTemplate.szStaticDesc; }
+
+    /// <summary>
+    /// What the skill does at its level: range, cooldown and effects with this level's values.
+    /// </summary>
+    public string GetFightSkillDesc() { return UIHelper.GetSklDescWithChild(mTemplate.nSkillId, mTemplate.nLevel); }
     public int GetSkillMaxLevel() { return mTemplate.nMaxLevel; }
     public int GetSkillReqLevel() { return mTemplate.nReqLevel; }
     public KE_FIGHTSKILL_KIND GetSkillKind() { return mTemplate.eSkillKind; }
@@ -35,6 +40,7 @@ public class FightSkill
     public int GetFlySkillId() { return mTemplate.nFlySkillId; }
     public int GetFlySkillCastInterval() { return mTemplate.nFlySkillCastInterval; }
     public int GetVanishedSkillId() { return mTemplate.nVanishedSkillId; }
+    public int GetMissileTemplateId() { return mTemplate.nMissileTemplateId; }
     public int GetPreCastEffectId() { return mTemplate.nPreCastEffectId; }
     public int GetStateSpecialId() { return mTemplate.nStateSpecialId; }
     public KE_STATE_REPLACETYPE GetStateGroupReplaceType() { return mTemplate.eStateReplaceType; }
@@ -45,6 +51,10 @@ public class FightSkill
     public bool IsRunToTarget() { return mTemplate.bRunToTarget; }
     public bool IsTargetOnly() { return mTemplate.bTargetOnly; }
     public bool IsForbitCancle() { return mTemplate.bForbitCancle; }
+    public bool IsAura() { return mTemplate.bAura; }
+    public NPC_ATTRIB GetCostType() { return mTemplate.eCostType; }
+    public int GetCost() { return mTemplate.nCost; }
+    public int GetHorseLimit() { return mTemplate.nHorseLimit; }
 
     /// <summary>
     /// Frames until the skill can be cast again; with withCastTime the frames of the cast itself

@@ -5,9 +5,10 @@ using System.Collections.Generic;
 ///   skill: one row per skill and level. SkillId Level Name Icon ClassName Desc MaxLevel ReqLevel
 ///     Kind Type Form ClientType AttackRadius DelayPerCast CastTime (frames) CommonCooldown
 ///     (seconds) Value1 ChildSkillId EventSkillLevel FlySkillId FlySkillCastInterval
-///     MissileGenerateTime ("a|b", frames per missile) VanishedSkillId PreCastEffectId
+///     MissileGenerateTime ("a|b", frames per missile) MissileTemplate VanishedSkillId PreCastEffectId
 ///     StateSpecialId StateReplaceType ConflictingStates ("a|b") MustRelation AllowRelation
-///     ForbidRelation IsDamage IsNormal RunToTarget TargetOnly ForbitCancle (1/0) Action
+///     ForbidRelation IsDamage IsNormal RunToTarget TargetOnly ForbitCancle IsAura (1/0) CostType
+///     (NPC_ATTRIB) Cost HorseLimit (0 any, 1 get off first, 2 not checked) Action
 ///     FightPower GuiderType GuiderParam0 GuiderParam1 GuiderGridCount DragSpeedRate RadiusDesc
 ///     CoolDownDesc PropertyDesc, and up to three MagicNName / MagicNValue1..3. In the
 ///     descriptions {0} stands for the level's attack radius, cast delay (seconds) and Value1,
@@ -98,6 +99,7 @@ public class FightSkillManager
             t.nFlySkillId = file.GetInteger(i, "FlySkillId");
             t.nFlySkillCastInterval = file.GetInteger(i, "FlySkillCastInterval");
             t.aMissileGenerateTime = ReadList(file.GetString(i, "MissileGenerateTime"));
+            t.nMissileTemplateId = file.GetInteger(i, "MissileTemplate");
             t.nVanishedSkillId = file.GetInteger(i, "VanishedSkillId");
             t.nPreCastEffectId = file.GetInteger(i, "PreCastEffectId");
             t.nStateSpecialId = file.GetInteger(i, "StateSpecialId");
@@ -111,6 +113,10 @@ public class FightSkillManager
             t.bRunToTarget = file.GetInteger(i, "RunToTarget") > 0;
             t.bTargetOnly = file.GetInteger(i, "TargetOnly") > 0;
             t.bForbitCancle = file.GetInteger(i, "ForbitCancle") > 0;
+            t.bAura = file.GetInteger(i, "IsAura") > 0;
+            t.eCostType = (NPC_ATTRIB)file.GetInteger(i, "CostType");
+            t.nCost = file.GetInteger(i, "Cost");
+            t.nHorseLimit = file.GetInteger(i, "HorseLimit");
             t.actionName = file.GetString(i, "Action");
             t.skillFightPower = file.GetInteger(i, "FightPower");
             t.sklGuiderType = (byte)file.GetInteger(i, "GuiderType");

@@ -29,6 +29,8 @@ public class FightSkillTemplate
     public int nFlySkillId;
     public int nFlySkillCastInterval;
     public int[] aMissileGenerateTime;
+    // The missile (MissileSetting template) the skill fires.
+    public int nMissileTemplateId;
     public int nVanishedSkillId;
     public int nPreCastEffectId;
     public int nStateSpecialId;
@@ -40,6 +42,12 @@ public class FightSkillTemplate
     public bool bRunToTarget;
     public bool bTargetOnly;
     public bool bForbitCancle;
+    public bool bAura;
+    // What casting costs (life, mana...) and how much.
+    public NPC_ATTRIB eCostType;
+    public int nCost;
+    // 0 cast mounted or on foot, 1 get off the mount first, 2 not checked.
+    public int nHorseLimit;
     public List<MagicAttrib> lstMagic = new List<MagicAttrib>();
     public string actionName;
     public int skillFightPower;

@@ -11,7 +11,7 @@ public class GameLogin
     public string MyAccount;
     public string MyPassword;
     public UILogin mLoginUI;
-    public eLoginUI mLoginUIPart = eLoginUI.Login;
+    public eLoginUI mLoginUIPart = eLoginUI.SDKLoginUI;
     public eLoginState mLoginState = eLoginState.l_none;
 
     // Set when the sign-in was asked for by "enter game", so the game is entered once it answers.

@@ -101,7 +101,7 @@ public class GodRideManager : Singleton<GodRideManager>
         foreach (var v in lst)
         {
             int have = ItemManager.instance.GetItemNumInBag(v.Value.mCostItem);
-            int lvl = Player.me.GetTaskValue((int)ExRank_TaskInfo.TaskGropuId.EXRANK_GHOSTSOUL_BEAST_GROUP_ID, v.Value.nId);
+            int lvl = Player.me.GetTaskValue(GhostSoulManager.GhostSoulTaskGroup, v.Value.nId);
             if (have >= 1 && lvl < v.Value.maxLevel)
                 return true;
         }

@@ -3,7 +3,8 @@ using UnityEngine;
 /// <summary>
 /// Keeps the walk grid (GridMap) of the scene being played. When a level starts loading, the
 /// scene's grid map is loaded from bundle "gridmap/&lt;scene&gt;" (asset named after the scene);
-/// until it is there, and on scenes without one, GetCurrGridMap gives null.
+/// until it is there, and on scenes without one, GetCurrGridMap gives null. "Key_GridMapLoaded"
+/// tells when it has come.
 /// </summary>
 public class GridMapMgr : ResourceManager<TextAsset, GridMapMgr>
 {
@@ -41,5 +42,7 @@ public class GridMapMgr : ResourceManager<TextAsset, GridMapMgr>
             return;
         mCurrGridMap = GridMapAsset.GetGridMap(asset);
         mCurrGridMap.sceneName = mCurrSceneName;
+        // LevelManager places the map's transfer points on the grid then
+        Messenger.Broadcast("Key_GridMapLoaded");
     }
 }

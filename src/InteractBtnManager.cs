@@ -379,7 +379,7 @@ public class InteractBtnManager
                 {
                     if (UIManager.Instance.mUIMain)
                     {
-                        UIManager.Instance.mUIMain.mChat.QuickSendCoordinate(ChannelType.Channel_Team);
+                        UIManager.Instance.mUIMain.mChat.QuickSendCoordinate(ChannelType.Team);
                     }
                     break;
                 }
@@ -525,18 +525,18 @@ public class InteractBtnManager
         switch (doChat)
         { 
             case eInteractBtnType.Channel_Near:
-                return ChannelType.Channel_CurLocal;
+                return ChannelType.Screen;
             case eInteractBtnType.Channel_Clan:
-                return ChannelType.Channel_Guild;
+                return ChannelType.Family;
             case eInteractBtnType.Channel_Bang:
-                return ChannelType.Channel_Department;
+                return ChannelType.Family;
             case eInteractBtnType.Channel_ForceName:
-                return ChannelType.Channel_Forces;
+                return ChannelType.World;
             case eInteractBtnType.Channel_World:
-                return ChannelType.Channel_World;
+                return ChannelType.World;
         }
         // Types with no mapping fall back to the world channel.
-        return ChannelType.Channel_World;
+        return ChannelType.World;
     }
     #endregion funcs
 
@@ -858,7 +858,7 @@ public class InteractBtnManager
         mCurRequestUI = callUI;
 
         KQueryInteractionInfo request = new KQueryInteractionInfo();
-        request.ProtocolType = (int)GameProtocal.GP_QUERY_INTERACTION_INFO;
+        request.ProtocolType = (int)ProtocolEnum.QueryInteractionInfo;
         request.szTargetName = playerName;
 
         KgNetAgent.Instance.Send(request);

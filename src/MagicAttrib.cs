@@ -12,4 +12,15 @@ public struct MagicAttrib
         attribType = type;
         value = new int[] { value1, value2, value3 };
     }
+
+    /// <summary>
+    /// Sets all three values back to 0; the code stays.
+    /// </summary>
+    public void ResetAll()
+    {
+        if (value == null)
+            value = new int[3];
+        for (int i = 0; i < value.Length; i++)
+            value[i] = 0;
+    }
 }

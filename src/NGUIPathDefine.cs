@@ -1,6 +1,5 @@
 /// <summary>
-/// Names shared by the NGUI windows: NGUI_PATH is the layer the windows' widgets draw on (the
-/// layer UIPropItemMgr puts an item icon on by default).
+/// Names of the layers a prop item is put on (UIPropItemMgr.GetPropItem's slayer).
 /// </summary>
 public static class NGUIPathDefine
 {

@@ -4515,7 +4515,7 @@ public class Npc : IPoolObjectInterface
 		
 		if (mActor && mActor.GetAvatarMesh() != null && mActor.GetAvatarMesh().IsReady())
 		{			
-			ActionInfo info = mActor.GetCurrActionState();
+			ActorActionState info = mActor.GetCurrActionState();
 			
 			// A player in the fly state is left alone, and needSyncFlyMode stays set until that
 			// changes.

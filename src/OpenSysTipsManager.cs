@@ -201,7 +201,7 @@ public class OpenSysTipsManager : IManager
         {
             mShowList = new System.Collections.Generic.List<UplevelShowData>();
         }
-        mShowList.AddRange(TypeDefine.c_showuitips.GetShowDataBySysId(sysId));
+        mShowList.AddRange(c_showuitips.GetShowDataBySysId(sysId));
     }
     private void OnLevelUp(int newLevel)
     {
@@ -210,8 +210,8 @@ public class OpenSysTipsManager : IManager
         {
             mShowList = new System.Collections.Generic.List<UplevelShowData>();
         }
-        mShowList.AddRange(TypeDefine.c_showskilltips.GetShowDataByLevel(newLevel));
-        mShowList.AddRange(TypeDefine.c_showuiactiviytips.GetShowDataByLevel(newLevel));
+        mShowList.AddRange(c_showskilltips.GetShowDataByLevel(newLevel));
+        mShowList.AddRange(c_showuiactiviytips.GetShowDataByLevel(newLevel));
         // Sorting only on level-up; entries added by unlocks keep arrival order until the next
         // level-up.
         mShowList.Sort();

@@ -5,9 +5,62 @@ using System.Collections.Generic;
 /// to three MagicNName / MagicNValue1..3; names in row 1, data from row 3): one row for each
 /// skill an enhancement level touches.
 /// </summary>
-public class SkillEnhantManager : Singleton<SkillEnhantManager>
+public class SkillEnhantManager : IManager
 {
     Dictionary<long, FightSkillEnhanct> mEnhants = new Dictionary<long, FightSkillEnhanct>();
+
+    public static SkillEnhantManager Instance
+    {
+        get;
+        private set;
+    }
+
+    /// <summary>
+    /// GameManagers makes the one in use.
+    /// </summary>
+    public SkillEnhantManager()
+    {
+        Instance = this;
+    }
+
+    public string GetName()
+    {
+        return "SkillEnhantManager";
+    }
+
+    public bool Init()
+    {
+        return true;
+    }
+
+    public void UnInit()
+    {
+    }
+
+    public void Update()
+    {
+    }
+
+    public void OnLoginOver()
+    {
+    }
+
+    public void OnLogout()
+    {
+    }
+
+    public void OnSwitchServer()
+    {
+    }
+
+    public void OnSwitchServerOver()
+    {
+    }
+
+    // The enhancements an NPC has come with its skills, so no message of its own arrives here.
+    public void ProtocolProcess(byte[] packet, int startIndex)
+    {
+    }
 
     static long Key(int enhantId, int level)
     {

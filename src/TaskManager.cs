@@ -731,7 +731,7 @@ public class TaskManager : IManager
     {
         try
         {
-            var p = new Networking.GENERALAWARD();
+            var p = new Networking.TASKCALLBACK();
             p.ProtocolType = 164;
             p.wProtocol = (ushort)TaskManager.TASK_SUBPROTOCOL.emKPROTOCOL_GENERALAWARD;
             p.nParam = selectIdx;
@@ -748,7 +748,7 @@ public class TaskManager : IManager
     {
         try
         {
-            var p = new Networking.TASKACCEPT();
+            var p = new Networking.TASKAWARD();
             p.ProtocolType = 164;
             p.wProtocol = (ushort)TaskManager.TASK_SUBPROTOCOL.emKPROTOCOL_ACCEPT;
             p.nTaskID = taskId;

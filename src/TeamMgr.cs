@@ -369,7 +369,7 @@ public class TeamMgr
         // Every client message below follows the same pattern. It wraps a serialized protobuf body
         // in a TeamProtoBuff whose btMsgID selects the server handler.
         TeamProtoBuff tpb = new TeamProtoBuff();
-        tpb.btMsgID = (byte)Networking.C2STeamMsgId.enumTEAM_SET_TEAM_TARGET;
+        tpb.btMsgID = (byte)Networking.TeamMsgId.SetTeamTarget;
         var builder = TeamClient.SetTeamTarget.CreateBuilder();
 
         builder.SetTeamTargetType(type);
@@ -394,7 +394,7 @@ public class TeamMgr
         AutoMatchState = !AutoMatchState;
 
         TeamProtoBuff tpb = new TeamProtoBuff();
-        tpb.btMsgID = (byte)Networking.C2STeamMsgId.enumTEAM_SET_QUICK_MATCH_STATE;
+        tpb.btMsgID = (byte)Networking.TeamMsgId.SetQuickMatchState;
         var builder = TeamClient.SetQuickMatchState.CreateBuilder();
 
         builder.SetIsOpen(AutoMatchState);
@@ -412,7 +412,7 @@ public class TeamMgr
     public void C2SQueryTeams(int targetId, int[] teamIds)
     {
         TeamProtoBuff tpb = new TeamProtoBuff();
-        tpb.btMsgID = (byte)Networking.C2STeamMsgId.enumTEAM_QUERY_TEAMS;
+        tpb.btMsgID = (byte)Networking.TeamMsgId.QueryTeams;
         var builder = TeamClient.QueryTeams.CreateBuilder();
 
         builder.SetPredefinedTargetId(targetId);
@@ -429,7 +429,7 @@ public class TeamMgr
     public void C2SQuickMatch(int targetId)
     {
         TeamProtoBuff tpb = new TeamProtoBuff();
-        tpb.btMsgID = (byte)Networking.C2STeamMsgId.enumTEAM_QUICK_MATCH;
+        tpb.btMsgID = (byte)Networking.TeamMsgId.QuickMatch;
         var builder = QuickMatch.CreateBuilder();
         builder.SetPredefinedTargetId(targetId);
 
@@ -445,7 +445,7 @@ public class TeamMgr
     public void C2SApplyCaptain()
     {
         TeamProtoBuff tpb = new TeamProtoBuff();
-        tpb.btMsgID = (byte)Networking.C2STeamMsgId.enumTEAM_APPLY_CAPTAIN_NOTIFY;
+        tpb.btMsgID = (byte)Networking.TeamMsgId.ApplyCaptain;
         var builder = ApplyCaptain.CreateBuilder();
         
         var info = builder.Build().ToByteArray();
@@ -462,7 +462,7 @@ public class TeamMgr
     public void C2SReplyCaptainApplication(int playerId, bool agree)
     {
         TeamProtoBuff tpb = new TeamProtoBuff();
-        tpb.btMsgID = (byte)Networking.C2STeamMsgId.enumTEAM_REPLY_CAPTAIN_APPLICATION;
+        tpb.btMsgID = (byte)Networking.TeamMsgId.ReplyCaptainApplication;
         var builder = ReplyCaptainApplication.CreateBuilder();
 
         builder.SetApplicantId(playerId);
@@ -481,7 +481,7 @@ public class TeamMgr
     public void C2SApplyChangeCaptain(int playerId)
     {
         TeamProtoBuff tpb = new TeamProtoBuff();
-        tpb.btMsgID = (byte)Networking.C2STeamMsgId.enumTEAM_APPLY_CHANGE_CAPTAIN;
+        tpb.btMsgID = (byte)Networking.TeamMsgId.ApplyChangeCaptain;
         var builder = ApplyChangeCaptain.CreateBuilder();
 
         builder.SetTargetMemberPlayerId(playerId);
@@ -499,7 +499,7 @@ public class TeamMgr
     public void C2SReplyChangeCaptainApplication(bool accept)
     {
         TeamProtoBuff tpb = new TeamProtoBuff();
-        tpb.btMsgID = (byte)Networking.C2STeamMsgId.enumTEAM_REPLY_CHANGE_CAPTAIN_APPLICATION;
+        tpb.btMsgID = (byte)Networking.TeamMsgId.ReplyChangeCaptainApplication;
         var builder = ReplyChangeCaptainApplication.CreateBuilder();
         
         builder.SetIsAccept(accept);

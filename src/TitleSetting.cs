@@ -8,6 +8,7 @@ using UnityEngine;
 ///   title_genre  Genre
 ///   title_detail Genre DetailType
 ///   title_level  Genre DetailType Level Name Image NameIcon Desc GraphId Duration CultivationAdd
+///                Effect ("name;x,y,z")
 ///   title_magic  GraphId Magic1Name Magic1Value1..3 Magic2Name ... Magic3Value3
 /// </summary>
 public static class TitleSetting
@@ -36,6 +37,8 @@ public static class TitleSetting
         // Seconds the title lasts once got; 0 for ever.
         public long nTitleDuration;
         public int m_cultivationAdd;
+        // Effect over the title, "name;x,y,z" with its offset; empty for none.
+        public string m_effectName;
     }
 
     /// <summary>
@@ -109,6 +112,7 @@ public static class TitleSetting
                 attr.dwTitleGraphId = file.GetInteger(i, "GraphId");
                 attr.nTitleDuration = file.GetInteger(i, "Duration");
                 attr.m_cultivationAdd = file.GetInteger(i, "CultivationAdd");
+                attr.m_effectName = file.GetString(i, "Effect");
                 mLevels[Key(attr.byTitleGenre, attr.byTitleDetailType, attr.byTitleLevel)] = attr;
             }
         }

@@ -49,7 +49,7 @@ public class UIBabelCenter : MonoBehaviour
                 // the highlight effect there.
                 parent = challengeLayers[i].boss.transform.parent;
 
-                ResourceManager<GameObject, PrefabManager>.GetInstance().Load(Global.getUIEffectPath(ttt + tttXuanZhong).ToLower(),
+                ResourceManager<GameObject, ManyMgrs.PrefabManager>.GetInstance().Load(Global.getUIEffectPath(ttt + tttXuanZhong).ToLower(),
                                                   tttXuanZhong,
                                                   new ResourceLoadCallback(EffLoadCallback),
                                                   parent);
@@ -70,7 +70,7 @@ public class UIBabelCenter : MonoBehaviour
             eff.transform.localPosition = new Vector3(-2.5f, 3f, 0f);
 
             //截放资源
-            ResourceManager<GameObject, PrefabManager>.GetInstance().Release(Global.getUIEffectPath(ttt + tttXuanZhong).ToLower(),
+            ResourceManager<GameObject, ManyMgrs.PrefabManager>.GetInstance().Release(Global.getUIEffectPath(ttt + tttXuanZhong).ToLower(),
                                                             tttXuanZhong,
                                                             rObj as GameObject);
 

@@ -161,7 +161,7 @@ public class UIBabelLeft : MonoBehaviour
             {
                  parent = sliders[index].foregroundWidget;
 
-                ResourceManager<GameObject, PrefabManager>.GetInstance().Load(Global.getUIEffectPath(ttt + tttJinDuTiao).ToLower(),
+                ResourceManager<GameObject, ManyMgrs.PrefabManager>.GetInstance().Load(Global.getUIEffectPath(ttt + tttJinDuTiao).ToLower(),
                                                      tttJinDuTiao,
                                                     new ResourceLoadCallback(EffLoadCallback),
                                                     parent);
@@ -190,7 +190,7 @@ public class UIBabelLeft : MonoBehaviour
 
 
             //截放资源
-            ResourceManager<GameObject, PrefabManager>.GetInstance().Release(Global.getUIEffectPath(ttt + tttJinDuTiao).ToLower(),
+            ResourceManager<GameObject, ManyMgrs.PrefabManager>.GetInstance().Release(Global.getUIEffectPath(ttt + tttJinDuTiao).ToLower(),
                                                             tttJinDuTiao,
                                                             rObj as GameObject);
         }

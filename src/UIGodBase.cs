@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using GameClient;
 
 /// <summary>
 /// 战魄、战神通用；

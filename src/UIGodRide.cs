@@ -5,7 +5,6 @@ using ProtoBuf;
 using Protocol;
 using Engine;
 using Engine.Utility;
-using GameClient;
 
 /// <summary>
 /// Mount page of the god screen: fills the shared upgrade flow from the base class with

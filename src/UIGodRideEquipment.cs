@@ -1,6 +1,5 @@
 using Engine;
 using Engine.Utility;
-using GameClient;
 using Protocol;
 using System;
 using System.Collections.Generic;

@@ -58,7 +58,7 @@ public class UIGuideMask : MonoBehaviour
 		};
 		// Sets EventDelegate's private mParameters field by reflection so AnimOver receives this
 		// object as its parameter.
-		eventDelegate.GetType().InvokeMember("mParameters", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.SetField, null, eventDelegate, new object[]
+		eventDelegate.GetType().InvokeMember("mParameters", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.SetField, null, eventDelegate, new object[]
 		{
             value
 		});

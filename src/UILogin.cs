@@ -367,7 +367,7 @@ public class UILogin : UIBase
             return;
         }
 
-        if (ServerLstMgr.Instance.mCurServerInfo.eState == eServerState.Server_State_Maintance)
+        if (ServerLstMgr.Instance.mCurServerInfo.eState == eServerState.Server_State_Close)
         {
             UIManager.Instance.PushScreenTip("伺服器維護中，請稍後再試。");
             return;

@@ -4,12 +4,9 @@ using System;
 using System.Text;
 using System.IO;
 using UnityEngine;
-using Games.GlobeDefine;
-using GCGame;
 using System.Diagnostics;
 using System.Reflection;
 using ManyMgrs;
-using Games.Events;
 #if (U3D_5_x || U3D_2017)
 using UnityEngine.Rendering;
 #endif

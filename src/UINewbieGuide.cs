@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using System.Collections;
-using RentaTix;
 
 public class UINewbieGuide : UIBase
 {
@@ -819,10 +818,10 @@ public class UINewbieGuide : UIBase
                     Debug.Log(tmpPathObj.localPosition);
                     // The target's world position is taken into mCirclePanel space, the same space
                     // used for the circle sprite's local position.
-                    var tmpPos = mCirclePanel.transform.worldToLocalMatrix.MultiplyPoint3x4(tmpPathObj.position);
+                    var tmpTargetPos = mCirclePanel.transform.worldToLocalMatrix.MultiplyPoint3x4(tmpPathObj.position);
 
-                    tmpCirclePos.x = tmpPos.x;
-                    tmpCirclePos.y = tmpPos.y;
+                    tmpCirclePos.x = tmpTargetPos.x;
+                    tmpCirclePos.y = tmpTargetPos.y;
                     tmpCirclePos += content.mCirclePos;
                 }
                 else

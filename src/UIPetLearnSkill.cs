@@ -765,7 +765,7 @@ public class UIPetLearnSkill : MonoBehaviour
             {
 				if(init == false && petSkillInfo.extraSkillsList[i] == curSelectSkillId)
 				{
-					ResourceManager<GameObject,PrefabManager>.GetInstance().Load(Global.getUIEffectPath(UPPARTICLE_NAME).ToLower(), UPPARTICLE_NAME, OnLoadEffectOver, itemTemp.transform);
+					ResourceManager<GameObject, ManyMgrs.PrefabManager>.GetInstance().Load(Global.getUIEffectPath(UPPARTICLE_NAME).ToLower(), UPPARTICLE_NAME, OnLoadEffectOver, itemTemp.transform);
 				}
 
                 SetSkillIcon(itemTemp, petSkillInfo.extraSkillsList[i]);
@@ -991,9 +991,9 @@ public class UIPetLearnSkill : MonoBehaviour
     /// </summary>
     void OnDestroy()
     {
-        if (mUpParticle != null && ResourceManager<GameObject, PrefabManager>.GetInstance() != null)
+        if (mUpParticle != null && ResourceManager<GameObject, ManyMgrs.PrefabManager>.GetInstance() != null)
         {
-            ResourceManager<GameObject, PrefabManager>.GetInstance().Release(Global.getUIEffectPath(UPPARTICLE_NAME).ToLower(), UPPARTICLE_NAME, mUpParticle.gameObject);
+            ResourceManager<GameObject, ManyMgrs.PrefabManager>.GetInstance().Release(Global.getUIEffectPath(UPPARTICLE_NAME).ToLower(), UPPARTICLE_NAME, mUpParticle.gameObject);
         }
 
     }

@@ -21,6 +21,18 @@ public class WardrobeItem
     public uint colorScheme;
     public uint colorScheme2;
 
+    /// <summary>
+    /// The piece's name in the wardrobe table.
+    /// </summary>
+    public string strName
+    {
+        get
+        {
+            WardrobeSetting.KWardrobeData data = WardrobeSetting.GetData(mType, id);
+            return data != null ? data.strName : string.Empty;
+        }
+    }
+
     public int GetLevel()
     {
         return byLevel;

@@ -6,4 +6,5 @@ public enum eLoginUI
 {
     Login = 0,
     ServerLst = 1,
+    SDKLoginUI = 2,
 }

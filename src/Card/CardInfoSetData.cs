@@ -18,5 +18,20 @@ namespace Card
         public List<CommonMaterialData[]> Materails;
         public ItemIndex m_index;
         public List<int> SolderIds = new List<int>();
+
+        // The set bonuses this card belongs to.
+        public List<CardSolderData> GetSolderDataList()
+        {
+            List<CardSolderData> datas = new List<CardSolderData>();
+            for (int i = 0; i < SolderIds.Count; i++)
+            {
+                CardSolderData data = Singleton<CardMgr>.Instance.GetCardSolderData(SolderIds[i]);
+                if (data != null)
+                {
+                    datas.Add(data);
+                }
+            }
+            return datas;
+        }
     }
 }

@@ -4,8 +4,8 @@ namespace Mall
 {
     /// <summary>
     /// A mall message (protocol 174 to the game server, s2c_mall from it): the variable-length
-    /// head, the module (2 the exchange), the message id in that module, then the module's
-    /// protocol-buffer message filling the rest of the packet.
+    /// head, the module (1 the chamber, 2 the exchange), the message id in that module, then the
+    /// module's protocol-buffer message filling the rest of the packet.
     /// </summary>
     public class MallProtoHeader : VariableLengthKgProtocol
     {

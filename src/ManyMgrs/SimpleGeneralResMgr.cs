@@ -31,6 +31,11 @@ namespace ManyMgrs
         HashSet<Object> _mInstances = new HashSet<Object>();
         Dictionary<UIBase, List<EffectEntry>> _mEffects = new Dictionary<UIBase, List<EffectEntry>>();
 
+        public void Load(string abName, string resName, ResourceLoadCallback callback)
+        {
+            Load(abName, resName, callback, null);
+        }
+
         /// <summary>
         /// With instantiate the callback gets a clone of the loaded prefab, else the asset itself.
         /// </summary>

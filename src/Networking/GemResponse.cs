@@ -1,7 +1,8 @@
 namespace Networking
 {
     /// <summary>
-    /// Head of the gem answers (s2c_gem): the variable-length head, then the gem sub-protocol (2 the quick-upgrade price).
+    /// Head of the gem answers (s2c_gem): the variable-length head, then the gem sub-protocol (2
+    /// the quick-upgrade price).
     /// </summary>
     public class GemResponse : VariableLengthKgProtocol
     {

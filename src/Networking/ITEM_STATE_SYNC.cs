@@ -1,7 +1,8 @@
 namespace Networking
 {
     /// <summary>
-    /// A change of one state of an item (s2c_syncitem_state): the item, the state (ITEM_STATE) and its value.
+    /// A change of one state of an item (s2c_syncitem_state): the item, the state (ITEM_STATE) and
+    /// its value.
     /// </summary>
     public class ITEM_STATE_SYNC : KgProtocol
     {

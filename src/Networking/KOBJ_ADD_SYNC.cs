@@ -1,7 +1,8 @@
 namespace Networking
 {
     /// <summary>
-    /// An object (dropped item) appearing on the ground (s2c_objadd): its id, table id, state, direction, server position, the item it holds, its owner and a 32-byte name.
+    /// An object (dropped item) appearing on the ground (s2c_objadd): its id, table id, state,
+    /// direction, server position, the item it holds, its owner and a 32-byte name.
     /// </summary>
     public class KOBJ_ADD_SYNC : KgProtocol
     {

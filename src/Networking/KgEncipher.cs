@@ -1,10 +1,12 @@
 namespace Networking
 {
     /// <summary>
-    /// The packet cipher of the game connection. After the security-key packet each side derives
-    /// a send key and a receive key with NE_GETKEY; every packet body is then XORed with the four
-    /// bytes of the current key (low byte first, repeating), and the key steps on once per packet.
-    /// Encoding and decoding are the same operation, so both ends stay in step packet by packet.
+    /// The packet cipher of the gateway and game connections. After the security-key packet
+    /// (ACCOUNT_BEGIN, sent in clear) the client's send key is NE_GETKEY(ClientKey) and its receive
+    /// key NE_GETKEY(ServerKey); the server uses them the other way round. Every packet body (not
+    /// the 2-byte length before it) is XORed with the four bytes of the current key (low byte
+    /// first, repeating), and the key steps on once per packet. Encoding and decoding are the same
+    /// operation, so both ends stay in step packet by packet.
     /// </summary>
     public static class KgEncipher
     {

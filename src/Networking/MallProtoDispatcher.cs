@@ -16,6 +16,9 @@ namespace Networking
             {
                 switch (header.module_id)
                 {
+                    case ChamberManager.ChamberModule:
+                        ChamberManager.Instance.HandleChamberProtocol(header.proto_id, header.data);
+                        break;
                     case ExchangeModule:
                         ExchangeManager.HandleExchangeProtocol(header.proto_id, header.data);
                         break;

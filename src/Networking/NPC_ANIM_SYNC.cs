@@ -9,7 +9,7 @@ namespace Networking
         public string szAnim;
         public int nFrame;
         public byte bBreak;
-        public bool bNeedHideWeapon;
+        public int bNeedHideWeapon;
 
         protected override void Decode(PacketDecoder pd)
         {
@@ -18,7 +18,7 @@ namespace Networking
             szAnim = pd.UnpackString(32, true);
             nFrame = pd.UnpackInt();
             bBreak = pd.UnpackByte();
-            bNeedHideWeapon = pd.UnpackByte() != 0;
+            bNeedHideWeapon = pd.UnpackInt();
         }
     }
 }

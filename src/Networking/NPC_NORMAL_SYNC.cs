@@ -1,11 +1,10 @@
 namespace Networking
 {
     /// <summary>
-    /// Regular sync of an NPC: life, move speed, and whether it changed level.
+    /// Regular sync of an NPC: the short sync, then its life, move speed, and whether it changed level.
     /// </summary>
-    public class NPC_NORMAL_SYNC : KgProtocol
+    public class NPC_NORMAL_SYNC : NPC_NORMAL_SYNC_MINI
     {
-        public uint dwId;
         public long nCurrentMaxLife;
         public uint dwCurrentLifePerCent;
         public byte btCurrentRunSpeed;
@@ -14,7 +13,6 @@ namespace Networking
         protected override void Decode(PacketDecoder pd)
         {
             base.Decode(pd);
-            dwId = pd.UnpackUInt();
             nCurrentMaxLife = pd.UnpackInt64();
             dwCurrentLifePerCent = pd.UnpackUInt();
             btCurrentRunSpeed = pd.UnpackByte();

@@ -1,7 +1,8 @@
 namespace Networking
 {
     /// <summary>
-    /// The game server moves the player to another game server (s2c_notifyplayerexchange): the token for it, its IPv4 address (network byte order) and port.
+    /// The game server moves the player to another game server (s2c_notifyplayerexchange): the
+    /// token for it, its IPv4 address (network byte order) and port.
     /// </summary>
     public class NotifyPlayerExchange : KgProtocol
     {

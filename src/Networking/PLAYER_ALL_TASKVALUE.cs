@@ -1,10 +1,10 @@
 namespace Networking
 {
     /// <summary>
-    /// Many task values of the player at once (s2c_syncplayeralltaskvalue): a count, then that
-    /// many task id and value pairs.
+    /// Many task values of the player at once (s2c_syncplayeralltaskvalue): the variable-length
+    /// head, a count, then that many task id and value pairs.
     /// </summary>
-    public class PLAYER_ALL_TASKVALUE : KgProtocol
+    public class PLAYER_ALL_TASKVALUE : VariableLengthKgProtocol
     {
         public class TASKVALUE
         {

@@ -1,7 +1,8 @@
 namespace Networking
 {
     /// <summary>
-    /// One task value of the player, from the server (s2c_syncplayertaskvalue) and to it (ProtocolEnum.PlayerTaskValueSync).
+    /// One task value of the player, from the server (s2c_syncplayertaskvalue) and to it
+    /// (ProtocolEnum.PlayerTaskValueSync).
     /// </summary>
     public class PLAYER_TASKVALUE_SYNC : KgProtocol
     {

@@ -3,7 +3,7 @@ namespace Networking
     /// <summary>
     /// Message codes the client sends that have a name (others are still written as numbers at
     /// their senders). Values are wire numbers the server agrees on; they stay clear of the
-    /// numbered ones.
+    /// numbered ones and of enumGameCmdType (22, 23).
     /// </summary>
     public enum ProtocolEnum
     {
@@ -31,5 +31,17 @@ namespace Networking
         ChannelChat = 19,
         PlayerDoCmd = 20,
         UiScriptSubmitGift = 21,
+        DirectCompose = 24,
+        QuickDirectCompose = 25,
+        QuickUpgradePrice = 26,
+        ItemSwitch = 27,
+        RoomSize = 28,
+        UseItem = 29,
+        // A private chat line; enumGameCmdType.enumCMD_PLAYERADVERTI sends the same body as an ad.
+        PrivateChat = 30,
+        // Asks for a player's interaction menu info (KQueryInteractionInfo); answered by s2c_queryinteractioninfo.
+        QueryInteractionInfo = 90,
+        // Mail requests (MAIL_CS_HEADER, nCmd a MailManager.MailC2S); answered by s2c_mail.
+        Mail = 91,
     }
 }

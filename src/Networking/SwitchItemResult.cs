@@ -1,7 +1,8 @@
 namespace Networking
 {
     /// <summary>
-    /// Result of moving an item between two cells (s2c_switchitem): success, then the picked and the dropped room and cell.
+    /// Result of moving an item between two cells (s2c_switchitem): success, then the picked and
+    /// the dropped room and cell.
     /// </summary>
     public class SwitchItemResult : KgProtocol
     {

@@ -1,7 +1,8 @@
 namespace Networking
 {
     /// <summary>
-    /// The game server's answer to the log-in (s2c_login): the result type, 3 when a reconnect failed.
+    /// The game server's answer to the log-in (s2c_login): the result type, 3 when a reconnect
+    /// failed.
     /// </summary>
     public class tagLoginResult : KgProtocol
     {

@@ -36,6 +36,8 @@ public abstract class UIRect : MonoBehaviour
     }
     public bool isAnchored { get { return leftAnchor.target || rightAnchor.target || bottomAnchor.target || topAnchor.target; } }
 
+    public UIRect parent { get { return transform.parent != null ? NGUITools.FindInParents<UIRect>(transform.parent) : null; } }
+
     public virtual void Update() { if (isAnchored) UpdateAnchors(); }
     public void ResetAndUpdateAnchors() { UpdateAnchors(); }
     public virtual void UpdateAnchors() { }

@@ -236,14 +236,22 @@ namespace UnityEngine
         public void SampleAnimation(GameObject go, float time) { }
     }
 
+    // A state's time runs with the game clock while it is enabled; a clip that does not loop ends at its length.
     public sealed class AnimationState
     {
+        float startedAt, frozen;
+        bool on;
         public AnimationClip clip { get; internal set; }
         public string name { get; set; }
-        public bool enabled { get; set; }
+        public bool enabled { get { return on; } set { if (on && !value) frozen = time; on = value; if (value) time = frozen; } }
         public float weight { get; set; }
         public float speed { get; set; } = 1f;
-        public float time { get; set; }
+        public float time
+        {
+            get { return on ? (Time.time - startedAt) * speed : frozen; }
+            set { frozen = value; startedAt = Time.time - (speed != 0f ? value / speed : 0f); }
+        }
+        internal bool Running { get { return on && (wrapMode == WrapMode.Loop || wrapMode == WrapMode.PingPong || wrapMode == WrapMode.ClampForever || time < length); } }
         public float normalizedTime { get { return length > 0f ? time / length : 0f; } set { time = value * length; } }
         public float length { get { return clip != null ? clip.length : 0f; } }
         public WrapMode wrapMode { get; set; }
@@ -260,13 +268,13 @@ namespace UnityEngine
         public bool animatePhysics { get; set; }
         public AnimationCullingType cullingType { get; set; }
         public AnimationState this[string name] { get { return states.TryGetValue(name, out AnimationState s) ? s : null; } }
-        public bool isPlaying { get { foreach (var s in states.Values) if (s.enabled) return true; return false; } }
+        public bool isPlaying { get { foreach (var s in states.Values) if (s.Running) return true; return false; } }
         public int GetClipCount() { return states.Count; }
         public AnimationClip GetClip(string name) { return this[name]?.clip; }
         public void AddClip(AnimationClip c, string newName) { states[newName] = new AnimationState { clip = c, name = newName, wrapMode = c != null ? c.wrapMode : WrapMode.Default }; }
         public void RemoveClip(string clipName) { states.Remove(clipName); }
         public void RemoveClip(AnimationClip c) { foreach (var k in new List<string>(states.Keys)) if (states[k].clip == c) states.Remove(k); }
-        public bool IsPlaying(string name) { AnimationState s = this[name]; return s != null && s.enabled; }
+        public bool IsPlaying(string name) { AnimationState s = this[name]; return s != null && s.Running; }
         public bool Play() { return clip != null && Play(clip.name); }
         public bool Play(PlayMode mode) { return Play(); }
         public bool Play(string animation) { return Play(animation, PlayMode.StopSameLayer); }
@@ -276,7 +284,7 @@ namespace UnityEngine
             AnimationState s = this[animation];
             if (s == null) return false;
             foreach (var o in states.Values) o.enabled = false;
-            s.enabled = true; s.time = 0f; s.weight = 1f;
+            s.time = 0f; s.enabled = true; s.weight = 1f;
             return true;
         }
         public void CrossFade(string animation) { Play(animation); }
@@ -336,7 +344,7 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         readonly Dictionary<int, object> parameters = new Dictionary<int, object>();
-        readonly Dictionary<int, AnimatorStateInfo> current = new Dictionary<int, AnimatorStateInfo>();
+        readonly Dictionary<int, (int hash, float start)> current = new Dictionary<int, (int, float)>();
         public RuntimeAnimatorController runtimeAnimatorController { get; set; }
         public Avatar avatar { get; set; }
         public float speed { get; set; } = 1f;
@@ -380,7 +388,16 @@ namespace UnityEngine
         public void Play(int stateNameHash, int layer) { Play(stateNameHash, layer, 0f); }
         public void Play(int stateNameHash, int layer, float normalizedTime)
         {
-            current[Math.Max(0, layer)] = new AnimatorStateInfo { hash = stateNameHash, normalizedTime = float.IsNegativeInfinity(normalizedTime) ? 0f : normalizedTime, speed = speed, length = 1f };
+            float n = float.IsNegativeInfinity(normalizedTime) ? 0f : normalizedTime;
+            current[Math.Max(0, layer)] = (stateNameHash, Time.time - n * StateLength(stateNameHash) / (speed != 0f ? speed : 1f));
+        }
+        // A state lasts as long as the controller's clip of that name, or one second when none is known.
+        float StateLength(int hash)
+        {
+            if (runtimeAnimatorController != null)
+                foreach (AnimationClip c in runtimeAnimatorController.animationClips)
+                    if (c != null && StringToHash(c.name) == hash && c.length > 0f) return c.length;
+            return 1f;
         }
         public void CrossFade(string stateName, float transitionDuration) { Play(stateName); }
         public void CrossFade(string stateName, float transitionDuration, int layer) { Play(stateName, layer); }
@@ -389,7 +406,12 @@ namespace UnityEngine
         public void CrossFade(int stateNameHash, float transitionDuration, int layer) { Play(stateNameHash, layer); }
         public void CrossFade(int stateNameHash, float transitionDuration, int layer, float normalizedTime) { Play(stateNameHash, layer, normalizedTime); }
         public void CrossFadeInFixedTime(string stateName, float transitionDuration) { Play(stateName); }
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return current.TryGetValue(layerIndex, out AnimatorStateInfo s) ? s : new AnimatorStateInfo(); }
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
+        {
+            if (!current.TryGetValue(layerIndex, out var s)) return new AnimatorStateInfo();
+            float len = StateLength(s.hash);
+            return new AnimatorStateInfo { hash = s.hash, length = len, speed = speed, normalizedTime = (Time.time - s.start) * speed / len };
+        }
         public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(); }
         public AnimatorClipInfo[] GetCurrentAnimatorClipInfo(int layerIndex) { return new AnimatorClipInfo[0]; }
         public bool IsInTransition(int layerIndex) { return false; }
@@ -570,7 +592,7 @@ namespace UnityEngine
         public static Vector2 BeginScrollView(Rect position, Vector2 scrollPosition, Rect viewRect) { return scrollPosition; }
         public static void EndScrollView() { }
     }
-    public enum EventType { MouseDown = 0, MouseUp = 1, MouseMove = 2, MouseDrag = 3, KeyDown = 4, KeyUp = 5, ScrollWheel = 6, Repaint = 7, Layout = 8, Used = 12, Ignore = 11 }
+    public enum EventType { MouseDown = 0, MouseUp = 1, MouseMove = 2, MouseDrag = 3, KeyDown = 4, KeyUp = 5, ScrollWheel = 6, Repaint = 7, Layout = 8, Used = 12, Ignore = 11, mouseDown = 0 }
     // The GUI event being handled: with no GUI pass there is only a layout event that no input ever fills.
     public sealed class Event
     {
@@ -578,6 +600,7 @@ namespace UnityEngine
         public EventType type { get; set; } = EventType.Layout;
         public Vector2 mousePosition { get; set; }
         public int button { get; set; }
+        public int clickCount { get; set; }
         public bool shift { get; set; }
         public bool control { get; set; }
         public bool alt { get; set; }

@@ -210,6 +210,7 @@ namespace UnityEngine
         public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
+            if (!activeInHierarchy) return;
             bool any = false;
             foreach (Component c in components.ToArray())
                 if (c is MonoBehaviour mb && !mb.destroyed) any |= Messages.Call(mb, methodName, value);
@@ -450,9 +451,23 @@ namespace UnityEngine
             children.Clear();
         }
 
+        // A path that starts with '/' is taken from the scene's root objects.
         public Transform Find(string n)
         {
             Transform t = this;
+            if (n.StartsWith("/"))
+            {
+                string rest = n.TrimStart('/');
+                int slash = rest.IndexOf('/');
+                string first = slash < 0 ? rest : rest.Substring(0, slash);
+                foreach (GameObject g in EngineLoop.AllObjects())
+                    if (g.transform.parentTf == null && g.name == first)
+                    {
+                        Transform found = slash < 0 ? g.transform : g.transform.Find(rest.Substring(slash + 1));
+                        if (found != null) return found;
+                    }
+                return null;
+            }
             foreach (string part in n.Split('/'))
             {
                 if (part.Length == 0) continue;

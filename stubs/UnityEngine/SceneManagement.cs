@@ -18,7 +18,7 @@ namespace UnityEngine.SceneManagement
         public GameObject[] GetRootGameObjects()
         {
             var l = new List<GameObject>();
-            foreach (GameObject go in EngineLoop.AllObjects()) if (go.transform.parent == null) l.Add(go);
+            foreach (GameObject go in EngineLoop.AllObjects()) if (go.transform.parent == null && !go.keepOnLoad) l.Add(go);
             return l.ToArray();
         }
     }

@@ -37,9 +37,10 @@ static class Program
         for (long frame = 1; ; frame++)
         {
             EngineLoop.Tick(FrameTime);
-            if (StateManager.Instance != null && StateManager.Instance.CurrentStateName != state)
-                Console.WriteLine("[state] " + (state = StateManager.Instance.CurrentStateName));
-            var open = new HashSet<string>(UIManager.Instance.getOpenedUiNameList());
+            string now = Get(Get(Game("StateManager"), "Instance"), "CurrentStateName") as string;
+            if (now != null && now != state)
+                Console.WriteLine("[state] " + (state = now));
+            var open = new HashSet<string>((Get(Get(Game("UIManager"), "Instance"), "getOpenedUiNameList") as List<string>) ?? new List<string>());
             foreach (string w in open) if (windows.Add(w)) Console.WriteLine("[window] " + w + " opened");
             windows.IntersectWith(open);
 
@@ -56,43 +57,90 @@ static class Program
     }
 
     // The boot scene: _SceneRoot with the game's lasting data and sign-in module, its start and
-    // managers, and its UI root with the camera; the scene's fields are set before it wakes.
+    // managers, and its UI root with the camera; the scene's fields are set before it wakes. The
+    // game's classes are named, so a class not in the build yet is reported and left out.
     static void BuildBootScene(string host)
     {
-        UpdateManager.ServerURL = "http://" + host + "/";
+        Set(Game("UpdateManager"), "ServerURL", "http://" + host + "/");
         var root = new GameObject("_SceneRoot");
         root.SetActive(false);
-        root.AddComponent<GameData>().ntModule = root.AddComponent<NtModule>();
         var ui = new GameObject("UI");
         ui.transform.SetParent(root.transform, false);
         ui.transform.localScale = Vector3.one * 0.0025f;
         var uiCamera = new GameObject("Camera");
         uiCamera.transform.SetParent(ui.transform, false);
-        uiCamera.AddComponent<Camera>();
+        Camera camera = uiCamera.AddComponent<Camera>();
         uiCamera.AddComponent<UICamera>();
+        var logo = new GameObject("Logo");
+        logo.transform.SetParent(ui.transform, false);
+        logo.AddComponent<UITexture>();
+        var top = new GameObject("TopCamera");
+        top.transform.SetParent(ui.transform, false);
+        Camera topCamera = top.AddComponent<Camera>();
+        top.AddComponent<UICamera>();
+        var mask = Child(Child(Child(Child(top, "GuideMask"), "Root"), "Anchor"), "Mask");
+        mask.transform.parent.gameObject.AddComponent<UIWidget>();
+        mask.AddComponent<UIWidget>();
+        mask.AddComponent<TweenScale>();
+        Add(mask.transform.parent.parent.parent.gameObject, "UIGuideMask");
         var font = new GameObject("Font");
         font.transform.SetParent(root.transform, false);
 
+        Set(Add(root, "GameData"), "ntModule", root.AddComponent<NtModule>());
         foreach (string name in new[] { "UpdateManager", "ManyMgrs.SimpleGeneralResMgr", "ManyMgrs.TextureManager", "SoundEffectMgr",
                                         "LuaScriptBehaviour", "Networking.KgNetAgent" })
-        {
-            Type t = Type.GetType(name + ", Game");
-            if (t == null) Console.WriteLine("[scene] missing component " + name);
-            else root.AddComponent(t);
-        }
-        var init = root.AddComponent<GameInit>();
-        init.mUIRoot = ui.transform;
-        init.mUICamera = uiCamera.GetComponent<Camera>();
-        init.mTopCamera = init.mUICamera;
-        init.mFont = font.AddComponent<UIFont>();
-        init.accountType = "AT_NT";
-        init.mSelectPayType = "PT_NT";
-        var client = root.AddComponent<GameClient>();
-        client.serverListHost = host;
-        root.AddComponent<Client>();
-        root.AddComponent<StateManager>();
-        root.AddComponent<SceneRoot>();
+            Add(root, name);
+        Component init = Add(root, "GameInit");
+        Set(init, "mUIRoot", ui.transform);
+        Set(init, "mUICamera", camera);
+        Set(init, "mTopCamera", topCamera);
+        Set(init, "mFont", font.AddComponent<UIFont>());
+        Set(init, "accountType", "AT_NT");
+        Set(init, "mSelectPayType", "PT_NT");
+        Set(Add(root, "NetReconnect"), "enabled", false);
+        Set(Add(root, "GameClient"), "serverListHost", host);
+        Set(Add(root, "Client"), "logo", logo);
+        Add(root, "StateManager");
+        Add(root, "SceneRoot");
         root.SetActive(true);
+    }
+
+    static GameObject Child(GameObject parent, string name)
+    {
+        var go = new GameObject(name);
+        go.transform.SetParent(parent.transform, false);
+        return go;
+    }
+
+    static Type Game(string name) { return Type.GetType(name + ", Game"); }
+
+    static Component Add(GameObject go, string type)
+    {
+        Type t = Game(type);
+        if (t == null) Console.WriteLine("[scene] not in the build: " + type);
+        return t == null ? null : go.AddComponent(t);
+    }
+
+    // Sets a field or property; a Type target means a static one.
+    static void Set(object target, string member, object value)
+    {
+        if (target == null) return;
+        Type t = target as Type ?? target.GetType();
+        object on = target is Type ? null : target;
+        var f = t.GetField(member);
+        if (f != null) f.SetValue(on, value);
+        else t.GetProperty(member)?.SetValue(on, value);
+    }
+
+    static object Get(object target, string member)
+    {
+        if (target == null) return null;
+        Type t = target as Type ?? target.GetType();
+        object on = target is Type ? null : target;
+        var f = t.GetField(member);
+        if (f != null) return f.GetValue(on);
+        var p = t.GetProperty(member);
+        return p != null ? p.GetValue(on) : t.GetMethod(member, Type.EmptyTypes)?.Invoke(on, null);
     }
 
     static bool Run(string line, ref int waitFrames)

@@ -1,0 +1,205 @@
+using UnityEngine;
+using System.Collections.Generic;
+using LuaInterface;
+
+/// <summary>
+/// Main-screen window (opened once the player is in the world): chat, quest and party panel,
+/// skill buttons in fight state or the function buttons, and the small tips and boxes that other
+/// systems show on it. Its parts are set on the window's view.
+/// </summary>
+public class UIMain : UIBase
+{
+    public static UIMain Instance;
+
+    public UIChat mChat;
+    public UIMainTaskTeam mTaskAndTeam;
+    public UIMainTaskProgressEffect mTaskProgress;
+    public UISystemOpen mSystemOpen;
+    public UITeamInviteBox mTeamInviteBox;
+    public UISaleTips mSaleTipBox;
+    public UIPropSel mPropSelObj;
+    public AchieveTip mAchieveCompleteTip;
+    public UIAwardTip mAwardTip;
+    public UIBossDamageRank mBossDamageRankObj;
+    public GameObject mBossDamageBtn;
+    public UISklBtn[] allSkillBtns;
+
+    public GameObject mCenter;
+    public GameObject mFunctionsBtn;        // function menu, shown out of fight state
+    public GameObject mSkillBtnParent;      // skill buttons, shown in fight state
+    public GameObject mFunctionSwitchBtn;   // switches between the two
+    public GameObject mRed;
+    public GameObject mTipsTouch;
+    public GameObject mBetterEquipItem;
+    public GameObject mBattlePointAni;
+    public GameObject mLvlUpAni;
+    public GameObject mIMTips;
+    public GameObject mDialogBtn;
+    public GameObject mRmbBoxBtn;
+    public GameObject mCarnivalBtn;
+    public GameObject mFreeVipBtn;
+    public UILabel mFreeVipTime;
+    public UILabel mAutoTweenLabel;
+    public UILabel mAnchorLabel;
+
+    public string[] mFontLstArray;
+    public bool openAnchor;
+
+    private int mFreeVipId;
+    private float mFreeVipEndTime;
+
+    void Awake()
+    {
+        Instance = this;
+        UIManager.Instance.mUIMain = this;
+    }
+
+    void OnDestroy()
+    {
+        if (Instance == this) Instance = null;
+        if (UIManager.Instance.mUIMain == this) UIManager.Instance.mUIMain = null;
+    }
+
+    void Update()
+    {
+        if (mFreeVipId != 0 && mFreeVipTime != null)
+        {
+            int left = Mathf.Max(0, (int)(mFreeVipEndTime - Time.realtimeSinceStartup));
+            mFreeVipTime.text = string.Format("{0:D2}:{1:D2}:{2:D2}", left / 3600, left / 60 % 60, left % 60);
+            if (left == 0) CloseFreeVip();
+        }
+    }
+
+    public void OnClickEvent(GameObject obj)
+    {
+        if (obj == mFunctionSwitchBtn)
+        {
+            switchFightState(!mSkillBtnParent.activeSelf);
+        }
+    }
+
+    /// <summary>Fight state shows the skill buttons, otherwise the function buttons.</summary>
+    public void switchFightState(bool fight)
+    {
+        mSkillBtnParent.SetActive(fight);
+        mFunctionsBtn.SetActive(!fight);
+    }
+
+    public void SwitchFight(bool fight)
+    {
+        switchFightState(fight);
+        mRed.SetActive(fight);
+    }
+
+    /// <summary>Hides the main screen while a talk dialog is up.</summary>
+    public void DialogHide(bool hide)
+    {
+        HideUI(hide);
+    }
+
+    public void HideUI(bool hide)
+    {
+        UIPanel[] panels = GetComponentsInChildren<UIPanel>(true);
+        for (int i = 0; i < panels.Length; ++i)
+        {
+            panels[i].alpha = hide ? 0f : 1f;
+        }
+    }
+
+    public void SetDialogBtnState(bool show)
+    {
+        mDialogBtn.SetActive(show);
+    }
+
+    public void SetAnchorInfo(string info, bool onAir)
+    {
+        mAnchorLabel.text = info;
+        openAnchor = onAir;
+    }
+
+    public void ShowRmbBox(bool show)
+    {
+        mRmbBoxBtn.SetActive(show);
+    }
+
+    public void ShowCarnivaBtn()
+    {
+        mCarnivalBtn.SetActive(!CarnivalManager.Instance.IsEnded());
+    }
+
+    public void ShowFreeVip(int nId, int remainTime)
+    {
+        mFreeVipId = nId;
+        mFreeVipEndTime = Time.realtimeSinceStartup + remainTime;
+        mFreeVipBtn.SetActive(true);
+    }
+
+    public void CloseFreeVip()
+    {
+        mFreeVipId = 0;
+        mFreeVipBtn.SetActive(false);
+    }
+
+    public void ShowCommonAward(List<CommonMaterialData> award, string title)
+    {
+        mAwardTip.gameObject.SetActive(true);
+        mAwardTip.OpenTip(award, title);
+    }
+
+    public void StartAutoTweenLabel(string text)
+    {
+        mAutoTweenLabel.text = text;
+        mAutoTweenLabel.gameObject.SetActive(true);
+    }
+
+    public void StopAutoTweenLabel(bool clear = false)
+    {
+        mAutoTweenLabel.gameObject.SetActive(false);
+        if (clear) mAutoTweenLabel.text = "";
+    }
+
+    public void UpdateTaskProgress()
+    {
+        mTaskProgress.SetProgress(TaskManager.Instance.GetCurMainTaskProgress());
+    }
+
+    public void UpdateTaskTack()
+    {
+        mTaskAndTeam.mTask.GetComponent<UIMainTaskContainer>().UpdateView();
+    }
+
+    /// <summary>A welfare sub-activity is active while the Lua WealManager holds its data.</summary>
+    public bool activeSubAct(int nType, int nClientIndex)
+    {
+        object[] result = LuaScriptMgr.Instance.CallTableFunction("WealManager", "GetWealData", nType, nClientIndex);
+        return result != null && result.Length > 0 && result[0] is LuaTable;
+    }
+
+    public bool showSubActRedTip(int nType, int nClientIndex)
+    {
+        return activeSubAct(nType, nClientIndex) && UIHelper.GetShowFlagType(nType, nClientIndex) > 0;
+    }
+
+    /// <summary>The main-screen button of a system is named after the window it opens.</summary>
+    public UIMainSystemInfo GetMainSystemInfo(string sysUIName)
+    {
+        Transform btn = FindChild(transform, sysUIName);
+        if (btn == null) return null;
+        UIMainSystemInfo info = new UIMainSystemInfo();
+        info.mBtnInfo = btn.gameObject;
+        info.ParentGrid = btn.parent != null ? btn.parent.GetComponent<UIGrid>() : null;
+        return info;
+    }
+
+    static Transform FindChild(Transform parent, string name)
+    {
+        for (int i = 0; i < parent.childCount; ++i)
+        {
+            Transform child = parent.GetChild(i);
+            if (child.name == name) return child;
+            Transform found = FindChild(child, name);
+            if (found != null) return found;
+        }
+        return null;
+    }
+}
