@@ -168,6 +168,14 @@ public static class AchieveSetting
     }
 
     /// <summary>
+    /// The systems (top categories), in table order.
+    /// </summary>
+    public static List<AchieveItem> GetSystems()
+    {
+        return mSystems.FindAll(item => item.mParent == 0);
+    }
+
+    /// <summary>
     /// The types under a system, in table order.
     /// </summary>
     public static List<AchieveItem> GetSonAchieveBySystem(int systemId)

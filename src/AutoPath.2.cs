@@ -236,7 +236,7 @@ public class AutoPath
         {
             return false;
         }
-        WardrobeBase box = Player.me.mWardrobe.GetWardrobe((int)WardrobeType.Ride);
+        WardrobeBase box = Player.me.mWardrobe.GetWardrobe((int)KE_WardrobeType.emWARDROBE_HORSE);
         if (box.mCurEquipItem == null)
         {
             return false;

@@ -17,4 +17,13 @@ public enum ChannelType
     /// The server's recruit channel arrives as ChatManager.channelsResourceNum.
     /// </summary>
     Recruit = ChatManager.channelsResourceNum,
+    /// <summary>
+    /// Quick chat tips that are not chat channels (UIMainTips shows them on UIChat's quick chat):
+    /// equipment to repair, auto medicine, make points full, bag full, the pet's life.
+    /// </summary>
+    eCT_Equip,
+    eCT_AutoMediMessage,
+    eCT_MakePoint,
+    eCT_BagIsFilled,
+    eCT_PetCurLife,
 }

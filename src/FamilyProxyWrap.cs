@@ -170,7 +170,7 @@ public class FamilyProxyWrap
 	[MonoPInvokeCallbackAttribute(typeof(LuaCSFunction))]
 	static int set_mFamilyBattleCityInfo(IntPtr L)
 	{
-		FamilyProxy.mFamilyBattleCityInfo = (System.Collections.Generic.List<FendeDex.FamilyBattleCityInfomation>)LuaScriptMgr.GetNetObject(L, 3, typeof(System.Collections.Generic.List<FendeDex.FamilyBattleCityInfomation>));
+		FamilyProxy.mFamilyBattleCityInfo = (System.Collections.Generic.List<FamilyBattleCityInfomation>)LuaScriptMgr.GetNetObject(L, 3, typeof(System.Collections.Generic.List<FamilyBattleCityInfomation>));
 		return 0;
 	}
 
@@ -433,7 +433,7 @@ public class FamilyProxyWrap
 		int cityId = (int)LuaScriptMgr.GetNumber(L, 1);
 		// The result is pushed even when no city matches, so Lua may receive nil and must check
 		// for it.
-		FendeDex.FamilyBattleCityInfomation o = FamilyProxy.GetFamilyBattleCityInfo(cityId);
+		FamilyBattleCityInfomation o = FamilyProxy.GetFamilyBattleCityInfo(cityId);
 		LuaScriptMgr.PushObject(L, o);
 		return 1;
 	}
@@ -442,7 +442,7 @@ public class FamilyProxyWrap
 	static int GetMyFamilyBattleCityInfo(IntPtr L)
 	{
 		LuaScriptMgr.CheckArgsCount(L, 0);
-		FendeDex.FamilyBattleCityInfomation o = FamilyProxy.GetMyFamilyBattleCityInfo();
+		FamilyBattleCityInfomation o = FamilyProxy.GetMyFamilyBattleCityInfo();
 		LuaScriptMgr.PushObject(L, o);
 		return 1;
 	}

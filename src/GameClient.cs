@@ -41,12 +41,16 @@ public class GameClient : MonoBehaviour
         gameLogin = new GameLogin();
         mCurScreenOrientation = Screen.orientation;
         Messenger.AddListener("Key_AuthSuccess", OnAuthSuccess);
+        Messenger.AddListener("PlayerLoginEnd", OnLoginOver);
+        Messenger.AddListener("Key_NetDisconnect", OnNetDisconnect);
         Messenger<NewDelRoleResponse>.AddListener("PlayerCreateRole", OnCreateRole);
     }
 
     void OnDestroy()
     {
         Messenger.RemoveListener("Key_AuthSuccess", OnAuthSuccess);
+        Messenger.RemoveListener("PlayerLoginEnd", OnLoginOver);
+        Messenger.RemoveListener("Key_NetDisconnect", OnNetDisconnect);
         Messenger<NewDelRoleResponse>.RemoveListener("PlayerCreateRole", OnCreateRole);
         if (mGameManagers != null)
             mGameManagers.UnInit();
@@ -68,14 +72,17 @@ public class GameClient : MonoBehaviour
     }
 
     /// <summary>
-    /// Runs once the update is over: the game systems start and the server list is pointed at its
-    /// host. InitOver tells the update state that it may go on.
+    /// Runs once the update is over: the game systems start, then the network agent that hands
+    /// them their packets, and the server list is pointed at its host. InitOver tells the update
+    /// state that it may go on.
     /// </summary>
     public void InitSystem()
     {
         InitServerLstPath();
         mGameManagers = new GameManagers();
         InitOver = mGameManagers.Init();
+        if (KgNetAgent.Instance == null)
+            gameObject.AddComponent<KgNetAgent>();
     }
 
     public void InitServerLstPath()
@@ -200,6 +207,15 @@ public class GameClient : MonoBehaviour
     {
         KgNetAgent.Instance.Close();
         if (reconnect && canReconnect)
+            ReconnectBegin();
+    }
+
+    /// <summary>
+    /// The connection dropped in the game: reconnecting starts, once.
+    /// </summary>
+    void OnNetDisconnect()
+    {
+        if (IsLoginEnd && canReconnect && !bReconnect)
             ReconnectBegin();
     }
 

@@ -49,6 +49,12 @@ public class GameLogin
         string[] session = GameData.Instance.identifyCode.Split('|');
         Global.UserId = session[0];
         Global.Account = MyAccount;
+        Global.ExtraData = GameData.Instance.identifyCode;
+        // The scripts set these from the channel's settings; without them the app's own identity
+        // and version stand in, as the sign-in packet takes no empty string.
+        if (string.IsNullOrEmpty(Global.ReChargeChannel)) Global.ReChargeChannel = GameData.Instance.channelCode;
+        if (string.IsNullOrEmpty(Global.AppKey)) Global.AppKey = Application.identifier;
+        if (string.IsNullOrEmpty(Global.SdkVersion)) Global.SdkVersion = Application.version;
         KgNetAgent.Instance.Token = session[1];
         KgNetAgent.Instance.Channel = session[2];
         mLoginState = eLoginState.l_connect_server;

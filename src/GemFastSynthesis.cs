@@ -1,5 +1,4 @@
 using Engine;
-using Engine.Utility;
 using Mall;
 using System.Collections.Generic;
 using UnityEngine;

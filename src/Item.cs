@@ -101,7 +101,50 @@ public class Item
     /// </summary>
     public static Item CreateItem(ItemIndex index)
     {
-        return ItemSetting.CreateItem(index);
+        ItemSetting.BASICPROP_BASEDATA row = ItemSetting.Get<ItemSetting.BASICPROP_BASEDATA>(index);
+        if (row == null)
+            return null;
+        Item item = new Item();
+        item.index = index;
+        item.info = row;
+        ItemSetting.BASICPROP_EQUIPMENT equip = row as ItemSetting.BASICPROP_EQUIPMENT;
+        if (equip != null)
+        {
+            item.baseAtt = ToMagicAttribs(equip.aryBasic);
+            MagicAttrib[] enh = ToMagicAttribs(equip.aryEnh);
+            item.enhanceAtt = new EnhanceMaSet[enh.Length];
+            for (int i = 0; i < enh.Length; i++)
+            {
+                // The n-th enhance attribute comes with the n-th enhance level.
+                item.enhanceAtt[i] = new EnhanceMaSet() { nTimes = i + 1, sMagicAttrib = enh[i] };
+            }
+            // slotNum: nMin slots open, the rest up to nMax locked (opened with material).
+            item.gemData = new EquipGemData[Math.Max(equip.slotNum.nMax, equip.slotNum.nMin)];
+            for (int i = 0; i < item.gemData.Length; i++)
+            {
+                item.gemData[i] = new EquipGemData() { mGemSlotState = i < equip.slotNum.nMin ? EquipGemSlotState.Open : EquipGemSlotState.Lock };
+            }
+        }
+        return item;
+    }
+
+    /// <summary>
+    /// The attributes of a row with the lowest value of each range.
+    /// </summary>
+    static MagicAttrib[] ToMagicAttribs(ItemSetting.BPT_ATTR[] attrs)
+    {
+        if (attrs == null)
+            return new MagicAttrib[0];
+        MagicAttrib[] result = new MagicAttrib[attrs.Length];
+        for (int i = 0; i < attrs.Length; i++)
+        {
+            result[i] = new MagicAttrib((MAGIC_ATTRIB)attrs[i].nAttrib, 0, 0, 0);
+            for (int j = 0; attrs[i].aryRange != null && j < attrs[i].aryRange.Length && j < result[i].value.Length; j++)
+            {
+                result[i].value[j] = attrs[i].aryRange[j].nMin;
+            }
+        }
+        return result;
     }
 
     /// <summary>
@@ -392,8 +435,7 @@ public class Item
     /// </summary>
     public int GetResourceID(int sex)
     {
-        ItemSetting.BASICPROP_EQUIPMENT equip = info as ItemSetting.BASICPROP_EQUIPMENT;
-        if (equip == null) return 0;
-        return ItemSetting.ResName2Id(sex == 1 ? equip.szResMale : equip.szResFemale);
+        // The equipment table holds no model resource column yet: no part model is changed.
+        return 0;
     }
 }

@@ -47,6 +47,10 @@ public class ItemSetting
         public string szIconImage;
         public PropQuality mPropQuality;
         public int nPrice;
+        public int nEnhanceLimit;
+        /// <summary>The currency and amount it is bought with.</summary>
+        public eCurrencyType reqCurrencyType;
+        public int reqCurrencyNum;
         public int[] aryExtParam;
         /// <summary>The recipes that make this item (filled by LifeSkillManager).</summary>
         public LinkedList<Recipe> ProduceRecipes;
@@ -58,13 +62,15 @@ public class ItemSetting
         public BPT_ATTR[] aryBasic;
         public BPT_ATTR[] aryEnh;
         public BPT_RANGE slotNum;
-        public int nEnhanceLimit;
         public int nRATypeID;
         public int nRALevelID;
         public int nRANumLimit;
         public string szSkillDec;
-        /// <summary>Rows of (currency type, amount) given back when the equipment is recycled.</summary>
-        public int[,] aryEquipRecoverCurrency;
+        /// <summary>
+        /// The two currencies given back when the equipment is recycled: rows of (currency type,
+        /// amount), a type of -1 for none.
+        /// </summary>
+        public int[,] aryEquipRecoverCurrency = { { -1, 0 }, { -1, 0 } };
         /// <summary>The material the equipment is made from, if any.</summary>
         public CommonMaterialData? StuffMaterial;
     }
@@ -119,7 +125,7 @@ public class ItemSetting
     static readonly Dictionary<ItemIndex, BASICPROP_BASEDATA> sItems = new Dictionary<ItemIndex, BASICPROP_BASEDATA>();
     static readonly Dictionary<int, BASICPROP_SUITEINFO> sSuites = new Dictionary<int, BASICPROP_SUITEINFO>();
     static readonly Dictionary<int, int> sCDTimes = new Dictionary<int, int>();
-    static readonly Dictionary<int, int> sBatchUse = new Dictionary<int, int>();
+    static readonly Dictionary<string, int> sBatchUse = new Dictionary<string, int>();
     static readonly Dictionary<int, List<int>> sLvlDiff = new Dictionary<int, List<int>>();
     static readonly Dictionary<long, BPT_RANGE> sGrowth = new Dictionary<long, BPT_RANGE>();
     static readonly Dictionary<long, EquipStarInfo> sStars = new Dictionary<long, EquipStarInfo>();
@@ -132,7 +138,7 @@ public class ItemSetting
     static readonly Dictionary<long, BPT_RANGE> sInherit = new Dictionary<long, BPT_RANGE>();
     static readonly Dictionary<int, WrapItemShowData> sWrapShow = new Dictionary<int, WrapItemShowData>();
     static readonly Dictionary<string, int> sResName2Id = new Dictionary<string, int>();
-    static readonly Dictionary<int, string[]> sResId2Names = new Dictionary<int, string[]>();
+    static readonly Dictionary<long, string[]> sResId2Names = new Dictionary<long, string[]>();
 
     static long Key(int a, int b) { return ((long)a << 32) | (uint)b; }
 
@@ -185,16 +191,16 @@ public class ItemSetting
                     sCDTimes[file.GetInteger(i, "nCDType", 0)] = file.GetInteger(i, "nTime", 0);
                     break;
                 case "batchuse":
-                    sBatchUse[file.GetInteger(i, "nType", 0)] = file.GetInteger(i, "nCount", 0);
+                    sBatchUse[file.GetString(i, "szClass", "")] = file.GetInteger(i, "nCount", 0);
                     break;
                 case "equiplvldiff":
-                    sLvlDiff[file.GetInteger(i, "nPart", 0)] = new List<int>(ParseInts(file.GetString(i, "aryLevel", "")));
+                    sLvlDiff[file.GetInteger(i, "nLevel", 0)] = new List<int>(ParseInts(file.GetString(i, "aryLevel", "")));
                     break;
                 case "attribgrow":
                     sGrowth[Key(file.GetInteger(i, "growID", 0), file.GetInteger(i, "nLevel", 0))] = ParseRange(file.GetString(i, "range", ""));
                     break;
                 case "enhanceinfo":
-                    sStars[Key(file.GetInteger(i, "nEquipId", 0), file.GetInteger(i, "nResId", 0))] = new EquipStarInfo
+                    sStars[Key(file.GetInteger(i, "nDetailType", 0), file.GetInteger(i, "nStar", 0))] = new EquipStarInfo
                     {
                         mSuccessRate = file.GetInteger(i, "mSuccessRate", 0),
                         mFailureMinStar = file.GetInteger(i, "mFailureMinStar", 0),
@@ -205,10 +211,10 @@ public class ItemSetting
                     };
                     break;
                 case "succinctinfo":
-                    sRefineCost[Key(file.GetInteger(i, "nPart", 0), file.GetInteger(i, "nLevel", 0))] = file.GetInteger(i, "nCost", 0);
+                    sRefineCost[Key(file.GetInteger(i, "nLevel", 0), file.GetInteger(i, "nDiff", 0))] = file.GetInteger(i, "nCost", 0);
                     break;
                 case "opensketcost":
-                    sSlotCost[Key(file.GetInteger(i, "nPart", 0), file.GetInteger(i, "nSlotCount", 0))] = ParseMaterials(file.GetString(i, "cost", ""));
+                    sSlotCost[Key(file.GetInteger(i, "nLevel", 0), file.GetInteger(i, "nSlot", 0))] = ParseMaterials(file.GetString(i, "cost", ""));
                     break;
                 case "gemuplevelcost":
                     ItemIndex gem;
@@ -223,7 +229,7 @@ public class ItemSetting
                     sRepairCost[file.GetInteger(i, "nLevel", 0)] = ParseMaterials(file.GetString(i, "cost", ""));
                     break;
                 case "equipinherit":
-                    sInherit[Key(file.GetInteger(i, "nEquipId", 0), file.GetInteger(i, "nResId", 0))] = ParseRange(file.GetString(i, "range", ""));
+                    sInherit[Key(file.GetInteger(i, "nDetailType", 0), file.GetInteger(i, "nEnhance", 0))] = ParseRange(file.GetString(i, "range", ""));
                     break;
                 case "warpitemshow":
                     WrapItemShowData show = new WrapItemShowData
@@ -234,7 +240,7 @@ public class ItemSetting
                         ResName = file.GetString(i, "ResName", ""),
                         Fieldofview = file.GetFloat(i, "Fieldofview", 0),
                     };
-                    sWrapShow[file.GetInteger(i, "ItemIndex", 0)] = show;
+                    sWrapShow[show.WrapTypeId] = show;
                     break;
             }
         }
@@ -276,7 +282,7 @@ public class ItemSetting
             if (t == typeof(int)) f.SetValue(obj, ParseInt(s));
             else if (t == typeof(string)) f.SetValue(obj, s);
             else if (t == typeof(bool)) f.SetValue(obj, ParseInt(s) != 0);
-            else if (t == typeof(PropQuality)) f.SetValue(obj, (PropQuality)ParseInt(s));
+            else if (t.IsEnum) f.SetValue(obj, Enum.ToObject(t, ParseInt(s)));
             else if (t == typeof(int[])) f.SetValue(obj, ParseInts(s));
             else if (t == typeof(BPT_RANGE)) f.SetValue(obj, ParseRange(s));
             else if (t == typeof(CommonMaterialData?)) f.SetValue(obj, (CommonMaterialData?)ParseCommonMaterialData(s.Split(',')));
@@ -304,11 +310,12 @@ public class ItemSetting
             else if (t == typeof(int[,]))
             {
                 string[] rows = s.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
-                int[,] grid = new int[rows.Length, 2];
-                for (int r = 0; r < rows.Length; r++)
+                int[,] grid = new int[Math.Max(2, rows.Length), 2];
+                for (int r = 0; r < grid.GetLength(0); r++)
                 {
-                    int[] v = ParseInts(rows[r]);
-                    for (int c = 0; c < 2 && c < v.Length; c++) grid[r, c] = v[c];
+                    int[] v = r < rows.Length ? ParseInts(rows[r]) : new int[0];
+                    grid[r, 0] = v.Length > 0 ? v[0] : -1;
+                    grid[r, 1] = v.Length > 1 ? v[1] : 0;
                 }
                 f.SetValue(obj, grid);
             }
@@ -419,11 +426,14 @@ public class ItemSetting
         return sCDTimes.TryGetValue(cdType, out t) ? t : 0;
     }
 
-    /// <summary>How many items of this kind are used at once by a batch use (1 when not listed).</summary>
-    public static int GetBatchUseCnt(int type)
+    /// <summary>
+    /// How many items of this class (szClass) one batch use may take at most; 0 when the class
+    /// cannot be used in batches.
+    /// </summary>
+    public static int GetBatchUseCnt(string szClass)
     {
         int n;
-        return sBatchUse.TryGetValue(type, out n) ? n : 1;
+        return szClass != null && sBatchUse.TryGetValue(szClass, out n) ? n : 0;
     }
 
     public static BASICPROP_SUITEINFO GetSuiteInfo(int id)
@@ -440,10 +450,11 @@ public class ItemSetting
         return info == null ? new List<ItemIndex>() : info.aryParts;
     }
 
-    public static List<int> GetEquipLvlDiff(int part)
+    /// <summary>The level steps of equipment of this level.</summary>
+    public static List<int> GetEquipLvlDiff(int equipLevel)
     {
         List<int> list;
-        return sLvlDiff.TryGetValue(part, out list) ? list : new List<int>();
+        return sLvlDiff.TryGetValue(equipLevel, out list) ? list : new List<int>();
     }
 
     /// <summary>The bonus of a growth row at a growth (enhance) level.</summary>
@@ -454,23 +465,26 @@ public class ItemSetting
         return r;
     }
 
-    public static EquipStarInfo GetEquipStarInfo(int equipId, int resId)
+    /// <summary>Raising equipment of this detail type (part) to this star level; null past the top.</summary>
+    public static EquipStarInfo GetEquipStarInfo(int detailType, int star)
     {
         EquipStarInfo info;
-        sStars.TryGetValue(Key(equipId, resId), out info);
+        sStars.TryGetValue(Key(detailType, star), out info);
         return info;
     }
 
-    public static int GetEquipRefineCost(int part, int refineLevel)
+    /// <summary>The cost to refine an attribute of this level on equipment levelDiff levels away from it.</summary>
+    public static int GetEquipRefineCost(int attribLevel, int levelDiff)
     {
         int c;
-        return sRefineCost.TryGetValue(Key(part, refineLevel), out c) ? c : 0;
+        return sRefineCost.TryGetValue(Key(attribLevel, levelDiff), out c) ? c : 0;
     }
 
-    public static List<CommonMaterialData> GetEquipOpenSlotCost(int part, int currSlotCnt)
+    /// <summary>The cost to open gem slot number slot (from 1) of equipment of this level.</summary>
+    public static List<CommonMaterialData> GetEquipOpenSlotCost(int equipLevel, int slot)
     {
         List<CommonMaterialData> list;
-        return sSlotCost.TryGetValue(Key(part, currSlotCnt), out list) ? list : new List<CommonMaterialData>();
+        return sSlotCost.TryGetValue(Key(equipLevel, slot), out list) ? list : new List<CommonMaterialData>();
     }
 
     public static List<CommonMaterialData> GetGemUpgradeCost(ItemIndex index)
@@ -509,10 +523,11 @@ public class ItemSetting
         return cost;
     }
 
-    public static BPT_RANGE GetEquipInheritInfo(int equipId, int resId)
+    /// <summary>What equipment of this detail type and enhance level hands on when inherited.</summary>
+    public static BPT_RANGE GetEquipInheritInfo(int detailType, int enhance)
     {
         BPT_RANGE r;
-        sInherit.TryGetValue(Key(equipId, resId), out r);
+        sInherit.TryGetValue(Key(detailType, enhance), out r);
         return r;
     }
 
@@ -523,43 +538,49 @@ public class ItemSetting
         return d;
     }
 
-    /// <summary>The gem that goes into this equipment: the first gem whose slot positions hold the equipment's detail type.</summary>
+    /// <summary>
+    /// The gem that goes into this equipment: of the gems whose slot positions hold the equipment's
+    /// detail type, the one of the lowest level (an empty index when there is none).
+    /// </summary>
     public static ItemIndex GetEquipGem(Item equip)
     {
+        BASICPROP_GEM found = null;
         foreach (BASICPROP_BASEDATA info in sItems.Values)
         {
             BASICPROP_GEM gem = info as BASICPROP_GEM;
-            if (gem != null && gem.arySlotEquipPos != null && Array.IndexOf(gem.arySlotEquipPos, equip.index.nDetailType) >= 0)
+            if (gem != null && gem.arySlotEquipPos != null && Array.IndexOf(gem.arySlotEquipPos, equip.index.nDetailType) >= 0
+                && (found == null || gem.nLevel < found.nLevel))
             {
-                return IndexOf(gem);
+                found = gem;
             }
         }
-        return new ItemIndex();
+        return found == null ? new ItemIndex() : IndexOf(found);
     }
 
-    /// <summary>The price an equipment sells for: its price times the count (mwc) sold.</summary>
+    /// <summary>How much of its recycle currency number mwc (0 or 1) an equipment gives back.</summary>
     public static int GetEquipSellPrice(BASICPROP_EQUIPMENT equip, int mwc)
     {
-        return equip == null ? 0 : equip.nPrice * mwc;
+        if (equip == null || mwc < 0 || mwc >= equip.aryEquipRecoverCurrency.GetLength(0)) return 0;
+        return equip.aryEquipRecoverCurrency[mwc, 1];
     }
 
     /// <summary>
-    /// The resource name table: rows of (id, name for each faction and sex...). Names look up ids
-    /// and ids look up their names.
+    /// The resource name table ("resnameid"): rows of id, equipment part, the male and the female
+    /// resource name (a first column that is not a number is a header). Names look up ids, and an
+    /// id of a part looks up its name for a sex.
     /// </summary>
     public static void LoadResNameToId(List<string[]> nameIdPairs)
     {
-        foreach (string[] pair in nameIdPairs)
+        foreach (string[] row in nameIdPairs)
         {
-            if (pair.Length < 2) continue;
-            int id = ParseInt(pair[0]);
-            string[] names = new string[pair.Length - 1];
-            Array.Copy(pair, 1, names, 0, names.Length);
-            sResId2Names[id] = names;
-            foreach (string n in names)
-            {
-                if (!string.IsNullOrEmpty(n)) sResName2Id[n] = id;
-            }
+            int id;
+            if (row.Length < 3 || !int.TryParse(row[0].Trim(), out id)) continue;
+            int part = ParseInt(row[1]);
+            string male = row[2].Trim();
+            string female = row.Length > 3 ? row[3].Trim() : male;
+            sResId2Names[Key(part, id)] = new string[] { male, female };
+            if (male.Length > 0) sResName2Id[male] = id;
+            if (female.Length > 0) sResName2Id[female] = id;
         }
     }
 
@@ -569,12 +590,13 @@ public class ItemSetting
         return resName != null && sResName2Id.TryGetValue(resName, out id) ? id : 0;
     }
 
-    /// <summary>The resource name of an id for this sex (0 male, 1 female).</summary>
-    public static string ResId2Name(int faction, int sex, int resId)
+    /// <summary>The resource name of an id of an equipment part for a sex (1 male).</summary>
+    public static string ResId2Name(int resId, int sex, int part)
     {
         string[] names;
-        if (!sResId2Names.TryGetValue(resId, out names) || names.Length == 0) return "";
-        return names[Math.Min(Math.Max(sex, 0), names.Length - 1)];
+        if (!sResId2Names.TryGetValue(Key(part, resId), out names)) return "";
+        string name = sex == 1 ? names[0] : names[1];
+        return string.IsNullOrEmpty(name) ? (sex == 1 ? names[1] : names[0]) : name;
     }
 
     /// <summary>The sex of a faction's characters (the faction2sex table).</summary>

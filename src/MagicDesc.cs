@@ -463,7 +463,7 @@ public class MagicDesc
             info.sMA.aryRange = new ItemSetting.BPT_RANGE[3];
             // The name is resolved through the map filled by the static constructor, so it must
             // match one of those strings exactly, including case.
-            info.sMA.nAttrib = GetIdFormString(file.GetString(i, "MagicName"));
+            info.sMA.nAttrib = (int)GetIdFormString(file.GetString(i, "MagicName"));
 
             for (int j = 0; j < 3; ++j)
             {
@@ -474,10 +474,10 @@ public class MagicDesc
             // One list per attribute, filled in file row order. GetMagicDes indexes it by level -
             // 1, so rows for an attribute must appear in ascending level order starting at level 1
             // with no gaps. The Level column itself is never used for indexing.
-            if (false == mMagicDes.TryGetValue(info.sMA.nAttrib, out theList))
+            if (false == mMagicDes.TryGetValue((MAGIC_ATTRIB)info.sMA.nAttrib, out theList))
             {
                 theList = new List<BASICPROP_MAGICATTRIB>();
-                mMagicDes[info.sMA.nAttrib] = theList;
+                mMagicDes[(MAGIC_ATTRIB)info.sMA.nAttrib] = theList;
             }
             // Loading the same data twice appends every row again. That shifts nothing for
             // existing levels but leaves the extra rows past the old end of the list.

@@ -476,9 +476,7 @@ public class Missile : MonoBehaviour
             SkillCast.CastEventSkill(BaseInfo.LauncherID, eventSkillId, eventSkillLevel, (int)BaseInfo.MissileID);
         }
         eventSkillId = launcher.skillList.skillAddition.GetVanishSkillAddtionId(BaseInfo.SkillId);
-        // This addition level is looked up by SkillLevel, while the check in DoVanishImpl passes
-        // SkillId.
-        eventSkillLevel = launcher.skillList.skillAddition.GetVanishSkillAdditionLevel(BaseInfo.SkillLevel);
+        eventSkillLevel = launcher.skillList.skillAddition.GetVanishSkillAdditionLevel(BaseInfo.SkillId);
         if (eventSkillId != 0 && eventSkillLevel != 0)
         {
             SkillCast.CastEventSkill(BaseInfo.LauncherID, eventSkillId, eventSkillLevel, (int)BaseInfo.MissileID);

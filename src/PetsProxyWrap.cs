@@ -1,7 +1,5 @@
-using Games.GlobeDefine;
 using System;
 using UnityEngine;
-using Games.Pets;
 using LuaInterface;
 
 public class PetsProxyWrap

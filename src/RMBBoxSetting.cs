@@ -1,5 +1,4 @@
 using UnityEngine;
-using Item.Manager;
 using System.Collections.Generic;
 using System;
 

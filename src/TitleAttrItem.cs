@@ -1,5 +1,4 @@
 using UnityEngine;
-using MuGame;
 
 /// <summary>
 /// One title row: condition, bonus attributes, duration, name icons and a use/activate button whose

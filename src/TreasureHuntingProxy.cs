@@ -25,6 +25,16 @@ public class TreasureHuntingProxy
 		public int nCount;
 	}
 
+	/// <summary>
+	/// Which record list a Key_ApplyTreasureRecordList broadcast carries; UITreasureHunting pages
+	/// type 1 through ApplyRecordList and type 2 through ApplyPlayerRecordList.
+	/// </summary>
+	public enum eTreasureState
+	{
+		TreasureState_GPrime = 1,
+		TreasureState_StarDestiny = 2,
+	}
+
 	public class RecordInfo
 	{
 		public int curPage;

@@ -21,7 +21,7 @@ public class UIAccountInfoSet : MonoBehaviour
         Messenger<string>.AddListener("Key_GetOfficialInfo", OnGetOfficialInfo);
         mBtns[0].SetActive(true);
 
-        if (MXPack.Singleton<MXPack.VersionMgr>.Instance.isFobidIOS())
+        if (Singleton<MXPack.VersionMgr>.Instance.isFobidIOS())
         {
             // Hides every button except the last one.
             for (int i = 0; i < mBtns.Length-1; ++i)

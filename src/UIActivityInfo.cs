@@ -48,7 +48,7 @@ public class UIActivityInfo : MonoBehaviour {
         mUIData = mMainAct.GetInfo().mUIData as UIActivityData;
         // Clip 4070 is preloaded for the milestone-claimable sound and released in OnDestroy; the
         // null check there covers the manager being destroyed first.
-        ResourceManager<AudioClip, SoundEffectMgr>.GetInstance().PreloadAudio(4070, ResourceManager.eAssetLoadQueue.HighestPriority);
+        ResourceManager<AudioClip, SoundEffectMgr>.GetInstance().PreloadAudio(4070, eAssetLoadQueue.Front);
     }
     
     private void OnDestroy()

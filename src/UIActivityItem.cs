@@ -2,7 +2,6 @@ using Networking;
 using UnityEngine;
 using System;
 using UnityEngine.Events;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 /// <summary>

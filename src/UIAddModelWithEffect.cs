@@ -235,7 +235,7 @@ public class UIAddModelWithEffect : MonoBehaviour
 
         String ablongname = mCurDisplayData.ModelAbName;
         String resname = mCurDisplayData.ModelResName;
-        avatarMesh.SetSkeletonPath(ablongname, resname);
+        avatarMesh.SetSkeletonPath(ablongname, resname, eAssetLoadQueue.Front);
         avatarMesh.updateWhenOffscreen = true;
 
         mCurModelArgs = new UIModelArgs();
@@ -318,7 +318,7 @@ public class UIAddModelWithEffect : MonoBehaviour
                 yield return null;
             }
 
-            mModelEffect = VisualEffectManager.GetInstance().CreateVisualEffect(effectAbName, effectResName);
+            mModelEffect = VisualEffectManager.GetInstance().CreateVisualEffect(effectAbName, effectResName, default(VisualEffectGroup));
 
             if (mModelEffect == null)
             {

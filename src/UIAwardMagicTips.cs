@@ -51,7 +51,7 @@ public class UIAwardMagicTips : UIBase
             {
                 DisplayGem();
             }
-            else if (data.SelType == AwardMagicType.Enhance)
+            else if (data.SelType == AwardMagicType.UpStar)
             {
                 DisplayStar();
             }
@@ -135,7 +135,7 @@ public class UIAwardMagicTips : UIBase
 
             // Entries with an error attribute type are skipped, so the displayed rows don't line
             // up one-to-one with the data dictionary.
-            if (data.mAttribute.attribType != AttributeType.AttributeType_Error)
+            if (data.mAttribute.attribType != MAGIC_ATTRIB.magic_invalid)
                 mDisplayList.Add(GetUpStarAwardString(haveEquipCount, data));
         }
 

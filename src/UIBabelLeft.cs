@@ -227,6 +227,6 @@ public class UIBabelLeft : MonoBehaviour
     {
         var res = firstName.text.Trim();
         if(!string.IsNullOrEmpty(res))
-            UIManager.Instance.OpenPlayerInteractUI( res, GameCommon.eInteractCallUI.TTT);
+            UIManager.Instance.OpenPlayerInteractUI( res, eInteractCallUI.TTT);
     }
 }

@@ -3,7 +3,6 @@ using System.Text.RegularExpressions;
 using System.Collections.Generic;
 using UnityEngine.UI;
 using UnityEngine;
-using VelvaNo.MSG;
 using Networking;
 
 

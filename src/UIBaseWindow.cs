@@ -1,4 +1,3 @@
-using Att;
 using Networking;
 using System;
 using System.Collections;
@@ -494,7 +493,7 @@ public class UIBaseWindow : MonoBehaviour
         ts.localPosition = Vector3.zero;
 
         // job is not used below.
-        int job = GameClient.Instance.mainPlayerNpc.job;
+        int job = (int)GameClient.Instance.mainPlayerNpc.job;
         AvatarMesh mesh = ts.gameObject.AddComponent<AvatarMesh>();
 
         if (_isRenderToTex)
@@ -592,7 +591,7 @@ public class UIBaseWindow : MonoBehaviour
         m_PlayerWingMesh.SetLayer(Layers.UIMesh);        
         // The wing follows the body's shadow setting.
         m_PlayerWingMesh.shadowMesh.Open(m_PlayerMesh.shadowMesh.IsOpen());
-        m_PlayerWingMesh.SetSkeletonPath(bundleName, skeletonName, eAssetLoadQueue.Important);
+        m_PlayerWingMesh.SetSkeletonPath(bundleName, skeletonName, eAssetLoadQueue.Front);
 
     }
 
@@ -619,7 +618,7 @@ public class UIBaseWindow : MonoBehaviour
 
         m_OtherPlayerWingMesh.SetLayer(Layers.UIMesh);        
         m_OtherPlayerWingMesh.shadowMesh.Open(m_OtherPlayerMesh.shadowMesh.IsOpen());
-        m_OtherPlayerWingMesh.SetSkeletonPath(path, meshName, eAssetLoadQueue.Important);
+        m_OtherPlayerWingMesh.SetSkeletonPath(path, meshName, eAssetLoadQueue.Front);
     }
 
     /// <summary>
@@ -672,29 +671,22 @@ public class UIBaseWindow : MonoBehaviour
         ts.parent = mRole.transform;
         ts.localPosition = Vector3.zero;
 
-        int job = GameClient.Instance.mainPlayerNpc.job;
+        int job = (int)GameClient.Instance.mainPlayerNpc.job;
         AvatarMesh mesh = ts.gameObject.AddComponent<AvatarMesh>();
         // Runs once, so only resource layer 0 is read.
         for (int i = 0; i < 1; i++)
         {
+            // Hair is no equipment part: only its colour is set, and no hair mesh is loaded.
+            //修复UI头发颜色同步的问题
+            mesh.HairColor = GameUtils.Uint2Color(info.sFeature.dwBaseHairColorScheme);
             for (int j = 0; j < (int)ePlayerActorEquipPart.Max; j++)
             {
-                // Hair only sets its colour and skips loading a hair mesh.
-                if (j == (int)ePlayerActorEquipPart.Hair)
-                {//修复UI头发颜色同步的问题
-                    Color color = GameUtils.Uint2Color(info.sFeature.dwBaseHairColorScheme);
-                    mesh.HairColor = color;
-                    continue;
-                }
-                else
-                {
-                    // Every other part sets both cloth colours before its mesh is looked up.
-                    Color color = GameUtils.Uint2Color(info.sFeature.dwArmorColorScheme);
-                    mesh.ClothColor = color;
+                // Every part sets both cloth colours before its mesh is looked up.
+                Color color = GameUtils.Uint2Color(info.sFeature.dwArmorColorScheme);
+                mesh.ClothColor = color;
 
-                    color = GameUtils.Uint2Color(info.sFeature.dwArmorColorScheme2);
-                    mesh.SecondClothColor = color;
-                }
+                color = GameUtils.Uint2Color(info.sFeature.dwArmorColorScheme2);
+                mesh.SecondClothColor = color;
                 int resId = info.GetResInfo((eNpcResPartLayer)i, (ePlayerActorEquipPart)j).nResId;
                 // -1 marks an empty slot.
                 if (resId == -1)
@@ -715,7 +707,7 @@ public class UIBaseWindow : MonoBehaviour
                         meshName = string.Format("Weapon{0}_000", (int)info.baseData.faction);
                     }
                 }
-                string path = ActorDefine.GetPlayerEquipmentBundleName((ePlayerDefId)(info.baseData.faction), (int)(eNpcResPartLayer.eRPL_3D),
+                string path = ActorDefine.GetPlayerEquipmentBundleName((ePlayerDefId)(info.baseData.faction), (int)(eNpcResPartLayer.Layer_Base),
                  (ePlayerActorEquipPart)j, meshName);
                 mesh.SetMesh(j, path, meshName);
             }
@@ -728,7 +720,7 @@ public class UIBaseWindow : MonoBehaviour
         // Faction 3 gives "Class03" and the bundle "actorskeleton/player_03/class03".
         string skeletonName = string.Format("Class{0:D2}", info.baseData.faction);
         string bundleName = string.Format("actorskeleton/player_{0:D2}/{1}", info.baseData.faction, skeletonName.ToLower());
-        mesh.SetSkeletonPath(bundleName, skeletonName, eAssetLoadQueue.Important);
+        mesh.SetSkeletonPath(bundleName, skeletonName, eAssetLoadQueue.Front);
 
         mesh.SetLayer(Layers.UIMesh);
         mRotateObj.mTarget = ts;

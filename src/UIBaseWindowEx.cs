@@ -1,5 +1,3 @@
-using Fm;
-using Module;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

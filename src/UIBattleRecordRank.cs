@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using BraveEVEProxy;
+using static BraveEVEProxy;
 
 public class UIBattleRecordRank : UIBase {
     

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Debuger;
 using System.Collections;
 using System.Collections.Generic;
 using LuaInterface;

@@ -1,7 +1,5 @@
 using UnityEngine;
 using UnityEngine.Events;
-using Module.Log;
-using Framework;
 
 /// <summary>
 /// Single box tip with an optional click callback and close callback.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Debuger;
 using System.Collections.Generic;
 
 /// <summary>

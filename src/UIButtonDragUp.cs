@@ -1,5 +1,4 @@
 using UnityEngine;
-using Debuger;
 
 public class UIButtonDragUp : MonoBehaviour {
 	public void DoFly()

@@ -105,7 +105,7 @@ public class UICarnival : UIBase
             return;
         }
         AvatarMesh mesh = new GameObject("AvatarMesh").AddComponent<AvatarMesh>();
-        mesh.SetSkeletonPath(model.abName, model.resName, eAssetLoadQueue.HIGH);
+        mesh.SetSkeletonPath(model.abName, model.resName, eAssetLoadQueue.Front);
         mesh.updateWhenOffscreen = true;
         // The animator may not exist before loading, so PlayAnim triggers again once the mesh is
         // ready.

@@ -95,8 +95,8 @@ public class UICarnivalStepItem : MonoBehaviour
 
     public void OnGetRewardButton()
     {
-        // Only ids from 0 up to the Day7 stage value are sent to the manager.
-        if (stepId_ < 0 || stepId_ > (int)CarnivalStage.CarnivalStage_Day7) { return; }
+        // Only ids from 0 up to the last day (7) are sent to the manager.
+        if (stepId_ < 0 || stepId_ > CarnivalManager.Instance.GetMaxDay()) { return; }
         CarnivalManager.Instance.GetStepReward(stepId_);
     }
 }

@@ -151,7 +151,7 @@ public class UICarnivalTaskItem : MonoBehaviour
         if (task == null) { return; }
         // Pet-type tasks open the activity screen (or a tip) and then still run the lead-type jump
         // below.
-        if (task.type == (int)TaskType.TaskType_Pet)
+        if (task.type == (int)CarnivalTaskType.Carnival_Type_tongban)
         {
             if (ActivityMgr.Instance.IsAnyActOpened())
             {

@@ -98,7 +98,7 @@ public class UIChangeJob : UIBase
             case "oneKeyBtn":
                 // Costs and currencies are indexed by the current stage, so both arrays need an
                 // entry for every stage.
-                uint costEcNum = Player.me.GetMyECNum(mNextChangeJobData.OneKeyCostCurrencies[mCurTaskStage]);
+                int costEcNum = Player.me.GetMyECNum(mNextChangeJobData.OneKeyCostCurrencies[mCurTaskStage]);
                 if (costEcNum < mNextChangeJobData.OneKeyCosts[mCurTaskStage])
                 {
                     UIManager.Instance.ShowEcNumNotEnough(mNextChangeJobData.OneKeyCostCurrencies[mCurTaskStage], "");

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Debuger;
 using Engine;
 using UnityEngine;
 
@@ -102,7 +101,7 @@ public class UIChat : UIChatInputModule
 
 	private void Start()
 	{
-		int screenHeight = ScreenInfo.Instance.GetUIFullScreenHeight(null);
+		int screenHeight = ScreenInfo.Instance.GetUIFullScreenHeight();
 		// The visible area is the screen height minus 120 for the tab bar and input. The drag
 		// collider, clip region and backgrounds all follow from this value.
 		mDisplayAreaHeight = screenHeight - 120;
@@ -143,7 +142,7 @@ public class UIChat : UIChatInputModule
 			}
 			button.name = $"channelBtn_{i}";
 			UILabel label = button.transform.GetChild(0).GetComponent<UILabel>();
-			if (mChannels[i] != ChannelType.ChannelTypeAnchor)
+			if (mChannels[i] != ChannelType.ChatRoom)
 			{
 				if (mCurrChannelType == mChannels[i])
 				{
@@ -177,7 +176,7 @@ public class UIChat : UIChatInputModule
 		mChannelBtnGrid.Reposition();
 		if (!hasCurrentChannel)
 		{
-			mCurrChannelType = ChannelType.ChannelTypeNone;
+			mCurrChannelType = ChannelType.Current;
 		}
 	}
 
@@ -205,20 +204,20 @@ public class UIChat : UIChatInputModule
 		string channelName = string.Empty;
 		// The anchor tab keeps its own sprite, so it is never switched between selected and
 		// unselected.
-		if (mCurrChannelType != ChannelType.ChannelTypeAnchor)
+		if (mCurrChannelType != ChannelType.ChatRoom)
 		{
 			getChannelInfo(mCurrChannelType, out channelName);
 			mChannelBtn.normalSprite = mUnSelectChannelSpriteName;
 		}
 		mChannelBtn = selectChannel;
 		mCurrChannelType = channel;
-		if (mCurrChannelType != ChannelType.ChannelTypeAnchor)
+		if (mCurrChannelType != ChannelType.ChatRoom)
 		{
 			getChannelInfo(mCurrChannelType, out channelName);
 			mChannelBtn.normalSprite = mSelectChannelSpriteName;
 		}
 		// System and recruit channels are receive-only: the input is replaced by a hint.
-		if (channel == ChannelType.ChannelTypeSys || channel == ChannelType.ChannelTypeAd)
+		if (channel == ChannelType.Systerm || channel == ChannelType.Recruit)
 		{
 			if (mInputObj.activeSelf)
 			{
@@ -263,7 +262,7 @@ public class UIChat : UIChatInputModule
 		}
 		else
 		{
-			if (mCurrChannelType != ChannelType.ChannelTypeBroadCast && channel != mCurrChannelType)
+			if (mCurrChannelType != ChannelType.World && channel != mCurrChannelType)
 			{
 				return;
 			}
@@ -276,7 +275,7 @@ public class UIChat : UIChatInputModule
 	{
 		// Badges are raised only for channels other than the one being viewed. The broadcast tab
 		// shows every channel, so viewing it raises no badge.
-		if (mCurrChannelType != ChannelType.ChannelTypeBroadCast && mCurrChannelType != newMsgChannel)
+		if (mCurrChannelType != ChannelType.World && mCurrChannelType != newMsgChannel)
 		{
 			if (mNewMsgTipOnChatUI.Contains(newMsgChannel))
 			{
@@ -284,19 +283,19 @@ public class UIChat : UIChatInputModule
 			}
 			// The private shortcut badge is raised only for incoming private messages, and only
 			// while the relations screen is closed.
-			if (newMsgChannel == ChannelType.ChannelPrivate && ChatManager.instance.LastChatInfo.mChatType == ChatManager.ChatType.OneToSelf && UIManager.Instance.GetUIByName("UIRelations") == null)
+			if (newMsgChannel == ChannelType.Private && ChatManager.instance.LastChatInfo.mChatType == ChatManager.ChatType.OneToSelf && UIManager.Instance.GetUIByName("UIRelations") == null)
 			{
-				AddQuickChatUITip(ChannelType.ChannelPrivate);
+				AddQuickChatUITip(ChannelType.Private);
 			}
 		}
 		else if (!Hide)
 		{
 			// Viewing broadcast clears all tab badges, because that tab already lists every
 			// channel.
-			if (mCurrChannelType == ChannelType.ChannelTypeBroadCast)
+			if (mCurrChannelType == ChannelType.World)
 			{
 				ClearAllChatNewMsgTip();
-				RemoveQuickChatUITip(ChannelType.ChannelPrivate);
+				RemoveQuickChatUITip(ChannelType.Private);
 			}
 			else
 			{
@@ -304,15 +303,15 @@ public class UIChat : UIChatInputModule
 				{
 					mChannelBtns[newMsgChannel].transform.Find("unknow").gameObject.SetActive(value: false);
 				}
-				if (newMsgChannel == ChannelType.ChannelPrivate)
+				if (newMsgChannel == ChannelType.Private)
 				{
-					RemoveQuickChatUITip(ChannelType.ChannelPrivate);
+					RemoveQuickChatUITip(ChannelType.Private);
 				}
 			}
 		}
-		else if (mQuickChat.activeSelf && newMsgChannel == ChannelType.ChannelPrivate && ChatManager.instance.LastChatInfo.mChatType == ChatManager.ChatType.OneToSelf && UIManager.Instance.GetUIByName("UIRelations") == null)
+		else if (mQuickChat.activeSelf && newMsgChannel == ChannelType.Private && ChatManager.instance.LastChatInfo.mChatType == ChatManager.ChatType.OneToSelf && UIManager.Instance.GetUIByName("UIRelations") == null)
 		{
-			AddQuickChatUITip(ChannelType.ChannelPrivate);
+			AddQuickChatUITip(ChannelType.Private);
 		}
 	}
 
@@ -411,7 +410,7 @@ public class UIChat : UIChatInputModule
 		string str;
 		if (mLastDisplayInfo.Count == 0)
 		{
-			str = $"{getChannelColor(ChannelType.ChannelTypeSys)}{StringsMgr.GetString("G_UiChat_NoBody")}[-]";
+			str = $"{getChannelColor(ChannelType.Systerm)}{StringsMgr.GetString("G_UiChat_NoBody")}[-]";
 			mQuickChatLabel.text = str;
 		}
 		else
@@ -429,7 +428,7 @@ public class UIChat : UIChatInputModule
 				// appear.
 				string target = string.IsNullOrEmpty(current.mTarget) ? current.mTarget : ("[" + current.mTarget + "]");
 				string line = "";
-				if (current.mChannelType == ChannelType.ChannelPrivate)
+				if (current.mChannelType == ChannelType.Private)
 				{
 					if (current.mChatType == ChatManager.ChatType.OneToSelf)
 					{
@@ -475,7 +474,7 @@ public class UIChat : UIChatInputModule
 		Messenger<ChannelType, bool>.AddListener("Key_QuickChatMsgHandle", HandleQuickMsg);
 		// Primes the overlay, the badges and the loudspeaker count once at startup with no real
 		// channel.
-		OnNewMsg(ChannelType.ChannelTypeNone);
+		OnNewMsg(ChannelType.Current);
 		mSpeakerInput.defaultText = StringsMgr.GetString("G_UiChatPhrase_11");
 	}
 
@@ -516,7 +515,7 @@ public class UIChat : UIChatInputModule
 			Hide = false;
 			break;
 		case "otherBtn":
-if (mCurrChannelType == ChannelType.ChannelTypeAnchor)
+if (mCurrChannelType == ChannelType.ChatRoom)
 {
     UIManager.Instance.PushScreenTip("主播頻道不支援");
     break;
@@ -606,14 +605,14 @@ if (mCurrChannelType == ChannelType.ChannelTypeAnchor)
 		case "quickChatKinBtn":
 			break;
 		case "quickChatTeamBtn":
-			RemoveQuickChatUITip(ChannelType.ChannelTypeTeam);
+			RemoveQuickChatUITip(ChannelType.Team);
 			UIManager.Instance.OpenUI("UITeam", new UITeamData(UITeamInfo.eTeamInfoFun.applyInfo));
 			break;
 		case "quickChatMailBtn":
 			break;
 		case "quickChatPrivateBtn":
 		{
-			RemoveQuickChatUITip(ChannelType.ChannelPrivate);
+			RemoveQuickChatUITip(ChannelType.Private);
 			ChatManager.ChatInfo lastPrivateInfo = ChatManager.instance.GetLastPrivateInfo();
 			RelationContactData contactData = new RelationContactData();
 			contactData.abLevel = lastPrivateInfo.mABLvl;
@@ -750,9 +749,9 @@ if (mCurrChannelType == ChannelType.ChannelTypeAnchor)
 		SetTimeLabelDes((int)leftTime);
 	}
 
-	public void SetSendTime(ChannelType type = ChannelType.ChannelTypeNone)
+	public void SetSendTime(ChannelType type = ChannelType.Current)
 	{
-		if (type == ChannelType.ChannelTypeNone)
+		if (type == ChannelType.Current)
 		{
 			type = mCurrChannelType;
 		}
@@ -775,9 +774,9 @@ if (mCurrChannelType == ChannelType.ChannelTypeAnchor)
 		}
 	}
 
-	public bool CanSend(ChannelType channel = ChannelType.ChannelTypeNone)
+	public bool CanSend(ChannelType channel = ChannelType.Current)
 	{
-		if (channel == ChannelType.ChannelTypeNone)
+		if (channel == ChannelType.Current)
 		{
 			channel = mCurrChannelType;
 		}
@@ -849,7 +848,7 @@ if (mCurrChannelType == ChannelType.ChannelTypeAnchor)
 		Item item = Item.CreateItem(idtx);
 		if (item != null)
 		{
-			UIManager.Instance.PushScreenTip($"缺少{ItemManager.GetColorStr(item.info.szName, item.info.mPropQuality, blod: false)},點擊+前往購買");
+			UIManager.Instance.PushScreenTip($"缺少{ItemManager.GetColorStr(item.info.szName, item.info.mPropQuality)},點擊+前往購買");
 		}
 	}
 
@@ -945,7 +944,7 @@ if (mCurrChannelType == ChannelType.ChannelTypeAnchor)
 		}
 	}
 
-	public override void SetLinkToContent(eChatLinkType type, object[] data = null)
+	public override void SetLinkToContent(eChatLinkType type, params object[] data)
 	{
 		if (mChatSpeaker.activeSelf)
 		{
@@ -1138,12 +1137,12 @@ if (mCurrChannelType == ChannelType.ChannelTypeAnchor)
 	{
 		return type switch
 		{
-			ChannelType.ChannelTypeBroadCast => "[fff468]", 
-			ChannelType.ChannelTypeNearBy => "[9294FF]", 
-			ChannelType.ChannelTypeSys => "[37adff]", 
-			ChannelType.ChannelPrivate => "[ff00ff]", 
-			ChannelType.ChannelTypeTeam => "[2ce6b2]", 
-			ChannelType.ChannelTypeKin => "[FF7C89]", 
+			ChannelType.World => "[fff468]", 
+			ChannelType.Screen => "[9294FF]", 
+			ChannelType.Systerm => "[37adff]", 
+			ChannelType.Private => "[ff00ff]", 
+			ChannelType.Team => "[2ce6b2]", 
+			ChannelType.Family => "[FF7C89]", 
 			_ => "[fff0e0]", 
 		};
 	}
@@ -1152,36 +1151,29 @@ if (mCurrChannelType == ChannelType.ChannelTypeAnchor)
 	{
 		switch (channel)
 		{
-		case ChannelType.ChannelTypeBroadCast:
+		case ChannelType.World:
 			channelName = StringsMgr.GetString("K_CHANNEL_WORLDCHAT");
 			break;
-		case ChannelType.ChannelTypeSys:
+		case ChannelType.Systerm:
 			channelName = StringsMgr.GetString("K_SYSTEM_MSG_SENDER_NAME");
 			break;
-		case ChannelType.ChannelTypeNearBy:
+		case ChannelType.Screen:
 			channelName = StringsMgr.GetString("K_CHANNEL_NEARBY");
 			break;
-		case ChannelType.ChannelTypeKin:
+		case ChannelType.Family:
 			channelName = StringsMgr.GetString("KD_STR_KIN");
 			break;
-		case ChannelType.ChannelTypeTeam:
+		case ChannelType.Team:
 			channelName = StringsMgr.GetString("K_CHANNEL_TEAM");
 			break;
-		case ChannelType.ChannelPrivate:
+		case ChannelType.Private:
 			channelName = StringsMgr.GetString("K_CHANNEL_Private");
 			break;
-		case ChannelType.ChannelTypeLeague:
-			channelName = StringsMgr.GetString("KD_STR_TONG");
-			break;
-		case ChannelType.ChannelTypeAnchor:
-			// The anchor and camp tab names are literal text rather than looked up through
-			// StringsMgr.
+		case ChannelType.ChatRoom:
+			// The anchor tab name is literal text rather than looked up through StringsMgr.
 			channelName = "主播";
 			break;
-		case ChannelType.ChannelTypeCamp:
-			channelName = "陣營";
-			break;
-		case ChannelType.ChannelTypeAd:
+		case ChannelType.Recruit:
 			channelName = StringsMgr.GetString("K_CHANNEL_RECRUIT");
 			break;
 		default:

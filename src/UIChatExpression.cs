@@ -99,7 +99,7 @@ public class UIChatExpression : MonoBehaviour
     public void OnExpressionClick(UIChatExpressionItem item)
     {
         var chatModule = GetChatModule();
-        if (chatModule.GetCurChannelType() != ChannelType.PublicChannel_Person
+        if (chatModule.GetCurChannelType() != ChannelType.Private
             && ChatManager.instance.CanSend(chatModule.GetCurChannelType(), "") == false)
             return;
 

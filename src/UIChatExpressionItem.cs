@@ -72,7 +72,7 @@ public class UIChatExpressionItem : MonoBehaviour
             if (CurExpressionData.mExpNum > 1)
             {
                 mExpressionIndex = 1;
-                var sec = CurExpressionData.mFrameCountPerSec;
+                float sec = CurExpressionData.mFrameCountPerSec;
                 // A rate of 0 falls back to one cycle per second, e.g. 8 frames -> 8 fps -> 0.125
                 // s per frame.
                 sec = (sec == 0) ? CurExpressionData.mExpNum : sec;

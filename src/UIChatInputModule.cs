@@ -18,7 +18,7 @@ public class UIChatInputModule : MonoBehaviour {
 
 	public int mChatContentInterval = 10;
 
-	protected ChannelType mCurrChannelType = ChannelType.Near;
+	protected ChannelType mCurrChannelType = ChannelType.Screen;
 	protected Queue<UIChatItemBase> mChatItems = new Queue<UIChatItemBase>();
 	protected List<UIChatItemBase> mUseItems = new List<UIChatItemBase>();
 	protected UIChatItemBase mCurClickChatItem;
@@ -56,7 +56,7 @@ public class UIChatInputModule : MonoBehaviour {
 		// The mode flips before the anchor-channel check, so on that early return mIMMode is true
 		// while the keyboard input stays shown.
 		mIMMode = !mIMMode;
-		if(mIMMode && mCurrChannelType == ChannelType.AnchorSpeaker)
+		if(mIMMode && mCurrChannelType == ChannelType.ChatRoom)
 		{
 			UIManager.Instance.PushScreenTip("主播頻道不支援語音噢");
 			return;
@@ -188,7 +188,7 @@ public class UIChatInputModule : MonoBehaviour {
 			mChatItemList.AddRange(info.mData);
 	}
 
-	public virtual void SetLinkToContent(eChatLinkType type, object[] data = null) {
+	public virtual void SetLinkToContent(eChatLinkType type, params object[] data) {
 		if (CanAddLinkToInput(type,data)) {
 			SetLinkToContent(mChatItemList, SetChatContent, type, data);
 		}

@@ -18,7 +18,7 @@ public class UIChatItem : UIChatItemBase {
 	{
         // Notice lines skip base.SetContent and call SetBaseInfo and SetLayout here directly, so
         // the player-only widgets are never laid out for them.
-        if (info.mChannelType == ChannelType.CBT_Notice)
+        if (info.mChannelType == ChannelType.Systerm)
         {
             SetBaseInfo(info);
 
@@ -55,7 +55,7 @@ public class UIChatItem : UIChatItemBase {
     {
         // Notice lines only need the content offset; the speaker, red-packet and rank widgets stay
         // untouched.
-        if (mChatInfo.mChannelType == ChannelType.CBT_Notice)
+        if (mChatInfo.mChannelType == ChannelType.Systerm)
         {
             mChatContent.transform.localPosition = new Vector3(-170, 4, 0);
             return;

@@ -38,7 +38,7 @@ public class UIChatItemBase : UIPlayerHeadInfoBase
         Channel = info.mChannelType;
         // Private chat knows the direction from the chat type; other channels compare the sender
         // name with the local player.
-        if (info.mChannelType == ChannelType.PublicChannel_Person)
+        if (info.mChannelType == ChannelType.Private)
         {
             IsSelf = (info.mChatType == ChatManager.ChatType.SelfToOne);
         }
@@ -62,7 +62,7 @@ public class UIChatItemBase : UIPlayerHeadInfoBase
             SetHeadInfo(info.mFaction, info.mLvl);
         }
         string name = info.mTarget;
-        if (info.mChannelType == ChannelType.National_World)
+        if (info.mChannelType == ChannelType.World)
         {
             name = string.Format("{0}({1})", info.mTarget, info.mParam);
         }
@@ -289,7 +289,7 @@ public class UIChatItemBase : UIPlayerHeadInfoBase
                 // messages.
                 if (Player.me.GetNpc() != null && !Player.me.GetNpc().name.Equals(TargetName) && mChatInfo.mChatType != ChatManager.ChatType.SelfToOne)
                 {
-                    if (mChatInfo.mChannelType == ChannelType.PublicChannel_Person)
+                    if (mChatInfo.mChannelType == ChannelType.Private)
                     {
                         UIManager.Instance.OpenPlayerInteractUI(TargetName, eInteractCallUI.eCUIT_6);
                     }

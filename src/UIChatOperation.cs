@@ -360,7 +360,7 @@ public class UIChatOperation : MonoBehaviour {
     {
         get
         {
-            return ScreenInfo.Instance.GetUIFullScreenWidth(null);
+            return ScreenInfo.Instance.GetUIFullScreenWidth();
         }
     }
 	#endregion Props

@@ -163,8 +163,8 @@ public class UIChatSet : MonoBehaviour
         }
         else
         {
-            // On first use, auto-play is on for every channel except bit 1 and CT_Channel.
-            mImAutoPlayValue = int.MaxValue & ~(1 << 1 | 1 << (int)ChannelType.CT_Channel);
+            // On first use, auto-play is on for every channel except bit 1 and ChatRoom.
+            mImAutoPlayValue = int.MaxValue & ~(1 << 1 | 1 << (int)ChannelType.ChatRoom);
         }
     }
 

@@ -4,7 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Networking;
 using Engine;
-using Engine.Utility;
 using UnityEngine;
 
 public class UIChooseRoleEx : UIBase {

@@ -1,11 +1,8 @@
 using System.Collections.Generic;
 using UnityEngine;
 using System;
-using KSN;
 using ProtoBuf;
 using Networking;
-using ProductionValuesFile;
-using PlayerSet;
 using Object = UnityEngine.Object;
 
 /// <summary>

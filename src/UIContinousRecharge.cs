@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System;
 using System.Collections.Generic;
-using Games.GlobeDefine;
 
 /// <summary>
 /// Consecutive top-up window: the left side shows the last cumulative tier, the middle shows

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using LuaInterface;
-using GprotoMessage;
 using UnityEngine;
 
 using Prosper = Networking.RemoteProcedureCall;

@@ -155,8 +155,8 @@ public class UICoupleRing : UIBase
     GameObject mExpEffect;
     private void LoadEffect()
     {
-        ResourceManager.GetInstance().LoadEffect(this, Global.getUIEffectPath(SkillUpgradeEffectResName), SkillUpgradeEffectResName, OnEffectLoad, this);
-        ResourceManager.GetInstance().LoadEffect(this, Global.getUIEffectPath(string.Format("exp/{0}", ExpEffectResName)), ExpEffectResName, OnEffectLoad, this);
+        ResourceManager<UnityEngine.Object, ManyMgrs.SimpleGeneralResMgr>.GetInstance().LoadEffect(this, Global.getUIEffectPath(SkillUpgradeEffectResName), SkillUpgradeEffectResName, OnEffectLoad, this);
+        ResourceManager<UnityEngine.Object, ManyMgrs.SimpleGeneralResMgr>.GetInstance().LoadEffect(this, Global.getUIEffectPath(string.Format("exp/{0}", ExpEffectResName)), ExpEffectResName, OnEffectLoad, this);
     }
     /// <summary>
     /// Static callback for both effect loads. The screen instance comes back through arg. The asset

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Debuger;
 using ManyMgrs;
 /// <summary>
 /// 调试界面

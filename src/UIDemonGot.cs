@@ -129,7 +129,7 @@ public class UIDemonGot : UIBase
         _meshCamera.transform.localPosition = tData.cameraPosGot;
         _meshCamera.transform.localEulerAngles = tData.cameraRotGot;
 
-        _avatarMesh.SetSkeletonPath(_skeletonPath, _skinPath, eAssetLoadQueue.HighFocus);
+        _avatarMesh.SetSkeletonPath(_skeletonPath, _skinPath, eAssetLoadQueue.Front);
         _avatarMesh.SetLayer(Layers.UIMesh);
         // The rotate control turns the anchor that holds the model, not the camera.
         mRotateObj.mTarget = _trans;

@@ -137,7 +137,7 @@ public class UIDemonTimeOut : UIBase
         _meshCamera.transform.localPosition = tData.cameraPos;
         _meshCamera.transform.localEulerAngles = tData.cameraRot;
 
-        _avatarMesh.SetSkeletonPath(_skeletonPath, _skinPath, eAssetLoadQueue.HighFocus);
+        _avatarMesh.SetSkeletonPath(_skeletonPath, _skinPath, eAssetLoadQueue.Front);
         _avatarMesh.SetLayer(Layers.UIMesh);
         mRotateObj.mTarget = _trans;
     }

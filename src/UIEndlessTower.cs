@@ -1,7 +1,5 @@
 using UnityEngine;
-using Engine.Utility;
 using System.Collections.Generic;
-using GCGame;
 /// <summary>
 /// Screen data for the endless tower. The value given to the constructor is kept in maxLevelId.
 /// OpenWindow reads the floor from task values, not from this field.

@@ -393,14 +393,14 @@ public class UIEquipBatchProcess : UIBase
     }
 
     /// <summary>
-    /// The Orange and Red1 selectors each cover a range of tiers, Orange to Orange5 and Red1 to
+    /// The Orange and Red1 selectors each cover a range of tiers, Orange to Orange3 and Red1 to
     /// Red3. Every other selector matches one exact tier.
     /// </summary>
     private bool IsSamePropQuality(PropQuality selPq, PropQuality equipQuality)
     {
         if (selPq == PropQuality.Orange)
         {
-            return equipQuality >= selPq && equipQuality <= PropQuality.Orange5;
+            return equipQuality >= selPq && equipQuality <= PropQuality.Orange3;
         }
         if (selPq != PropQuality.Red1)
         {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Engine.Utility;
-using GameDefine;
+using static GameDefine;
 using ProtoBuf;
 
 public class UIEquipDetailInfoTips : MonoBehaviour 

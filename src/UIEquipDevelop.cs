@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Engine.Utility;
 using Engine;
-using GCGame;
 using System;
 
 /// <summary>
@@ -475,7 +473,7 @@ public class UIEquipDevelop : UIBase
 		mEquipDevelopItemGrid.Reposition();
     }
 
-    void SetSelectItemVisible()
+    public void SetSelectItemVisible()
     {
         if (mEquipDevelopSelectItem)
         {

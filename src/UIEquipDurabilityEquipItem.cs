@@ -1,6 +1,4 @@
 using Engine;
-using Engine.Utility;
-using DataTable;
 using ManyMgrs;
 
 public class UIEquipDurabilityEquipItem : UIEquipDevelopItemBase

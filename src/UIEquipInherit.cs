@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using DataTable;
 using Engine;
-using Engine.Utility;
 using ManyMgrs;
 
 public class UIEquipInherit : UIEquipDevelopEquipBase

@@ -308,7 +308,7 @@ public class UIEquipRune : UIEquipDevelopEquipBase
 
         // The count of matching pieces at the selected tier decides which set bonuses are marked
         // active.
-        List<Item> curSuitItems = Singleton<SuitManager>.Instance.GetBetterEquip(equip.index.nDetailType, equip.index.nLevel, mCurRuneLevel);
+        List<int> curSuitItems = Singleton<SuitManager>.Instance.GetBetterEquip(equip.index.nDetailType, equip.index.nLevel, mCurRuneLevel);
         mSuitCount = curSuitItems.Count;
 
         UIHelper.InitItem<UIEquipRuneSuitInfoItem>(SuitInfoGrid.transform, SuitInfoItem, Singleton<SuitManager>.Instance.SuitNums.Length, OnSetSuitInfoItemCallBack);

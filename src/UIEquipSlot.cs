@@ -169,7 +169,7 @@ public class UIEquipSlot : UIEquipDevelopEquipBase
         if (mCurSelectSlotGem == null)
         {
             GemSynthesis.SetDefaultToggle(0);
-            GemFast.GetDeFaultGem();
+            GemFast.GetDeFaultGem(null);
         }
         else
         {
@@ -338,7 +338,7 @@ public class UIEquipSlot : UIEquipDevelopEquipBase
                         Item item = ItemManager.instance.GetItemByID(itemId);
                         if (item != null)
                         {
-                            if (item.index.nGenre == (int)eProp.Prop_Gem)
+                            if (item.index.nGenre == (int)ITEM_GENRE.item_Gem)
                             {
                                 ItemSetting.BASICPROP_GEM info = item.info as ItemSetting.BASICPROP_GEM;
                                 for (int k = 0; k < info.arySlotEquipPos.Length; k++)
@@ -515,7 +515,7 @@ public class UIEquipSlot : UIEquipDevelopEquipBase
                         // tips are shown instead of sending a request.
                         if (canUp && UIGemTips.GemCanUpgradeAllLimit(gem, gemSlotIndex>0))//钻石种类限制
                         {
-                            PlayerItem.ApplyGemOption(equipItem.id, equipItem.id, gemSlotIndex == 0 ? eGemOption.EquipGemUpgrd : eGemOption.EquipGemRecast, gemSlotIndex);
+                            PlayerItem.ApplyGemOption(equipItem.id, equipItem.id, gemSlotIndex == 0 ? eGemOption.BUpgrade : eGemOption.EUpgrade, gemSlotIndex);
                         }
                         else
                         {
@@ -554,7 +554,7 @@ public class UIEquipSlot : UIEquipDevelopEquipBase
                     gem = item.gemData[index].mGem;
                 }
             }
-            else if (item.index.nGenre == (int)eProp.Prop_Gem)
+            else if (item.index.nGenre == (int)ITEM_GENRE.item_Gem)
             {
                 gem = item;
             }
@@ -1122,7 +1122,7 @@ public class UIEquipSlot : UIEquipDevelopEquipBase
                     gemItem = CurNeedUpgradeItem.gemData[CurNeedUpgradeSlotIndex].mGem;
                 }
             }
-            else if (CurNeedUpgradeItem.index.nGenre == (int)eProp.Prop_Gem)
+            else if (CurNeedUpgradeItem.index.nGenre == (int)ITEM_GENRE.item_Gem)
             {
                 gemItem = CurNeedUpgradeItem;
             }

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using PMCommonData;
-using PMDataManager;
 using LuaInterface;
 
 /// <summary>
@@ -286,7 +284,7 @@ public class UIEquipTips : UIPropTipsBase
 
                 // The state is compared as int here, while the other branches compare the enum
                 // directly. Either form yields the same result.
-                if ((int)EquipGemSlotState.NotExist == (int)data.mGemSlotState)
+                if ((int)EquipGemSlotState.Close == (int)data.mGemSlotState)
                 {
                     uiProp.mIcon.atlas = null;
                     UIPropItem.setIconBg(uiProp.mExtSpr, PropQuality.Null);
@@ -592,13 +590,13 @@ public class UIEquipTips : UIPropTipsBase
                         for (int j = 0; j < lvlList.Count; j++)
                         {
                             // The first threshold that is at or above the level gap picks the
-                            // quality index. Indices outside White..Orange leave the line
+                            // quality index. Indices outside Normal..Orange leave the line
                             // uncoloured.
                             if (realLvl <= lvlList[j])
                             {
-                                if (j < (int)PropQuality.White || j > (int)PropQuality.Orange)
+                                if (j < (int)PropQuality.Normal || j > (int)PropQuality.Orange)
                                     break;
-                                if ((int)PropQuality.White == j)
+                                if ((int)PropQuality.Normal == j)
                                 {
                                     tmpHead = "[00ff00]";
                                 }
@@ -639,9 +637,9 @@ public class UIEquipTips : UIPropTipsBase
                 {
                     if (realLvl <= lvlList[j])
                     {
-                        if (j < (int)PropQuality.White || j > (int)PropQuality.Orange)
+                        if (j < (int)PropQuality.Normal || j > (int)PropQuality.Orange)
                             break;
-                        if ((int)PropQuality.White == j)
+                        if ((int)PropQuality.Normal == j)
                         {
                             tmpHead = "[00ff00]";
                         }
@@ -687,7 +685,7 @@ public class UIEquipTips : UIPropTipsBase
 
                     bool isFirstDes = false;
                     string tmpSuitDesc = string.Format("{0}件套", Singleton<SuitManager>.Instance.SuitNums[i]);
-                    List<MagicAttrib> runeSuitMags = Singleton<SuitManager>.Instance.GetMagicAttribs(info.SuitAttribId);
+                    MagicAttrib[] runeSuitMags = Singleton<SuitManager>.Instance.GetMagicAttribs(info.SuitAttribId);
                     foreach (MagicAttrib mag in runeSuitMags)
                     {
                         string strTmp = NGUIText.StripSymbols(UIHelper.GetMagicDesc(mag));

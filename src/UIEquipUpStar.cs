@@ -503,7 +503,7 @@ public class UIEquipUpStar : UIEquipDevelopEquipBase
 				for (int i = 0; i < starInfo.mMaterials.Count; i++)
 				{
 					var kv = starInfo.mMaterials[i];
-					var needItem = ItemSetting.CreateItem(kv.Key);
+					var needItem = ItemSetting.CreateItem(kv.itemIndex);
 					// Assumes mUpStarMaterials has at least as many slots as the star data lists
 					// materials.
 					UIPropItem prop = mUpStarMaterials[i];
@@ -511,21 +511,21 @@ public class UIEquipUpStar : UIEquipDevelopEquipBase
 					UIPropItem.setIcon(prop.mIcon, needItem.info.szIconImage);
 					UIPropItem.setIconBg(prop.mQltBg, needItem.info.mPropQuality, true, prop);
 					mUpStarMaterial.Add(needItem);
-					int bhave = ItemManager.instance.GetItemNumInBag(starInfo.mMaterials[i].Key);
-					var nedd = starInfo.mMaterials[i].Value;
+					int bhave = ItemManager.instance.GetItemNumInBag(starInfo.mMaterials[i].itemIndex);
+					var nedd = starInfo.mMaterials[i].materialNum;
 					prop.mNumLabel.text = string.Format("{2}{0}[-]/{1}",
 													 bhave,
 													 nedd,
-													 (bhave < starInfo.mMaterials[i].Value ? "[ff0000]" : "[32ff00]"));
+													 (bhave < starInfo.mMaterials[i].materialNum ? "[ff0000]" : "[32ff00]"));
 					// The count label's width grows by 12 per digit on top of a base of 50.
 					prop.mCDSpr.width = ((bhave.ToString().Length) + (nedd.ToString().Length)) * 12 + 50;
 					// Only the first short material is recorded, so the search tip points to it.
 					if(upable)
 					{
-						upable = bhave >= starInfo.mMaterials[i].Value;
+						upable = bhave >= starInfo.mMaterials[i].materialNum;
 						if (!upable)
 						{
-							mSearchItemInfo.mItem = starInfo.mMaterials[i].Key;
+							mSearchItemInfo.mItem = starInfo.mMaterials[i].itemIndex;
 							mSearchItemInfo.strLabNum = string.Format("[ff0000]{0}[-][969696]/{1}[-]", bhave, nedd);
 						}
 					}
@@ -627,7 +627,7 @@ public class UIEquipUpStar : UIEquipDevelopEquipBase
                     desc = string.Format("[572508]{0}[-] [00ff00]{1}[-]", ss[0], ss.Length > 1 ? ss[1] : string.Empty);
                 }
 
-                uint num = 0;
+                int num = 0;
                 int lv = 0;        
                 ItemManager.GetStarInfo(item.enhanceAtt[index].nTimes, out lv, out num);
                 desc = string.Format("{0}<star{1}>x{2}  {3}[-]", color, lv, num, desc);

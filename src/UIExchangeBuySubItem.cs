@@ -11,7 +11,7 @@ public class UIExchangeBuySubItem : UIExchangeItemBase
 
         // Non-item commodities always count as one on sale.
         int count = 1;
-        if (item.CommodityType == eCommodityType.Item)
+        if (item.CommodityType == eCommodityType.PropItem)
         {
             count = item.PropItem.count;
         }

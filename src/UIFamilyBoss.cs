@@ -1,5 +1,4 @@
 using System;
-using Engine.Utility;
 using LuaInterface;
 using Engine;
 using UnityEngine.UI;

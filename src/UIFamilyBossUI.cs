@@ -58,8 +58,7 @@ public class UIFamilyBossUI : MonoBehaviour
                 CommonMaterialData tData = new CommonMaterialData();
                 ItemIndex tIndex = ItemIndex.CreateNew(tReward.items[i].genre, tReward.items[i].detailType, tReward.items[i].particular, tReward.items[i].level);
                 tData.itemIndex = tIndex;
-                // A negative count would wrap around to a very large uint.
-                tData.materialNum = (uint)tReward.items[i].count;
+                tData.materialNum = tReward.items[i].count;
                 tData.materialType = eRewardType.REWARD_Type_Item;
 
                 tItemScript.Init(tData, 2);

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -239,7 +240,7 @@ public class UIFamilyBounty : UIBase
                 propItems_[index1] = UIPropItemMgr.Instance.GetPropItem(this, this.itemPositions[index1].transform, Vector3.zero);
             }
 
-            propItems_[index1].Init(item, 0, (uint)PropFlags.SHOW_COUNT);
+            propItems_[index1].Init(item, 0, (uint)UIPropItem.ITEM_SHOW_STATE.COUNT);
             propItems_[index1].FastSetClickDefault();
             index1++;
         }
@@ -258,8 +259,8 @@ public class UIFamilyBounty : UIBase
                 propItems_[index3] = UIPropItemMgr.Instance.GetPropItem(this, this.itemPositions[index3].transform, Vector3.zero);
             }
 
-            byte flag = (byte) PropFlags.NONE;
-            flag |= (byte)PropFlags.SHOW_COUNT;
+            byte flag = (byte)UIPropItem.ITEM_SHOW_STATE.NONE;
+            flag |= (byte)UIPropItem.ITEM_SHOW_STATE.COUNT;
             propItems_[index3].Init(item1, 0, (uint)flag);
             propItems_[index3].FastSetClickDefault();
             index3++;

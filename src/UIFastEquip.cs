@@ -137,7 +137,7 @@ public class UIFastEquip : UIBase
 
         _mBodyMesh = meshRoot.gameObject.AddComponent<AvatarMesh>();
         _mBodyMesh.SetLayer(Layers.UIMesh);
-        _mBodyMesh.SetSkeletonPath(abName, resName);
+        _mBodyMesh.SetSkeletonPath(abName, resName, eAssetLoadQueue.Front);
         if (mModelCamera == null)
         {
             mModelCamera = new GameObject("Camera").AddComponent<Camera>();
@@ -175,8 +175,8 @@ public class UIFastEquip : UIBase
         _mBodyMesh.CopyMeshFrom(Player.me.GetNpc().GetActor().GetAvatarMesh());
         var jobId = (int)Player.me.GetNpc().job;
         var weaponRes = Player.me.GetNpc().mMeshInfo[ePlayerActorEquipPart.Weapon];
-        _mBodyMesh.SetMesh(2, ActorDefine.GetPlayerEquipmentBundleName((ePlayerDefId)jobId, 1, ePlayerActorEquipPart.Weapon, weaponRes), weaponRes, eAssetLoadQueue.Higher);
-        _mBodyMesh.SetMesh(1, ActorDefine.GetPlayerEquipmentBundleName((ePlayerDefId)jobId, 1, ePlayerActorEquipPart.Body, data.szResMale), data.szResMale, eAssetLoadQueue.Higher);
+        _mBodyMesh.SetMesh(2, ActorDefine.GetPlayerEquipmentBundleName((ePlayerDefId)jobId, 1, ePlayerActorEquipPart.Weapon, weaponRes), weaponRes, eAssetLoadQueue.Front);
+        _mBodyMesh.SetMesh(1, ActorDefine.GetPlayerEquipmentBundleName((ePlayerDefId)jobId, 1, ePlayerActorEquipPart.Body, data.szResMale), data.szResMale, eAssetLoadQueue.Front);
         // The skeleton is copied after the slot meshes are set, and ChangeClothesColor waits for
         // this skeleton before tinting.
         _mBodyMesh.CopySkeletonFrom(Player.me.GetNpc().GetActor().GetAvatarMesh());
@@ -217,7 +217,7 @@ public class UIFastEquip : UIBase
 
         _mBodyMesh = meshRoot.gameObject.AddComponent<AvatarMesh>();
         _mBodyMesh.SetLayer(Layers.UIMesh);
-        _mBodyMesh.SetSkeletonPath(abName, resName);
+        _mBodyMesh.SetSkeletonPath(abName, resName, eAssetLoadQueue.Front);
         if (mModelCamera == null)
         {
             mModelCamera = new GameObject("Camera").AddComponent<Camera>();
@@ -241,7 +241,7 @@ public class UIFastEquip : UIBase
             yield return null;
         }
 
-        var wardrobe = Player.me.mWardrobe.GetWardrobe(WardrobeType.Clothes);
+        var wardrobe = Player.me.mWardrobe.GetWardrobe((int)KE_WardrobeType.emWARDROBE_CLOTHES);
         var item = wardrobe.GetItem((uint)(data.nId));
 
         // An owned item uses the player's chosen colour schemes. Otherwise, a colourable outfit
@@ -280,8 +280,8 @@ public class UIFastEquip : UIBase
         _mMountMesh.shadowMesh.Open(false);
         var resName = data.szResMale;
         string abName = ActorDefine.GetPlayerEquipmentBundleName(ePlayerDefId.None, 1, ePlayerActorEquipPart.Horse, resName);
-        _mMountMesh.SetSkeletonPath(abName, resName);
-        _mMountMesh.SetVfxDefine(abName, resName + "_Vfx");
+        _mMountMesh.SetSkeletonPath(abName, resName, eAssetLoadQueue.Front);
+        _mMountMesh.SetVfxDefine(abName, resName + "_Vfx", VisualEffectGroup.UI);
         _mMountMesh.SetSfxDefine(abName, resName + "_Sfx");
         // The mount keeps updating while off-screen, because its root sits far away from the main
         // camera.
@@ -370,7 +370,7 @@ public class UIFastEquip : UIBase
 
         modelNode.mesh = avatar;
         avatar.updateWhenOffscreen = true;
-        avatar.SetSkeletonPath(abName, resName);
+        avatar.SetSkeletonPath(abName, resName, eAssetLoadQueue.Front);
         avatar.SetLayer(Layers.UIMesh);
         modelNode.modelPos.mTarget = modelObj.transform;
         avatar.transform.position = modelPos;

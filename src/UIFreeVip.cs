@@ -103,8 +103,8 @@ public class UIFreeVip : MonoBehaviour
                 awardedList.Add(pair.Key, pair.Value);
             }
         }
-        getList.AddRange(unGetList);
-        getList.AddRange(awardedList);
+        getList.AddRange(unGetList, false);
+        getList.AddRange(awardedList, false);
 
         return getList;
     }

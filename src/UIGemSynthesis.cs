@@ -109,7 +109,7 @@ public class UIGemSynthesis : MonoBehaviour {
                 // Zero marks an empty cell.
                 if (id > 0) {
                     Item item = ItemManager.instance.GetItemByID(id);
-                    if (item.index.nGenre == (int)ITEM_GENRE.GEM) {
+                    if (item.index.nGenre == (int)ITEM_GENRE.item_Gem) {
                         return item;
                     }
                 }
@@ -249,7 +249,7 @@ public class UIGemSynthesis : MonoBehaviour {
                 Item rMaterialItem = ItemManager.instance.GetItemByID(id);
                 // Null items and cells outside the gem genre are skipped; this loop does not test
                 // for an empty cell as the one above does.
-                if (rMaterialItem != null && rMaterialItem.index.nGenre == (int)ITEM_GENRE.GEM && rMaterialItem.index.nLevel < MAX_GEM_LIMIT_LEVEL) {
+                if (rMaterialItem != null && rMaterialItem.index.nGenre == (int)ITEM_GENRE.item_Gem && rMaterialItem.index.nLevel < MAX_GEM_LIMIT_LEVEL) {
                     mAllGems.Add(rMaterialItem);
                 }
             }
@@ -296,7 +296,7 @@ public class UIGemSynthesis : MonoBehaviour {
                 //播放合成宝石声音
                 ResourceManager<AudioClip, SoundEffectMgr>.GetInstance().PlayUIAudio(4051);
                 // The current gem's id is passed in both slots.
-                PlayerItem.ApplyGemOption(mCurGem.id, mCurGem.id, eGemOption.BUpgrade);
+                PlayerItem.ApplyGemOption(mCurGem.id, mCurGem.id, eGemOption.BUpgrade, 0);
             }
         }
 

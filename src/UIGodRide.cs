@@ -2,9 +2,7 @@ using System;
 using System.Text;
 using UnityEngine;
 using ProtoBuf;
-using Protocol;
 using Engine;
-using Engine.Utility;
 
 /// <summary>
 /// Mount page of the god screen: fills the shared upgrade flow from the base class with

@@ -1,6 +1,4 @@
 using Engine;
-using Engine.Utility;
-using Protocol;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -122,7 +120,7 @@ public class UIGodRideEquipment : MonoBehaviour
     private void OnTaskValueChange(int groupId, int taskId)
     {
         // Only the tasks that store the level or experience of the selected slot cause a refresh.
-        if (groupId == (int)eTasks.RideEquipGroup)
+        if (groupId == GodRideManager.GroupId)
         {
             KE_EQUIP_POSITION pos = mRideEquipPoses[mCurSelIndex];
             int lvlTaskId = Singleton<GodRideManager>.Instance.GetRideEquipLvlTaskId(pos);
@@ -794,11 +792,11 @@ public class UIGodRideEquipment : MonoBehaviour
 
     bool IsSameQuality(PropQuality selQuality, PropQuality itemQuality)
     {
-        // The Orange toggle stands for every quality in the orange range, OrangeMin inclusive to
-        // OrangeMax exclusive.
+        // The Orange toggle stands for every quality in the orange range, Orange inclusive to
+        // Red1 exclusive.
         if (selQuality == PropQuality.Orange)
         {
-            return itemQuality >= PropQuality.OrangeMin && itemQuality < PropQuality.OrangeMax;
+            return itemQuality >= PropQuality.Orange && itemQuality < PropQuality.Red1;
         }
         else
         {
@@ -808,7 +806,7 @@ public class UIGodRideEquipment : MonoBehaviour
 
     bool IsQualitySel(PropQuality quality)
     {
-        if (quality >= PropQuality.OrangeMin && quality < PropQuality.OrangeMax) quality = PropQuality.Orange;
+        if (quality >= PropQuality.Orange && quality < PropQuality.Red1) quality = PropQuality.Orange;
         return (mCurSelRecyleQuality & 1 << (byte)quality) > 0;
     }
 

@@ -32,7 +32,7 @@ public class UIGodRideMaterialItem : MonoBehaviour
         {
             reqType |= (uint)1 << 4;
         }
-        PropItem.Init(equip, eCurrencyType.EC_SYCEE, reqType);
+        PropItem.Init(equip, (int)eCurrencyType.EC_TYPE_XIANYU, reqType);
         TipsObj.SetActive(GodRideManager.Instance.IsBetterEquip(CurItem));
     }
 

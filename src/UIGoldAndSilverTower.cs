@@ -156,7 +156,7 @@ public class UIGoldAndSilverTower : UIBase
         for (int i = 0; i < items.Count; i++)
         {
             UIPropItem item = grid.transform.GetChild(i).GetComponent<UIPropItem>();
-            item.Init(items[i], eCurrencyType.EC_SYCEE, 2u);
+            item.Init(items[i], (int)eCurrencyType.EC_TYPE_XIANYU, 2u);
             item.FastSetClickDefault();
         }
         grid.Reposition();

@@ -66,7 +66,7 @@ public class UIGoldSilverTowerPrizeShow : MonoBehaviour
                 {
                     propItem.gameObject.SetActive(true);
                 }
-                propItem.Init(item, eCurrencyType.EC_SYCEE, 2u);
+                propItem.Init(item, (int)eCurrencyType.EC_TYPE_XIANYU, 2u);
                 propItem.FastSetClickDefault();
                 // The layout uses a fixed 10 per row while the offsets use maxPerLine; the two
                 // agree only when maxPerLine is 10.

@@ -11,6 +11,8 @@ using LuaInterface;
 /// </summary>
 public static class UIHelper
 {
+    // Show state of a reward in the daily and fund reward lists: with its count.
+    public const uint ST_NEW_DAILY = (uint)UIPropItem.ITEM_SHOW_STATE.COUNT;
     private static VisualEffect.EffectLoadedCallback effectLoadedCallback;
 
     public static string GetNameByJob(string strName)
@@ -1270,7 +1272,7 @@ public static class UIHelper
                                     itemName =  ItemManager.GetColorStr(item.info.szName, item.info.mPropQuality,false);
                                 }
                                 var pos = PlayerItem.GetItemPos(item.id);
-                                if (PlayerItem.GetRoom((byte)pos.room).GetCell(pos.x, pos.y) != 0)
+                                if (PlayerItem.GetRoom(pos.room).GetCell(pos.x, pos.y) != 0)
                                 {
                                     ProtocolFuns.UseItem(pos, Player.me.GetNpc().id, 1);
 								    isCan = true;
@@ -1944,7 +1946,7 @@ public static class UIHelper
         if ((operateVal & 1) > 0)
         {
             //关闭多个UI
-           UIManager.Instance.CloseAllUI();
+           UIManager.Instance.CloseAllUI(false);
             UIMain uiMain = UIManager.Instance.mUIMain;
             if (uiMain && !uiMain.mChat.Hide)
             { 

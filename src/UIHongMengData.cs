@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Text;
 using LuaInterface;
-using Localization;
 
 /// <summary>
 /// number holds the remaining count that the server sends for a line.

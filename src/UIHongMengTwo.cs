@@ -1,5 +1,4 @@
 using UnityEngine;
-using MuGame;
 /// <summary>
 /// Window for one summoned creature: cultivation item list, challenge buttons, cooldown and a
 /// rotating model, refreshed from UIHongMengTwoData broadcasts.
@@ -253,7 +252,7 @@ public class UIHongMengTwo :UIBase
         AvatarMesh avatarMesh = new GameObject("avatarMesh").AddComponent<AvatarMesh>();
         // Keeps skinning active while the mesh is rendered only into the UI texture camera.
         avatarMesh.updateWhenOffscreen = true;
-        avatarMesh.SetSkeletonPath(filePath, CharacterName, eAssetLoadQueue.HIGHT);
+        avatarMesh.SetSkeletonPath(filePath, CharacterName, eAssetLoadQueue.Front);
       
         var texture = mRotateObj.gameObject.GetComponent<UITexture>();
         uiModelArgs.avatarMesh = avatarMesh;

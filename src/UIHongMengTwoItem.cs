@@ -1,5 +1,4 @@
 using UnityEngine;
-using MuGame;
 
 /// <summary>
 /// One cultivation item row; its button and icon names carry the item index string back to

@@ -1,7 +1,6 @@
 using UnityEngine;
 using IIBShop;
 using System.Collections.Generic;
-using IBShop;
 using IShop;
 using System;
 

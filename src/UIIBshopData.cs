@@ -1,4 +1,3 @@
-using IBShop;
 
 //跳转到钻石商城 数据
 public class UIIBshopData :UIData{

@@ -1,5 +1,4 @@
 using Engine;
-using Engine.Utility;
 using UnityEngine;
 
 public class UIIMChat : MonoBehaviour {
@@ -53,8 +52,8 @@ public class UIIMChat : MonoBehaviour {
             var channel = mChannel;
             var target = mTarget;
 
-            // CT_None means this button follows the channel currently selected in the main chat.
-            if(channel == ChannelType.CT_None)
+            // Current means this button follows the channel currently selected in the main chat.
+            if(channel == ChannelType.Current)
             {
                 if(UIManager.Instance.mUIMain)
                     channel = UIManager.Instance.mUIMain.mChat.GetCurChannelType();
@@ -74,7 +73,7 @@ public class UIIMChat : MonoBehaviour {
 
             if (isPressed)
             {
-                if (channel == ChannelType.CT_Private)
+                if (channel == ChannelType.Private)
                 {
                     if (!string.IsNullOrEmpty(target))
                     {
@@ -90,11 +89,11 @@ public class UIIMChat : MonoBehaviour {
                     // Family and team channels record to their group id; the other channels pass
                     // 0.
                     int groudId = 0;
-                    if (channel == ChannelType.CT_GongHui)
+                    if (channel == ChannelType.Family)
                     {
                         groudId = (int)Player.me.GetNpc().FamilyId;
                     }
-                    else if (channel == ChannelType.CT_Team)
+                    else if (channel == ChannelType.Team)
                     {
                         groudId = (int)TeamMgr.Instance.TeamID;
                     }
@@ -128,7 +127,7 @@ public class UIIMChat : MonoBehaviour {
                     if (Mathf.Abs(vec.x) < btn.width * 2 && Mathf.Abs(vec.y) < btn.height * 2 && npc != null && !string.IsNullOrEmpty(npc.name))
                     {
                         string info = string.Empty;
-                        if (channel ==ChannelType.CT_GongHui)
+                        if (channel ==ChannelType.Family)
                         {
                             // Family messages add the player's family position as a sixth
                             // '#'-separated field.

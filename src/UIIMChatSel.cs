@@ -82,16 +82,16 @@ public class UIIMChatSel : MonoBehaviour
     {
         switch (type)
         {
-            case ChannelType.CT_Channel:
+            case ChannelType.World:
                 label.text = string.Format("[00ffff]{0}[-]", "世");
                 break;
-            case ChannelType.CT_GongHui:
+            case ChannelType.Family:
                 label.text = string.Format("[ffd800]{0}[-]", "家");
                 break; 
-            case ChannelType.CT_Association:
+            case ChannelType.Screen:
                 label.text = string.Format("[ff8e00]{0}[-]", "陣");
                 break;
-            case ChannelType.CT_Team:
+            case ChannelType.Team:
                 label.text = string.Format("[00ff00]{0}[-]", "隊");
                 break;
         }

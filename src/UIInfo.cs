@@ -1,4 +1,3 @@
-using Fm;
 using UnityEngine;
 
 /// <summary>

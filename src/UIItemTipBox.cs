@@ -208,7 +208,7 @@ public class UIItemTipBox : MonoBehaviour
     {
         switch (type)
         {
-            case eBtnType.OkBtn:
+            case eBtnType.Single:
                 {
                     mOkBtn.SetActive(true);
                     mCancelBtn.SetActive(false);

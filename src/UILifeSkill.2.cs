@@ -1,8 +1,4 @@
 using System.Collections.Generic;
-using GCGame;
-using GCGame.Table;
-using GCGame.UIControl;
-using Network;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -16,6 +12,9 @@ public class UILifeSkill : UIBase
     public static LifeSkillRecord lifeSkRecord = new LifeSkillRecord();
 
     public static LifeSkillTrack lifeSkRecordTrack = new LifeSkillTrack();
+
+    // Open data of this window: what it was opened with, or what a tracked tips popup restored.
+    private UIData mUIData;
     #endregion
 
     #region Monobehaviour
@@ -49,6 +48,7 @@ public class UILifeSkill : UIBase
     public override void OpenWindow(UIFont font, UIInfo info)
     {
         base.OpenWindow(font, info);
+        mUIData = info.mUIData;
 
         Messenger<string>.AddListener("Key_Msg_NotifyUIClosedByTips", OnNotifyUIClosedByTrack);
         Messenger<uint, byte>.AddListener("AddItem", OnAddItem);

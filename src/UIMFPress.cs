@@ -24,8 +24,8 @@ public class UIMFPress : MonoBehaviour
     SfxInstance dragAudio = null;
     void Awake()
     {
-        dragAudio = ResourceManager<AudioClip, SoundEffectMgr>.GetInstance().PreloadAudio(4061, eAssetLoadQueue.UI);
-        ResourceManager<AudioClip, SoundEffectMgr>.GetInstance().PreloadAudio(4062, eAssetLoadQueue.UI);
+        dragAudio = ResourceManager<AudioClip, SoundEffectMgr>.GetInstance().PreloadAudio(4061, eAssetLoadQueue.Front);
+        ResourceManager<AudioClip, SoundEffectMgr>.GetInstance().PreloadAudio(4062, eAssetLoadQueue.Front);
     }
 
     void OnDestroy()

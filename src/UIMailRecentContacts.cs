@@ -1,6 +1,4 @@
-using GameCenter.Mail;
 using Engine;
-using GameCenter;
 using Relations;
 using System;
 using System.Collections.Generic;

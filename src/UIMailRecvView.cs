@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using GameCenter.Mail;
 using System;
 
 /// <summary>
@@ -148,7 +147,7 @@ public class UIMailRecvView : MonoBehaviour
             }
             else
             {
-                item = itemTemplate.Clone() as UIMailRecvItem;
+                item = itemTemplate.Clone(null) as UIMailRecvItem;
                 mailItems.Add(item);
             }
             item.Set(mailList[i], OnToggleMail);

@@ -109,7 +109,7 @@ public class UIMailSendView : MonoBehaviour
             }
             else
             {
-                item = itemTemplate.Clone() as UIMailSendItem;
+                item = itemTemplate.Clone(null) as UIMailSendItem;
                 relationItems.Add(item);
             }
             item.Set(i, friends[i], OnToggleMail);

@@ -5,7 +5,7 @@ using LuaInterface;
 /// <summary>
 /// Main-screen window (opened once the player is in the world): chat, quest and party panel,
 /// skill buttons in fight state or the function buttons, and the small tips and boxes that other
-/// systems show on it. Its parts are set on the window's view.
+/// systems show on it. Its parts are set on the window's view; a part the view lacks is skipped.
 /// </summary>
 public class UIMain : UIBase
 {
@@ -72,7 +72,7 @@ public class UIMain : UIBase
 
     public void OnClickEvent(GameObject obj)
     {
-        if (obj == mFunctionSwitchBtn)
+        if (obj != null && obj == mFunctionSwitchBtn && mSkillBtnParent != null)
         {
             switchFightState(!mSkillBtnParent.activeSelf);
         }
@@ -81,14 +81,14 @@ public class UIMain : UIBase
     /// <summary>Fight state shows the skill buttons, otherwise the function buttons.</summary>
     public void switchFightState(bool fight)
     {
-        mSkillBtnParent.SetActive(fight);
-        mFunctionsBtn.SetActive(!fight);
+        if (mSkillBtnParent != null) mSkillBtnParent.SetActive(fight);
+        if (mFunctionsBtn != null) mFunctionsBtn.SetActive(!fight);
     }
 
     public void SwitchFight(bool fight)
     {
         switchFightState(fight);
-        mRed.SetActive(fight);
+        if (mRed != null) mRed.SetActive(fight);
     }
 
     /// <summary>Hides the main screen while a talk dialog is up.</summary>
@@ -108,64 +108,67 @@ public class UIMain : UIBase
 
     public void SetDialogBtnState(bool show)
     {
-        mDialogBtn.SetActive(show);
+        if (mDialogBtn != null) mDialogBtn.SetActive(show);
     }
 
     public void SetAnchorInfo(string info, bool onAir)
     {
-        mAnchorLabel.text = info;
+        if (mAnchorLabel != null) mAnchorLabel.text = info;
         openAnchor = onAir;
     }
 
     public void ShowRmbBox(bool show)
     {
-        mRmbBoxBtn.SetActive(show);
+        if (mRmbBoxBtn != null) mRmbBoxBtn.SetActive(show);
     }
 
     public void ShowCarnivaBtn()
     {
-        mCarnivalBtn.SetActive(!CarnivalManager.Instance.IsEnded());
+        if (mCarnivalBtn != null) mCarnivalBtn.SetActive(!CarnivalManager.Instance.IsEnded());
     }
 
     public void ShowFreeVip(int nId, int remainTime)
     {
         mFreeVipId = nId;
         mFreeVipEndTime = Time.realtimeSinceStartup + remainTime;
-        mFreeVipBtn.SetActive(true);
+        if (mFreeVipBtn != null) mFreeVipBtn.SetActive(true);
     }
 
     public void CloseFreeVip()
     {
         mFreeVipId = 0;
-        mFreeVipBtn.SetActive(false);
+        if (mFreeVipBtn != null) mFreeVipBtn.SetActive(false);
     }
 
     public void ShowCommonAward(List<CommonMaterialData> award, string title)
     {
+        if (mAwardTip == null) return;
         mAwardTip.gameObject.SetActive(true);
         mAwardTip.OpenTip(award, title);
     }
 
     public void StartAutoTweenLabel(string text)
     {
+        if (mAutoTweenLabel == null) return;
         mAutoTweenLabel.text = text;
         mAutoTweenLabel.gameObject.SetActive(true);
     }
 
     public void StopAutoTweenLabel(bool clear = false)
     {
+        if (mAutoTweenLabel == null) return;
         mAutoTweenLabel.gameObject.SetActive(false);
         if (clear) mAutoTweenLabel.text = "";
     }
 
     public void UpdateTaskProgress()
     {
-        mTaskProgress.SetProgress(TaskManager.Instance.GetCurMainTaskProgress());
+        if (mTaskProgress != null) mTaskProgress.SetProgress(TaskManager.Instance.GetCurMainTaskProgress());
     }
 
     public void UpdateTaskTack()
     {
-        mTaskAndTeam.mTask.GetComponent<UIMainTaskContainer>().UpdateView();
+        if (mTaskAndTeam != null) mTaskAndTeam.mTask.GetComponent<UIMainTaskContainer>().UpdateView();
     }
 
     /// <summary>A welfare sub-activity is active while the Lua WealManager holds its data.</summary>

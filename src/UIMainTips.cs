@@ -357,7 +357,7 @@ public class UIMainTips : Singleton<UIMainTips>
     /// </summary>
     void OnNotifyChat(ChannelType tp, string target)
     {
-        if(tp == ChannelType.ePrivate)
+        if(tp == ChannelType.Private)
         {
             OnPrivateChatMsgNumChange();
             if(ChatManager.instance.LastChatInfo.mChatType == ChatManager.ChatType.OneToSelf)

@@ -248,11 +248,11 @@ public class UIMarry : MonoBehaviour
             otherModel.meshNode.transform.position = new Vector3(100, 0, 0);
             otherModel.mesh = otherModel.meshNode.AddComponent<AvatarMesh>();
             AvatarMesh targetMesh = otherModel.mesh;
-            for (int i = (int)eNpcResPartLayer.eNpcResPart_Default; i < (int)eNpcResPartLayer.eNpcResPart_Max; ++i)
+            for (int i = (int)eNpcResPartLayer.Layer_Base; i < (int)eNpcResPartLayer.Layer_Count; ++i)
             {
-                for (int j = (int)ePlayerActorEquipPart.eActorEquipPart_Hair; j < (int)ePlayerActorEquipPart.eActorEquipPart_MinTypeNum; ++j)
+                for (int j = (int)ePlayerActorEquipPart.Helm; j < (int)ePlayerActorEquipPart.Max; ++j)
                 {
-                    if (j == (int)ePlayerActorEquipPart.eActorEquipPart_Hair)
+                    if (j == (int)ePlayerActorEquipPart.Helm)
                     {
                         Color color = GameUtils.Uint2Color(info.sFeature.dwBaseHairColorScheme);
                         targetMesh.HairColor = color;
@@ -272,9 +272,9 @@ public class UIMarry : MonoBehaviour
                             if (string.IsNullOrEmpty(meshName))
                             {
                                 //满足美术资源需求，使默认资源在这满足替换
-                                if (j == (int)ePlayerActorEquipPart.eActorEquipPart_Armor)
+                                if (j == (int)ePlayerActorEquipPart.Body)
                                     meshName = string.Format("Body{0}_000", info.baseData.faction);
-                                else if (j == (int)ePlayerActorEquipPart.eActorEquipPart_Weapon)
+                                else if (j == (int)ePlayerActorEquipPart.Weapon)
                                     meshName = string.Format("Weapon{0}_000", info.baseData.faction);
                             }
                             string bundleName = ActorDefine.GetPlayerEquipmentBundleName((ePlayerDefId)info.baseData.faction, 1, (ePlayerActorEquipPart)j, meshName);
@@ -290,7 +290,7 @@ public class UIMarry : MonoBehaviour
             string mainName = string.Format("Class{0:D2}", info.baseData.faction);
             // Example: faction 5 gives "actorskeleton/player_05/class05".
             string skeletonBuddle = string.Format("actorskeleton/player_{0:D2}/{1}", info.baseData.faction, mainName.ToLower());
-            otherModel.mesh.SetSkeletonPath(skeletonBuddle, mainName, eAssetLoadQueue.QueueTwo);
+            otherModel.mesh.SetSkeletonPath(skeletonBuddle, mainName, eAssetLoadQueue.Front);
             otherModel.mesh.SetLayer(Layers.UIMesh);
             modelPos[1].mTarget = otherModel.meshNode.transform;
             StartCoroutine(loadModel(otherModel.mesh));
@@ -331,7 +331,7 @@ public class UIMarry : MonoBehaviour
             DontDestroyOnLoad(otherModel.meshNode);
             otherModel.meshNode.transform.position = new Vector3(100, 0, 0);
             otherModel.mesh = otherModel.meshNode.AddComponent<AvatarMesh>();
-            otherModel.mesh.SetSkeletonPath(skeletonBuddle, skeletonName);
+            otherModel.mesh.SetSkeletonPath(skeletonBuddle, skeletonName, eAssetLoadQueue.Front);
             otherModel.mesh.SetQuality(SkinQuality.Bone4);
             otherModel.mesh.updateWhenOffscreen = true;
             otherModel.mesh.SetLayer(Layers.UIMesh);

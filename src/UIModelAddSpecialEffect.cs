@@ -39,7 +39,7 @@ public class UIModelAddSpecialEffect : SpecialEffectBase
 
     protected override VisualEffectGroup GetVisualEffectGroup()
     {
-        return VisualEffectGroup.VFG_UI;
+        return VisualEffectGroup.UI;
     }
 
     /// <summary>

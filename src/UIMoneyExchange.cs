@@ -3,7 +3,7 @@ using Networking;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using static IIBShop;
+using IIBShop;
 
 /// <summary>
 /// Exchange screen: the player types an amount of the source currency on a keypad, and the target

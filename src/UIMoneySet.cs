@@ -60,21 +60,21 @@ public class UIMoneySet : MonoBehaviour
             case eCurrencyType.EC_TYPE_LINGYU:
                 if (mBindGoldMoney)
                 {
-                    uint value = Player.me.mTaskValue.GetTaskValueEx((uint)GameDefine.TASKVALUE_BINDCOIN);                    
+                    int value = Player.me.mTaskValue.GetTaskValueEx((uint)GameDefine.TASKVALUE_BINDCOIN);                    
                     mBindGoldMoney.text = UIHelper.NormalizeCountFor8(value);
                 }
                 break;
             case eCurrencyType.EC_TYPE_JINBI:
                 if (mMoney)
                 {
-                    uint value = Player.me.mTaskValue.GetTaskValueEx((uint)GameDefine.TASKVALUE_MONEY);
+                    int value = Player.me.mTaskValue.GetTaskValueEx((uint)GameDefine.TASKVALUE_MONEY);
                     mMoney.text = UIHelper.NormalizeCountFor8(value);
                 }
                 break;
             case eCurrencyType.EC_TYPE_YINBI:
                 if (mBindMoney)
                 {
-                    uint value = Player.me.mTaskValue.GetTaskValueEx((uint)GameDefine.TASKVALUE_BINDMONEY);
+                    int value = Player.me.mTaskValue.GetTaskValueEx((uint)GameDefine.TASKVALUE_BINDMONEY);
                     mBindMoney.text = UIHelper.NormalizeCountFor8(value);
                 }
                 break;

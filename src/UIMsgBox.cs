@@ -189,7 +189,7 @@ public class UIMsgBox : UIBase {
     void ReCalcSize(eBtnType type)
     {
         // Any other button type leaves both buttons as they were last set.
-        if (type == eBtnType.OK)
+        if (type == eBtnType.Single)
         {
             mOkBtn.SetActive(true);
             mCancelBtn.SetActive(false);

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System;
 using ProtoBuf;
-using GF;
 
 public class UIMyRole : UIBase
 {

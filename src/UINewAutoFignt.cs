@@ -31,7 +31,7 @@ public class UINewAutoFignt : MonoBehaviour {
 
         Npc player = GameClient.Instance.mainPlayerNpc;
         FactionSetting setting = FactionSetting.Instance;
-        int skillid = setting.GetRouteSkill(player.factionId, 1);
+        var skillid = setting.GetRouteSkill(player.factionId, 1);
 
         UIMainGeneralItem obj = null;
 

@@ -131,7 +131,7 @@ public class UINewAutoMedicine : MonoBehaviour {
 
             sigleTran.GetChild(3).GetComponent<UILabel>().text = mItem.info.szIntro;
             // A potion with the default quality is shown as black.
-            if (mItem.info.mPropQuality == PropQuality.defalt) mItem.info.mPropQuality = PropQuality.black;
+            if (mItem.info.mPropQuality == PropQuality.Normal) mItem.info.mPropQuality = PropQuality.black;
             item.Init(mItem, 0, 3);
             item.FastSetClickDefault();
 
@@ -196,7 +196,7 @@ public class UINewAutoMedicine : MonoBehaviour {
             mNearesItemList.Add(mItem);
 
             string name = mItem.info.szIntro;
-            if (mItem.info.mPropQuality == PropQuality.defalt) mItem.info.mPropQuality = PropQuality.black;
+            if (mItem.info.mPropQuality == PropQuality.Normal) mItem.info.mPropQuality = PropQuality.black;
             item.Init(mItem, 0, 3);
             item.FastSetClickDefault();
 

@@ -164,7 +164,7 @@ public class UIOnePVictory : UIBase
 
         // Only scenario and endless-tower wins fill in the boss and reward text; other types show
         // the victory panel with whatever the labels already hold.
-        if (uiData.mType == eBattleResultType.eScenario)
+        if (uiData.mType == eBattleResultType.eJiangHuShiLian)
         {
             // Screening data is looked up with nid + 1, while the endless tower below uses nid as
             // is.

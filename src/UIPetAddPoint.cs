@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using DataTable;
 
 /// <summary>
 /// Panel for spreading a pet's potential points over the four attribute rows and previewing the

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using DataTable;
 
 /// <summary>
 /// Holds one aptitude row's bars and values; curNum and curLimitNum come from the last refresh.

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 
 using UnityEngine;
 
-using PlayerPets;
-using utility;
 
 public class UIPetBatchDelete : UIBase
 {
@@ -313,7 +311,7 @@ public class UIPetBatchDelete : UIBase
 
 			_prop.m_tipsIsCanBuy = false;
 			_prop.FastSetClickDefault();
-			_prop.Init(pair.Value, (uint)Player.MoneyType.Third);
+			_prop.Init(pair.Value, 3u);
 			_prop.showCountBg(true);
 		}
 		

@@ -280,7 +280,7 @@ public class UIPetHandbook : MonoBehaviour
 
         string path = string.Format("actorskeleton/{0}", media);
         string name = string.Format("{0}_Mesh", pt.res);
-        mBodyMesh.SetSkeletonPath(path, name, eAssetLoadQueue.eLow);
+        mBodyMesh.SetSkeletonPath(path, name, eAssetLoadQueue.Back);
         mBodyMesh.SetLayer(Layers.UIMesh);
 
         StartCoroutine(loadModel(mBodyMesh));

@@ -3,8 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System;
 using ManyMgrs;
-using PetData;
-using EC;
 
 public class UIPetLearnSkill : MonoBehaviour
 {
@@ -161,7 +159,7 @@ public class UIPetLearnSkill : MonoBehaviour
     }
     void S2cGetSkillInfo(PlayerPets.PetLearnSkillInfo info , bool init = true)
     {
-        Player.me.mPets.GetPet((uint)info.nId);
+        Player.me.mPets.GetPet((int)info.nId);
         // Keeps the previous state so the animation code can compare before and after a learn.
         m_oldPetSkillInfo = petSkillInfo;
         petSkillInfo = info;
@@ -315,12 +313,12 @@ public class UIPetLearnSkill : MonoBehaviour
                     }
                     else
                     {
-                        Player.me.mPets.LearnSkill((uint)petItem.nId, curSelectSkillId);
+                        Player.me.mPets.LearnSkill((int)petItem.nId, curSelectSkillId);
                     }
                 }
                 else
                 {
-                    Player.me.mPets.LearnSkill((uint)petItem.nId, curSelectSkillId);
+                    Player.me.mPets.LearnSkill((int)petItem.nId, curSelectSkillId);
                 }
 
                 break;
@@ -334,7 +332,7 @@ public class UIPetLearnSkill : MonoBehaviour
 
                 if (costLockItem <= countHaveLockItem)
                 {
-                    Player.me.mPets.LockLearnSkill((uint)petItem.nId, curRightSelectSkillIndex);
+                    Player.me.mPets.LockLearnSkill((int)petItem.nId, curRightSelectSkillIndex);
                 }
                 else
                 {
@@ -380,7 +378,7 @@ public class UIPetLearnSkill : MonoBehaviour
     {
         if (_isOK)
         {
-            Player.me.mPets.LearnSkill((uint)petItem.nId, curSelectSkillId);
+            Player.me.mPets.LearnSkill((int)petItem.nId, curSelectSkillId);
         }
     }
 
@@ -416,7 +414,7 @@ public class UIPetLearnSkill : MonoBehaviour
                 skillState.text = StringsMgr.GetString("PetLearnSkill_notLearn");
             }
         }
-        skillDesc.text = UIHelper.GetSklDescWithChild(skillId);
+        skillDesc.text = UIHelper.GetSklDescWithChild(skillId, 1);
 
         PetsSetting.PetSkillSet petSet = PetsSetting.GetPetSkillSetData(skillId);
         Item skillItem = Item.CreateItem(petSet.mLearnItem);
@@ -442,7 +440,7 @@ public class UIPetLearnSkill : MonoBehaviour
         FightSkillTemplate template = FightSkillManager.instance.GetSkillLevelTemplate(skillId, 1);
         if (template != null)
         {
-            rightSkillDesc.text = UIHelper.GetDesc(template.proprety, template.dictPropretyValue);
+            rightSkillDesc.text = UIHelper.GetDesc(template.proprety, template.dictPropretyValue, 1);
         }
         else
         {
@@ -1003,7 +1001,7 @@ public class UIPetLearnSkill : MonoBehaviour
     {
         if (_isOk)
         {
-            Player.me.mPets.UnlockLearnSkill((uint)petItem.nId, curRightSelectSkillIndex);
+            Player.me.mPets.UnlockLearnSkill((int)petItem.nId, curRightSelectSkillIndex);
         }
     }
 }

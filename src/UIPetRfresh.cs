@@ -53,7 +53,7 @@ public class UIPetRfresh : MonoBehaviour
         Messenger<uint, byte>.AddListener("AddItem", OnAddItem);
         Messenger<uint, ushort>.AddListener("Key_SyncItemCount", ItemCount);
         // 音效
-        ResourceManager<AudioClip, SoundEffectMgr>.GetInstance().PreloadAudio(4002, eAssetLoadQueue.SceneUIAsset);
+        ResourceManager<AudioClip, SoundEffectMgr>.GetInstance().PreloadAudio(4002, eAssetLoadQueue.Front);
     }
 
     /// <summary>
@@ -320,7 +320,7 @@ public class UIPetRfresh : MonoBehaviour
         if (skillId > 0)
         {
             // 技能ICON
-            string iconStr = FightSkillManager.instance.GetSkillIcon(skillId, (int)eIconType.SKILL);
+            string iconStr = FightSkillManager.instance.GetSkillIcon(skillId);
             DynamicAtlasMgr.Instance.SetUISprite(skillItem.mIcon, iconStr, null);
 
             PetsSetting.PetSkillSet skillSet = PetsSetting.GetPetSkillSetData(skillId);
@@ -406,27 +406,27 @@ public class UIPetRfresh : MonoBehaviour
                         return;
                     }
                     PetItem curItem = Player.me.mPets.GetPetItemData(nSelectPetId);
-                    PetsSetting.PetsData obj = PetsSetting.GetDicPetBaseDataById(curItem.petID);
+                    PetsSetting.PetsData petData = PetsSetting.GetDicPetBaseDataById(curItem.petID);
 
                     // The checks run in order: god pet, then level, then item count. Only the last
                     // one opens an item search tip.
-                    if (obj.IsGodPet)
+                    if (petData.IsGodPet)
                     {
                         UIManager.Instance.PushScreenTip("當前同伴不能洗煉！");
                         return;
                     }
 
-                    if (curItem.level < obj.sophistiNeedLevel)
+                    if (curItem.level < petData.sophistiNeedLevel)
                     {
                         UIManager.Instance.PushScreenTip("所需等級不足，請先升級同伴！");
                         return;
                     }
 
-                    int hasCount = ItemManager.instance.GetItemNumInBag(obj.sophisticationItem);
-                    int needCount = obj.sophisticationCount;
+                    int hasCount = ItemManager.instance.GetItemNumInBag(petData.sophisticationItem);
+                    int needCount = petData.sophisticationCount;
                     if (hasCount < needCount)
                     {
-                        UIManager.Instance.ShowSearchItemTip(obj.sophisticationItem, hasCount, needCount, true);
+                        UIManager.Instance.ShowSearchItemTip(petData.sophisticationItem, hasCount, needCount, true);
                         return;
                     }
 

@@ -441,7 +441,7 @@ public class UIPetTips : UIBase
         string resName = temp.res;
         string skeletonPath = string.Format("actorskeleton/{0}", resName);
         string meshPath = string.Format("{0}_Mesh", temp.res);
-        role.SetSkeletonPath(skeletonPath, meshPath, eAssetLoadQueue.UI);
+        role.SetSkeletonPath(skeletonPath, meshPath, eAssetLoadQueue.Front);
         role.SetLayer(Layers.UIMesh);
 
         mRotateObj.mTarget = meshTrans;

@@ -747,7 +747,7 @@ public class UIPets : UIBase
             case eFunctionType.MainInfo:
                 ShowPetModel(petId);
                 mPetMainPage.petItem = Player.me.mPets.GetPetItemData(selectPetId);
-                mPetMainPage.ShowPage();
+                mPetMainPage.ShowPage(-1);
                 break;
             case eFunctionType.PetCamp:
                 mPetcampPage.InitRight(petId);
@@ -1392,7 +1392,7 @@ public class UIPets : UIBase
 
         string skeletonPath = string.Format("actorskeleton/{0}", resName);
         string meshName = string.Format("{0}_Mesh", mNpcTemplate.res);
-        role.SetSkeletonPath(skeletonPath, meshName);
+        role.SetSkeletonPath(skeletonPath, meshName, eAssetLoadQueue.Front);
         role.SetLayer(Layers.UIMesh);
         mRotateObj.mTarget = modelTransform;
         StartCoroutine(loadModel(role));

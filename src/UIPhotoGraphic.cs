@@ -2,8 +2,6 @@ using System;
 using System.IO;
 using System.Collections;
 using UnityEngine;
-using Protocol;
-using Games;
 
 /// <summary>
 /// Photo mode screen: hides chosen scene elements, shows a captured preview, then writes a PNG and
@@ -107,11 +105,11 @@ public class UIPhotoGraphic : UIBase
         uiData = info.mUIData as UIDataPhotoGraphic;
 
         // 显示边框大小
-        int previewWidth = (int)(ScreenInfo.Instance.GetUIFullScreenWidth(null) * 0.75f);
+        int previewWidth = (int)(ScreenInfo.Instance.GetUIFullScreenWidth() * 0.75f);
         mBoxBg.width = previewWidth + 58;
         mBottomBoxBg.width = mBoxBg.width + 10;
 
-        int previewHeight = (int)(ScreenInfo.Instance.GetUIFullScreenHeight(null) * 0.75f);
+        int previewHeight = (int)(ScreenInfo.Instance.GetUIFullScreenHeight() * 0.75f);
         mBoxBg.height = previewHeight + 76;
         mSampleTexture.SetDimensions(previewWidth, previewHeight);
 
@@ -377,7 +375,7 @@ public class UIPhotoGraphic : UIBase
 	
 	private void OnShowRideBtn()
 	{
-		WardrobeBase wardrobe = Player.me.mWardrobe.GetWardrobe((int)eWardrobeType.Weapon);
+		WardrobeBase wardrobe = Player.me.mWardrobe.GetWardrobe((int)KE_WardrobeType.emWARDROBE_WEAPON);
 		// The ride button shows only for the player's own Npc when riding is allowed and a
 		// weapon-wardrobe item is equipped. This is polled every FixedUpdate.
 		if(Player.me.GetNpc() != null && Player.me.GetNpc().forbitRide == 0 && wardrobe.mCurEquipItem != null)

@@ -1,5 +1,4 @@
 using UnityEngine;
-using GCGame;
 
 /// <summary>
 /// Character panel. It fills every label from Player.me and listens for messages that refresh parts

@@ -1,12 +1,9 @@
 using UnityEngine;
-using GameCmd;
 using Engine;
 using System.Collections.Generic;
 using ManyMgrs;
-using UnityResEngine;
 using Networking;
 
-using Entity;
 
 public class UIPlayerProfile : MonoBehaviour
 {
@@ -302,7 +299,7 @@ public class UIPlayerProfile : MonoBehaviour
                 }
 
                 // Reached for an empty slot, a failed item creation or an item id of 0.
-                newItem.Init(mEquipPosInfo[i].mDefaultIconString, ManyMgrs.UIManager.ms_uicommon_atlas);
+                newItem.Init(mEquipPosInfo[i].mDefaultIconString, UIManager.ms_uicommon_atlas);
                 SetEquipEffect(newItem.transform, 0);
             }
         }

@@ -78,11 +78,11 @@ public class UIPotentialTips : MonoBehaviour
         // Only entry 0 of deadlyStrike is read, for both the crit value and the tenacity value.
         m_DeadlyStrike.text = npc.deadlyStrike[0].nCurrentDeadlyStrike.ToString();
         m_Tenacity.text = npc.deadlyStrike[0].nDefenceDeadlyStrike.ToString();
-        m_jinkang.text = npc.arrDamages[(int)KE_FIGHT_DAMAGE_TYPE.damage_metal].GetCurResist().ToString();
-        m_mukang.text = npc.arrDamages[(int)KE_FIGHT_DAMAGE_TYPE.damage_timber].GetCurResist().ToString();
-        m_shuikang.text = npc.arrDamages[(int)KE_FIGHT_DAMAGE_TYPE.damage_water].GetCurResist().ToString();                            
-        m_huokang.text = npc.arrDamages[(int)KE_FIGHT_DAMAGE_TYPE.damage_fire].GetCurResist().ToString();
-        m_tukang.text = npc.arrDamages[(int)KE_FIGHT_DAMAGE_TYPE.damage_earth].GetCurResist().ToString();
+        m_jinkang.text = npc.arrDamages[(int)DAMAGE_TYPE.damage_gold].GetCurResist().ToString();
+        m_mukang.text = npc.arrDamages[(int)DAMAGE_TYPE.damage_wood].GetCurResist().ToString();
+        m_shuikang.text = npc.arrDamages[(int)DAMAGE_TYPE.damage_cold].GetCurResist().ToString();                            
+        m_huokang.text = npc.arrDamages[(int)DAMAGE_TYPE.damage_fire].GetCurResist().ToString();
+        m_tukang.text = npc.arrDamages[(int)DAMAGE_TYPE.damage_light].GetCurResist().ToString();
     }
 
     /// <summary>

@@ -1,7 +1,4 @@
 using UnityEngine;
-using KSN;
-using ProductionValuesFile;
-using PlayerSet;
 
 /// <summary>
 /// Chat bubble for private chat, with an optional date header above it.

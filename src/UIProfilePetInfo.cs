@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using ccU3DEngine;
 
 /// <summary>
 /// Screen showing another player's pets: a fixed row of left slots, the chosen pet's summary and 3D
@@ -463,7 +462,7 @@ public class UIProfilePetInfo : MonoBehaviour
 			ResetModle();
         }
 
-        float clearance = ScreenInfo.Instance.GetUIFullScreenWidth(null) / 3;
+        float clearance = ScreenInfo.Instance.GetUIFullScreenWidth() / 3;
         clearance = (int)clearance;
         if (PetRoot == null)
         {
@@ -504,7 +503,7 @@ public class UIProfilePetInfo : MonoBehaviour
         string resName = tem.res;
         string beginRolePath = string.Format("actorskeleton/{0}", resName);
         string beginBundlePath = string.Format("{0}_Mesh", tem.res);
-        role.SetSkeletonPath(beginRolePath, beginBundlePath, eAssetLoadQueue.LOAD_UI);
+        role.SetSkeletonPath(beginRolePath, beginBundlePath, eAssetLoadQueue.Front);
         role.SetLayer(Layers.UIMesh);
         
         mRotateObj.mTarget = avatar;

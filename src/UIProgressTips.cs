@@ -31,7 +31,7 @@ public class UIProgressTips : MonSingleton<UIProgressTips>
     {
         switch (tipsData.type)
         {
-            case MSG_ProgressType.BEGIN:
+            case MSG_ProgressTips.ProgressType.begin:
                 {
 
                     Show(tipsData.tipsTitle, tipsData.totalTime);

@@ -19,13 +19,17 @@ public class UIPropItem : MonoBehaviour
         NONE = 0,
         COUNT = 1,
         NAME = 2,
+        /// <summary>An equipment in a bag cell (the level and better-than-worn marks are for it).</summary>
         IS_EQUIP = 4,
+        /// <summary>Another item in a bag cell: its stack count shows.</summary>
         IS_SINGLE = 8,
         LEVEL_NOT_ENOUGH = 16,
         STRONG = 32,
         IS_VALUEABLE = 64,
         CAN_OPEN = 128,
         COUNT_QUALITY_COLOR = 256,
+        /// <summary>A click shows nothing more (the slot is in a tips window already).</summary>
+        ONCLICKJUSTSHOW = 512,
     }
 
     /// <summary>
@@ -80,8 +84,12 @@ public class UIPropItem : MonoBehaviour
     Item _item;
     public Item mItem { get { return _item; } }
 
+    ITEM_SHOW_STATE mShowState;
+
     /// <summary>
     /// Shows the item with the show state given. Returns false (and shows an empty slot) for no item.
+    /// from tells where the slot stands (bag, mail, trading...); what the slot shows does not depend
+    /// on it.
     /// </summary>
     public bool Init(Item item, int from = 0, uint showState = 0, UIAtlas atlas = null)
     {
@@ -162,13 +170,14 @@ public class UIPropItem : MonoBehaviour
     void ShowState(Item item, uint showState)
     {
         ITEM_SHOW_STATE state = (ITEM_SHOW_STATE)showState;
+        mShowState = state;
         bool light = mUseLightColor;
         if ((state & ITEM_SHOW_STATE.NAME) != 0 && mPropName != null)
         {
             mPropName.gameObject.SetActive(true);
             mPropName.text = ItemManager.GetColorStr(item.info.mPropQuality, light) + item.info.szName + "[-]";
         }
-        if ((state & ITEM_SHOW_STATE.COUNT) != 0 && item.count > 1)
+        if ((state & (ITEM_SHOW_STATE.COUNT | ITEM_SHOW_STATE.IS_SINGLE)) != 0 && item.count > 1)
         {
             showCountBg(true, item.count);
             if ((state & ITEM_SHOW_STATE.COUNT_QUALITY_COLOR) != 0 && mNumLabel != null)
@@ -176,7 +185,6 @@ public class UIPropItem : MonoBehaviour
                 mNumLabel.text = ItemManager.GetColorStr(item.info.mPropQuality, light) + item.count + "[-]";
             }
         }
-        if (mEquipedSpr != null) mEquipedSpr.SetActive((state & ITEM_SHOW_STATE.IS_EQUIP) != 0 && item.IsEquip);
         if (mRedBg != null) mRedBg.SetActive((state & ITEM_SHOW_STATE.LEVEL_NOT_ENOUGH) != 0);
         if (mUpArrow != null) mUpArrow.gameObject.SetActive((state & ITEM_SHOW_STATE.STRONG) != 0);
         if (mValuableSpr != null) mValuableSpr.gameObject.SetActive((state & ITEM_SHOW_STATE.IS_VALUEABLE) != 0);
@@ -227,7 +235,7 @@ public class UIPropItem : MonoBehaviour
     /// A click hands the slot to the window's method (target.method(this slot's object)).
     /// The drag target takes the drags, so the scroll view around the slot still scrolls.
     /// </summary>
-    public void FastSetClickEvent(MonoBehaviour target, string method, GameObject dragTarget)
+    public void FastSetClickEvent(MonoBehaviour target, string method, GameObject dragTarget = null)
     {
         UIEventListener.Get(gameObject).onClick = delegate (GameObject go)
         {
@@ -251,7 +259,7 @@ public class UIPropItem : MonoBehaviour
     /// </summary>
     public void OnClick()
     {
-        if (!CanClick || _item == null)
+        if (!CanClick || _item == null || (mShowState & ITEM_SHOW_STATE.ONCLICKJUSTSHOW) != 0)
         {
             return;
         }
@@ -270,16 +278,18 @@ public class UIPropItem : MonoBehaviour
     }
 
     /// <summary>
-    /// Empties the slot: no item, no icon, frame of no quality, every mark hidden.
+    /// Empties the slot: no item, no icon, no name or count, frame of no quality, every mark hidden.
     /// </summary>
     public void ResetUI()
     {
         _item = null;
+        mShowState = ITEM_SHOW_STATE.NONE;
         if (mIcon != null) mIcon.spriteName = "";
         if (mQltBg != null) mQltBg.spriteName = UIHelper.GetItemQltBg(PropQuality.Normal);
-        if (mPropName != null) { mPropName.text = ""; mPropName.gameObject.SetActive(false); }
+        // The labels stay shown (windows write into them after Init); only their text goes.
+        if (mPropName != null) mPropName.text = "";
         if (mNumLabel != null) mNumLabel.text = "";
-        showCountBg(false);
+        if (mNumSpr != null) mNumSpr.gameObject.SetActive(false);
         if (mCanCombineObj != null) mCanCombineObj.SetActive(false);
         if (mSuoObj != null) mSuoObj.SetActive(false);
         if (mRedBg != null) mRedBg.SetActive(false);

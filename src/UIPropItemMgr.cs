@@ -8,6 +8,14 @@ using System.Collections;
 /// </summary>
 public class UIPropItemMgr : MonoBehaviour
 {
+    /// <summary>
+    /// The layers an item can be put on.
+    /// </summary>
+    public static class UIKey
+    {
+        public const string NGUI = "NGUI";
+    }
+
     static int mMaxCount = 60;
     public int mInitCountPerframe = 5;
     public UIPropItem mTemp;
@@ -72,7 +80,7 @@ public class UIPropItemMgr : MonoBehaviour
         }
     }
 
-    public UIPropItem GetPropItem(UIBase request, Transform parent, Vector3 locPos, string Name, string slayer = "NGUI", bool update = false)
+    public UIPropItem GetPropItem(UIBase request, Transform parent, Vector3 locPos = default(Vector3), string Name = "", string slayer = UIKey.NGUI, bool update = false)
     {
         if (request == null || parent == null)
         {

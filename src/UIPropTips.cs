@@ -2,11 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using jzfparam = ItemSetting.ZhuFuSlotParam;
-using signetaddform = ItemSetting.SignetAdditionalInformation;
 using equipment = ItemSetting.BASICPROP_EQUIPMENT;
-using section = ItemSetting.BASICPROP_EQUIPMENT.Section;
-using equipevol = ItemSetting.EquipEvolveInfo;
 
 /// <summary>
 /// Item tooltip for non-equipment props: description, sell price, level and currency requirements,
@@ -99,7 +95,7 @@ public class UIPropTips : UIPropTipsBase
             UInt32 timeOut = item.timeOut;
             // For a total-time item, timeOut holds a duration rather than a moment, so it is
             // converted and added to the current time to get an absolute deadline.
-            if (item.timeOutType == (byte)ItemTimeOutType.TotolTime)
+            if (item.timeOutType == (byte)item_timeout_type.Time_Total)
             {
                 timeOut = (UInt32)GameUtils.ServerToUnityTime((int)timeOut) + serverTime;
             }

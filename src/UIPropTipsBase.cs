@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System.Collections;
-using Engine.Utility;
-using GameDefine;
 
 /// <summary>
 /// 道具tips基类
@@ -47,9 +45,9 @@ public class UIPropTipsBase : MonoBehaviour
 	protected virtual uint GetOption()
     {
         // Tips show the name and a click only displays; valuable items add the VALUABLE flag.
-        uint option = (uint)(UIItemOption.NAME | UIItemOption.ONCLICKJUSTSHOW);
+        uint option = (uint)(UIPropItem.ITEM_SHOW_STATE.NAME | UIPropItem.ITEM_SHOW_STATE.ONCLICKJUSTSHOW);
         if (CurItem.IsValuable)
-            option |= (uint)UIItemOption.VALUABLE;
+            option |= (uint)UIPropItem.ITEM_SHOW_STATE.IS_VALUEABLE;
 
         return option;
     }

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using GprotoMessage;
 using LuaInterface;
 
 public class UIProposeData : UIData

@@ -1,4 +1,3 @@
-using GprotoMessage;
 using LuaInterface;
 using UnityEngine;
 

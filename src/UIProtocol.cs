@@ -6,7 +6,6 @@ using Networking;
 using ManyMgrs;
 using System;
 using System.Text;
-using GCGame;
 
 /// <summary>
 /// Routes server UI messages to handlers indexed by the message's UI id; ids with no registered

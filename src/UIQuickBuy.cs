@@ -1,23 +1,11 @@
-using mshop = Mall.MallSetting;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
 using System.Security.Cryptography;
 using System.Text;
-using frame;
 using FendeDex;
 using Google.ProtocolBuffers.Collections;
-using FunctionButtonExceptionCode = LineClickableLua.FunctionButtonExceptionCode;
-using XnTools;
-using AttributeType = ItemSetting.AttributeType;
-using jzfparam = ItemSetting.ZhuFuSlotParam;
-using signetaddform = ItemSetting.SignetAdditionalInformation;
-using att = ItemSetting.BASICPROP_EQUIPMENT.AttachedAttribute;
-using random = ItemSetting.BASICPROP_EQUIPMENT.RandomAttribute;
 using equipment = ItemSetting.BASICPROP_EQUIPMENT;
-using section = ItemSetting.BASICPROP_EQUIPMENT.Section;
-using equipevol = ItemSetting.EquipEvolveInfo;
-using SPT = ItemSetting.SAFTYPROTECTION;
 using props = ItemSetting.BASICPROP_OTHER;
 
 /// <summary>
@@ -457,7 +445,7 @@ public class UIQuickBuy : MonoBehaviour
 
                 case IShop.ShopWareSettingData.ConditionEnum.FamilyBuildingLevel:
                     {
-                        var cur = FamilyManager.Instance.SelfFamily.BuildingLv[(int)eFamilyBuilding.IB_Store];
+                        var cur = FamilyManager.Instance.SelfFamily.BuildingLv[(int)FamilyBuildingType.Shop];
                         // The building-level condition reads ConditionParams[1], while the
                         // contribution condition reads [0].
                         return cur >= data.ConditionParams[1];

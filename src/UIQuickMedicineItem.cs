@@ -1,7 +1,7 @@
 using UnityEngine;
 using System;
 
-using ItemSetting;
+using static ItemSetting;
 
 public class UIQuickMedicineItem : MonoBehaviour
 {

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-using ItemSetting;
+using static ItemSetting;
 
 public class UIQuicklyUsing : MonoBehaviour
 {

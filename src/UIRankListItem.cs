@@ -139,12 +139,12 @@ public class UIRankListItem : MonoBehaviour {
             if ( rank <= 3 && 0 == i ) {
                 string _filedName = setting.fields[ i ].name;
                 this.SetRankColor(rField, rank);
-                rField.Set( rank, rank.ToString(), setting.fields[ i ].align, left, right, _filedName );
+                rField.Set( rank, rank.ToString(), (UIWidget.Pivot)setting.fields[ i ].align, left, right, _filedName );
             }
             else if ( setting.fields[ i ].name == "rank" ) {
                 string _filedName = setting.fields[ i ].name;
                 this.SetRankColor(rField, rank);
-                rField.Set( rank, rank.ToString(), setting.fields[ i ].align, left, right, _filedName );
+                rField.Set( rank, rank.ToString(), (UIWidget.Pivot)setting.fields[ i ].align, left, right, _filedName );
             }
             else if ( setting.fields[ i ].name == "n" ) {
                 JSONObject _val = rankData[ "n" ];
@@ -176,7 +176,7 @@ public class UIRankListItem : MonoBehaviour {
                     SelectGO.SetActive(false);
                 }
 
-                rField.SetPlayerName( str, _fb, setting.fields[ i ].align, left, right );
+                rField.SetPlayerName( str, _fb, (UIWidget.Pivot)setting.fields[ i ].align, left, right );
             }
             else if ( setting.fields[ i ].name == "job" ) {
                 JSONObject _val = rankData[ setting.fields[ i ].name ];
@@ -187,7 +187,7 @@ public class UIRankListItem : MonoBehaviour {
                 }
                 string ss = "";
 
-                rField.Set( rank, ss, setting.fields[ i ].align, left, right,
+                rField.Set( rank, ss, (UIWidget.Pivot)setting.fields[ i ].align, left, right,
                     setting.fields[ i ].name,
                     UIHelper.GetJobSmallIcon( num ) );
             }
@@ -209,7 +209,7 @@ public class UIRankListItem : MonoBehaviour {
                 rField.contentItem.mDes.color = new Color(173 / 255f, 9 / 255f, 9 / 255f);
                 
                 
-                rField.Set( rank, str, setting.fields[ i ].align, left, right,
+                rField.Set( rank, str, (UIWidget.Pivot)setting.fields[ i ].align, left, right,
                     setting.fields[ i ].name );
             }
             else if ( setting.fields[ i ].name == "v" ) {  //value
@@ -235,7 +235,7 @@ public class UIRankListItem : MonoBehaviour {
                 }
 
                 rField.contentItem.mDes.color = new Color(173 / 255f, 9 / 255f, 9 / 255f);
-                rField.Set( rank, str, setting.fields[ i ].align, left, right,
+                rField.Set( rank, str, (UIWidget.Pivot)setting.fields[ i ].align, left, right,
                     setting.fields[ i ].name );
                 
 
@@ -252,7 +252,7 @@ public class UIRankListItem : MonoBehaviour {
                     }
                 }
 
-                rField.Set( rank, str, setting.fields[ i ].align, left, right,
+                rField.Set( rank, str, (UIWidget.Pivot)setting.fields[ i ].align, left, right,
                         setting.fields[ i ].name, null, AwardType.Award );
             }
             vPosX = right;

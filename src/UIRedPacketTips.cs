@@ -1,8 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using KPlayer;
-using KPlayerManager;
-using DataTable;
 using System.Text;
 
 /// <summary>

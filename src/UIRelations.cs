@@ -1,6 +1,5 @@
 using System.Diagnostics;
 using Engine;
-using Engine.Utility;
 using UnityEngine;
 
 using Debug = UnityEngine.Debug;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using KSN;
 
 public class UIRelationsData : UIData
 {

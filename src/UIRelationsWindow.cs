@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Relations;
 using System.Text;
-using Item;
 
 #region 最近联系人
 /// <summary>
@@ -87,7 +86,7 @@ public class UIFriendRecentContacts : MonoBehaviour
     /// </summary>
     void RefreshChatUI(ChannelType channel,  string target)
     {
-        if (channel == ChannelType.CH_PRIVATE)
+        if (channel == ChannelType.Private)
         {
             UpdateChatItem();
             Refresh();
@@ -260,7 +259,7 @@ public class UIPresent : MonoBehaviour
     private List<ItemIndex> _presents;
 
     private int _selectIndex;
-    private Item.Item _selectedPresent;
+    private Item _selectedPresent;
 
     /// <summary>
     /// Instance is set in the constructor, so it points at the most recently created panel.
@@ -291,7 +290,7 @@ public class UIPresent : MonoBehaviour
     /// 刷新选中物品属性
     /// </summary>
     /// <param name="item"></param>
-    private void RefreshSelectPresentInfo(Item.Item item)
+    private void RefreshSelectPresentInfo(Item item)
     {
         _selectedPresent = item; 
         if (item != null)
@@ -503,8 +502,8 @@ public class UIPresent : MonoBehaviour
     {
         if (!gameObject.activeSelf)
             return;
-        // Only buff-type relation changes trigger a refresh; other change types are ignored.
-        if (type != (int)KRelationChange.KPLAYER_RELATION_CHANGE_BUFF)
+        // Only changes of the bound friends (whose favor this window shows) trigger a refresh.
+        if (type != (int)KEPLAYERRELATION_TYPE.emKPLAYERRELATION_TYPE_BINDFRIEND)
             return;
 
         OnClickMember(_selectIndex);
@@ -559,7 +558,7 @@ public class UIPresentItem : MonoBehaviour
 
     public void UpdateContent(ItemIndex itemIndex)
     {
-        Item.Item tempItem = null;
+        Item tempItem = null;
         m_index = itemIndex;
         int num = ItemManager.instance.GetItemNumInBag(itemIndex);
         if (num>0)
@@ -570,7 +569,7 @@ public class UIPresentItem : MonoBehaviour
         {
             // A stand-alone item with count 0 lets the slot show the icon and favor value without
             // the player owning one.
-            tempItem = Item.Item.CreateItem(itemIndex);
+            tempItem = Item.CreateItem(itemIndex);
             tempItem.count = 0;
         } 
         if (tempItem != null)

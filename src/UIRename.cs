@@ -1,7 +1,6 @@
 using Networking;
 using System;
 using UnityEngine;
-using MuGame;
 
 /// <summary>
 /// 改名窗口 临时
@@ -30,7 +29,7 @@ public class UIRename : UIBase
             nParticular = 1,
             nLevel = 1
         };
-        Item.Item tempItem = Item.Item.CreateItem(tempIndex);
+        Item tempItem = Item.CreateItem(tempIndex);
         tempItem.count = 1;
         propItem.Init(tempItem, 0, (int)UIPropItem.ClickFlag.ClickMoney);
         int num = ItemManager.instance.GetItemNumInBag(tempIndex);//银钱
@@ -53,7 +52,7 @@ public class UIRename : UIBase
                 UIManager.Instance.PushScreenTip("请输入名字");
                 return;
             }
-            if (MuGame.StringFilter.StringInFilter(name))
+            if (StringFilter.StringInFilter(name))
             {
                 UIManager.Instance.PushScreenTip(StringsMgr.GetString("C_STR_ProfileTips3"));
                 return;

@@ -49,7 +49,7 @@ public class UIRoleAdvance : UIBase
     public override void OnClickEvent(GameObject obj)
     {
         // Button names are split on the underscore and only the first part is compared.
-        string[] type = obj.name.Split(Splitter.Underline);
+        string[] type = obj.name.Split('_');
 
         if (type[0].Equals("closeBtn"))
         {

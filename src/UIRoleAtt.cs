@@ -280,7 +280,7 @@ public class UIRoleAtt : MonoBehaviour
 	}
 
 	public void OnClickEvent(GameObject obj) {
-		string[] type = obj.name.Split(Splitter.Underline);
+		string[] type = obj.name.Split('_');
 
 		if (type[0].Equals("add")) {
 			int attrib;

@@ -374,14 +374,15 @@ public class UIRoleRefine : MonoBehaviour
 
     void OnTaskValueChange(int groupId, int taskId)
     {
-        if (groupId == (int)eTaskType.ePlayerValue && (eTaskValue)taskId == eTaskValue.eTask_Hide_Quench_value)
+        if (groupId == RoleRefineSetting.GroupId && taskId == RoleRefineSetting.TaskID)
         {
             RefreshLeft();
             RefreshRight();
         }
-        if (groupId == (int)eTaskType.ePlayerAttribute)
+        if (groupId == GameDefine.TASK_BIT_DAY_VALUE)
         {
-            if (taskId == (int)eTaskAttribute.eTaskAtt_SilverQuanch_Count || taskId == (int)eTaskAttribute.eTaskAtt_SkillPoints)
+            // 12 and 13 are the quench stone and craft heart counts (GameDefine.TASKVALUE_CULIAN, _JIANGXIN).
+            if (taskId == 12 || taskId == 13)
             {
                 // Skip work while hidden. OnEnable does the refresh when the screen shows again.
                 if (gameObject.activeInHierarchy == false)

@@ -88,7 +88,7 @@ public class UISayPanel : UITalkBase
                 sfxDesc.volume = 1;
 
                 sfx = ResourceManager<AudioClip, SoundEffectMgr>.GetInstance().CreateSfxInst(TalkABName, npcTemp.talkAudioResName, 
-                    sfxDesc, eAssetLoadQueue.UIOverlay);
+                    sfxDesc, eAssetLoadQueue.Front);
                 sfx.Play(false, "AudioSrc");
             }
 

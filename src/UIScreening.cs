@@ -308,16 +308,16 @@ public class UIScreening : UIBase
 			string[] items = ss[i].Split(',');
 			if (items.Length == 2) {
 				int type = System.Convert.ToInt32(items [0]);
-				if (type == (int)eCurrencyType.TYPE_EXP) {
+				if (type == (int)eCurrencyType.EC_TYPE_Exp) {
 					mExp.text = string.Format("+{0}", items[1]);
-				} else if (type == (int)eCurrencyType.TYPE_COIN) {
+				} else if (type == (int)eCurrencyType.EC_TYPE_JINBI) {
 					mMoney.text = string.Format("+{0}", items[1]);
 				}
 			} else {
 				aitem.Add(ss [i]);
 			}
 		}
-		mMoneySp.spriteName = UIHelper.GetMoneySpriteName ((int)eCurrencyType.TYPE_GOLD);
+		mMoneySp.spriteName = UIHelper.GetMoneySpriteName ((int)eCurrencyType.EC_TYPE_JINBI);
 		for (int i = 0; i < mScreeningAward.Length; i ++) {
 			UIPropItem uip = null;
 			// A prop item is created once per award slot and reused afterwards; unused slots are
@@ -342,7 +342,7 @@ public class UIScreening : UIBase
 			if (item2 != null)
 			{
 				item2.count = 1;
-				uip.Init(item2, 0, (uint)eItemTipsFlags.Simple);
+				uip.Init(item2, 0, (uint)UIPropItem.ITEM_SHOW_STATE.COUNT);
 				uip.FastSetClickDefault();
 			}
 		}

@@ -47,7 +47,7 @@ public class UIScreeningTips : MonoBehaviour
 			if (newItem != null)
 			{
 				newItem.count = data.szAward[i].num;
-				propItem.Init(newItem,0,(uint)eItemTipsFlags.Simple);
+				propItem.Init(newItem,0,(uint)UIPropItem.ITEM_SHOW_STATE.COUNT);
 				propItem.FastSetClickDefault();
 				propItem.gameObject.SetActive(true);
 				propItem.gameObject.layer = Layers.Top;

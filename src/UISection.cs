@@ -58,8 +58,8 @@ public class UISection : UIBase
 			
 			// Scales the overlay from a 1280x800 reference; on a 1920x1200 UI this gives 1.5 on
 			// both axes.
-			float x = ScreenInfo.Instance.GetUIFullScreenWidth(null) / 1280f;
-			float y = ScreenInfo.Instance.GetUIFullScreenHeight(null) / 800f;
+			float x = ScreenInfo.Instance.GetUIFullScreenWidth() / 1280f;
+			float y = ScreenInfo.Instance.GetUIFullScreenHeight() / 800f;
 			mTab2.transform.localScale =  new Vector3(x, y, 1);
 			mTab2.SetActive (true);
 		}

@@ -1,36 +1,11 @@
-using Debugger;
-using clt = LineClickableLua.LTButton.ClickType;
-using FunctionButtonExceptionCode = LineClickableLua.FunctionButtonExceptionCode;
-using mshop = Mall.MallSetting;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
 using System.Security.Cryptography;
-using frame;
 using FendeDex;
-using tagMouseHandler = LineClickableLua.TagMouseHandler;
-using SortDeck = PlayerItem.SortDeck;
 using Google.ProtocolBuffers.Collections;
-using forge = ItemManager.forging.EquipDevelopOption;
-using GeneralMessage = Protocol.QGeneralMessage;
-using MessageType = Protocol.QGeneralMessage.eOpType;
-using Char = QCMD.TrChar;
-using FormatValue = QCMD.TrFloat;
-using AttributeType = ItemSetting.AttributeType;
-using jzfparam = ItemSetting.ZhuFuSlotParam;
-using signetaddform = ItemSetting.SignetAdditionalInformation;
-using att = ItemSetting.BASICPROP_EQUIPMENT.AttachedAttribute;
-using random = ItemSetting.BASICPROP_EQUIPMENT.RandomAttribute;
 using equipment = ItemSetting.BASICPROP_EQUIPMENT;
-using section = ItemSetting.BASICPROP_EQUIPMENT.Section;
-using equipevol = ItemSetting.EquipEvolveInfo;
-using SPT = ItemSetting.SAFTYPROTECTION;
 using props = ItemSetting.BASICPROP_OTHER;
-using connective = ItemSetting.SignetAdditionalInformation.Connective;
-using signetrand = ItemSetting.SignetAdditionalInformation.RandomSignetAttribute;
-using specialeffects = ItemSetting.BASICPROP_EQUIPMENT.SpecialEffects;
-using strength = ItemSetting.EquipStrengthenInformation;
-using setequip = ItemSetting.BASICPROP_EQUIPMENT.SuitInfo.SuitEquip;
 
 /// <summary>
 /// 出售界面

@@ -132,7 +132,7 @@ public class UISkillJoystick : MonoBehaviour
         if (sklId > 0 && !GameData.Instance.playerInFlyState && Player.me.CheckCooldown(sklId))
         {
             FightSkillTemplate templ = FightSkillManager.instance.GetSkillLevelTemplate(sklId, 1);
-            if (templ != null && templ.sklGuiderType != SkillGuiderType.NoGuider)
+            if (templ != null && templ.sklGuiderType != 0)
             {
                 GuiderData guiderData = new GuiderData();
                 guiderData.tp = templ.sklGuiderType;

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using GameDataDef;
-using Game.Bag;
-using Event;
 using System;
 
 /// <summary>
@@ -404,7 +402,7 @@ public class UISkillPoint : MonoBehaviour
     {
         if (CheckInvaildId(currentSklId))
         {
-            FightSkillProtocol.ApplyC2SAddSkillPoint(currentSklId, Protocol.Constants.e_skillpoint_type.e_skillpoint_Fight);
+            FightSkillProtocol.ApplyC2SAddSkillPoint(currentSklId);
         }
     }
 

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using GCGame.Table;
-using GCGame;
 
 public class UISystemOpentipsData : UIData
 {

@@ -1,7 +1,5 @@
 using UnityEngine;
-using Logic;
 using Engine;
-using Debuger;
 
 #region ui base
 

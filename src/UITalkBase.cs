@@ -312,7 +312,7 @@ public class UITalkBase : UIBase {
             mbFirstRef = true;
 		}
 		
-		PlayerPreviewWnd.setCamera(cam, portrait, portrait.parent);
+		UIBaseWindow.setCamera(cam, portrait, portrait.parent);
 		SetMeshCameraActive(true);
         
         if (isPlayer)

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using Engine;
-using Engine.Utility;
 
 [Obsolete]
 public class UITaskAward : UITalkBase

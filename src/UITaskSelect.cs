@@ -4,7 +4,6 @@ using System.Collections;
 using System.Runtime.InteropServices;
 using System.Collections.Generic;
 using Engine;
-using Engine.Utility;
 
 public class UITaskSelect : UIBase
 {
@@ -124,7 +123,7 @@ public class UITaskSelect : UIBase
                         string mAssetPath = temp.res;
                         string mAssetSKeletonPath = string.Format("actorskeleton/{0}", mAssetPath);
                         string mAssetMeshPath = string.Format("{0}_Mesh", temp.res);
-                        this.mAvatarMeshs[Index].SetSkeletonPath(mAssetSKeletonPath, mAssetMeshPath);
+                        this.mAvatarMeshs[Index].SetSkeletonPath(mAssetSKeletonPath, mAssetMeshPath, eAssetLoadQueue.Front);
                         this.mAvatarMeshs[Index].SetLayer(Layers.UIMesh);
 
                         this.NameLabels[Index].text = petData.petName;
@@ -162,7 +161,7 @@ public class UITaskSelect : UIBase
 
                     this.mAvatarMeshs.Add(go.AddComponent<AvatarMesh>());
                     string mAssetPath = ActorDefine.GetPlayerEquipmentBundleName(ePlayerDefId.None, 0, ePlayerActorEquipPart.Horse, wardData.szResMale);
-                    this.mAvatarMeshs[Index].SetSkeletonPath(mAssetPath, wardData.szResMale);
+                    this.mAvatarMeshs[Index].SetSkeletonPath(mAssetPath, wardData.szResMale, eAssetLoadQueue.Front);
                     this.mAvatarMeshs[Index].SetLayer(Layers.UIMesh);
 
                     this.NameLabels[Index].text = ItemManager.GetColorStr(wardData.strName, wardData.mQlt);
@@ -205,8 +204,8 @@ public class UITaskSelect : UIBase
                     this.mAvatarMeshs[Index].CopyMeshFrom(Player.me.GetNpc().GetActor().GetAvatarMesh());
                     int mJob = (int)GameClient.Instance.mainPlayerNpc.job;
                     string mMeshWeapon = Player.me.GetNpc().mMeshInfo[ePlayerActorEquipPart.Weapon];
-                    this.mAvatarMeshs[Index].SetMesh(2, ActorDefine.GetPlayerEquipmentBundleName((ePlayerDefId)mJob, 1, ePlayerActorEquipPart.Weapon, mMeshWeapon), mMeshWeapon, eAssetLoadQueue.Setting);
-                    this.mAvatarMeshs[Index].SetMesh(1, ActorDefine.GetPlayerEquipmentBundleName((ePlayerDefId)mJob, 1, ePlayerActorEquipPart.Body, wardData.szResMale), wardData.szResMale, eAssetLoadQueue.Setting);
+                    this.mAvatarMeshs[Index].SetMesh(2, ActorDefine.GetPlayerEquipmentBundleName((ePlayerDefId)mJob, 1, ePlayerActorEquipPart.Weapon, mMeshWeapon), mMeshWeapon, eAssetLoadQueue.Front);
+                    this.mAvatarMeshs[Index].SetMesh(1, ActorDefine.GetPlayerEquipmentBundleName((ePlayerDefId)mJob, 1, ePlayerActorEquipPart.Body, wardData.szResMale), wardData.szResMale, eAssetLoadQueue.Front);
                     // The skeleton is copied after the meshes are set; ChangeClothesColor waits
                     // for it before colouring.
                     this.mAvatarMeshs[Index].CopySkeletonFrom(Player.me.GetNpc().GetActor().GetAvatarMesh());
@@ -242,11 +241,11 @@ public class UITaskSelect : UIBase
         ModelCamera.nearClipPlane = 1f;
         ModelCamera.farClipPlane = 100.0f;
 
-        ModelTex.width = ScreenInfo.Instance.GetUIFullScreenWidth(null);
-        ModelTex.height = ScreenInfo.Instance.GetUIFullScreenHeight(null);
+        ModelTex.width = ScreenInfo.Instance.GetUIFullScreenWidth();
+        ModelTex.height = ScreenInfo.Instance.GetUIFullScreenHeight();
         UIHelper.RenderToTexture(ModelCamera, ModelTex);
 
-        PlayerPreviewWnd.setCamera(ModelCamera, portrait, portrait.parent);
+        UIBaseWindow.setCamera(ModelCamera, portrait, portrait.parent);
 
     }
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Engine;
-using Engine.Utility;
 using LuaInterface;
 
 public class UITaskSelectData : UIData

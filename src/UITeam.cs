@@ -57,7 +57,7 @@ public class UITeam : UIBase
             this.ChangeTeamState(eTeamState.Team);
             // Opening the apply tab also tells the quick chat handler about the team channel,
             // passing false.
-            Messenger<ChannelType, bool>.Broadcast("Key_QuickChatMsgHandle", ChannelType.CHANNEL_TEAM, false);
+            Messenger<ChannelType, bool>.Broadcast("Key_QuickChatMsgHandle", ChannelType.Team, false);
         }
     }
 

@@ -9,7 +9,7 @@ public class UITeamChatInteract : UIInteractBase
 {
     public void Open()
     {
-        this.SendChat(ChannelType.CHANNEL_RECRUIT);
+        this.SendChat(ChannelType.Recruit);
     }
 
     public override void Close()

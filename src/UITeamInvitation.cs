@@ -108,7 +108,7 @@ public class UITeamInvitation : MonoBehaviour
             while (it.MoveNext())
             {
                 if (it.Current.Value.kind == NpcKind.Player &&
-                    it.Current.Value.teamState == TeamState.TS_NotInTeam)
+                    it.Current.Value.teamState == enumPLAYER_TEAM_STATE.emPLAYER_TEAM_STATE_NONE)
                 {
                     Team.PlayerBaseInfo info = new Team.PlayerBaseInfo();
                     Npc player = it.Current.Value;

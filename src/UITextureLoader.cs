@@ -1,5 +1,4 @@
 using UnityEngine;
-using Framework.Bundle;
 using ManyMgrs;
 
 public class UITextureLoader {

@@ -456,7 +456,7 @@ public class UITips : UIBase
                 }
             }
         }
-        else if (item.index.nGenre == (int)item_genre_type.item_genre_diamond)
+        else if (item.index.nGenre == (int)ITEM_GENRE.item_Gem)
         {
             // Studding starts enabled and is disabled by any of three checks: the calling develop
             // window's slot refuses it, the gem itself cannot be studded, or the studding system
@@ -501,7 +501,7 @@ public class UITips : UIBase
             btns.Add(new UITipsBtnInfo(eBtnType.groupItem, needup));
 
         }
-        else if (item.index.nGenre != (int)item_genre_type.item_genre_wrap
+        else if (item.index.nGenre != (int)ITEM_GENRE.item_equip_wrap
                     && !string.IsNullOrEmpty(item.info.szClass))
         {
             var itemInfo = item.info as ItemSetting.BASICPROP_OTHER;
@@ -537,7 +537,7 @@ public class UITips : UIBase
         }
         else
         {
-            if (!item.IsEquip && item.index.nGenre != (int)item_genre_type.item_genre_wrap && item.CanSellToNPC)
+            if (!item.IsEquip && item.index.nGenre != (int)ITEM_GENRE.item_equip_wrap && item.CanSellToNPC)
             {
                 btns.Add(new UITipsBtnInfo(eBtnType.Sell, true));
             }
@@ -613,7 +613,7 @@ public class UITips : UIBase
             // kinds.
             mItemTrackUI.transform.localPosition = new Vector3(650, 264.0f);
         }
-        else if (item.index.nGenre == (int)item_genre_type.item_genre_diamond)
+        else if (item.index.nGenre == (int)ITEM_GENRE.item_Gem)
         {
             this.gameObject.SetActive(true);
             mGemTips.gameObject.SetActive(true);
@@ -724,7 +724,7 @@ public class UITips : UIBase
             }
             mItemTrackUI.transform.localPosition = new Vector3(400.0f, 264.0f);
         }
-        else if (item.index.nGenre == (int)item_genre_type.item_genre_diamond)
+        else if (item.index.nGenre == (int)ITEM_GENRE.item_Gem)
         {
             this.gameObject.SetActive(true);
             mGemTips.gameObject.SetActive(true);
@@ -2007,7 +2007,7 @@ public class UITips : UIBase
                     curGem = mGemTips.CurItem.gemData[gemIndex].mGem;
                 }
             }
-            else if (mGemTips.CurItem.index.nGenre == (int)item_genre_type.item_genre_diamond)
+            else if (mGemTips.CurItem.index.nGenre == (int)ITEM_GENRE.item_Gem)
             {
                 curGem = mGemTips.CurItem;
             }
@@ -2098,7 +2098,7 @@ public class UITips : UIBase
                     posIndex += 1;
                 }
             }
-            else if (mGemTips.CurItem.index.nGenre == (int)item_genre_type.item_genre_diamond)
+            else if (mGemTips.CurItem.index.nGenre == (int)ITEM_GENRE.item_Gem)
             {
                 curGem = mGemTips.CurItem;
 
@@ -2129,7 +2129,7 @@ public class UITips : UIBase
                     // tracking so sources are shown.
                     if (canUp && UIGemTips.GemCanUpgradeAllLimit(curGem, posIndex > 0))
                     {
-                        PlayerItem.ApplyGemOption(mGemTips.CurItem.id, mGemTips.CurItem.id, posIndex == 0 ? eGemOption.Upgrade : eGemOption.UpgradeAtEquip, posIndex);
+                        PlayerItem.ApplyGemOption(mGemTips.CurItem.id, mGemTips.CurItem.id, posIndex == 0 ? eGemOption.BUpgrade : eGemOption.EUpgrade, posIndex);
                     }
                     else
                     {

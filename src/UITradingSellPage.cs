@@ -323,7 +323,7 @@ public class UITradingSellPage : MonoBehaviour
             var commodityId = commoditys[i];
             var commodity = _sellItemDict[commodityId];
 
-            container.allItems[i].Init(commodity.ItemInBag, 0, (uint)FORMAT_TYPE.FT_NOR, null);
+            container.allItems[i].Init(commodity.ItemInBag, 0, (uint)UIPropItem.ITEM_SHOW_STATE.NONE, null);
             container.allItems[i].mNumLabel.text = ItemManager.instance.GetItemNumInBgByBind(commodity.ItemInBag.index, false).ToString();
             container.allItems[i].showCountBg(true);
             container.allItems[i].name = commodity.CommodityId.ToString();

@@ -105,7 +105,7 @@ public class UIVip : UIBase
     void OnTaskValueChange(int taskGroup, int taskId)
     {
         // Other task groups do not affect VIP pack state.
-        if (taskGroup != (int)eTaskFuncId.DailyTodayRecharge)
+        if (taskGroup != VipManager.TASK_GROUPID)
             return;
         ShowBtnState(curSelectVip);
 
@@ -114,7 +114,7 @@ public class UIVip : UIBase
 
         // Task values for pack purchases are keyed by level + 1, e.g. VIP 1 reads key 2; the same
         // offset is used throughout.
-        int val = Player.me.GetTaskValue((int)eTaskFuncId.DailyTodayRecharge, curSelectVip + 1);
+        int val = Player.me.GetTaskValue(VipManager.TASK_GROUPID, curSelectVip + 1);
         VipLevelInfo info = VipManager.Instance.GetVipInfoByVip(curSelectVip);
         bool checkPrice = true;
         if (info != null && info.mDiscountPrice > 0)
@@ -149,7 +149,7 @@ public class UIVip : UIBase
             if (i <= curVipLevel)
             {
 
-                int val = Player.me.GetTaskValue((int)eTaskFuncId.DailyTodayRecharge, i + 1);
+                int val = Player.me.GetTaskValue(VipManager.TASK_GROUPID, i + 1);
                 VipLevelInfo info = VipManager.Instance.GetVipInfoByVip(i);
                 bool checkPrice = true;
                 if (info != null && info.mDiscountPrice > 0)
@@ -300,7 +300,7 @@ public class UIVip : UIBase
     void ShowBtnState(int vip)
     {
         // Task value 1 means bought; 0 and any other value leave the pack buyable.
-        int val = Player.me.GetTaskValue((int)eTaskFuncId.DailyTodayRecharge, vip + 1);
+        int val = Player.me.GetTaskValue(VipManager.TASK_GROUPID, vip + 1);
         if (val == 0)
         {
             rightBtnLab.text = "購買";

@@ -3,10 +3,7 @@ using System.Collections.Generic;
 using System;
 using LuaInterface;
 using Networking;
-using GameCmd;
-using MapCmd;
 using Relations;
-using Skill;
 
 /// <summary>
 /// Result window for a team run. The attached UIVictoryData picks the lose panel or the victory
@@ -127,7 +124,7 @@ public class UIVictory : UIBase
                 {
                     Close();
                     // With no pets the pet page opens; otherwise the level page opens.
-                    Dictionary<int, PetData.PetItem> _DicAllPetel = Player.me.mPets.GetDicAllPetData();
+                    Dictionary<int, PetItem> _DicAllPetel = Player.me.mPets.GetDicAllPetData();
                     if (_DicAllPetel.Count <= 0)
                     {
                         UIManager.Instance.OpenUI("UIPets", new UIPetsData(eFunctionType.pets_PetPage), "");

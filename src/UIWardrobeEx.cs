@@ -614,7 +614,7 @@ public class UIWardrobeEx : UIBase
         byte level = 0;
         if (item != null)
         {
-            level = item.GetLevel();
+            level = (byte)item.GetLevel();
         }
 
         if (item != null)
@@ -1652,8 +1652,8 @@ public class UIWardrobeEx : UIBase
         _mMountMesh.shadowMesh.Open(false);
 
         string mountResPath = ActorDefine.GetPlayerEquipmentBundleName(ePlayerDefId.None, 1, ePlayerActorEquipPart.Horse, data.szResMale);
-        _mMountMesh.SetSkeletonPath(mountResPath, data.szResMale);
-        _mMountMesh.SetVfxDefine(mountResPath, data.szResMale + "_Vfx", VisualEffectGroup.MountVfx);
+        _mMountMesh.SetSkeletonPath(mountResPath, data.szResMale, eAssetLoadQueue.Front);
+        _mMountMesh.SetVfxDefine(mountResPath, data.szResMale + "_Vfx", VisualEffectGroup.UI);
         _mMountMesh.SetSfxDefine(mountResPath, data.szResMale + "_Sfx");
 
         _mMountMesh.updateWhenOffscreen = true;

@@ -78,7 +78,7 @@ public class UIWardrobeTip : UIBase
         byte wardLevel = 0 ;
         if (wardItem != null)
         {
-            wardLevel = wardItem.GetLevel();
+            wardLevel = (byte)wardItem.GetLevel();
         }
         WardrobeSetting.KWardrobeMagicData mData = WardrobeSetting.GetMagicData(tempData.nMagicType, wardLevel);
         labMagic.text = string.Format("[5B5574]{0}[-]", NGUIText.StripSymbols(UIHelper.GetMagicDesc(mData.sMagicAttrib)));
@@ -258,7 +258,7 @@ public class UIWardrobeTip : UIBase
         }
         string modeClass = string.Format("Class{0:D2}", (int)wardSetting.nFactionLimit);
         string modelPath = string.Format("actorskeleton/player_{0:D2}/{1}", (int)wardSetting.nFactionLimit, modeClass.ToLower());
-        _mBodyMesh.SetSkeletonPath(modelPath, modeClass);
+        _mBodyMesh.SetSkeletonPath(modelPath, modeClass, eAssetLoadQueue.Front);
         _mBodyMesh.SetLayer(Layers.UIMesh);
 
         mRotateObj.mTarget = tran;
@@ -293,7 +293,7 @@ public class UIWardrobeTip : UIBase
         string skeletonpath = ActorDefine.GetPlayerEquipmentBundleName(ePlayerDefId.None, 1, ePlayerActorEquipPart.Back, szResMale);
         _mWingMesh.SetLayer(Layers.UIMesh);
         _mWingMesh.shadowMesh.Open(_mBodyMesh.shadowMesh.IsOpen());
-        _mWingMesh.SetSkeletonPath(skeletonpath, szResMale);
+        _mWingMesh.SetSkeletonPath(skeletonpath, szResMale, eAssetLoadQueue.Front);
         while (true)
         {
             if (_mWingMesh != null && _mBodyMesh != null)

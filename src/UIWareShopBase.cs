@@ -1,9 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using IBShop;
-using IIBShop;
 using IShop;
-using SPacket;
 using Networking;
 using System;
 using System.Linq;

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Networking;
 using UnityEngine;
 using ManyMgrs;
-using Processor;
 using Object = UnityEngine.Object;
 
 /// <summary>
@@ -202,7 +201,7 @@ public class UIWealBox : UIBase
                 {
                     // Presumably the first call creates the children and the second fills them
                     // through the callback.
-                    UIHelper.InitItem(mRewardGrid.transform, mRewardTempObj, MaxRewardNum);
+                    UIHelper.InitItem(mRewardGrid.transform, mRewardTempObj, MaxRewardNum, null);
                     UIHelper.InitItem(mRewardGrid.transform, mRewardTempObj, MaxRewardNum, OnInitRewardItemCallback);
                     RefreshLeftRewardItemEffect();
                     mRewardGrid.Reposition();

@@ -80,9 +80,9 @@ public class UIWingAndWeaponBase : UIBase
         this.AddLevelAudioID = AddLevelAudioID;
         this.dressAudioID = dressAudioID;
 
-        ResourceManager<AudioClip, SoundEffectMgr>.GetInstance().PreloadAudio(AddProgessAudioID, eAssetLoadQueue.PLAYER);
-        ResourceManager<AudioClip, SoundEffectMgr>.GetInstance().PreloadAudio(AddStarAudioID, eAssetLoadQueue.PLAYER);
-        ResourceManager<AudioClip, SoundEffectMgr>.GetInstance().PreloadAudio(AddLevelAudioID, eAssetLoadQueue.PLAYER);
+        ResourceManager<AudioClip, SoundEffectMgr>.GetInstance().PreloadAudio(AddProgessAudioID, eAssetLoadQueue.Front);
+        ResourceManager<AudioClip, SoundEffectMgr>.GetInstance().PreloadAudio(AddStarAudioID, eAssetLoadQueue.Front);
+        ResourceManager<AudioClip, SoundEffectMgr>.GetInstance().PreloadAudio(AddLevelAudioID, eAssetLoadQueue.Front);
     }
 
 

@@ -772,10 +772,10 @@ public class UIWingExBase : MonoBehaviour
         byte level = 0;
         if (item != null)
         {
-            level = item.GetLevel();
+            level = (byte)item.GetLevel();
         }
         var dataMagic = WardrobeSetting.GetMagicData(data.nMagicType, level);
-        UIHelper.InitItem<UILabel>(mTopAttrGrid.transform, mTempAttrLab, dataMagic.sMagicAttrib.Length);
+        UIHelper.InitItem<UILabel>(mTopAttrGrid.transform, mTempAttrLab, dataMagic.sMagicAttrib.Length, null);
         var attrLabs = mTopAttrGrid.GetComponentsInChildren<UILabel>(true);
         for (int i = 0; i < dataMagic.sMagicAttrib.Length; i++)
         {
@@ -1315,7 +1315,7 @@ public class UIWingExBase : MonoBehaviour
         var bodyBundleName = ActorDefine.GetPlayerEquipmentBundleName(ePlayerDefId.None, 1, ePlayerActorEquipPart.Back, bodyName);
         _mWingMesh.SetLayer(Layers.UIMesh);
         //这里要注意翅膀置于武器层级之前后面
-        _mWingMesh.SetSkeletonPath(bodyBundleName,bodyName + "_UI",eAssetLoadQueue.First);
+        _mWingMesh.SetSkeletonPath(bodyBundleName,bodyName + "_UI",eAssetLoadQueue.Front);
         if (mModelCamera == null)
         {
             mModelCamera = new GameObject("Camera").AddComponent<Camera>();
@@ -1395,7 +1395,7 @@ public class UIWingExBase : MonoBehaviour
         _mWingMesh.SetLayer(Layers.UIMesh);
         // The wing mirrors the body's shadow state so both look alike in the preview.
         _mWingMesh.shadowMesh.Open(_mBodyMesh.shadowMesh.IsOpen());
-        _mWingMesh.SetSkeletonPath(bodyBundleName, bodyName,eAssetLoadQueue.First);
+        _mWingMesh.SetSkeletonPath(bodyBundleName, bodyName,eAssetLoadQueue.Front);
         //截图
         if (mModelCamera == null)
         {
@@ -1462,7 +1462,7 @@ public class UIWingExBase : MonoBehaviour
         var bodyBundleName = ActorDefine.GetPlayerEquipmentBundleName(ePlayerDefId.None, 1, ePlayerActorEquipPart.Mask, data.szResMale);
 
         _mMaskMesh.SetLayer(Layers.UIMesh);
-        _mMaskMesh.SetSkeletonPath(bodyBundleName, bodyName, eAssetLoadQueue.First);
+        _mMaskMesh.SetSkeletonPath(bodyBundleName, bodyName, eAssetLoadQueue.Front);
         if (mModelCamera == null)
         {
             mModelCamera = new GameObject("Camera").AddComponent<Camera>();
@@ -1513,7 +1513,7 @@ public class UIWingExBase : MonoBehaviour
 
         _mMaskMesh.SetLayer(Layers.UIMesh);
         _mMaskMesh.shadowMesh.Open(_mBodyMesh.shadowMesh.IsOpen());
-        _mMaskMesh.SetSkeletonPath(bodyBundleName, bodyName, eAssetLoadQueue.First);
+        _mMaskMesh.SetSkeletonPath(bodyBundleName, bodyName, eAssetLoadQueue.Front);
         ///截图
         if (mModelCamera == null)
         {
@@ -1571,8 +1571,8 @@ public class UIWingExBase : MonoBehaviour
         // Mount previews never draw a shadow mesh.
         _mMountMesh.shadowMesh.Open(false);
         var bodyBundleName = ActorDefine.GetPlayerEquipmentBundleName(ePlayerDefId.None, 1, ePlayerActorEquipPart.Horse, data.szResMale);
-        _mMountMesh.SetSkeletonPath(bodyBundleName, data.szResMale,eAssetLoadQueue.First);
-        _mMountMesh.SetVfxDefine(bodyBundleName, data.szResMale + "_Vfx", VisualEffectGroup.Mesh);
+        _mMountMesh.SetSkeletonPath(bodyBundleName, data.szResMale,eAssetLoadQueue.Front);
+        _mMountMesh.SetVfxDefine(bodyBundleName, data.szResMale + "_Vfx", VisualEffectGroup.UI);
         _mMountMesh.SetSfxDefine(bodyBundleName, data.szResMale + "_Sfx");
         // Keeps the mount animating even when no scene camera sees it, because it is only viewed
         // through the render texture.

@@ -386,7 +386,7 @@ public class UIWingSystemBase : UIBase
         mesh.updateWhenOffscreen = true;
         mesh.SetSkeletonPath(
             abName,
-            resName, eAssetLoadQueue.UI);
+            resName, eAssetLoadQueue.Front);
         mesh.SetLayer(Layers.UIMesh);
         // Points the rotate area at the new model so dragging turns it.
         modelNode.modelPos.mTarget = model.transform;

@@ -99,8 +99,8 @@ public class UIWrapItemTips : UIPropTipsBase
         // empty string.
         for (int i = startIndex; i < startIndex + count && i < attrib.Length; i++)
         {
-            // Attributes at or below MagicType.none are empty slots and are skipped.
-            if (attrib[i].attribType <= MagicType.none)
+            // Attributes at or below MAGIC_ATTRIB.magic_invalid are empty slots and are skipped.
+            if (attrib[i].attribType <= MAGIC_ATTRIB.magic_invalid)
                 continue;
             var totalStr = UIHelper.GetMagicDesc(attrib[i], false);
             if (!string.IsNullOrEmpty(totalStr))

@@ -44,7 +44,7 @@ public class UIWulinRank : UIWulinActBase
     void OnTaskValueChange(int groupId, int taskId)
     {
         // Only a change to the activity task that tracks this rank's progress triggers a redraw.
-        if (groupId == (int)eTaskGroupId.Activity && mCurRankTypeData != null && mCurRankTypeData.TaskId == taskId)
+        if (groupId == GrandceremonySettings.WulinGroupId && mCurRankTypeData != null && mCurRankTypeData.TaskId == taskId)
         {
             RefreshUI();
         }
@@ -279,7 +279,8 @@ public class UIWulinRank : UIWulinActBase
 
     private void SetEndTime()
     {
-        mActEndTime = UIHelper.GetActEndTime((int) WealTemplate.WEAL_DATA_TYPE.ACT_OPENRANK, CurTypeData.ClientIndex);
+        // 4 is the grand ceremony's rank weal type (UIGrandceremonyRank.WEAL_TYPE_RANK).
+        mActEndTime = UIHelper.GetActEndTime(4, CurTypeData.ClientIndex);
     }
 
     private void RefreshTime()

@@ -28,7 +28,7 @@ public class UIWulinRecharge : UIWulinActBase
 
     void OnTaskValueChange(int groupId, int taskId)
     {
-        if (groupId == (int)eTaskGroupId.Activity && Singleton<GrandceremonySettings>.Instance.WulinRechargeRewardTaskId == taskId)
+        if (groupId == GrandceremonySettings.WulinGroupId && Singleton<GrandceremonySettings>.Instance.WulinRechargeRewardTaskId == taskId)
         {
             RefreshUI();
         }
@@ -45,7 +45,8 @@ public class UIWulinRecharge : UIWulinActBase
             if (Time.realtimeSinceStartup - mClickCoolingTime > 1f)
             {
                 mClickCoolingTime = Time.realtimeSinceStartup;
-                Networking.RemoteProcedureCall.CallServerScript("WealCmd", "ApplyReward", UIHelper.GetWealId((int)WealTemplate.WEAL_DATA_TYPE.ACT_OPENRANK, CurTypeData.ClientIndex)); 
+                // 4 is the grand ceremony's rank weal type (UIGrandceremonyRank.WEAL_TYPE_RANK).
+                Networking.RemoteProcedureCall.CallServerScript("WealCmd", "ApplyReward", UIHelper.GetWealId(4, CurTypeData.ClientIndex)); 
             }
         }
         else

@@ -83,9 +83,6 @@ public enum eFunctionType
     Handbook,
     HomeLandBoss,
     Horse,
-    IBShop_Boss,
-    IBShop_EndZone,
-    IBShop_HotZone,
     Life_Recipe,
     MainInfo,
     Mall,
@@ -186,6 +183,12 @@ public enum eFunctionType
     seriesMeridian_SERIES2,
     xiulizhuangbei,
     zuoqixitong,
+
+    // The shop's zone tabs, in the order of the zone list (UIIBShop counts from IBShop_HotZone):
+    // keep them consecutive.
+    IBShop_HotZone,
+    IBShop_Boss,
+    IBShop_EndZone,
 
     // The life skill tabs are given in the order of the learned skills (UILifeSkill): keep them
     // consecutive.

@@ -478,7 +478,7 @@ namespace Card
             if ((objs == null))
             {
                 AssetRequestData rRequest = CSPool<AssetRequestData>.GetInstance().Spawn();
-                rRequest.Init(AssetBuddleName, null, null, null, StringToHashPool.GetHash(AssetBuddleName), 0, eAssetLoadQueue.HighQueue);
+                rRequest.Init(AssetBuddleName, null, null, null, StringToHashPool.GetHash(AssetBuddleName), 0, eAssetLoadQueue.Front);
                 AssetBundleManager.GetInstance().DownloadAssetBundle(rRequest, AssetCallBack);
             }
             else
@@ -517,7 +517,7 @@ namespace Card
             {
                 Type m_Type = AssetBundleManager.GetInstance().GetType();
                 mImgAssetObj =
-                    m_Type.InvokeMember("GetLoadedAssetBundle", BindingFlags.NonPublic | BindingFlags.InvokeMethod,
+                    m_Type.InvokeMember("GetLoadedAssetBundle", BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.InvokeMethod,
                                         null, AssetBundleManager.GetInstance(),
                                         new object[] { rRequest.mAssetBundleName }) as AssetBundle;
 

@@ -107,7 +107,10 @@ namespace Mall
                             GameMessage<MSG_CommodityPriceChange>.Call(new MSG_CommodityPriceChange
                             {
                                 CommodityId = response.CommodityId,
-                                NewPrice = response.Price
+                                OldPrice = response.ClientPrice,
+                                NewPrice = response.Price,
+                                type = 1,
+                                Count = response.ClientCount
                             });
                         }
                     }
@@ -128,7 +131,10 @@ namespace Mall
                             GameMessage<MSG_CommodityPriceChange>.Call(new MSG_CommodityPriceChange
                             {
                                 CommodityId = response.CommodityId,
-                                NewPrice = response.Price
+                                OldPrice = response.ClientPrice,
+                                NewPrice = response.Price,
+                                type = 2,
+                                Count = response.ClientCount
                             });
                         }
                     }

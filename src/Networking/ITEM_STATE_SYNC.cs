@@ -8,14 +8,14 @@ namespace Networking
     {
         public uint dwID;
         public byte byChild;
-        public int dwData;
+        public uint dwData;
 
         protected override void Decode(PacketDecoder pd)
         {
             base.Decode(pd);
             dwID = pd.UnpackUInt();
             byChild = pd.UnpackByte();
-            dwData = pd.UnpackInt();
+            dwData = pd.UnpackUInt();
         }
     }
 }

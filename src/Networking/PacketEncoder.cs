@@ -94,7 +94,7 @@ namespace Networking
 			if (data == null)
 				throw new System.ArgumentNullException("data", "Data can't be null.");
 			var bytes = System.Text.Encoding.UTF8.GetBytes(data);
-			Pack(bytes);
+			if (bytes.Length > 0) Pack(bytes);
 			// An empty string with the terminator writes a single zero byte.
 			if (bAddNull) Pack((byte)'\0');
 		}

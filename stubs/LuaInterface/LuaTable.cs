@@ -41,6 +41,12 @@ namespace LuaInterface
             set { Set(key, value); }
         }
 
+        public object this[object key]
+        {
+            get { return Get(key); }
+            set { Set(key, value); }
+        }
+
         object Get(object key)
         {
             Lua s = LuaDLL.S(L);
@@ -83,7 +89,8 @@ namespace LuaInterface
         public int Count { get { return ToDictionary().Count; } }
         public ICollection Keys { get { return ToDictionary().Keys; } }
         public ICollection Values { get { return ToDictionary().Values; } }
-        public IEnumerator GetEnumerator() { return ((IDictionary)ToDictionary()).GetEnumerator(); }
+        public IDictionaryEnumerator GetEnumerator() { return ((IDictionary)ToDictionary()).GetEnumerator(); }
+        IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
 
         // The array part, t[1] .. t[#t], converted to T.
         public T[] ToArray<T>()

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 namespace UnityEngine.AI
 {
     public enum NavMeshPathStatus { PathComplete, PathPartial, PathInvalid }
-    public enum ObstacleAvoidanceType { NoObstacleAvoidance, LowQualityObstacleAvoidance, MedQualityObstacleAvoidance, GoodQualityObstacleAvoidance, HighQualityObstacleAvoidance }
 
     public struct NavMeshHit
     {
@@ -21,8 +20,6 @@ namespace UnityEngine.AI
         internal Vector3[] points = new Vector3[0];
         public Vector3[] corners { get { return points; } }
         public NavMeshPathStatus status { get; internal set; } = NavMeshPathStatus.PathInvalid;
-        public int GetCornersNonAlloc(Vector3[] results) { int n = System.Math.Min(results.Length, points.Length); System.Array.Copy(points, results, n); return n; }
-        public void ClearCorners() { points = new Vector3[0]; status = NavMeshPathStatus.PathInvalid; }
     }
 
     public static class NavMesh
@@ -44,7 +41,6 @@ namespace UnityEngine.AI
             path.status = NavMeshPathStatus.PathComplete;
             return true;
         }
-        public static int GetAreaFromName(string areaName) { return areaName == "Walkable" ? 0 : areaName == "Not Walkable" ? 1 : areaName == "Jump" ? 2 : -1; }
     }
 
     public sealed class NavMeshAgent : Behaviour
@@ -60,37 +56,25 @@ namespace UnityEngine.AI
         public float acceleration { get; set; } = 8f;
         public float stoppingDistance { get; set; }
         public float radius { get; set; } = 0.5f;
-        public float height { get; set; } = 2f;
         public float baseOffset { get; set; }
         public int areaMask { get; set; } = -1;
-        public int avoidancePriority { get; set; } = 50;
-        public ObstacleAvoidanceType obstacleAvoidanceType { get; set; }
         public bool updatePosition { get; set; } = true;
         public bool updateRotation { get; set; } = true;
         public bool autoBraking { get; set; } = true;
         public bool autoRepath { get; set; } = true;
         public bool isStopped { get; set; }
         public bool isOnNavMesh { get { return isActiveAndEnabled; } }
-        public bool pathPending { get { return false; } }
         public bool hasPath { get { return hasDest && !Arrived; } }
         public Vector3 velocity { get; set; }
         public Vector3 nextPosition { get { return transform.position; } set { transform.position = value; } }
         public Vector3 steeringTarget { get { return dest; } }
         public Vector3 destination { get { return hasDest ? dest : transform.position; } set { SetDestination(value); } }
-        public float remainingDistance { get { return hasDest ? Vector3.Distance(transform.position, dest) : 0f; } }
-        public NavMeshPathStatus pathStatus { get { return NavMeshPathStatus.PathComplete; } }
-        public NavMeshPath path { get { var p = new NavMeshPath(); if (hasDest) NavMesh.CalculatePath(transform.position, dest, areaMask, p); return p; } set { if (value != null && value.points.Length > 0) SetDestination(value.points[value.points.Length - 1]); } }
         bool Arrived { get { return Vector3.Distance(transform.position, dest) <= Mathf.Max(stoppingDistance, 1e-3f); } }
 
         public bool SetDestination(Vector3 target) { dest = target; hasDest = true; return true; }
-        public bool SetPath(NavMeshPath p) { path = p; return p != null && p.points.Length > 0; }
-        public bool CalculatePath(Vector3 targetPosition, NavMeshPath p) { return NavMesh.CalculatePath(transform.position, targetPosition, areaMask, p); }
         public bool Warp(Vector3 newPosition) { transform.position = newPosition; hasDest = false; return true; }
         public void ResetPath() { hasDest = false; velocity = Vector3.zero; }
-        public void Stop() { isStopped = true; }
-        public void Resume() { isStopped = false; }
         public void Move(Vector3 offset) { transform.position += offset; }
-        public bool SamplePathPosition(int areaMask, float maxDistance, out NavMeshHit hit) { hit = new NavMeshHit { position = transform.position, normal = Vector3.up }; return false; }
         public bool Raycast(Vector3 targetPosition, out NavMeshHit hit) { return NavMesh.Raycast(transform.position, targetPosition, out hit, areaMask); }
 
         internal static void StepAll(float dt)
@@ -110,12 +94,4 @@ namespace UnityEngine.AI
         }
     }
 
-    public sealed class NavMeshObstacle : Behaviour
-    {
-        public bool carving { get; set; }
-        public Vector3 center { get; set; }
-        public Vector3 size { get; set; } = Vector3.one;
-        public float radius { get; set; } = 0.5f;
-        public float height { get; set; } = 2f;
-    }
 }

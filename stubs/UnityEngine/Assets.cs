@@ -47,7 +47,6 @@ namespace UnityEngine
             return list.ToArray();
         }
         public static ResourceRequest LoadAsync(string path) { return LoadAsync(path, typeof(Object)); }
-        public static ResourceRequest LoadAsync<T>(string path) where T : Object { return LoadAsync(path, typeof(T)); }
         public static ResourceRequest LoadAsync(string path, Type type)
         {
             var r = new ResourceRequest { result = Load(path, type) };
@@ -69,7 +68,6 @@ namespace UnityEngine
     public class AssetBundleCreateRequest : AsyncOperation
     {
         internal AssetBundle bundle;
-        public AssetBundle assetBundle { get { return bundle; } }
     }
 
     // A bundle is a folder (or a file whose name, less its extension, is a folder) under res/; its assets load like Resources.
@@ -77,23 +75,14 @@ namespace UnityEngine
     {
         string folder, file;
         byte[] content;
-        static readonly List<AssetBundle> loaded = new List<AssetBundle>();
 
         public static AssetBundle LoadFromFile(string path) { return Open(path); }
         public static AssetBundle LoadFromFile(string path, uint crc) { return Open(path); }
         public static AssetBundle LoadFromFile(string path, uint crc, ulong offset) { return Open(path); }
-        [Obsolete] public static AssetBundle CreateFromFile(string path) { return Open(path); }
-        public static AssetBundle LoadFromMemory(byte[] binary) { return binary == null ? null : Remember(new AssetBundle { content = binary, name = "memory" }); }
+        public static AssetBundle LoadFromMemory(byte[] binary) { return binary == null ? null : new AssetBundle { content = binary, name = "memory" }; }
         public static AssetBundle LoadFromMemory(byte[] binary, uint crc) { return LoadFromMemory(binary); }
-        public static AssetBundleCreateRequest LoadFromFileAsync(string path) { return Async(Open(path)); }
-        public static AssetBundleCreateRequest LoadFromMemoryAsync(byte[] binary) { return Async(LoadFromMemory(binary)); }
-        [Obsolete] public static AssetBundleCreateRequest CreateFromMemory(byte[] binary) { return LoadFromMemoryAsync(binary); }
-        public static AssetBundle CreateFromMemoryImmediate(byte[] binary) { return LoadFromMemory(binary); }
-        public static AssetBundle[] GetAllLoadedAssetBundles() { return loaded.ToArray(); }
-        public static void UnloadAllAssetBundles(bool unloadAllObjects) { loaded.Clear(); }
 
         static AssetBundleCreateRequest Async(AssetBundle b) { var r = new AssetBundleCreateRequest { bundle = b }; EngineLoop.AddPending(r); return r; }
-        static AssetBundle Remember(AssetBundle b) { loaded.Add(b); return b; }
 
         static AssetBundle Open(string path)
         {
@@ -101,13 +90,12 @@ namespace UnityEngine
             if (path.StartsWith("file://")) path = path.Substring(7);
             if (!Path.IsPathRooted(path)) path = Path.Combine(EngineLoop.ResourceRoot, path);
             string dir = Directory.Exists(path) ? path : Assets.StripExtension(path);
-            if (Directory.Exists(dir)) return Remember(new AssetBundle { folder = dir, name = Path.GetFileName(path) });
-            if (File.Exists(path)) return Remember(new AssetBundle { content = File.ReadAllBytes(path), name = Path.GetFileName(path), folder = Path.GetDirectoryName(path), file = path });
+            if (Directory.Exists(dir)) return new AssetBundle { folder = dir, name = Path.GetFileName(path) };
+            if (File.Exists(path)) return new AssetBundle { content = File.ReadAllBytes(path), name = Path.GetFileName(path), folder = Path.GetDirectoryName(path), file = path };
             return null;
         }
 
         public Object mainAsset { get { return content != null ? new TextAsset(content) { name = name } : null; } }
-        public bool isStreamedSceneAssetBundle { get { return false; } }
 
         public bool Contains(string assetName) { return LoadAsset(assetName, typeof(Object)) != null; }
         public Object LoadAsset(string name) { return LoadAsset(name, typeof(Object)); }
@@ -121,10 +109,8 @@ namespace UnityEngine
         [Obsolete] public Object Load(string name) { return LoadAsset(name); }
         [Obsolete] public Object Load(string name, Type type) { return LoadAsset(name, type); }
         public AssetBundleRequest LoadAssetAsync(string name) { return LoadAssetAsync(name, typeof(Object)); }
-        public AssetBundleRequest LoadAssetAsync<T>(string name) { return LoadAssetAsync(name, typeof(T)); }
         public AssetBundleRequest LoadAssetAsync(string name, Type type) { var r = new AssetBundleRequest { result = LoadAsset(name, type) }; EngineLoop.AddPending(r); return r; }
         public AssetBundleRequest LoadAllAssetsAsync() { return LoadAllAssetsAsync(typeof(Object)); }
-        public AssetBundleRequest LoadAllAssetsAsync<T>() { return LoadAllAssetsAsync(typeof(T)); }
         public AssetBundleRequest LoadAllAssetsAsync(Type type) { var r = new AssetBundleRequest { all = LoadAllAssets(type) }; r.result = r.all.Length > 0 ? r.all[0] : null; EngineLoop.AddPending(r); return r; }
         public Object[] LoadAllAssets() { return LoadAllAssets(typeof(Object)); }
         public T[] LoadAllAssets<T>() where T : Object { return Array.ConvertAll(LoadAllAssets(typeof(T)), o => (T)o); }
@@ -139,7 +125,7 @@ namespace UnityEngine
             if (folder == null || !Directory.Exists(folder)) return new string[0];
             return Array.ConvertAll(Directory.GetFiles(folder, "*", SearchOption.AllDirectories), f => Path.GetRelativePath(folder, f).Replace('\\', '/'));
         }
-        public void Unload(bool unloadAllLoadedObjects) { loaded.Remove(this); }
+        public void Unload(bool unloadAllLoadedObjects) { DestroyNow(); }
     }
 
     // Read from Unity's own text manifest (<bundle>.manifest: "Name: x" entries, each with "Dependency_N: y" lines).
@@ -170,9 +156,7 @@ namespace UnityEngine
             while (todo.Count > 0) { string d = todo.Pop(); if (all.Contains(d)) continue; all.Add(d); foreach (string x in GetDirectDependencies(d)) todo.Push(x); }
             return all.ToArray();
         }
-        public Hash128 GetAssetBundleHash(string assetBundleName) { return new Hash128(); }
     }
-    public struct Hash128 { public override string ToString() { return "00000000000000000000000000000000"; } }
 
     static class Assets
     {

@@ -112,7 +112,7 @@ namespace UnityEngine
         {
             if (f.IsStatic || f.IsLiteral) return false;
             if (allFields) return true;
-            if (f.IsInitOnly || f.IsNotSerialized) return false;
+            if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false)) return false;
             return f.IsPublic || f.IsDefined(typeof(SerializeField), true);
         }
 

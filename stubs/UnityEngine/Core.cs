@@ -12,7 +12,6 @@ namespace UnityEngine
 
     public static class Debug
     {
-        public static bool isDebugBuild { get { return true; } }
         public static void Log(object message) { Write(LogType.Log, message, null); }
         public static void Log(object message, Object context) { Write(LogType.Log, message, null); }
         public static void LogFormat(string format, params object[] args) { Write(LogType.Log, string.Format(format, args), null); }
@@ -24,15 +23,7 @@ namespace UnityEngine
         public static void LogErrorFormat(string format, params object[] args) { Write(LogType.Error, string.Format(format, args), null); }
         public static void LogException(Exception exception) { Write(LogType.Exception, exception.GetType().Name + ": " + exception.Message, exception.StackTrace); }
         public static void LogException(Exception exception, Object context) { LogException(exception); }
-        public static void Assert(bool condition) { if (!condition) Write(LogType.Assert, "Assertion failed", null); }
-        public static void Assert(bool condition, object message) { if (!condition) Write(LogType.Assert, message, null); }
-        public static void DrawLine(Vector3 start, Vector3 end) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
         public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
-        public static void DrawRay(Vector3 start, Vector3 dir) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
-        public static void Break() { }
 
         static void Write(LogType type, object message, string stack)
         {
@@ -58,18 +49,12 @@ namespace UnityEngine
         }
         public static float time { get { return t; } }
         public static float deltaTime { get { return dt; } }
-        public static float unscaledTime { get { return unscaledT; } }
         public static float unscaledDeltaTime { get { return unscaledDt; } }
-        public static float timeSinceLevelLoad { get { return t - levelLoadTime; } }
-        internal static float levelLoadTime;
         public static float realtimeSinceStartup { get { return unscaledT; } }
         public static float fixedTime { get { return fixedT; } }
         public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float maximumDeltaTime { get; set; } = 0.333f;
-        public static float smoothDeltaTime { get { return dt; } }
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; private set; }
-        public static int captureFramerate { get; set; }
     }
 
     public static class Application
@@ -78,7 +63,6 @@ namespace UnityEngine
         public static event LogCallback logMessageReceived;
         static LogCallback legacyHandler;
         [Obsolete] public static void RegisterLogCallback(LogCallback handler) { legacyHandler = handler; }
-        [Obsolete] public static void RegisterLogCallbackThreaded(LogCallback handler) { legacyHandler = handler; }
         internal static void Report(string condition, string stack, LogType type)
         {
             logMessageReceived?.Invoke(condition, stack, type);
@@ -94,13 +78,8 @@ namespace UnityEngine
         public static bool isEditor { get { return false; } }
         public static bool isPlaying { get { return true; } }
         public static bool isMobilePlatform { get { return false; } }
-        public static bool isFocused { get { return true; } }
         public static string version { get; set; } = "1.0";
-        public static string unityVersion { get { return "5.6.0f3"; } }
-        public static string productName { get; set; } = "Game";
-        public static string companyName { get; set; } = "Company";
         public static string identifier { get; set; } = "com.company.game";
-        public static SystemLanguage systemLanguage { get { return SystemLanguage.ChineseSimplified; } }
         public static int targetFrameRate { get; set; } = -1;
         public static bool runInBackground { get; set; }
         public static ThreadPriority backgroundLoadingPriority { get; set; } = ThreadPriority.BelowNormal;
@@ -127,14 +106,8 @@ namespace UnityEngine
             quitting?.Invoke();
         }
         public static void OpenURL(string url) { }
-        public static void LoadLevel(string name) { SceneManagement.SceneManager.LoadScene(name); }
-        public static void LoadLevel(int index) { SceneManagement.SceneManager.LoadScene(index); }
         public static AsyncOperation LoadLevelAsync(string name) { return SceneManagement.SceneManager.LoadSceneAsync(name); }
-        public static AsyncOperation LoadLevelAsync(int index) { return SceneManagement.SceneManager.LoadSceneAsync(index); }
-        public static string loadedLevelName { get { return SceneManagement.SceneManager.GetActiveScene().name; } }
     }
-
-    public enum SystemLanguage { Chinese = 6, English = 10, ChineseSimplified = 40, ChineseTraditional = 41, Unknown = 42 }
 
     public static class PlayerPrefs
     {
@@ -174,13 +147,11 @@ namespace UnityEngine
         public static void SetString(string key, string value) { Values[key] = "s" + value; Save(); }
         public static int GetInt(string key) { return GetInt(key, 0); }
         public static int GetInt(string key, int defaultValue) { return Values.TryGetValue(key, out string v) && v[0] == 'i' && int.TryParse(v.Substring(1), out int r) ? r : defaultValue; }
-        public static float GetFloat(string key) { return GetFloat(key, 0f); }
         public static float GetFloat(string key, float defaultValue) { return Values.TryGetValue(key, out string v) && v[0] == 'f' && float.TryParse(v.Substring(1), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float r) ? r : defaultValue; }
         public static string GetString(string key) { return GetString(key, ""); }
         public static string GetString(string key, string defaultValue) { return Values.TryGetValue(key, out string v) && v[0] == 's' ? v.Substring(1) : defaultValue; }
         public static bool HasKey(string key) { return Values.ContainsKey(key); }
         public static void DeleteKey(string key) { Values.Remove(key); Save(); }
-        public static void DeleteAll() { Values.Clear(); Save(); }
         public static void Save()
         {
             var lines = new List<string>();
@@ -205,70 +176,35 @@ namespace UnityEngine
     {
         public int fingerId { get; set; }
         public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
         public TouchPhase phase { get; set; }
-        public int tapCount { get; set; }
     }
 
     public static class Input
     {
         public static Vector3 mousePosition { get; set; }
         public static int touchCount { get { return 0; } }
-        public static Touch[] touches { get { return new Touch[0]; } }
-        public static bool anyKey { get { return false; } }
-        public static bool anyKeyDown { get { return false; } }
-        public static bool multiTouchEnabled { get; set; }
-        public static string inputString { get { return ""; } }
-        public static Vector3 acceleration { get { return Vector3.zero; } }
         public static Touch GetTouch(int index) { throw new ArgumentException("Index out of bounds."); }
         public static bool GetKey(KeyCode key) { return false; }
         public static bool GetKey(string name) { return false; }
         public static bool GetKeyDown(KeyCode key) { return false; }
-        public static bool GetKeyDown(string name) { return false; }
         public static bool GetKeyUp(KeyCode key) { return false; }
-        public static bool GetKeyUp(string name) { return false; }
         public static bool GetMouseButton(int button) { return false; }
-        public static bool GetMouseButtonDown(int button) { return false; }
         public static bool GetMouseButtonUp(int button) { return false; }
-        public static float GetAxis(string axisName) { return 0f; }
-        public static float GetAxisRaw(string axisName) { return 0f; }
-        public static bool GetButton(string buttonName) { return false; }
-        public static bool GetButtonDown(string buttonName) { return false; }
-        public static bool GetButtonUp(string buttonName) { return false; }
-    }
-
-    public sealed class Resolution
-    {
-        public int width { get; set; }
-        public int height { get; set; }
-        public int refreshRate { get; set; }
     }
 
     public static class Screen
     {
         public static int width { get; set; } = 1280;
         public static int height { get; set; } = 720;
-        public static float dpi { get { return 96f; } }
-        public static bool fullScreen { get; set; }
-        public static int sleepTimeout { get; set; }
         public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
-        public static Resolution currentResolution { get { return new Resolution { width = width, height = height, refreshRate = 60 }; } }
-        public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
     }
     public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation, Landscape = 3 }
-
-    public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
 
     public static class SystemInfo
     {
         public static string deviceUniqueIdentifier { get { return Environment.MachineName; } }
         public static string deviceModel { get { return "PC"; } }
-        public static string deviceName { get { return Environment.MachineName; } }
         public static string operatingSystem { get { return Environment.OSVersion.ToString(); } }
         public static int systemMemorySize { get { return (int)(GC.GetGCMemoryInfo().TotalAvailableMemoryBytes >> 20); } }
-        public static int graphicsMemorySize { get { return 1024; } }
-        public static int processorCount { get { return Environment.ProcessorCount; } }
-        public static string graphicsDeviceName { get { return "None"; } }
-        public static bool supportsImageEffects { get { return false; } }
     }
 }

@@ -10,8 +10,6 @@ namespace UnityEngine
     {
         internal bool awoken, started, onEnabledCalled;
 
-        public bool useGUILayout { get; set; } = true;
-
         public override bool enabled
         {
             get { return enabledFlag; }
@@ -65,7 +63,6 @@ namespace UnityEngine
             if (go == null || !go.activeInHierarchy) return null;
             return EngineLoop.Start(this, e, methodName);
         }
-        [Obsolete] public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
         public void StopCoroutine(IEnumerator routine) { if (routine != null) EngineLoop.StopCoroutines(this, c => c.Root == routine); }
         public void StopCoroutine(Coroutine routine) { if (routine != null) EngineLoop.StopCoroutines(this, c => c == routine); }
         public void StopCoroutine(string methodName) { EngineLoop.StopCoroutines(this, c => c.MethodName == methodName); }
@@ -150,39 +147,18 @@ namespace UnityEngine
         public bool MoveNext() { return keepWaiting; }
         public virtual void Reset() { }
     }
-    public sealed class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        readonly float until;
-        public WaitForSecondsRealtime(float time) { until = Time.realtimeSinceStartup + time; }
-        public override bool keepWaiting { get { return Time.realtimeSinceStartup < until; } }
-    }
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting { get { return !predicate(); } }
-    }
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting { get { return predicate(); } }
-    }
 
     public class AsyncOperation : YieldInstruction
     {
         internal bool done;
         internal float prog;
-        internal Action onDone;
         public bool isDone { get { return done; } }
         public float progress { get { return done ? 1f : prog; } }
-        public int priority { get; set; }
         public bool allowSceneActivation { get; set; } = true;
         public event Action<AsyncOperation> completed;
         internal void Finish()
         {
             if (done) return;
-            onDone?.Invoke();
             done = true; prog = 1f;
             completed?.Invoke(this);
         }
@@ -297,7 +273,7 @@ namespace UnityEngine
                 object y = top.Current;
                 if (y is IEnumerator nested) { c.Stack.Push(nested); continue; }
                 if (y is WaitForSeconds ws) y = new WaitForSeconds(Time.time + ws.Seconds);
-                c.Wait = y;
+                c.Wait = y is YieldInstruction ? y : null; // any other value waits one frame
                 if (y is Coroutine other && other.Done) continue;
                 if (y is AsyncOperation op && op.isDone) { c.Wait = null; }
                 return;

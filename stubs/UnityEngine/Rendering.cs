@@ -8,7 +8,6 @@ namespace UnityEngine
     public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5, RGB565 = 7, ETC_RGB4 = 34, PVRTC_RGBA4 = 33 }
     public enum FilterMode { Point, Bilinear, Trilinear }
     public enum TextureWrapMode { Repeat, Clamp }
-    public enum RenderTextureFormat { ARGB32 = 0, Depth = 1, Default = 7 }
 
     public class Camera : Behaviour
     {
@@ -23,7 +22,6 @@ namespace UnityEngine
         }
         public static Camera current { get { return main; } }
         public static Camera[] allCameras { get { return cameras.FindAll(c => c && c.isActiveAndEnabled).ToArray(); } }
-        public static int allCamerasCount { get { return allCameras.Length; } }
 
         public float fieldOfView { get; set; } = 60f;
         public float nearClipPlane { get; set; } = 0.3f;
@@ -33,15 +31,11 @@ namespace UnityEngine
         public float depth { get; set; }
         public float aspect { get { return (float)Screen.width / Screen.height; } set { } }
         public int cullingMask { get; set; } = -1;
-        public int eventMask { get; set; } = -1;
         public Color backgroundColor { get; set; }
         public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
         public Rect rect { get; set; } = new Rect(0, 0, 1, 1);
         public Rect pixelRect { get { Rect r = rect; return new Rect(r.x * Screen.width, r.y * Screen.height, r.width * Screen.width, r.height * Screen.height); } set { } }
-        public int pixelWidth { get { return (int)pixelRect.width; } }
-        public int pixelHeight { get { return (int)pixelRect.height; } }
         public RenderTexture targetTexture { get; set; }
-        public bool useOcclusionCulling { get; set; } = true;
         public bool allowHDR { get; set; }
         public bool allowMSAA { get; set; } = true;
         Matrix4x4? projection;
@@ -56,15 +50,10 @@ namespace UnityEngine
             }
             set { projection = value; }
         }
-        public void ResetProjectionMatrix() { projection = null; }
-        public DepthTextureMode depthTextureMode { get; set; }
-        public float[] layerCullDistances { get; set; } = new float[32];
-        public bool layerCullSpherical { get; set; }
         public Matrix4x4 worldToCameraMatrix { get { return transform.worldToLocalMatrix; } }
         public Matrix4x4 cameraToWorldMatrix { get { return transform.localToWorldMatrix; } }
 
         public void Render() { }
-        public void ResetAspect() { }
 
         // A simple pinhole (or orthographic) projection with the camera looking along its forward axis.
         public Vector3 WorldToScreenPoint(Vector3 p)
@@ -89,7 +78,6 @@ namespace UnityEngine
             return transform.position + transform.rotation * l;
         }
         public Vector3 ScreenToViewportPoint(Vector3 p) { Rect r = pixelRect; return new Vector3((p.x - r.x) / r.width, (p.y - r.y) / r.height, p.z); }
-        public Vector3 ViewportToScreenPoint(Vector3 v) { Rect r = pixelRect; return new Vector3(r.x + v.x * r.width, r.y + v.y * r.height, v.z); }
         public Vector3 ScreenToWorldPoint(Vector3 p) { return ViewportToWorldPoint(ScreenToViewportPoint(p)); }
         public Ray ScreenPointToRay(Vector3 p) { return ViewportPointToRay(ScreenToViewportPoint(p)); }
         public Ray ViewportPointToRay(Vector3 v)
@@ -99,7 +87,6 @@ namespace UnityEngine
             return new Ray(origin, orthographic ? transform.forward : far - origin);
         }
     }
-    [Flags] public enum DepthTextureMode { None = 0, Depth = 1, DepthNormals = 2 }
 
     public class Shader : Object
     {
@@ -108,14 +95,6 @@ namespace UnityEngine
         public static Shader Find(string name) { return new Shader { name = name }; }
         public static int PropertyToID(string name) { if (!ids.TryGetValue(name, out int id)) ids[name] = id = ids.Count + 1; return id; }
         public static void SetGlobalVector(string name, Vector4 v) { globals[name] = v; }
-        public static void SetGlobalVector(int id, Vector4 v) { globals["#" + id] = v; }
-        public static void SetGlobalColor(string name, Color c) { globals[name] = c; }
-        public static void SetGlobalFloat(string name, float f) { globals[name] = f; }
-        public static void SetGlobalTexture(string name, Texture t) { globals[name] = t; }
-        public static void WarmupAllShaders() { }
-        public bool isSupported { get { return true; } }
-        public int maximumLOD { get; set; }
-        public static int globalMaximumLOD { get; set; }
     }
 
     public class Material : Object
@@ -125,7 +104,6 @@ namespace UnityEngine
         public Material(Material source) { shader = source.shader; props = new Dictionary<string, object>(source.props); renderQueue = source.renderQueue; name = source.name; }
         public Shader shader { get; set; }
         public int renderQueue { get; set; } = 2000;
-        public string[] shaderKeywords { get; set; } = new string[0];
         public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
         public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
         public Vector2 mainTextureOffset { get { return GetTextureOffset("_MainTex"); } set { SetTextureOffset("_MainTex", value); } }
@@ -136,28 +114,16 @@ namespace UnityEngine
         public void SetColor(string name, Color c) { props[name] = c; }
         public void SetColor(int id, Color c) { props[Key(id)] = c; }
         public Color GetColor(string name) { return props.TryGetValue(name, out object o) && o is Color c ? c : Color.white; }
-        public Color GetColor(int id) { return GetColor(Key(id)); }
         public void SetFloat(string name, float f) { props[name] = f; }
-        public void SetFloat(int id, float f) { props[Key(id)] = f; }
         public float GetFloat(string name) { return props.TryGetValue(name, out object o) && o is float f ? f : 0f; }
-        public float GetFloat(int id) { return GetFloat(Key(id)); }
         public void SetInt(string name, int v) { props[name] = (float)v; }
-        public int GetInt(string name) { return (int)GetFloat(name); }
         public void SetVector(string name, Vector4 v) { props[name] = v; }
-        public void SetVector(int id, Vector4 v) { props[Key(id)] = v; }
-        public Vector4 GetVector(string name) { return props.TryGetValue(name, out object o) && o is Vector4 v ? v : Vector4.zero; }
         public void SetTexture(string name, Texture t) { props[name] = t; }
         public void SetTexture(int id, Texture t) { props[Key(id)] = t; }
         public Texture GetTexture(string name) { return props.TryGetValue(name, out object o) ? o as Texture : null; }
         public Texture GetTexture(int id) { return GetTexture(Key(id)); }
         public void SetTextureOffset(string name, Vector2 v) { props[name + "#offset"] = v; }
         public Vector2 GetTextureOffset(string name) { return props.TryGetValue(name + "#offset", out object o) ? (Vector2)o : Vector2.zero; }
-        public void SetTextureScale(string name, Vector2 v) { props[name + "#scale"] = v; }
-        public void SetMatrix(string name, Matrix4x4 m) { props[name] = m; }
-        public void EnableKeyword(string k) { var l = new List<string>(shaderKeywords); if (!l.Contains(k)) l.Add(k); shaderKeywords = l.ToArray(); }
-        public void DisableKeyword(string k) { var l = new List<string>(shaderKeywords); l.Remove(k); shaderKeywords = l.ToArray(); }
-        public bool IsKeywordEnabled(string k) { return Array.IndexOf(shaderKeywords, k) >= 0; }
-        public void CopyPropertiesFromMaterial(Material m) { foreach (var kv in m.props) props[kv.Key] = kv.Value; }
         public void SetPass(int pass) { }
     }
 
@@ -167,35 +133,32 @@ namespace UnityEngine
         public virtual int height { get; set; }
         public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
         public TextureWrapMode wrapMode { get; set; }
-        public int anisoLevel { get; set; }
-        public IntPtr GetNativeTexturePtr() { return IntPtr.Zero; }
     }
 
     public class Texture2D : Texture
     {
-        Color[] pixels;
+        Color[] pixelData;
+        Color[] pixels { get { return pixelData ?? (pixelData = new Color[Math.Max(0, width * height)]); } }
         public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, false) { }
         public Texture2D(int width, int height, TextureFormat format, bool mipmap, bool linear) : this(width, height, format, mipmap) { }
         public Texture2D(int width, int height, TextureFormat format, bool mipmap)
         {
             this.width = width; this.height = height; this.format = format;
-            pixels = new Color[Math.Max(0, width * height)];
         }
         public TextureFormat format { get; private set; }
-        public static Texture2D whiteTexture { get { var t = new Texture2D(4, 4); t.SetPixels(Fill(16, Color.white)); return t; } }
-        public static Texture2D blackTexture { get { var t = new Texture2D(4, 4); t.SetPixels(Fill(16, Color.black)); return t; } }
-        static Color[] Fill(int n, Color c) { var a = new Color[n]; for (int i = 0; i < n; i++) a[i] = c; return a; }
         public Color GetPixel(int x, int y) { return x >= 0 && y >= 0 && x < width && y < height ? pixels[y * width + x] : Color.clear; }
         public Color GetPixelBilinear(float u, float v) { return GetPixel((int)(u * width), (int)(v * height)); }
         public void SetPixel(int x, int y, Color c) { if (x >= 0 && y >= 0 && x < width && y < height) pixels[y * width + x] = c; }
         public Color[] GetPixels() { return (Color[])pixels.Clone(); }
         public void SetPixels(Color[] colors) { Array.Copy(colors, pixels, Math.Min(colors.Length, pixels.Length)); }
-        public Color32[] GetPixels32() { return Array.ConvertAll(pixels, c => (Color32)c); }
-        public void SetPixels32(Color32[] colors) { SetPixels(Array.ConvertAll(colors, c => (Color)c)); }
+        public void SetPixels(int x, int y, int blockWidth, int blockHeight, Color[] colors)
+        {
+            for (int j = 0; j < blockHeight; j++)
+                for (int i = 0; i < blockWidth; i++)
+                    SetPixel(x + i, y + j, colors[j * blockWidth + i]);
+        }
         public void Apply() { }
-        public void Apply(bool updateMipmaps) { }
-        public void Apply(bool updateMipmaps, bool makeNoLongerReadable) { }
-        public bool Resize(int w, int h) { width = w; height = h; pixels = new Color[w * h]; return true; }
+        public bool Resize(int w, int h) { width = w; height = h; pixelData = null; return true; }
         public void ReadPixels(Rect source, int destX, int destY) { }
         // Shelf packing: textures go left to right in rows; returns each one's place in UV space, in input order.
         public Rect[] PackTextures(Texture2D[] textures, int padding) { return PackTextures(textures, padding, 2048); }
@@ -222,38 +185,34 @@ namespace UnityEngine
             {
                 Texture2D t = textures[i];
                 if (t == null) continue;
-                for (int py = 0; py < t.height; py++) for (int px = 0; px < t.width; px++) SetPixel(places[i].x + px, places[i].y + py, t.GetPixel(px, py));
+                if (t.pixelData != null)
+                    for (int py = 0; py < t.height; py++) for (int px = 0; px < t.width; px++) SetPixel(places[i].x + px, places[i].y + py, t.GetPixel(px, py));
                 rects[i] = new Rect((float)places[i].x / size, (float)places[i].y / size, (float)t.width / size, (float)t.height / size);
             }
             return rects;
         }
-        public bool LoadImage(byte[] data) { return data != null && data.Length > 0; }
+        // Nothing is decoded: a PNG gives its size from its header and the pixels stay blank.
+        public bool LoadImage(byte[] data)
+        {
+            if (data == null || data.Length < 24 || data[0] != 0x89 || data[1] != (byte)'P') return false;
+            Resize((data[16] << 24) | (data[17] << 16) | (data[18] << 8) | data[19], (data[20] << 24) | (data[21] << 16) | (data[22] << 8) | data[23]);
+            return true;
+        }
         public byte[] EncodeToPNG() { return new byte[0]; }
-        public byte[] EncodeToJPG() { return new byte[0]; }
     }
 
     public class RenderTexture : Texture
     {
         public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; this.depth = depth; }
-        public RenderTexture(int width, int height, int depth, RenderTextureFormat format) : this(width, height, depth) { this.format = format; }
         public int depth { get; set; }
-        public RenderTextureFormat format { get; set; }
         public static RenderTexture active { get; set; }
-        public bool Create() { return true; }
-        public void Release() { }
-        public static RenderTexture GetTemporary(int width, int height) { return new RenderTexture(width, height, 0); }
-        public static RenderTexture GetTemporary(int width, int height, int depth) { return new RenderTexture(width, height, depth); }
-        public static void ReleaseTemporary(RenderTexture temp) { }
     }
 
     public sealed class Sprite : Object
     {
         public Texture2D texture { get; private set; }
         public Rect rect { get; private set; }
-        public Rect textureRect { get { return rect; } }
         public Vector2 pivot { get; private set; }
-        public Vector4 border { get; private set; }
-        public Bounds bounds { get { return new Bounds(Vector3.zero, new Vector3(rect.width, rect.height, 0f)); } }
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return Create(texture, rect, pivot, 100f); }
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit) { return new Sprite { texture = texture, rect = rect, pivot = pivot, name = texture != null ? texture.name : "" }; }
     }
@@ -261,27 +220,8 @@ namespace UnityEngine
     public sealed class Mesh : Object
     {
         public Vector3[] vertices { get; set; } = new Vector3[0];
-        public Vector3[] normals { get; set; } = new Vector3[0];
-        public Vector2[] uv { get; set; } = new Vector2[0];
-        public Vector2[] uv2 { get; set; } = new Vector2[0];
-        public Color[] colors { get; set; } = new Color[0];
-        public Color32[] colors32 { get; set; } = new Color32[0];
         public int[] triangles { get; set; } = new int[0];
-        public int vertexCount { get { return vertices.Length; } }
-        public int subMeshCount { get; set; } = 1;
         public Bounds bounds { get; set; }
-        public void Clear() { vertices = new Vector3[0]; normals = new Vector3[0]; uv = new Vector2[0]; colors = new Color[0]; colors32 = new Color32[0]; triangles = new int[0]; }
-        public void RecalculateBounds()
-        {
-            if (vertices.Length == 0) { bounds = new Bounds(); return; }
-            var b = new Bounds(vertices[0], Vector3.zero);
-            foreach (Vector3 v in vertices) b.Encapsulate(v);
-            bounds = b;
-        }
-        public void RecalculateNormals() { }
-        public void MarkDynamic() { }
-        public void SetTriangles(int[] tris, int submesh) { triangles = tris; }
-        public int[] GetTriangles(int submesh) { return triangles; }
     }
 
     public class Renderer : Component
@@ -289,108 +229,41 @@ namespace UnityEngine
         Material[] mats = new Material[0];
         bool isEnabled = true;
         public bool enabled { get { return isEnabled; } set { isEnabled = value; } }
-        public bool isVisible { get { return isEnabled && gameObject.activeInHierarchy; } }
         public Material material { get { return mats.Length > 0 ? mats[0] : null; } set { mats = new[] { value }; } }
         public Material sharedMaterial { get { return material; } set { material = value; } }
         public Material[] materials { get { return mats; } set { mats = value ?? new Material[0]; } }
-        public Material[] sharedMaterials { get { return mats; } set { materials = value; } }
         public int sortingOrder { get; set; }
-        public int sortingLayerID { get; set; }
-        public string sortingLayerName { get; set; } = "Default";
         public bool receiveShadows { get; set; } = true;
         public Rendering.ShadowCastingMode shadowCastingMode { get; set; } = Rendering.ShadowCastingMode.On;
-        public bool castShadows { get; set; }
         public bool useLightProbes { get; set; }
         public Rendering.LightProbeUsage lightProbeUsage { get; set; } = Rendering.LightProbeUsage.BlendProbes;
         public Rendering.ReflectionProbeUsage reflectionProbeUsage { get; set; } = Rendering.ReflectionProbeUsage.BlendProbes;
-        public bool motionVectors { get; set; } = true;
-        public int lightmapIndex { get; set; } = -1;
-        public Vector4 lightmapScaleOffset { get; set; }
         public Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
-        public void SetPropertyBlock(MaterialPropertyBlock properties) { }
-        public void GetPropertyBlock(MaterialPropertyBlock dest) { }
     }
     public class MeshRenderer : Renderer { }
     public class SkinnedMeshRenderer : Renderer
     {
         public Mesh sharedMesh { get; set; }
         public Transform[] bones { get; set; } = new Transform[0];
-        public Transform rootBone { get; set; }
         public bool updateWhenOffscreen { get; set; }
         public bool skinnedMotionVectors { get; set; } = true;
         public SkinQuality quality { get; set; }
-        public Bounds localBounds { get; set; }
-        public void BakeMesh(Mesh mesh) { if (sharedMesh != null) { mesh.vertices = sharedMesh.vertices; mesh.triangles = sharedMesh.triangles; } }
     }
-    public class LineRenderer : Renderer
-    {
-        public int positionCount { get; set; }
-        public float startWidth { get; set; }
-        public float endWidth { get; set; }
-        public bool useWorldSpace { get; set; } = true;
-        public void SetPosition(int index, Vector3 p) { }
-        public void SetVertexCount(int count) { positionCount = count; }
-        public void SetWidth(float start, float end) { startWidth = start; endWidth = end; }
-    }
-    public class TrailRenderer : Renderer { public float time { get; set; } = 5f; public void Clear() { } }
+    public class TrailRenderer : Renderer { public float time { get; set; } = 5f; }
     public sealed class MeshFilter : Component
     {
         public Mesh mesh { get; set; }
         public Mesh sharedMesh { get { return mesh; } set { mesh = value; } }
     }
-    public sealed class MaterialPropertyBlock
-    {
-        readonly Dictionary<string, object> props = new Dictionary<string, object>();
-        public void SetColor(string name, Color c) { props[name] = c; }
-        public void SetFloat(string name, float f) { props[name] = f; }
-        public void SetTexture(string name, Texture t) { props[name] = t; }
-        public void SetVector(string name, Vector4 v) { props[name] = v; }
-        public void Clear() { props.Clear(); }
-    }
 
     public enum SkinQuality { Auto = 0, Bone1 = 1, Bone2 = 2, Bone4 = 4 }
-    public enum LightType { Spot, Directional, Point }
-    public enum LightShadows { None, Hard, Soft }
-    public sealed class Light : Behaviour
-    {
-        public LightType type { get; set; } = LightType.Point;
-        public Color color { get; set; } = Color.white;
-        public float intensity { get; set; } = 1f;
-        public float range { get; set; } = 10f;
-        public float spotAngle { get; set; } = 30f;
-        public LightShadows shadows { get; set; }
-        public int cullingMask { get; set; } = -1;
-    }
+    public sealed class Light : Behaviour { }
 
     public static class RenderSettings
     {
         public static Color ambientLight { get; set; }
         public static Rendering.AmbientMode ambientMode { get; set; }
-        public static bool fog { get; set; }
-        public static Color fogColor { get; set; }
-        public static float fogDensity { get; set; }
-        public static float fogStartDistance { get; set; }
-        public static float fogEndDistance { get; set; }
-        public static FogMode fogMode { get; set; }
-        public static Material skybox { get; set; }
     }
-    public enum FogMode { Linear = 1, Exponential, ExponentialSquared }
-
-    public static class QualitySettings
-    {
-        public static int vSyncCount { get; set; }
-        public static int antiAliasing { get; set; }
-        public static float shadowDistance { get; set; }
-        public static int pixelLightCount { get; set; }
-        public static int masterTextureLimit { get; set; }
-        public static int GetQualityLevel() { return level; }
-        public static void SetQualityLevel(int index) { level = index; }
-        public static void SetQualityLevel(int index, bool applyExpensiveChanges) { level = index; }
-        static int level;
-    }
-
-    public sealed class LightmapData { public Texture2D lightmapColor { get; set; } public Texture2D lightmapDir { get; set; } [Obsolete] public Texture2D lightmapFar { get; set; } [Obsolete] public Texture2D lightmapNear { get; set; } }
-    public static class LightmapSettings { public static LightmapData[] lightmaps { get; set; } = new LightmapData[0]; }
 
     // Immediate-mode drawing: nothing is drawn; the matrices set are kept.
     public static class GL
@@ -404,22 +277,13 @@ namespace UnityEngine
         public static void PushMatrix() { stack.Push(modelview); stack.Push(projection); }
         public static void PopMatrix() { if (stack.Count >= 2) { projection = stack.Pop(); modelview = stack.Pop(); } }
         public static void LoadProjectionMatrix(Matrix4x4 mat) { projection = mat; }
-        public static void LoadIdentity() { modelview = Matrix4x4.identity; }
-        public static void LoadOrtho() { projection = Matrix4x4.Ortho(0f, 1f, 0f, 1f, -1f, 100f); modelview = Matrix4x4.identity; }
-        public static void MultMatrix(Matrix4x4 mat) { modelview = modelview * mat; }
         public static void Color(Color c) { }
         public static void Vertex(Vector3 v) { }
-        public static void Vertex3(float x, float y, float z) { }
-        public static void TexCoord2(float x, float y) { }
-        public static void Clear(bool clearDepth, bool clearColor, Color backgroundColor) { }
     }
 
     public static class Graphics
     {
-        public static void Blit(Texture source, RenderTexture dest) { }
         public static void Blit(Texture source, RenderTexture dest, Material mat) { }
-        public static void Blit(Texture source, RenderTexture dest, Material mat, int pass) { }
-        public static void DrawMesh(Mesh mesh, Matrix4x4 matrix, Material material, int layer) { }
     }
 }
 
@@ -427,7 +291,6 @@ namespace UnityEngine.Rendering
 {
     public enum ShadowCastingMode { Off, On, TwoSided, ShadowsOnly }
     public enum AmbientMode { Skybox = 0, Trilight = 1, Flat = 3, Custom = 4 }
-    public enum BlendMode { Zero, One, DstColor, SrcColor, OneMinusDstColor, SrcAlpha, OneMinusSrcColor, DstAlpha, OneMinusDstAlpha, SrcAlphaSaturate, OneMinusSrcAlpha }
     public enum LightProbeUsage { Off = 0, BlendProbes = 1, UseProxyVolume = 2 }
     public enum ReflectionProbeUsage { Off, BlendProbes, BlendProbesAndSkybox, Simple }
     public enum CompareFunction { Disabled, Never, Less, Equal, LessEqual, Greater, NotEqual, GreaterEqual, Always }

@@ -1,5 +1,4 @@
 // Stands in for the Unity engine (no Unity here): UnityEngine.SceneManagement — a scene is a set of root objects.
-using System;
 using System.Collections.Generic;
 using UnityEngine.Events;
 
@@ -12,15 +11,6 @@ namespace UnityEngine.SceneManagement
         internal string sceneName;
         internal int index;
         public string name { get { return sceneName; } }
-        public int buildIndex { get { return index; } }
-        public bool isLoaded { get { return true; } }
-        public bool IsValid() { return sceneName != null; }
-        public GameObject[] GetRootGameObjects()
-        {
-            var l = new List<GameObject>();
-            foreach (GameObject go in EngineLoop.AllObjects()) if (go.transform.parent == null && !go.keepOnLoad) l.Add(go);
-            return l.ToArray();
-        }
     }
 
     public static class SceneManager
@@ -31,7 +21,6 @@ namespace UnityEngine.SceneManagement
         public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
         public static event UnityAction<Scene> sceneUnloaded;
         public static event UnityAction<Scene, Scene> activeSceneChanged;
-        public static int sceneCount { get { return 1; } }
 
         public static Scene GetActiveScene() { return active; }
 
@@ -62,7 +51,6 @@ namespace UnityEngine.SceneManagement
                         if (go && go.transform.parent == null && !go.keepOnLoad) go.DestroyNow();
                     sceneUnloaded?.Invoke(old);
                     active = p.scene;
-                    Time.levelLoadTime = Time.time;
                     activeSceneChanged?.Invoke(old, active);
                 }
                 sceneLoaded?.Invoke(p.scene, p.mode);

@@ -88,7 +88,7 @@ static class Program
 
         Set(Add(root, "GameData"), "ntModule", root.AddComponent<NtModule>());
         foreach (string name in new[] { "UpdateManager", "ManyMgrs.SimpleGeneralResMgr", "ManyMgrs.TextureManager", "SoundEffectMgr",
-                                        "LuaScriptBehaviour", "Networking.KgNetAgent" })
+                                        "LuaScriptBehaviour" })
             Add(root, name);
         Component init = Add(root, "GameInit");
         Set(init, "mUIRoot", ui.transform);
@@ -151,7 +151,7 @@ static class Program
         switch (parts[0])
         {
             case "quit": return false;
-            case "wait": waitFrames = parts.Length > 1 ? int.Parse(parts[1]) : 1; break;
+            case "wait": if (parts.Length < 2 || !int.TryParse(parts[1], out waitFrames)) waitFrames = 1; break;
             case "click":
                 GameObject target = Find(parts.Length > 1 ? line.Substring(6).Trim() : "");
                 if (target != null) target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// The asset type that DngWorldManager loads: a dungeon's world data.
+/// </summary>
+public class DngWorldData : ScriptableObject
+{
+}

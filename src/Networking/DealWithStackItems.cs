@@ -1,0 +1,30 @@
+namespace Networking
+{
+    /// <summary>
+    /// Asks the server to merge stacks of the bag: byCount moves, each a StackItem (sorting the bag
+    /// and dropping one stack on another send it).
+    /// </summary>
+    public class DealWithStackItems : KgProtocol
+    {
+        /// <summary>The message code; not yet among ProtocolEnum's, so it is given here.</summary>
+        public const byte ItemStackProtocol = 31;
+
+        public byte byCount;
+        public StackItem[] asStackItems;
+
+        public DealWithStackItems()
+        {
+            ProtocolType = ItemStackProtocol;
+        }
+
+        protected override void Encode(PacketEncoder pe)
+        {
+            base.Encode(pe);
+            pe.Pack(byCount);
+            for (int i = 0; i < byCount; i++)
+            {
+                asStackItems[i].Encode(pe);
+            }
+        }
+    }
+}

@@ -1,0 +1,128 @@
+// Stands in for the game server, which is not rebuilt: takes the role in with the gateway's token
+// and syncs the world, the player's npc and the player, then the end of the log-in. Layouts follow
+// the client's LogicLogin and KC2SSYNC_END (what it sends) and tagLoginResult, WORLD_SYNC,
+// NPC_SYNC, CURPLAYER_SYNC, KC2SSYNC_END and PLAYER_LOGINEND (what it reads). These are fixed-size
+// protocols: the client's protocol_size table (id, size with the id byte) must hold the rows
+//   65 2, 67 1, 68 83, 73 15, 78 136, 166 2.
+using System;
+
+class Game
+{
+    // From the client.
+    const byte C2S_REQUEST_QUIT = 14;
+    const byte C2S_LOGIN = 66;
+    const byte C2S_SYNC_END = 67;
+    // To the client (S2CProto).
+    const byte s2c_login = 65;
+    const byte s2c_syncplayerend = 67;
+    const byte s2c_synccurplayer = 68;
+    const byte s2c_syncworld = 73;
+    const byte s2c_syncnpc = 78;
+    const byte s2c_playerloginend = 166;
+
+    // The login result the client takes as a failed reconnect (it goes back to the server list).
+    const byte LoginRefused = 3;
+    const byte LoginAccepted = 1;
+    // LogicLogin's version on a reconnect, and PLAYER_LOGINEND's value that ends one.
+    const int ReconnectVersion = 0xDE;
+    const byte EndReconnect = 2;
+    const byte NpcKindPlayer = 1;
+    // The npc templates of players (GameDefine.PLAYER_MALE/FEMALE_NPCTEMPLATEID); sex 1 is male, as
+    // the client's wardrobe and profile card read it.
+    const ushort MaleTemplate = 65535;
+    const ushort FemaleTemplate = 65534;
+    const byte DoStand = 1;
+
+    readonly World mWorld;
+    readonly Connection mConnection;
+    Role mRole;
+    bool mReconnect;
+
+    public Game(World world, Connection connection)
+    {
+        mWorld = world;
+        mConnection = connection;
+    }
+
+    public void Serve()
+    {
+        byte[] packet;
+        while ((packet = mConnection.Receive()) != null)
+        {
+            var p = new PacketReader(packet);
+            byte protocol = p.Byte();
+            if (protocol == C2S_LOGIN)
+            {
+                if (!Login(p))
+                    return;
+            }
+            else if (mRole == null)
+                Console.WriteLine("[game] protocol {0} before the log-in, dropped", protocol);
+            else if (protocol == C2S_SYNC_END)
+                mConnection.Send(new PacketWriter(s2c_playerloginend).Byte(mReconnect ? EndReconnect : (byte)0));
+            else if (protocol == C2S_REQUEST_QUIT)
+            {
+                Console.WriteLine("[game] '{0}' quits", mRole.Name);
+                return;
+            }
+            else
+                Console.WriteLine("[game] protocol {0} ({1} bytes) from '{2}' not handled", protocol, packet.Length, mRole.Name);
+        }
+        if (mRole != null)
+            Console.WriteLine("[game] '{0}' left the world", mRole.Name);
+    }
+
+    /// <summary>LogicLogin: token (16), version, client kind, platform, then device id, MAC and description.</summary>
+    bool Login(PacketReader p)
+    {
+        Role role = mWorld.RoleOfToken(p.Bytes(16));
+        int version = p.Int();
+        p.Byte();
+        byte platform = p.Byte();
+        string device = p.CString();
+        if (role == null)
+        {
+            Console.WriteLine("[game] log-in with an unknown token from {0}, refused", device);
+            mConnection.Send(new PacketWriter(s2c_login).Byte(LoginRefused));
+            return false;
+        }
+        mRole = role;
+        mReconnect = version == ReconnectVersion;
+        Console.WriteLine("[game] '{0}' enters the world with role '{1}' (platform {2}{3})", role.Account.Name, role.Name, platform, mReconnect ? ", reconnect" : "");
+        mConnection.Send(new PacketWriter(s2c_login).Byte(LoginAccepted));
+        SyncPlayer();
+        return true;
+    }
+
+    /// <summary>The world, the player's own npc (name, level, place), the player's data, then the end of the sync.</summary>
+    void SyncPlayer()
+    {
+        Role r = mRole;
+        lock (mWorld.Lock)
+        {
+            // WORLD_SYNC: map, dynamic map copy (none), server, weather, status.
+            mConnection.Send(new PacketWriter(s2c_syncworld).Int(r.MapId).Int(0).Int(mWorld.ServerId).Byte(0).Byte(0));
+
+            // NPC_SYNC: id, faction, kind, series, template, level, x, y, life and max (8 each), mana and
+            // max, name (32), owner, run speed, doing, direction, camp, current camp, allied camp,
+            // move area, gold type, pet id, title (32), title genre, detail and level. The stand-in
+            // keeps no positions: the player stands at the map's origin.
+            long life = 100L * r.Level;
+            int mana = 50 * r.Level;
+            mConnection.Send(new PacketWriter(s2c_syncnpc)
+                .UInt(r.Id).Byte(r.Faction).Byte(NpcKindPlayer).Byte(r.Series).UShort(r.Gender == 1 ? MaleTemplate : FemaleTemplate).UShort(r.Level)
+                .Int(0).Int(0).Long(life).Long(life).Int(mana).Int(mana)
+                .FixedString(r.Name, 32).Int((int)r.Id).Byte(0).Byte(DoStand).Byte(0).Byte(r.Camp).Byte(r.Camp)
+                .Int(0).Int(0).Int(0).Int(0).FixedString("", 32).Byte(0).Byte(0).Byte(0));
+
+            // CURPLAYER_SYNC: id, sex, strength, dexterity, vitality, energy, server, server group,
+            // guid (40), remaining potential, exp (8), remaining skill points, bag and depot extensions,
+            // make points.
+            mConnection.Send(new PacketWriter(s2c_synccurplayer)
+                .UInt(r.Id).Byte(r.Gender).UShort(0).UShort(0).UShort(0).UShort(0).Int(mWorld.ServerId).Byte(0)
+                .FixedString(string.Format("{0}-{1}", mWorld.ServerId, r.Id), 40).UShort(0).Long(0).UShort(0)
+                .Int(0).Int(0).UInt(0));
+        }
+        mConnection.Send(new PacketWriter(s2c_syncplayerend));
+    }
+}
