@@ -85,6 +85,7 @@ public class UIAchieve : UIBase
         }
         if (system == null)
             return;
+        system.mUIPlayTween.Play(true);
 
         for (int i = 0; i < system.listBtns.Count; i++)
         {
