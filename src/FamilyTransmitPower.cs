@@ -30,6 +30,8 @@ public class FamilyTransmitPower
     private int mTargetType;
     private string mTargetName = "";
     private bool mRegistered;
+    // What runs now ("傳功中" or "修煉中"); "" when nothing does.
+    private string mSessionName = "";
 
     private static void Call(string request, params object[] args)
     {
@@ -129,6 +131,8 @@ public class FamilyTransmitPower
     /// </summary>
     public void SyncTime(float time)
     {
+        if (mSessionName.Length == 0)
+            return;
         ShowSessionTime(mSessionName, time);
     }
 
@@ -141,8 +145,6 @@ public class FamilyTransmitPower
     {
         EndSession();
     }
-
-    private string mSessionName = "";
 
     private void BeginSession(string name, float seconds)
     {

@@ -63,10 +63,15 @@ namespace UnityEngine
         public static event LogCallback logMessageReceived;
         static LogCallback legacyHandler;
         [Obsolete] public static void RegisterLogCallback(LogCallback handler) { legacyHandler = handler; }
+        // A log handler that throws is not reported again (that would loop); the message is already on the console.
         internal static void Report(string condition, string stack, LogType type)
         {
-            logMessageReceived?.Invoke(condition, stack, type);
-            legacyHandler?.Invoke(condition, stack, type);
+            try
+            {
+                logMessageReceived?.Invoke(condition, stack, type);
+                legacyHandler?.Invoke(condition, stack, type);
+            }
+            catch (Exception) { }
         }
 
         // The project's desktop branches are its editor ones (file:// under dataPath/StreamingAssets), so the stand-in

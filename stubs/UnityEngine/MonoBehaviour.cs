@@ -160,7 +160,7 @@ namespace UnityEngine
         {
             if (done) return;
             done = true; prog = 1f;
-            completed?.Invoke(this);
+            if (completed != null) EngineLoop.Safe(() => completed(this));
         }
     }
 
@@ -199,6 +199,13 @@ namespace UnityEngine
         internal static void Broadcast(string method)
         {
             foreach (MonoBehaviour mb in Behaviours()) if (!mb.destroyed && mb.awoken) LifeCycle.Call(mb, method);
+        }
+
+        // An engine callback that throws is logged, as the engine does, and the frame goes on.
+        internal static void Safe(Action call)
+        {
+            try { call(); }
+            catch (Exception ex) { Debug.LogException(ex); }
         }
 
         internal static void Register(GameObject go) { lock (objects) objects.Add(go); }

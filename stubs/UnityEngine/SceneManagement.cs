@@ -49,11 +49,11 @@ namespace UnityEngine.SceneManagement
                 {
                     foreach (GameObject go in EngineLoop.AllObjects())
                         if (go && go.transform.parent == null && !go.keepOnLoad) go.DestroyNow();
-                    sceneUnloaded?.Invoke(old);
+                    if (sceneUnloaded != null) EngineLoop.Safe(() => sceneUnloaded(old));
                     active = p.scene;
-                    activeSceneChanged?.Invoke(old, active);
+                    if (activeSceneChanged != null) EngineLoop.Safe(() => activeSceneChanged(old, active));
                 }
-                sceneLoaded?.Invoke(p.scene, p.mode);
+                if (sceneLoaded != null) EngineLoop.Safe(() => sceneLoaded(p.scene, p.mode));
                 p.op.Finish();
             }
         }

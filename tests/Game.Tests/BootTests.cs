@@ -3,6 +3,9 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
+// The program has one engine loop, one Lua state and one main player: its tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Game.Tests
 {
     // The start: the boot scene as the player program builds it, run frame by frame through the
