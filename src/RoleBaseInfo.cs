@@ -41,7 +41,7 @@ public struct RoleBaseInfo
     public void SetValue(byte[] raw, Int32 offset)
     {
         // The name takes a fixed 32-byte slot, so the following fields start at offset + 32.
-        roleName = EncodeServer.GetString(raw, offset, 32);
+        roleName = Utils.Trim(EncodeServer.GetString(raw, offset, 32));
         offset += 32;
         gender = raw[offset++];
         series = raw[offset++];

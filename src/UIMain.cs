@@ -62,6 +62,7 @@ public class UIMain : UIBase
 
     void Update()
     {
+        if (UIScreenTips.Instance) UIScreenTips.Instance.OnUpdate();
         if (mFreeVipId != 0 && mFreeVipTime != null)
         {
             int left = Mathf.Max(0, (int)(mFreeVipEndTime - Time.realtimeSinceStartup));

@@ -184,11 +184,11 @@ public class UIOnePVictory : UIBase
                 if (temInfo.Length == 2)
                 {
                     int typee = Convert.ToInt32(temInfo[0]);
-                    if (typee == (int)ePlayerAttr.ePlayerAttr_CurExp)
+                    if (typee == (int)eCurrencyType.EC_TYPE_Exp)
                     {
                         mExp.text = string.Format("+{0}", temInfo[1]);
                     }
-                    else if (typee == (int)ePlayerAttr.ePlayerAttr_Money)
+                    else if (typee == (int)eCurrencyType.EC_TYPE_JINBI)
                     {
                         mMoney.text = string.Format("+{0}", temInfo[1]);
                     }

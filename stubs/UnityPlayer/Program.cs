@@ -88,7 +88,9 @@ static class Program
 
         Set(Add(root, "GameData"), "ntModule", root.AddComponent<NtModule>());
         foreach (string name in new[] { "UpdateManager", "ManyMgrs.SimpleGeneralResMgr", "ManyMgrs.TextureManager", "SoundEffectMgr",
-                                        "LuaScriptBehaviour" })
+                                        "ManyMgrs.ModelManager", "ManyMgrs.PrefabManager", "ManyMgrs.AvatarMeshManager", "GridMapMgr", "VisualEffectManager",
+                                        "SfxDefCollectionMgr", "VfxDefCollectionMgr", "ActorSkillDataMgr", "DngWorldManager", "CutSceneMgr",
+                                        "Memory.ModelPool", "Memory.AvatarMeshPool", "Memory.VisualEffectPool", "LuaScriptBehaviour", "ClientActorMgr" })
             Add(root, name);
         Component init = Add(root, "GameInit");
         Set(init, "mUIRoot", ui.transform);
