@@ -65,10 +65,7 @@ namespace UnityEngine
         public Object[] allAssets { get { return all ?? (result == null ? new Object[0] : new[] { result }); } }
     }
 
-    public class AssetBundleCreateRequest : AsyncOperation
-    {
-        internal AssetBundle bundle;
-    }
+    public class AssetBundleCreateRequest : AsyncOperation { }
 
     // A bundle is a folder (or a file whose name, less its extension, is a folder) under res/; its assets load like Resources.
     public class AssetBundle : Object
@@ -82,7 +79,6 @@ namespace UnityEngine
         public static AssetBundle LoadFromMemory(byte[] binary) { return binary == null ? null : new AssetBundle { content = binary, name = "memory" }; }
         public static AssetBundle LoadFromMemory(byte[] binary, uint crc) { return LoadFromMemory(binary); }
 
-        static AssetBundleCreateRequest Async(AssetBundle b) { var r = new AssetBundleCreateRequest { bundle = b }; EngineLoop.AddPending(r); return r; }
 
         static AssetBundle Open(string path)
         {

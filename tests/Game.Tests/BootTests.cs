@@ -15,7 +15,7 @@ namespace Game.Tests
             BootedClient.Boot();
 
             Assert.Equal(new[] { "UpdateState", "LoadCfgState", "LoadNtModulState", "LoginState" }, BootedClient.States.GetRange(0, 4).ToArray());
-            Assert.True(BootedClient.IsOpen("UILogin"));
+            Assert.True(BootedClient.LoginOpened);
         }
     }
 }

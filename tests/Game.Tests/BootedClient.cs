@@ -14,6 +14,7 @@ namespace Game.Tests
         public const string Host = "127.0.0.1:18480";
         static readonly Type player = Assembly.Load("UnityPlayer").GetType("Program");
         public static readonly List<string> States = new List<string>();
+        public static bool LoginOpened;
         static bool booted;
 
         public static void Boot()
@@ -21,7 +22,7 @@ namespace Game.Tests
             if (booted) return;
             booted = true;
             player.GetMethod("BuildBootScene", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { Host });
-            RunUntil(() => IsOpen("UILogin"), 30);
+            LoginOpened = RunUntil(() => IsOpen("UILogin"), 30);
         }
 
         public static bool IsOpen(string window)
