@@ -116,7 +116,8 @@ namespace UnityEngine
     }
     public sealed class AudioListener : Behaviour { }
 
-    // Animation: clips do not move anything; the components keep parameters and the state that was asked for.
+    // Animation: clips do not move anything; the components keep parameters and the state that was asked for, and a
+    // playing clip's events are sent to the component's GameObject when the state's time passes them (EngineLoop.Tick).
     public enum WrapMode { Once = 1, Loop = 2, PingPong = 4, Default = 0, ClampForever = 8, Clamp = 1 }
     public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
     public enum AnimatorCullingMode { AlwaysAnimate, CullUpdateTransforms, CullCompletely }
@@ -125,6 +126,26 @@ namespace UnityEngine
     {
         public float length { get; set; }
         public WrapMode wrapMode { get; set; }
+        public AnimationEvent[] events { get; set; } = new AnimationEvent[0];
+
+        // Sends the events whose time lies in (from, to]: a state just started has from below zero.
+        internal void SendEvents(GameObject go, float from, float to)
+        {
+            if (events == null) return;
+            foreach (AnimationEvent e in events)
+                if (e != null && e.time > from && e.time <= to)
+                {
+                    if (e.stringParameter != null) go.SendMessage(e.functionName, e.stringParameter);
+                    else go.SendMessage(e.functionName);
+                }
+        }
+    }
+
+    public sealed class AnimationEvent
+    {
+        public string functionName { get; set; }
+        public float time { get; set; }
+        public string stringParameter { get; set; }
     }
 
     // A state's time runs with the game clock while it is enabled; a clip that does not loop ends at its length.
@@ -143,6 +164,7 @@ namespace UnityEngine
             set { frozen = value; startedAt = Time.time - (speed != 0f ? value / speed : 0f); }
         }
         public WrapMode wrapMode { get; set; }
+        internal float sent = -1f;
     }
 
     public sealed class Animation : Behaviour, IEnumerable
@@ -158,10 +180,21 @@ namespace UnityEngine
             AnimationState s = this[animation];
             if (s == null) return false;
             foreach (var o in states.Values) o.enabled = false;
-            s.time = 0f; s.enabled = true; s.weight = 1f;
+            s.time = 0f; s.enabled = true; s.weight = 1f; s.sent = -1f;
             return true;
         }
         public void Stop() { foreach (var s in states.Values) s.enabled = false; }
+        // Called once a frame by the loop: the enabled states' clips send the events their time has passed.
+        internal void SendEvents()
+        {
+            foreach (AnimationState s in new List<AnimationState>(states.Values))
+            {
+                if (!s.enabled || s.clip == null) continue;
+                float t = s.time;
+                s.clip.SendEvents(gameObject, s.sent, t);
+                s.sent = t;
+            }
+        }
         public IEnumerator GetEnumerator() { return new List<AnimationState>(states.Values).GetEnumerator(); }
     }
 
@@ -198,6 +231,7 @@ namespace UnityEngine
     {
         readonly Dictionary<int, object> paramValues = new Dictionary<int, object>();
         readonly Dictionary<int, (int hash, float start)> current = new Dictionary<int, (int, float)>();
+        readonly Dictionary<int, float> sent = new Dictionary<int, float>();
         public RuntimeAnimatorController runtimeAnimatorController { get; set; }
         // The controller's declared parameters: none are known without the controller asset.
         public AnimatorControllerParameter[] parameters { get { return new AnimatorControllerParameter[0]; } }
@@ -217,8 +251,10 @@ namespace UnityEngine
         public float GetFloat(int id) { return paramValues.TryGetValue(id, out object v) && v is float f ? f : 0f; }
         public void SetInteger(string name, int value) { paramValues[StringToHash(name)] = value; }
         public void SetBool(string name, bool value) { paramValues[StringToHash(name)] = value; }
-        public void SetTrigger(string name) { paramValues[StringToHash(name)] = true; }
-        public void SetTrigger(int id) { paramValues[id] = true; }
+        // A trigger that names one of the controller's clips (a transition from any state on that trigger) plays
+        // that state and is used up; any other trigger stays set.
+        public void SetTrigger(string name) { SetTrigger(StringToHash(name)); }
+        public void SetTrigger(int id) { if (Clip(id) != null) Play(id, 0, 0f); else paramValues[id] = true; }
         public void ResetTrigger(string name) { paramValues.Remove(StringToHash(name)); }
         public void ResetTrigger(int id) { paramValues.Remove(id); }
 
@@ -228,14 +264,33 @@ namespace UnityEngine
         {
             float n = float.IsNegativeInfinity(normalizedTime) ? 0f : normalizedTime;
             current[Math.Max(0, layer)] = (stateNameHash, Time.time - n * StateLength(stateNameHash) / (speed != 0f ? speed : 1f));
+            sent[Math.Max(0, layer)] = -1f;
+        }
+        AnimationClip Clip(int hash)
+        {
+            if (runtimeAnimatorController != null)
+                foreach (AnimationClip c in runtimeAnimatorController.animationClips)
+                    if (c != null && StringToHash(c.name) == hash) return c;
+            return null;
         }
         // A state lasts as long as the controller's clip of that name, or one second when none is known.
         float StateLength(int hash)
         {
-            if (runtimeAnimatorController != null)
-                foreach (AnimationClip c in runtimeAnimatorController.animationClips)
-                    if (c != null && StringToHash(c.name) == hash && c.length > 0f) return c.length;
-            return 1f;
+            AnimationClip c = Clip(hash);
+            return c != null && c.length > 0f ? c.length : 1f;
+        }
+        // Called once a frame by the loop: each layer's state sends the events of its clip that its time has passed.
+        internal void SendEvents()
+        {
+            foreach (var layer in new List<int>(current.Keys))
+            {
+                var s = current[layer];
+                AnimationClip c = Clip(s.hash);
+                if (c == null) continue;
+                float t = (Time.time - s.start) * speed;
+                c.SendEvents(gameObject, sent.TryGetValue(layer, out float from) ? from : -1f, t);
+                if (current.TryGetValue(layer, out var now) && now == s) sent[layer] = t;
+            }
         }
         public void CrossFade(string stateName, float transitionDuration, int layer, float normalizedTime) { Play(stateName, layer, normalizedTime); }
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
@@ -246,7 +301,7 @@ namespace UnityEngine
         }
         public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(); }
         public bool IsInTransition(int layerIndex) { return false; }
-        public void Rebind() { current.Clear(); }
+        public void Rebind() { current.Clear(); sent.Clear(); }
     }
 
     // Particles: nothing is drawn; a system keeps whether it plays and its settings.

@@ -215,7 +215,7 @@ namespace UnityEngine
         internal static void QueueDestroy(Object obj, float delay) { destroyQueue.Add((obj, Time.time + delay)); }
         internal static void AddPending(AsyncOperation op) { pendingOps.Add(op); }
 
-        // Runs one frame: Start, FixedUpdate, Update, Invoke, coroutines, LateUpdate, end-of-frame waits, destroys.
+        // Runs one frame: Start, FixedUpdate, Update, Invoke, coroutines, animation events, LateUpdate, end-of-frame waits, destroys.
         public static void Tick(float deltaTime)
         {
             Time.Advance(deltaTime);
@@ -230,6 +230,10 @@ namespace UnityEngine
             AI.NavMeshAgent.StepAll(Time.deltaTime);
             foreach (AsyncOperation op in pendingOps.ToArray()) { pendingOps.Remove(op); op.Finish(); }
             StepCoroutines(w => w == null || (w is WaitForSeconds ws && Time.time >= ws.Seconds) || (w is Coroutine c && c.Done) || (w is AsyncOperation ao && ao.isDone));
+            foreach (GameObject go in AllObjects())
+                foreach (Component c in go.components.ToArray())
+                    if (c is Animator an && an.isActiveAndEnabled) Safe(an.SendEvents);
+                    else if (c is Animation am && am.isActiveAndEnabled) Safe(am.SendEvents);
             foreach (MonoBehaviour mb in live) if (mb.started && mb.isActiveAndEnabled && LifeCycle.Has(mb, "LateUpdate")) LifeCycle.Call(mb, "LateUpdate");
             StepCoroutines(w => w is WaitForEndOfFrame);
             SceneManagement.SceneManager.RunPendingLoads();

@@ -25,6 +25,16 @@ namespace Game.Tests
             LoginOpened = RunUntil(() => IsOpen("UILogin"), 30);
         }
 
+        // The game server stand-in, started once for the run on the ports Host names.
+        public static void StartServer()
+        {
+            if (serverStarted) return;
+            serverStarted = true;
+            var server = Assembly.Load("GameServer").GetType("Program").GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static);
+            new Thread(() => server.Invoke(null, new object[] { new[] { "--http", "18480", "--gateway", "18481", "--game", "18482" } })) { IsBackground = true }.Start();
+        }
+        static bool serverStarted;
+
         public static bool IsOpen(string window)
         {
             return UIManager.Instance != null && UIManager.Instance.getOpenedUiNameList().Contains(window);
