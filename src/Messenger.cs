@@ -26,120 +26,83 @@ public class Messenger : MessengerKeyDefine
             Debug.LogWarning("Messenger: no listener for " + eventType);
     }
 
-    static readonly Dictionary<string, Callback> table = new Dictionary<string, Callback>();
-
-    public static void AddListener(string eventType, Callback handler)
-    {
-        Callback d;
-        table.TryGetValue(eventType, out d);
-        table[eventType] = d + handler;
-    }
-
-    public static void RemoveListener(string eventType, Callback handler)
-    {
-        Callback d;
-        if (table.TryGetValue(eventType, out d))
-        {
-            d -= handler;
-            if (d == null) table.Remove(eventType); else table[eventType] = d;
-        }
-    }
-
+    public static void AddListener(string eventType, Callback handler) { Listeners<Callback>.Add(eventType, handler); }
+    public static void RemoveListener(string eventType, Callback handler) { Listeners<Callback>.Remove(eventType, handler); }
     public static void Broadcast(string eventType) { Broadcast(eventType, MessengerMode.REQUIRE_LISTENER); }
 
     public static void Broadcast(string eventType, MessengerMode mode)
     {
-        Callback d;
-        if (table.TryGetValue(eventType, out d)) d(); else Missing(eventType, mode);
+        Callback d = Listeners<Callback>.Get(eventType, mode);
+        if (d != null) d();
+    }
+}
+
+// The handlers of one delegate type, by event name.
+static class Listeners<D> where D : Delegate
+{
+    static readonly Dictionary<string, D> table = new Dictionary<string, D>();
+
+    public static void Add(string eventType, D handler)
+    {
+        D d;
+        table.TryGetValue(eventType, out d);
+        table[eventType] = (D)Delegate.Combine(d, handler);
+    }
+
+    public static void Remove(string eventType, D handler)
+    {
+        D d;
+        if (table.TryGetValue(eventType, out d))
+        {
+            d = (D)Delegate.Remove(d, handler);
+            if (d == null) table.Remove(eventType); else table[eventType] = d;
+        }
+    }
+
+    public static D Get(string eventType, MessengerMode mode)
+    {
+        D d;
+        if (!table.TryGetValue(eventType, out d))
+            Messenger.Missing(eventType, mode);
+        return d;
     }
 }
 
 public static class Messenger<T>
 {
-    static readonly Dictionary<string, Callback<T>> table = new Dictionary<string, Callback<T>>();
-
-    public static void AddListener(string eventType, Callback<T> handler)
-    {
-        Callback<T> d;
-        table.TryGetValue(eventType, out d);
-        table[eventType] = d + handler;
-    }
-
-    public static void RemoveListener(string eventType, Callback<T> handler)
-    {
-        Callback<T> d;
-        if (table.TryGetValue(eventType, out d))
-        {
-            d -= handler;
-            if (d == null) table.Remove(eventType); else table[eventType] = d;
-        }
-    }
-
+    public static void AddListener(string eventType, Callback<T> handler) { Listeners<Callback<T>>.Add(eventType, handler); }
+    public static void RemoveListener(string eventType, Callback<T> handler) { Listeners<Callback<T>>.Remove(eventType, handler); }
     public static void Broadcast(string eventType, T arg1) { Broadcast(eventType, arg1, MessengerMode.REQUIRE_LISTENER); }
 
     public static void Broadcast(string eventType, T arg1, MessengerMode mode)
     {
-        Callback<T> d;
-        if (table.TryGetValue(eventType, out d)) d(arg1); else Messenger.Missing(eventType, mode);
+        Callback<T> d = Listeners<Callback<T>>.Get(eventType, mode);
+        if (d != null) d(arg1);
     }
 }
 
 public static class Messenger<T, U>
 {
-    static readonly Dictionary<string, Callback<T, U>> table = new Dictionary<string, Callback<T, U>>();
-
-    public static void AddListener(string eventType, Callback<T, U> handler)
-    {
-        Callback<T, U> d;
-        table.TryGetValue(eventType, out d);
-        table[eventType] = d + handler;
-    }
-
-    public static void RemoveListener(string eventType, Callback<T, U> handler)
-    {
-        Callback<T, U> d;
-        if (table.TryGetValue(eventType, out d))
-        {
-            d -= handler;
-            if (d == null) table.Remove(eventType); else table[eventType] = d;
-        }
-    }
-
+    public static void AddListener(string eventType, Callback<T, U> handler) { Listeners<Callback<T, U>>.Add(eventType, handler); }
+    public static void RemoveListener(string eventType, Callback<T, U> handler) { Listeners<Callback<T, U>>.Remove(eventType, handler); }
     public static void Broadcast(string eventType, T arg1, U arg2) { Broadcast(eventType, arg1, arg2, MessengerMode.REQUIRE_LISTENER); }
 
     public static void Broadcast(string eventType, T arg1, U arg2, MessengerMode mode)
     {
-        Callback<T, U> d;
-        if (table.TryGetValue(eventType, out d)) d(arg1, arg2); else Messenger.Missing(eventType, mode);
+        Callback<T, U> d = Listeners<Callback<T, U>>.Get(eventType, mode);
+        if (d != null) d(arg1, arg2);
     }
 }
 
 public static class Messenger<T, U, V>
 {
-    static readonly Dictionary<string, Callback<T, U, V>> table = new Dictionary<string, Callback<T, U, V>>();
-
-    public static void AddListener(string eventType, Callback<T, U, V> handler)
-    {
-        Callback<T, U, V> d;
-        table.TryGetValue(eventType, out d);
-        table[eventType] = d + handler;
-    }
-
-    public static void RemoveListener(string eventType, Callback<T, U, V> handler)
-    {
-        Callback<T, U, V> d;
-        if (table.TryGetValue(eventType, out d))
-        {
-            d -= handler;
-            if (d == null) table.Remove(eventType); else table[eventType] = d;
-        }
-    }
-
+    public static void AddListener(string eventType, Callback<T, U, V> handler) { Listeners<Callback<T, U, V>>.Add(eventType, handler); }
+    public static void RemoveListener(string eventType, Callback<T, U, V> handler) { Listeners<Callback<T, U, V>>.Remove(eventType, handler); }
     public static void Broadcast(string eventType, T arg1, U arg2, V arg3) { Broadcast(eventType, arg1, arg2, arg3, MessengerMode.REQUIRE_LISTENER); }
 
     public static void Broadcast(string eventType, T arg1, U arg2, V arg3, MessengerMode mode)
     {
-        Callback<T, U, V> d;
-        if (table.TryGetValue(eventType, out d)) d(arg1, arg2, arg3); else Messenger.Missing(eventType, mode);
+        Callback<T, U, V> d = Listeners<Callback<T, U, V>>.Get(eventType, mode);
+        if (d != null) d(arg1, arg2, arg3);
     }
 }
