@@ -23,6 +23,7 @@ public class UIMain : UIBase
     public UIBossDamageRank mBossDamageRankObj;
     public GameObject mBossDamageBtn;
     public UISklBtn[] allSkillBtns;
+    public UIPlayerHeadInfoBase mPlayerHead;   // the player's own class head, level and name
 
     public GameObject mCenter;
     public GameObject mFunctionsBtn;        // function menu, shown out of fight state
@@ -52,12 +53,23 @@ public class UIMain : UIBase
     {
         Instance = this;
         UIManager.Instance.mUIMain = this;
+        Messenger.AddListener("Key_OnSyncCurPlayer", ShowPlayerHead);
+        Messenger.AddListener("Key_PlayerLevelUp", ShowPlayerHead);
     }
 
     void OnDestroy()
     {
         if (Instance == this) Instance = null;
         if (UIManager.Instance.mUIMain == this) UIManager.Instance.mUIMain = null;
+        Messenger.RemoveListener("Key_OnSyncCurPlayer", ShowPlayerHead);
+        Messenger.RemoveListener("Key_PlayerLevelUp", ShowPlayerHead);
+    }
+
+    void ShowPlayerHead()
+    {
+        if (mPlayerHead == null || Player.me == null || Player.me.GetNpc() == null) return;
+        mPlayerHead.SetHeadInfo(Player.me.GetFactionId(), Player.me.GetLevel());
+        mPlayerHead.SetNameAndABTitle(Player.me.GetNpc().name, Player.me.GetNpc().GetCurABTitleLevel());
     }
 
     void Update()
@@ -76,6 +88,10 @@ public class UIMain : UIBase
         if (obj != null && obj == mFunctionSwitchBtn && mSkillBtnParent != null)
         {
             switchFightState(!mSkillBtnParent.activeSelf);
+        }
+        else if (obj != null && mFunctionsBtn != null && obj.transform.parent == mFunctionsBtn.transform)
+        {
+            UIManager.Instance.OpenUI(obj.name);    // a function button is named after its window
         }
     }
 

@@ -7,55 +7,35 @@ using Xunit.Sdk;
 
 namespace Game.Tests
 {
-    // Log in and choose the server, through UILogin as a player does it, against the game server
-    // stand-in: an empty account is refused by the client itself; a typed one reaches the server
-    // list, and entering the chosen server brings the account's roles (ChooseRoleState).
+    // The log-in jobs, through the windows as a player does them, against the game server stand-in:
+    // log in and choose the server, create a role that enters the world, log out from the world,
+    // and choose that role again. Each job goes on from the screen the one before it reached; run
+    // alone, it first gets there with the same steps.
     [TestCaseOrderer("Game.Tests.ByName", "Game.Tests")]
     public class LoginJobTests
     {
+        // An empty account is refused by the client itself; a typed one reaches the server list,
+        // the server is chosen from it, and entering it brings the account's roles.
         [Fact]
         public void AccountLogsInAndReachesTheRoleScreen()
         {
-            BootedClient.StartServer();
-            BootedClient.Boot();
-            BootedClient.RunUntil(() => false, 8);
-
+            Start();
             BootedClient.Find("inputAccount").GetComponent<UIInput>().value = "";
             BootedClient.Do("click btnLogin");
             BootedClient.RunUntil(() => false, 1);
             Assert.False(BootedClient.IsOpen("UIUpdateNotice"));
 
-            BootedClient.Do("type inputAccount tester");
-            BootedClient.Do("type inputPwd secret");
-            BootedClient.Do("click btnLogin");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIUpdateNotice"), 10));
-            BootedClient.Do("click btnConfirm");
-            Assert.True(BootedClient.RunUntil(() => ServerLstMgr.Instance.mCurServerInfo != null, 10));
-            BootedClient.Do("click btnEnterGame");
-
-            Assert.True(BootedClient.RunUntil(() => StateManager.Instance.CurrentStateName == "ChooseRoleState", 15));
+            SignIn("tester");
+            Assert.Equal("ChooseRoleState", StateManager.Instance.CurrentStateName);
         }
 
-        // A new account picks class 2 on the role screen once the entrance animation of the default
-        // class has ended, names the role and creates it: the server makes it and it enters the world.
-        // Run alone, it signs in an account of its own; after the test above, it goes on from the role
-        // screen that test reached (its account has no role either).
+        // A new account picks class 2 once the entrance animation of the default class has ended,
+        // names the role and creates it: the server makes it, it enters the world, and the main
+        // screen shows its name and level.
         [Fact]
         public void NewRoleIsCreatedAndEntersTheWorld()
         {
-            BootedClient.StartServer();
-            BootedClient.Boot();
-            if (StateManager.Instance.CurrentStateName != "ChooseRoleState")
-            {
-                BootedClient.RunUntil(() => false, 8);
-                BootedClient.Do("type inputAccount maker");
-                BootedClient.Do("type inputPwd secret");
-                BootedClient.Do("click btnLogin");
-                Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIUpdateNotice"), 10));
-                BootedClient.Do("click btnConfirm");
-                Assert.True(BootedClient.RunUntil(() => ServerLstMgr.Instance.mCurServerInfo != null, 10));
-                BootedClient.Do("click btnEnterGame");
-            }
+            if (Start()) SignIn("maker");
             Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIChooseRoleEx") && GameObject.Find("new_2") != null, 15));
 
             BootedClient.Do("click new_2");
@@ -65,6 +45,64 @@ namespace Game.Tests
 
             Assert.True(BootedClient.RunUntil(() => StateManager.Instance.CurrentStateName == "InGameState", 15));
             Assert.Equal("Hero3", Player.me.GetNpc().name);
+            Assert.Equal(1, Player.me.GetLevel());
+            BootedClient.RunUntil(() => false, 1);
+            Assert.Equal("Hero3", BootedClient.Find("head/name").GetComponent<UILabel>().text);
+            Assert.Equal("1", BootedClient.Find("head/level").GetComponent<UILabel>().text);
+        }
+
+        // From the world: the settings window, its account page, back to log-in, and OK on the box.
+        [Fact]
+        public void PlayerLogsOutToTheLoginScreen()
+        {
+            if (StateManager.Instance == null || StateManager.Instance.CurrentStateName != "InGameState") NewRoleIsCreatedAndEntersTheWorld();
+            BootedClient.Do("click UISetting");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UISetting"), 5));
+            BootedClient.Do("click accountBtn");
+            BootedClient.Do("click changeSeverBtn");
+            BootedClient.Do("click okBtn");
+
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UILogin") && BootedClient.Find("btnEnterGame") != null, 15));
+            Assert.Equal("LoginState", StateManager.Instance.CurrentStateName);
+        }
+
+        // The role made before is in the account's list; entering with it reaches the world.
+        [Fact]
+        public void RoleIsChosenAndEntersTheWorld()
+        {
+            if (StateManager.Instance == null || StateManager.Instance.CurrentStateName != "LoginState") PlayerLogsOutToTheLoginScreen();
+            BootedClient.Do("click btnEnterGame");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIChooseRoleEx") && GameObject.Find("enter") != null, 15));
+            BootedClient.Do("click enter");
+
+            Assert.True(BootedClient.RunUntil(() => StateManager.Instance.CurrentStateName == "InGameState", 15));
+            Assert.Equal("Hero3", Player.me.GetNpc().name);
+        }
+
+        // Boots the client against the stand-in; true when it is on the login screen.
+        static bool Start()
+        {
+            BootedClient.StartServer();
+            BootedClient.Boot();
+            if (StateManager.Instance.CurrentStateName != "LoginState") return false;
+            BootedClient.RunUntil(() => false, 8);
+            return true;
+        }
+
+        static void SignIn(string account)
+        {
+            BootedClient.Do("type inputAccount " + account);
+            BootedClient.Do("type inputPwd secret");
+            BootedClient.Do("click btnLogin");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIUpdateNotice"), 10));
+            BootedClient.Do("click btnConfirm");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("btnSelectServer") != null, 10));
+            BootedClient.Do("click btnSelectServer");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("server_01") != null, 5));
+            BootedClient.Do("click server_01");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("btnEnterGame") != null, 5));
+            BootedClient.Do("click btnEnterGame");
+            Assert.True(BootedClient.RunUntil(() => StateManager.Instance.CurrentStateName == "ChooseRoleState", 15));
         }
     }
 
