@@ -14,7 +14,7 @@ namespace Game.Tests
     [TestCaseOrderer("Game.Tests.ByName", "Game.Tests")]
     public class LoginJobTests
     {
-        // An empty account is refused by the client itself; a typed one reaches the server list,
+        // An empty account is refused by the client itself, with its tip; a typed one reaches the server list,
         // the server is chosen from it, and entering it brings the account's roles.
         [Fact]
         public void AccountLogsInAndReachesTheRoleScreen()
@@ -24,6 +24,7 @@ namespace Game.Tests
             BootedClient.Do("click btnLogin");
             BootedClient.RunUntil(() => false, 1);
             Assert.False(BootedClient.IsOpen("UIUpdateNotice"));
+            Assert.Contains(BootedClient.Find("ScreenTips").GetComponentsInChildren<UILabel>(), l => l.text == "請輸入帳號");
 
             SignIn("tester");
             Assert.Equal("ChooseRoleState", StateManager.Instance.CurrentStateName);
