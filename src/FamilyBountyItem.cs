@@ -32,26 +32,12 @@ public class FamilyBountyItem : MonoBehaviour
         data_ = data;
         task_ = FamilyBountySetting.Instance.GetTask(data.id);
         processLab.text = string.Format("{0}/{1}", data.curValue, data.maxValue);
-        item_ = null;
         if (task_ != null)
         {
             nameLab.text = task_.taskName;
-            ItemIndex index = ItemIndex.CreateNew(task_.genre, task_.detailType, task_.particular, task_.level);
-            if (!index.IsEmpty())
-            {
-                item_ = Item.CreateItem(index);
-            }
         }
+        item_ = ShowTaskItem(task_, propItem);
         int have = item_ != null ? ItemManager.instance.GetItemNumInBag(item_.index) : 0;
-        if (propItem != null)
-        {
-            propItem.gameObject.SetActive(item_ != null);
-            if (item_ != null)
-            {
-                propItem.Init(item_);
-                propItem.FastSetClickDefault();
-            }
-        }
         if (haveCountLab != null)
         {
             haveCountLab.text = item_ != null ? have.ToString() : "";
@@ -65,6 +51,32 @@ public class FamilyBountyItem : MonoBehaviour
         {
             UpdateGetRewardState();
         }
+    }
+
+    /// <summary>
+    /// Shows the item a task asks for in the cell (hidden when it asks for none) and returns it.
+    /// </summary>
+    public static Item ShowTaskItem(FamilyBountyTask task, UIPropItem propItem)
+    {
+        Item item = null;
+        if (task != null)
+        {
+            ItemIndex index = ItemIndex.CreateNew(task.genre, task.detailType, task.particular, task.level);
+            if (!index.IsEmpty())
+            {
+                item = Item.CreateItem(index);
+            }
+        }
+        if (propItem != null)
+        {
+            propItem.gameObject.SetActive(item != null);
+            if (item != null)
+            {
+                propItem.Init(item);
+                propItem.FastSetClickDefault();
+            }
+        }
+        return item;
     }
 
     /// <summary>The reward is posted: nothing more can be done with the task.</summary>

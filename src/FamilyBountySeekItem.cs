@@ -25,28 +25,14 @@ public class FamilyBountySeekItem : MonoBehaviour
         memberId_ = memberId;
         taskId_ = taskId;
         FamilyBountyTask task = FamilyBountySetting.Instance.GetTask(taskId);
-        item_ = null;
         int need = 0;
         if (task != null)
         {
             nameLab.text = task.taskName;
             need = task.needItemCount;
-            ItemIndex index = ItemIndex.CreateNew(task.genre, task.detailType, task.particular, task.level);
-            if (!index.IsEmpty())
-            {
-                item_ = Item.CreateItem(index);
-            }
         }
+        item_ = FamilyBountyItem.ShowTaskItem(task, propItem);
         int have = item_ != null ? ItemManager.instance.GetItemNumInBag(item_.index) : 0;
-        if (propItem != null)
-        {
-            propItem.gameObject.SetActive(item_ != null);
-            if (item_ != null)
-            {
-                propItem.Init(item_);
-                propItem.FastSetClickDefault();
-            }
-        }
         if (haveCountLab != null)
         {
             haveCountLab.text = string.Format("{0}/{1}", have, need);

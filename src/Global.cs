@@ -68,24 +68,13 @@ public class Global
     /// <summary>
     /// The list bubble sorted in place, ascending or, with desc, descending; returns the list.
     /// </summary>
-    public static List<float> PopSort(List<float> data, bool desc)
+    public static List<T> PopSort<T>(List<T> data, bool desc) where T : System.IComparable<T>
     {
         for (int i = 0; i < data.Count - 1; i++)
             for (int j = 0; j < data.Count - 1 - i; j++)
-                if (desc ? data[j] < data[j + 1] : data[j] > data[j + 1])
+                if (desc ? data[j].CompareTo(data[j + 1]) < 0 : data[j].CompareTo(data[j + 1]) > 0)
                 {
-                    float t = data[j]; data[j] = data[j + 1]; data[j + 1] = t;
-                }
-        return data;
-    }
-
-    public static List<int> PopSort(List<int> data, bool desc)
-    {
-        for (int i = 0; i < data.Count - 1; i++)
-            for (int j = 0; j < data.Count - 1 - i; j++)
-                if (desc ? data[j] < data[j + 1] : data[j] > data[j + 1])
-                {
-                    int t = data[j]; data[j] = data[j + 1]; data[j + 1] = t;
+                    T t = data[j]; data[j] = data[j + 1]; data[j + 1] = t;
                 }
         return data;
     }

@@ -54,31 +54,25 @@ namespace Relations
                     Instance.OnRequestAddFriend(packet, offset);
                     break;
                 case KERELATION_S2C_PROTOTYPE.emKRELATION_S2C_PROTO_FIND_FRIEND:
-                    {
-                        var result = Protocol.Parse<KRELATION_S2C_FIND_FRIEND>(packet, offset);
-                        try
-                        {
-                            Messenger<KRELATION_S2C_FIND_FRIEND>.Broadcast(MessengerKeyDefine.FindFriendResult, result);
-                        }
-                        finally
-                        {
-                            Protocol.EndParse(result);
-                        }
-                    }
+                    BroadcastReply<KRELATION_S2C_FIND_FRIEND>(MessengerKeyDefine.FindFriendResult, packet, offset);
                     break;
                 case KERELATION_S2C_PROTOTYPE.emKRELATION_S2C_PROTO_FRIEND_RECOMMEND:
-                    {
-                        var result = Protocol.Parse<KRELATION_S2C_FRIEND_RECOMMEND>(packet, offset);
-                        try
-                        {
-                            Messenger<KRELATION_S2C_FRIEND_RECOMMEND>.Broadcast(MessengerKeyDefine.FriendRecommends, result);
-                        }
-                        finally
-                        {
-                            Protocol.EndParse(result);
-                        }
-                    }
+                    BroadcastReply<KRELATION_S2C_FRIEND_RECOMMEND>(MessengerKeyDefine.FriendRecommends, packet, offset);
                     break;
+            }
+        }
+
+        // A reply that only its window reads: handed on under the key while it is parsed.
+        private static void BroadcastReply<T>(string key, byte[] packet, int offset) where T : Protocol, new()
+        {
+            T result = Protocol.Parse<T>(packet, offset);
+            try
+            {
+                Messenger<T>.Broadcast(key, result);
+            }
+            finally
+            {
+                Protocol.EndParse(result);
             }
         }
 
