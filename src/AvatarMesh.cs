@@ -501,7 +501,7 @@ public class AvatarMesh : MonoBehaviour
         _mAnimator = _mSkeleton.GetComponentInChildren<Animator>();
     }
 
-    public void SetSkeletonPath(string abName, string resName, eAssetLoadQueue queue)
+    public void SetSkeletonPath(string abName, string resName, eAssetLoadQueue queue = eAssetLoadQueue.Front)
     {
         //return if no need to change
         if (_mSkeletonAb == abName && _mSkeletonName == resName)

@@ -64,8 +64,8 @@ public class CreateFamilyPanel : MonoBehaviour {
         {
             // Both the name and the notice are checked against the string filter, and a hit on
             // either stops creation.
-            if (ChatManager.stringIsInFilter(mCreateClanNameInput.value)
-                || ChatManager.stringIsInFilter(mCreateClanNoticeInput.value))
+            if (StringFilter.StringInFilter(mCreateClanNameInput.value)
+                || StringFilter.StringInFilter(mCreateClanNoticeInput.value))
             {
                 UIManager.Instance.PushScreenTip(StringsMgr.GetString("C_STR_ProfileTips3"));// 注意你输入的字符;
                 return;

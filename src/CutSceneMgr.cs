@@ -98,7 +98,7 @@ public class CutSceneMgr : ResourceManager<GameObject, CutSceneMgr>
     /// </summary>
     IEnumerator PlayCutSceneWithEnterEffectsCoroutine(string abName, string cutSceneName, string effectBundle, string effectName, float delayTime)
     {
-        VisualEffect visualEffect = VisualEffectManager.GetInstance().CreateVisualEffect(effectBundle, effectName, VisualEffectGroup.Normal);
+        VisualEffect visualEffect = VisualEffectManager.GetInstance().CreateVisualEffect(effectBundle, effectName);
         if (visualEffect != null)
         {
             VfxDesc vfxDesc = visualEffect.VfxDescription;

@@ -379,7 +379,7 @@ public static class LevelManager
             foreach (var trans in transs)
             {
                 var info = trans.Value;
-                var vfx = ResourceManager<GameObject, VisualEffectManager>.GetInstance().CreateVisualEffect(info.abName, info.resName, VisualEffectGroup.Normal);
+                var vfx = ResourceManager<GameObject, VisualEffectManager>.GetInstance().CreateVisualEffect(info.abName, info.resName);
                 if (vfx != null)
                 {
                     m_MapTransformEffect.Add(vfx);

@@ -279,7 +279,7 @@ public class MaterialFB : MonoBehaviour
 		while(nCount++ < lstRewards.Count)//物品栅格小于所需数量
 		{
 			//添加一个新的物品格子
-			UIPropItem item = UIPropItemMgr.Instance.GetPropItem(mUiBase, awardGrid.transform, Vector3.zero, string.Empty);
+			UIPropItem item = UIPropItemMgr.Instance.GetPropItem(mUiBase, awardGrid.transform, Vector3.zero);
 
 			item.gameObject.SetActive(true);
 		}

@@ -190,7 +190,7 @@ public class NpcProtocol
         }
         else
         {
-            // Lie and death are taken directly as the current state, without playing a command,
+            // Sit and death are taken directly as the current state, without playing a command,
             // when they differ from what the client shows.
             if (toDoing != (int)npc.doing && (toDoing == (int)NPC_DOING.do_sit || toDoing == (int)NPC_DOING.do_death))
             {
@@ -294,7 +294,7 @@ public class NpcProtocol
                     if (npc.IsMainPlayer() == false)
                     {
                         // Moving actions are started from stand so the move command begins cleanly
-                        // at the synced position. Lie is shown as death.
+                        // at the synced position. Sit is shown as death.
                         if (info.byDoing == (int)NPC_DOING.do_walk || info.byDoing == (int)NPC_DOING.do_run || info.byDoing == (int)NPC_DOING.do_rushattack)
                         {
                             npc.SetDoing(NPC_DOING.do_stand);

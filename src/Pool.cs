@@ -1,5 +1,16 @@
 using System.Collections.Generic;
 
+#if DUPLICATE_DEFINITION // the same interface stands in Interfaces.cs
+/// <summary>
+/// 对象池接口
+/// </summary>
+public interface IPoolObjectInterface
+{
+    void Destroy();
+    void ClearAllData();
+}
+#endif
+
 /// <summary>
 /// There is one shared pool per T, reached through GetInstance, because the constructor is private.
 /// </summary>

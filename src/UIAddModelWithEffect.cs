@@ -235,7 +235,7 @@ public class UIAddModelWithEffect : MonoBehaviour
 
         String ablongname = mCurDisplayData.ModelAbName;
         String resname = mCurDisplayData.ModelResName;
-        avatarMesh.SetSkeletonPath(ablongname, resname, eAssetLoadQueue.Front);
+        avatarMesh.SetSkeletonPath(ablongname, resname);
         avatarMesh.updateWhenOffscreen = true;
 
         mCurModelArgs = new UIModelArgs();
@@ -318,7 +318,7 @@ public class UIAddModelWithEffect : MonoBehaviour
                 yield return null;
             }
 
-            mModelEffect = VisualEffectManager.GetInstance().CreateVisualEffect(effectAbName, effectResName, default(VisualEffectGroup));
+            mModelEffect = VisualEffectManager.GetInstance().CreateVisualEffect(effectAbName, effectResName);
 
             if (mModelEffect == null)
             {

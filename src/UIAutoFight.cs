@@ -144,7 +144,7 @@ public class UIAutoFight : UIBase
                 continue;
             }
             ItemSetting.BASICPROP_OTHER prop = item.info as ItemSetting.BASICPROP_OTHER;
-            if (prop != null && item.timeOutType == 1 && item.CurCDTime > 0)
+            if (prop != null && item.timeOutType == (int)item_timeout_type.Time_CD && item.CurCDTime > 0)
             {
                 uiItem.mCDSpr.gameObject.SetActive(true);
                 // The cooldown fill is the remaining time over the total time.
@@ -172,7 +172,7 @@ public class UIAutoFight : UIBase
                 return;
             }
             ItemSetting.BASICPROP_OTHER prop = item.info as ItemSetting.BASICPROP_OTHER;
-            if (prop != null && item.timeOutType == 1 && item.CurCDTime > 0)
+            if (prop != null && item.timeOutType == (int)item_timeout_type.Time_CD && item.CurCDTime > 0)
             {
                 uiItem.mCDSpr.gameObject.SetActive(true);
                 uiItem.mCDSpr.fillAmount = item.CurCDTime / item.TotalCDTime;

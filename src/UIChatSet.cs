@@ -163,8 +163,8 @@ public class UIChatSet : MonoBehaviour
         }
         else
         {
-            // On first use, auto-play is on for every channel except bit 1 and ChatRoom.
-            mImAutoPlayValue = int.MaxValue & ~(1 << 1 | 1 << (int)ChannelType.ChatRoom);
+            // On first use, auto-play is on for every channel except bit 1 and World.
+            mImAutoPlayValue = int.MaxValue & ~(1 << 1 | 1 << (int)ChannelType.World);
         }
     }
 

@@ -137,7 +137,7 @@ public class UIFastEquip : UIBase
 
         _mBodyMesh = meshRoot.gameObject.AddComponent<AvatarMesh>();
         _mBodyMesh.SetLayer(Layers.UIMesh);
-        _mBodyMesh.SetSkeletonPath(abName, resName, eAssetLoadQueue.Front);
+        _mBodyMesh.SetSkeletonPath(abName, resName);
         if (mModelCamera == null)
         {
             mModelCamera = new GameObject("Camera").AddComponent<Camera>();
@@ -217,7 +217,7 @@ public class UIFastEquip : UIBase
 
         _mBodyMesh = meshRoot.gameObject.AddComponent<AvatarMesh>();
         _mBodyMesh.SetLayer(Layers.UIMesh);
-        _mBodyMesh.SetSkeletonPath(abName, resName, eAssetLoadQueue.Front);
+        _mBodyMesh.SetSkeletonPath(abName, resName);
         if (mModelCamera == null)
         {
             mModelCamera = new GameObject("Camera").AddComponent<Camera>();
@@ -280,7 +280,7 @@ public class UIFastEquip : UIBase
         _mMountMesh.shadowMesh.Open(false);
         var resName = data.szResMale;
         string abName = ActorDefine.GetPlayerEquipmentBundleName(ePlayerDefId.None, 1, ePlayerActorEquipPart.Horse, resName);
-        _mMountMesh.SetSkeletonPath(abName, resName, eAssetLoadQueue.Front);
+        _mMountMesh.SetSkeletonPath(abName, resName);
         _mMountMesh.SetVfxDefine(abName, resName + "_Vfx", VisualEffectGroup.UI);
         _mMountMesh.SetSfxDefine(abName, resName + "_Sfx");
         // The mount keeps updating while off-screen, because its root sits far away from the main
@@ -370,7 +370,7 @@ public class UIFastEquip : UIBase
 
         modelNode.mesh = avatar;
         avatar.updateWhenOffscreen = true;
-        avatar.SetSkeletonPath(abName, resName, eAssetLoadQueue.Front);
+        avatar.SetSkeletonPath(abName, resName);
         avatar.SetLayer(Layers.UIMesh);
         modelNode.modelPos.mTarget = modelObj.transform;
         avatar.transform.position = modelPos;

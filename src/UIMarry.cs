@@ -248,16 +248,12 @@ public class UIMarry : MonoBehaviour
             otherModel.meshNode.transform.position = new Vector3(100, 0, 0);
             otherModel.mesh = otherModel.meshNode.AddComponent<AvatarMesh>();
             AvatarMesh targetMesh = otherModel.mesh;
+            // Hair is no equipment part: only its colour is set.
+            targetMesh.HairColor = GameUtils.Uint2Color(info.sFeature.dwBaseHairColorScheme);
             for (int i = (int)eNpcResPartLayer.Layer_Base; i < (int)eNpcResPartLayer.Layer_Count; ++i)
             {
                 for (int j = (int)ePlayerActorEquipPart.Helm; j < (int)ePlayerActorEquipPart.Max; ++j)
                 {
-                    if (j == (int)ePlayerActorEquipPart.Helm)
-                    {
-                        Color color = GameUtils.Uint2Color(info.sFeature.dwBaseHairColorScheme);
-                        targetMesh.HairColor = color;
-                    }
-                    else
                     {
                         Color color = GameUtils.Uint2Color(info.sFeature.dwArmorColorScheme);
                         targetMesh.ClothColor = color;
@@ -331,7 +327,7 @@ public class UIMarry : MonoBehaviour
             DontDestroyOnLoad(otherModel.meshNode);
             otherModel.meshNode.transform.position = new Vector3(100, 0, 0);
             otherModel.mesh = otherModel.meshNode.AddComponent<AvatarMesh>();
-            otherModel.mesh.SetSkeletonPath(skeletonBuddle, skeletonName, eAssetLoadQueue.Front);
+            otherModel.mesh.SetSkeletonPath(skeletonBuddle, skeletonName);
             otherModel.mesh.SetQuality(SkinQuality.Bone4);
             otherModel.mesh.updateWhenOffscreen = true;
             otherModel.mesh.SetLayer(Layers.UIMesh);

@@ -557,7 +557,7 @@ public class UIPetEquipPanel : MonoBehaviour
         string skeletonPath = string.Format("actorskeleton/{0}", npcRes);
         string avatarMeshPath = string.Format("{0}_Mesh", mNpcData.res);
 
-        mPetBodyMesh.SetSkeletonPath(skeletonPath, avatarMeshPath, eAssetLoadQueue.Front);
+        mPetBodyMesh.SetSkeletonPath(skeletonPath, avatarMeshPath);
         mPetBodyMesh.SetLayer(Layers.UIMesh);
         // Skeleton and mesh load asynchronously; camera framing and effects wait in loadModel
         // until the avatar reports ready.

@@ -1392,7 +1392,7 @@ public class UIPets : UIBase
 
         string skeletonPath = string.Format("actorskeleton/{0}", resName);
         string meshName = string.Format("{0}_Mesh", mNpcTemplate.res);
-        role.SetSkeletonPath(skeletonPath, meshName, eAssetLoadQueue.Front);
+        role.SetSkeletonPath(skeletonPath, meshName);
         role.SetLayer(Layers.UIMesh);
         mRotateObj.mTarget = modelTransform;
         StartCoroutine(loadModel(role));

@@ -80,7 +80,7 @@ public class UIPropItemMgr : MonoBehaviour
         }
     }
 
-    public UIPropItem GetPropItem(UIBase request, Transform parent, Vector3 locPos = default(Vector3), string Name = "", string slayer = UIKey.NGUI, bool update = false)
+    public UIPropItem GetPropItem(UIBase request, Transform parent, Vector3 locPos = default(Vector3), string Name = "", string slayer = "NGUI", bool update = false)
     {
         if (request == null || parent == null)
         {

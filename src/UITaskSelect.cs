@@ -123,7 +123,7 @@ public class UITaskSelect : UIBase
                         string mAssetPath = temp.res;
                         string mAssetSKeletonPath = string.Format("actorskeleton/{0}", mAssetPath);
                         string mAssetMeshPath = string.Format("{0}_Mesh", temp.res);
-                        this.mAvatarMeshs[Index].SetSkeletonPath(mAssetSKeletonPath, mAssetMeshPath, eAssetLoadQueue.Front);
+                        this.mAvatarMeshs[Index].SetSkeletonPath(mAssetSKeletonPath, mAssetMeshPath);
                         this.mAvatarMeshs[Index].SetLayer(Layers.UIMesh);
 
                         this.NameLabels[Index].text = petData.petName;
@@ -161,7 +161,7 @@ public class UITaskSelect : UIBase
 
                     this.mAvatarMeshs.Add(go.AddComponent<AvatarMesh>());
                     string mAssetPath = ActorDefine.GetPlayerEquipmentBundleName(ePlayerDefId.None, 0, ePlayerActorEquipPart.Horse, wardData.szResMale);
-                    this.mAvatarMeshs[Index].SetSkeletonPath(mAssetPath, wardData.szResMale, eAssetLoadQueue.Front);
+                    this.mAvatarMeshs[Index].SetSkeletonPath(mAssetPath, wardData.szResMale);
                     this.mAvatarMeshs[Index].SetLayer(Layers.UIMesh);
 
                     this.NameLabels[Index].text = ItemManager.GetColorStr(wardData.strName, wardData.mQlt);

@@ -1652,7 +1652,7 @@ public class UIWardrobeEx : UIBase
         _mMountMesh.shadowMesh.Open(false);
 
         string mountResPath = ActorDefine.GetPlayerEquipmentBundleName(ePlayerDefId.None, 1, ePlayerActorEquipPart.Horse, data.szResMale);
-        _mMountMesh.SetSkeletonPath(mountResPath, data.szResMale, eAssetLoadQueue.Front);
+        _mMountMesh.SetSkeletonPath(mountResPath, data.szResMale);
         _mMountMesh.SetVfxDefine(mountResPath, data.szResMale + "_Vfx", VisualEffectGroup.UI);
         _mMountMesh.SetSfxDefine(mountResPath, data.szResMale + "_Sfx");
 

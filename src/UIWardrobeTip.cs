@@ -258,7 +258,7 @@ public class UIWardrobeTip : UIBase
         }
         string modeClass = string.Format("Class{0:D2}", (int)wardSetting.nFactionLimit);
         string modelPath = string.Format("actorskeleton/player_{0:D2}/{1}", (int)wardSetting.nFactionLimit, modeClass.ToLower());
-        _mBodyMesh.SetSkeletonPath(modelPath, modeClass, eAssetLoadQueue.Front);
+        _mBodyMesh.SetSkeletonPath(modelPath, modeClass);
         _mBodyMesh.SetLayer(Layers.UIMesh);
 
         mRotateObj.mTarget = tran;
@@ -293,7 +293,7 @@ public class UIWardrobeTip : UIBase
         string skeletonpath = ActorDefine.GetPlayerEquipmentBundleName(ePlayerDefId.None, 1, ePlayerActorEquipPart.Back, szResMale);
         _mWingMesh.SetLayer(Layers.UIMesh);
         _mWingMesh.shadowMesh.Open(_mBodyMesh.shadowMesh.IsOpen());
-        _mWingMesh.SetSkeletonPath(skeletonpath, szResMale, eAssetLoadQueue.Front);
+        _mWingMesh.SetSkeletonPath(skeletonpath, szResMale);
         while (true)
         {
             if (_mWingMesh != null && _mBodyMesh != null)

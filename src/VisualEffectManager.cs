@@ -178,7 +178,7 @@ public sealed class VisualEffectManager : ResourceManager<GameObject, VisualEffe
     /// <param name="assetName"> 特效名（不包括后缀） </param>
     /// <param name="effectGroup"></param>
     /// <param name="effectLoadedCallback"></param>
-    public VisualEffect CreateVisualEffect(string assetBundleName, string assetName, VisualEffectGroup effectGroup, VisualEffect.EffectLoadedCallback effectLoadedCallback = null)
+    public VisualEffect CreateVisualEffect(string assetBundleName, string assetName, VisualEffectGroup effectGroup = VisualEffectGroup.Normal, VisualEffect.EffectLoadedCallback effectLoadedCallback = null)
     {
         // Returns null for a missing name, so callers must check the result.
         if (string.IsNullOrEmpty(assetBundleName) || string.IsNullOrEmpty(assetName))
