@@ -50,8 +50,5 @@ public class GameData : MonoBehaviour
             mInstance = this;
         if (string.IsNullOrEmpty(mVersion))
             mVersion = Application.version;
-        // the channel module is a component on the same object
-        if (ntModule == null)
-            ntModule = gameObject.AddComponent<NtModule>();
     }
 }

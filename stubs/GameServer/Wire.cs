@@ -48,9 +48,8 @@ class PacketReader
 
     public PacketReader(byte[] data) { mData = data; }
 
-    public int Left { get { return mData.Length - mPos; } }
     public byte Byte() { return mData[mPos++]; }
-    public ushort UShort() { ushort v = BinaryPrimitives.ReadUInt16LittleEndian(Take(2)); return v; }
+    public ushort UShort() { return BinaryPrimitives.ReadUInt16LittleEndian(Take(2)); }
     public short Short() { return BinaryPrimitives.ReadInt16LittleEndian(Take(2)); }
     public int Int() { return BinaryPrimitives.ReadInt32LittleEndian(Take(4)); }
     public uint UInt() { return BinaryPrimitives.ReadUInt32LittleEndian(Take(4)); }

@@ -2,7 +2,6 @@
 // generated messages call it (Write*(fieldNumber, fieldName, value), Write*Array, Compute*Size). Every
 // write and size is handed on to the Google.Protobuf package's CodedOutputStream.
 using System.Collections.Generic;
-using System.IO;
 using Pb = global::Google.Protobuf;
 
 namespace Google.ProtocolBuffers
@@ -20,7 +19,6 @@ namespace Google.ProtocolBuffers
         void WriteMessage(int fieldNumber, string fieldName, IMessageLite value);
         void WriteInt32Array(int fieldNumber, string fieldName, IEnumerable<int> list);
         void WriteMessageArray<T>(int fieldNumber, string fieldName, IEnumerable<T> list) where T : IMessageLite;
-        void Flush();
     }
 
     public sealed class CodedOutputStream : ICodedOutputStream
@@ -35,16 +33,6 @@ namespace Google.ProtocolBuffers
         public static CodedOutputStream CreateInstance(byte[] flatArray)
         {
             return new CodedOutputStream(new Pb::CodedOutputStream(flatArray));
-        }
-
-        public static CodedOutputStream CreateInstance(Stream output)
-        {
-            return new CodedOutputStream(new Pb::CodedOutputStream(output, true));
-        }
-
-        public void Flush()
-        {
-            output.Flush();
         }
 
         public void CheckNoSpaceLeft()

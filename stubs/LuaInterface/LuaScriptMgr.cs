@@ -313,7 +313,7 @@ return wrap, newclass, E, setmetatable({}, { __mode = 'v' }), function(m) return
             }
             // The class table under its (dotted) global name.
             int dot = libName.LastIndexOf('.');
-            if (dot < 0) s.PushGlobalTable(); else PushPath(s, libName.Substring(0, dot), true);
+            if (dot < 0) s.PushGlobalTable(); else PushPath(s, libName.Substring(0, dot));
             s.PushCopy(cls);
             RawSetField(s, s.GetTop() - 1, libName.Substring(dot + 1));
             s.SetTop(top);
@@ -334,13 +334,13 @@ return wrap, newclass, E, setmetatable({}, { __mode = 'v' }), function(m) return
         {
             Lua s = LuaDLL.S(L);
             int top = s.GetTop();
-            PushPath(s, libName, true);
+            PushPath(s, libName);
             foreach (LuaMethod m in regs) { PushLuaCSFunction(L, m.func); s.SetField(-2, m.name); }
             s.SetTop(top);
         }
 
-        // Pushes the table at a dotted global path, creating the missing ones when asked.
-        static bool PushPath(Lua s, string path, bool create)
+        // Pushes the table at a dotted global path, creating the missing ones.
+        static void PushPath(Lua s, string path)
         {
             s.PushGlobalTable();
             foreach (string k in path.Split('.'))
@@ -349,12 +349,10 @@ return wrap, newclass, E, setmetatable({}, { __mode = 'v' }), function(m) return
                 if (s.RawGet(-2) != LuaType.Table)
                 {
                     s.Pop(1);
-                    if (!create) { s.Pop(1); return false; }
                     s.NewTable(); s.PushCopy(-1); RawSetField(s, s.GetTop() - 2, k);
                 }
                 s.Remove(-2);
             }
-            return true;
         }
 
         // The name LuaBinder knows a type's wrap by: "Ns_Outer_Name", "List_int", "string".
@@ -766,8 +764,6 @@ return wrap, newclass, E, setmetatable({}, { __mode = 'v' }), function(m) return
             return 1;
         }
 
-        public LuaFunction GetLuaFunction(string path) { return lua.GetFunction(path); }
-        public LuaTable GetTable(string path) { return lua.GetTable(path); }
 
         public object[] CallFunction(string name, params object[] args)
         {

@@ -14,11 +14,6 @@ namespace LuaInterface
 
         public object[] DoString(string chunk) { return DoBuffer(System.Text.Encoding.UTF8.GetBytes(chunk), "chunk"); }
 
-        public object[] DoFile(string file)
-        {
-            if (!System.IO.File.Exists(file)) throw new LuaScriptException("cannot open " + file);
-            return DoBuffer(System.IO.File.ReadAllBytes(file), file);
-        }
 
         public object[] DoBuffer(byte[] chunk, string name)
         {
@@ -56,7 +51,6 @@ namespace LuaInterface
         }
 
         public double GetNumber(string path) { return Convert.ToDouble(this[path]); }
-        public string GetString(string path) { return (string)this[path]; }
         public LuaTable GetTable(string path) { return this[path] as LuaTable; }
         public LuaFunction GetFunction(string path) { return this[path] as LuaFunction; }
 

@@ -1,7 +1,6 @@
 // Stands in for NtModule, the channel's sign-in and payment SDK (a sign-in and billing service is not
-// rebuilt). Sign-in answers with the account typed in; a purchase answers unpaid, unless a test's own
-// call sets PurchasesPaid. Like the SDK, it answers on a later frame (Update), as a component on the
-// game's object.
+// rebuilt). Sign-in answers with the account typed in; a purchase answers unpaid. Like the SDK, it
+// answers on a later frame (Update), as a component on the game's object.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -26,13 +25,6 @@ public class NtModule : MonoBehaviour
 
     /// <summary>"account|token|channel" after a sign-in, null when signed out.</summary>
     public static string SessionID;
-
-    /// <summary>Only a test's own call sets this; purchases answer unpaid otherwise.</summary>
-    public static bool PurchasesPaid;
-
-    /// <summary>The role data last handed in, and the text last copied.</summary>
-    public string LastExtraData { get; private set; }
-    public string CopiedText { get; private set; }
 
     private readonly Queue<Action> answers = new Queue<Action>();
     private readonly HashSet<string> products = new HashSet<string>();
@@ -96,19 +88,19 @@ public class NtModule : MonoBehaviour
         JObject result = new JObject();
         result["ProductId"] = productId;
         result["Order"] = request["Order"];
-        result["Result"] = !products.Contains(productId) ? "failed" : PurchasesPaid ? "paid" : "cancelled";
+        result["Result"] = !products.Contains(productId) ? "failed" : "cancelled";
         Answer(delegate { if (OnBuyProduct != null) OnBuyProduct(result.ToString(Newtonsoft.Json.Formatting.None)); });
         return true;
     }
 
     public bool canMakePayments()
     {
-        return PurchasesPaid;
+        return false;
     }
 
+    /// <summary>The role data for the channel's records; there are none here.</summary>
     public void handleExtraData(string data)
     {
-        LastExtraData = data;
     }
 
     /// <summary>No exit dialog here: leaving is what confirming it does.</summary>
@@ -146,9 +138,9 @@ public class NtModule : MonoBehaviour
     {
     }
 
+    /// <summary>There is no clipboard here.</summary>
     public void DoCopy(string content)
     {
-        CopiedText = content;
     }
 
     private void Answer(Action answer)

@@ -17,7 +17,6 @@ namespace YIMEngine
     {
         public ulong MessageID;
         public int ChatType;
-        public string SenderID;
         /// <summary>The room for a room message, the receiving user for a private one.</summary>
         public string ReceiverID;
         public string Text;
@@ -42,16 +41,9 @@ namespace YIMEngine
 
         private static readonly IMAPI instance = new IMAPI();
 
-        public event Action<int, string> OnLogin;
-        public event Action<int, string> OnLogout;
-        public event Action<int, string> OnJoinRoom;
-        public event Action<int, string> OnLeaveRoom;
-        /// <summary>requestID, result.</summary>
-        public event Action<ulong, int> OnSendMessageStatus;
         /// <summary>requestID, result, the message as sent.</summary>
         public event Action<ulong, int, IMMessage> OnSendAudioMessageStatus;
         public event Action<IMMessage> OnRecvMessage;
-        public event Action<int, string> OnPlayCompletion;
 
         private string user;
         private readonly HashSet<string> rooms = new HashSet<string>();
@@ -69,7 +61,6 @@ namespace YIMEngine
             if (string.IsNullOrEmpty(userID))
                 return ParamInvalid;
             user = userID;
-            SdkPump.Answer(delegate { if (OnLogin != null) OnLogin(Success, userID); });
             return Success;
         }
 
@@ -77,10 +68,8 @@ namespace YIMEngine
         {
             if (user == null)
                 return NotLogin;
-            string left = user;
             user = null;
             rooms.Clear();
-            SdkPump.Answer(delegate { if (OnLogout != null) OnLogout(Success, left); });
             return Success;
         }
 
@@ -91,7 +80,6 @@ namespace YIMEngine
             if (string.IsNullOrEmpty(roomID))
                 return ParamInvalid;
             rooms.Add(roomID);
-            SdkPump.Answer(delegate { if (OnJoinRoom != null) OnJoinRoom(Success, roomID); });
             return Success;
         }
 
@@ -101,7 +89,6 @@ namespace YIMEngine
                 return NotLogin;
             if (!rooms.Remove(roomID))
                 return NotInRoom;
-            SdkPump.Answer(delegate { if (OnLeaveRoom != null) OnLeaveRoom(Success, roomID); });
             return Success;
         }
 
@@ -112,8 +99,6 @@ namespace YIMEngine
             if (result != Success)
                 return result;
             requestID = message.MessageID;
-            ulong id = requestID;
-            SdkPump.Answer(delegate { if (OnSendMessageStatus != null) OnSendMessageStatus(id, Success); });
             Deliver(message);
             return Success;
         }
@@ -153,12 +138,11 @@ namespace YIMEngine
             return Success;
         }
 
-        /// <summary>Plays a received voice file: there is no sound out, so it completes on the next frame.</summary>
+        /// <summary>Plays a received voice file: there is no sound out.</summary>
         public int StartPlayAudio(string path)
         {
             if (!File.Exists(path))
                 return FileNotFound;
-            SdkPump.Answer(delegate { if (OnPlayCompletion != null) OnPlayCompletion(Success, path); });
             return Success;
         }
 
@@ -170,7 +154,6 @@ namespace YIMEngine
                 return ParamInvalid;
             if (message.ChatType == ChatRoom && !rooms.Contains(message.ReceiverID))
                 return NotInRoom;
-            message.SenderID = user;
             message.MessageID = ++lastID;
             return Success;
         }

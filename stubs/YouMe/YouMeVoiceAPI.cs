@@ -48,8 +48,6 @@ namespace YouMe
         private bool initialized;
         private string channelID;
         private string userID;
-        private bool speakerMute = true;
-        private bool microphoneMute = true;
 
         public static YouMeVoiceAPI GetInstance()
         {
@@ -86,39 +84,14 @@ namespace YouMe
             return YouMeErrorCode.YOUME_SUCCESS;
         }
 
-        public YouMeErrorCode LeaveChannelAll()
-        {
-            if (channelID == null)
-                return YouMeErrorCode.YOUME_ERROR_WRONG_STATE;
-            string left = channelID;
-            channelID = null;
-            SendEvent(YouMeEvent.YOUME_EVENT_LEAVED_ALL, YouMeErrorCode.YOUME_SUCCESS, left, userID);
-            return YouMeErrorCode.YOUME_SUCCESS;
-        }
-
         public string GetChannelID()
         {
             return channelID;
         }
 
+        /// <summary>There is no sound out here.</summary>
         public void SetSpeakerMute(bool mute)
         {
-            speakerMute = mute;
-        }
-
-        public bool GetSpeakerMute()
-        {
-            return speakerMute;
-        }
-
-        public void SetMicrophoneMute(bool mute)
-        {
-            microphoneMute = mute;
-        }
-
-        public bool GetMicrophoneMute()
-        {
-            return microphoneMute;
         }
 
         /// <summary>Answers through OnRequestRestApi with the request's id; no schedule server is here, so the result is empty.</summary>

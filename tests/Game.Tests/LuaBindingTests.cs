@@ -9,7 +9,7 @@ namespace Game.Tests
         [Fact]
         public void ScriptCallsWrappedMethodsOfARealObject()
         {
-            var lua = new LuaScriptMgr();
+            var lua = LuaScriptMgr.Instance;
             object[] r = lua.DoString(@"
 local p = ItemPos.New(ITEM_ROOM.MAINBAG, 3, 4)
 p.x = p.x + 10
