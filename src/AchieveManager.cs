@@ -9,24 +9,12 @@ using Networking;
 /// An achievement that becomes claimable sends Key_UIAchieveComplete, a claimed one
 /// Key_UIAchieve_getReward.
 /// </summary>
-public class AchieveManager
+public class AchieveManager : Singleton<AchieveManager>
 {
     class Progress
     {
         public int count;
         public AchiveState state;
-    }
-
-    static AchieveManager mInstance;
-    public static AchieveManager Instance
-    {
-        get
-        {
-            if (mInstance == null)
-                mInstance = new AchieveManager();
-            return mInstance;
-        }
-        set { mInstance = value; }
     }
 
     private Dictionary<int, Progress> mProgress = new Dictionary<int, Progress>();

@@ -66,7 +66,6 @@ public static class AchieveSetting
 
     static List<AchieveItem> mSystems = new List<AchieveItem>();
     static List<Achievement> mAchievements = new List<Achievement>();
-    static Dictionary<int, Achievement> mId2Achievement = new Dictionary<int, Achievement>();
     static Dictionary<int, AchieveCoreData> mTitleRewards = new Dictionary<int, AchieveCoreData>();
     static Dictionary<int, AchieveItemData> mItemRewards = new Dictionary<int, AchieveItemData>();
 
@@ -89,7 +88,6 @@ public static class AchieveSetting
         if (dataDic.TryGetValue("achievement", out tex))
         {
             mAchievements.Clear();
-            mId2Achievement.Clear();
             TabFileEx file = new TabFileEx(tex.bytes);
             for (int i = 3; i <= file.rows; ++i)
             {
@@ -105,7 +103,6 @@ public static class AchieveSetting
                 a.nNumeber = file.GetInteger(i, "Number");
                 a.showValue = file.GetInteger(i, "ShowValue") > 0;
                 mAchievements.Add(a);
-                mId2Achievement[a.achieveID] = a;
             }
         }
         if (dataDic.TryGetValue("achieve_award", out tex))
@@ -158,13 +155,6 @@ public static class AchieveSetting
     public static List<Achievement> GetAllAchieve()
     {
         return mAchievements;
-    }
-
-    public static Achievement GetAchievement(int achieveId)
-    {
-        Achievement a;
-        mId2Achievement.TryGetValue(achieveId, out a);
-        return a;
     }
 
     /// <summary>

@@ -118,17 +118,6 @@ public class ActivityMgr
         return list;
     }
 
-    /// <summary>
-    /// Materials "type,...;type,..." as ItemSetting.ParseCommonMaterialData reads each.
-    /// </summary>
-    static List<CommonMaterialData> ParseMaterials(string s)
-    {
-        List<CommonMaterialData> list = new List<CommonMaterialData>();
-        foreach (string part in s.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
-            list.Add(ItemSetting.ParseCommonMaterialData(part.Split(',')));
-        return list;
-    }
-
     static CommonMaterialData ParseMaterial(string s)
     {
         return string.IsNullOrEmpty(s) ? default(CommonMaterialData) : ItemSetting.ParseCommonMaterialData(s.Split(','));
@@ -170,7 +159,7 @@ public class ActivityMgr
                 titles.Add(new ActivityTitleData() { titleName = parts[0], titleSp = parts.Length > 1 ? parts[1] : string.Empty });
             }
             info.mTitles = titles.ToArray();
-            info.mRewards = ParseMaterials(file.GetString(i, "mRewards", string.Empty)).ToArray();
+            info.mRewards = ItemSetting.ParseMaterials(file.GetString(i, "mRewards", string.Empty)).ToArray();
             info.mActDes = file.GetString(i, "mActDes", string.Empty);
             info.mTimeLine = file.GetString(i, "mTimeLine", string.Empty);
             info.mTimeType = (eActTimeType)file.GetInteger(i, "mTimeType", 0);
@@ -315,7 +304,7 @@ public class ActivityMgr
                     RewardId = file.GetInteger(i, "Id", 0),
                     NeedNum = file.GetInteger(i, "NeedNum", 0),
                     TaskId = file.GetInteger(i, "TaskId", 0),
-                    Rewards = ParseMaterials(file.GetString(i, "Rewards", string.Empty)),
+                    Rewards = ItemSetting.ParseMaterials(file.GetString(i, "Rewards", string.Empty)),
                 });
             }
             else if (kind == 3)
@@ -755,7 +744,7 @@ public class ActivityMgr
     }
 
     /// <summary>
-    /// The calendar's hint: a red dot, a treasure reward to take, or activeness left to gain.
+    /// The calendar's hint: a red dot, or a treasure reward to take.
     /// </summary>
     public bool HasTips()
     {

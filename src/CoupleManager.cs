@@ -157,12 +157,7 @@ public class CoupleManager : IManager
             string[] fields = entry.Split(',');
             if (fields.Length < 5)
                 continue;
-            CommonMaterialData material = new CommonMaterialData();
-            material.materialType = eRewardType.REWARD_Type_Item;
-            material.itemIndex = ItemIndex.CreateNew(Convert.ToInt32(fields[0]), Convert.ToInt32(fields[1]),
-                Convert.ToInt32(fields[2]), Convert.ToInt32(fields[3]));
-            material.materialNum = Convert.ToInt32(fields[4]);
-            list.Add(material);
+            list.Add(ItemSetting.ParseCommonItemData(fields));
         }
         return list;
     }

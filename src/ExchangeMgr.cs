@@ -510,25 +510,31 @@ public class ExchangeMgr : Singleton<ExchangeMgr>
         return items;
     }
 
+    /// <summary>
+    /// Whether the item or pet went on sale (Result 0); the stall is asked for again either way.
+    /// </summary>
     public void S2CPublishCommodity(ExchangeClient.PublishCommodityResponse packet)
     {
-        Messenger<bool>.Broadcast("Key_ExchangePublishCommodity", true, MessengerMode.DONT_REQUIRE_LISTENER);
-        C2SQuerySelfCommodities();
-    }
-
-    public void S2CRevokeCommodity(ExchangeClient.RevokeCommodityResponse packet)
-    {
-        Messenger<bool>.Broadcast("Key_ExchangeRevokeCommodity", true, MessengerMode.DONT_REQUIRE_LISTENER);
+        Messenger<bool>.Broadcast("Key_ExchangePublishCommodity", packet.Result == 0, MessengerMode.DONT_REQUIRE_LISTENER);
         C2SQuerySelfCommodities();
     }
 
     /// <summary>
-    /// The answer carries no more than its arrival: the purchase went through.
+    /// Whether the commodity was taken off sale (Result 0); the stall is asked for again either way.
+    /// </summary>
+    public void S2CRevokeCommodity(ExchangeClient.RevokeCommodityResponse packet)
+    {
+        Messenger<bool>.Broadcast("Key_ExchangeRevokeCommodity", packet.Result == 0, MessengerMode.DONT_REQUIRE_LISTENER);
+        C2SQuerySelfCommodities();
+    }
+
+    /// <summary>
+    /// Whether the purchase went through (Result 0); a refused one names in CommodityId a cheaper
+    /// listing of the same kind, which UIExchange offers from CurLowestPriceCommodityItem.
     /// </summary>
     public void S2CBuyCommodity(ExchangeClient.BuyCommodityResponse packet)
     {
-        CurLowestPriceCommodityItem = null;
-        Messenger<bool, int>.Broadcast("Key_ExchangeBuyCommodity", true, 0, MessengerMode.DONT_REQUIRE_LISTENER);
+        Messenger<bool, int>.Broadcast("Key_ExchangeBuyCommodity", packet.Result == 0, packet.CommodityId, MessengerMode.DONT_REQUIRE_LISTENER);
     }
 
     public void S2CFavoriteCommodityOperation(int result, int commodityId, bool add)
@@ -614,11 +620,24 @@ public class ExchangeMgr : Singleton<ExchangeMgr>
     }
 
     /// <summary>
-    /// The answer carries no transaction list: the record is shown empty.
+    /// The record of the player's sales and purchases, one line a transaction: the commodity's
+    /// name and count, its unit price, seller and buyer, and the tax.
     /// </summary>
     public void S2CQuerySelfTransactions(ExchangeClient.QuerySelfTransactionsResponse packet)
     {
-        CurSelfTransactions = string.Empty;
+        if (packet.Result != 0)
+            return;
+        StringBuilder text = new StringBuilder();
+        foreach (ExchangeClient.Transaction transaction in packet.TransactionsList)
+        {
+            CommodityItem item = CommodityItem.CreateCommodityItem(transaction.Commodity);
+            if (text.Length > 0)
+                text.Append('\n');
+            text.AppendFormat("{0} x{1}  {2}{3}  {4} -> {5}  交易稅:{6}{7}", item.ColorName, item.Count,
+                UIHelper.ParseCurrency2LabelName((int)item.eCurrencyType), item.Currency, transaction.SellerName,
+                transaction.BuyerName, UIHelper.ParseCurrency2LabelName(transaction.TaxType), transaction.Tax);
+        }
+        CurSelfTransactions = text.ToString();
         Messenger.Broadcast("Key_ExchangeQuerySelfTransactions", MessengerMode.DONT_REQUIRE_LISTENER);
     }
 

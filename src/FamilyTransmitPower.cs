@@ -33,14 +33,6 @@ public class FamilyTransmitPower
     // What runs now ("傳功中" or "修煉中"); "" when nothing does.
     private string mSessionName = "";
 
-    private static void Call(string request, params object[] args)
-    {
-        object[] values = new object[args.Length + 1];
-        values[0] = request;
-        System.Array.Copy(args, 0, values, 1, args.Length);
-        RemoteProcedureCall.CallServerScript(ServerScript, values);
-    }
-
     public void RegisterEvent()
     {
         if (mRegistered)
@@ -69,7 +61,7 @@ public class FamilyTransmitPower
 
     private void OnAnswerTransmitPowToMe(bool agree)
     {
-        Call("ReplyTransmitPower", mTargetType, mTargetName, agree ? 1 : 0);
+        RemoteProcedureCall.CallServerScript(ServerScript, "ReplyTransmitPower", mTargetType, mTargetName, agree ? 1 : 0);
     }
 
     /// <summary>
@@ -87,7 +79,7 @@ public class FamilyTransmitPower
 
     public void ImmediatelyFinshiTransmitPower()
     {
-        Call("ImmediatelyFinishTransmitPower");
+        RemoteProcedureCall.CallServerScript(ServerScript, "ImmediatelyFinishTransmitPower");
     }
 
     public void BeginTransmitPower(float duration_sec)
@@ -97,7 +89,7 @@ public class FamilyTransmitPower
 
     public void AskTargetInfo(int x, int y)
     {
-        Call("AskTargetInfo", x, y);
+        RemoteProcedureCall.CallServerScript(ServerScript, "AskTargetInfo", x, y);
     }
 
     /// <summary>

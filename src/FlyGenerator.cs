@@ -145,7 +145,7 @@ public class FlyGenerator : MonoBehaviour
         {
             return;
         }
-        Transform child = FindChild(mOwner.transform, part);
+        Transform child = GameObjectTools.FindChildDeep(mOwner.transform, part);
         if (child != null)
         {
             child.gameObject.SetActive(show);
@@ -177,23 +177,5 @@ public class FlyGenerator : MonoBehaviour
         {
             mOwner.SetShadowEnabled(open);
         }
-    }
-
-    private static Transform FindChild(Transform parent, string name)
-    {
-        for (int i = 0; i < parent.childCount; i++)
-        {
-            Transform child = parent.GetChild(i);
-            if (child.name == name)
-            {
-                return child;
-            }
-            Transform found = FindChild(child, name);
-            if (found != null)
-            {
-                return found;
-            }
-        }
-        return null;
     }
 }

@@ -858,7 +858,7 @@ public class InteractBtnManager
         mCurRequestUI = callUI;
 
         KQueryInteractionInfo request = new KQueryInteractionInfo();
-        request.ProtocolType = (int)ProtocolEnum.QueryInteractionInfo;
+        request.ProtocolType = (int)GameProtocal.GP_QUERY_INTERACTION_INFO;
         request.szTargetName = playerName;
 
         KgNetAgent.Instance.Send(request);

@@ -431,11 +431,12 @@ public class Item
     }
 
     /// <summary>
-    /// The model resource of an equipment for a male (sex 1) or female player.
+    /// The model resource of an equipment for a male (sex 1) or female player, 0 for an item that
+    /// is no equipment or a name the resource table does not know.
     /// </summary>
     public int GetResourceID(int sex)
     {
-        // The equipment table holds no model resource column yet: no part model is changed.
-        return 0;
+        ItemSetting.BASICPROP_EQUIPMENT equip = info as ItemSetting.BASICPROP_EQUIPMENT;
+        return equip == null ? 0 : ItemSetting.ResName2Id(sex == 1 ? equip.szResMale : equip.szResFemale);
     }
 }

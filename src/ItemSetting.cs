@@ -66,6 +66,9 @@ public class ItemSetting
         public int nRALevelID;
         public int nRANumLimit;
         public string szSkillDec;
+        /// <summary>The model resource names for a male and a female player.</summary>
+        public string szResMale;
+        public string szResFemale;
         /// <summary>
         /// The two currencies given back when the equipment is recycled: rows of (currency type,
         /// amount), a type of -1 for none.
@@ -346,7 +349,7 @@ public class ItemSetting
     }
 
     /// <summary>Materials "type,...;type,..." as ParseCommonMaterialData reads each.</summary>
-    static List<CommonMaterialData> ParseMaterials(string s)
+    public static List<CommonMaterialData> ParseMaterials(string s)
     {
         List<CommonMaterialData> list = new List<CommonMaterialData>();
         foreach (string part in s.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries))

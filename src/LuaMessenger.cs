@@ -7,24 +7,8 @@ using System.Collections.Generic;
 /// </summary>
 public static class LuaMessenger
 {
-    static Dictionary<string, Callback> handlers = new Dictionary<string, Callback>();
-
-    public static void AddListener(string eventType, string name, Callback handler)
-    {
-        RemoveListener(eventType, name);
-        handlers[eventType + "\n" + name] = handler;
-        Messenger.AddListener(eventType, handler);
-    }
-
-    public static void RemoveListener(string eventType, string name)
-    {
-        Callback handler;
-        if (handlers.TryGetValue(eventType + "\n" + name, out handler))
-        {
-            handlers.Remove(eventType + "\n" + name);
-            Messenger.RemoveListener(eventType, handler);
-        }
-    }
+    public static void AddListener(string eventType, string name, Callback handler) { LuaListeners<Callback>.Add(eventType, name, handler); }
+    public static void RemoveListener(string eventType, string name) { LuaListeners<Callback>.Remove(eventType, name); }
 
     public static void Broadcast(string eventType) { Messenger.Broadcast(eventType); }
     public static void Broadcast(string eventType, MessengerMode mode) { Messenger.Broadcast(eventType, mode); }
@@ -32,24 +16,8 @@ public static class LuaMessenger
 
 public static class LuaMessenger<T>
 {
-    static Dictionary<string, Callback<T>> handlers = new Dictionary<string, Callback<T>>();
-
-    public static void AddListener(string eventType, string name, Callback<T> handler)
-    {
-        RemoveListener(eventType, name);
-        handlers[eventType + "\n" + name] = handler;
-        Messenger<T>.AddListener(eventType, handler);
-    }
-
-    public static void RemoveListener(string eventType, string name)
-    {
-        Callback<T> handler;
-        if (handlers.TryGetValue(eventType + "\n" + name, out handler))
-        {
-            handlers.Remove(eventType + "\n" + name);
-            Messenger<T>.RemoveListener(eventType, handler);
-        }
-    }
+    public static void AddListener(string eventType, string name, Callback<T> handler) { LuaListeners<Callback<T>>.Add(eventType, name, handler); }
+    public static void RemoveListener(string eventType, string name) { LuaListeners<Callback<T>>.Remove(eventType, name); }
 
     public static void Broadcast(string eventType, T arg1) { Messenger<T>.Broadcast(eventType, arg1); }
     public static void Broadcast(string eventType, T arg1, MessengerMode mode) { Messenger<T>.Broadcast(eventType, arg1, mode); }
@@ -57,25 +25,33 @@ public static class LuaMessenger<T>
 
 public static class LuaMessenger<T, U>
 {
-    static Dictionary<string, Callback<T, U>> handlers = new Dictionary<string, Callback<T, U>>();
-
-    public static void AddListener(string eventType, string name, Callback<T, U> handler)
-    {
-        RemoveListener(eventType, name);
-        handlers[eventType + "\n" + name] = handler;
-        Messenger<T, U>.AddListener(eventType, handler);
-    }
-
-    public static void RemoveListener(string eventType, string name)
-    {
-        Callback<T, U> handler;
-        if (handlers.TryGetValue(eventType + "\n" + name, out handler))
-        {
-            handlers.Remove(eventType + "\n" + name);
-            Messenger<T, U>.RemoveListener(eventType, handler);
-        }
-    }
+    public static void AddListener(string eventType, string name, Callback<T, U> handler) { LuaListeners<Callback<T, U>>.Add(eventType, name, handler); }
+    public static void RemoveListener(string eventType, string name) { LuaListeners<Callback<T, U>>.Remove(eventType, name); }
 
     public static void Broadcast(string eventType, T arg1, U arg2) { Messenger<T, U>.Broadcast(eventType, arg1, arg2); }
     public static void Broadcast(string eventType, T arg1, U arg2, MessengerMode mode) { Messenger<T, U>.Broadcast(eventType, arg1, arg2, mode); }
+}
+
+// The script handlers of one delegate type, by event and listener name; each is also in Messenger's
+// table for its event.
+static class LuaListeners<D> where D : System.Delegate
+{
+    static Dictionary<string, D> handlers = new Dictionary<string, D>();
+
+    public static void Add(string eventType, string name, D handler)
+    {
+        Remove(eventType, name);
+        handlers[eventType + "\n" + name] = handler;
+        Listeners<D>.Add(eventType, handler);
+    }
+
+    public static void Remove(string eventType, string name)
+    {
+        D handler;
+        if (handlers.TryGetValue(eventType + "\n" + name, out handler))
+        {
+            handlers.Remove(eventType + "\n" + name);
+            Listeners<D>.Remove(eventType, handler);
+        }
+    }
 }

@@ -3,8 +3,8 @@ using UnityEngine;
 /// <summary>
 /// What a skill does on this client when it goes off. The server decides hits, damage and the
 /// states put on targets and syncs them; here passive and aura skills put their own state on
-/// their caster, event skills go off where their missile is, and the missiles the server
-/// announces are made from their skill's missile template.
+/// their caster, and the missiles the server announces are made from their skill's missile
+/// template.
 /// </summary>
 public static class SkillCast
 {
@@ -34,13 +34,11 @@ public static class SkillCast
     }
 
     /// <summary>
-    /// A skill a missile sets off (on start, flight or vanish), cast where the missile is.
+    /// A skill a missile sets off (on start, flight or vanish).
     /// </summary>
     public static void CastEventSkill(uint launcherId, int skillId, int level, int missileId)
     {
-        Missile missile = MissileManager.Get().GetMissile((uint)missileId);
-        CMD_PARAM param = missile != null ? new CMD_PARAM(missile.transform.position) : new CMD_PARAM((int)launcherId);
-        Cast(launcherId, skillId, param, level, false);
+        Cast(launcherId, skillId, new CMD_PARAM((int)launcherId), level, false);
     }
 
     public static void CreateMissile(MissileGenerateInfo info)

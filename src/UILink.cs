@@ -16,7 +16,7 @@ public class UILink : MonoBehaviour
 
     public Link[] links = new Link[0];
 
-    /// <summary>The linked part of this name, else the child object of this name, else null.</summary>
+    /// <summary>The linked part of this name, else null.</summary>
     public GameObject Get(string name)
     {
         for (int i = 0; i < links.Length; i++)
@@ -24,13 +24,6 @@ public class UILink : MonoBehaviour
             if (links[i] != null && links[i].name == name)
             {
                 return links[i].gameObject;
-            }
-        }
-        foreach (Transform t in GetComponentsInChildren<Transform>(true))
-        {
-            if (t.name == name)
-            {
-                return t.gameObject;
             }
         }
         return null;

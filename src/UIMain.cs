@@ -203,23 +203,11 @@ public class UIMain : UIBase
     /// <summary>The main-screen button of a system is named after the window it opens.</summary>
     public UIMainSystemInfo GetMainSystemInfo(string sysUIName)
     {
-        Transform btn = FindChild(transform, sysUIName);
+        Transform btn = GameObjectTools.FindChildDeep(transform, sysUIName);
         if (btn == null) return null;
         UIMainSystemInfo info = new UIMainSystemInfo();
         info.mBtnInfo = btn.gameObject;
         info.ParentGrid = btn.parent != null ? btn.parent.GetComponent<UIGrid>() : null;
         return info;
-    }
-
-    static Transform FindChild(Transform parent, string name)
-    {
-        for (int i = 0; i < parent.childCount; ++i)
-        {
-            Transform child = parent.GetChild(i);
-            if (child.name == name) return child;
-            Transform found = FindChild(child, name);
-            if (found != null) return found;
-        }
-        return null;
     }
 }

@@ -11,15 +11,6 @@ public class UIMyBag : UIBase
     /// <summary>Whether every usable cell of the main bag holds an item.</summary>
     public static bool BagIsFilled()
     {
-        ItemRoom bag = PlayerItem.GetRoom(ITEM_ROOM.MAINBAG);
-        int used = 0;
-        for (int y = 0; y < bag.height; y++)
-        {
-            for (int x = 0; x < bag.width; x++)
-            {
-                if (bag.GetCell(x, y) != 0) used++;
-            }
-        }
-        return used >= bag.canUseNum;
+        return PlayerItem.GetLeftNum(ITEM_ROOM.MAINBAG) <= 0;
     }
 }

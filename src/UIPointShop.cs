@@ -162,29 +162,9 @@ public class UIPointShop : UIWareShopBase
     /// </summary>
     public void UpdateCondition()
     {
-        ShopWareSettingData data = Singleton<ShopWareSettingDataMgr>.Instance.GetWareDataById(_mCurSelectWareId);
-        string desc = string.Empty;
-        bool met = true;
-        if (data != null)
-        {
-            switch (data.ConditionType)
-            {
-                case ShopWareSettingData.ConditionEnum.WeeklyContributionSum:
-                    {
-                        var self = FendeDex.FamilyManager.Instance.SelfMember;
-                        if (self != null)
-                        {
-                            met = self.WeeklyContributionSum >= data.ConditionParams[0];
-                            desc = string.Format(StringsMgr.GetString("IPointShopCondotion1"), data.ConditionParams[0], self.WeeklyContributionSum);
-                        }
-                    }
-                    break;
-                case ShopWareSettingData.ConditionEnum.FamilyBuildingLevel:
-                    met = FendeDex.FamilyManager.Instance.SelfFamily.BuildingLv[(int)FendeDex.FamilyBuildingType.Shop] >= data.ConditionParams[1];
-                    desc = string.Format(StringsMgr.GetString("IPointShopCondotion2"), data.ConditionParams[1]);
-                    break;
-            }
-        }
+        bool met = UIQuickBuy.CheckCondition(_mCurSelectWareId);
+        string desc = Singleton<ShopWareSettingDataMgr>.Instance.GetWareDataById(_mCurSelectWareId) != null
+            ? UIQuickBuy.GetConditionDesc(_mCurSelectWareId) : string.Empty;
         if (mConditionLabel != null)
         {
             mConditionLabel.text = desc;

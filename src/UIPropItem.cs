@@ -175,14 +175,14 @@ public class UIPropItem : MonoBehaviour
         if ((state & ITEM_SHOW_STATE.NAME) != 0 && mPropName != null)
         {
             mPropName.gameObject.SetActive(true);
-            mPropName.text = ItemManager.GetColorStr(item.info.mPropQuality, light) + item.info.szName + "[-]";
+            mPropName.text = ItemManager.GetColorStr(item.info.szName, item.info.mPropQuality, light);
         }
         if ((state & (ITEM_SHOW_STATE.COUNT | ITEM_SHOW_STATE.IS_SINGLE)) != 0 && item.count > 1)
         {
             showCountBg(true, item.count);
             if ((state & ITEM_SHOW_STATE.COUNT_QUALITY_COLOR) != 0 && mNumLabel != null)
             {
-                mNumLabel.text = ItemManager.GetColorStr(item.info.mPropQuality, light) + item.count + "[-]";
+                mNumLabel.text = ItemManager.GetColorStr(item.count.ToString(), item.info.mPropQuality, light);
             }
         }
         if (mRedBg != null) mRedBg.SetActive((state & ITEM_SHOW_STATE.LEVEL_NOT_ENOUGH) != 0);

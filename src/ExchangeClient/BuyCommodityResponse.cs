@@ -14,8 +14,8 @@ namespace ExchangeClient {
   public sealed class BuyCommodityResponse : pb::GeneratedMessageLite<BuyCommodityResponse, BuyCommodityResponse.Builder> {
     private BuyCommodityResponse() { }
     private static readonly BuyCommodityResponse defaultInstance = new BuyCommodityResponse().MakeReadOnly();
-    private static readonly string[] _buyCommodityResponseFieldNames = new string[] {  };
-    private static readonly uint[] _buyCommodityResponseFieldTags = new uint[] {  };
+    private static readonly string[] _buyCommodityResponseFieldNames = new string[] { "commodity_id", "result" };
+    private static readonly uint[] _buyCommodityResponseFieldTags = new uint[] { 16, 8 };
     public static BuyCommodityResponse DefaultInstance {
       get { return defaultInstance; }
     }
@@ -29,6 +29,26 @@ namespace ExchangeClient {
       object.ReferenceEquals(Kexchangeproto.Descriptor, null);
     }
 
+    public const int ResultFieldNumber = 1;
+    private bool hasResult;
+    private int result_;
+    public bool HasResult {
+      get { return hasResult; }
+    }
+    public int Result {
+      get { return result_; }
+    }
+
+    public const int CommodityIdFieldNumber = 2;
+    private bool hasCommodityId;
+    private int commodityId_;
+    public bool HasCommodityId {
+      get { return hasCommodityId; }
+    }
+    public int CommodityId {
+      get { return commodityId_; }
+    }
+
     public override bool IsInitialized {
       get {
         return true;
@@ -38,6 +58,12 @@ namespace ExchangeClient {
     public override void WriteTo(pb::ICodedOutputStream output) {
       CalcSerializedSize();
       string[] field_names = _buyCommodityResponseFieldNames;
+      if (hasResult) {
+        output.WriteInt32(1, field_names[1], Result);
+      }
+      if (hasCommodityId) {
+        output.WriteInt32(2, field_names[0], CommodityId);
+      }
     }
 
     private int memoizedSerializedSize = -1;
@@ -53,11 +79,19 @@ namespace ExchangeClient {
       int size = memoizedSerializedSize;
       if (size != -1) return size;
       size = 0;
+      if (hasResult) {
+        size += pb::CodedOutputStream.ComputeInt32Size(1, Result);
+      }
+      if (hasCommodityId) {
+        size += pb::CodedOutputStream.ComputeInt32Size(2, CommodityId);
+      }
       memoizedSerializedSize = size;
       return size;
     }
 
     public override void PrintTo(global::System.IO.TextWriter writer) {
+      PrintField("result", hasResult, result_, writer);
+      PrintField("commodity_id", hasCommodityId, commodityId_, writer);
     }
 
     public static BuyCommodityResponse ParseFrom(pb::ByteString data) {
@@ -132,6 +166,12 @@ namespace ExchangeClient {
       public override Builder MergeFrom(BuyCommodityResponse other) {
         if (other == BuyCommodityResponse.DefaultInstance) return this;
         PrepareBuilder();
+        if (other.HasResult) {
+          Result = other.Result;
+        }
+        if (other.HasCommodityId) {
+          CommodityId = other.CommodityId;
+        }
         return this;
       }
       public override Builder MergeFrom(pb::ICodedInputStream input, pb::ExtensionRegistry extensionRegistry) {
@@ -159,8 +199,44 @@ namespace ExchangeClient {
               ParseUnknownField(input, extensionRegistry, tag, field_name);
               break;
             }
+            case 8: {
+              result.hasResult = input.ReadInt32(ref result.result_);
+              break;
+            }
+            case 16: {
+              result.hasCommodityId = input.ReadInt32(ref result.commodityId_);
+              break;
+            }
           }
         }
+        return this;
+      }
+
+      public bool HasResult {
+        get { return result.hasResult; }
+      }
+      public int Result {
+        get { return result.Result; }
+        set { SetResult(value); }
+      }
+      public Builder SetResult(int value) {
+        PrepareBuilder();
+        result.hasResult = true;
+        result.result_ = value;
+        return this;
+      }
+
+      public bool HasCommodityId {
+        get { return result.hasCommodityId; }
+      }
+      public int CommodityId {
+        get { return result.CommodityId; }
+        set { SetCommodityId(value); }
+      }
+      public Builder SetCommodityId(int value) {
+        PrepareBuilder();
+        result.hasCommodityId = true;
+        result.commodityId_ = value;
         return this;
       }
     }

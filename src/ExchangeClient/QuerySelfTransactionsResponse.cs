@@ -14,8 +14,8 @@ namespace ExchangeClient {
   public sealed class QuerySelfTransactionsResponse : pb::GeneratedMessageLite<QuerySelfTransactionsResponse, QuerySelfTransactionsResponse.Builder> {
     private QuerySelfTransactionsResponse() { }
     private static readonly QuerySelfTransactionsResponse defaultInstance = new QuerySelfTransactionsResponse().MakeReadOnly();
-    private static readonly string[] _querySelfTransactionsResponseFieldNames = new string[] {  };
-    private static readonly uint[] _querySelfTransactionsResponseFieldTags = new uint[] {  };
+    private static readonly string[] _querySelfTransactionsResponseFieldNames = new string[] { "result", "transactions" };
+    private static readonly uint[] _querySelfTransactionsResponseFieldTags = new uint[] { 8, 18 };
     public static QuerySelfTransactionsResponse DefaultInstance {
       get { return defaultInstance; }
     }
@@ -29,8 +29,33 @@ namespace ExchangeClient {
       object.ReferenceEquals(Kexchangeproto.Descriptor, null);
     }
 
+    public const int ResultFieldNumber = 1;
+    private bool hasResult;
+    private int result_;
+    public bool HasResult {
+      get { return hasResult; }
+    }
+    public int Result {
+      get { return result_; }
+    }
+
+    public const int TransactionsFieldNumber = 2;
+    private pbc::PopsicleList<global::ExchangeClient.Transaction> transactions_ = new pbc::PopsicleList<global::ExchangeClient.Transaction>();
+    public scg::IList<global::ExchangeClient.Transaction> TransactionsList {
+      get { return transactions_; }
+    }
+    public int TransactionsCount {
+      get { return transactions_.Count; }
+    }
+    public global::ExchangeClient.Transaction GetTransactions(int index) {
+      return transactions_[index];
+    }
+
     public override bool IsInitialized {
       get {
+        foreach (global::ExchangeClient.Transaction element in TransactionsList) {
+          if (!element.IsInitialized) return false;
+        }
         return true;
       }
     }
@@ -38,6 +63,12 @@ namespace ExchangeClient {
     public override void WriteTo(pb::ICodedOutputStream output) {
       CalcSerializedSize();
       string[] field_names = _querySelfTransactionsResponseFieldNames;
+      if (hasResult) {
+        output.WriteInt32(1, field_names[0], Result);
+      }
+      if (transactions_.Count > 0) {
+        output.WriteMessageArray(2, field_names[1], transactions_);
+      }
     }
 
     private int memoizedSerializedSize = -1;
@@ -53,11 +84,19 @@ namespace ExchangeClient {
       int size = memoizedSerializedSize;
       if (size != -1) return size;
       size = 0;
+      if (hasResult) {
+        size += pb::CodedOutputStream.ComputeInt32Size(1, Result);
+      }
+      foreach (global::ExchangeClient.Transaction element in TransactionsList) {
+        size += pb::CodedOutputStream.ComputeMessageSize(2, element);
+      }
       memoizedSerializedSize = size;
       return size;
     }
 
     public override void PrintTo(global::System.IO.TextWriter writer) {
+      PrintField("result", hasResult, result_, writer);
+      PrintField("transactions", transactions_, writer);
     }
 
     public static QuerySelfTransactionsResponse ParseFrom(pb::ByteString data) {
@@ -67,6 +106,7 @@ namespace ExchangeClient {
       return ((Builder) CreateBuilder()).MergeFrom(data).BuildParsed();
     }
     private QuerySelfTransactionsResponse MakeReadOnly() {
+      transactions_.MakeReadOnly();
       return this;
     }
 
@@ -132,6 +172,12 @@ namespace ExchangeClient {
       public override Builder MergeFrom(QuerySelfTransactionsResponse other) {
         if (other == QuerySelfTransactionsResponse.DefaultInstance) return this;
         PrepareBuilder();
+        if (other.HasResult) {
+          Result = other.Result;
+        }
+        if (other.transactions_.Count != 0) {
+          result.transactions_.Add(other.transactions_);
+        }
         return this;
       }
       public override Builder MergeFrom(pb::ICodedInputStream input, pb::ExtensionRegistry extensionRegistry) {
@@ -159,8 +205,46 @@ namespace ExchangeClient {
               ParseUnknownField(input, extensionRegistry, tag, field_name);
               break;
             }
+            case 8: {
+              result.hasResult = input.ReadInt32(ref result.result_);
+              break;
+            }
+            case 18: {
+              input.ReadMessageArray(tag, field_name, result.transactions_, global::ExchangeClient.Transaction.DefaultInstance, extensionRegistry);
+              break;
+            }
           }
         }
+        return this;
+      }
+
+      public bool HasResult {
+        get { return result.hasResult; }
+      }
+      public int Result {
+        get { return result.Result; }
+        set { SetResult(value); }
+      }
+      public Builder SetResult(int value) {
+        PrepareBuilder();
+        result.hasResult = true;
+        result.result_ = value;
+        return this;
+      }
+
+      public pbc::IPopsicleList<global::ExchangeClient.Transaction> TransactionsList {
+        get { return PrepareBuilder().transactions_; }
+      }
+      public int TransactionsCount {
+        get { return result.TransactionsCount; }
+      }
+      public global::ExchangeClient.Transaction GetTransactions(int index) {
+        return result.GetTransactions(index);
+      }
+      public Builder AddTransactions(global::ExchangeClient.Transaction value) {
+        pb::ThrowHelper.ThrowIfNull(value, "value");
+        PrepareBuilder();
+        result.transactions_.Add(value);
         return this;
       }
     }

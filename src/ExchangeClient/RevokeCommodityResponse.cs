@@ -14,8 +14,8 @@ namespace ExchangeClient {
   public sealed class RevokeCommodityResponse : pb::GeneratedMessageLite<RevokeCommodityResponse, RevokeCommodityResponse.Builder> {
     private RevokeCommodityResponse() { }
     private static readonly RevokeCommodityResponse defaultInstance = new RevokeCommodityResponse().MakeReadOnly();
-    private static readonly string[] _revokeCommodityResponseFieldNames = new string[] {  };
-    private static readonly uint[] _revokeCommodityResponseFieldTags = new uint[] {  };
+    private static readonly string[] _revokeCommodityResponseFieldNames = new string[] { "result" };
+    private static readonly uint[] _revokeCommodityResponseFieldTags = new uint[] { 8 };
     public static RevokeCommodityResponse DefaultInstance {
       get { return defaultInstance; }
     }
@@ -29,6 +29,16 @@ namespace ExchangeClient {
       object.ReferenceEquals(Kexchangeproto.Descriptor, null);
     }
 
+    public const int ResultFieldNumber = 1;
+    private bool hasResult;
+    private int result_;
+    public bool HasResult {
+      get { return hasResult; }
+    }
+    public int Result {
+      get { return result_; }
+    }
+
     public override bool IsInitialized {
       get {
         return true;
@@ -38,6 +48,9 @@ namespace ExchangeClient {
     public override void WriteTo(pb::ICodedOutputStream output) {
       CalcSerializedSize();
       string[] field_names = _revokeCommodityResponseFieldNames;
+      if (hasResult) {
+        output.WriteInt32(1, field_names[0], Result);
+      }
     }
 
     private int memoizedSerializedSize = -1;
@@ -53,11 +66,15 @@ namespace ExchangeClient {
       int size = memoizedSerializedSize;
       if (size != -1) return size;
       size = 0;
+      if (hasResult) {
+        size += pb::CodedOutputStream.ComputeInt32Size(1, Result);
+      }
       memoizedSerializedSize = size;
       return size;
     }
 
     public override void PrintTo(global::System.IO.TextWriter writer) {
+      PrintField("result", hasResult, result_, writer);
     }
 
     public static RevokeCommodityResponse ParseFrom(pb::ByteString data) {
@@ -132,6 +149,9 @@ namespace ExchangeClient {
       public override Builder MergeFrom(RevokeCommodityResponse other) {
         if (other == RevokeCommodityResponse.DefaultInstance) return this;
         PrepareBuilder();
+        if (other.HasResult) {
+          Result = other.Result;
+        }
         return this;
       }
       public override Builder MergeFrom(pb::ICodedInputStream input, pb::ExtensionRegistry extensionRegistry) {
@@ -159,8 +179,26 @@ namespace ExchangeClient {
               ParseUnknownField(input, extensionRegistry, tag, field_name);
               break;
             }
+            case 8: {
+              result.hasResult = input.ReadInt32(ref result.result_);
+              break;
+            }
           }
         }
+        return this;
+      }
+
+      public bool HasResult {
+        get { return result.hasResult; }
+      }
+      public int Result {
+        get { return result.Result; }
+        set { SetResult(value); }
+      }
+      public Builder SetResult(int value) {
+        PrepareBuilder();
+        result.hasResult = true;
+        result.result_ = value;
         return this;
       }
     }

@@ -15,7 +15,6 @@ namespace FendeDex
 
         private FamilyBuildingSettingData[] mBuildings = new FamilyBuildingSettingData[5];
         private List<FamilyActivityData> mActDatas = new List<FamilyActivityData>();
-        private TabFileEx mBankDonate;
 
         FamilyBuildingSettingData Building(FamilyBuildingType type)
         {
@@ -77,10 +76,9 @@ namespace FendeDex
             ((FamilyMilitarySettingData)Building(FamilyBuildingType.MilitaryHouse)).LoadSkillBase(data);
         }
 
-        /// <summary>Nothing reads the donation table yet; it is kept as given.</summary>
         public void LoadBackDonate(byte[] data)
         {
-            mBankDonate = new TabFileEx(data);
+            // Nothing reads the donation table yet.
         }
 
         public int GetBuildSettingCount()

@@ -6,15 +6,12 @@ namespace Networking
     /// </summary>
     public class DealWithStackItems : KgProtocol
     {
-        /// <summary>The message code; not yet among ProtocolEnum's, so it is given here.</summary>
-        public const byte ItemStackProtocol = 31;
-
         public byte byCount;
         public StackItem[] asStackItems;
 
         public DealWithStackItems()
         {
-            ProtocolType = ItemStackProtocol;
+            ProtocolType = (byte)ProtocolEnum.StackItems;
         }
 
         protected override void Encode(PacketEncoder pe)

@@ -6,15 +6,12 @@ namespace Networking
     /// </summary>
     public class ItemSwitchs : KgProtocol
     {
-        /// <summary>The message code; not yet among ProtocolEnum's, so it is given here.</summary>
-        public const byte ItemSwitchsProtocol = 35;
-
         public byte byCount;
         public Switch[] asSwitch;
 
         public ItemSwitchs()
         {
-            ProtocolType = ItemSwitchsProtocol;
+            ProtocolType = (byte)ProtocolEnum.ItemSwitchs;
         }
 
         protected override void Encode(PacketEncoder pe)

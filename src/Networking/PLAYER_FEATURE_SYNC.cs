@@ -27,6 +27,11 @@ namespace Networking
         protected override void Decode(PacketDecoder pd)
         {
             base.Decode(pd);
+            DecodeBody(pd);
+        }
+
+        public void DecodeBody(PacketDecoder pd)
+        {
             dwNpcID = pd.UnpackUInt();
             byBaseHairId = pd.UnpackByte();
             dwBaseHairColorScheme = pd.UnpackUInt();

@@ -74,22 +74,7 @@ namespace Networking
             realData.szLabel = pd.UnpackString(LABEL_LENGTH);
             realData.szComment = pd.UnpackString(COMMENT_LENGTH);
 
-            sFeature.dwNpcID = pd.UnpackUInt();
-            sFeature.byBaseHairId = pd.UnpackByte();
-            sFeature.dwBaseHairColorScheme = pd.UnpackUInt();
-            sFeature.wHelmResId = pd.UnpackUShort();
-            sFeature.wArmorResId = pd.UnpackUShort();
-            sFeature.wWeaponResId = pd.UnpackUShort();
-            sFeature.wHorseResId = pd.UnpackUShort();
-            sFeature.wFootResId = pd.UnpackUShort();
-            sFeature.wBeltResId = pd.UnpackUShort();
-            sFeature.wBackResId = pd.UnpackUShort();
-            sFeature.wMaskResId = pd.UnpackUShort();
-            sFeature.wCoatResId = pd.UnpackUShort();
-            sFeature.wPantsResId = pd.UnpackUShort();
-            sFeature.wHeaddressResId = pd.UnpackUShort();
-            sFeature.dwArmorColorScheme = pd.UnpackUInt();
-            sFeature.dwArmorColorScheme2 = pd.UnpackUInt();
+            sFeature.DecodeBody(pd);
             mFeature.SetNpcResBaseForm(sFeature);
 
             for (int i = 0; i < EQUIP_COUNT; i++)

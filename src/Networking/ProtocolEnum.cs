@@ -39,8 +39,8 @@ namespace Networking
         UseItem = 29,
         // A private chat line; enumGameCmdType.enumCMD_PLAYERADVERTI sends the same body as an ad.
         PrivateChat = 30,
-        // Asks for a player's interaction menu info (KQueryInteractionInfo); answered by s2c_queryinteractioninfo.
-        QueryInteractionInfo = 90,
+        StackItems = 31,
+        ItemSwitchs = 35,
         // Mail requests (MAIL_CS_HEADER, nCmd a MailManager.MailC2S); answered by s2c_mail.
         Mail = 91,
     }

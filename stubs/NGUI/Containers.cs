@@ -6,59 +6,15 @@ using UnityEngine;
 
 public class UIWidgetContainer : MonoBehaviour
 {
-    protected virtual void RepositionLater() { }
-
-    // The child named so, or a copy of the template made under this container with that name; either way active.
-    // With bItemClickEvent a click on it goes to OnClickEvent(GameObject) of whatever holds the container.
-    public GameObject AddChildFromTemplate(GameObject template, string name, bool bItemClickEvent = true)
-    {
-        Transform found = transform.Find(name);
-        GameObject go;
-        if (found != null) go = found.gameObject;
-        else
-        {
-            go = (GameObject)Instantiate(template, transform);
-            go.name = name;
-            go.transform.localScale = template.transform.localScale;
-            go.layer = gameObject.layer;
-            if (bItemClickEvent) UIEventListener.Get(go).onClick += ClickToHolder;
-        }
-        go.SetActive(true);
-        RepositionLater();
-        return go;
-    }
-
-    // The nearest component above this container that has OnClickEvent(GameObject) gets the click.
-    void ClickToHolder(GameObject item)
-    {
-        for (Transform t = transform; t != null; t = t.parent)
-            foreach (MonoBehaviour mb in t.GetComponents<MonoBehaviour>())
-            {
-                MethodInfo mi = mb.GetType().GetMethod("OnClickEvent", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new[] { typeof(GameObject) }, null);
-                if (mi != null) { mi.Invoke(mb, new object[] { item }); return; }
-            }
-    }
-}
-
-public class UIGrid : UIWidgetContainer
-{
-    public enum Arrangement { Horizontal, Vertical, CellSnap }
+    // What grids and tables share: the children they place, in order, and a request to place them again.
     public enum Sorting { None, Alphabetic, Horizontal, Vertical, Custom }
 
-    public Arrangement arrangement = Arrangement.Horizontal;
     public Sorting sorting = Sorting.None;
-    public UIWidget.Pivot pivot = UIWidget.Pivot.TopLeft;
-    public int maxPerLine;
-    public float cellWidth = 200f;
-    public float cellHeight = 200f;
     public bool hideInactive = true;
     public Comparison<Transform> onCustomSort;
     protected bool mReposition;
 
     public bool repositionNow { set { if (value) { mReposition = true; enabled = true; } } }
-
-    protected virtual void Start() { Reposition(); }
-    protected virtual void Update() { if (mReposition) Reposition(); }
 
     public List<Transform> GetChildList()
     {
@@ -77,12 +33,56 @@ public class UIGrid : UIWidgetContainer
     }
 
     // A stable sort, so equal keys keep the order of the hierarchy.
-    internal static void Sort(List<Transform> list, Comparison<Transform> cmp)
+    static void Sort(List<Transform> list, Comparison<Transform> cmp)
     {
         var idx = new Dictionary<Transform, int>();
         for (int i = 0; i < list.Count; i++) idx[list[i]] = i;
         list.Sort((a, b) => { int r = cmp(a, b); return r != 0 ? r : idx[a].CompareTo(idx[b]); });
     }
+
+    // The child named so, or a copy of the template made under this container with that name; either way active.
+    // With bItemClickEvent a click on it goes to OnClickEvent(GameObject) of whatever holds the container.
+    public GameObject AddChildFromTemplate(GameObject template, string name, bool bItemClickEvent = true)
+    {
+        Transform found = transform.Find(name);
+        GameObject go;
+        if (found != null) go = found.gameObject;
+        else
+        {
+            go = (GameObject)Instantiate(template, transform);
+            go.name = name;
+            go.layer = gameObject.layer;
+            if (bItemClickEvent) UIEventListener.Get(go).onClick += ClickToHolder;
+        }
+        go.SetActive(true);
+        mReposition = true;
+        return go;
+    }
+
+    // The nearest component above this container that has OnClickEvent(GameObject) gets the click.
+    void ClickToHolder(GameObject item)
+    {
+        for (Transform t = transform; t != null; t = t.parent)
+            foreach (MonoBehaviour mb in t.GetComponents<MonoBehaviour>())
+            {
+                MethodInfo mi = mb.GetType().GetMethod("OnClickEvent", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new[] { typeof(GameObject) }, null);
+                if (mi != null) { mi.Invoke(mb, new object[] { item }); return; }
+            }
+    }
+}
+
+public class UIGrid : UIWidgetContainer
+{
+    public enum Arrangement { Horizontal, Vertical, CellSnap }
+
+    public Arrangement arrangement = Arrangement.Horizontal;
+    public UIWidget.Pivot pivot = UIWidget.Pivot.TopLeft;
+    public int maxPerLine;
+    public float cellWidth = 200f;
+    public float cellHeight = 200f;
+
+    protected virtual void Start() { Reposition(); }
+    protected virtual void Update() { if (mReposition) Reposition(); }
 
     public Transform GetChild(int index)
     {
@@ -115,7 +115,6 @@ public class UIGrid : UIWidgetContainer
         }
     }
 
-    protected override void RepositionLater() { mReposition = true; }
     public void ShowChildren(bool show) { NGUITools.SetActiveChildren(gameObject, show); mReposition = true; }
     public void ActiveChildren(bool active) { ShowChildren(active); }
 }
@@ -123,36 +122,13 @@ public class UIGrid : UIWidgetContainer
 public class UITable : UIWidgetContainer
 {
     public enum Direction { Down, Up }
-    public enum Sorting { None, Alphabetic, Horizontal, Vertical, Custom }
 
     public int columns;
     public Direction direction = Direction.Down;
-    public Sorting sorting = Sorting.None;
-    public bool hideInactive = true;
     public Vector2 padding = Vector2.zero;
-    public Comparison<Transform> onCustomSort;
-    protected bool mReposition;
 
-    public bool repositionNow { set { if (value) { mReposition = true; enabled = true; } } }
-
-    protected override void RepositionLater() { mReposition = true; }
     protected virtual void Start() { Reposition(); }
     protected virtual void LateUpdate() { if (mReposition) Reposition(); }
-
-    public List<Transform> GetChildList()
-    {
-        var list = new List<Transform>();
-        for (int i = 0; i < transform.childCount; i++)
-        {
-            Transform c = transform.GetChild(i);
-            if (!hideInactive || c.gameObject.activeSelf) list.Add(c);
-        }
-        if (sorting == Sorting.Alphabetic) UIGrid.Sort(list, (a, b) => string.CompareOrdinal(a.name, b.name));
-        else if (sorting == Sorting.Horizontal) UIGrid.Sort(list, (a, b) => a.localPosition.x.CompareTo(b.localPosition.x));
-        else if (sorting == Sorting.Vertical) UIGrid.Sort(list, (a, b) => b.localPosition.y.CompareTo(a.localPosition.y));
-        else if (sorting == Sorting.Custom && onCustomSort != null) UIGrid.Sort(list, onCustomSort);
-        return list;
-    }
 
     // Rows of `columns` children (one row when 0): each column as wide as its widest child, each row as tall as its tallest.
     public virtual void Reposition()

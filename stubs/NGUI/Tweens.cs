@@ -3,14 +3,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using AnimationOrTween;
-
-namespace AnimationOrTween
-{
-    public enum Trigger { OnClick, OnHover, OnPress, OnHoverTrue, OnHoverFalse, OnPressTrue, OnPressFalse, OnActivate, OnActivateTrue, OnActivateFalse, OnDoubleClick, OnSelect, OnSelectTrue, OnSelectFalse }
-    public enum Direction { Reverse = -1, Toggle = 0, Forward = 1 }
-    public enum EnableCondition { DoNothing = 0, EnableThenPlay, IgnoreDisabledState }
-}
 
 public abstract class UITweener : MonoBehaviour
 {
@@ -116,13 +108,6 @@ public abstract class UITweener : MonoBehaviour
         mStarted = false;
         mFactor = amountPerDelta < 0f ? 1f : 0f;
         Sample(mFactor, false);
-    }
-
-    public void Toggle()
-    {
-        if (mFactor > 0f) mAmountPerDelta = -amountPerDelta;
-        else mAmountPerDelta = Mathf.Abs(amountPerDelta);
-        enabled = true;
     }
 
     protected abstract void OnUpdate(float factor, bool isFinished);
@@ -328,63 +313,35 @@ public class TweenTransform : UITweener
     }
 }
 
-// Plays the tweens of one group on its target (and the target's children, if so set) when clicked or told to.
+// Plays the tweens of one group on its object when clicked or told to.
 public class UIPlayTween : MonoBehaviour
 {
-    public static UIPlayTween current;
-
-    public GameObject tweenTarget;
     public int tweenGroup;
-    public Trigger trigger = Trigger.OnClick;
-    public Direction playDirection = Direction.Forward;
     public bool resetOnPlay;
-    public EnableCondition ifDisabledOnPlay = EnableCondition.DoNothing;
-    public bool includeChildren;
     public List<EventDelegate> onFinished = new List<EventDelegate>();
     [NonSerialized] int mActive;
 
-    void OnClick() { if (enabled && trigger == Trigger.OnClick) Play(true); }
+    void OnClick() { if (enabled) Play(true); }
 
     public void Play(bool forward)
     {
-        GameObject go = tweenTarget == null ? gameObject : tweenTarget;
-        if (!go.activeInHierarchy)
-        {
-            if (ifDisabledOnPlay != EnableCondition.EnableThenPlay) return;
-            go.SetActive(true);
-        }
-        mActive = 0;
-        UITweener[] tweens = includeChildren ? go.GetComponentsInChildren<UITweener>() : go.GetComponents<UITweener>();
+        if (!gameObject.activeInHierarchy) return;
         var playing = new List<UITweener>();
-        foreach (UITweener tw in tweens) if (tw.tweenGroup == tweenGroup) playing.Add(tw);
+        foreach (UITweener tw in GetComponents<UITweener>()) if (tw.tweenGroup == tweenGroup) playing.Add(tw);
         mActive = playing.Count;
-        if (mActive == 0) { Finished(); return; }
+        if (mActive == 0) { EventDelegate.Execute(onFinished); return; }
         foreach (UITweener tw in playing)
         {
             UITweener t = tw;
             EventDelegate.Add(t.onFinished, () => OnTweenFinished(t), true);
-            if (playDirection == Direction.Toggle)
-            {
-                t.Toggle();
-                continue;
-            }
-            bool fw = playDirection == Direction.Reverse ? !forward : forward;
             if (resetOnPlay)
             {
-                t.Play(fw);
+                t.Play(forward);
                 t.ResetToBeginning();
             }
-            t.Play(fw);
+            t.Play(forward);
         }
     }
 
-    void OnTweenFinished(UITweener t) { if (--mActive == 0) Finished(); }
-
-    void Finished()
-    {
-        UIPlayTween before = current;
-        current = this;
-        try { EventDelegate.Execute(onFinished); }
-        finally { current = before; }
-    }
+    void OnTweenFinished(UITweener t) { if (--mActive == 0) EventDelegate.Execute(onFinished); }
 }

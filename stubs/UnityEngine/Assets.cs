@@ -28,24 +28,6 @@ namespace UnityEngine
         public static Object Load(string path) { return Load(path, typeof(Object)); }
         public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
         public static Object Load(string path, Type systemTypeInstance) { return Assets.LoadUnder(EngineLoop.ResourceRoot, path, systemTypeInstance); }
-        public static Object[] LoadAll(string path) { return LoadAll(path, typeof(Object)); }
-        public static T[] LoadAll<T>(string path) where T : Object { return Array.ConvertAll(LoadAll(path, typeof(T)), o => (T)o); }
-        public static Object[] LoadAll(string path, Type systemTypeInstance)
-        {
-            string dir = Path.Combine(EngineLoop.ResourceRoot, path);
-            var list = new List<Object>();
-            if (!Directory.Exists(dir)) return list.ToArray();
-            var seen = new HashSet<string>();
-            foreach (string f in Directory.GetFiles(dir))
-            {
-                string rel = Path.GetRelativePath(EngineLoop.ResourceRoot, f).Replace('\\', '/');
-                string noExt = Assets.StripExtension(rel);
-                if (!seen.Add(noExt)) continue;
-                Object o = Load(noExt, systemTypeInstance);
-                if (o != null) list.Add(o);
-            }
-            return list.ToArray();
-        }
         public static ResourceRequest LoadAsync(string path) { return LoadAsync(path, typeof(Object)); }
         public static ResourceRequest LoadAsync(string path, Type type)
         {
@@ -74,10 +56,7 @@ namespace UnityEngine
         byte[] content;
 
         public static AssetBundle LoadFromFile(string path) { return Open(path); }
-        public static AssetBundle LoadFromFile(string path, uint crc) { return Open(path); }
-        public static AssetBundle LoadFromFile(string path, uint crc, ulong offset) { return Open(path); }
         public static AssetBundle LoadFromMemory(byte[] binary) { return binary == null ? null : new AssetBundle { content = binary, name = "memory" }; }
-        public static AssetBundle LoadFromMemory(byte[] binary, uint crc) { return LoadFromMemory(binary); }
 
 
         static AssetBundle Open(string path)
@@ -254,8 +233,7 @@ namespace UnityEngine
             if (type == typeof(Texture2D) || type == typeof(Texture)) return new Texture2D(1, 1) { name = name };
             if (type == typeof(Font)) return new Font(name);
             if (typeof(Component).IsAssignableFrom(type) || type.IsAbstract || type == typeof(GameObject)) return null;
-            var o = (Object)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
-            try { o = (Object)Activator.CreateInstance(type, true); } catch (MissingMethodException) { }
+            var o = (Object)Cloner.New(type);
             o.name = name;
             return o;
         }

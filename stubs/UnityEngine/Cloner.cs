@@ -9,12 +9,6 @@ namespace UnityEngine
 {
     static class Cloner
     {
-        internal static Component NewComponent(Type t)
-        {
-            try { return (Component)Activator.CreateInstance(t, true); }
-            catch (MissingMethodException) { return (Component)RuntimeHelpers.GetUninitializedObject(t); }
-        }
-
         internal static Object Place(Object clone, Vector3 position, Quaternion rotation)
         {
             Transform t = clone is GameObject g ? g.transform : (clone as Component)?.transform;
@@ -51,7 +45,7 @@ namespace UnityEngine
                 if (worldPositionStays) { rt.SetParent(parent, false); rt.position = st.position; rt.rotation = st.rotation; }
                 else rt.SetParent(parent, false);
             }
-            Wake(root);
+            if (root.activeInHierarchy) root.HierarchyActiveChanged(true);
             return (Object)map[original];
         }
 
@@ -62,17 +56,10 @@ namespace UnityEngine
             map[src.transform] = dst.transform;
             dst.SetActiveQuiet(src.activeSelf);
             dst.tag = src.tag; dst.layer = src.layer;
-            if (src.transform is RectTransform srt)
-            {
-                dst.AddComponent(typeof(RectTransform));
-                var drt = (RectTransform)dst.transform;
-                drt.sizeDelta = srt.sizeDelta; drt.anchorMin = srt.anchorMin; drt.anchorMax = srt.anchorMax; drt.pivot = srt.pivot;
-                map[src.transform] = drt;
-            }
             foreach (Component c in src.components)
             {
                 if (c is Transform || c.destroyed) continue;
-                Component n = NewComponent(c.GetType());
+                var n = (Component)New(c.GetType());
                 if (c is Behaviour b) ((Behaviour)n).enabledFlag = b.enabledFlag;
                 map[c] = dst.AddCloned(n);
             }
@@ -86,13 +73,6 @@ namespace UnityEngine
             return dst;
         }
 
-        static void Wake(GameObject go)
-        {
-            if (!go.activeInHierarchy) return;
-            foreach (Component c in go.components.ToArray()) if (c is MonoBehaviour mb && !mb.destroyed) mb.Activate();
-            foreach (Transform ch in go.transform.children.ToArray()) Wake(ch.gameObject);
-        }
-
         static Type StopType(Type t)
         {
             if (typeof(MonoBehaviour).IsAssignableFrom(t)) return typeof(MonoBehaviour);
@@ -100,7 +80,8 @@ namespace UnityEngine
             return typeof(Component);
         }
 
-        static object New(Type t)
+        // Built by its own constructor, or left uninitialised when it has none without arguments.
+        internal static object New(Type t)
         {
             try { return Activator.CreateInstance(t, true); }
             catch (MissingMethodException) { return RuntimeHelpers.GetUninitializedObject(t); }

@@ -13,16 +13,12 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Write(LogType.Log, message, null); }
-        public static void Log(object message, Object context) { Write(LogType.Log, message, null); }
         public static void LogFormat(string format, params object[] args) { Write(LogType.Log, string.Format(format, args), null); }
         public static void LogWarning(object message) { Write(LogType.Warning, message, null); }
-        public static void LogWarning(object message, Object context) { Write(LogType.Warning, message, null); }
         public static void LogWarningFormat(string format, params object[] args) { Write(LogType.Warning, string.Format(format, args), null); }
         public static void LogError(object message) { Write(LogType.Error, message, null); }
-        public static void LogError(object message, Object context) { Write(LogType.Error, message, null); }
         public static void LogErrorFormat(string format, params object[] args) { Write(LogType.Error, string.Format(format, args), null); }
         public static void LogException(Exception exception) { Write(LogType.Exception, exception.GetType().Name + ": " + exception.Message, exception.StackTrace); }
-        public static void LogException(Exception exception, Object context) { LogException(exception); }
         public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
 
         static void Write(LogType type, object message, string stack)
@@ -75,18 +71,12 @@ namespace UnityEngine
         }
 
         // The project's desktop branches are its editor ones (file:// under dataPath/StreamingAssets), so the stand-in
-        // reports WindowsEditor unless env UNITY_PLATFORM names another RuntimePlatform; isEditor stays false.
-        public static RuntimePlatform platform
-        {
-            get { return Enum.TryParse(Environment.GetEnvironmentVariable("UNITY_PLATFORM"), out RuntimePlatform p) ? p : RuntimePlatform.WindowsEditor; }
-        }
-        public static bool isEditor { get { return false; } }
+        // reports WindowsEditor.
+        public static RuntimePlatform platform { get { return RuntimePlatform.WindowsEditor; } }
         public static bool isPlaying { get { return true; } }
-        public static bool isMobilePlatform { get { return false; } }
         public static string version { get; set; } = "1.0";
         public static string identifier { get; set; } = "com.company.game";
         public static int targetFrameRate { get; set; } = -1;
-        public static bool runInBackground { get; set; }
         public static ThreadPriority backgroundLoadingPriority { get; set; } = ThreadPriority.BelowNormal;
         public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
         public static event Action quitting;
@@ -110,7 +100,6 @@ namespace UnityEngine
             EngineLoop.Broadcast("OnApplicationQuit");
             quitting?.Invoke();
         }
-        public static void OpenURL(string url) { }
         public static AsyncOperation LoadLevelAsync(string name) { return SceneManagement.SceneManager.LoadSceneAsync(name); }
     }
 
@@ -190,7 +179,6 @@ namespace UnityEngine
         public static int touchCount { get { return 0; } }
         public static Touch GetTouch(int index) { throw new ArgumentException("Index out of bounds."); }
         public static bool GetKey(KeyCode key) { return false; }
-        public static bool GetKey(string name) { return false; }
         public static bool GetKeyDown(KeyCode key) { return false; }
         public static bool GetKeyUp(KeyCode key) { return false; }
         public static bool GetMouseButton(int button) { return false; }

@@ -1,7 +1,6 @@
 // Stands in for the Unity engine (no Unity here): physics, audio, animation, particles, GUI — plain holders
 // that keep the values set on them and give neutral answers (nothing collides, nothing sounds, nothing moves).
 using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -56,17 +55,7 @@ namespace UnityEngine
 
     public static class Physics
     {
-        public static bool Raycast(Vector3 origin, Vector3 direction) { return false; }
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance) { return false; }
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance, int layerMask) { return false; }
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo) { hitInfo = new RaycastHit(); return false; }
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance) { hitInfo = new RaycastHit(); return false; }
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask) { hitInfo = new RaycastHit(); return false; }
-        public static bool Raycast(Ray ray) { return false; }
-        public static bool Raycast(Ray ray, float maxDistance) { return false; }
-        public static bool Raycast(Ray ray, float maxDistance, int layerMask) { return false; }
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo) { hitInfo = new RaycastHit(); return false; }
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { hitInfo = new RaycastHit(); return false; }
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask) { hitInfo = new RaycastHit(); return false; }
         public static bool SphereCast(Vector3 origin, float radius, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask) { hitInfo = new RaycastHit(); return false; }
         public static Collider[] OverlapBox(Vector3 center, Vector3 halfExtents, Quaternion orientation, int layerMask) { return new Collider[0]; }
@@ -76,7 +65,6 @@ namespace UnityEngine
     {
         public bool enabled { get; set; } = true;
         public bool isTrigger { get; set; }
-        public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { hitInfo = new RaycastHit(); return false; }
     }
     public class BoxCollider : Collider { public Vector3 center { get; set; } public Vector3 size { get; set; } = Vector3.one; }
     public class SphereCollider : Collider { public float radius { get; set; } = 0.5f; }
@@ -96,7 +84,6 @@ namespace UnityEngine
         public float length { get; set; }
     }
     public enum AudioRolloffMode { Logarithmic, Linear, Custom }
-    public enum AudioType { UNKNOWN = 0, ACC = 1, AIFF = 2, MPEG = 13, OGGVORBIS = 14, WAV = 20 }
 
     public sealed class AudioSource : Behaviour
     {
@@ -116,16 +103,13 @@ namespace UnityEngine
     }
     public sealed class AudioListener : Behaviour { }
 
-    // Animation: clips do not move anything; the components keep parameters and the state that was asked for, and a
+    // Animation: clips do not move anything; an Animator keeps parameters and the state that was asked for, and a
     // playing clip's events are sent to the component's GameObject when the state's time passes them (EngineLoop.Tick).
-    public enum WrapMode { Once = 1, Loop = 2, PingPong = 4, Default = 0, ClampForever = 8, Clamp = 1 }
-    public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
     public enum AnimatorCullingMode { AlwaysAnimate, CullUpdateTransforms, CullCompletely }
 
     public sealed class AnimationClip : Object
     {
         public float length { get; set; }
-        public WrapMode wrapMode { get; set; }
         public AnimationEvent[] events { get; set; } = new AnimationEvent[0];
 
         // Sends the events whose time lies in (from, to]: a state just started has from below zero.
@@ -148,65 +132,16 @@ namespace UnityEngine
         public string stringParameter { get; set; }
     }
 
-    // A state's time runs with the game clock while it is enabled; a clip that does not loop ends at its length.
-    public sealed class AnimationState
+    // The legacy Animation component: nothing gives it clips (no view holds one), so Play finds none.
+    public sealed class Animation : Behaviour
     {
-        float startedAt, frozen;
-        bool on;
-        public AnimationClip clip { get; internal set; }
-        public string name { get; set; }
-        public bool enabled { get { return on; } set { if (on && !value) frozen = time; on = value; if (value) time = frozen; } }
-        public float weight { get; set; }
-        public float speed { get; set; } = 1f;
-        public float time
-        {
-            get { return on ? (Time.time - startedAt) * speed : frozen; }
-            set { frozen = value; startedAt = Time.time - (speed != 0f ? value / speed : 0f); }
-        }
-        public WrapMode wrapMode { get; set; }
-        internal float sent = -1f;
-    }
-
-    public sealed class Animation : Behaviour, IEnumerable
-    {
-        readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
-        public AnimationClip clip { get; set; }
-        public AnimationState this[string name] { get { return states.TryGetValue(name, out AnimationState s) ? s : null; } }
-        public void AddClip(AnimationClip c, string newName) { states[newName] = new AnimationState { clip = c, name = newName, wrapMode = c != null ? c.wrapMode : WrapMode.Default }; }
-        public bool Play(string animation) { return Play(animation, PlayMode.StopSameLayer); }
-        public bool Play(string animation, PlayMode mode)
-        {
-            if (clip != null && !states.ContainsKey(clip.name)) AddClip(clip, clip.name);
-            AnimationState s = this[animation];
-            if (s == null) return false;
-            foreach (var o in states.Values) o.enabled = false;
-            s.time = 0f; s.enabled = true; s.weight = 1f; s.sent = -1f;
-            return true;
-        }
-        public void Stop() { foreach (var s in states.Values) s.enabled = false; }
-        // Called once a frame by the loop: the enabled states' clips send the events their time has passed.
-        internal void SendEvents()
-        {
-            foreach (AnimationState s in new List<AnimationState>(states.Values))
-            {
-                if (!s.enabled || s.clip == null) continue;
-                float t = s.time;
-                s.clip.SendEvents(gameObject, s.sent, t);
-                s.sent = t;
-            }
-        }
-        public IEnumerator GetEnumerator() { return new List<AnimationState>(states.Values).GetEnumerator(); }
+        public bool Play(string animation) { return false; }
+        public void Stop() { }
     }
 
     public class RuntimeAnimatorController : Object
     {
         public AnimationClip[] animationClips { get; set; } = new AnimationClip[0];
-    }
-    public sealed class AnimatorOverrideController : RuntimeAnimatorController
-    {
-        readonly Dictionary<string, AnimationClip> overrides = new Dictionary<string, AnimationClip>();
-        public AnimationClip this[string name] { get { return overrides.TryGetValue(name, out AnimationClip c) ? c : null; } set { overrides[name] = value; } }
-        public AnimationClip this[AnimationClip clip] { get { return this[clip.name]; } set { this[clip.name] = value; } }
     }
 
     public struct AnimatorStateInfo
@@ -309,7 +244,6 @@ namespace UnityEngine
     {
         bool playing;
         float startedAt;
-        public bool isPaused { get; private set; }
         public float duration { get; set; } = 5f;
         public bool loop { get; set; } = true;
         public float startDelay { get; set; }
@@ -319,7 +253,7 @@ namespace UnityEngine
         public EmissionModule emission { get { return new EmissionModule(this); } }
 
         public void Play() { Play(true); }
-        public void Play(bool withChildren) { playing = true; isPaused = false; startedAt = Time.time; if (withChildren) Children(p => p.Play(false)); }
+        public void Play(bool withChildren) { playing = true; startedAt = Time.time; if (withChildren) Children(p => p.Play(false)); }
         public void Stop() { Stop(true); }
         public void Stop(bool withChildren) { playing = false; if (withChildren) Children(p => p.Stop(false)); }
         public void Clear(bool withChildren) { }

@@ -33,10 +33,9 @@ namespace UnityEngine
             if (onEnabledCalled) { onEnabledCalled = false; LifeCycle.Call(this, "OnDisable"); }
             EngineLoop.StopCoroutines(this, null);
         }
-        internal void Teardown(bool wasActive)
+        internal void Teardown()
         {
-            if (onEnabledCalled) { onEnabledCalled = false; LifeCycle.Call(this, "OnDisable"); }
-            EngineLoop.StopCoroutines(this, null);
+            Deactivate();
             EngineLoop.CancelInvokes(this, null);
             if (awoken) LifeCycle.Call(this, "OnDestroy");
             destroyed = true;
@@ -72,8 +71,6 @@ namespace UnityEngine
         public void InvokeRepeating(string methodName, float time, float repeatRate) { EngineLoop.AddInvoke(this, methodName, time, repeatRate); }
         public void CancelInvoke() { EngineLoop.CancelInvokes(this, null); }
         public void CancelInvoke(string methodName) { EngineLoop.CancelInvokes(this, methodName); }
-        public bool IsInvoking() { return EngineLoop.IsInvoking(this, null); }
-        public bool IsInvoking(string methodName) { return EngineLoop.IsInvoking(this, methodName); }
     }
 
     static class LifeCycle
@@ -165,8 +162,8 @@ namespace UnityEngine
     }
 
     // The stand-in's own hook (not a Unity name): the one frame loop that a player program drives.
-    // A player sets ResourceRoot (or env UNITY_RES), builds its boot objects (new GameObject(..).AddComponent<T>(),
-    // Awake/OnEnable run at once), then calls Tick(secondsSinceLastFrame) once a frame until QuitRequested.
+    // A player builds its boot objects (new GameObject(..).AddComponent<T>(), Awake/OnEnable run at once),
+    // then calls Tick(secondsSinceLastFrame) once a frame until QuitRequested.
     public static class EngineLoop
     {
         static readonly List<GameObject> objects = new List<GameObject>();
@@ -178,18 +175,16 @@ namespace UnityEngine
 
         sealed class InvokeEntry { public MonoBehaviour Target; public string Method; public float At; public float Repeat; }
 
+        // The game's res folder: the nearest one from the working directory up.
         public static string ResourceRoot
         {
             get
             {
                 if (resourceRoot != null) return resourceRoot;
-                string env = Environment.GetEnvironmentVariable("UNITY_RES");
-                if (!string.IsNullOrEmpty(env)) return resourceRoot = System.IO.Path.GetFullPath(env);
                 for (string d = System.IO.Directory.GetCurrentDirectory(); d != null; d = System.IO.Path.GetDirectoryName(d))
                     if (System.IO.Directory.Exists(System.IO.Path.Combine(d, "res"))) return resourceRoot = System.IO.Path.Combine(d, "res");
                 return resourceRoot = System.IO.Path.Combine(System.IO.Directory.GetCurrentDirectory(), "res");
             }
-            set { resourceRoot = value; }
         }
 
         // Set by Application.Quit: the player program ends its loop when it sees it.
@@ -233,7 +228,6 @@ namespace UnityEngine
             foreach (GameObject go in AllObjects())
                 foreach (Component c in go.components.ToArray())
                     if (c is Animator an && an.isActiveAndEnabled) Safe(an.SendEvents);
-                    else if (c is Animation am && am.isActiveAndEnabled) Safe(am.SendEvents);
             foreach (MonoBehaviour mb in live) if (mb.started && mb.isActiveAndEnabled && LifeCycle.Has(mb, "LateUpdate")) LifeCycle.Call(mb, "LateUpdate");
             StepCoroutines(w => w is WaitForEndOfFrame);
             SceneManagement.SceneManager.RunPendingLoads();
@@ -309,7 +303,6 @@ namespace UnityEngine
             invokes.Add(new InvokeEntry { Target = mb, Method = method, At = Time.time + time, Repeat = repeat });
         }
         internal static void CancelInvokes(MonoBehaviour mb, string method) { invokes.RemoveAll(i => i.Target == (object)mb && (method == null || i.Method == method)); }
-        internal static bool IsInvoking(MonoBehaviour mb, string method) { return invokes.Exists(i => i.Target == (object)mb && (method == null || i.Method == method)); }
 
         static void RunInvokes()
         {

@@ -52,16 +52,13 @@ namespace UnityEngine
 
         public static Object Instantiate(Object original) { return Cloner.Clone(original, null, false); }
         public static Object Instantiate(Object original, Transform parent) { return Cloner.Clone(original, parent, false); }
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) { return Cloner.Clone(original, parent, instantiateInWorldSpace); }
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Cloner.Place(Cloner.Clone(original, null, false), position, rotation); }
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) { return Cloner.Place(Cloner.Clone(original, parent, true), position, rotation); }
         public static T Instantiate<T>(T original) where T : Object { return (T)Cloner.Clone(original, null, false); }
         public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Cloner.Clone(original, parent, false); }
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)Cloner.Clone(original, parent, worldPositionStays); }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Cloner.Place(Cloner.Clone(original, null, false), position, rotation); }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return (T)Cloner.Place(Cloner.Clone(original, parent, true), position, rotation); }
 
-        public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
         public static Object FindObjectOfType(Type type) { Object[] all = FindObjectsOfType(type); return all.Length > 0 ? all[0] : null; }
         public static T[] FindObjectsOfType<T>() where T : Object { return Array.ConvertAll(FindObjectsOfType(typeof(T)), o => (T)o); }
         public static Object[] FindObjectsOfType(Type type)
@@ -90,8 +87,7 @@ namespace UnityEngine
         public GameObject(string name, params Type[] components)
         {
             this.name = name;
-            bool rect = components != null && Array.IndexOf(components, typeof(RectTransform)) >= 0;
-            tf = rect ? new RectTransform() : new Transform();
+            tf = new Transform();
             Attach(tf);
             EngineLoop.Register(this);
             if (components != null)
@@ -135,20 +131,11 @@ namespace UnityEngine
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
         public Component AddComponent(Type componentType)
         {
-            if (componentType == typeof(RectTransform) && !(tf is RectTransform))
-            {
-                var rt = new RectTransform();
-                tf.MoveTo(rt);
-                components[components.IndexOf(tf)] = rt;
-                rt.go = this;
-                tf = rt;
-                return rt;
-            }
             if (typeof(Transform).IsAssignableFrom(componentType)) return tf;
             foreach (RequireComponent rc in componentType.GetCustomAttributes(typeof(RequireComponent), true))
                 foreach (Type need in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
                     if (need != null && GetComponent(need) == null) AddComponent(need);
-            Component c = Cloner.NewComponent(componentType);
+            var c = (Component)Cloner.New(componentType);
             Attach(c);
             if (c is MonoBehaviour mb && activeInHierarchy) mb.Activate();
             return c;
@@ -159,11 +146,9 @@ namespace UnityEngine
         public Component GetComponent(Type type) { foreach (Component c in components) if (type.IsInstanceOfType(c) && !c.destroyed) return c; return null; }
         public Component GetComponent(string type) { foreach (Component c in components) if (!c.destroyed && c.GetType().Name == type) return c; return null; }
         public T[] GetComponents<T>() { return GetComponents(typeof(T)).ConvertTo<T>(); }
-        public void GetComponents<T>(List<T> results) { results.Clear(); results.AddRange(GetComponents<T>()); }
         public Component[] GetComponents(Type type) { var l = new List<Component>(); foreach (Component c in components) if (type.IsInstanceOfType(c) && !c.destroyed) l.Add(c); return l.ToArray(); }
         public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
         public T GetComponentInChildren<T>(bool includeInactive) { return (T)(object)GetComponentInChildren(typeof(T), includeInactive); }
-        public Component GetComponentInChildren(Type type) { return GetComponentInChildren(type, false); }
         public Component GetComponentInChildren(Type type, bool includeInactive)
         {
             if (!includeInactive && !activeInHierarchy) return null;
@@ -174,9 +159,6 @@ namespace UnityEngine
         }
         public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return GetComponentsInChildren(typeof(T), includeInactive).ConvertTo<T>(); }
-        public void GetComponentsInChildren<T>(List<T> results) { GetComponentsInChildren(false, results); }
-        public void GetComponentsInChildren<T>(bool includeInactive, List<T> results) { results.Clear(); results.AddRange(GetComponentsInChildren<T>(includeInactive)); }
-        public Component[] GetComponentsInChildren(Type type) { return GetComponentsInChildren(type, false); }
         public Component[] GetComponentsInChildren(Type type, bool includeInactive) { var l = new List<Component>(); CollectChildren(type, includeInactive, l); return l.ToArray(); }
         void CollectChildren(Type type, bool includeInactive, List<Component> l)
         {
@@ -190,9 +172,7 @@ namespace UnityEngine
             for (Transform t = tf; t != null; t = t.parent) { if (!t.gameObject.activeInHierarchy) continue; Component c = t.gameObject.GetComponent(type); if (c != null) return c; }
             return null;
         }
-        public T[] GetComponentsInParent<T>() { return GetComponentsInParent<T>(false); }
-        public T[] GetComponentsInParent<T>(bool includeInactive) { return GetComponentsInParent(typeof(T), includeInactive).ConvertTo<T>(); }
-        public void GetComponentsInParent<T>(bool includeInactive, List<T> results) { results.Clear(); results.AddRange(GetComponentsInParent<T>(includeInactive)); }
+        public T[] GetComponentsInParent<T>() { return GetComponentsInParent(typeof(T), false).ConvertTo<T>(); }
         public Component[] GetComponentsInParent(Type type, bool includeInactive = false)
         {
             var l = new List<Component>();
@@ -215,15 +195,6 @@ namespace UnityEngine
         public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
             for (Transform t = tf; t != null; t = t.parent) t.gameObject.SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
-        }
-        public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void BroadcastMessage(string methodName, object parameter) { BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver); }
-        public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
-        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
-        {
-            if (!activeInHierarchy) return;
-            SendMessage(methodName, parameter, SendMessageOptions.DontRequireReceiver);
-            foreach (Transform ch in tf.children.ToArray()) ch.gameObject.BroadcastMessage(methodName, parameter, options);
         }
 
         public static GameObject Find(string name)
@@ -261,9 +232,8 @@ namespace UnityEngine
         {
             if (destroyed) return;
             foreach (Transform ch in tf.children.ToArray()) ch.gameObject.DestroyNow();
-            bool active = activeInHierarchy;
             foreach (Component c in components.ToArray())
-                if (c is MonoBehaviour mb && !mb.destroyed) mb.Teardown(active);
+                if (c is MonoBehaviour mb && !mb.destroyed) mb.Teardown();
             foreach (Component c in components) c.destroyed = true;
             tf.DetachFromParent();
             destroyed = true;
@@ -282,42 +252,25 @@ namespace UnityEngine
 
         public T GetComponent<T>() { return go.GetComponent<T>(); }
         public Component GetComponent(Type type) { return go.GetComponent(type); }
-        public Component GetComponent(string type) { return go.GetComponent(type); }
         public T[] GetComponents<T>() { return go.GetComponents<T>(); }
-        public void GetComponents<T>(List<T> results) { go.GetComponents(results); }
-        public Component[] GetComponents(Type type) { return go.GetComponents(type); }
         public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
         public T GetComponentInChildren<T>(bool includeInactive) { return go.GetComponentInChildren<T>(includeInactive); }
-        public Component GetComponentInChildren(Type type) { return go.GetComponentInChildren(type); }
-        public Component GetComponentInChildren(Type type, bool includeInactive) { return go.GetComponentInChildren(type, includeInactive); }
         public T[] GetComponentsInChildren<T>() { return go.GetComponentsInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return go.GetComponentsInChildren<T>(includeInactive); }
-        public void GetComponentsInChildren<T>(List<T> results) { go.GetComponentsInChildren(results); }
-        public void GetComponentsInChildren<T>(bool includeInactive, List<T> results) { go.GetComponentsInChildren(includeInactive, results); }
-        public Component[] GetComponentsInChildren(Type type) { return go.GetComponentsInChildren(type); }
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive) { return go.GetComponentsInChildren(type, includeInactive); }
         public T GetComponentInParent<T>() { return go.GetComponentInParent<T>(); }
-        public Component GetComponentInParent(Type type) { return go.GetComponentInParent(type); }
         public T[] GetComponentsInParent<T>() { return go.GetComponentsInParent<T>(); }
-        public T[] GetComponentsInParent<T>(bool includeInactive) { return go.GetComponentsInParent<T>(includeInactive); }
-        public void GetComponentsInParent<T>(bool includeInactive, List<T> results) { go.GetComponentsInParent(includeInactive, results); }
-        public Component[] GetComponentsInParent(Type type, bool includeInactive = false) { return go.GetComponentsInParent(type, includeInactive); }
 
         public void SendMessage(string methodName) { go.SendMessage(methodName); }
         public void SendMessage(string methodName, object value) { go.SendMessage(methodName, value); }
         public void SendMessage(string methodName, SendMessageOptions options) { go.SendMessage(methodName, options); }
         public void SendMessage(string methodName, object value, SendMessageOptions options) { go.SendMessage(methodName, value, options); }
         public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { go.SendMessageUpwards(methodName, value, options); }
-        public void BroadcastMessage(string methodName) { go.BroadcastMessage(methodName); }
-        public void BroadcastMessage(string methodName, object parameter) { go.BroadcastMessage(methodName, parameter); }
-        public void BroadcastMessage(string methodName, SendMessageOptions options) { go.BroadcastMessage(methodName, options); }
-        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) { go.BroadcastMessage(methodName, parameter, options); }
 
         internal override void DestroyNow()
         {
             if (destroyed) return;
             if (this is Transform) { go?.DestroyNow(); return; }
-            if (this is MonoBehaviour mb) mb.Teardown(go != null && go.activeInHierarchy);
+            if (this is MonoBehaviour mb) mb.Teardown();
             destroyed = true;
             go?.components.Remove(this);
         }
@@ -337,7 +290,6 @@ namespace UnityEngine
         Vector3 lpos, lscale = Vector3.one;
         Quaternion lrot = Quaternion.identity;
 
-        public bool hasChanged { get; set; }
         public Transform parent { get { return parentTf; } set { SetParent(value, true); } }
         public Transform root { get { Transform t = this; while (t.parentTf != null) t = t.parentTf; return t; } }
         public int childCount { get { return children.Count; } }
@@ -345,9 +297,9 @@ namespace UnityEngine
         public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
         public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.parentTf) if (t == p) return true; return false; }
 
-        public Vector3 localPosition { get { return lpos; } set { lpos = value; hasChanged = true; } }
-        public Quaternion localRotation { get { return lrot; } set { lrot = value; hasChanged = true; } }
-        public Vector3 localScale { get { return lscale; } set { lscale = value; hasChanged = true; } }
+        public Vector3 localPosition { get { return lpos; } set { lpos = value; } }
+        public Quaternion localRotation { get { return lrot; } set { lrot = value; } }
+        public Vector3 localScale { get { return lscale; } set { lscale = value; } }
         public Vector3 localEulerAngles { get { return lrot.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
         public Vector3 position
         {
@@ -412,13 +364,6 @@ namespace UnityEngine
             if (go != null && go.activeSelf && wasActive != go.activeInHierarchy) go.HierarchyActiveChanged(!wasActive);
         }
         internal void DetachFromParent() { if (parentTf != null) parentTf.children.Remove(this); parentTf = null; }
-        internal void MoveTo(Transform other)
-        {
-            other.parentTf = parentTf; other.lpos = lpos; other.lrot = lrot; other.lscale = lscale;
-            if (parentTf != null) parentTf.children[parentTf.children.IndexOf(this)] = other;
-            foreach (Transform c in children) { c.parentTf = other; other.children.Add(c); }
-            children.Clear();
-        }
 
         // A path that starts with '/' is taken from the scene's root objects.
         public Transform Find(string n)
@@ -448,14 +393,6 @@ namespace UnityEngine
             }
             return t;
         }
-    }
-
-    public sealed class RectTransform : Transform
-    {
-        public Vector2 sizeDelta { get; set; }
-        public Vector2 anchorMin { get; set; }
-        public Vector2 anchorMax { get; set; }
-        public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
     }
 
     static class ArrayExt

@@ -5,9 +5,7 @@ namespace UnityEngine.UI
     {
     }
 
-    public class MaskableGraphic : Graphic { }
-
-    public class Text : MaskableGraphic
+    public class Text : Graphic
     {
         public virtual string text { get; set; } = "";
         public Font font { get; set; }

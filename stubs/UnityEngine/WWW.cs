@@ -1,6 +1,5 @@
-// Stands in for the Unity engine (no Unity here): WWW and WWWForm as real HTTP through HttpClient (file:// read from disk).
+// Stands in for the Unity engine (no Unity here): WWW as a real HTTP GET through HttpClient (file:// read from disk).
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Net.Http;
 
@@ -14,16 +13,14 @@ namespace UnityEngine
         byte[] data;
         string err;
         AssetBundle bundle;
-        Dictionary<string, string> headers = new Dictionary<string, string>();
 
-        public WWW(string url) : this(url, null, null) { }
-        public WWW(string url, byte[] postData, Dictionary<string, string> headers)
+        public WWW(string url)
         {
             this.url = url;
-            task = System.Threading.Tasks.Task.Run(() => Fetch(url, postData, headers));
+            task = System.Threading.Tasks.Task.Run(() => Fetch(url));
         }
 
-        void Fetch(string url, byte[] postData, Dictionary<string, string> reqHeaders)
+        void Fetch(string url)
         {
             try
             {
@@ -35,22 +32,8 @@ namespace UnityEngine
                     return;
                 }
                 if (!url.Contains("://") && File.Exists(url)) { data = File.ReadAllBytes(url); return; }
-                var req = new HttpRequestMessage(postData != null ? HttpMethod.Post : HttpMethod.Get, url);
-                if (postData != null) req.Content = new ByteArrayContent(postData);
-                if (reqHeaders != null)
-                    foreach (var h in reqHeaders)
-                        if (!req.Headers.TryAddWithoutValidation(h.Key, h.Value) && req.Content != null)
-                        {
-                            req.Content.Headers.Remove(h.Key);
-                            req.Content.Headers.TryAddWithoutValidation(h.Key, h.Value);
-                        }
-                using HttpResponseMessage resp = client.Send(req);
+                using HttpResponseMessage resp = client.Send(new HttpRequestMessage(HttpMethod.Get, url));
                 data = resp.Content.ReadAsByteArrayAsync().GetAwaiter().GetResult();
-                var hs = new Dictionary<string, string>();
-                foreach (var h in resp.Headers) hs[h.Key.ToUpperInvariant()] = string.Join(",", h.Value);
-                foreach (var h in resp.Content.Headers) hs[h.Key.ToUpperInvariant()] = string.Join(",", h.Value);
-                hs["STATUS"] = "HTTP/1.1 " + (int)resp.StatusCode + " " + resp.ReasonPhrase;
-                headers = hs;
                 if (!resp.IsSuccessStatusCode) err = (int)resp.StatusCode + " " + resp.ReasonPhrase;
             }
             catch (Exception ex) { err = ex.InnerException?.Message ?? ex.Message; }
@@ -75,9 +58,7 @@ namespace UnityEngine
                 return bundle;
             }
         }
-        public AudioClip GetAudioClip(bool threeD) { return GetAudioClip(threeD, false); }
-        public AudioClip GetAudioClip(bool threeD, bool stream) { return GetAudioClip(threeD, stream, AudioType.UNKNOWN); }
-        public AudioClip GetAudioClip(bool threeD, bool stream, AudioType audioType) { Wait(); return new AudioClip { name = Path.GetFileNameWithoutExtension(url) }; }
+        public AudioClip GetAudioClip(bool threeD) { Wait(); return new AudioClip { name = Path.GetFileNameWithoutExtension(url) }; }
 
         void Wait() { if (!task.IsCompleted) task.Wait(); }
         public void Dispose() { }

@@ -5,7 +5,7 @@
 //   type <path> <text>     sets the text of the UIInput there
 //   show <window>          prints the labels, sprites and values of what is shown in a window
 //   wait <frames>          lets frames pass before the next line
-//   quit                   ends (so does the end of the input)
+//   quit                   ends (so do the end of the input and the game's Application.Quit)
 // It prints each change of game state and each window that opens. The server list and the game
 // server are reached at the host given by --host (default 127.0.0.1:8080), a setting of the scene.
 using System;
@@ -37,6 +37,7 @@ static class Program
         for (long frame = 1; ; frame++)
         {
             EngineLoop.Tick(FrameTime);
+            if (EngineLoop.QuitRequested) return 0;
             string now = Get(Get(Game("StateManager"), "Instance"), "CurrentStateName") as string;
             if (now != null && now != state)
                 Console.WriteLine("[state] " + (state = now));
