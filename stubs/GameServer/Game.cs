@@ -5,8 +5,20 @@
 // protocols: the client's protocol_size table (id, size with the id byte) must hold the rows
 //   65 2, 67 1, 68 83, 73 15, 78 136, 166 2.
 using System;
+using System.Collections.Generic;
+using System.Reflection;
 
-class Game
+/// <summary>Marks a Game method that answers one protocol of the client (its id); the method takes the packet after the id.</summary>
+[AttributeUsage(AttributeTargets.Method)]
+class ProtocolAttribute : Attribute
+{
+    public readonly byte Id;
+    public ProtocolAttribute(byte id) { Id = id; }
+}
+
+// The jobs' answers stand in files of their own (partial class Game), each method marked with the
+// protocol it answers.
+partial class Game
 {
     // From the client.
     const byte C2S_REQUEST_QUIT = 14;
@@ -38,6 +50,22 @@ class Game
     Role mRole;
     bool mReconnect;
 
+    static readonly Dictionary<byte, MethodInfo> Handlers = FindHandlers();
+
+    static Dictionary<byte, MethodInfo> FindHandlers()
+    {
+        var handlers = new Dictionary<byte, MethodInfo>();
+        foreach (MethodInfo m in typeof(Game).GetMethods(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public))
+            foreach (ProtocolAttribute a in m.GetCustomAttributes<ProtocolAttribute>())
+                handlers.Add(a.Id, m);
+        return handlers;
+    }
+
+    /// <summary>The role this connection plays, once it is in the world.</summary>
+    public Role Role { get { return mRole; } }
+
+    public void Send(PacketWriter packet) { mConnection.Send(packet); }
+
     public Game(World world, Connection connection)
     {
         mWorld = world;
@@ -65,11 +93,16 @@ class Game
                 Console.WriteLine("[game] '{0}' quits", mRole.Name);
                 return;
             }
+            else if (Handlers.TryGetValue(protocol, out MethodInfo handler))
+                handler.Invoke(this, new object[] { p });
             else
                 Console.WriteLine("[game] protocol {0} ({1} bytes) from '{2}' not handled", protocol, packet.Length, mRole.Name);
         }
         if (mRole != null)
+        {
+            mWorld.Leave(this);
             Console.WriteLine("[game] '{0}' left the world", mRole.Name);
+        }
     }
 
     /// <summary>LogicLogin: token (16), version, client kind, platform, then device id, MAC and description.</summary>
@@ -88,6 +121,7 @@ class Game
         }
         mRole = role;
         mReconnect = version == ReconnectVersion;
+        mWorld.Enter(this);
         Console.WriteLine("[game] '{0}' enters the world with role '{1}' (platform {2}{3})", role.Account.Name, role.Name, platform, mReconnect ? ", reconnect" : "");
         mConnection.Send(new PacketWriter(s2c_login).Byte(LoginAccepted));
         SyncPlayer();

@@ -53,7 +53,7 @@ static class Program
     }
 }
 
-class Role
+partial class Role
 {
     public uint Id;
     public string Name;
@@ -73,7 +73,7 @@ class Account
 }
 
 /// <summary>The server's state: its settings, the accounts with their roles, and the tokens the gateway handed out.</summary>
-class World
+partial class World
 {
     public string Host = "127.0.0.1";
     public int HttpPort = 8080;
@@ -90,8 +90,18 @@ class World
     readonly Dictionary<string, Account> mAccounts = new Dictionary<string, Account>();
     readonly Dictionary<string, Role> mTokens = new Dictionary<string, Role>();
     uint mNextRoleId = 1;
+    readonly List<Game> mOnline = new List<Game>();
 
     public object Lock { get { return mAccounts; } }
+
+    /// <summary>The connections of the roles now in the world.</summary>
+    public List<Game> Online { get { lock (Lock) return new List<Game>(mOnline); } }
+
+    public void Enter(Game game) { lock (Lock) { mOnline.RemoveAll(g => g.Role == game.Role); mOnline.Add(game); } }
+    public void Leave(Game game) { lock (Lock) mOnline.Remove(game); }
+
+    /// <summary>The connection of the role of that name in the world, or null.</summary>
+    public Game FindOnline(string roleName) { lock (Lock) return mOnline.Find(g => g.Role.Name == roleName); }
 
     /// <summary>The account of that name, opened on its first log-in.</summary>
     public Account SignIn(string name)

@@ -2,6 +2,8 @@ using Xunit;
 
 // The program has one engine loop, one Lua state and one main player: its tests run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
+// The boot and the log-in jobs come first; the jobs in the world go on from where they leave the client.
+[assembly: TestCollectionOrderer("Game.Tests.LoginFirst", "Game.Tests")]
 
 namespace Game.Tests
 {

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.IO;
 using System.Reflection;
 using System.Threading;
 using UnityEngine;
@@ -11,8 +12,24 @@ namespace Game.Tests
     // frames run and a player's lines (click, type) given through the player's own command reader.
     static class BootedClient
     {
-        public const string Host = "127.0.0.1:18480";
+        // The stand-in's ports start at TEST_PORT_BASE (default 18480): http, gateway, game.
+        public static readonly int PortBase = int.Parse(Environment.GetEnvironmentVariable("TEST_PORT_BASE") ?? "18480");
+        public static readonly string Host = "127.0.0.1:" + PortBase;
         static readonly Type player = Assembly.Load("UnityPlayer").GetType("Program");
+
+        // The run's own persistent folder (PlayerPrefs and the like), empty at its start.
+        static BootedClient()
+        {
+            Environment.SetEnvironmentVariable("UNITY_PERSISTENT", FreshFolder("persistent"));
+        }
+
+        public static string FreshFolder(string name)
+        {
+            string folder = Path.Combine(AppContext.BaseDirectory, name);
+            if (Directory.Exists(folder)) Directory.Delete(folder, true);
+            Directory.CreateDirectory(folder);
+            return folder;
+        }
         public static readonly List<string> States = new List<string>();
         public static bool LoginOpened;
         static bool booted;
@@ -31,7 +48,7 @@ namespace Game.Tests
             if (serverStarted) return;
             serverStarted = true;
             var server = Assembly.Load("GameServer").GetType("Program").GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static);
-            new Thread(() => server.Invoke(null, new object[] { new[] { "--http", "18480", "--gateway", "18481", "--game", "18482" } })) { IsBackground = true }.Start();
+            new Thread(() => server.Invoke(null, new object[] { new[] { "--http", PortBase.ToString(), "--gateway", (PortBase + 1).ToString(), "--game", (PortBase + 2).ToString() } })) { IsBackground = true }.Start();
         }
         static bool serverStarted;
 
@@ -52,6 +69,53 @@ namespace Game.Tests
                 if (done()) return true;
             }
             return false;
+        }
+
+        /// <summary>
+        /// The client in the world with a role: as it is when a test before left it there, else booted,
+        /// signed in with a new account and a new role of that name.
+        /// </summary>
+        public static void InWorld(string account = "player", string role = "Hero")
+        {
+            StartServer();
+            Boot();
+            if (StateManager.Instance.CurrentStateName == "InGameState") return;
+            if (StateManager.Instance.CurrentStateName == "LoginState")
+            {
+                RunUntil(() => false, 8);
+                SignIn(account);
+            }
+            if (!RunUntil(() => IsOpen("UIChooseRoleEx") && GameObject.Find("new_2") != null, 15)) throw new Exception("no role screen");
+            Do("click new_2");
+            RunUntil(() => false, 5);
+            Do("type nameInput " + role);
+            Do("click create");
+            if (!RunUntil(() => StateManager.Instance.CurrentStateName == "InGameState", 15)) throw new Exception("not in the world");
+            RunUntil(() => false, 1);
+        }
+
+        /// <summary>From the login screen: account, notice, the server from its group in the list, enter.</summary>
+        public static void SignIn(string account)
+        {
+            Do("type inputAccount " + account);
+            Do("type inputPwd secret");
+            Do("click btnLogin");
+            Expect(() => IsOpen("UIUpdateNotice"), 10, "notice");
+            Do("click btnConfirm");
+            Expect(() => Find("btnSelectServer") != null, 10, "server choice");
+            Do("click btnSelectServer");
+            Expect(() => Find("serverGroupId_1") != null, 5, "server group");
+            Do("click serverGroupId_1");
+            Expect(() => Find("server_01") != null, 5, "server row");
+            Do("click server_01");
+            Expect(() => Find("btnEnterGame") != null, 5, "enter button");
+            Do("click btnEnterGame");
+            Expect(() => StateManager.Instance.CurrentStateName == "ChooseRoleState", 15, "role screen");
+        }
+
+        static void Expect(Func<bool> done, double seconds, string what)
+        {
+            if (!RunUntil(done, seconds)) throw new Exception("never reached: " + what);
         }
 
         public static GameObject Find(string path)

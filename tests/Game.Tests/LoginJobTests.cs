@@ -90,21 +90,7 @@ namespace Game.Tests
             return true;
         }
 
-        static void SignIn(string account)
-        {
-            BootedClient.Do("type inputAccount " + account);
-            BootedClient.Do("type inputPwd secret");
-            BootedClient.Do("click btnLogin");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIUpdateNotice"), 10));
-            BootedClient.Do("click btnConfirm");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("btnSelectServer") != null, 10));
-            BootedClient.Do("click btnSelectServer");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("server_01") != null, 5));
-            BootedClient.Do("click server_01");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("btnEnterGame") != null, 5));
-            BootedClient.Do("click btnEnterGame");
-            Assert.True(BootedClient.RunUntil(() => StateManager.Instance.CurrentStateName == "ChooseRoleState", 15));
-        }
+        static void SignIn(string account) { BootedClient.SignIn(account); }
     }
 
     // The log-in jobs go on from one another's screens: they run in the order of their names.
@@ -113,6 +99,14 @@ namespace Game.Tests
         public IEnumerable<TTestCase> OrderTestCases<TTestCase>(IEnumerable<TTestCase> testCases) where TTestCase : ITestCase
         {
             return testCases.OrderBy(t => t.TestMethod.Method.Name);
+        }
+    }
+
+    public class LoginFirst : ITestCollectionOrderer
+    {
+        public IEnumerable<ITestCollection> OrderTestCollections(IEnumerable<ITestCollection> testCollections)
+        {
+            return testCollections.OrderBy(c => c.DisplayName.Contains("BootTests") ? 0 : c.DisplayName.Contains("LoginJobTests") ? 1 : 2).ThenBy(c => c.DisplayName);
         }
     }
 }
