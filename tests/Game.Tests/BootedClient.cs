@@ -80,6 +80,8 @@ namespace Game.Tests
             StartServer();
             Boot();
             if (StateManager.Instance.CurrentStateName == "InGameState") return;
+            // A later entry makes a new account and role, so that the role screen offers to create one.
+            if (++entries > 1) { account += entries; role += entries; }
             if (StateManager.Instance.CurrentStateName == "LoginState")
             {
                 RunUntil(() => false, 8);
@@ -93,6 +95,8 @@ namespace Game.Tests
             if (!RunUntil(() => StateManager.Instance.CurrentStateName == "InGameState", 15)) throw new Exception("not in the world");
             RunUntil(() => false, 1);
         }
+
+        static int entries;
 
         /// <summary>From the login screen: account, notice, the server from its group in the list, enter.</summary>
         public static void SignIn(string account)
