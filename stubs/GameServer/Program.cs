@@ -43,6 +43,7 @@ static class Program
         new Http(world).Start();
         Listener.Start("gateway", address, world.GatewayPort, c => new Gateway(world, c).Serve());
         Listener.Start("game", address, world.GamePort, c => new Game(world, c).Serve());
+        new Thread(() => world.ReadScriptCalls(Console.In)) { IsBackground = true }.Start();
         Console.WriteLine("[server] http {0}:{1}, gateway {0}:{2}, game {0}:{3}", world.Host, world.HttpPort, world.GatewayPort, world.GamePort);
 
         var stop = new ManualResetEvent(false);
