@@ -3,7 +3,7 @@
 // the client's LogicLogin and KC2SSYNC_END (what it sends) and tagLoginResult, WORLD_SYNC,
 // NPC_SYNC, CURPLAYER_SYNC, KC2SSYNC_END and PLAYER_LOGINEND (what it reads). These are fixed-size
 // protocols: the client's protocol_size table (id, size with the id byte) must hold the rows
-//   65 2, 67 1, 68 83, 73 15, 78 136, 166 2.
+//   65 2, 67 1, 68 83, 73 15, 78 136, 166 2 (and 81 9, Map.cs).
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -87,7 +87,10 @@ partial class Game
             else if (mRole == null)
                 Console.WriteLine("[game] protocol {0} before the log-in, dropped", protocol);
             else if (protocol == C2S_SYNC_END)
+            {
                 mConnection.Send(new PacketWriter(s2c_playerloginend).Byte(mReconnect ? EndReconnect : (byte)0));
+                SyncPosition();
+            }
             else if (protocol == C2S_REQUEST_QUIT)
             {
                 Console.WriteLine("[game] '{0}' quits", mRole.Name);
@@ -139,13 +142,12 @@ partial class Game
 
             // NPC_SYNC: id, faction, kind, series, template, level, x, y, life and max (8 each), mana and
             // max, name (32), owner, run speed, doing, direction, camp, current camp, allied camp,
-            // move area, gold type, pet id, title (32), title genre, detail and level. The stand-in
-            // keeps no positions: the player stands at the map's origin.
+            // move area, gold type, pet id, title (32), title genre, detail and level.
             long life = 100L * r.Level;
             int mana = 50 * r.Level;
             mConnection.Send(new PacketWriter(s2c_syncnpc)
                 .UInt(r.Id).Byte(r.Faction).Byte(NpcKindPlayer).Byte(r.Series).UShort(r.Gender == 1 ? MaleTemplate : FemaleTemplate).UShort(r.Level)
-                .Int(0).Int(0).Long(life).Long(life).Int(mana).Int(mana)
+                .Int(r.X).Int(r.Y).Long(life).Long(life).Int(mana).Int(mana)
                 .FixedString(r.Name, 32).Int((int)r.Id).Byte(0).Byte(DoStand).Byte(0).Byte(r.Camp).Byte(r.Camp)
                 .Int(0).Int(0).Int(0).Int(0).FixedString("", 32).Byte(0).Byte(0).Byte(0));
 

@@ -103,6 +103,11 @@ static class Program
         Set(Add(root, "NetReconnect"), "enabled", false);
         Set(Add(root, "GameClient"), "serverListHost", host);
         Set(Add(root, "Client"), "logo", logo);
+        // The scene's main camera with the local player's view on it, set up as the local one.
+        var mainCamera = new GameObject("Main Camera") { tag = "MainCamera" };
+        mainCamera.AddComponent<Camera>();
+        Component view = Add(mainCamera, "PlayerView");
+        view.GetType().GetMethod("Init").Invoke(view, new object[] { true });
         Add(root, "StateManager");
         Add(root, "SceneRoot");
         root.SetActive(true);
