@@ -97,6 +97,7 @@ static class Program
         Set(init, "mUIRoot", ui.transform);
         Set(init, "mUICamera", camera);
         Set(init, "mTopCamera", topCamera);
+        Set(init, "mUIMeshCamera", Child(ui, "MeshCamera").AddComponent<Camera>());
         Set(init, "mFont", font.AddComponent<UIFont>());
         Set(init, "accountType", "AT_NT");
         Set(init, "mSelectPayType", "PT_NT");
