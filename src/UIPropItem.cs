@@ -58,6 +58,15 @@ public class UIPropItem : MonoBehaviour
         ClickMoney = (int)ITEM_SHOW_STATE.COUNT,
     }
 
+    /// <summary>
+    /// What a tap on the slot does.
+    /// </summary>
+    public enum UIPropClickDo
+    {
+        /// <summary>Shows the item's tips.</summary>
+        UIPropClickDo_Show,
+    }
+
     public UISprite mQltBg;
     public UISprite mIcon;
     public UISprite mNumSpr;
@@ -103,6 +112,24 @@ public class UIPropItem : MonoBehaviour
         setIconBg(mQltBg, item.info, true);
         ShowState(item, showState);
         return true;
+    }
+
+    /// <summary>
+    /// Shows the item with its count; a tap does what clickDo says, and the slot with the priority
+    /// UIPriority_TopMost is put first among the slots beside it.
+    /// </summary>
+    public bool Init(Item item, UIPropClickDo clickDo, uint priority = 0)
+    {
+        bool ok = Init(item, 0, (uint)ITEM_SHOW_STATE.COUNT, null);
+        if (clickDo == UIPropClickDo.UIPropClickDo_Show)
+        {
+            FastSetClickDefault(mButton != null ? mButton.dragTarget : null);
+        }
+        if (priority >= (uint)UIPropItemPriority.UIPriority_TopMost)
+        {
+            transform.SetAsFirstSibling();
+        }
+        return ok;
     }
 
     /// <summary>

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using Networking;
 
 /// <summary>
 /// Base page for one boss function type. The left list holds one pooled button per boss, named

@@ -34,6 +34,15 @@ namespace Networking
             CSPool<T>.GetInstance().Despawn(proto);
         }
 
+        /// <summary>
+        /// Item quality tiers that the server and the client agree on (README: agreed numbers).
+        /// </summary>
+        public static class ItemQuality
+        {
+            /// <summary>The white-gold tier: the first gold quality.</summary>
+            public const PropQuality WHITE_GOLD = PropQuality.Gold1;
+        }
+
         public void ClearAllData()
         {
         }

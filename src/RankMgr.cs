@@ -1,0 +1,10 @@
+/// <summary>
+/// The rank lists that windows open by their id in rank_menu.txt (README: agreed numbers).
+/// </summary>
+public class RankMgr
+{
+    public enum RankType
+    {
+        LockMonsterTower = 22,
+    }
+}
