@@ -2,7 +2,7 @@
 /// Task ids of the recharge activities that the server keeps: the daily recharge's group (the
 /// recharge activities' group 4421), today's recharged amount and the state of each of today's
 /// eleven tiers in it, and, in each fund's own task group, the fund bought and its last day
-/// reached. The server stand-in sets the same numbers (README: agreed numbers).
+/// reached. The numbers are the client's and the server stand-in's agreement (README).
 /// </summary>
 public enum RechargeTask
 {
