@@ -80,7 +80,10 @@ partial class Game
     static string Shown(object v) { return v == null ? "nil" : v is string s ? "\"" + s + "\"" : Convert.ToString(v, System.Globalization.CultureInfo.InvariantCulture); }
 
     /// <summary>Calls the client's script function (a dotted name such as "ClientProxy.UpdateABTitle") with the values.</summary>
-    public void SendScript(string function, params object[] values)
+    public void SendScript(string function, params object[] values) { Send(ScriptCallPacket(function, values)); }
+
+    /// <summary>The s2c_scriptcall packet of a call: its size (2 bytes), then the packed call.</summary>
+    static PacketWriter ScriptCallPacket(string function, object[] values)
     {
         var call = new PacketWriter(RPC_CALL_CMD).Byte(FUNCTION_NAME);
         byte[] name = Encoding.UTF8.GetBytes(function);
@@ -88,7 +91,7 @@ partial class Game
         foreach (object v in values)
             PackScriptValue(call, v);
         byte[] body = call.Byte(RPC_CMD_END).ToArray();
-        Send(new PacketWriter(s2c_scriptcall).UShort((ushort)(body.Length + 2)).Bytes(body));
+        return new PacketWriter(s2c_scriptcall).UShort((ushort)(body.Length + 2)).Bytes(body);
     }
 
     static void PackScriptValue(PacketWriter w, object v)

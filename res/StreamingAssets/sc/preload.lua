@@ -14,3 +14,11 @@ end
 
 function Init()
 end
+
+-- UIManager asks, as each window opens, for the script table that a UILuaAgent runs in it: a
+-- script file sets UILuaAgentClass[<window>] = "<Table>" for its own window.
+UILuaAgentClass = {}
+
+function GetUILuaAgentClass(window)
+	return UILuaAgentClass[window]
+end

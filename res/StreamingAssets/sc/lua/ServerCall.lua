@@ -29,9 +29,10 @@ local function value(s, i)
 	return string.unpack(formats[tag], s, i)
 end
 
--- Calls the function the server names (a dotted path of globals: a C# receiver such as
--- "ClientProxy.UpdateABTitle", or a script table's function) with the values. An unknown name is
--- logged and the call dropped.
+-- Calls the function the server names with the values: a dotted path of globals, such as a C#
+-- receiver "ClientProxy.UpdateABTitle", a script table's function, or the method of a C# object
+-- ("XuanWuTaiMgr.Instance.S2CStart", called on that object). An unknown name is logged and the
+-- call dropped.
 function OnServerCall(buffer)
 	local n = string.unpack("<I2", buffer, 3)
 	local name = buffer:sub(5, 4 + n)
@@ -40,13 +41,15 @@ function OnServerCall(buffer)
 		count = count + 1
 		args[count], i = value(buffer, i)
 	end
-	local f = _G
+	local owner, f = nil, _G
 	for key in name:gmatch("[^.]+") do
-		f = (type(f) == "table" or type(f) == "userdata") and f[key] or nil
+		owner, f = f, (type(f) == "table" or type(f) == "userdata") and f[key] or nil
 	end
 	if type(f) ~= "function" then
 		Debug.LogWarning("OnServerCall: no function " .. name)
-		return
+	elseif type(owner) == "userdata" then
+		f(owner, table.unpack(args, 1, count))
+	else
+		f(table.unpack(args, 1, count))
 	end
-	f(table.unpack(args, 1, count))
 end
