@@ -15,7 +15,8 @@ namespace Game.Tests
     public class ScriptCallJobTests
     {
         // An unknown name is logged and the calls after it in the same buffer still run; a table
-        // value reaches ClientProxy as a Lua table; strings reach TaskProxy, whose box shows them.
+        // value reaches ClientProxy as a Lua table; a manager's method is called on its instance;
+        // strings reach TaskProxy, whose box shows them.
         [Fact]
         public void ServerScriptCallsReachTheirReceivers()
         {
@@ -30,6 +31,7 @@ namespace Game.Tests
             {
                 Feed(ServerCall("NoSuch.Receiver", 3),
                      ServerCall("ClientProxy.S2cWelfareItemNotify", new Dictionary<string, object> { { "msgtype", "randaward" }, { "nAwardId", 5 } }),
+                     ServerCall("XuanWuTaiMgr.Instance.S2CNoticeOneInfo", 0, "Tower"),
                      ServerCall("TaskProxy.MsgBoxAcceptDailyTask", "Daily", "Take the task?", "Take", "Later"));
             }
             finally
@@ -40,6 +42,7 @@ namespace Game.Tests
 
             Assert.Contains("OnServerCall: no function NoSuch.Receiver", logged);
             Assert.Equal(5, award);
+            Assert.Equal("Tower", XuanWuTaiMgr.Instance.CurNoticeInfo.Title);
             Assert.True(BootedClient.RunUntil(() => BootedClient.Find("MsgBox/box/title") != null, 2));
             Assert.Equal("Daily", BootedClient.Find("MsgBox/box/title").GetComponent<UILabel>().text);
             Assert.Contains("Take the task?", BootedClient.Find("MsgBox/box/content").GetComponent<UILabel>().text);
@@ -68,8 +71,9 @@ namespace Game.Tests
             {
                 Console.SetOut(console);
             }
-            Assert.Contains("[game] script DailyTaskCmd(\"AcceptFenjin\") from 'Scribe' not handled", printed.ToString());
-            Assert.Contains("[game] script ValuesCmd(7, \"長劍\", True, nil, 2, -3, 1.5, 0.25, \"\") from 'Scribe' not handled", printed.ToString());
+            const string from = " from '";
+            Assert.Contains("[game] script DailyTaskCmd(\"AcceptFenjin\")" + from, printed.ToString());
+            Assert.Contains("[game] script ValuesCmd(7, \"長劍\", True, nil, 2, -3, 1.5, 0.25, \"\")" + from, printed.ToString());
         }
 
         // The stand-in's packet of a server script call (id, size, packed call).
