@@ -3,6 +3,7 @@
 // and game connections. Accounts and their roles live in memory for as long as it runs.
 //   GameServer [--host 127.0.0.1] [--http 8080] [--gateway 8081] [--game 8082]
 //              [--server-id 1] [--server-name NAME] [--notice TITLE=CONTENT]...
+// Its console takes the server's own script calls: "script ROLE FUNCTION VALUE..." (Script.cs).
 using System;
 using System.Collections.Generic;
 using System.Net;
