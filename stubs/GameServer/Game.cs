@@ -119,6 +119,8 @@ partial class Game
             mConnection.Send(new PacketWriter(s2c_login).Byte(LoginRefused));
             return false;
         }
+        if (mWorld.TurnsAway(role))
+            return false;
         mRole = role;
         mReconnect = version == ReconnectVersion;
         mWorld.Enter(this);

@@ -1,7 +1,8 @@
 // Stands in for the game server's web side, which is not rebuilt: what the client fetches with WWW.
 //   /serverlist/...  the server list as ServerLstMgr.SetServerLst reads it: tab-separated rows
 //                    after a header row (ServerInfo: id, group, name, ip, port, access server,
-//                    state, merged into, recommended, lowest version); the list has this server.
+//                    state, merged into, recommended, lowest version); the list has this server
+//                    and the one after it (World.Next).
 //   /api/notice      the notices as UIUpdateNotice reads them: {"Notice":[{type,title,status,content}]}
 using System;
 using System.Collections.Generic;
@@ -63,7 +64,8 @@ class Http
     string ServerList()
     {
         var sb = new StringBuilder("id\tgroup\tname\tip\tport\taccess\tstate\tmerged\trecommend\tversion\n");
-        sb.AppendFormat("{0}\t1\t{1}\t{2}\t{3}\t{2}\t{4}\t0\t1\t\n", mWorld.ServerId, mWorld.ServerName, mWorld.Host, mWorld.GatewayPort, StateGood);
+        for (World w = mWorld; w != null; w = w.Next)
+            sb.AppendFormat("{0}\t1\t{1}\t{2}\t{3}\t{2}\t{4}\t0\t1\t\n", w.ServerId, w.ServerName, w.Host, w.GatewayPort, StateGood);
         return sb.ToString();
     }
 

@@ -3,13 +3,15 @@
 // and game connections. Accounts and their roles live in memory for as long as it runs.
 //   GameServer [--host 127.0.0.1] [--http 8080] [--gateway 8081] [--game 8082]
 //              [--server-id 1] [--server-name NAME] [--notice TITLE=CONTENT]...
+// The list's second server (id and name after the first's) has its gateway and game server on the
+// two ports after the game port. Lines typed on its console: Reconnect.cs.
 using System;
 using System.Collections.Generic;
 using System.Net;
 using System.Security.Cryptography;
 using System.Threading;
 
-static class Program
+static partial class Program
 {
     static int Main(string[] args)
     {
@@ -40,10 +42,17 @@ static class Program
         world.Notices = notices;
 
         IPAddress address = IPAddress.Parse(world.Host);
+        world.Next = new World { Host = world.Host, HttpPort = world.HttpPort, GatewayPort = world.GamePort + 1, GamePort = world.GamePort + 2,
+                                 ServerId = world.ServerId + 1, ServerName = "Server " + (world.ServerId + 1), Notices = notices };
         new Http(world).Start();
-        Listener.Start("gateway", address, world.GatewayPort, c => new Gateway(world, c).Serve());
-        Listener.Start("game", address, world.GamePort, c => new Game(world, c).Serve());
-        Console.WriteLine("[server] http {0}:{1}, gateway {0}:{2}, game {0}:{3}", world.Host, world.HttpPort, world.GatewayPort, world.GamePort);
+        for (World w = world; w != null; w = w.Next)
+        {
+            World server = w;
+            Listener.Start("gateway", address, server.GatewayPort, c => new Gateway(server, c).Serve());
+            Listener.Start("game", address, server.GamePort, c => new Game(server, c).Serve());
+            Console.WriteLine("[server] {4}: http {0}:{1}, gateway {0}:{2}, game {0}:{3}", server.Host, server.HttpPort, server.GatewayPort, server.GamePort, server.ServerName);
+        }
+        ReadConsole(world);
 
         var stop = new ManualResetEvent(false);
         Console.CancelKeyPress += (s, e) => { e.Cancel = true; stop.Set(); };

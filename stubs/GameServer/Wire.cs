@@ -196,6 +196,12 @@ class Connection : IDisposable
     {
         mClient.Close();
     }
+
+    /// <summary>Ends the connection from the server's side, as a dropped line does: its reader gets the end.</summary>
+    public void Drop()
+    {
+        mClient.Client.Shutdown(SocketShutdown.Both);
+    }
 }
 
 /// <summary>Takes the connections of one port, each on its own thread.</summary>

@@ -1,0 +1,69 @@
+// The stand-in's console (its standard input), for what a live server's network does to a role's
+// connection while the server goes on running, and the second server of its list:
+//   drop ROLE [SECONDS]   drops the role's game connection; for SECONDS after (default 0) its
+//                         log-ins are turned away unanswered, as a server out of reach would be.
+using System;
+using System.Threading;
+
+static partial class Program
+{
+    // The first server of the list; the others follow it (World.Next).
+    static World sServers;
+
+    static void ReadConsole(World servers)
+    {
+        sServers = servers;
+        new Thread(() => { string line; while ((line = Console.ReadLine()) != null) Command(line); }) { IsBackground = true }.Start();
+    }
+
+    /// <summary>One console line; false when it names no role in the world or isn't known.</summary>
+    static bool Command(string line)
+    {
+        string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length < 2 || words[0] != "drop")
+        {
+            if (words.Length > 0) Console.WriteLine("[server] commands: drop ROLE [SECONDS]");
+            return false;
+        }
+        double seconds = words.Length > 2 ? double.Parse(words[2]) : 0;
+        for (World w = sServers; w != null; w = w.Next)
+            if (w.Drop(words[1], seconds))
+                return true;
+        Console.WriteLine("[server] no role '{0}' in the world", words[1]);
+        return false;
+    }
+}
+
+partial class Role
+{
+    public DateTime TurnedAwayUntil;
+}
+
+partial class World
+{
+    /// <summary>The next server of the list, with its own accounts and roles, or null.</summary>
+    public World Next;
+
+    public bool Drop(string roleName, double seconds)
+    {
+        Game game = FindOnline(roleName);
+        if (game == null) return false;
+        game.Role.TurnedAwayUntil = DateTime.UtcNow.AddSeconds(seconds);
+        Console.WriteLine("[game] '{0}' dropped{1}", roleName, seconds > 0 ? string.Format(", out of reach for {0} s", seconds) : "");
+        game.Drop();
+        return true;
+    }
+
+    /// <summary>Whether the role's log-in is turned away unanswered (it was dropped out of reach).</summary>
+    public bool TurnsAway(Role role)
+    {
+        if (DateTime.UtcNow >= role.TurnedAwayUntil) return false;
+        Console.WriteLine("[game] '{0}' is out of reach, log-in unanswered", role.Name);
+        return true;
+    }
+}
+
+partial class Game
+{
+    public void Drop() { mConnection.Drop(); }
+}
