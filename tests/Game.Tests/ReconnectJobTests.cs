@@ -1,0 +1,86 @@
+using System.Reflection;
+using Networking;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    // Job 6 beyond log-out: the stand-in drops the role's live connection and the client wins it back
+    // as its code does; from the login screen the player switches to the list's second server and
+    // makes a role there. Each test ends in the world on the first server.
+    public class ReconnectJobTests
+    {
+        // A line typed on the stand-in's console (it runs in this process).
+        static bool Server(string line)
+        {
+            MethodInfo command = Assembly.Load("GameServer").GetType("Program").GetMethod("Command", BindingFlags.NonPublic | BindingFlags.Static);
+            return (bool)command.Invoke(null, new object[] { line });
+        }
+
+        // The connect tips show the client's "connecting" text while it reconnects, and the role is
+        // back in the world; a drop of a role that isn't in the world does nothing.
+        [Fact]
+        public void DroppedConnectionIsWonBackWithTheSameRole()
+        {
+            BootedClient.InWorld();
+            string role = Player.me.GetNpc().name;
+            Assert.False(Server("drop NoSuchRole6"));
+            Assert.True(Server("drop " + role));
+
+            Assert.True(BootedClient.RunUntil(() => GameClient.Instance.bReconnect, 5));
+            GameObject tip = BootedClient.Find("ConnectTips/tip");
+            Assert.True(tip.activeSelf);
+            Assert.Equal(StringsMgr.GetString("G_RECONNETMSG_3"), tip.GetComponentInChildren<UILabel>().text);
+
+            Assert.True(BootedClient.RunUntil(() => !GameClient.Instance.bReconnect, 30));
+            Assert.Equal("InGameState", StateManager.Instance.CurrentStateName);
+            Assert.Equal(KgNetAgent.ConnectionState.GameServer, KgNetAgent.Instance.NetConnectionState);
+            Assert.Equal(role, Player.me.GetNpc().name);
+            Assert.True(BootedClient.RunUntil(() => !tip.activeSelf, 3));
+        }
+
+        // Log out, pick the second server: it has none of the first server's roles, and a role of the
+        // same name is made there and enters its world. Then back to the first server's role.
+        [Fact]
+        public void PlayerSwitchesToTheSecondServerAndMakesARoleThere()
+        {
+            BootedClient.InWorld();
+            string role = Player.me.GetNpc().name;
+
+            EnterServer("server_02");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIChooseRoleEx") && GameObject.Find("new_2") != null, 15));
+            Assert.Equal(0, ChooseRoleState.characterListData.count);
+            BootedClient.Do("click new_2");
+            BootedClient.RunUntil(() => false, 5);
+            BootedClient.Do("type nameInput " + role);
+            BootedClient.Do("click create");
+            Assert.True(BootedClient.RunUntil(() => StateManager.Instance.CurrentStateName == "InGameState", 15));
+            Assert.Equal(2, ServerLstMgr.Instance.mCurServerInfo.nSvrId);
+            Assert.Equal(role, Player.me.GetNpc().name);
+
+            EnterServer("server_01");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIChooseRoleEx") && GameObject.Find("enter") != null, 15));
+            BootedClient.Do("click enter");
+            Assert.True(BootedClient.RunUntil(() => StateManager.Instance.CurrentStateName == "InGameState", 15));
+            Assert.Equal(1, ServerLstMgr.Instance.mCurServerInfo.nSvrId);
+            BootedClient.RunUntil(() => false, 1);
+        }
+
+        // From the world: log out with the settings window, choose the server in the list, enter it.
+        static void EnterServer(string server)
+        {
+            BootedClient.Do("click UISetting");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UISetting"), 5));
+            BootedClient.Do("click accountBtn");
+            BootedClient.Do("click changeSeverBtn");
+            BootedClient.Do("click okBtn");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("btnSelectServer") != null, 15));
+            BootedClient.Do("click btnSelectServer");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("serverGroupId_1") != null, 5));
+            BootedClient.Do("click serverGroupId_1");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find(server) != null, 5));
+            BootedClient.Do("click " + server);
+            BootedClient.Do("click btnEnterGame");
+        }
+    }
+}
