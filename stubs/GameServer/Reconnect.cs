@@ -20,12 +20,12 @@ static partial class Program
     static bool Command(string line)
     {
         string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-        if (words.Length < 2 || words[0] != "drop")
+        double seconds = 0;
+        if (words.Length < 2 || words[0] != "drop" || (words.Length > 2 && !double.TryParse(words[2], out seconds)))
         {
             if (words.Length > 0) Console.WriteLine("[server] commands: drop ROLE [SECONDS]");
             return false;
         }
-        double seconds = words.Length > 2 ? double.Parse(words[2]) : 0;
         for (World w = sServers; w != null; w = w.Next)
             if (w.Drop(words[1], seconds))
                 return true;

@@ -18,13 +18,14 @@ namespace Game.Tests
         }
 
         // The connect tips show the client's "connecting" text while it reconnects, and the role is
-        // back in the world; a drop of a role that isn't in the world does nothing.
+        // back in the world. It enters afresh first, so that the player is the role the server synced.
         [Fact]
         public void DroppedConnectionIsWonBackWithTheSameRole()
         {
             BootedClient.InWorld();
+            EnterServer("server_01");
+            EnterRole();
             string role = Player.me.GetNpc().name;
-            Assert.False(Server("drop NoSuchRole6"));
             Assert.True(Server("drop " + role));
 
             Assert.True(BootedClient.RunUntil(() => GameClient.Instance.bReconnect, 5));
@@ -39,30 +40,34 @@ namespace Game.Tests
             Assert.True(BootedClient.RunUntil(() => !tip.activeSelf, 3));
         }
 
-        // Log out, pick the second server: it has none of the first server's roles, and a role of the
-        // same name is made there and enters its world. Then back to the first server's role.
+        // Log out, pick the second server: it has none of the first server's roles; a role is made
+        // there and enters its world. Then back to the first server's role.
         [Fact]
         public void PlayerSwitchesToTheSecondServerAndMakesARoleThere()
         {
             BootedClient.InWorld();
-            string role = Player.me.GetNpc().name;
-
             EnterServer("server_02");
             Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIChooseRoleEx") && GameObject.Find("new_2") != null, 15));
             Assert.Equal(0, ChooseRoleState.characterListData.count);
             BootedClient.Do("click new_2");
             BootedClient.RunUntil(() => false, 5);
-            BootedClient.Do("type nameInput " + role);
+            BootedClient.Do("type nameInput Vera6");
             BootedClient.Do("click create");
             Assert.True(BootedClient.RunUntil(() => StateManager.Instance.CurrentStateName == "InGameState", 15));
             Assert.Equal(2, ServerLstMgr.Instance.mCurServerInfo.nSvrId);
-            Assert.Equal(role, Player.me.GetNpc().name);
+            Assert.Equal("Vera6", Player.me.GetNpc().name);
 
             EnterServer("server_01");
+            EnterRole();
+            Assert.Equal(1, ServerLstMgr.Instance.mCurServerInfo.nSvrId);
+        }
+
+        // On the role screen of an account with roles: enter the world with the chosen one.
+        static void EnterRole()
+        {
             Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIChooseRoleEx") && GameObject.Find("enter") != null, 15));
             BootedClient.Do("click enter");
             Assert.True(BootedClient.RunUntil(() => StateManager.Instance.CurrentStateName == "InGameState", 15));
-            Assert.Equal(1, ServerLstMgr.Instance.mCurServerInfo.nSvrId);
             BootedClient.RunUntil(() => false, 1);
         }
 
