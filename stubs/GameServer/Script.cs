@@ -128,20 +128,14 @@ partial class Game
 partial class World
 {
     /// <summary>
-    /// The server's own script calls, typed on its console, one a line: "script ROLE FUNCTION VALUE...",
-    /// each value a whole number or a word, sent to that role in the world.
+    /// A script call of the server's own, typed on its console: "script ROLE FUNCTION VALUE...", each
+    /// value a whole number or a word, sent to that role if it is in this server's world.
     /// </summary>
-    public void ReadScriptCalls(TextReader input)
+    public bool ScriptCall(string[] words)
     {
-        string line;
-        while ((line = input.ReadLine()) != null)
-        {
-            string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-            if (words.Length < 3 || words[0] != "script") { Console.WriteLine("[server] script ROLE FUNCTION VALUE..."); continue; }
-            Game game = FindOnline(words[1]);
-            object[] values = Array.ConvertAll(words[3..], w => int.TryParse(w, out int n) ? n : (object)w);
-            if (game == null) Console.WriteLine("[server] '{0}' is not in the world", words[1]);
-            else game.SendScript(words[2], values);
-        }
+        Game game = FindOnline(words[1]);
+        if (game == null) return false;
+        game.SendScript(words[2], Array.ConvertAll(words[3..], w => int.TryParse(w, out int n) ? n : (object)w));
+        return true;
     }
 }
