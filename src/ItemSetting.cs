@@ -280,10 +280,13 @@ public class ItemSetting
         foreach (FieldInfo f in typeof(T).GetFields(BindingFlags.Public | BindingFlags.Instance))
         {
             string s = file.GetString(row, f.Name, "");
-            if (string.IsNullOrEmpty(s)) continue;
             Type t = f.FieldType;
-            if (t == typeof(int)) f.SetValue(obj, ParseInt(s));
-            else if (t == typeof(string)) f.SetValue(obj, s);
+            // An empty text column is an empty text, an empty list column an empty list (the
+            // callers compare szClass and walk aryEnh and the like).
+            if (t == typeof(string)) f.SetValue(obj, s);
+            else if (string.IsNullOrEmpty(s) && t.IsArray && t.GetArrayRank() == 1) f.SetValue(obj, Array.CreateInstance(t.GetElementType(), 0));
+            else if (string.IsNullOrEmpty(s)) continue;
+            else if (t == typeof(int)) f.SetValue(obj, ParseInt(s));
             else if (t == typeof(bool)) f.SetValue(obj, ParseInt(s) != 0);
             else if (t.IsEnum) f.SetValue(obj, Enum.ToObject(t, ParseInt(s)));
             else if (t == typeof(int[])) f.SetValue(obj, ParseInts(s));

@@ -1167,8 +1167,9 @@ namespace Networking
 			}
 		}
 
+		// A batch of item switches (sorting the bag or the depot) has ended: the bag and the depot are redrawn.
 		private void AddDepos(byte[] packet, int startIndex)
-		{ }
+		{ Messenger<ITEM_ROOM, ITEM_ROOM>.Broadcast("UpdateItemRoom", ITEM_ROOM.MAINBAG, ITEM_ROOM.REPOSITORY); }
 
         /// <summary>
         /// 服务器切换

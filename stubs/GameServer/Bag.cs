@@ -40,11 +40,15 @@ class BagItem
     public byte Y;
 }
 
+/// <summary>The role's money: gold coins (101), or the low half of the task value (GameDefine.TASKVALUE_*, MakeInt(n, 2025)) the client reads it from.</summary>
+enum Currency { Gold = 0, BindMoney = 3, Money = 4 }
+
 partial class Role
 {
     public readonly List<BagItem> Items = new List<BagItem>();
-    /// <summary>Money (the task value GameDefine.TASKVALUE_MONEY) and gold coins (101).</summary>
+    /// <summary>Money (GameDefine.TASKVALUE_MONEY), bound money (TASKVALUE_BINDMONEY, what selling to the npc gives) and gold coins (101).</summary>
     public int Money;
+    public int BindMoney;
     public int Gold;
     public bool BagGiven;
 
@@ -70,8 +74,8 @@ partial class Game
     const int BagWidth = 5;
     const int BagOpenRows = 20;
     const int DepotOpenRows = 3;
-    // GameDefine.TASKVALUE_MONEY: MakeInt(4, 2025), 4 | 2025 << 16.
-    const uint TaskValueMoney = 4 | (2025u << 16);
+    // GameDefine.MakeInt(n, 2025) is n | 2025 << 16.
+    const uint TaskValueGroup = 2025u << 16;
     const int StartMoney = 1000;
 
     /// <summary>The item kinds the server gives (each a row of the client's item tables).</summary>
@@ -81,6 +85,7 @@ partial class Game
         new ItemKind { Genre = 1, Detail = 1, Particular = 1, Level = 1, Name = "Iron Sword", Price = 100 },
         new ItemKind { Genre = 22, Detail = 1, Particular = 1, Level = 1, Name = "Iron Ore", Price = 5, StackMax = 999 },
         new ItemKind { Genre = 17, Detail = 1, Particular = 2, Level = 1, Name = "Great Potion", Price = 50, StackMax = 99, ReqLevel = 50 },
+        new ItemKind { Genre = 1, Detail = 1, Particular = 2, Level = 1, Name = "Steel Blade", Price = 300, ReqLevel = 50 },
     };
 
     public static ItemKind FindKind(byte genre, ushort detail, ushort particular, byte level)
@@ -102,7 +107,8 @@ partial class Game
             }
             foreach (BagItem i in mRole.Items)
                 SendItem(i, WayBorn);
-            SendMoney();
+            SendMoney(Currency.Money, mRole.Money);
+            SendMoney(Currency.BindMoney, mRole.BindMoney);
             Send(new PacketWriter(s2c_syncjbcoin).Int(0).Int(mRole.Gold));
         }
     }
@@ -138,9 +144,9 @@ partial class Game
             .UShort(i.Count).Byte(way).Byte(i.Room).Byte(i.X).Byte(i.Y));
     }
 
-    void SendMoney()
+    void SendMoney(Currency c, int value)
     {
-        Send(new PacketWriter(s2c_syncplayertaskvalue).UInt(TaskValueMoney).Int(mRole.Money));
+        Send(new PacketWriter(s2c_syncplayertaskvalue).UInt((uint)c | TaskValueGroup).Int(value));
     }
 
     /// <summary>
@@ -205,21 +211,22 @@ partial class Game
     /// <summary>Changes the role's money (or gold coins) by delta; false, and no change, when it would fall below 0.</summary>
     public bool ChangeMoney(int delta, bool gold = false)
     {
+        return ChangeMoney(delta, gold ? Currency.Gold : Currency.Money);
+    }
+
+    /// <summary>Changes the role's money of that kind by delta; false, and no change, when it would fall below 0.</summary>
+    public bool ChangeMoney(int delta, Currency c)
+    {
         lock (mWorld.Lock)
         {
-            int have = gold ? mRole.Gold : mRole.Money;
+            ref int have = ref (c == Currency.Gold ? ref mRole.Gold : ref (c == Currency.BindMoney ? ref mRole.BindMoney : ref mRole.Money));
             if (have + delta < 0)
                 return false;
-            if (gold)
-            {
-                mRole.Gold += delta;
-                Send(new PacketWriter(s2c_syncjbcoin).Int(delta).Int(mRole.Gold));
-            }
+            have += delta;
+            if (c == Currency.Gold)
+                Send(new PacketWriter(s2c_syncjbcoin).Int(delta).Int(have));
             else
-            {
-                mRole.Money += delta;
-                SendMoney();
-            }
+                SendMoney(c, have);
             return true;
         }
     }

@@ -1,0 +1,122 @@
+// Stands in for the game server, which is not rebuilt: the role's requests about its items, as
+// the client's UseItem (room, x, y, count, target npc), ItemSwitch (pick room, x, y, drop room,
+// x, y), ItemSwitchs and DealWithStackItems (a count, then that many switches) and
+// PLAYER_SELL_ITEM_SYNC (id, count) write them. The answers are SwitchItemResult 126 (success,
+// pick and drop cells), UseItemResult 141 (result, cooldown type), the item syncs of Bag.cs and
+// s2c_switchitem_end 142 (no body) once a batch of switches is done.
+using System;
+
+partial class Game
+{
+    const byte s2c_switchitem = 126;
+    const byte s2c_useitem_result = 141;
+    const byte s2c_switchitem_end = 142;
+    // The equipment room's cell of a weapon (ItemManager.GetEquipPos: detail types 1 and 2).
+    const byte EquipWeaponCell = 0;
+
+    [Protocol(29)]
+    void UseItem(PacketReader p)
+    {
+        byte room = p.Byte(), x = p.Byte(), y = p.Byte(), count = p.Byte();
+        lock (mWorld.Lock)
+        {
+            BagItem i = mRole.ItemAt(room, x, y);
+            bool usable = i != null && room == RoomBag && mRole.Level >= i.Kind.ReqLevel && (i.Kind.Equip || i.Kind.Genre == 17);
+            if (!usable)
+            {
+                Console.WriteLine("[game] '{0}' can't use the item at {1} ({2},{3})", mRole.Name, room, x, y);
+                Send(new PacketWriter(s2c_useitem_result).Byte(0).Int(0));
+            }
+            else if (i.Kind.Equip)
+                Switch(room, x, y, RoomEquip, i.Kind.Detail <= 2 ? EquipWeaponCell : (byte)(i.Kind.Detail - 2), 0, true);
+            else
+            {
+                TakeItem(i.Id, Math.Max(1, Math.Min((int)count, (int)i.Count)));
+                Send(new PacketWriter(s2c_useitem_result).Byte(1).Int(0));
+            }
+        }
+    }
+
+    [Protocol(27)]
+    void ItemSwitch(PacketReader p)
+    {
+        Switch(p.Byte(), p.Byte(), p.Byte(), p.Byte(), p.Byte(), p.Byte(), true);
+    }
+
+    /// <summary>Sorting: the client moved the items itself, the server follows, then ends the batch.</summary>
+    [Protocol(35)]
+    void ItemSwitchs(PacketReader p)
+    {
+        int n = p.Byte();
+        for (int k = 0; k < n; k++)
+            Switch(p.Byte(), p.Byte(), p.Byte(), p.Byte(), p.Byte(), p.Byte(), false);
+        Send(new PacketWriter(s2c_switchitem_end));
+    }
+
+    /// <summary>Merging stacks: each picked stack goes onto the dropped one as far as it holds.</summary>
+    [Protocol(31)]
+    void StackItems(PacketReader p)
+    {
+        int n = p.Byte();
+        lock (mWorld.Lock)
+            for (int k = 0; k < n; k++)
+            {
+                BagItem from = mRole.ItemAt(p.Byte(), p.Byte(), p.Byte());
+                BagItem to = mRole.ItemAt(p.Byte(), p.Byte(), p.Byte());
+                if (from == null || to == null || from == to || from.Kind != to.Kind)
+                    continue;
+                int moved = Math.Min((int)from.Count, to.Kind.StackMax - to.Count);
+                if (moved <= 0)
+                    continue;
+                to.Count += (ushort)moved;
+                Send(new PacketWriter(s2c_itemcountsync).UInt(to.Id).UShort(to.Count).Byte(0));
+                TakeItem(from.Id, moved);
+            }
+    }
+
+    [Protocol(97)]
+    void SellItem(PacketReader p)
+    {
+        uint id = p.UInt();
+        ushort count = p.UShort();
+        lock (mWorld.Lock)
+        {
+            BagItem i = mRole.FindItem(id);
+            if (i == null || i.Room != RoomBag || i.Kind.Price <= 0 || !TakeItem(id, count))
+            {
+                Console.WriteLine("[game] '{0}' can't sell {1} of item {2}", mRole.Name, count, id);
+                return;
+            }
+            ChangeMoney(i.Kind.Price * count, Currency.BindMoney);
+        }
+    }
+
+    /// <summary>
+    /// Moves the item of one cell to another (swapping with what lies there); the bag, the depot and
+    /// the equipment room only, and only equipment into the equipment room.
+    /// </summary>
+    void Switch(byte pickRoom, byte pickX, byte pickY, byte dropRoom, byte dropX, byte dropY, bool answer)
+    {
+        lock (mWorld.Lock)
+        {
+            BagItem picked = mRole.ItemAt(pickRoom, pickX, pickY);
+            BagItem dropped = mRole.ItemAt(dropRoom, dropX, dropY);
+            bool ok = picked != null && RoomTakes(dropRoom, picked) && (dropped == null || RoomTakes(pickRoom, dropped));
+            if (ok)
+            {
+                picked.Room = dropRoom; picked.X = dropX; picked.Y = dropY;
+                if (dropped != null)
+                {
+                    dropped.Room = pickRoom; dropped.X = pickX; dropped.Y = pickY;
+                }
+            }
+            if (answer)
+                Send(new PacketWriter(s2c_switchitem).Byte((byte)(ok ? 1 : 0)).Byte(pickRoom).Byte(pickX).Byte(pickY).Byte(dropRoom).Byte(dropX).Byte(dropY));
+        }
+    }
+
+    bool RoomTakes(byte room, BagItem item)
+    {
+        return room == RoomBag || room == RoomDepot || (room == RoomEquip && item.Kind.Equip && mRole.Level >= item.Kind.ReqLevel);
+    }
+}
