@@ -83,6 +83,8 @@ public class UIPropItem : MonoBehaviour
 
     Item _item;
     public Item mItem { get { return _item; } }
+    // A window took the click (FastSetClickEvent), so OnClick shows no tips.
+    bool mClickToWindow;
 
     ITEM_SHOW_STATE mShowState;
 
@@ -237,6 +239,7 @@ public class UIPropItem : MonoBehaviour
     /// </summary>
     public void FastSetClickEvent(MonoBehaviour target, string method, GameObject dragTarget = null)
     {
+        mClickToWindow = true;
         UIEventListener.Get(gameObject).onClick = delegate (GameObject go)
         {
             if (CanClick && target != null) target.SendMessage(method, go, SendMessageOptions.DontRequireReceiver);
@@ -249,6 +252,7 @@ public class UIPropItem : MonoBehaviour
     /// </summary>
     public void FastSetClickDefault(GameObject dragTarget = null)
     {
+        mClickToWindow = false;
         UIEventListener.Get(gameObject).onClick = delegate (GameObject go) { OnClick(); };
         if (mButton != null) mButton.dragTarget = dragTarget;
     }
@@ -259,7 +263,7 @@ public class UIPropItem : MonoBehaviour
     /// </summary>
     public void OnClick()
     {
-        if (!CanClick || _item == null || (mShowState & ITEM_SHOW_STATE.ONCLICKJUSTSHOW) != 0)
+        if (mClickToWindow || !CanClick || _item == null || (mShowState & ITEM_SHOW_STATE.ONCLICKJUSTSHOW) != 0)
         {
             return;
         }
@@ -326,6 +330,7 @@ public class UIPropItem : MonoBehaviour
         CanClick = true;
         m_tipsIsCanBuy = true;
         UIEventListener.Get(gameObject).onClick = null;
+        mClickToWindow = false;
         if (mButton != null) mButton.dragTarget = null;
     }
 
