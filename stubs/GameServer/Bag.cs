@@ -50,6 +50,9 @@ partial class Role
     public int Money;
     public int BindMoney;
     public int Gold;
+    /// <summary>The rows of the bag and of the depot opened beyond the first ones (RoomSize 28).</summary>
+    public int BagExtend;
+    public int DepotExtend;
     public bool BagGiven;
 
     public BagItem FindItem(uint id) { return Items.Find(i => i.Id == id); }
@@ -67,7 +70,8 @@ partial class Game
     // PlayerItem.KE_ADD_ITEM_WAY: born (a new role's items), bought, by script.
     public const byte WayBorn = 20;
     public const byte WayBuy = 2;
-    // ITEM_ROOM: equipment, main bag (5 wide, its first 20 rows open) and depot (5 wide, 3 rows open).
+    // ITEM_ROOM: equipment, main bag (5 wide, its first 20 rows open) and depot (5 wide, 3 rows open),
+    // each with the rows the role opened.
     public const byte RoomEquip = 0;
     public const byte RoomBag = 2;
     public const byte RoomDepot = 3;
@@ -116,7 +120,7 @@ partial class Game
     /// <summary>A first free cell of the room, or false when it is full.</summary>
     bool FreeCell(byte room, out byte x, out byte y)
     {
-        int rows = room == RoomDepot ? DepotOpenRows : BagOpenRows;
+        int rows = room == RoomDepot ? DepotOpenRows + mRole.DepotExtend : BagOpenRows + mRole.BagExtend;
         for (int cy = 0; cy < rows; cy++)
             for (int cx = 0; cx < BagWidth; cx++)
                 if (mRole.ItemAt(room, (byte)cx, (byte)cy) == null)
@@ -164,7 +168,7 @@ partial class Game
             foreach (BagItem i in mRole.Items)
                 if (i.Kind == kind && i.Room == RoomBag)
                     room += kind.StackMax - i.Count;
-            for (int cy = 0; cy < BagOpenRows; cy++)
+            for (int cy = 0; cy < BagOpenRows + mRole.BagExtend; cy++)
                 for (int cx = 0; cx < BagWidth; cx++)
                     if (mRole.ItemAt(RoomBag, (byte)cx, (byte)cy) == null)
                         room += kind.StackMax;

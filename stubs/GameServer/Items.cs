@@ -1,9 +1,10 @@
 // Stands in for the game server, which is not rebuilt: the role's requests about its items, as
 // the client's UseItem (room, x, y, count, target npc), ItemSwitch (pick room, x, y, drop room,
 // x, y), ItemSwitchs and DealWithStackItems (a count, then that many switches) and
-// PLAYER_SELL_ITEM_SYNC (id, count) write them. The answers are SwitchItemResult 126 (success,
-// pick and drop cells), UseItemResult 141 (result, cooldown type), the item syncs of Bag.cs and
-// s2c_switchitem_end 142 (no body) once a batch of switches is done.
+// PLAYER_SELL_ITEM_SYNC (id, count) and RoomSize (room, count) write them. The answers are
+// SwitchItemResult 126 (success, pick and drop cells), UseItemResult 141 (result, cooldown type),
+// RoomSizeRest 127 (room, rows opened), the item syncs of Bag.cs and s2c_switchitem_end 142 (no
+// body) once a batch of switches is done.
 using System;
 
 partial class Game
@@ -11,6 +12,11 @@ partial class Game
     const byte s2c_switchitem = 126;
     const byte s2c_useitem_result = 141;
     const byte s2c_switchitem_end = 142;
+    const byte s2c_roomresize = 127;
+    // A row of the bag (at most 10) or of the depot (at most 17) costs 5 Iron Ore, or 10 gold coins
+    // for each one missing (the rows of the client's bagextend.txt).
+    const int RowOre = 5;
+    const int GoldPerOre = 10;
     // The equipment room's cell of a weapon (ItemManager.GetEquipPos: detail types 1 and 2).
     const byte EquipWeaponCell = 0;
 
@@ -88,6 +94,38 @@ partial class Game
                 return;
             }
             ChangeMoney(i.Kind.Price * count, Currency.BindMoney);
+        }
+    }
+
+    /// <summary>Opens one more row of the bag (room 2) or the depot (room 3), paid in ore and gold.</summary>
+    [Protocol(28)]
+    void RoomSize(PacketReader p)
+    {
+        int room = p.Int();
+        lock (mWorld.Lock)
+        {
+            bool bag = room == RoomBag;
+            if ((!bag && room != RoomDepot) || (bag ? mRole.BagExtend >= 10 : mRole.DepotExtend >= 17))
+                return;
+            ItemKind ore = Kinds.Find(k => k.Name == "Iron Ore");
+            int have = 0;
+            foreach (BagItem i in mRole.Items)
+                if (i.Kind == ore && i.Room == RoomBag)
+                    have += i.Count;
+            int fromOre = Math.Min(have, RowOre);
+            if (!ChangeMoney(-(RowOre - fromOre) * GoldPerOre, Currency.Gold))
+            {
+                Console.WriteLine("[game] '{0}' can't pay for a row", mRole.Name);
+                return;
+            }
+            foreach (BagItem i in mRole.Items.FindAll(i => i.Kind == ore && i.Room == RoomBag))
+            {
+                int take = Math.Min(fromOre, (int)i.Count);
+                if (take > 0) TakeItem(i.Id, take);
+                fromOre -= take;
+            }
+            int rows = bag ? ++mRole.BagExtend : ++mRole.DepotExtend;
+            Send(new PacketWriter(s2c_roomresize).Int(room).Int(rows));
         }
     }
 
