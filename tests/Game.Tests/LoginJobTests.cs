@@ -106,7 +106,8 @@ namespace Game.Tests
     {
         public IEnumerable<ITestCollection> OrderTestCollections(IEnumerable<ITestCollection> testCollections)
         {
-            return testCollections.OrderBy(c => c.DisplayName.Contains("BootTests") ? 0 : c.DisplayName.Contains("LoginJobTests") ? 1 : 2).ThenBy(c => c.DisplayName);
+            // ChatTests sets a main player of its own in place of the client's, so it comes last.
+            return testCollections.OrderBy(c => c.DisplayName.Contains("BootTests") ? 0 : c.DisplayName.Contains("LoginJobTests") ? 1 : c.DisplayName.EndsWith(".ChatTests") ? 3 : 2).ThenBy(c => c.DisplayName);
         }
     }
 }
