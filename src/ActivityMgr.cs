@@ -769,7 +769,7 @@ public class ActivityMgr
     public void OnGetServerActList(string list)
     {
         ServerActList = ParseIntList(list ?? string.Empty);
-        Messenger.Broadcast("Key_ServerActList", MessengerMode.DONT_REQUIRE_LISTENER);
+        Messenger.Broadcast(MessengerKeyDefine.Key_ActListUpdate, MessengerMode.DONT_REQUIRE_LISTENER);
     }
 
     #endregion

@@ -78,12 +78,12 @@ public class UITeamInfo : MonoBehaviour
     }
     public void RefreshApplyInfo()
     {
-        if (mTeam.mBaseWindow.curOpen == eFunctionType.E_FUNCTION_TYPE_TEAM_APPLY)
+        if (mTeam.mBaseWindow.curOpen == eFunctionType.TeamApply)
         {
             Refresh();
         }
         // The tab hint follows the pending request count even when the request tab is not open.
-        mTeam.mBaseWindow.SetFuncTipsState(eFunctionType.E_FUNCTION_TYPE_TEAM_APPLY, TeamMgr.Instance.ValidApplyInfo.Count>0);
+        mTeam.mBaseWindow.SetFuncTipsState(eFunctionType.TeamApply, TeamMgr.Instance.ValidApplyInfo.Count>0);
     }
     public void RefreshTeammateInfo(uint playerId)
     {
@@ -130,7 +130,7 @@ public class UITeamInfo : MonoBehaviour
     void Refresh()
     {
         bool isCaptain = TeamMgr.Instance.IsCaptain();
-        if (mTeam.mBaseWindow.curOpen == eFunctionType.E_FUNCTION_TYPE_TEAM_APPLY)
+        if (mTeam.mBaseWindow.curOpen == eFunctionType.TeamApply)
         {            
             mApplyList = TeamMgr.Instance.ValidApplyInfo;
             mNoApplyObj.SetActive(mApplyList.Count == 0);
@@ -140,7 +140,7 @@ public class UITeamInfo : MonoBehaviour
             mApplyGrid.Reposition();
             mApplyScrollview.ResetPosition();
         }
-        else if (mTeam.mBaseWindow.curOpen == eFunctionType.E_FUNCTION_TYPE_TEAM)
+        else if (mTeam.mBaseWindow.curOpen == eFunctionType.TeamInfo)
         {
             List<Teammate> teammates = TeamMgr.Instance.Teammates;
             int count = teammates.Count;
@@ -191,8 +191,8 @@ public class UITeamInfo : MonoBehaviour
     }
     void SwitchFun()
     {
-        mTeamInfoObj.SetActive(mTeam.mBaseWindow.curOpen == eFunctionType.E_FUNCTION_TYPE_TEAM);
-        mApplyInfoObj.SetActive(mTeam.mBaseWindow.curOpen == eFunctionType.E_FUNCTION_TYPE_TEAM_APPLY);
+        mTeamInfoObj.SetActive(mTeam.mBaseWindow.curOpen == eFunctionType.TeamInfo);
+        mApplyInfoObj.SetActive(mTeam.mBaseWindow.curOpen == eFunctionType.TeamApply);
         Refresh();
     }
 
@@ -354,7 +354,7 @@ public class UITeamInfo : MonoBehaviour
 
     void Update()
     {
-        if (mTeam.mBaseWindow.curOpen == eFunctionType.E_FUNCTION_TYPE_TEAM)
+        if (mTeam.mBaseWindow.curOpen == eFunctionType.TeamInfo)
         {
             // Refreshes for 11 s after a captain call, one second past the 10 s cooldown, so the
             // label reaches its reset text.

@@ -888,6 +888,22 @@ namespace Networking
                 // Message ids not listed fall to default and are ignored.
                 switch ((S2CTeamMsgId)proto.btMsgID)
                 {
+                    case S2CTeamMsgId.enumTEAM_SYNC_INFO:
+                        {
+                            // The team's members and captain: the client follows the captain it names.
+                            S2C_TEAM_INFO teamInfo = Protocol.Parse<S2C_TEAM_INFO>(packet, startIndex);
+                            try
+                            {
+                                Teammate captain = TeamMgr.Instance.GetCaptain();
+                                if (captain != null && captain.mPlayerId != (uint)teamInfo.nCaptain)
+                                    TeamMgr.Instance.ChangeCaptain((uint)teamInfo.nCaptain);
+                            }
+                            finally
+                            {
+                                Protocol.EndParse(teamInfo);
+                            }
+                        }
+                        break;
                     case S2CTeamMsgId.enumTEAM_SYNC_SELF_INFO:
                         {
                             S2C_TEAM_SELF_INFO syncInfo = Protocol.Parse<S2C_TEAM_SELF_INFO>(packet, startIndex);

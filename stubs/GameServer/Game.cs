@@ -87,7 +87,10 @@ partial class Game
             else if (mRole == null)
                 Console.WriteLine("[game] protocol {0} before the log-in, dropped", protocol);
             else if (protocol == C2S_SYNC_END)
+            {
                 mConnection.Send(new PacketWriter(s2c_playerloginend).Byte(mReconnect ? EndReconnect : (byte)0));
+                SeeOthers();
+            }
             else if (protocol == C2S_REQUEST_QUIT)
             {
                 Console.WriteLine("[game] '{0}' quits", mRole.Name);
@@ -141,13 +144,7 @@ partial class Game
             // max, name (32), owner, run speed, doing, direction, camp, current camp, allied camp,
             // move area, gold type, pet id, title (32), title genre, detail and level. The stand-in
             // keeps no positions: the player stands at the map's origin.
-            long life = 100L * r.Level;
-            int mana = 50 * r.Level;
-            mConnection.Send(new PacketWriter(s2c_syncnpc)
-                .UInt(r.Id).Byte(r.Faction).Byte(NpcKindPlayer).Byte(r.Series).UShort(r.Gender == 1 ? MaleTemplate : FemaleTemplate).UShort(r.Level)
-                .Int(0).Int(0).Long(life).Long(life).Int(mana).Int(mana)
-                .FixedString(r.Name, 32).Int((int)r.Id).Byte(0).Byte(DoStand).Byte(0).Byte(r.Camp).Byte(r.Camp)
-                .Int(0).Int(0).Int(0).Int(0).FixedString("", 32).Byte(0).Byte(0).Byte(0));
+            mConnection.Send(NpcSync(r));
 
             // CURPLAYER_SYNC: id, sex, strength, dexterity, vitality, energy, server, server group,
             // guid (40), remaining potential, exp (8), remaining skill points, bag and depot extensions,
@@ -158,5 +155,28 @@ partial class Game
                 .Int(0).Int(0).UInt(0));
         }
         mConnection.Send(new PacketWriter(s2c_syncplayerend));
+    }
+
+    /// <summary>NPC_SYNC of a role, standing at its map's origin.</summary>
+    static PacketWriter NpcSync(Role r)
+    {
+        long life = 100L * r.Level;
+        int mana = 50 * r.Level;
+        return new PacketWriter(s2c_syncnpc)
+            .UInt(r.Id).Byte(r.Faction).Byte(NpcKindPlayer).Byte(r.Series).UShort(r.Gender == 1 ? MaleTemplate : FemaleTemplate).UShort(r.Level)
+            .Int(0).Int(0).Long(life).Long(life).Int(mana).Int(mana)
+            .FixedString(r.Name, 32).Int((int)r.Id).Byte(0).Byte(DoStand).Byte(0).Byte(r.Camp).Byte(r.Camp)
+            .Int(0).Int(0).Int(0).Int(0).FixedString("", 32).Byte(0).Byte(0).Byte(0);
+    }
+
+    /// <summary>The roles on one map see each other: each gets the other's npc.</summary>
+    void SeeOthers()
+    {
+        foreach (Game other in mWorld.Online)
+            if (other != this && other.mRole.MapId == mRole.MapId)
+            {
+                Send(NpcSync(other.mRole));
+                other.Send(NpcSync(mRole));
+            }
     }
 }
