@@ -1,0 +1,93 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    // The team job against the stand-in's teams: the team window opens from the main screen's
+    // button, a team is made there (a second create, while the answer to the first is on its way,
+    // is refused by the server's rule and told in the message box), and a second role in its own
+    // process, invited from the window's list of players around, accepts in its invite box.
+    public class TeamJobTests
+    {
+        [Fact]
+        public void TeamIsCreatedAndASecondCreateIsRefused()
+        {
+            BootedClient.InWorld();
+            OpenTeamWindow();
+            BootedClient.Do("click createBtn");
+            BootedClient.Do("click createBtn");
+
+            Assert.True(BootedClient.RunUntil(() => TeamMgr.Instance.IsCaptain(), 10));
+            string name = Player.me.GetNpc().name;
+            Assert.Contains(name, Window().mTeammates[0].mTitleInfoLabel.text);
+            Assert.True(BootedClient.Find("taskTeam/team/captain").activeSelf);
+            Assert.True(BootedClient.RunUntil(() => MessageBox() == "[9b5c25]玩家本身已經屬於某一支隊伍[-]", 5));
+            BootedClient.Do("click okBtn");
+
+            LeaveAndClose();
+        }
+
+        [Fact]
+        public void SecondRoleJoinsByInvite()
+        {
+            BootedClient.InWorld();
+            using var second = new SecondPlayer("teammate");
+            second.EnterWorld("teammate", "Mate29");
+            OpenTeamWindow();
+            BootedClient.Do("click createBtn");
+            Assert.True(BootedClient.RunUntil(() => TeamMgr.Instance.IsCaptain(), 10));
+
+            // An empty slot opens the list of players around; the second role's row invites it.
+            BootedClient.Do("click UITeam/team/info/teammate_1");
+            UITeamInvitationItem row = null;
+            Assert.True(BootedClient.RunUntil(() => (row = Array.Find(Window().mInviteObj.GetComponentsInChildren<UITeamInvitationItem>(),
+                r => r.mNameLabel.text.Contains("Mate29"))) != null, 10));
+            row.mBtn.gameObject.SendMessage("OnClick");
+
+            Assert.True(Shows(second, "teamInviteBox", Player.me.GetNpc().name + "[-]邀請你加入隊伍"));
+            second.Do("click agreeBtn");
+            Assert.True(BootedClient.RunUntil(() => TeamMgr.Instance.GetTeamCount() == 2, 15));
+            Assert.Contains("Mate29", Window().mTeammates[1].mTitleInfoLabel.text);
+            Assert.True(Shows(second, "taskTeam", "[00ffff]" + Player.me.GetNpc().name + "[-]"));
+
+            LeaveAndClose();
+        }
+
+        static UITeamInfo Window() { return BootedClient.Find("UITeam/team").GetComponent<UITeamInfo>(); }
+
+        static void OpenTeamWindow()
+        {
+            BootedClient.Do("click functions/UITeam");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UITeam"), 5));
+        }
+
+        static string MessageBox()
+        {
+            UIMsgBox box = Array.Find(UnityEngine.Object.FindObjectsOfType<UIMsgBox>(), b => b.mContent.gameObject.activeInHierarchy);
+            return box != null ? box.mContent.text : null;
+        }
+
+        // The second player shows the object until its print holds the text.
+        static bool Shows(SecondPlayer player, string path, string text)
+        {
+            for (int i = 0; i < 10; i++)
+            {
+                player.Do("show " + path);
+                if (player.WaitFor(text, 2)) return true;
+            }
+            return false;
+        }
+
+        // Leaves the team through the window and the message box, and closes the window.
+        static void LeaveAndClose()
+        {
+            BootedClient.Do("click exitTeamBtn");
+            BootedClient.RunUntil(() => MessageBox() != null, 5);
+            BootedClient.Do("click okBtn");
+            Assert.True(BootedClient.RunUntil(() => !TeamMgr.Instance.IsInTheTeam(), 10));
+            BootedClient.Do("click UITeam/baseWindow/closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UITeam"), 5));
+        }
+    }
+}
