@@ -36,7 +36,7 @@ public class UITeamInfoInteract :UIInteractBase{
             // Button names must be "prefix_EnumName"; Enum.Parse throws on an unknown name.
             eInteractBtnType btnType = (eInteractBtnType)System.Enum.Parse(typeof(eInteractBtnType), names[1]);
             object param=null;
-            if (btnType == eInteractBtnType.Eib_TeamLeave || btnType == eInteractBtnType.Eib_TeamMove)
+            if (btnType == eInteractBtnType.TeamRemoveMem || btnType == eInteractBtnType.TeamMoveCaptain)
             {
                 param = mCurTeammate;
             }

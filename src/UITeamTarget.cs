@@ -32,7 +32,7 @@ public class UITeamTarget : UITeamTargetSelBase
                     TeamTargetInfo info = mCurSel.CurTeamTargetInfo;
                     List<int> factions = TeamMgr.Instance.CurTargetFactionNeed;
                     TeamMgr.Instance.C2SSetTeamTarget(TeamClient.TeamTargetType.Predefined, info.mTargetId, info.mLevelRange,
-                        factions == null ? new int[0] : factions.ToArray(), info.mSubActDes);
+                        factions == null ? new int[0] : factions.ToArray(), info.mSubActDes ?? info.mActDes);
                 }
                 gameObject.SetActive(false);
                 break;

@@ -24,6 +24,8 @@ class Team
     public int LevelCeiling;
     public readonly List<int> FactionNeeds = new List<int>();
     public string Description = "";
+    // The member the captain offered the captaincy to (0 is none).
+    public uint OfferedCaptain;
     public Role Captain { get { return Members[0]; } }
 }
 
@@ -47,10 +49,11 @@ partial class Game
     const byte s2c_team = 109;
     // TeamMsgId (from the client).
     const byte TeamCreate = 2, TeamMakeTeam = 4, TeamMakeTeamByName = 5, TeamAcceptMember = 6, TeamLeave = 7, TeamKick = 8,
-               TeamChangeCaptain = 9, TeamReplyInvite = 11, TeamSetTarget = 26, TeamQuery = 28;
+               TeamChangeCaptain = 9, TeamReplyInvite = 11, TeamSetTarget = 26, TeamQuery = 28, TeamOfferCaptain = 32, TeamReplyCaptainOffer = 33;
     // S2CTeamMsgId (to the client).
     const byte TeamSyncInfo = 1, TeamSelfInfo = 2, TeamCreated = 4, TeamCreateFailed = 5, TeamGetApply = 7, TeamAddMember = 8,
-               TeamSelfAdd = 9, TeamMemberLeft = 10, TeamCaptainChanged = 11, TeamInviteAdd = 13, TeamTarget = 28, TeamQueryResult = 29;
+               TeamSelfAdd = 9, TeamMemberLeft = 10, TeamCaptainChanged = 11, TeamInviteAdd = 13, TeamTarget = 28, TeamQueryResult = 29,
+               TeamCaptainOffered = 30;
     // S2C_CODE: the role is in a team already.
     const byte TeamErrAlreadyHas = 2;
     // JOINTEAM_TYPE: an invite (else a request to join the named role's team).
@@ -110,15 +113,32 @@ partial class Game
                     }
                     break;
                 case TeamChangeCaptain:
+                    if (team != null && team.Captain == mRole)
+                        MakeCaptain(team, p.UInt());
+                    break;
+                case TeamOfferCaptain:
                     {
-                        uint id = p.UInt();
-                        Role member = team == null ? null : team.Members.Find(r => r.Id == id);
-                        if (member != null && team.Captain == mRole)
+                        // ApplyChangeCaptain: the member (1); it is asked (NotifyApplyChangeCaptain, no fields).
+                        var fields = Proto.Read(p.Bytes(length - 3));
+                        uint id = fields.Count > 0 ? (uint)(long)fields[0].Value : 0;
+                        Game member = FindOnline(id);
+                        if (team != null && team.Captain == mRole && member != null && member.mRole.Team == team)
                         {
-                            team.Members.Remove(member);
-                            team.Members.Insert(0, member);
-                            Console.WriteLine("[game] '{0}' is the captain of team {1}", member.Name, team.Id);
-                            ToTeam(team, TeamMsg(TeamCaptainChanged).UInt(team.Id).UInt(member.Id));
+                            team.OfferedCaptain = id;
+                            member.SendTeam(TeamMsg(TeamCaptainOffered));
+                        }
+                    }
+                    break;
+                case TeamReplyCaptainOffer:
+                    {
+                        // ReplyChangeCaptainApplication: accepted (1).
+                        var fields = Proto.Read(p.Bytes(length - 3));
+                        bool accept = fields.Count > 0 && (long)fields[0].Value != 0;
+                        if (team != null && team.OfferedCaptain == mRole.Id)
+                        {
+                            team.OfferedCaptain = 0;
+                            if (accept)
+                                MakeCaptain(team, mRole.Id);
                         }
                     }
                     break;
@@ -137,6 +157,17 @@ partial class Game
                     break;
             }
         }
+    }
+
+    void MakeCaptain(Team team, uint id)
+    {
+        Role member = team.Members.Find(r => r.Id == id);
+        if (member == null)
+            return;
+        team.Members.Remove(member);
+        team.Members.Insert(0, member);
+        Console.WriteLine("[game] '{0}' is the captain of team {1}", member.Name, team.Id);
+        ToTeam(team, TeamMsg(TeamCaptainChanged).UInt(team.Id).UInt(member.Id));
     }
 
     Game FindOnline(uint roleId) { return mWorld.Online.Find(g => g.mRole.Id == roleId); }
