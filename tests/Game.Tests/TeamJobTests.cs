@@ -13,13 +13,13 @@ namespace Game.Tests
         [Fact]
         public void TeamIsCreatedAndASecondCreateIsRefused()
         {
-            BootedClient.InWorld();
+            InWorldAsItsRole();
             OpenTeamWindow();
             BootedClient.Do("click createBtn");
             BootedClient.Do("click createBtn");
 
             Assert.True(BootedClient.RunUntil(() => TeamMgr.Instance.IsCaptain(), 10));
-            string name = Player.me.GetNpc().name;
+            string name = GameClient.Instance.mainPlayerNpc.name;
             Assert.Contains(name, Window().mTeammates[0].mTitleInfoLabel.text);
             Assert.True(BootedClient.Find("taskTeam/team/captain").activeSelf);
             Assert.True(BootedClient.RunUntil(() => MessageBox() == "[9b5c25]玩家本身已經屬於某一支隊伍[-]", 5));
@@ -31,7 +31,7 @@ namespace Game.Tests
         [Fact]
         public void SecondRoleJoinsByInvite()
         {
-            BootedClient.InWorld();
+            InWorldAsItsRole();
             using var second = new SecondPlayer("teammate");
             second.EnterWorld("teammate", "Mate29");
             OpenTeamWindow();
@@ -45,13 +45,32 @@ namespace Game.Tests
                 r => r.mNameLabel.text.Contains("Mate29"))) != null, 10));
             row.mBtn.gameObject.SendMessage("OnClick");
 
-            Assert.True(Shows(second, "teamInviteBox", Player.me.GetNpc().name + "[-]邀請你加入隊伍"));
+            Assert.True(Shows(second, "teamInviteBox", GameClient.Instance.mainPlayerNpc.name + "[-]邀請你加入隊伍"));
             second.Do("click agreeBtn");
             Assert.True(BootedClient.RunUntil(() => TeamMgr.Instance.GetTeamCount() == 2, 15));
             Assert.Contains("Mate29", Window().mTeammates[1].mTitleInfoLabel.text);
-            Assert.True(Shows(second, "taskTeam", "[00ffff]" + Player.me.GetNpc().name + "[-]"));
+            Assert.True(Shows(second, "taskTeam", "[00ffff]" + GameClient.Instance.mainPlayerNpc.name + "[-]"));
 
             LeaveAndClose();
+        }
+
+        // An earlier test may have put a player of its own in the client's PlayerManager: the role
+        // then logs out to the login screen and enters again, which makes it the client's own again.
+        static void InWorldAsItsRole()
+        {
+            BootedClient.InWorld();
+            if (Player.me.GetNpc() == GameClient.Instance.mainPlayerNpc) return;
+            BootedClient.Do("click UISetting");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UISetting"), 5));
+            BootedClient.Do("click accountBtn");
+            BootedClient.Do("click changeSeverBtn");
+            BootedClient.Do("click okBtn");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UILogin") && BootedClient.Find("btnEnterGame") != null, 15));
+            BootedClient.Do("click btnEnterGame");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIChooseRoleEx") && GameObject.Find("enter") != null, 15));
+            BootedClient.Do("click enter");
+            Assert.True(BootedClient.RunUntil(() => StateManager.Instance.CurrentStateName == "InGameState", 15));
+            BootedClient.RunUntil(() => false, 1);
         }
 
         static UITeamInfo Window() { return BootedClient.Find("UITeam/team").GetComponent<UITeamInfo>(); }
