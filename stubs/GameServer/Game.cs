@@ -90,6 +90,7 @@ partial class Game
             {
                 mConnection.Send(new PacketWriter(s2c_playerloginend).Byte(mReconnect ? EndReconnect : (byte)0));
                 SyncPosition();
+                SeeOthers();
             }
             else if (protocol == C2S_REQUEST_QUIT)
             {
@@ -145,13 +146,7 @@ partial class Game
             // NPC_SYNC: id, faction, kind, series, template, level, x, y, life and max (8 each), mana and
             // max, name (32), owner, run speed, doing, direction, camp, current camp, allied camp,
             // move area, gold type, pet id, title (32), title genre, detail and level.
-            long life = 100L * r.Level;
-            int mana = 50 * r.Level;
-            mConnection.Send(new PacketWriter(s2c_syncnpc)
-                .UInt(r.Id).Byte(r.Faction).Byte(NpcKindPlayer).Byte(r.Series).UShort(r.Gender == 1 ? MaleTemplate : FemaleTemplate).UShort(r.Level)
-                .Int(r.X).Int(r.Y).Long(life).Long(life).Int(mana).Int(mana)
-                .FixedString(r.Name, 32).Int((int)r.Id).Byte(0).Byte(DoStand).Byte(0).Byte(r.Camp).Byte(r.Camp)
-                .Int(0).Int(0).Int(0).Int(0).FixedString("", 32).Byte(0).Byte(0).Byte(0));
+            mConnection.Send(NpcSync(r));
 
             // CURPLAYER_SYNC: id, sex, strength, dexterity, vitality, energy, server, server group,
             // guid (40), remaining potential, exp (8), remaining skill points, bag and depot extensions,
@@ -163,5 +158,28 @@ partial class Game
         }
         SyncBag();
         mConnection.Send(new PacketWriter(s2c_syncplayerend));
+    }
+
+    /// <summary>NPC_SYNC of a role, standing at its place.</summary>
+    static PacketWriter NpcSync(Role r)
+    {
+        long life = 100L * r.Level;
+        int mana = 50 * r.Level;
+        return new PacketWriter(s2c_syncnpc)
+            .UInt(r.Id).Byte(r.Faction).Byte(NpcKindPlayer).Byte(r.Series).UShort(r.Gender == 1 ? MaleTemplate : FemaleTemplate).UShort(r.Level)
+            .Int(r.X).Int(r.Y).Long(life).Long(life).Int(mana).Int(mana)
+            .FixedString(r.Name, 32).Int((int)r.Id).Byte(0).Byte(DoStand).Byte(0).Byte(r.Camp).Byte(r.Camp)
+            .Int(0).Int(0).Int(0).Int(0).FixedString("", 32).Byte(0).Byte(0).Byte(0);
+    }
+
+    /// <summary>The roles on one map see each other: each gets the other's npc.</summary>
+    void SeeOthers()
+    {
+        foreach (Game other in mWorld.Online)
+            if (other != this && other.mRole.MapId == mRole.MapId)
+            {
+                Send(NpcSync(other.mRole));
+                other.Send(NpcSync(mRole));
+            }
     }
 }
