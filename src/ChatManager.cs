@@ -210,6 +210,7 @@ public class ChatManager
         LastChatInfo = null;
 
         Messenger<uint>.AddListener("Key_MakePointItemIdForUse", OnMakePointAddItem);
+        Messenger.AddListener("PlayerLoginEnd", JoinIMRoom);
     }
 
     /// <summary>
@@ -2433,7 +2434,6 @@ public class ChatManager
             {
                 listData = new System.Collections.Generic.List<int>();
                 mChatCostData[channel] = listData;
-                level = 49;
             }
 
             listData.Add(MakeChatCostData(level, cost));

@@ -8,7 +8,7 @@ public class IMInfo
     public string target;
     public ChannelType channel;
     public ChatManager.ChatType chatType;
-    public string content;
+    public string content = string.Empty;
     public ulong audioId;
     public int voiceLength;
     public string audioPath;

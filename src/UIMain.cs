@@ -55,6 +55,18 @@ public class UIMain : UIBase
         UIManager.Instance.mUIMain = this;
         Messenger.AddListener("Key_OnSyncCurPlayer", ShowPlayerHead);
         Messenger.AddListener("Key_PlayerLevelUp", ShowPlayerHead);
+        Messenger.AddListener("PlayerLoginEnd", InitChatSet);
+    }
+
+    void Start()
+    {
+        if (mChat != null) mChat.Init();
+    }
+
+    /// <summary>The chat settings are kept per role and server, so they are read once the role is in the world.</summary>
+    void InitChatSet()
+    {
+        if (mChat != null) mChat.mChatSet.Init();
     }
 
     void OnDestroy()
@@ -63,6 +75,8 @@ public class UIMain : UIBase
         if (UIManager.Instance.mUIMain == this) UIManager.Instance.mUIMain = null;
         Messenger.RemoveListener("Key_OnSyncCurPlayer", ShowPlayerHead);
         Messenger.RemoveListener("Key_PlayerLevelUp", ShowPlayerHead);
+        Messenger.RemoveListener("PlayerLoginEnd", InitChatSet);
+        if (mChat != null) mChat.DeInit();
     }
 
     void ShowPlayerHead()
@@ -75,6 +89,7 @@ public class UIMain : UIBase
     void Update()
     {
         if (UIScreenTips.Instance) UIScreenTips.Instance.OnUpdate();
+        if (mChat != null) mChat.OnUpdate();
         if (mFreeVipId != 0 && mFreeVipTime != null)
         {
             int left = Mathf.Max(0, (int)(mFreeVipEndTime - Time.realtimeSinceStartup));

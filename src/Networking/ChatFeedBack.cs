@@ -34,8 +34,11 @@ namespace Networking
             mChatData.byFaction = pd.UnpackByte();
             mChatData.nLevel = pd.UnpackInt();
             mChatData.nVipLevel = pd.UnpackInt();
-            mChatData.szChatContent = Encoding.UTF8.GetString(pd.UnpackByteArray(pd.UnpackUShort()));
-            mChatData.data = pd.UnpackByteArray(pd.UnpackUShort());
+            // An empty text or data has its length alone (the decoder reads no array of size 0).
+            ushort textLength = pd.UnpackUShort();
+            mChatData.szChatContent = textLength > 0 ? Encoding.UTF8.GetString(pd.UnpackByteArray(textLength)) : string.Empty;
+            ushort dataLength = pd.UnpackUShort();
+            mChatData.data = dataLength > 0 ? pd.UnpackByteArray(dataLength) : new byte[0];
         }
     }
 }

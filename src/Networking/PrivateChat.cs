@@ -70,8 +70,11 @@ namespace Networking
             mChatData.byFuction = pd.UnpackByte();
             mChatData.nLevel = pd.UnpackInt();
             mChatData.nVipLevel = pd.UnpackInt();
-            mChatData.chatConent = Encoding.UTF8.GetString(pd.UnpackByteArray(pd.UnpackUShort()));
-            mChatData.data = pd.UnpackByteArray(pd.UnpackUShort());
+            // An empty text or data has its length alone (the decoder reads no array of size 0).
+            ushort textLength = pd.UnpackUShort();
+            mChatData.chatConent = textLength > 0 ? Encoding.UTF8.GetString(pd.UnpackByteArray(textLength)) : string.Empty;
+            ushort dataLength = pd.UnpackUShort();
+            mChatData.data = dataLength > 0 ? pd.UnpackByteArray(dataLength) : new byte[0];
         }
     }
 }

@@ -30,8 +30,11 @@ namespace Networking
             byFaction = pd.UnpackByte();
             nVipLevel = pd.UnpackInt();
             packageID = pd.UnpackUInt();
-            msg = Encoding.UTF8.GetString(pd.UnpackByteArray(pd.UnpackUShort()));
-            data = pd.UnpackByteArray(pd.UnpackUShort());
+            // An empty text or data has its length alone (the decoder reads no array of size 0).
+            ushort textLength = pd.UnpackUShort();
+            msg = textLength > 0 ? Encoding.UTF8.GetString(pd.UnpackByteArray(textLength)) : string.Empty;
+            ushort dataLength = pd.UnpackUShort();
+            data = dataLength > 0 ? pd.UnpackByteArray(dataLength) : new byte[0];
         }
     }
 }
