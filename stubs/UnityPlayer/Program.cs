@@ -2,6 +2,7 @@
 // components the scene holds, runs the engine stand-in's frame loop at 30 frames a second, and
 // takes typed lines on standard input for what a player does on screen:
 //   click <path or name>   sends OnClick to the object, as NGUI's camera does on a tap
+//   press / release <path> sends OnPress(true) / OnPress(false), a key held down and let go
 //   type <path> <text>     sets the text of the UIInput there
 //   show <window>          prints the labels, sprites and values of what is shown in a window
 //   wait <frames>          lets frames pass before the next line
@@ -159,6 +160,11 @@ static class Program
                 GameObject target = Find(parts.Length > 1 ? line.Substring(6).Trim() : "");
                 if (target != null) target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
                 break;
+            case "press":
+            case "release":
+                GameObject held = Find(parts.Length > 1 ? parts[1] : "");
+                if (held != null) held.SendMessage("OnPress", parts[0] == "press", SendMessageOptions.DontRequireReceiver);
+                break;
             case "type":
                 GameObject field = parts.Length > 2 ? Find(parts[1]) : null;
                 UIInput input = field != null ? field.GetComponent<UIInput>() : null;
@@ -169,7 +175,7 @@ static class Program
                 GameObject window = parts.Length > 1 ? Find(parts[1]) : null;
                 if (window != null) Show(window.transform, "");
                 break;
-            default: Console.WriteLine("commands: click <path>, type <path> <text>, show <window>, wait <frames>, quit"); break;
+            default: Console.WriteLine("commands: click <path>, press <path>, release <path>, type <path> <text>, show <window>, wait <frames>, quit"); break;
         }
         return true;
     }

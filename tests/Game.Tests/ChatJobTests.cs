@@ -1,0 +1,89 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    // The chat job, from the main screen's chat against the game server stand-in, with a second
+    // player in its own process: a world line reaches both, a private line reaches its role and comes
+    // back to its sender, and a voice message goes through the IM service to the channel's room.
+    public class ChatJobTests
+    {
+        static bool Tip(string text)
+        {
+            return BootedClient.Find("ScreenTips").GetComponentsInChildren<UILabel>().Any(l => l.text == text);
+        }
+
+        static bool Listed(string text)
+        {
+            return BootedClient.Find("chat/moveArea/chatPanel/offset").GetComponentsInChildren<UILabel>().Any(l => l.text.Contains(text));
+        }
+
+        // Each client's world line shows in the other's world list with its sender's name; the
+        // family channel refuses a role under its speaking level (chatcost), and nothing is sent.
+        [Fact]
+        public void WorldLineIsSeenBySecondClient()
+        {
+            BootedClient.InWorld("chatter", "Chatter");
+            using (var second = new SecondPlayer("chatpal"))
+            {
+                second.EnterWorld("chatpal", "ChatPal");
+                BootedClient.Do("click channelBtn_0");
+                BootedClient.Do("type chatInput hello from main");
+                BootedClient.Do("click sendBtn");
+                Assert.True(BootedClient.RunUntil(() => Listed("hello from main"), 5));
+
+                foreach (string line in new[] { "click channelBtn_0", "type chatInput hi from pal", "click sendBtn", "wait 30", "show offset" })
+                    second.Do(line);
+                Assert.True(second.WaitFor("hello from main", 10), second.Output);
+                Assert.True(BootedClient.RunUntil(() => Listed("hi from pal"), 5));
+                Assert.Contains(ChatManager.instance.GetChat(ChannelType.World), c => c.mTarget == "ChatPal" && c.mChatContent == "hi from pal");
+            }
+
+            BootedClient.Do("click channelBtn_3");
+            BootedClient.Do("type chatInput family line");
+            BootedClient.Do("click sendBtn");
+            BootedClient.RunUntil(() => false, 1);
+            Assert.True(Tip("10級才能在此頻道發言"));
+            Assert.Empty(ChatManager.instance.GetChat(ChannelType.Family));
+            BootedClient.Find("chatInput").GetComponent<UIInput>().value = "";
+            BootedClient.Do("click channelBtn_0");
+        }
+
+        // A private line goes to the role named and comes back to its sender as its own line to
+        // that role; an empty line is refused by the client with its tip.
+        [Fact]
+        public void PrivateLineReachesItsRoleAndComesBack()
+        {
+            BootedClient.InWorld("whisperer", "Whisperer");
+            using (var second = new SecondPlayer("listener"))
+            {
+                second.EnterWorld("listener", "Listener");
+                UIManager.Instance.SendChat(ChannelType.Private, "Listener", "just for you");
+                Assert.True(BootedClient.RunUntil(() => ChatManager.instance.GetPrivateChatOriginalData("Listener").Any(
+                    c => c.mChatType == ChatManager.ChatType.SelfToOne && c.mChatContent == "just for you"), 5));
+            }
+
+            BootedClient.Do("click sendBtn");
+            BootedClient.RunUntil(() => false, 0.5);
+            Assert.True(Tip("先輸入消息"));
+        }
+
+        // Held down and let go, the voice key of the chat's IM input records to the selected
+        // channel's room, which was joined at the end of the log-in; the message comes back to the
+        // room's members and shows in the channel's list.
+        [Fact]
+        public void VoiceMessageGoesToTheChannelRoom()
+        {
+            BootedClient.InWorld("speaker", "Speaker");
+            BootedClient.Do("click channelBtn_1");
+            BootedClient.Do("click chatMode");
+            BootedClient.Do("press imSendBtn");
+            BootedClient.RunUntil(() => false, 1);
+            BootedClient.Do("release imSendBtn");
+            Assert.True(BootedClient.RunUntil(() => ChatManager.instance.GetChat(ChannelType.Screen).Any(c => c.mIsIM), 3));
+            BootedClient.Do("click chatMode");
+            BootedClient.Do("click channelBtn_0");
+        }
+    }
+}
