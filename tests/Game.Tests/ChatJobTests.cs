@@ -9,18 +9,14 @@ namespace Game.Tests
     // back to its sender, and a voice message goes through the IM service to the channel's room.
     public class ChatJobTests
     {
-        static bool Tip(string text)
-        {
-            return BootedClient.Find("ScreenTips").GetComponentsInChildren<UILabel>().Any(l => l.text == text);
-        }
-
         static bool Listed(string text)
         {
             return BootedClient.Find("chat/moveArea/chatPanel/offset").GetComponentsInChildren<UILabel>().Any(l => l.text.Contains(text));
         }
 
         // Each client's world line shows in the other's world list with its sender's name; the
-        // family channel refuses a role under its speaking level (chatcost), and nothing is sent.
+        // family channel refuses a role under its speaking level (chatcost): its send key shows the
+        // level, and nothing is sent.
         [Fact]
         public void WorldLineIsSeenBySecondClient()
         {
@@ -41,17 +37,17 @@ namespace Game.Tests
             }
 
             BootedClient.Do("click channelBtn_3");
+            Assert.Equal("10級可用", BootedClient.Find("sendBtn/label").GetComponent<UILabel>().text);
             BootedClient.Do("type chatInput family line");
             BootedClient.Do("click sendBtn");
             BootedClient.RunUntil(() => false, 1);
-            Assert.True(Tip("10級才能在此頻道發言"));
             Assert.Empty(ChatManager.instance.GetChat(ChannelType.Family));
             BootedClient.Find("chatInput").GetComponent<UIInput>().value = "";
             BootedClient.Do("click channelBtn_0");
         }
 
         // A private line goes to the role named and comes back to its sender as its own line to
-        // that role; an empty line is refused by the client with its tip.
+        // that role; one to a role that is not online comes back as a system line instead.
         [Fact]
         public void PrivateLineReachesItsRoleAndComesBack()
         {
@@ -64,9 +60,9 @@ namespace Game.Tests
                     c => c.mChatType == ChatManager.ChatType.SelfToOne && c.mChatContent == "just for you"), 5));
             }
 
-            BootedClient.Do("click sendBtn");
-            BootedClient.RunUntil(() => false, 0.5);
-            Assert.True(Tip("先輸入消息"));
+            UIManager.Instance.SendChat(ChannelType.Private, "NoSuchRole", "anyone there");
+            Assert.True(BootedClient.RunUntil(() => ChatManager.instance.GetChat(ChannelType.Systerm).Any(c => c.mChatContent == "NoSuchRole 不在線上"), 5));
+            Assert.Empty(ChatManager.instance.GetPrivateChatOriginalData("NoSuchRole"));
         }
 
         // Held down and let go, the voice key of the chat's IM input records to the selected
