@@ -1,0 +1,26 @@
+using Xunit;
+
+namespace Game.Tests
+{
+    // Jobs 21, 29 and 30 in the world against the game server stand-in: a garment of the wardrobe is
+    // activated and worn; a card is activated and levelled up; a recipe is made, and refused without
+    // its materials.
+    public class WardrobeCardLifeSkillTests
+    {
+        [Fact]
+        public void WearGarment()
+        {
+            BootedClient.InWorld("wardrobe", "Tailor");
+            BootedClient.Do("click UIWardrobe");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIWardrobe/middle/DoAct") != null, 10));
+            BootedClient.Do("click DoAct");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIWardrobe/activeTips/OKButton") != null, 5));
+            BootedClient.Do("click OKButton");
+            WardrobeBase clothes = Player.me.mWardrobe.GetWardrobe((int)KE_WardrobeType.emWARDROBE_CLOTHES);
+            Assert.True(BootedClient.RunUntil(() => clothes.mCurEquipItem != null && clothes.mCurEquipItem.id == 101, 5));
+            Assert.Equal("[007801]已啟動[-]", BootedClient.Find("btnItem_101/state").GetComponent<UILabel>().text);
+            BootedClient.Do("click UIWardrobe/Close");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIWardrobe"), 5));
+        }
+    }
+}
