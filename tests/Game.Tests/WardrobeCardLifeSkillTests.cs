@@ -22,5 +22,21 @@ namespace Game.Tests
             BootedClient.Do("click UIWardrobe/Close");
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIWardrobe"), 5));
         }
+
+        [Fact]
+        public void LevelCard()
+        {
+            BootedClient.InWorld("cards", "Collector");
+            BootedClient.Do("click UICard");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UICard/view/cards/grid/card_2") != null, 10));
+            BootedClient.Do("click card_2");
+            BootedClient.Do("click UICard/view/info/att/operate");
+            Assert.True(BootedClient.RunUntil(() => Player.me.mCard.GetCardData(2) != null, 5));
+            BootedClient.Do("click UICard/view/info/att/operate");
+            Assert.True(BootedClient.RunUntil(() => Player.me.mCard.GetCardData(2).Level == 1, 5));
+            Assert.Equal("icon_star2", BootedClient.Find("UICard/view/info/stars/star_0").GetComponent<UISprite>().spriteName);
+            BootedClient.Do("click UICard/Close");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UICard"), 5));
+        }
     }
 }
