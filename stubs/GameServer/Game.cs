@@ -157,6 +157,7 @@ partial class Game
                 .FixedString(string.Format("{0}-{1}", mWorld.ServerId, r.Id), 40).UShort(0).Long(0).UShort(0)
                 .Int(0).Int(0).UInt(0));
         }
+        SyncWardrobeCardsTitle();
         mConnection.Send(new PacketWriter(s2c_syncplayerend));
     }
 }

@@ -2,7 +2,8 @@
 // player requests, wProtocol 12 (emPLAYER_C2S_WARDROBE) the wardrobe's, as WARDROBE_PROTOCOL_*:
 // sync type, wardrobe type, piece id, then the colours of an activation or a dye. Each is kept in the
 // role and answered on s2c_synplayer_extend (230, variable length: size without the id byte, then
-// wProtocol 4, emPLAYER_S2C_WARDROBE) with the same layout. protocol_size row: 230 0.
+// wProtocol 4, emPLAYER_S2C_WARDROBE) with the same layout, and synced at log-in. protocol_size
+// row: 230 0.
 using System;
 using System.Collections.Generic;
 
@@ -63,6 +64,28 @@ partial class Game
         }
         Console.WriteLine("[game] wardrobe {0}: piece {1} (type {2}) of '{3}'", syn, id, type, role.Name);
         SendVariable(reply);
+    }
+
+    /// <summary>
+    /// At log-in, the role's wardrobe pieces (ITEM_DATA: level, status active, no time-out, colours)
+    /// and the pieces worn, its cards (sync type 0, id, level) and its title level.
+    /// </summary>
+    void SyncWardrobeCardsTitle()
+    {
+        var packets = new List<PacketWriter>();
+        lock (mWorld.Lock)
+        {
+            foreach (var piece in mRole.WardrobePieces)
+                packets.Add(PlayerExtendReply(PlayerS2CWardrobe).Byte(0).Byte(piece.Key.Item1).UInt(piece.Key.Item2).Byte(0).Byte(1).Byte(0).UInt(0).UInt(piece.Value.Item1).UInt(piece.Value.Item2));
+            foreach (var worn in mRole.WardrobeWorn)
+                packets.Add(PlayerExtendReply(PlayerS2CWardrobe).Byte(WardrobeEquip).Byte(worn.Key).UInt(worn.Value));
+            foreach (var card in mRole.Cards)
+                packets.Add(PlayerExtendReply(PlayerS2CCard).Byte(0).UInt((uint)card.Key).Byte((byte)card.Value));
+            if (mRole.TitleLevel > 0)
+                packets.Add(PlayerExtendReply(PlayerS2CHonorLevel).UInt(mRole.Id).Byte((byte)mRole.TitleLevel));
+        }
+        foreach (PacketWriter packet in packets)
+            SendVariable(packet);
     }
 
     /// <summary>A s2c_synplayer_extend packet: its size is filled in by SendVariable.</summary>
