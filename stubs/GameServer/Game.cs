@@ -157,6 +157,7 @@ partial class Game
                 .Int(r.BagExtend).Int(r.DepotExtend).UInt(0));
         }
         SyncBag();
+        SyncWardrobeCardsTitle();
         mConnection.Send(new PacketWriter(s2c_syncplayerend));
     }
 
