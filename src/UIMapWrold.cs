@@ -713,9 +713,10 @@ public class UIMapWrold : MonoBehaviour
             //判断角色是否已经过了该点
             bool need = false;
             // Once the stepped position has passed the current waypoint, the direction to it flips
-            // by much more than 10 degrees. The position then snaps to the waypoint and the
-            // waypoint is consumed, so the loop always advances and ends.
-            if (Vector3.Angle(dir, cache[0] - myPos) > 10.0f)
+            // by much more than 10 degrees; a waypoint where the position already stands (the
+            // path's first corner) gives no direction. The position then snaps to the waypoint and
+            // the waypoint is consumed, so the loop always advances and ends.
+            if (dis < 0.1f || Vector3.Angle(dir, cache[0] - myPos) > 10.0f)
             {
                 myPos = cache[0];
                 need = true;

@@ -148,7 +148,7 @@ partial class Game
             mConnection.Send(new PacketWriter(s2c_syncnpc)
                 .UInt(r.Id).Byte(r.Faction).Byte(NpcKindPlayer).Byte(r.Series).UShort(r.Gender == 1 ? MaleTemplate : FemaleTemplate).UShort(r.Level)
                 .Int(r.X).Int(r.Y).Long(life).Long(life).Int(mana).Int(mana)
-                .FixedString(r.Name, 32).Int((int)r.Id).Byte(0).Byte(DoStand).Byte(0).Byte(r.Camp).Byte(r.Camp)
+                .FixedString(r.Name, 32).Int((int)r.Id).Byte(RunSpeed).Byte(DoStand).Byte(0).Byte(r.Camp).Byte(r.Camp)
                 .Int(0).Int(0).Int(0).Int(0).FixedString("", 32).Byte(0).Byte(0).Byte(0));
 
             // CURPLAYER_SYNC: id, sex, strength, dexterity, vitality, energy, server, server group,

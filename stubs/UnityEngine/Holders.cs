@@ -228,9 +228,13 @@ namespace UnityEngine
             }
         }
         public void CrossFade(string stateName, float transitionDuration, int layer, float normalizedTime) { Play(stateName, layer, normalizedTime); }
+        // Until a state is played, the base layer stands in the controller's default state: the
+        // locomotion state "Move", tagged "Move" (no controller asset is here to name another).
+        static readonly int DefaultState = StringToHash("Move");
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
-            if (!current.TryGetValue(layerIndex, out var s)) return new AnimatorStateInfo();
+            if (!current.TryGetValue(layerIndex, out var s))
+                return layerIndex == 0 ? new AnimatorStateInfo { hash = DefaultState, tagHash = DefaultState, length = 1f, speed = speed } : new AnimatorStateInfo();
             float len = StateLength(s.hash);
             return new AnimatorStateInfo { hash = s.hash, length = len, speed = speed, normalizedTime = (Time.time - s.start) * speed / len };
         }

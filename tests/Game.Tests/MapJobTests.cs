@@ -3,13 +3,15 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // The map jobs against the game server stand-in: the start map with its data and the synced place.
+    // The map jobs against the game server stand-in: the start map with its data and the synced
+    // place, the world map's auto path to an NPC, and the trap that leads to the second map.
+    [TestCaseOrderer("Game.Tests.ByName", "Game.Tests")]
     public class MapJobTests
     {
         // The role enters map 1101: its grid map and NPC places are loaded, and the player stands
         // where the stand-in syncs it (its born place, scene (20, 20)).
         [Fact]
-        public void PlayerStandsOnTheStartMapAtTheSyncedPlace()
+        public void A_PlayerStandsOnTheStartMapAtTheSyncedPlace()
         {
             BootedClient.InWorld("mapper", "Mapper");
             Assert.True(BootedClient.RunUntil(() => ResourceManager<TextAsset, GridMapMgr>.GetInstance().GetCurrGridMap() != null, 5));
@@ -18,6 +20,24 @@ namespace Game.Tests
             Vector3 pos = Player.me.GetNpc().GetPosition();
             Assert.Equal(20f, pos.x, 1);
             Assert.Equal(20f, pos.z, 1);
+        }
+    
+        // The world map lists the map's NPCs; choosing one walks the player there, the client's
+        // moves keep the stand-in's place, and the drawn path is cleared on arrival.
+        [Fact]
+        public void B_WorldMapAutoPathWalksToTheChosenNpc()
+        {
+            BootedClient.InWorld("mapper", "Mapper");
+            BootedClient.Do("click UIWorldMap");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("npcItem_1001_0") != null, 5));
+            Assert.Equal("Smith", BootedClient.Find("npcItem_1002_0/des").GetComponent<UILabel>().text);
+            BootedClient.Do("click npcItem_1001_0");
+            // Elder stands at server (5120, 3840): scene (40, 30); the path ends 2 units short.
+            Assert.True(BootedClient.RunUntil(() => !AutoPath.isAutoPath, 20));
+            Vector3 pos = Player.me.GetNpc().GetPosition();
+            Assert.InRange(Vector3.Distance(new Vector3(pos.x, 0, pos.z), new Vector3(40, 0, 30)), 0, 2.5f);
+            BootedClient.Do("click UIWorldMap/btnClose");
+            Assert.False(BootedClient.IsOpen("UIWorldMap"));
         }
     }
 }
