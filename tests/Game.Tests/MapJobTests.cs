@@ -39,5 +39,26 @@ namespace Game.Tests
             BootedClient.Do("click UIWorldMap/btnClose");
             Assert.False(BootedClient.IsOpen("UIWorldMap"));
         }
+    
+        // The Gate stands on the map's trap: walking there, the stand-in moves the role through it
+        // (WORLD_SYNC, then its place), the client loads map 1102 as a new world and stands at
+        // (10, 10). A place on a map not in maplist has no route and is refused.
+        [Fact]
+        public void C_TrapLeadsToTheSecondMap()
+        {
+            BootedClient.InWorld("mapper", "Mapper");
+            if (LevelManager.currentMapId != 1101) B_WorldMapAutoPathWalksToTheChosenNpc();
+            AutoPath.GotoPos(new MapPos { mapId = 9999, posX = 5, posY = 5 });
+            Assert.False(AutoPath.isAutoPath);
+            BootedClient.Do("click UIWorldMap");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("npcItem_1004_0") != null, 5));
+            BootedClient.Do("click npcItem_1004_0");
+            Assert.True(BootedClient.RunUntil(() => LevelManager.currentMapId == 1102 && !LevelManager.playerNewWorld, 20));
+            Vector3 pos = Player.me.GetNpc().GetPosition();
+            Assert.Equal(10f, pos.x, 1);
+            Assert.Equal(10f, pos.z, 1);
+            Assert.Equal("Guard", MapManager.Instance.GetNpcPos(1102, 1003).name);
+            if (BootedClient.IsOpen("UIWorldMap")) BootedClient.Do("click UIWorldMap/btnClose");
+        }
     }
 }
