@@ -197,6 +197,8 @@ namespace UnityEngine
         public void Play(int stateNameHash) { Play(stateNameHash, -1, 0f); }
         public void Play(int stateNameHash, int layer, float normalizedTime)
         {
+            // A state the controller does not hold is not found: the animator stays where it is.
+            if (runtimeAnimatorController != null && Clip(stateNameHash) == null) return;
             float n = float.IsNegativeInfinity(normalizedTime) ? 0f : normalizedTime;
             current[Math.Max(0, layer)] = (stateNameHash, Time.time - n * StateLength(stateNameHash) / (speed != 0f ? speed : 1f));
             sent[Math.Max(0, layer)] = -1f;

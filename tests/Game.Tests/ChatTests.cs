@@ -12,6 +12,19 @@ namespace Game.Tests
         [Fact]
         public void AnchorRoomTextArrivesInChatRoomChannel()
         {
+            // The booted client's player and manager come back afterwards, for the tests in the world.
+            PlayerManager booted = PlayerManager.Instance;
+            Player bootedMe = Player.me;
+            try { Chat(); }
+            finally
+            {
+                typeof(PlayerManager).GetField("instance_", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, booted);
+                Player.me = bootedMe;
+            }
+        }
+
+        void Chat()
+        {
             Npc npc = new Npc();
             npc.name = "Lin";
             npc.level = 12;
