@@ -44,6 +44,18 @@ namespace Relations
 
             switch (type)
             {
+                case KERELATION_S2C_PROTOTYPE.emKRELATION_S2C_PROTO_START_SYNCRELATION:
+                    KRelationList.Instance.Clear();
+                    break;
+                case KERELATION_S2C_PROTOTYPE.emKRELATION_S2C_PROTO_SYNCRELATION:
+                    Instance.OnSyncRelation(packet, offset);
+                    break;
+                case KERELATION_S2C_PROTOTYPE.emKRELATION_S2C_PROTO_DELRELATION:
+                    Instance.OnDelRelation(packet, offset);
+                    break;
+                case KERELATION_S2C_PROTOTYPE.emKRELATION_S2C_PROTO_RELATIONLISTLOADED:
+                    Messenger<int>.Broadcast(MessengerKeyDefine.UpdateRelation, (int)KEPLAYERRELATION_TYPE.emKPLAYERRELATION_TYPE_BINDFRIEND);
+                    break;
                 case KERELATION_S2C_PROTOTYPE.emKRELATION_S2C_PROTO_NOTIFYRELATION:
                     Instance.OnNotifyRelation(packet, offset);
                     break;
@@ -73,6 +85,39 @@ namespace Relations
             finally
             {
                 Protocol.EndParse(result);
+            }
+        }
+
+        // The relations of one type, in full.
+        private void OnSyncRelation(byte[] packet, int offset)
+        {
+            var proto = Protocol.Parse<KRELATION_PROTO_S2C_SYNCRELATION>(packet, offset);
+            try
+            {
+                for (int i = 0; i < proto.wCount; i++)
+                {
+                    KRelationList.Instance.AddRelation((KEPLAYERRELATION_TYPE)proto.nType, proto.nRole, proto.arryInfo[i]);
+                }
+            }
+            finally
+            {
+                Protocol.EndParse(proto);
+            }
+        }
+
+        // The other side ended the relation.
+        private void OnDelRelation(byte[] packet, int offset)
+        {
+            var proto = Protocol.Parse<KRELATION_PROTO_S2C_DELRELATION>(packet, offset);
+            try
+            {
+                KRelationList.Instance.DelRelation((KEPLAYERRELATION_TYPE)proto.nType, proto.szRelation);
+                _favors.Remove(proto.szRelation);
+                Messenger<int>.Broadcast(MessengerKeyDefine.DelRelation, proto.nType);
+            }
+            finally
+            {
+                Protocol.EndParse(proto);
             }
         }
 

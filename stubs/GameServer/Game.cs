@@ -162,6 +162,8 @@ partial class Game
                 .Int(0).Int(0).UInt(0));
         }
         SyncBag();
+        SyncRelations();
+        SendMail(new PacketWriter(MailLoadOk).Byte(0));
         mConnection.Send(new PacketWriter(s2c_syncplayerend));
     }
 }

@@ -3,6 +3,7 @@
 //   drop ROLE [SECONDS]   drops the role's game connection; for SECONDS after (default 0) its
 //                         log-ins are turned away unanswered, as a server out of reach would be.
 //   script ROLE FUNCTION VALUE...   the server's own script call to the role (Script.cs).
+//   mail ROLE MONEY TEXT...   a system mail to the role with that money attached (Mail.cs).
 using System;
 using System.Threading;
 
@@ -29,10 +30,18 @@ static partial class Program
             Console.WriteLine("[server] '{0}' is not in the world", words[1]);
             return false;
         }
+        if (words.Length >= 4 && words[0] == "mail")
+        {
+            for (World w = sServers; w != null; w = w.Next)
+                if (w.SystemMail(words))
+                    return true;
+            Console.WriteLine("[server] no role '{0}'", words[1]);
+            return false;
+        }
         double seconds = 0;
         if (words.Length < 2 || words[0] != "drop" || (words.Length > 2 && !double.TryParse(words[2], out seconds)))
         {
-            if (words.Length > 0) Console.WriteLine("[server] commands: drop ROLE [SECONDS], script ROLE FUNCTION VALUE...");
+            if (words.Length > 0) Console.WriteLine("[server] commands: drop ROLE [SECONDS], script ROLE FUNCTION VALUE..., mail ROLE MONEY TEXT...");
             return false;
         }
         for (World w = sServers; w != null; w = w.Next)
