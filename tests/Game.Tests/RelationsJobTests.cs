@@ -1,0 +1,103 @@
+using System;
+using Xunit;
+
+namespace Game.Tests
+{
+    // Jobs 11 and 12 between two roles: the client in this process and a second player, each
+    // opening UIRelations from the main screen. Mail goes through the stand-in's mail boxes (91 →
+    // 213), friends through its relations (172 → 210).
+    public class RelationsJobTests : IClassFixture<RelationsJobTests.Other>
+    {
+        // The second player, in the world once for the tests of this class.
+        public sealed class Other : IDisposable
+        {
+            public const string Role = "Mirabel";
+            internal readonly SecondPlayer Player;
+
+            public Other()
+            {
+                BootedClient.InWorld();
+                Player = new SecondPlayer("relations");
+                Player.EnterWorld("relations28", Role);
+            }
+
+            public void Dispose() { Player.Dispose(); }
+        }
+
+        readonly SecondPlayer mOther;
+
+        public RelationsJobTests(Other other) { mOther = other.Player; }
+
+        static string Text(string path)
+        {
+            UnityEngine.GameObject go = BootedClient.Find(path);
+            return go == null ? null : go.GetComponent<UILabel>().text;
+        }
+
+        static void OpenRelations()
+        {
+            BootedClient.Do("click functions/UIRelations");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIRelations/window") != null, 5));
+        }
+
+        // A mail to a name no role has is refused with the client's tip; one to this client's role
+        // is stored, listed in its box unread, and read when the box opens on it.
+        [Fact]
+        public void MailIsSentAndReadByItsReceiver()
+        {
+            BootedClient.InWorld();
+            string me = global::Player.me.GetPlayerName();
+            foreach (string line in new[] { "click functions/UIRelations", "wait 30", "click type_1_Relation_Mail", "wait 10", "click MailSend",
+                                             "type receiver Nobody28", "type caption Hi", "type content Hello", "click form/send", "wait 30", "show UIPlayerInteract" })
+                mOther.Do(line);
+            Assert.True(mOther.WaitFor("發送郵件失敗,收件人錯誤", 10), mOther.Output);
+            foreach (string line in new[] { "click okBtn", "type receiver " + me, "type caption Greetings", "type content Meet-at-noon", "click form/send", "wait 30",
+                                             "click UIRelations/closeBtn" })
+                mOther.Do(line);
+
+            OpenRelations();
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("type_1_Relation_Mail/tip") != null, 10));
+            BootedClient.Do("click type_1_Relation_Mail");
+            Assert.True(BootedClient.RunUntil(() => Text("mail/box/read/text") == "Meet-at-noon", 5));
+            Assert.Equal(Other.Role, Text("mail/box/read/name"));
+            Assert.Equal("Greetings", Text("mail/box/list/grid/item0/caption"));
+            Assert.Null(BootedClient.Find("type_1_Relation_Mail/tip"));
+            BootedClient.Do("click UIRelations/closeBtn");
+            BootedClient.RunUntil(() => false, 0.3);
+        }
+
+        // A search for a name no role has gets the client's tip; the other role found and asked accepts, and
+        // both friend lists show each other; deleting the friend takes it off the other's list too.
+        [Fact]
+        public void FriendRequestIsAccepted()
+        {
+            BootedClient.InWorld();
+            string me = global::Player.me.GetPlayerName();
+            OpenRelations();
+            BootedClient.Do("click btnApplyList");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("recommend/inputName") != null, 5));
+            BootedClient.Do("type inputName Nobody28");
+            BootedClient.Do("click btnSearch");
+            Assert.True(BootedClient.RunUntil(() => Array.Exists(BootedClient.Find("ScreenTips").GetComponentsInChildren<UILabel>(), l => l.text == "查無此玩家"), 5));
+            BootedClient.Do("type inputName " + Other.Role);
+            BootedClient.Do("click btnSearch");
+            Assert.True(BootedClient.RunUntil(() => Text("recommend/list/grid/item0/name") == Other.Role, 5));
+            BootedClient.Do("click item0/btnAdd");
+
+            foreach (string line in new[] { "click functions/UIRelations", "wait 30", "click btnApplyList", "wait 30", "click btnAccept", "wait 30",
+                                             "click btnCloseApplyList", "wait 20", "show contacts" })
+                mOther.Do(line);
+            Assert.True(mOther.WaitFor("name  label \"" + me + "\"", 15), mOther.Output);
+
+            BootedClient.Do("click btnCloseFriendsRecommend");
+            Assert.True(BootedClient.RunUntil(() => Text("friends/contacts/list/grid/item0/name") == Other.Role, 5));
+            Relations.RelationsManager.Instance.DelRelation(Other.Role, Relations.KEPLAYERRELATION_TYPE.emKPLAYERRELATION_TYPE_BINDFRIEND);
+            BootedClient.RunUntil(() => false, 1);
+            mOther.Do("show contacts");
+            Assert.True(mOther.WaitFor("number  label \"(0/100)\"", 10), mOther.Output);
+            mOther.Do("click UIRelations/closeBtn");
+            BootedClient.Do("click UIRelations/closeBtn");
+            BootedClient.RunUntil(() => false, 0.3);
+        }
+    }
+}
