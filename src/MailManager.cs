@@ -200,9 +200,12 @@ public class MailManager : IManager
         }
     }
 
+    /// <summary>
+    /// A copy of the ids, so that a caller may delete mails while it walks them.
+    /// </summary>
     public List<int> GetMailList()
     {
-        return mMailList;
+        return new List<int>(mMailList);
     }
 
     public MailSimple GetMailSimple(int id)
