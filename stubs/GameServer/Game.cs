@@ -104,6 +104,7 @@ partial class Game
         if (mRole != null)
         {
             mWorld.Leave(this);
+            NotifyFriends(0);
             Console.WriteLine("[game] '{0}' left the world", mRole.Name);
         }
     }

@@ -7,7 +7,8 @@
 // "210 0" in the client's protocol_size) the size, the sub-protocol (KERELATION_S2C_PROTOTYPE) and
 // its fields. At entry the role gets its lists: START_SYNCRELATION 2, SYNCRELATION 1 a type (type,
 // role, count, then each KRelationInfo: name (32), faction, level (2), title, online, kin name
-// (32)), RELATIONLISTLOADED 5, then the friend requests not yet answered.
+// (32)), RELATIONLISTLOADED 5, then the friend requests not yet answered; its friends in the world
+// are told it came, and later that it went (NOTIFYONLINE 7).
 using System;
 using System.Collections.Generic;
 
@@ -34,7 +35,7 @@ partial class Game
     // KERELATION_C2S_PROTOTYPE.
     const byte RelAdd = 1, RelDel = 2, RelAskFriend = 20, RelReplyFriend = 21, RelFind = 24, RelRecommend = 25, RelDropAsk = 27;
     // KERELATION_S2C_PROTOTYPE.
-    const byte RelSync = 1, RelStartSync = 2, RelDeleted = 3, RelLoaded = 5, RelNotify = 8, RelAsked = 20, RelFound = 27, RelRecommends = 28;
+    const byte RelSync = 1, RelStartSync = 2, RelDeleted = 3, RelLoaded = 5, RelOnline = 7, RelNotify = 8, RelAsked = 20, RelFound = 27, RelRecommends = 28;
     // KEPLAYERRELATION_TYPE.emKPLAYERRELATION_TYPE_BINDFRIEND.
     const byte Friend = 2;
 
@@ -169,5 +170,23 @@ partial class Game
             foreach (Role asker in mRole.FriendAsks)
                 SendRelation(FriendAsk(asker));
         }
+        NotifyFriends(1);
+    }
+
+    /// <summary>
+    /// KRELATION_PROTO_S2C_NOTIFYONLINE to each friend in the world: the role came (1) or went (0);
+    /// not gone while a newer connection (a reconnect) plays it.
+    /// </summary>
+    void NotifyFriends(byte online)
+    {
+        if (online == 0 && mWorld.FindOnline(mRole.Name) != null)
+            return;
+        lock (mWorld.Lock)
+            foreach (Role friend in mRole.RelationList(Friend))
+            {
+                Game game = mWorld.FindOnline(friend.Name);
+                if (game != null)
+                    game.SendRelation(new PacketWriter(RelOnline).Byte(Friend).Byte(0).Byte(online).Int(0).FixedString(mRole.Name, 32));
+            }
     }
 }
