@@ -105,6 +105,7 @@ partial class Game
         if (mRole != null)
         {
             mWorld.Leave(this);
+            NotifyFriends(0);
             Console.WriteLine("[game] '{0}' left the world", mRole.Name);
         }
     }
@@ -158,6 +159,8 @@ partial class Game
         }
         SyncBag();
         SyncWardrobeCardsTitle();
+        SyncRelations();
+        SendMail(new PacketWriter(MailLoadOk).Byte(0));
         mConnection.Send(new PacketWriter(s2c_syncplayerend));
     }
 
