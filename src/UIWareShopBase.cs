@@ -530,6 +530,12 @@ public class UIWareShopItemInfoBase : MonoBehaviour
         }
     }
 
+    // A tap on the cell selects its ware in the shop window and in the other cells.
+    void OnClick()
+    {
+        GameMessage<MSG_SelectItem>.Call(new MSG_SelectItem() { sender = this, selectIdx = _mWareId });
+    }
+
     void OnServerWareData(int wareId)
     {
         if (wareId == _mWareId)

@@ -41,7 +41,7 @@ class BagItem
 }
 
 /// <summary>The role's money: gold coins (101), or the low half of the task value (GameDefine.TASKVALUE_*, MakeInt(n, 2025)) the client reads it from.</summary>
-enum Currency { Gold = 0, BindMoney = 3, Money = 4 }
+enum Currency { Gold = 0, BindCoin = 1, BindMoney = 3, Money = 4 }
 
 partial class Role
 {
@@ -50,6 +50,8 @@ partial class Role
     public int Money;
     public int BindMoney;
     public int Gold;
+    /// <summary>Bound coins (GameDefine.TASKVALUE_BINDCOIN, 綁元).</summary>
+    public int BindCoin;
     /// <summary>The rows of the bag and of the depot opened beyond the first ones (RoomSize 28).</summary>
     public int BagExtend;
     public int DepotExtend;
@@ -113,6 +115,7 @@ partial class Game
                 SendItem(i, WayBorn);
             SendMoney(Currency.Money, mRole.Money);
             SendMoney(Currency.BindMoney, mRole.BindMoney);
+            SendMoney(Currency.BindCoin, mRole.BindCoin);
             Send(new PacketWriter(s2c_syncjbcoin).Int(0).Int(mRole.Gold));
         }
     }
@@ -223,7 +226,7 @@ partial class Game
     {
         lock (mWorld.Lock)
         {
-            ref int have = ref (c == Currency.Gold ? ref mRole.Gold : ref (c == Currency.BindMoney ? ref mRole.BindMoney : ref mRole.Money));
+            ref int have = ref (c == Currency.Gold ? ref mRole.Gold : ref (c == Currency.BindMoney ? ref mRole.BindMoney : ref (c == Currency.BindCoin ? ref mRole.BindCoin : ref mRole.Money)));
             if (have + delta < 0)
                 return false;
             have += delta;

@@ -10,7 +10,7 @@ namespace LuaInterface
         internal readonly Lua state;
         public IntPtr L { get { return state.Handle; } }
 
-        public LuaState() { state = new Lua(true); }
+        public LuaState() { state = new Lua(true) { Encoding = System.Text.Encoding.UTF8 }; }
 
         public object[] DoString(string chunk) { return DoBuffer(System.Text.Encoding.UTF8.GetBytes(chunk), "chunk"); }
 
