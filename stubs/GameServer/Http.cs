@@ -4,6 +4,7 @@
 //                    state, merged into, recommended, lowest version); the list has this server
 //                    and the one after it (World.Next).
 //   /api/notice      the notices as UIUpdateNotice reads them: {"Notice":[{type,title,status,content}]}
+//   /strengthen/...  recharge products and orders (Recharge.cs)
 using System;
 using System.Collections.Generic;
 using System.Net;
@@ -11,7 +12,7 @@ using System.Text;
 using System.Text.Json;
 using System.Threading;
 
-class Http
+partial class Http
 {
     // eServerState.Server_State_Good.
     const int StateGood = 1;
@@ -50,6 +51,10 @@ class Http
             body = Notices();
             type = "application/json; charset=utf-8";
         }
+        else if (path.StartsWith("/strengthen/commodities/"))
+            body = Commodities();
+        else if (path.StartsWith("/strengthen/orders/"))
+            body = Order(context.Request.QueryString["productId"]);
         Console.WriteLine("[http] {0} {1}", body != null ? 200 : 404, context.Request.Url.PathAndQuery);
 
         HttpListenerResponse response = context.Response;

@@ -10,6 +10,7 @@ function GetLoadScript()
 	return {
 		"lua/ExchangeCoin",
 		"lua/ServerCall",
+		"lua/WebApi",
 	}
 end
 
