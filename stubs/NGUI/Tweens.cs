@@ -99,7 +99,7 @@ public abstract class UITweener : MonoBehaviour
     {
         mAmountPerDelta = Mathf.Abs(amountPerDelta);
         if (!forward) mAmountPerDelta = -mAmountPerDelta;
-        if (!enabled) enabled = true;
+        if (!enabled) { enabled = true; mStarted = false; }
         Update();
     }
 

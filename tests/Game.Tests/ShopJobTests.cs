@@ -1,0 +1,111 @@
+using System.Linq;
+using Xunit;
+
+namespace Game.Tests
+{
+    // The shop, money exchange and recharge jobs, as a player does them against the stand-in: the
+    // main screen's shop button opens UIIBShop on its wares, its buy button buys the chosen ware; the
+    // shop's add buttons open the money exchange; the recharge window lists the web side's products
+    // and a payment ends unpaid.
+    public class ShopJobTests
+    {
+        static readonly ItemIndex Potion = ItemIndex.CreateNew(17, 1, 1, 1);
+
+        static int Money { get { return Player.me.GetMyECNum(eCurrencyType.EC_TYPE_JINBI); } }
+
+        static bool TipShown(string text)
+        {
+            return BootedClient.Find("ScreenTips").GetComponentsInChildren<UILabel>().Any(l => l.text == text);
+        }
+
+        static void OpenShop()
+        {
+            BootedClient.InWorld();
+            BootedClient.Do("click functions/UIIBShop");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIIBShop") && BootedClient.Find("UIIBShop/wares/grid/page0/ware_0/price") != null, 10));
+        }
+
+        static void CloseShop()
+        {
+            BootedClient.Do("click UIIBShop/closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIIBShop"), 5));
+        }
+
+        // The Small Potion (20 金幣) is bought: the money goes down by its price and a potion is added
+        // to the bag. Two buys sent before the money's sync, each of more than half the money: the
+        // client lets both go, the stand-in sells the first and refuses the second with the code's tip.
+        [Fact]
+        public void WareIsBoughtAndTooLittleMoneyRefused()
+        {
+            OpenShop();
+            int money = Money, potions = ItemManager.instance.GetItemNumInBag(Potion);
+            Assert.True(money >= 60);
+            BootedClient.Do("click ware_0");
+            Assert.Equal("20", BootedClient.Find("UIIBShop/buy/cost").GetComponent<UILabel>().text);
+            BootedClient.Do("click buyBtn");
+            Assert.True(BootedClient.RunUntil(() => Money == money - 20 && ItemManager.instance.GetItemNumInBag(Potion) == potions + 1, 5));
+
+            money -= 20;
+            int count = money / 40 + 1;
+            for (int i = 1; i < count; i++)
+                BootedClient.Do("click buy/count/plus");
+            Assert.Equal(count.ToString(), BootedClient.Find("buy/count/value").GetComponent<UILabel>().text);
+            BootedClient.Do("click buyBtn");
+            BootedClient.Do("click buyBtn");
+            Assert.True(BootedClient.RunUntil(() => TipShown("貨幣不足，購買失敗。"), 5));
+            Assert.Equal(money - 20 * count, Money);
+            CloseShop();
+        }
+
+        // The shop's 銀幣 add button opens the exchange from 金幣 (1 for 10): exchanging nothing is
+        // refused by the client; 1 金幣 exchanged changes both balances.
+        [Fact]
+        public void MoneyIsExchanged()
+        {
+            OpenShop();
+            BootedClient.Do("click addBindMoney");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIMoneyExchange"), 5));
+            int money = Money, bound = Player.me.GetMyECNum(eCurrencyType.EC_TYPE_YINBI);
+            Assert.True(money >= 1);
+            BootedClient.Do("click ExchangeBtn");
+            Assert.True(BootedClient.RunUntil(() => TipShown("請輸入兌換數量"), 2));
+
+            BootedClient.Do("click OpenKeyBoard");
+            BootedClient.Do("click key_1");
+            BootedClient.Do("click sureBtn");
+            Assert.Equal("10", BootedClient.Find("UIMoneyExchange/get/num").GetComponent<UILabel>().text);
+            BootedClient.Do("click ExchangeBtn");
+            Assert.True(BootedClient.RunUntil(() => Money == money - 1 && Player.me.GetMyECNum(eCurrencyType.EC_TYPE_YINBI) == bound + 10, 5));
+            BootedClient.Do("click CancelBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIMoneyExchange"), 5));
+            CloseShop();
+        }
+
+        // The recharge window lists the products once the web side has sent them (the first opening
+        // asks for them and says the list is empty); paying one goes to the payment module, which
+        // answers unpaid: the client says so and no 元寶 come.
+        [Fact]
+        public void RechargeEndsUnpaid()
+        {
+            BootedClient.InWorld();
+            int gold = Player.me.goldMoney;
+            BootedClient.Do("click functions/UIRecharge");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIRecharge"), 5));
+            if (BootedClient.Find("DoPay_com.allemex.gold60") == null)
+            {
+                Assert.True(BootedClient.RunUntil(() => TipShown("商品列表為空，請重新打開"), 5));
+                BootedClient.RunUntil(() => IAPManager.Instance.ProducList.Count > 0, 5);
+                BootedClient.Do("click UIRecharge/closeBtn");
+                Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIRecharge"), 5));
+                BootedClient.Do("click functions/UIRecharge");
+                Assert.True(BootedClient.RunUntil(() => BootedClient.Find("DoPay_com.allemex.gold60") != null, 5));
+            }
+            Assert.Equal("NTD30", BootedClient.Find("UIRecharge/products/0/rmb").GetComponent<UILabel>().text);
+            BootedClient.Do("click DoPay_com.allemex.gold60");
+            Assert.True(BootedClient.RunUntil(() => TipShown("儲值未完成。"), 5));
+            Assert.Equal(gold, Player.me.goldMoney);
+            BootedClient.Do("click UIRecharge/closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIRecharge"), 5));
+        }
+    }
+}
