@@ -158,6 +158,7 @@ partial class Game
         }
         SyncBag();
         SyncWardrobeCardsTitle();
+        SyncVip();
         mConnection.Send(new PacketWriter(s2c_syncplayerend));
     }
 

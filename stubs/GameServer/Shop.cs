@@ -47,6 +47,9 @@ partial class Game
         new Ware { Id = 1002, Zone = 1, Page = 1, Genre = 17, Detail = 1, Particular = 2, Level = 1, CurrencyType = EcMoney, Price = 200 },
         new Ware { Id = 1003, Zone = 1, Page = 2, Genre = 22, Detail = 1, Particular = 1, Level = 1, CurrencyType = EcMoney, Price = 10 },
         new Ware { Id = 2001, Zone = 2, Page = 1, Genre = 1, Detail = 1, Particular = 2, Level = 1, CurrencyType = EcGold, Price = 100 },
+        // The point shop (UITrading's MyRolePointShop tab, UIPointShop): zone 3, priced in 銀幣.
+        new Ware { Id = 3001, Zone = 3, Page = 1, Genre = 22, Detail = 1, Particular = 1, Level = 1, CurrencyType = EcBindMoney, Price = 5 },
+        new Ware { Id = 3002, Zone = 3, Page = 1, Genre = 17, Detail = 1, Particular = 1, Level = 1, CurrencyType = EcBindMoney, Price = 15 },
     };
 
     /// <summary>The role's money of a currency (eCurrencyType) as the stand-in keeps it, or null when it keeps none.</summary>
