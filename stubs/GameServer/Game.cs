@@ -161,6 +161,7 @@ partial class Game
         SyncWardrobeCardsTitle();
         SyncRelations();
         SendMail(new PacketWriter(MailLoadOk).Byte(0));
+        SyncVip();
         mConnection.Send(new PacketWriter(s2c_syncplayerend));
     }
 

@@ -8,8 +8,10 @@ end
 -- One line a script file, in alphabetical order.
 function GetLoadScript()
 	return {
+		"lua/ExchangeCoin",
 		"lua/Relation",
 		"lua/ServerCall",
+		"lua/WebApi",
 	}
 end
 
