@@ -25,6 +25,7 @@ public class GameManagers
 
     public bool Init()
     {
+        ITrading.UITradingMarketData.Instance.Init();
         foreach (IManager manager in this.mManagerList)
         {
             if (!manager.Init())
@@ -43,6 +44,7 @@ public class GameManagers
 
     public void UnInit()
     {
+        ITrading.UITradingMarketData.Instance.Release();
         foreach (IManager manager in this.mManagerList)
         {
             manager.UnInit();

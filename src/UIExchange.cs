@@ -35,7 +35,7 @@ public class UIExchange : MonoBehaviour
         UITradingData data = UIManager.Instance.GetUIData("UITrading") as UITradingData;
         // When the trading UI is opened directly on this function, Data[0] selects the starting
         // tab.
-        if(data!=null && data.FirstOpenFunc == eFunctionType.SecHandMarket)
+        if(data!=null && (data.FirstOpenFunc == eFunctionType.SecHandMarket || data.FirstOpenFunc == eFunctionType.Exchange))
         {
             mCurPage = (eExchangeState)data.Data[0];
         }
