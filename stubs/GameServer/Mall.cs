@@ -9,11 +9,11 @@ using System.IO;
 using Google.Protobuf;
 
 /// <summary>A protocol-buffer message read into its fields: each field number with its values (varints as long, the rest as bytes).</summary>
-class Pb
+class PbMessage
 {
     readonly Dictionary<int, List<object>> mFields = new Dictionary<int, List<object>>();
 
-    public Pb(byte[] data)
+    public PbMessage(byte[] data)
     {
         var s = new CodedInputStream(data);
         uint tag;
@@ -34,7 +34,7 @@ class Pb
 
     public int Int(int field) { return mFields.TryGetValue(field, out var v) ? (int)(long)v[0] : 0; }
     public string Str(int field) { return mFields.TryGetValue(field, out var v) ? System.Text.Encoding.UTF8.GetString((byte[])v[0]) : ""; }
-    public Pb Msg(int field) { return new Pb(mFields.TryGetValue(field, out var v) ? (byte[])v[0] : new byte[0]); }
+    public PbMessage Msg(int field) { return new PbMessage(mFields.TryGetValue(field, out var v) ? (byte[])v[0] : new byte[0]); }
 
     /// <summary>The values of a repeated integer field, packed or not.</summary>
     public List<int> Ints(int field)
@@ -108,7 +108,7 @@ partial class Game
         int size = p.UShort();
         byte module = p.Byte();
         byte message = p.Byte();
-        var body = new Pb(p.Bytes(size - 4));
+        var body = new PbMessage(p.Bytes(size - 4));
         lock (mWorld.Lock)
         {
             if (module == ChamberModule)
@@ -123,7 +123,7 @@ partial class Game
         return new PbWriter().Int(1, c.Id).Int(2, c.Price).Int(3, NoDailyLimit);
     }
 
-    void Chamber(byte message, Pb body)
+    void Chamber(byte message, PbMessage body)
     {
         switch (message)
         {
