@@ -59,9 +59,9 @@ public class UIBaseWindow : MonoBehaviour
 
     public virtual void OnClickEvent(GameObject obj)
     {
-        // The name must split into exactly three parts, with the enum name last, as InitBtns
-        // writes it. Enum.Parse throws on a name that isn't an eFunctionType member.
-        string[] arr = obj.name.Split('_');
+        // The name splits into three parts, with the enum name (which may hold '_') last, as
+        // InitBtns writes it. Enum.Parse throws on a name that isn't an eFunctionType member.
+        string[] arr = obj.name.Split('_', 3);
         if (arr[0].Equals("type") && arr.Length == 3)
         {
             eFunctionType type = (eFunctionType)Enum.Parse(typeof(eFunctionType), arr[2]);
