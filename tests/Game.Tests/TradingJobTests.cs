@@ -9,6 +9,7 @@ namespace Game.Tests
     public class TradingJobTests
     {
         static readonly ItemIndex Potion = ItemIndex.CreateNew(17, 1, 1, 1);
+        static readonly ItemIndex GreatPotion = ItemIndex.CreateNew(17, 1, 2, 1);
 
         static void CloseTrading()
         {
@@ -32,6 +33,33 @@ namespace Game.Tests
             Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemNumInBag(Potion) == potions + 1, 5));
             Assert.True(BootedClient.RunUntil(() => Player.me.GetMyECNum(eCurrencyType.EC_TYPE_JINBI) == money - 20, 5));
             Assert.Equal("20", BootedClient.Find("market/buy/goods/grid/page0/1001/price").GetComponent<UILabel>().text);
+            CloseTrading();
+        }
+    
+        // The auction tab lists the lots of its first kind (auction_good 1, a Great Potion, base
+        // 50, buy-now 200); a bid under the lot's price is refused and changes nothing; the
+        // buy-out pays 200 and gives the potion.
+        [Fact]
+        public void AuctionBuyOutPaysAndGivesTheItem()
+        {
+            BootedClient.InWorld();
+            BootedClient.Do("click UITrading");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UITrading"), 10));
+            BootedClient.Do("click type_2_Chamber_Auction");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("auction/detail/all/onetimebtn") != null, 10));
+            AuctionGoodData lot = AuctionManager.Instance.GetGoodList(0, 1)[0];
+            int money = Player.me.GetMyECNum(eCurrencyType.EC_TYPE_JINBI);
+            int potions = ItemManager.instance.GetItemNumInBag(GreatPotion);
+
+            AuctionManager.Instance.CompetePrice(lot.szGuid, 10);
+            BootedClient.RunUntil(() => false, 0.5);
+            Assert.Equal(0, lot.byFlag);
+            Assert.Equal(money, Player.me.GetMyECNum(eCurrencyType.EC_TYPE_JINBI));
+
+            BootedClient.Do("click onetimebtn");
+            Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemNumInBag(GreatPotion) == potions + 1, 5));
+            Assert.True(BootedClient.RunUntil(() => Player.me.GetMyECNum(eCurrencyType.EC_TYPE_JINBI) == money - 200, 5));
+            Assert.Null(AuctionManager.Instance.GetItem(lot.szGuid));
             CloseTrading();
         }
     }
