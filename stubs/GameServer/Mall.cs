@@ -2,8 +2,8 @@
 // client, s2c_mall 216 to it: its size, the module, the message id, then a protocol-buffer message,
 // written and read here over the Google.Protobuf package's coded streams). Module 1 is the chamber
 // (ChamberManager: 1 price page, 2 price list, 3 buy, 4 sell), whose commodities are the rows of
-// the client's commodities.txt at their set prices, paid in money; module 2 is the exchange
-// (Exchange.cs).
+// the client's commodities.txt at their set prices, paid in money. Module 2 (the exchange) is not
+// answered.
 using System.Collections.Generic;
 using System.IO;
 using Google.Protobuf;
@@ -80,7 +80,6 @@ partial class Game
     const byte c2s_mall = 174;
     const byte s2c_mall = 216;
     const byte ChamberModule = 1;
-    const byte ExchangeModule = 2;
     // ChamberManager's message ids.
     const byte ChamberPricePage = 1, ChamberPriceList = 2, ChamberBuy = 3, ChamberSell = 4;
     // BuyResponse.BuyResult and SellResponse.SellResult.
@@ -113,8 +112,8 @@ partial class Game
         {
             if (module == ChamberModule)
                 Chamber(message, body);
-            else if (module == ExchangeModule)
-                Exchange(message, body);
+            else
+                System.Console.WriteLine("[game] mall module {0} message {1} not handled", module, message);
         }
     }
 
