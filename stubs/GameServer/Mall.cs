@@ -92,7 +92,7 @@ partial class Game
     {
         new Commodity { Id = 1001, Major = 1, Genre = 17, Detail = 1, Particular = 1, Price = 20 },
         new Commodity { Id = 1002, Major = 1, Genre = 17, Detail = 1, Particular = 2, Price = 80 },
-        new Commodity { Id = 1003, Major = 2, Genre = 22, Detail = 1, Particular = 1, Price = 8 },
+        new Commodity { Id = 1003, Major = 2, Genre = 1, Detail = 1, Particular = 2, Price = 300 },
     };
 
     public void SendMall(byte module, byte message, PbWriter body)
