@@ -181,5 +181,6 @@ public class UIRevivePanel : UIBase
     }
     public void Close()
     {
+        UIManager.Instance.CloseUI("UIRevivePanel", true);
     }
 }

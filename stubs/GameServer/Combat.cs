@@ -1,0 +1,190 @@
+// Stands in for the game server's fight side (not rebuilt): a role gets its skills (s2c_fightskill_extend
+// 224, S2C_ADDSKILL: wLength, wProtocol, skill, level, exp, slot, next cast time) once it is in the
+// world, and a monster (NPC_SYNC 78, template MonsterTemplate, camp MonsterCamp: camp.txt's monsters,
+// hostile to the players' camp 1) stands near it. A cast (NPC_SKILL_COMMAND 4: skill, x, y; x -1 names a target npc in y) on the monster hits it for the
+// skill's damage, at most its life left (KNPC_SYNC_FLYCHAR 159: npc, type, value, other npc); at 0 it
+// dies (NPC_DEATH_SYNC 90) and a new one stands there RespawnSeconds later; a living monster is synced
+// (80, below) every SyncSeconds. A monster that lives bites
+// back (NPC_SKILL_SYNC 93: caster, skill, level, x, y) and at 0 the role dies, and the server opens
+// UIRevivePanel (script call UIManager.Instance.OpenUITextProto2). NPC_REVIVE_COMMAND 6 (1 on the spot,
+// 0 at the camp, the born place) stands the role up again with its life: NPC_REVIVE_SYNC 138 (id) and
+// NPC_NORMAL_SYNC 80 (id, x, y, direction, camp, allied camp, fight state, doing, max life, life in
+// millionths, run speed, sync level). Size rows: 224 0, 93 18, 159 14, 90 5, 138 5, 80 35.
+// The skills and the monster's numbers mirror the client's skill.txt and npc.txt rows.
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+
+/// <summary>A fight skill the server knows: its id (a skill.txt row), the damage of a hit and its quick-bar slot.</summary>
+class SkillKind
+{
+    public int Id;
+    public int Damage;
+    public uint Slot;
+}
+
+/// <summary>The monster that stands near a role.</summary>
+class Monster
+{
+    public uint Id;
+    public long Life;
+    public int X;
+    public int Y;
+}
+
+partial class Role
+{
+    public long Life = -1;
+    public Monster Monster;
+    public long MaxLife { get { return 100L * Level; } }
+}
+
+partial class Game
+{
+    const byte C2S_SKILL = 4;
+    const byte C2S_REVIVE = 6;
+    const byte s2c_syncnpcnormal = 80;
+    const byte s2c_npcdeath = 90;
+    const byte s2c_skillcast = 93;
+    const byte s2c_playerrevive = 138;
+    const byte s2c_npcflychar = 159;
+    const byte s2c_fightskill = 224;
+    const byte AddSkill = 0;
+    const byte HitNormal = 1;
+    const byte DoDeath = 10;
+    const byte NpcKindNormal = 0;
+    const byte MonsterCamp = 2;
+    const ushort MonsterTemplate = 1001;
+    const long MonsterLife = 100;
+    const int RespawnSeconds = 3;
+    const int SyncSeconds = 2;
+    const int BiteSkill = 3;
+    const int BiteDamage = 40;
+    // A monster stands two scene units east of the role; ids of monsters start here.
+    const int MonsterOffset = 2 * 128;
+    const uint FirstMonsterId = 0x40000000;
+
+    /// <summary>The skills a role has (skill.txt rows 1 and 2; 3 is the monster's bite).</summary>
+    public static readonly List<SkillKind> Skills = new List<SkillKind>
+    {
+        new SkillKind { Id = 1, Damage = 30, Slot = 1 },
+        new SkillKind { Id = 2, Damage = 80, Slot = 2 },
+    };
+
+    static uint sNextMonster = FirstMonsterId;
+
+    /// <summary>After the sync: the role's skills, its life, and a monster beside it.</summary>
+    void SyncFight()
+    {
+        lock (mWorld.Lock)
+        {
+            if (mRole.Life <= 0)
+                mRole.Life = mRole.MaxLife;
+            foreach (SkillKind s in Skills)
+                Send(new PacketWriter(s2c_fightskill).UShort(4 + 20).UShort(AddSkill).Int(s.Id).Int(1).Int(0).UInt(s.Slot).UInt(0));
+            if (mRole.Monster == null || mRole.Monster.Life <= 0)
+                mRole.Monster = new Monster { Id = sNextMonster++, Life = MonsterLife, X = mRole.X + MonsterOffset, Y = mRole.Y };
+            SyncMonster(mRole.Monster);
+            if (mSyncingMonster)
+                return;
+            mSyncingMonster = true;
+        }
+        KeepMonsterSynced();
+    }
+
+    bool mSyncingMonster;
+
+    /// <summary>The client drops an npc it has not heard of for a while: the living monster is synced (80) every SyncSeconds while the role is online.</summary>
+    async void KeepMonsterSynced()
+    {
+        Role role = mRole;
+        while (true)
+        {
+            await Task.Delay(SyncSeconds * 1000);
+            lock (mWorld.Lock)
+            {
+                if (mWorld.FindOnline(role.Name) != this)
+                    return;
+                Monster m = role.Monster;
+                // A connection closed in between ends the loop.
+                if (m != null && m.Life > 0)
+                    try { Send(new PacketWriter(s2c_syncnpcnormal).UInt(m.Id).Int(m.X).Int(m.Y).Byte(0).Byte(MonsterCamp).Int(0).Byte(0).Byte(DoStand)
+                        .Long(MonsterLife).UInt((uint)(m.Life * 1000 * 1000 / MonsterLife)).Byte(0).Byte(0)); }
+                    catch (Exception) { return; }
+            }
+        }
+    }
+
+    void SyncMonster(Monster m)
+    {
+        Send(new PacketWriter(s2c_syncnpc)
+            .UInt(m.Id).Byte(0).Byte(NpcKindNormal).Byte(0).UShort(MonsterTemplate).UShort(1)
+            .Int(m.X).Int(m.Y).Long(m.Life).Long(MonsterLife).Int(0).Int(0)
+            .FixedString("Grey Wolf", 32).Int(0).Byte(0).Byte(DoStand).Byte(0).Byte(MonsterCamp).Byte(MonsterCamp)
+            .Int(0).Int(0).Int(0).Int(0).FixedString("", 32).Byte(0).Byte(0).Byte(0));
+    }
+
+    /// <summary>NPC_SKILL_COMMAND: a known skill on the role's monster hits it; the monster bites back while it lives.</summary>
+    [Protocol(C2S_SKILL)]
+    void CastSkill(PacketReader p)
+    {
+        int skillId = p.Int(), x = p.Int(), y = p.Int();
+        lock (mWorld.Lock)
+        {
+            SkillKind skill = Skills.Find(s => s.Id == skillId);
+            Monster m = mRole.Monster;
+            if (skill == null || mRole.Life <= 0 || m == null || m.Life <= 0 || (x == -1 && (uint)y != m.Id))
+            {
+                Console.WriteLine("[game] '{0}' casts skill {1} at ({2}, {3}): no hit", mRole.Name, skillId, x, y);
+                return;
+            }
+            long damage = Math.Min(skill.Damage, m.Life);
+            m.Life -= damage;
+            Console.WriteLine("[game] '{0}' hits monster {1} with skill {2} for {3}, {4} life left", mRole.Name, m.Id, skillId, damage, m.Life);
+            Send(new PacketWriter(s2c_npcflychar).UInt(m.Id).Byte(HitNormal).Int((int)damage).UInt(mRole.Id));
+            if (m.Life <= 0)
+            {
+                Send(new PacketWriter(s2c_npcdeath).UInt(m.Id));
+                Role role = mRole;
+                Task.Delay(RespawnSeconds * 1000).ContinueWith(_ => { if (role.Monster == m && mWorld.FindOnline(role.Name) == this) SyncFight(); });
+                return;
+            }
+            damage = Math.Min(BiteDamage, mRole.Life);
+            mRole.Life -= damage;
+            Send(new PacketWriter(s2c_skillcast).UInt(m.Id).UInt(BiteSkill).Byte(1).Int(-1).Int((int)mRole.Id));
+            Send(new PacketWriter(s2c_npcflychar).UInt(mRole.Id).Byte(HitNormal).Int((int)damage).UInt(m.Id));
+            if (mRole.Life > 0)
+                return;
+            Console.WriteLine("[game] '{0}' is killed by monster {1}", mRole.Name, m.Id);
+            Send(new PacketWriter(s2c_npcdeath).UInt(mRole.Id));
+        }
+        SendScript("UIManager.Instance.OpenUITextProto2", "UIRevivePanel", new Dictionary<string, object>
+            { { "btnLocalState", 1 }, { "btnHomeState", 1 }, { "nLocalCost", 0 }, { "nRemoteCost", 0 } });
+    }
+
+    /// <summary>NPC_REVIVE_COMMAND: a dead role stands again with its whole life, on the spot (1) or at the born place (0).</summary>
+    [Protocol(C2S_REVIVE)]
+    void Revive(PacketReader p)
+    {
+        byte onTheSpot = p.Byte();
+        lock (mWorld.Lock)
+        {
+            if (mRole.Life > 0)
+            {
+                Console.WriteLine("[game] '{0}' asks to revive, alive: refused", mRole.Name);
+                return;
+            }
+            mRole.Life = mRole.MaxLife;
+            if (onTheSpot == 0)
+            {
+                mRole.X = Role.BornX;
+                mRole.Y = Role.BornY;
+            }
+            Console.WriteLine("[game] '{0}' revives {1}", mRole.Name, onTheSpot == 1 ? "on the spot" : "at the camp");
+            Send(new PacketWriter(s2c_playerrevive).UInt(mRole.Id));
+            Send(new PacketWriter(s2c_syncnpcnormal).UInt(mRole.Id).Int(mRole.X).Int(mRole.Y).Byte(0).Byte(mRole.Camp).Int(0).Byte(0).Byte(DoStand)
+                .Long(mRole.MaxLife).UInt(1000 * 1000).Byte(0).Byte(0));
+        }
+        SyncPosition();
+    }
+}
