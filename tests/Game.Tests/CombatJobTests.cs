@@ -1,0 +1,64 @@
+using Xunit;
+
+namespace Game.Tests
+{
+    // The combat job against the game server stand-in: the role's skills on the main screen's skill
+    // buttons, the monster beside the role, its hits, the role's death and revive.
+    public class CombatJobTests
+    {
+        // The skill buttons of the main screen's fight state, with the nearest enemy (the stand-in's
+        // monster, 100 life) once it stands there.
+        static Npc Fight()
+        {
+            BootedClient.InWorld("fighter", "Fighter");
+            Npc wolf = null;
+            Assert.True(BootedClient.RunUntil(() => (wolf = Player.me.FindNearestEnemy()) != null && wolf.currentLife == wolf.currentLifeMax, 10));
+            if (!UIMain.Instance.mSkillBtnParent.activeSelf)
+                BootedClient.Do("click fight");
+            return wolf;
+        }
+
+        static void LeaveFight()
+        {
+            BootedClient.Do("click fight");
+            Assert.False(UIMain.Instance.mSkillBtnParent.activeSelf);
+        }
+
+        // Sword Wave (slot 2) hits the monster for 80; pressed again while it cools down it is
+        // refused; Strike (slot 1) takes the 20 left and the monster dies.
+        [Fact]
+        public void MonsterIsKilledWithASkill()
+        {
+            Npc wolf = Fight();
+            uint id = wolf.id;
+            BootedClient.Do("click skill_2");
+            Assert.True(BootedClient.RunUntil(() => wolf.currentLife == 20, 5));
+            Assert.False(Player.me.CheckCooldown(2));
+            BootedClient.Do("click skill_2");
+            BootedClient.RunUntil(() => false, 1);
+            Assert.Equal(20, wolf.currentLife);
+            BootedClient.Do("click skill_1");
+            Assert.True(BootedClient.RunUntil(() => NpcSet.instance.GetNpc(id) == null || NpcSet.instance.GetNpc(id).IsDead(), 5));
+            LeaveFight();
+        }
+
+        // Strikes on the monster until it has bitten the role to death: UIRevivePanel opens; a revive
+        // on the spot closes it and the role stands with its whole life.
+        [Fact]
+        public void RoleDiesAndRevives()
+        {
+            Fight();
+            Npc me = Player.me.GetNpc();
+            for (int i = 0; i < 4 && !BootedClient.IsOpen("UIRevivePanel"); ++i)
+            {
+                BootedClient.Do("click skill_1");
+                BootedClient.RunUntil(() => BootedClient.IsOpen("UIRevivePanel"), 1.5);
+            }
+            Assert.True(BootedClient.IsOpen("UIRevivePanel"));
+            Assert.True(me.IsDead());
+            BootedClient.Do("click situBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIRevivePanel") && !me.IsDead() && me.currentLife == me.currentLifeMax, 5));
+            LeaveFight();
+        }
+    }
+}
