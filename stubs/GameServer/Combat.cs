@@ -1,16 +1,18 @@
-// Stands in for the game server's fight side (not rebuilt): a role gets its skills (s2c_fightskill_extend
-// 224, S2C_ADDSKILL: wLength, wProtocol, skill, level, exp, slot, next cast time) once it is in the
-// world, and a monster (NPC_SYNC 78, template MonsterTemplate, camp MonsterCamp: camp.txt's monsters,
-// hostile to the players' camp 1) stands near it. A cast (NPC_SKILL_COMMAND 4: skill, x, y; x -1 names a target npc in y) on the monster hits it for the
-// skill's damage, at most its life left (KNPC_SYNC_FLYCHAR 159: npc, type, value, other npc); at 0 it
-// dies (NPC_DEATH_SYNC 90) and a new one stands there RespawnSeconds later; a living monster is synced
-// (80, below) every SyncSeconds. A monster that lives bites
-// back (NPC_SKILL_SYNC 93: caster, skill, level, x, y) and at 0 the role dies, and the server opens
-// UIRevivePanel (script call UIManager.Instance.OpenUITextProto2). NPC_REVIVE_COMMAND 6 (1 on the spot,
-// 0 at the camp, the born place) stands the role up again with its life: NPC_REVIVE_SYNC 138 (id) and
-// NPC_NORMAL_SYNC 80 (id, x, y, direction, camp, allied camp, fight state, doing, max life, life in
-// millionths, run speed, sync level). Size rows: 224 0, 93 18, 159 14, 90 5, 138 5, 80 35.
-// The skills and the monster's numbers mirror the client's skill.txt and npc.txt rows.
+// Stands in for the game server's fight side (not rebuilt). Once a role is in the world it gets its
+// skills (s2c_fightskill_extend 224, S2C_ADDSKILL: wLength, wProtocol, skill, level, exp, slot, next
+// cast time) and its life (NPC_NORMAL_SYNC 80: id, x, y, direction, camp, allied camp, fight state,
+// doing, max life, life in millionths, run speed, sync level), and a monster (NPC_SYNC 78, template
+// MonsterTemplate, camp MonsterCamp: camp.txt's monsters, hostile to the players' camp 1) stands near
+// it, synced (80) every SyncSeconds and whole again (78) when the client asks for it
+// (NPC_REQUEST_COMMAND 3: id). A cast (NPC_SKILL_COMMAND 4: skill, x, y; x -1 names a target npc in y)
+// on the monster hits it for the skill's damage, at most its life left (KNPC_SYNC_FLYCHAR 159: npc,
+// type, value, other npc); at 0 it dies (NPC_DEATH_SYNC 90) and a new one stands there RespawnSeconds
+// later. A monster that lives bites back (NPC_SKILL_SYNC 93: caster, skill, level, x, y, then 159); at 0
+// the role dies (90) and the server opens UIRevivePanel (script call UIManager.Instance.OpenUITextProto2).
+// NPC_REVIVE_COMMAND 6 (1 on the spot, 0 at the camp, the born place) stands the role up again with its
+// whole life: NPC_REVIVE_SYNC 138 (id), then 80. A living monster or role not hit for RestSeconds gets
+// its whole life back (80). Size rows: 224 0, 93 18, 159 14, 90 5, 138 5, 80 35. The skills and the
+// monster mirror the client's skill.txt and npc.txt rows.
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
@@ -28,6 +30,7 @@ class Monster
 {
     public uint Id;
     public long Life;
+    public DateTime LastHit;
     public int X;
     public int Y;
 }
@@ -35,12 +38,14 @@ class Monster
 partial class Role
 {
     public long Life = -1;
+    public DateTime LastHit;
     public Monster Monster;
     public long MaxLife { get { return 100L * Level; } }
 }
 
 partial class Game
 {
+    const byte C2S_NPC_REQUEST = 3;
     const byte C2S_SKILL = 4;
     const byte C2S_REVIVE = 6;
     const byte s2c_syncnpcnormal = 80;
@@ -58,17 +63,19 @@ partial class Game
     const long MonsterLife = 100;
     const int RespawnSeconds = 3;
     const int SyncSeconds = 2;
+    const int RestSeconds = 3;
     const int BiteSkill = 3;
     const int BiteDamage = 40;
     // A monster stands two scene units east of the role; ids of monsters start here.
     const int MonsterOffset = 2 * 128;
     const uint FirstMonsterId = 0x40000000;
 
-    /// <summary>The skills a role has (skill.txt rows 1 and 2; 3 is the monster's bite).</summary>
+    /// <summary>The skills a role has (skill.txt rows: the normal attack's two steps 1 and 4, Sword Wave 2; 3 is the monster's bite).</summary>
     public static readonly List<SkillKind> Skills = new List<SkillKind>
     {
         new SkillKind { Id = 1, Damage = 30, Slot = 1 },
         new SkillKind { Id = 2, Damage = 80, Slot = 2 },
+        new SkillKind { Id = 4, Damage = 30 },
     };
 
     static uint sNextMonster = FirstMonsterId;
@@ -85,6 +92,7 @@ partial class Game
             if (mRole.Monster == null || mRole.Monster.Life <= 0)
                 mRole.Monster = new Monster { Id = sNextMonster++, Life = MonsterLife, X = mRole.X + MonsterOffset, Y = mRole.Y };
             SyncMonster(mRole.Monster);
+            Send(NormalSync(mRole.Id, mRole.X, mRole.Y, mRole.Camp, mRole.Life, mRole.MaxLife));
             if (mSyncingMonster)
                 return;
             mSyncingMonster = true;
@@ -107,12 +115,32 @@ partial class Game
                     return;
                 Monster m = role.Monster;
                 // A connection closed in between ends the loop.
-                if (m != null && m.Life > 0)
-                    try { Send(new PacketWriter(s2c_syncnpcnormal).UInt(m.Id).Int(m.X).Int(m.Y).Byte(0).Byte(MonsterCamp).Int(0).Byte(0).Byte(DoStand)
-                        .Long(MonsterLife).UInt((uint)(m.Life * 1000 * 1000 / MonsterLife)).Byte(0).Byte(0)); }
-                    catch (Exception) { return; }
+                try
+                {
+                    if (m != null && m.Life > 0)
+                    {
+                        if (Rested(m.LastHit))
+                            m.Life = MonsterLife;
+                        Send(NormalSync(m.Id, m.X, m.Y, MonsterCamp, m.Life, MonsterLife));
+                    }
+                    if (role.Life > 0 && role.Life < role.MaxLife && Rested(role.LastHit))
+                    {
+                        role.Life = role.MaxLife;
+                        Send(NormalSync(role.Id, role.X, role.Y, role.Camp, role.Life, role.MaxLife));
+                    }
+                }
+                catch (Exception) { return; }
             }
         }
+    }
+
+    static bool Rested(DateTime lastHit) { return DateTime.UtcNow - lastHit > TimeSpan.FromSeconds(RestSeconds); }
+
+    /// <summary>NPC_NORMAL_SYNC of a standing npc with its life.</summary>
+    static PacketWriter NormalSync(uint id, int x, int y, byte camp, long life, long maxLife)
+    {
+        return new PacketWriter(s2c_syncnpcnormal).UInt(id).Int(x).Int(y).Byte(0).Byte(camp).Int(0).Byte(0).Byte(DoStand)
+            .Long(maxLife).UInt((uint)(life * 1000 * 1000 / maxLife)).Byte(0).Byte(0);
     }
 
     void SyncMonster(Monster m)
@@ -122,6 +150,16 @@ partial class Game
             .Int(m.X).Int(m.Y).Long(m.Life).Long(MonsterLife).Int(0).Int(0)
             .FixedString("Grey Wolf", 32).Int(0).Byte(0).Byte(DoStand).Byte(0).Byte(MonsterCamp).Byte(MonsterCamp)
             .Int(0).Int(0).Int(0).Int(0).FixedString("", 32).Byte(0).Byte(0).Byte(0));
+    }
+
+    /// <summary>NPC_REQUEST_COMMAND (id): the client has dropped an npc it is still synced; the role's living monster is synced again.</summary>
+    [Protocol(C2S_NPC_REQUEST)]
+    void NpcRequest(PacketReader p)
+    {
+        uint id = p.UInt();
+        lock (mWorld.Lock)
+            if (mRole.Monster != null && mRole.Monster.Id == id && mRole.Monster.Life > 0)
+                SyncMonster(mRole.Monster);
     }
 
     /// <summary>NPC_SKILL_COMMAND: a known skill on the role's monster hits it; the monster bites back while it lives.</summary>
@@ -140,6 +178,7 @@ partial class Game
             }
             long damage = Math.Min(skill.Damage, m.Life);
             m.Life -= damage;
+            m.LastHit = DateTime.UtcNow;
             Console.WriteLine("[game] '{0}' hits monster {1} with skill {2} for {3}, {4} life left", mRole.Name, m.Id, skillId, damage, m.Life);
             Send(new PacketWriter(s2c_npcflychar).UInt(m.Id).Byte(HitNormal).Int((int)damage).UInt(mRole.Id));
             if (m.Life <= 0)
@@ -151,6 +190,7 @@ partial class Game
             }
             damage = Math.Min(BiteDamage, mRole.Life);
             mRole.Life -= damage;
+            mRole.LastHit = DateTime.UtcNow;
             Send(new PacketWriter(s2c_skillcast).UInt(m.Id).UInt(BiteSkill).Byte(1).Int(-1).Int((int)mRole.Id));
             Send(new PacketWriter(s2c_npcflychar).UInt(mRole.Id).Byte(HitNormal).Int((int)damage).UInt(m.Id));
             if (mRole.Life > 0)
@@ -182,8 +222,7 @@ partial class Game
             }
             Console.WriteLine("[game] '{0}' revives {1}", mRole.Name, onTheSpot == 1 ? "on the spot" : "at the camp");
             Send(new PacketWriter(s2c_playerrevive).UInt(mRole.Id));
-            Send(new PacketWriter(s2c_syncnpcnormal).UInt(mRole.Id).Int(mRole.X).Int(mRole.Y).Byte(0).Byte(mRole.Camp).Int(0).Byte(0).Byte(DoStand)
-                .Long(mRole.MaxLife).UInt(1000 * 1000).Byte(0).Byte(0));
+            Send(NormalSync(mRole.Id, mRole.X, mRole.Y, mRole.Camp, mRole.Life, mRole.MaxLife));
         }
         SyncPosition();
     }

@@ -6,13 +6,14 @@ namespace Game.Tests
     // buttons, the monster beside the role, its hits, the role's death and revive.
     public class CombatJobTests
     {
-        // The skill buttons of the main screen's fight state, with the nearest enemy (the stand-in's
-        // monster, 100 life) once it stands there.
+        // The skill buttons of the main screen's fight state, with the role rested to its whole life
+        // and the nearest enemy (the stand-in's monster, 100 life) once it stands there.
         static Npc Fight()
         {
             BootedClient.InWorld("fighter", "Fighter");
-            Npc wolf = null;
-            Assert.True(BootedClient.RunUntil(() => (wolf = Player.me.FindNearestEnemy()) != null && wolf.currentLife == wolf.currentLifeMax, 10));
+            Npc me = Player.me.GetNpc(), wolf = null;
+            Assert.True(BootedClient.RunUntil(() => (wolf = Player.me.FindNearestEnemy()) != null && wolf.currentLife == wolf.currentLifeMax
+                && me.currentLife == me.currentLifeMax, 10));
             if (!UIMain.Instance.mSkillBtnParent.activeSelf)
                 BootedClient.Do("click fight");
             return wolf;
@@ -39,6 +40,19 @@ namespace Game.Tests
             Assert.Equal(20, wolf.currentLife);
             BootedClient.Do("click skill_1");
             Assert.True(BootedClient.RunUntil(() => NpcSet.instance.GetNpc(id) == null || NpcSet.instance.GetNpc(id).IsDead(), 5));
+            LeaveFight();
+        }
+
+        // Auto fight, started as an auto path's arrival starts it, takes the nearest enemy for its
+        // target and strikes it with the normal attack.
+        [Fact]
+        public void AutoFightStrikesTheNearestEnemy()
+        {
+            Npc wolf = Fight();
+            AutoPath.CBFight(0);
+            Assert.True(BootedClient.RunUntil(() => wolf.currentLife < wolf.currentLifeMax, 5));
+            Assert.Same(wolf, Player.me.target);
+            AutoFight.instance.StopFight();
             LeaveFight();
         }
 
