@@ -9,6 +9,7 @@ end
 function GetLoadScript()
 	return {
 		"lua/ServerCall",
+		"lua/UISkillPosition",
 	}
 end
 
