@@ -56,6 +56,26 @@ namespace Game.Tests
             LeaveFight();
         }
 
+        // UISkill opens from the main screen on its skill tab and lists the learned skill that is no
+        // normal attack; with a slot chosen, the skill's select button puts it in that slot.
+        [Fact]
+        public void SkillWindowListsTheSkillsAndSetsASlot()
+        {
+            BootedClient.InWorld("fighter", "Fighter");
+            BootedClient.Do("click UISkill");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("position/list2/grid/temp(Clone)/name") != null, 5));
+            Assert.Equal("Sword Wave", BootedClient.Find("position/list2/grid/temp(Clone)/name").GetComponent<UILabel>().text);
+            BootedClient.Do("click ps_3");
+            BootedClient.Do("click select_2");
+            Assert.Equal(2, FightSkillShortCut.Instance.GetSkillIdBySlot(3));
+            Assert.Equal(-1, FightSkillShortCut.Instance.GetSkillIdBySlot(2));
+            BootedClient.Do("click ps_2");
+            BootedClient.Do("click select_2");
+            Assert.Equal(2, FightSkillShortCut.Instance.GetSkillIdBySlot(2));
+            BootedClient.Do("click closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UISkill"), 2));
+        }
+
         // Strikes on the monster until it has bitten the role to death: UIRevivePanel opens; a revive
         // on the spot closes it and the role stands with its whole life.
         [Fact]
