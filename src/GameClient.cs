@@ -68,7 +68,12 @@ public class GameClient : MonoBehaviour
     void FixedUpdate()
     {
         if (InitOver)
+        {
             mGameManagers.FixedUpdate();
+            // the world's npcs and the local player's own automation (auto path, auto fight) step
+            NpcSet.instance.FixedUpdate();
+            Player.me.FixedUpdate();
+        }
     }
 
     /// <summary>
