@@ -1,0 +1,98 @@
+using Xunit;
+
+namespace Game.Tests
+{
+    // The combat job against the game server stand-in: the role's skills on the main screen's skill
+    // buttons, the monster beside the role, its hits, the role's death and revive.
+    public class CombatJobTests
+    {
+        // The skill buttons of the main screen's fight state, with the role rested to its whole life
+        // and the nearest enemy (the stand-in's monster, 100 life) once it stands there.
+        static Npc Fight()
+        {
+            BootedClient.InWorld("fighter", "Fighter");
+            Npc me = Player.me.GetNpc(), wolf = null;
+            Assert.True(BootedClient.RunUntil(() => (wolf = Player.me.FindNearestEnemy()) != null && wolf.currentLife == wolf.currentLifeMax
+                && me.currentLife == me.currentLifeMax, 10));
+            if (!UIMain.Instance.mSkillBtnParent.activeSelf)
+                BootedClient.Do("click fight");
+            return wolf;
+        }
+
+        static void LeaveFight()
+        {
+            BootedClient.Do("click fight");
+            Assert.False(UIMain.Instance.mSkillBtnParent.activeSelf);
+        }
+
+        // Sword Wave (slot 2) hits the monster for 80; pressed again while it cools down it is
+        // refused; Strike (slot 1) takes the 20 left and the monster dies.
+        [Fact]
+        public void MonsterIsKilledWithASkill()
+        {
+            Npc wolf = Fight();
+            uint id = wolf.id;
+            BootedClient.Do("click skill_2");
+            Assert.True(BootedClient.RunUntil(() => wolf.currentLife == 20, 5));
+            Assert.False(Player.me.CheckCooldown(2));
+            BootedClient.Do("click skill_2");
+            BootedClient.RunUntil(() => false, 1);
+            Assert.Equal(20, wolf.currentLife);
+            BootedClient.Do("click skill_1");
+            Assert.True(BootedClient.RunUntil(() => NpcSet.instance.GetNpc(id) == null || NpcSet.instance.GetNpc(id).IsDead(), 5));
+            LeaveFight();
+        }
+
+        // Auto fight, started as an auto path's arrival starts it, takes the nearest enemy for its
+        // target and strikes it with the normal attack.
+        [Fact]
+        public void AutoFightStrikesTheNearestEnemy()
+        {
+            Npc wolf = Fight();
+            AutoPath.CBFight(0);
+            Assert.True(BootedClient.RunUntil(() => wolf.currentLife < wolf.currentLifeMax, 5));
+            Assert.Same(wolf, Player.me.target);
+            AutoFight.instance.StopFight();
+            LeaveFight();
+        }
+
+        // UISkill opens from the main screen on its skill tab and lists the learned skill that is no
+        // normal attack; with a slot chosen, the skill's select button puts it in that slot.
+        [Fact]
+        public void SkillWindowListsTheSkillsAndSetsASlot()
+        {
+            BootedClient.InWorld("fighter", "Fighter");
+            BootedClient.Do("click UISkill");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("position/list2/grid/temp(Clone)/name") != null, 5));
+            Assert.Equal("Sword Wave", BootedClient.Find("position/list2/grid/temp(Clone)/name").GetComponent<UILabel>().text);
+            BootedClient.Do("click ps_3");
+            BootedClient.Do("click select_2");
+            Assert.Equal(2, FightSkillShortCut.Instance.GetSkillIdBySlot(3));
+            Assert.Equal(-1, FightSkillShortCut.Instance.GetSkillIdBySlot(2));
+            BootedClient.Do("click ps_2");
+            BootedClient.Do("click select_2");
+            Assert.Equal(2, FightSkillShortCut.Instance.GetSkillIdBySlot(2));
+            BootedClient.Do("click closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UISkill"), 2));
+        }
+
+        // Strikes on the monster until it has bitten the role to death: UIRevivePanel opens; a revive
+        // on the spot closes it and the role stands with its whole life.
+        [Fact]
+        public void RoleDiesAndRevives()
+        {
+            Fight();
+            Npc me = Player.me.GetNpc();
+            for (int i = 0; i < 4 && !BootedClient.IsOpen("UIRevivePanel"); ++i)
+            {
+                BootedClient.Do("click skill_1");
+                BootedClient.RunUntil(() => BootedClient.IsOpen("UIRevivePanel"), 1.5);
+            }
+            Assert.True(BootedClient.IsOpen("UIRevivePanel"));
+            Assert.True(me.IsDead());
+            BootedClient.Do("click situBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIRevivePanel") && !me.IsDead() && me.currentLife == me.currentLifeMax, 5));
+            LeaveFight();
+        }
+    }
+}
