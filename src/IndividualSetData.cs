@@ -24,6 +24,7 @@ public class IndividualSetData
             if (m_instance == null)
             {
                 m_instance = new IndividualSetData();
+                m_instance.InitData();
             }
 
             return m_instance;

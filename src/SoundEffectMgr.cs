@@ -95,8 +95,9 @@ public class SoundEffectMgr : ResourceManager<AudioClip, SoundEffectMgr>
 
         desc = new ResManagerInitDesc();
         desc.maxZeroRefCnt = 8;
-        _mAudioVolume = 1f;
-        _mMusicVolume = 1f;
+        _mAudioVolume = PlayerPrefs.GetFloat("OnSetAudioVulume", 1f);
+        _mMusicVolume = PlayerPrefs.GetFloat("OnSetBGMVulume", 1f);
+        _mDialogAudioVolume = PlayerPrefs.GetFloat("OnSetDialogAudioVulume", 1f);
         Messenger<PlaySFXClipComponent, bool>.AddListener("PlaySFXClipComponent", OnPlaySFXClipComponent);
         Messenger<string>.AddListener("PlayClickAudio", PlayAudioByName);
         Messenger.AddListener("Key_NetDisconnect", OnNetDisconnect);

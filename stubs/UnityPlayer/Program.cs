@@ -3,7 +3,7 @@
 // takes typed lines on standard input for what a player does on screen:
 //   click <path or name>   sends OnClick to the object, as NGUI's camera does on a tap
 //   press / release <path> sends OnPress(true) / OnPress(false), a key held down and let go
-//   type <path> <text>     sets the text of the UIInput there
+//   type <path> <text>     sets the text of the UIInput there (or the value of a slider)
 //   show <window>          prints the labels, sprites and values of what is shown in a window
 //   wait <frames>          lets frames pass before the next line
 //   quit                   ends (so do the end of the input and the game's Application.Quit)
@@ -174,14 +174,16 @@ static class Program
             case "type":
                 GameObject field = parts.Length > 2 ? Find(parts[1]) : null;
                 UIInput input = field != null ? field.GetComponent<UIInput>() : null;
+                UIProgressBar bar = field != null ? field.GetComponent<UIProgressBar>() : null;
                 if (input != null) input.value = parts[2];
+                else if (bar != null) bar.value = float.Parse(parts[2], System.Globalization.CultureInfo.InvariantCulture);
                 else if (field != null) Console.WriteLine("no UIInput on " + parts[1]);
                 break;
             case "show":
                 GameObject window = parts.Length > 1 ? Find(parts[1]) : null;
                 if (window != null) Show(window.transform, "");
                 break;
-            default: Console.WriteLine("commands: click <path>, press <path>, release <path>, type <path> <text>, show <window>, wait <frames>, quit"); break;
+            default: Console.WriteLine("commands: click <path>, press <path>, release <path>, type <path> <text or slider value>, show <window>, wait <frames>, quit"); break;
         }
         return true;
     }
