@@ -69,6 +69,7 @@ public class GameClient : MonoBehaviour
     {
         if (InitOver)
             mGameManagers.FixedUpdate();
+        Singleton<TimeListener>.Instance.FixedUpdate();
     }
 
     /// <summary>

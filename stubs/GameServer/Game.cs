@@ -158,6 +158,7 @@ partial class Game
         }
         SyncBag();
         SyncWardrobeCardsTitle();
+        SyncOpenSystems();
         mConnection.Send(new PacketWriter(s2c_syncplayerend));
     }
 

@@ -3,6 +3,7 @@
 //   drop ROLE [SECONDS]   drops the role's game connection; for SECONDS after (default 0) its
 //                         log-ins are turned away unanswered, as a server out of reach would be.
 //   script ROLE FUNCTION VALUE...   the server's own script call to the role (Script.cs).
+//   level ROLE LEVEL      raises the role to that level (OpenSystem.cs).
 using System;
 using System.Threading;
 
@@ -29,10 +30,18 @@ static partial class Program
             Console.WriteLine("[server] '{0}' is not in the world", words[1]);
             return false;
         }
+        if (words.Length == 3 && words[0] == "level" && int.TryParse(words[2], out int level))
+        {
+            for (World w = sServers; w != null; w = w.Next)
+                if (w.Level(words[1], level))
+                    return true;
+            Console.WriteLine("[server] '{0}' is not in the world", words[1]);
+            return false;
+        }
         double seconds = 0;
         if (words.Length < 2 || words[0] != "drop" || (words.Length > 2 && !double.TryParse(words[2], out seconds)))
         {
-            if (words.Length > 0) Console.WriteLine("[server] commands: drop ROLE [SECONDS], script ROLE FUNCTION VALUE...");
+            if (words.Length > 0) Console.WriteLine("[server] commands: drop ROLE [SECONDS], script ROLE FUNCTION VALUE..., level ROLE LEVEL");
             return false;
         }
         for (World w = sServers; w != null; w = w.Next)

@@ -1,12 +1,35 @@
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
 {
-    // Jobs 26 and 27 in the world against the game server stand-in: the settings' tabs, a volume
-    // slider and a personal toggle, saved on closing and read back as a start reads them.
+    // Jobs 26 and 27 in the world against the game server stand-in: a window locked below its level
+    // opens once the role reaches it, with the system's tips; the settings' tabs, a volume slider and
+    // a personal toggle, saved on closing and read back as a start reads them.
     public class GuideSettingsJobTests
     {
+        static bool Server(string line)
+        {
+            MethodInfo command = Assembly.Load("GameServer").GetType("Program").GetMethod("Command", BindingFlags.NonPublic | BindingFlags.Static);
+            return (bool)command.Invoke(null, new object[] { line });
+        }
+
+        [Fact]
+        public void WindowUnlockedByLevel()
+        {
+            BootedClient.InWorld("opening", "Opener");
+            Assert.Equal(1, Player.me.GetLevel());
+            BootedClient.Do("click UIHelp");
+            BootedClient.RunUntil(() => false, 0.5);
+            Assert.False(BootedClient.IsOpen("UIHelp"));
+            Assert.True(Server("level " + Player.me.GetNpc().name + " 2"));
+            // The tips show the system's name in their centre, then fly to its button and close.
+            Assert.True(BootedClient.RunUntil(() => GameObject.Find("UISystemOpentips/center/table/name")?.GetComponent<UILabel>().text == "幫助", 10));
+            Assert.True(OpenSystemManager.Instance.IsOpened("UIHelp"));
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UISystemOpentips"), 10));
+        }
+
         [Fact]
         public void SettingSavedAndReadBack()
         {
