@@ -8,6 +8,7 @@ end
 -- One line a script file, in alphabetical order.
 function GetLoadScript()
 	return {
+		"lua/NewbieGuide",
 		"lua/ServerCall",
 	}
 end
