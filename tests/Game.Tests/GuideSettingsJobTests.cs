@@ -28,6 +28,16 @@ namespace Game.Tests
             Assert.True(BootedClient.RunUntil(() => GameObject.Find("UISystemOpentips/center/table/name")?.GetComponent<UILabel>().text == "幫助", 10));
             Assert.True(OpenSystemManager.Instance.IsOpened("UIHelp"));
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UISystemOpentips"), 10));
+            // The level's guide points at the help button; its click opens the window, where the
+            // guide's last step finishes it.
+            Assert.True(BootedClient.RunUntil(() => GameObject.Find("UINewbieGuide/Content/text")?.GetComponent<UILabel>().text == "點擊這裡，看看變強的途徑", 5));
+            BootedClient.Do("click quan");
+            Assert.True(BootedClient.RunUntil(() => GameObject.Find("UINewbieGuide/Content/text")?.GetComponent<UILabel>().text == "這裡是你的戰力，點擊完成引導", 5));
+            Assert.Equal("卡牌", BootedClient.Find("UI/UIHelp/tabs/tabTemplate(Clone)/items/grid/itemTemplate/name").GetComponent<UILabel>().text);
+            BootedClient.Do("click quan");
+            Assert.True(BootedClient.RunUntil(() => Player.me.GetTaskValue(4407, 1) == 1 && GameObject.Find("UINewbieGuide/Circle") == null, 5));
+            BootedClient.Do("click UI/UIHelp/Close");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIHelp"), 5));
         }
 
         [Fact]
