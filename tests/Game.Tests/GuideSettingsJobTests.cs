@@ -38,6 +38,9 @@ namespace Game.Tests
             Assert.True(BootedClient.RunUntil(() => Player.me.GetTaskValue(4407, 1) == 1 && GameObject.Find("UINewbieGuide/Circle") == null, 5));
             BootedClient.Do("click UI/UIHelp/Close");
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIHelp"), 5));
+            // The level's guide starts from the main screen with the chat hidden; it comes back.
+            UIManager.Instance.mUIMain.mChat.Hide = false;
+            BootedClient.RunUntil(() => false, 1);
         }
 
         [Fact]
