@@ -74,6 +74,7 @@ public class GameClient : MonoBehaviour
             NpcSet.instance.FixedUpdate();
             Player.me.FixedUpdate();
         }
+        Singleton<TimeListener>.Instance.FixedUpdate();
     }
 
     /// <summary>

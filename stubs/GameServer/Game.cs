@@ -163,6 +163,7 @@ partial class Game
         SyncRelations();
         SendMail(new PacketWriter(MailLoadOk).Byte(0));
         SyncVip();
+        SyncOpenSystems();
         mConnection.Send(new PacketWriter(s2c_syncplayerend));
     }
 

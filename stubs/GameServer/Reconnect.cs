@@ -4,6 +4,7 @@
 //                         log-ins are turned away unanswered, as a server out of reach would be.
 //   script ROLE FUNCTION VALUE...   the server's own script call to the role (Script.cs).
 //   mail ROLE MONEY TEXT...   a system mail to the role with that money attached (Mail.cs).
+//   level ROLE LEVEL      raises the role to that level (OpenSystem.cs).
 using System;
 using System.Threading;
 
@@ -38,10 +39,18 @@ static partial class Program
             Console.WriteLine("[server] no role '{0}'", words[1]);
             return false;
         }
+        if (words.Length == 3 && words[0] == "level" && int.TryParse(words[2], out int level))
+        {
+            for (World w = sServers; w != null; w = w.Next)
+                if (w.Level(words[1], level))
+                    return true;
+            Console.WriteLine("[server] '{0}' is not in the world", words[1]);
+            return false;
+        }
         double seconds = 0;
         if (words.Length < 2 || words[0] != "drop" || (words.Length > 2 && !double.TryParse(words[2], out seconds)))
         {
-            if (words.Length > 0) Console.WriteLine("[server] commands: drop ROLE [SECONDS], script ROLE FUNCTION VALUE..., mail ROLE MONEY TEXT...");
+            if (words.Length > 0) Console.WriteLine("[server] commands: drop ROLE [SECONDS], script ROLE FUNCTION VALUE..., mail ROLE MONEY TEXT..., level ROLE LEVEL");
             return false;
         }
         for (World w = sServers; w != null; w = w.Next)

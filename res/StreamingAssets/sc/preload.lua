@@ -9,6 +9,7 @@ end
 function GetLoadScript()
 	return {
 		"lua/ExchangeCoin",
+		"lua/NewbieGuide",
 		"lua/Relation",
 		"lua/ServerCall",
 		"lua/UISkillPosition",
