@@ -148,8 +148,8 @@ public class Item
     }
 
     /// <summary>
-    /// The item of a view the server sent: the table row of its index, with the view's id and
-    /// count. Null when the table does not know the index.
+    /// The item of a view the server sent: the table row of its index, with the view's id,
+    /// count, enhance level and gems. Null when the table does not know the index.
     /// </summary>
     public static Item CreateItem(VIEWITEMINFO view)
     {
@@ -159,6 +159,14 @@ public class Item
         {
             item.id = view.dwID;
             item.count = view.wCount;
+            item.enhance = view.byEnhance;
+            for (int i = 0; i < view.aGems.Length && i < item.gemData.Length; i++)
+            {
+                if (!view.aGems[i].IsEmpty())
+                {
+                    item.gemData[i] = new EquipGemData() { mGemSlotState = EquipGemSlotState.Open, mGem = CreateItem(view.aGems[i]) };
+                }
+            }
         }
         return item;
     }

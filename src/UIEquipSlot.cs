@@ -385,7 +385,7 @@ public class UIEquipSlot : UIEquipDevelopEquipBase
                     eItem = UIBase.Instantiate(mGemTemp.gameObject, mGemGrid.transform, "").GetComponent<UIEquipSlotGemItem>();
                 }
 
-                eItem.name = string.Format("gem_{0}", gems[0].id);
+                eItem.name = string.Format("gem_{0}", gems[i].id);
                 eItem.SetItem(gems[i]);
             }
 

@@ -2,7 +2,7 @@ namespace Networking
 {
     /// <summary>
     /// An item the player gets or that changes (s2c_syncitem): the item view, how it came, and the
-    /// room and cell it lies in (room 255 is no room).
+    /// room and cell it lies in (room 255 is no room), then the equipment's enhance level and gems.
     /// </summary>
     public class ITEM_SYNC : KgProtocol
     {
@@ -21,6 +21,7 @@ namespace Networking
             byRoom = pd.UnpackByte();
             byX = pd.UnpackByte();
             byY = pd.UnpackByte();
+            sViewInfo.DecodeDevelop(pd);
         }
     }
 }

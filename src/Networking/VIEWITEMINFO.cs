@@ -12,6 +12,11 @@ public class VIEWITEMINFO
     public ushort wParticular;
     public byte byLevel;
     public ushort wCount;
+    // What the player's own equipment carries beyond its row (ITEM_SYNC only): its enhance (star)
+    // level and the gem of each slot (an empty index for none).
+    public const int GEM_SLOTS = 4;
+    public byte byEnhance;
+    public ItemIndex[] aGems = new ItemIndex[0];
 
     public void Decode(PacketDecoder pd)
     {
@@ -21,6 +26,20 @@ public class VIEWITEMINFO
         wParticular = pd.UnpackUShort();
         byLevel = pd.UnpackByte();
         wCount = pd.UnpackUShort();
+    }
+
+    /// <summary>
+    /// The enhance level, then the gem of each of the GEM_SLOTS slots: its index (genre, detail,
+    /// particular, level).
+    /// </summary>
+    public void DecodeDevelop(PacketDecoder pd)
+    {
+        byEnhance = pd.UnpackByte();
+        aGems = new ItemIndex[GEM_SLOTS];
+        for (int i = 0; i < aGems.Length; i++)
+        {
+            aGems[i] = ItemIndex.CreateNew(pd.UnpackByte(), pd.UnpackUShort(), pd.UnpackUShort(), pd.UnpackByte());
+        }
     }
 
     /// <summary>

@@ -1,7 +1,7 @@
 // Stands in for the game server, which is not rebuilt: the role's items and money. A new role is
-// given a potion, a weapon and a stack of material, synced (ITEM_SYNC 98) when it enters the world
+// given a potion, a weapon, a stack of material and of gems, and money, synced (ITEM_SYNC 98) when it enters the world
 // with its money (task value 164). The layouts follow the client's ITEM_SYNC (view: id, genre,
-// detail, particular, level, count; way, room, x, y), ITEM_COUNT_SYNC 165 (id, count, way),
+// detail, particular, level, count; way, room, x, y; the enhance level and gems of Develop.cs), ITEM_COUNT_SYNC 165 (id, count, way),
 // ID_PROTO 99 (id), PLAYER_TASKVALUE_SYNC 164 (task id, value) and ITEM_JBCOIN_SYC 101 (change,
 // total). Other jobs give and take items and money through GiveItem, TakeItem and ChangeMoney.
 using System;
@@ -28,7 +28,7 @@ class ItemKind
 }
 
 /// <summary>One item a role owns: its kind, count and cell (room, x, y).</summary>
-class BagItem
+partial class BagItem
 {
     static int sNextId;
 
@@ -90,6 +90,7 @@ partial class Game
         new ItemKind { Genre = 22, Detail = 1, Particular = 1, Level = 1, Name = "Iron Ore", Price = 5, StackMax = 999 },
         new ItemKind { Genre = 17, Detail = 1, Particular = 2, Level = 1, Name = "Great Potion", Price = 50, StackMax = 99, ReqLevel = 50 },
         new ItemKind { Genre = 1, Detail = 1, Particular = 2, Level = 1, Name = "Steel Blade", Price = 300, ReqLevel = 50 },
+        new ItemKind { Genre = 26, Detail = 1, Particular = 1, Level = 1, Name = "Red Gem", Price = 20, StackMax = 99 },
     };
 
     public static ItemKind FindKind(byte genre, ushort detail, ushort particular, byte level)
@@ -106,6 +107,7 @@ partial class Game
             {
                 mRole.BagGiven = true;
                 mRole.Money = StartMoney;
+                mRole.BindMoney = StartMoney;
                 foreach (ItemKind k in Kinds)
                     Place(k, (ushort)(k.StackMax > 1 ? 5 : 1), RoomBag);
             }
@@ -145,7 +147,7 @@ partial class Game
     {
         ItemKind k = i.Kind;
         Send(new PacketWriter(s2c_syncitem).UInt(i.Id).Byte(k.Genre).UShort(k.Detail).UShort(k.Particular).Byte(k.Level)
-            .UShort(i.Count).Byte(way).Byte(i.Room).Byte(i.X).Byte(i.Y));
+            .UShort(i.Count).Byte(way).Byte(i.Room).Byte(i.X).Byte(i.Y).Develop(i));
     }
 
     void SendMoney(Currency c, int value)

@@ -1,0 +1,119 @@
+// Stands in for the game server, which is not rebuilt: equipment development. The client's
+// ITEM_ENHANCE_APPLY_SYNC 125 (length, mode, equipment id, two more ids, money type, item count,
+// param, then that many item ids) stars up a piece (mode 1) or sets a gem in one of its slots
+// (mode 19, param slot << 4 | option, option 1 attach, the gem's id second). A change is synced
+// as the piece's ITEM_SYNC 98 again, which carries its enhance level and the gem of each slot;
+// ITEM_ENHANCE_RESULT_SYNC 160 (mode, 1 done or 0 refused) answers each request.
+using System;
+
+partial class BagItem
+{
+    public byte Enhance;
+    public readonly ItemKind[] Gems = new ItemKind[DevelopWire.GemSlots];
+}
+
+static class DevelopWire
+{
+    // VIEWITEMINFO.GEM_SLOTS.
+    public const int GemSlots = 4;
+
+    /// <summary>The enhance level, then the index of the gem of each slot (zeros for none).</summary>
+    public static PacketWriter Develop(this PacketWriter w, BagItem i)
+    {
+        w.Byte(i.Enhance);
+        foreach (ItemKind g in i.Gems)
+        {
+            if (g == null)
+                w.Zeros(6);
+            else
+                w.Byte(g.Genre).UShort(g.Detail).UShort(g.Particular).Byte(g.Level);
+        }
+        return w;
+    }
+}
+
+partial class Game
+{
+    const byte s2c_enhance_result = 160;
+    // PlayerItem.ENHANCE_MODE and eGemOption.
+    const byte ModeEnhance = 1;
+    const byte ModeMounting = 19;
+    const int GemAttach = 1;
+    const byte GenreGem = 26;
+    // The rows of the client's enhanceinfo.txt: a weapon's star n costs n Iron Ore and 20 * n bound
+    // money and always succeeds, up to its nEnhanceLimit (meleeweapon.txt), 10; its slotNum opens 2
+    // gem slots.
+    const int StarLimit = 10;
+    const int StarMoney = 20;
+    const int WeaponGemSlots = 2;
+
+    [Protocol(125)]
+    void EnhanceApply(PacketReader p)
+    {
+        p.UShort();
+        byte mode = p.Byte();
+        uint equipId = p.UInt(), ex1 = p.UInt();
+        p.UInt();
+        p.Byte(); p.Byte();
+        byte param = p.Byte();
+        bool done;
+        lock (mWorld.Lock)
+        {
+            BagItem equip = mRole.FindItem(equipId);
+            if (equip == null || !equip.Kind.Equip)
+                done = false;
+            else if (mode == ModeEnhance)
+                done = StarUp(equip);
+            else if (mode == ModeMounting && (param & 0xF) == GemAttach)
+                done = AttachGem(equip, (param >> 4) - 1, mRole.FindItem(ex1));
+            else
+                done = false;
+            if (done)
+                SendItem(equip, 0);
+            else
+                Console.WriteLine("[game] '{0}' can't develop item {1} (mode {2})", mRole.Name, equipId, mode);
+            Send(new PacketWriter(s2c_enhance_result).Byte(mode).Byte((byte)(done ? 1 : 0)));
+        }
+    }
+
+    bool StarUp(BagItem equip)
+    {
+        int star = equip.Enhance + 1;
+        ItemKind ore = Kinds.Find(k => k.Name == "Iron Ore");
+        if (star > StarLimit || CountInBag(ore) < star || mRole.BindMoney < StarMoney * star)
+            return false;
+        TakeFromBag(ore, star);
+        ChangeMoney(-StarMoney * star, Currency.BindMoney);
+        equip.Enhance = (byte)star;
+        return true;
+    }
+
+    bool AttachGem(BagItem equip, int slot, BagItem gem)
+    {
+        if (slot < 0 || slot >= WeaponGemSlots || equip.Gems[slot] != null || gem == null || gem.Kind.Genre != GenreGem || gem.Room != RoomBag)
+            return false;
+        equip.Gems[slot] = gem.Kind;
+        return TakeItem(gem.Id, 1);
+    }
+
+    int CountInBag(ItemKind kind)
+    {
+        int have = 0;
+        foreach (BagItem i in mRole.Items)
+            if (i.Kind == kind && i.Room == RoomBag)
+                have += i.Count;
+        return have;
+    }
+
+    /// <summary>Takes count items of a kind from the bag's stacks, as many as each holds.</summary>
+    void TakeFromBag(ItemKind kind, int count)
+    {
+        foreach (BagItem i in mRole.Items.FindAll(i => i.Kind == kind && i.Room == RoomBag))
+        {
+            int take = Math.Min(count, (int)i.Count);
+            if (take > 0)
+                TakeItem(i.Id, take);
+            count -= take;
+        }
+    }
+}
