@@ -1,0 +1,113 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    // Equipment development, as a player does it against the game server stand-in: the worn
+    // weapon's tip (UIMyRole's equipment cell) opens UIEquipDevelop on the tab its button names; the
+    // star tab stars the weapon up with ore and bound money, the gem tab sets a gem in a slot, and
+    // the weapon's tip shows both.
+    public class EquipDevelopJobTests
+    {
+        static readonly ItemIndex Sword = ItemIndex.CreateNew(1, 1, 1, 1);
+        static readonly ItemIndex Ore = ItemIndex.CreateNew(22, 1, 1, 1);
+        static readonly ItemIndex Gem = ItemIndex.CreateNew(26, 1, 1, 1);
+
+        // The stand-in (it runs in this process) gives or takes the role's items, as its other
+        // requests do.
+        static void Server(string method, params object[] args)
+        {
+            Type program = Assembly.Load("GameServer").GetType("Program");
+            object world = program.GetField("sServers", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            object game = world.GetType().GetMethod("FindOnline").Invoke(world, new object[] { Player.me.GetNpc().name });
+            game.GetType().GetMethods().First(m => m.Name == method && m.GetParameters().Length == args.Length + 1).Invoke(game, args.Concat(new object[] { (byte)0 }).ToArray());
+        }
+
+        // The sword worn (equipped from its bag tip if it isn't), its tip opened from the equipment
+        // cell, and the develop button pressed: the window opens on that button's tab.
+        static Item OpenDevelop(string button, string panel)
+        {
+            BootedClient.InWorld();
+            BootedClient.Do("click UIMyRole");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIMyRole") && BootedClient.Find("bagCells") != null, 10));
+            uint id = ItemManager.instance.GetItemByIndexInAllRoom(Sword).id;
+            if (PlayerItem.GetItemPos(id).room != ITEM_ROOM.EQUIP)
+            {
+                BootedClient.Do("click bag_" + id);
+                BootedClient.RunUntil(() => false, 0.2);
+                BootedClient.Do("click equipBtn");
+                Assert.True(BootedClient.RunUntil(() => BootedClient.Find("equipment_" + id) != null, 5));
+            }
+            BootedClient.Do("click equipment_" + id);
+            BootedClient.RunUntil(() => false, 0.2);
+            BootedClient.Do("click moreBtn");
+            BootedClient.Do("click " + button);
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIEquipDevelop") && BootedClient.Find("UIEquipDevelop/" + panel) != null, 10));
+            return ItemManager.instance.GetItemByID(id);
+        }
+
+        // The develop window closed, the weapon's tip opened again from its equipment cell.
+        static GameObject WeaponTip(uint id)
+        {
+            BootedClient.Do("click UIEquipDevelop/closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIEquipDevelop"), 5));
+            BootedClient.Do("click equipment_" + id);
+            BootedClient.RunUntil(() => false, 0.2);
+            return BootedClient.Find("selectEquipTips");
+        }
+
+        static void Close()
+        {
+            BootedClient.Do("click closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIMyRole"), 5));
+        }
+
+        // With less ore than the next star needs, the client refuses and names the ore; given the ore,
+        // the stand-in raises the star, takes the ore, and the tip lights the new star.
+        [Fact]
+        public void WeaponIsStarredUp()
+        {
+            BootedClient.InWorld();
+            for (Item ore; (ore = ItemManager.instance.GetItemByIndex(Ore)) != null;)
+            {
+                Server("TakeItem", ore.id, (int)ore.count);
+                Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemByID(ore.id) == null, 5));
+            }
+            Item sword = OpenDevelop("equipUpStarBtn", "upstar");
+            int star = sword.enhance + 1;
+            BootedClient.Do("click upstarBtn");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("ScreenTips").GetComponentsInChildren<UILabel>().Any(l => l.text.Contains("Iron Ore")), 2));
+            Assert.False(BootedClient.RunUntil(() => ItemManager.instance.GetItemByID(sword.id).enhance == star, 1));
+
+            Server("GiveItem", (byte)22, (ushort)1, (ushort)1, (byte)1, star);
+            Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemNumInBag(Ore) == star, 5));
+            BootedClient.Do("click upstarBtn");
+            Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemByID(sword.id).enhance == star, 5));
+            Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemNumInBag(Ore) == 0, 5));
+
+            GameObject tip = WeaponTip(sword.id);
+            Assert.Equal("icon_star1", tip.transform.Find("stars/star_" + (star - 1)).GetComponent<UISprite>().spriteName);
+            Close();
+        }
+
+        // A gem from the bag goes into the first empty slot of the weapon: the slot and the tip show it.
+        [Fact]
+        public void GemIsSetInASlot()
+        {
+            Item sword = OpenDevelop("equipStuddedBtn", "slot");
+            int slot = Array.FindIndex(sword.gemData, g => g.mGem == null);
+            Item gem = ItemManager.instance.GetItemByIndex(Gem);
+            Assert.NotNull(gem);
+            BootedClient.Do("click gem_" + gem.id);
+            Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemByID(sword.id).gemData[slot].mGem != null, 5));
+            Assert.Equal("1級", BootedClient.Find("UIEquipDevelop/slot/slots/slot_" + slot + "/level/lvl").GetComponent<UILabel>().text);
+
+            GameObject tip = WeaponTip(sword.id);
+            Assert.Contains("Red Gem", tip.transform.Find("view/content/stones/grid/stone_" + slot + "/des").GetComponent<UILabel>().text);
+            Close();
+        }
+    }
+}
