@@ -3,7 +3,10 @@
 // param, then that many item ids) stars up a piece (mode 1) or sets a gem in one of its slots
 // (mode 19, param slot << 4 | option, option 1 attach, the gem's id second). A change is synced
 // as the piece's ITEM_SYNC 98 again, which carries its enhance level and the gem of each slot;
-// ITEM_ENHANCE_RESULT_SYNC 160 (mode, 1 done or 0 refused) answers each request.
+// ITEM_ENHANCE_RESULT_SYNC 160 (mode, 1 done or 0 refused) answers each request. The break-up
+// request 126 (length, count, the ids) breaks bag equipment into what it was made of (the
+// enhanceinfo row of its star, mCycleMaterials: star + 1 Iron Ore) and its gems, answered with
+// ITEM_S2C_BREAKUP_RESULT_SYNC 191 (1 done, 0 when any piece could not be broken).
 using System;
 
 partial class BagItem
@@ -35,6 +38,7 @@ static class DevelopWire
 partial class Game
 {
     const byte s2c_enhance_result = 160;
+    const byte s2c_breakup_result = 191;
     // PlayerItem.ENHANCE_MODE and eGemOption.
     const byte ModeEnhance = 1;
     const byte ModeMounting = 19;
@@ -73,6 +77,33 @@ partial class Game
             else
                 Console.WriteLine("[game] '{0}' can't develop item {1} (mode {2})", mRole.Name, equipId, mode);
             Send(new PacketWriter(s2c_enhance_result).Byte(mode).Byte((byte)(done ? 1 : 0)));
+        }
+    }
+
+    [Protocol(126)]
+    void BreakUp(PacketReader p)
+    {
+        p.UShort();
+        int count = p.Byte();
+        bool done = count > 0;
+        lock (mWorld.Lock)
+        {
+            for (int k = 0; k < count; k++)
+            {
+                BagItem equip = mRole.FindItem(p.UInt());
+                if (equip == null || !equip.Kind.Equip || equip.Room != RoomBag)
+                {
+                    done = false;
+                    continue;
+                }
+                TakeItem(equip.Id, 1);
+                ItemKind ore = Kinds.Find(i => i.Name == "Iron Ore");
+                GiveItem(ore.Genre, ore.Detail, ore.Particular, ore.Level, equip.Enhance + 1);
+                foreach (ItemKind g in equip.Gems)
+                    if (g != null)
+                        GiveItem(g.Genre, g.Detail, g.Particular, g.Level, 1);
+            }
+            Send(new PacketWriter(s2c_breakup_result).Byte((byte)(done ? 1 : 0)));
         }
     }
 
