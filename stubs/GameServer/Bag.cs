@@ -148,6 +148,7 @@ partial class Game
         ItemKind k = i.Kind;
         Send(new PacketWriter(s2c_syncitem).UInt(i.Id).Byte(k.Genre).UShort(k.Detail).UShort(k.Particular).Byte(k.Level)
             .UShort(i.Count).Byte(way).Byte(i.Room).Byte(i.X).Byte(i.Y).Develop(i));
+        SendItemState(i);
     }
 
     void SendMoney(Currency c, int value)

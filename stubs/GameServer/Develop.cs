@@ -3,7 +3,8 @@
 // param, then that many item ids) stars up a piece (mode 1) or sets a gem in one of its slots
 // (mode 19, param slot << 4 | option, option 1 attach, the gem's id second). A change is synced
 // as the piece's ITEM_SYNC 98 again, which carries its enhance level and the gem of each slot;
-// ITEM_ENHANCE_RESULT_SYNC 160 (mode, 1 done or 0 refused) answers each request. The break-up
+// ITEM_ENHANCE_RESULT_SYNC 160 (mode, 1 done or 0 refused) answers each request. Mode 20 adds the
+// next rune level, synced as ITEM_STATE_SYNC 244 after the item's sync. The break-up
 // request 126 (length, count, the ids) breaks bag equipment into what it was made of (the
 // enhanceinfo row of its star, mCycleMaterials: star + 1 Iron Ore) and its gems, answered with
 // ITEM_S2C_BREAKUP_RESULT_SYNC 191 (1 done, 0 when any piece could not be broken).
@@ -12,6 +13,8 @@ using System;
 partial class BagItem
 {
     public byte Enhance;
+    /// <summary>The rune (suit) level: 0 none, 1 general, 2 perfect.</summary>
+    public byte Rune;
     public readonly ItemKind[] Gems = new ItemKind[DevelopWire.GemSlots];
 }
 
@@ -42,6 +45,11 @@ partial class Game
     // PlayerItem.ENHANCE_MODE and eGemOption.
     const byte ModeEnhance = 1;
     const byte ModeMounting = 19;
+    const byte ModeSuite = 20;
+    const byte s2c_syncitem_state = 244;
+    // ITEM_STATE.IS_SUITEQUALITY; the rows of suitecost.txt: rune level n costs n Iron Ore.
+    const byte StateSuiteQuality = 1;
+    const int RuneLimit = 2;
     const int GemAttach = 1;
     const byte GenreGem = 26;
     // The rows of the client's enhanceinfo.txt: a weapon's star n costs n Iron Ore and 20 * n bound
@@ -68,6 +76,8 @@ partial class Game
                 done = false;
             else if (mode == ModeEnhance)
                 done = StarUp(equip);
+            else if (mode == ModeSuite)
+                done = AddRune(equip);
             else if (mode == ModeMounting && (param & 0xF) == GemAttach)
                 done = AttachGem(equip, (param >> 4) - 1, mRole.FindItem(ex1));
             else
@@ -78,6 +88,24 @@ partial class Game
                 Console.WriteLine("[game] '{0}' can't develop item {1} (mode {2})", mRole.Name, equipId, mode);
             Send(new PacketWriter(s2c_enhance_result).Byte(mode).Byte((byte)(done ? 1 : 0)));
         }
+    }
+
+    bool AddRune(BagItem equip)
+    {
+        int level = equip.Rune + 1;
+        ItemKind ore = Kinds.Find(k => k.Name == "Iron Ore");
+        if (level > RuneLimit || CountInBag(ore) < level)
+            return false;
+        TakeFromBag(ore, level);
+        equip.Rune = (byte)level;
+        return true;
+    }
+
+    /// <summary>The item's rune level (ITEM_STATE_SYNC 244: id, state, value), which ITEM_SYNC doesn't carry.</summary>
+    void SendItemState(BagItem i)
+    {
+        if (i.Rune > 0)
+            Send(new PacketWriter(s2c_syncitem_state).UInt(i.Id).Byte(StateSuiteQuality).UInt(i.Rune));
     }
 
     [Protocol(126)]
