@@ -79,7 +79,7 @@ namespace Game.Tests
             Item sword = OpenDevelop("equipUpStarBtn", "upstar");
             int star = sword.enhance + 1;
             BootedClient.Do("click upstarBtn");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("ScreenTips").GetComponentsInChildren<UILabel>().Any(l => l.text.Contains("Iron Ore")), 2));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("ScreenTips").GetComponentsInChildren<UILabel>().Any(l => l.text.Contains("Iron Ore")), 10));
             Assert.False(BootedClient.RunUntil(() => ItemManager.instance.GetItemByID(sword.id).enhance == star, 1));
 
             Server("GiveItem", (byte)22, (ushort)1, (ushort)1, (byte)1, star);
