@@ -12,18 +12,36 @@ namespace Game.Tests
     // the weapon's tip shows both.
     public class EquipDevelopJobTests
     {
-        static readonly ItemIndex Sword = ItemIndex.CreateNew(1, 1, 1, 1);
         static readonly ItemIndex Ore = ItemIndex.CreateNew(22, 1, 1, 1);
-        static readonly ItemIndex Gem = ItemIndex.CreateNew(26, 1, 1, 1);
 
         // The stand-in (it runs in this process) gives or takes the role's items, as its other
         // requests do.
-        static void Server(string method, params object[] args)
+        static object Game()
         {
             Type program = Assembly.Load("GameServer").GetType("Program");
             object world = program.GetField("sServers", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-            object game = world.GetType().GetMethod("FindOnline").Invoke(world, new object[] { Player.me.GetNpc().name });
+            return world.GetType().GetMethod("FindOnline").Invoke(world, new object[] { Player.me.GetNpc().name });
+        }
+
+        static void Server(string method, params object[] args)
+        {
+            object game = Game();
             game.GetType().GetMethods().First(m => m.Name == method && m.GetParameters().Length == args.Length + 1).Invoke(game, args.Concat(new object[] { (byte)0 }).ToArray());
+        }
+
+        // The ids of the role's items of that name on the stand-in (the client may still hold an
+        // earlier role's).
+        static System.Collections.Generic.List<uint> ItemIds(string name)
+        {
+            var ids = new System.Collections.Generic.List<uint>();
+            object role = Game().GetType().GetProperty("Role").GetValue(Game());
+            foreach (object item in (System.Collections.IEnumerable)role.GetType().GetField("Items").GetValue(role))
+            {
+                object kind = item.GetType().GetField("Kind").GetValue(item);
+                if ((string)kind.GetType().GetField("Name").GetValue(kind) == name)
+                    ids.Add((uint)item.GetType().GetField("Id").GetValue(item));
+            }
+            return ids;
         }
 
         // The sword worn (equipped from its bag tip if it isn't), its tip opened from the equipment
@@ -33,7 +51,7 @@ namespace Game.Tests
             BootedClient.InWorld();
             BootedClient.Do("click UIMyRole");
             Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIMyRole") && BootedClient.Find("bagCells") != null, 10));
-            uint id = ItemManager.instance.GetItemByIndexInAllRoom(Sword).id;
+            uint id = ItemIds("Iron Sword")[0];
             if (PlayerItem.GetItemPos(id).room != ITEM_ROOM.EQUIP)
             {
                 BootedClient.Do("click bag_" + id);
@@ -71,10 +89,10 @@ namespace Game.Tests
         public void WeaponIsStarredUp()
         {
             BootedClient.InWorld();
-            for (Item ore; (ore = ItemManager.instance.GetItemByIndex(Ore)) != null;)
+            foreach (uint ore in ItemIds("Iron Ore"))
             {
-                Server("TakeItem", ore.id, (int)ore.count);
-                Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemByID(ore.id) == null, 5));
+                Server("TakeItem", ore, (int)ItemManager.instance.GetItemByID(ore).count);
+                Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemByID(ore) == null, 5));
             }
             Item sword = OpenDevelop("equipUpStarBtn", "upstar");
             int star = sword.enhance + 1;
@@ -99,8 +117,7 @@ namespace Game.Tests
         {
             Item sword = OpenDevelop("equipStuddedBtn", "slot");
             int slot = Array.FindIndex(sword.gemData, g => g.mGem == null);
-            Item gem = ItemManager.instance.GetItemByIndex(Gem);
-            Assert.NotNull(gem);
+            Item gem = ItemManager.instance.GetItemByID(ItemIds("Red Gem")[0]);
             BootedClient.Do("click gem_" + gem.id);
             Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemByID(sword.id).gemData[slot].mGem != null, 5));
             Assert.Equal("1級", BootedClient.Find("UIEquipDevelop/slot/slots/slot_" + slot + "/level/lvl").GetComponent<UILabel>().text);
