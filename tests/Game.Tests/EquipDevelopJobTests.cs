@@ -83,7 +83,7 @@ namespace Game.Tests
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIMyRole"), 5));
         }
 
-        // With less ore than the next star needs, the client refuses and names the ore; given the ore,
+        // With less ore than the next star needs (shown in red), the client sends nothing; given the ore,
         // the stand-in raises the star, takes the ore, and the tip lights the new star.
         [Fact]
         public void WeaponIsStarredUp()
@@ -96,8 +96,8 @@ namespace Game.Tests
             }
             Item sword = OpenDevelop("equipUpStarBtn", "upstar");
             int star = sword.enhance + 1;
+            Assert.Equal("[ff0000]0[-]/" + star, BootedClient.Find("UIEquipDevelop/upstar/materials/prop_0/num").GetComponent<UILabel>().text);
             BootedClient.Do("click upstarBtn");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("ScreenTips").GetComponentsInChildren<UILabel>().Any(l => l.text.Contains("Iron Ore")), 10));
             Assert.False(BootedClient.RunUntil(() => ItemManager.instance.GetItemByID(sword.id).enhance == star, 1));
 
             Server("GiveItem", (byte)22, (ushort)1, (ushort)1, (byte)1, star);
