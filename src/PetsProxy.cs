@@ -354,6 +354,17 @@ public class PetsProxy
 
 	public static void s2cRecall(object petID, object result)
 	{
+		if (int.Parse(result.ToString()) != 0)
+		{
+			ShowResult(int.Parse(result.ToString()));
+			return;
+		}
+		PetItem pet = Player.me.mPets.GetPetItemData(int.Parse(petID.ToString()));
+		if (pet != null)
+		{
+			pet.summoned = false;
+		}
+		Messenger.Broadcast("Key_PetSetSommon");
 	}
 
 	/// <summary>

@@ -159,6 +159,7 @@ partial class Game
         }
         SyncBag();
         SyncWardrobeCardsTitle();
+        SyncPets();
         SyncRelations();
         SendMail(new PacketWriter(MailLoadOk).Byte(0));
         SyncVip();
