@@ -185,6 +185,9 @@ public static class LuaBinder
             case "OnlinerewardsWrap":
                 OnlinerewardsWrap.Register(L);
                 break;
+            case "RemoteProcedureCallWrap":
+                RemoteProcedureCallWrap.Register(L);
+                break;
             case "PetsProxyWrap":
                 PetsProxyWrap.Register(L);
                 break;

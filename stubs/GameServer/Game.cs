@@ -160,6 +160,7 @@ partial class Game
         SyncBag();
         SyncWardrobeCardsTitle();
         SyncPets();
+        SyncWing();
         SyncRelations();
         SendMail(new PacketWriter(MailLoadOk).Byte(0));
         SyncVip();

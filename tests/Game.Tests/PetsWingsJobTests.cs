@@ -3,7 +3,8 @@ using Xunit;
 namespace Game.Tests
 {
     // Jobs 19 and 20 in the world against the game server stand-in: the role's pet is summoned and
-    // recalled; summoning it twice is refused.
+    // recalled; summoning it twice is refused. The wing is raised a level through the client's script
+    // WAndGW; the next level, beyond the role's money, is refused.
     public class PetsWingsJobTests
     {
         [Fact]
@@ -19,6 +20,33 @@ namespace Game.Tests
             Assert.True(BootedClient.RunUntil(() => UIScreenTipsShows(StringsMgr.GetString("Error_Summoned")), 5));
             Player.me.mPets.Recall(1);
             Assert.True(BootedClient.RunUntil(() => Player.me.mPets.GetSummonedPet() == null, 5));
+        }
+
+        [Fact]
+        public void RaiseWing()
+        {
+            BootedClient.InWorld("wings", "Winged");
+            bool? raised = null;
+            Callback<bool, int, int> result = (ok, level, exp) => raised = ok;
+            Messenger<bool, int, int>.AddListener("Key_WingUpgradeResult", result);
+            try
+            {
+                // The stand-in's price of level n is 400 n 金幣: the role can pay the next level, not
+                // the one after it.
+                int level = WingManager.Instance.GetLevel(), money = Player.me.GetMyECNum(eCurrencyType.EC_TYPE_JINBI);
+                Assert.InRange(money, 400 * (level + 1), 400 * (2 * level + 3) - 1);
+                WingManager.Instance.RequireUpGrade(false);
+                Assert.True(BootedClient.RunUntil(() => raised == true && WingManager.Instance.GetLevel() == level + 1, 5));
+                raised = null;
+                WingManager.Instance.RequireUpGrade(false);
+                Assert.True(BootedClient.RunUntil(() => raised == false, 5));
+                Assert.Equal(level + 1, WingManager.Instance.GetLevel());
+                Assert.Equal(money - 400 * (level + 1), Player.me.GetMyECNum(eCurrencyType.EC_TYPE_JINBI));
+            }
+            finally
+            {
+                Messenger<bool, int, int>.RemoveListener("Key_WingUpgradeResult", result);
+            }
         }
 
         static bool UIScreenTipsShows(string text)

@@ -11,6 +11,7 @@ function GetLoadScript()
 		"lua/ExchangeCoin",
 		"lua/Relation",
 		"lua/ServerCall",
+		"lua/WAndGW",
 		"lua/WebApi",
 	}
 end

@@ -1,0 +1,8 @@
+-- Wings and god weapons: WingManager.RequireUpGrade hands the wing's level-up here, and it goes to the
+-- server script WingCmd ("UpGradeLevel", autoBuy). The server raises the level (task value 2113/1)
+-- and answers with WingManager.Instance.UpGradeResult(result, level, exp).
+WAndGW = {}
+
+function WAndGW.WingUpGradeLevel(autoBuy)
+	RemoteProcedureCall.CallServerScriptT("WingCmd", { "UpGradeLevel", autoBuy })
+end
