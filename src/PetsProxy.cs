@@ -25,6 +25,15 @@ public class PetsProxy
 	
 	public static void s2cGetAllInfo(object obj)
 	{
+		LuaTable pets = (LuaTable)((LuaTable)obj)["Pets"];
+		if (pets != null)
+		{
+			foreach (object key in pets.Keys)
+			{
+				Player.me.mPets.SetDicAllPetData(buildPet((LuaTable)pets[key]));
+			}
+		}
+		Messenger.Broadcast("Key_GetPetBattleQueue");
 	}
 	
 	/// <summary>
