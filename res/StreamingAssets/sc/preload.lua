@@ -13,6 +13,7 @@ function GetLoadScript()
 		"lua/Relation",
 		"lua/ServerCall",
 		"lua/UISkillPosition",
+		"lua/WAndGW",
 		"lua/WebApi",
 	}
 end
