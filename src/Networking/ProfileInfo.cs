@@ -6,7 +6,7 @@ namespace Networking
     /// player filled in (real data), looks (as PLAYER_FEATURE_SYNC carries them) and the items worn,
     /// one a KE_EQUIP_POSITION.
     /// </summary>
-    public class ProfileInfo : KgProtocol
+    public class ProfileInfo : SubVariableLengthKgProtocol
     {
         const int NAME_LENGTH = 32;
         const int BIRTH_LENGTH = 16;
