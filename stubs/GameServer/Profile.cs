@@ -46,6 +46,7 @@ partial class Game
     {
         string name = args.Length > 0 ? args[0] as string : null;
         byte result = 0;
+        string before = mRole.Name;
         lock (mWorld.Lock)
         {
             if (string.IsNullOrEmpty(name) || mWorld.FindRole(name) != null)
@@ -54,6 +55,6 @@ partial class Game
                 mRole.Name = name;
         }
         Send(new PacketWriter(190).Byte(result).FixedString(result == 0 ? name : mRole.Name, 32));
-        Console.WriteLine("[game] '{0}' asks for the name '{1}': {2}", mRole.Name, name, result == 0 ? "renamed" : "taken");
+        Console.WriteLine("[game] '{0}' asks for the name '{1}': {2}", before, name, result == 0 ? "renamed" : "taken");
     }
 }
