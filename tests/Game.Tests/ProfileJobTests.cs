@@ -57,19 +57,30 @@ namespace Game.Tests
             Assert.True(BootedClient.RunUntil(() => Tip(StringsMgr.GetString("PlayerProfile_NotOnLine")), 5));
         }
 
-        // A free name renames the role; a name another role has is refused with the code's tip.
+        // UIMyRole opens on its info tab; its rename button opens UIRename: a name another role
+        // has is refused with the code's tip, a free one renames the role and the tab shows it.
         [Fact]
         public void Rename()
         {
             BootedClient.InWorld();
             string before = Player.me.GetNpc().name;
-            RemoteProcedureCall.CallServerScript("ChangeNameInput", Other.Role);
-            Assert.True(BootedClient.RunUntil(() => Tip(StringsMgr.GetString("G_STR_PLAYERNAME_EXIST")), 5));
-            Assert.Equal(before, Player.me.GetNpc().name);
-            RemoteProcedureCall.CallServerScript("ChangeNameInput", before + "R");
-            Assert.True(BootedClient.RunUntil(() => Player.me.GetNpc().name == before + "R", 5));
-            RemoteProcedureCall.CallServerScript("ChangeNameInput", before);
-            Assert.True(BootedClient.RunUntil(() => Player.me.GetNpc().name == before, 5));
+            BootedClient.Do("click UIMyRole");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIMyRole/info/mNameLabelItem/mNameLabel") != null, 10));
+            Assert.Equal(before, BootedClient.Find("UIMyRole/info/mNameLabelItem/mNameLabel").GetComponent<UILabel>().text);
+            foreach (string name in new[] { Other.Role, before + "R", before })
+            {
+                BootedClient.Do("click changeName");
+                Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIRename"), 5));
+                BootedClient.Do("type nameInput " + name);
+                BootedClient.Do("click okBtn");
+                if (name == Other.Role)
+                    Assert.True(BootedClient.RunUntil(() => Tip(StringsMgr.GetString("G_STR_PLAYERNAME_EXIST")), 5));
+                else
+                    Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIMyRole/info/mNameLabelItem/mNameLabel").GetComponent<UILabel>().text == name, 5));
+                Assert.Equal(name == Other.Role ? before : name, Player.me.GetNpc().name);
+            }
+            BootedClient.Do("click UIMyRole/closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIMyRole"), 5));
         }
     }
 }
