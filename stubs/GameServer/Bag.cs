@@ -92,6 +92,7 @@ partial class Game
         new ItemKind { Genre = 22, Detail = 1, Particular = 1, Level = 1, Name = "Iron Ore", Price = 5, StackMax = 999 },
         new ItemKind { Genre = 17, Detail = 1, Particular = 2, Level = 1, Name = "Great Potion", Price = 50, StackMax = 99, ReqLevel = 50 },
         new ItemKind { Genre = 1, Detail = 1, Particular = 2, Level = 1, Name = "Steel Blade", Price = 300, ReqLevel = 50 },
+        new ItemKind { Genre = 17, Detail = 5, Particular = 1, Level = 1, Name = "Weal Box", StackMax = 99 },
     };
 
     public static ItemKind FindKind(byte genre, ushort detail, ushort particular, byte level)
