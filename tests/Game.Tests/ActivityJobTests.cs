@@ -1,0 +1,72 @@
+using System.Linq;
+using Xunit;
+
+namespace Game.Tests
+{
+    // The activities and weal job, as a player does it against the stand-in: the main screen's
+    // activity button opens UIActivity on the activity table's rows, an activity's go button opens
+    // its window; a Weal Box used from the bag opens the draw, whose award the stand-in gives once a
+    // day.
+    public class ActivityJobTests
+    {
+        static readonly ItemIndex WealBox = ItemIndex.CreateNew(17, 5, 1, 1);
+
+        static bool TipShown(string text)
+        {
+            return BootedClient.Find("ScreenTips").GetComponentsInChildren<UILabel>().Any(l => l.text == text);
+        }
+
+        // The list shows the day's activities of the first tab; the second tab, whose only activity
+        // is above the role's level, is refused with the code's tip; the VIP activity's go opens UIVip.
+        [Fact]
+        public void ActivitiesAreListedAndOneOpensItsWindow()
+        {
+            BootedClient.InWorld();
+            BootedClient.Do("click functions/UIActivity");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIActivity") && BootedClient.Find("list/grid/actInfo_3") != null, 10));
+            Assert.Equal("VIP特權", BootedClient.Find("list/grid/actInfo_3/name").GetComponent<UILabel>().text);
+            Assert.NotNull(BootedClient.Find("list/grid/actInfo_1"));
+            Assert.True(BootedClient.RunUntil(() => ActivityMgr.Instance.ServerActList.Contains(3), 5));
+
+            BootedClient.Do("click info/tabs/2");
+            Assert.True(BootedClient.RunUntil(() => TipShown("該分頁的活動尚未開啟"), 2));
+
+            BootedClient.Do("click list/grid/actInfo_3");
+            Assert.Equal("每天  全天", BootedClient.Find("info/detail/time").GetComponent<UILabel>().text);
+            BootedClient.Do("click info/detail/go");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIVip") && Player.me.GetTaskValue(ActivityMgr.TaskGroupId, 3) == 1, 5));
+            BootedClient.Do("click UIVip/closeBtn");
+            BootedClient.Do("click UIActivity/closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIVip") && !BootedClient.IsOpen("UIActivity"), 5));
+        }
+
+        // The draw gives an award of the box's pool, taken into the bag for one box; a second draw the
+        // same day gets no award (the code's tip for award 0).
+        [Fact]
+        public void WealAwardIsTakenOnceADay()
+        {
+            BootedClient.InWorld();
+            BootedClient.Do("click UIMyRole");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIMyRole") && BootedClient.Find("bagCells") != null, 10));
+            Item box = ItemManager.instance.GetItemByIndex(WealBox);
+            int boxes = box.count;
+            BootedClient.Do("click bag_" + box.id);
+            BootedClient.Do("click useBtn");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIWealItem"), 5));
+            BootedClient.Do("click reward/BeginRandom");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("reward/GetReward") != null, 10));
+            BootedClient.Do("click reward/GetReward");
+            Assert.True(BootedClient.RunUntil(() => box.count == boxes - 1 && !BootedClient.IsOpen("UIWealItem"), 5));
+
+            BootedClient.Do("click bag_" + box.id);
+            BootedClient.Do("click useBtn");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIWealItem"), 5));
+            BootedClient.Do("click reward/BeginRandom");
+            Assert.True(BootedClient.RunUntil(() => TipShown("未知獎勵"), 5));
+            Assert.Equal(boxes - 1, box.count);
+            BootedClient.Do("click UIWealItem/closeBtn");
+            BootedClient.Do("click closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIWealItem") && !BootedClient.IsOpen("UIMyRole"), 5));
+        }
+    }
+}
