@@ -90,6 +90,7 @@ partial class Game
             {
                 mConnection.Send(new PacketWriter(s2c_playerloginend).Byte(mReconnect ? EndReconnect : (byte)0));
                 SyncPosition();
+                SyncTasks();
             }
             else if (protocol == C2S_REQUEST_QUIT)
             {
