@@ -58,7 +58,7 @@ partial class Game
     // TaskManager.TASK_SUBPROTOCOL.
     const ushort TaskGroupSync = 1, TaskAccept = 2, TaskAward = 3, TaskRefresh = 4;
     // enumUISCRIPT_NOTIFY.UISCRIPT_SELECT.
-    const byte UiScriptSelect = 0;
+    const byte UiScriptSelect = 1;
     const int UiScriptText = 512;
     const byte NpcKindDialoger = 3;
     const int TaskDoneGroup = 1000;
