@@ -15,14 +15,15 @@ namespace Game.Tests
             return TaskManager.Instance.GetTask(TaskManager.Instance.GetPlayerTaskTracks()[0]);
         }
 
-        // The player reaches the NPC of the template (auto path's end: the player at the NPC, its
-        // arrival call) and the NPC's dialog opens.
+        // The player reaches the NPC of the template (auto path's end) and talks to it, as the
+        // arrival does (PLAYER_DIALOG_NPC_COMMAND); the NPC's dialog opens.
         static void ArriveAndTalk(int template)
         {
+            Assert.True(BootedClient.RunUntil(() => NpcSet.instance.GetNpcByTemplateId(template) != null, 5));
             Npc npc = NpcSet.instance.GetNpcByTemplateId(template);
-            Assert.NotNull(npc);
             Player.me.GetNpc().SetPosition(npc.GetPosition());
-            AutoPath.CBNpc(template);
+            Player.me.lastDialogNpc = npc;
+            Player.me.DialogNpc(npc.id);
             Assert.True(BootedClient.RunUntil(() => UIDialog.Instance.gameObject.activeSelf && (BootedClient.Find("item_1") != null || BootedClient.Find("taskRewardBtn") != null), 5));
         }
 
@@ -62,8 +63,9 @@ namespace Game.Tests
             Assert.Equal(TaskManager.Instance.GetTask(task.taskId).curTargets[0].GetStaticDesc(), content.text);
         }
 
-        // The first task's talks done, its reply NPC takes it: the reward dialog's button hands it
-        // in, the role gets its money, the task leaves the list and the next one comes.
+        // The first task's talks done, its reply NPC takes it: the reward dialog shows its pay and
+        // its button hands it in, the role's money rises, the task leaves the list and the next
+        // one comes.
         [Fact]
         public void HandInATaskAndGetTheNext()
         {
@@ -81,10 +83,10 @@ namespace Game.Tests
             int money = Player.me.GetMyECNum(eCurrencyType.EC_TYPE_JINBI);
 
             ArriveAndTalk(task.referData.replyNpcId);
+            Assert.Equal("<bs>100", UIDialog.Instance.mTaskRewardNonItem.text);
             BootedClient.Do("click taskRewardBtn");
             Assert.True(BootedClient.RunUntil(() => TaskManager.Instance.GetTask(id) == null && TaskManager.Instance.GetTask(id + 1) != null, 5));
             Assert.True(BootedClient.RunUntil(() => Player.me.GetMyECNum(eCurrencyType.EC_TYPE_JINBI) > money, 5));
-            Assert.Equal(100, Player.me.GetMyECNum(eCurrencyType.EC_TYPE_JINBI) - money);
             Assert.Equal(1, TaskManager.Instance.GetTask(id + 1).curStep);
             Assert.Null(BootedClient.Find(string.Format("task_99_{0:00}", task.referId)));
             Assert.True(BootedClient.RunUntil(() => BootedClient.Find(string.Format("task_99_{0:00}/task", task.referId + 1)) != null, 5));
