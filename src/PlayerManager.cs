@@ -67,7 +67,7 @@ public class PlayerManager : IManager
     {
 		// Runs once per Update, despite the monitor method's name.
 		mDaraMonitor.FixedUpdate();
-		if (Player.me != null) Player.me.FixedUpdate();
+		Player.me.FixedUpdate();
     }
 
     public void OnLoginOver()

@@ -11,7 +11,8 @@
 // slot 2 the current step's target (1 done); group 1000 slot <task id> holds the refer handed in.
 // Layouts: 197 is id, size (2), sub-protocol (2), then TASKGROUP (group (2), first (1), count (2),
 // count × (task id (2), value (4))) or TASKDATAID_INT (task, refer, param: 4 each; REFRESH's param
-// is the value group, 0 when the task is gone). 103 has the fixed size of the client's
+// is the value group, with bit 16 when the task is new, 0 when the task is gone; AWARD's is the
+// NPC's template). 103 has the fixed size of the client's
 // PLAYER_UISCRIPT_SYNC with a text buffer of 512 bytes. Size rows: 197 0, 103 591.
 using System;
 using System.Collections.Generic;
@@ -56,7 +57,7 @@ partial class Game
     const byte s2c_playeruiscript = 103;
     const byte s2c_taskextend = 197;
     // TaskManager.TASK_SUBPROTOCOL.
-    const ushort TaskGroupSync = 1, TaskAccept = 2, TaskAward = 3, TaskRefresh = 4;
+    const ushort TaskGroupSync = 1, TaskAward = 3, TaskRefresh = 4;
     // enumUISCRIPT_NOTIFY.UISCRIPT_SELECT.
     const byte UiScriptSelect = 1;
     const int UiScriptText = 512;
@@ -204,13 +205,13 @@ partial class Game
     {
         p.UShort();
         ushort sub = p.UShort();
-        if (sub != TaskAward && sub != TaskAccept)
+        if (sub != TaskAward)
             return;
         int id = p.Int(), refer = p.Int(), param = p.Int();
+        if (param != 0)
+            return;
         lock (mWorld.Lock)
         {
-            if (sub != TaskAward || param != 0)
-                return;
             if (!mRole.Tasks.TryGetValue(id, out int step) || step != -1)
             {
                 Console.WriteLine("[game] '{0}' hands in task {1}, not finished: refused", mRole.Name, id);
