@@ -31,7 +31,7 @@ namespace Game.Tests
 
         // The task panel's item goes to the task's NPC (AutoTask with the target's npcpos link; the
         // test then ends the walk itself); there "Leave" changes nothing, and the task's option
-        // does its talk: the step after it.
+        // does its talk: the step after it, which the panel and UITaskList (from the panel) show.
         [Fact]
         public void AcceptATaskFromItsNpc()
         {
@@ -61,6 +61,12 @@ namespace Game.Tests
             Assert.Equal(step + 1, TaskManager.Instance.GetTask(task.taskId).curStep);
             UILabel content = BootedClient.Find(item.Replace("/task", "/content")).GetComponent<UILabel>();
             Assert.Equal(TaskManager.Instance.GetTask(task.taskId).curTargets[0].GetStaticDesc(), content.text);
+
+            BootedClient.Do("click taskBtn");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UITaskList") && BootedClient.Find("window/info/target") != null, 5));
+            Assert.Equal(content.text, BootedClient.Find("window/info/target").GetComponent<UILabel>().text);
+            BootedClient.Do("click window/closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UITaskList"), 5));
         }
 
         // The first task's talks done, its reply NPC takes it: the reward dialog shows its pay and
