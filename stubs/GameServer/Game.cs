@@ -106,6 +106,7 @@ partial class Game
         if (mRole != null)
         {
             mWorld.Leave(this);
+            NotifyFriends(0);
             Console.WriteLine("[game] '{0}' left the world", mRole.Name);
         }
     }
@@ -159,6 +160,9 @@ partial class Game
         }
         SyncBag();
         SyncWardrobeCardsTitle();
+        SyncRelations();
+        SendMail(new PacketWriter(MailLoadOk).Byte(0));
+        SyncVip();
         mConnection.Send(new PacketWriter(s2c_syncplayerend));
     }
 
