@@ -1,5 +1,6 @@
 // Stands in for the game server's tasks and NPC talk (its task scripts are not rebuilt): the
-// village's talking NPCs stand on the role's map (NPC_SYNC 78, kind Dialoger), a role's tasks are
+// village's talking NPCs stand on the role's map (NPC_SYNC 78, kind Dialoger; again with NPC_NORMAL_SYNC
+// 80 every NpcSyncMs, since the client drops an NPC not synced for 6 s), a role's tasks are
 // kept and synced as the client's TaskManager reads them, and talking to an NPC (106) answers with
 // its dialog (PLAYER_UISCRIPT_SYNC 103, UISCRIPT_SELECT: "text|option|..."), the chosen option
 // (PLAYER_SELECTUI_COMMAND 95) does the task's talk target, and a finished task is handed in at
@@ -13,10 +14,12 @@
 // count × (task id (2), value (4))) or TASKDATAID_INT (task, refer, param: 4 each; REFRESH's param
 // is the value group, with bit 16 when the task is new, 0 when the task is gone; AWARD's is the
 // NPC's template). 103 has the fixed size of the client's
-// PLAYER_UISCRIPT_SYNC with a text buffer of 512 bytes. Size rows: 197 0, 103 591.
+// PLAYER_UISCRIPT_SYNC with a text buffer of 512 bytes. Size rows: 197 0, 103 591, 80 35.
+// The NPCs are map_publish's (templates 1001 Elder and 1002 Smith at their places on map 1101).
 using System;
 using System.Collections.Generic;
 using System.Text;
+using System.Threading;
 
 /// <summary>A talking NPC of the village: its id in the world, template, map and place (server units).</summary>
 class VillageNpc
@@ -62,6 +65,8 @@ partial class Game
     const byte UiScriptSelect = 1;
     const int UiScriptText = 512;
     const byte NpcKindDialoger = 3;
+    const byte s2c_syncnpcnormal = 80;
+    const int NpcSyncMs = 2000;
     const int TaskDoneGroup = 1000;
     const int FirstTask = 1;
     // REFRESH param: the task is new (the client lists it anew).
@@ -69,8 +74,8 @@ partial class Game
 
     public static readonly List<VillageNpc> Npcs = new List<VillageNpc>
     {
-        new VillageNpc { Id = 0x40000001, Template = 1001, MapId = 1101, X = 40 * 128, Y = 30 * 128, Name = "Elder", Greeting = "Welcome to the village, traveller." },
-        new VillageNpc { Id = 0x40000002, Template = 1002, MapId = 1101, X = 10 * 128, Y = 45 * 128, Name = "Smith", Greeting = "Mind the sparks." },
+        new VillageNpc { Id = 0x20000001, Template = 1001, MapId = 1101, X = 40 * 128, Y = 30 * 128, Name = "Elder", Greeting = "Welcome to the village, traveller." },
+        new VillageNpc { Id = 0x20000002, Template = 1002, MapId = 1101, X = 10 * 128, Y = 45 * 128, Name = "Smith", Greeting = "Mind the sparks." },
     };
 
     public static readonly List<TaskDef> TaskDefs = new List<TaskDef>
@@ -81,21 +86,40 @@ partial class Game
 
     // The options of the dialog last sent: the task each answers (0 for leaving).
     readonly List<int> mDialogTasks = new List<int>();
+    Timer mNpcTimer;
 
     static TaskDef FindTask(int id) { return TaskDefs.Find(t => t.Id == id); }
 
-    /// <summary>The NPCs of the role's map, then its tasks (a new role is given the first), at its entry.</summary>
-    void SyncTasks()
+    /// <summary>The NPCs of the role's map (78, then 80 that keeps them), at its entry and every NpcSyncMs while it is online.</summary>
+    void SyncVillageNpcs()
     {
         lock (mWorld.Lock)
-        {
             foreach (VillageNpc n in Npcs)
                 if (n.MapId == mRole.MapId)
+                {
                     Send(new PacketWriter(s2c_syncnpc)
                         .UInt(n.Id).Byte(0).Byte(NpcKindDialoger).Byte(0).UShort(n.Template).UShort(1)
                         .Int(n.X).Int(n.Y).Long(100).Long(100).Int(0).Int(0)
                         .FixedString(n.Name, 32).Int(0).Byte(0).Byte(DoStand).Byte(0).Byte(0).Byte(0)
                         .Int(0).Int(0).Int(0).Int(0).FixedString("", 32).Byte(0).Byte(0).Byte(0));
+                    // NPC_NORMAL_SYNC: id, x, y, direction, camp, allied camp, fight state, doing, max life, life in millionths, run speed, sync level.
+                    Send(new PacketWriter(s2c_syncnpcnormal).UInt(n.Id).Int(n.X).Int(n.Y).Byte(0).Byte(0).Int(0).Byte(0).Byte(DoStand)
+                        .Long(100).UInt(1000000).Byte(0).Byte(0));
+                }
+        if (mNpcTimer == null)
+            mNpcTimer = new Timer(_ =>
+            {
+                try { SyncVillageNpcs(); }
+                catch (Exception) { mNpcTimer.Dispose(); } // the connection has closed
+            }, null, NpcSyncMs, NpcSyncMs);
+    }
+
+    /// <summary>The NPCs of the role's map, then its tasks (a new role is given the first), at its entry.</summary>
+    void SyncTasks()
+    {
+        SyncVillageNpcs();
+        lock (mWorld.Lock)
+        {
             if (!mRole.TaskGiven)
             {
                 mRole.TaskGiven = true;
