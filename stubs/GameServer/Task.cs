@@ -66,7 +66,7 @@ partial class Game
     const int UiScriptText = 512;
     const byte NpcKindDialoger = 3;
     const byte s2c_syncnpcnormal = 80;
-    const int NpcSyncMs = 2000;
+    const int NpcSyncMs = 500;
     const int TaskDoneGroup = 1000;
     const int FirstTask = 1;
     // REFRESH param: the task is new (the client lists it anew).

@@ -15,23 +15,24 @@ namespace Game.Tests
             return TaskManager.Instance.GetTask(TaskManager.Instance.GetPlayerTaskTracks()[0]);
         }
 
-        // The player reaches the NPC of the template (auto path's end) and talks to it, as the
-        // arrival does (PLAYER_DIALOG_NPC_COMMAND); the NPC's dialog opens.
-        static void ArriveAndTalk(int template)
+        // The task panel's item of the task: AutoTask walks the player to the NPC of its target
+        // (the npcpos link, AutoPath on map 1101), which it talks to on arrival
+        // (PLAYER_DIALOG_NPC_COMMAND); the NPC's dialog opens. The way AutoTask took is returned.
+        static AutoTaskInfo GoAndTalk(Task task)
         {
-            Assert.True(BootedClient.RunUntil(() => NpcSet.instance.GetNpcByTemplateId(template) != null, 5));
-            Npc npc = NpcSet.instance.GetNpcByTemplateId(template);
-            Player.me.GetNpc().SetPosition(npc.GetPosition());
-            Player.me.lastDialogNpc = npc;
-            Player.me.DialogNpc(npc.id);
-            Assert.True(BootedClient.RunUntil(() => UIDialog.Instance.gameObject.activeSelf && (BootedClient.Find("item_1") != null || BootedClient.Find("taskRewardBtn") != null), 5));
+            string item = string.Format("task_99_{0:00}/task", task.referId);
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find(item) != null && DialogClosed(), 5));
+            BootedClient.Do("click " + item);
+            AutoTaskInfo auto = AutoTask.GetAutoTaskInfo();
+            Assert.True(BootedClient.RunUntil(() => UIDialog.Instance.gameObject.activeSelf && (BootedClient.Find("item_1") != null || BootedClient.Find("taskRewardBtn") != null), 20));
+            return auto;
         }
 
         static bool DialogClosed() { return !UIDialog.Instance.gameObject.activeSelf; }
 
-        // The task panel's item goes to the task's NPC (AutoTask with the target's npcpos link; the
-        // test then ends the walk itself); there "Leave" changes nothing, and the task's option
-        // does its talk: the step after it, which the panel and UITaskList (from the panel) show.
+        // The task panel's item goes to the task's NPC (AutoTask with the target's npcpos link) and
+        // talks to it; there "Leave" changes nothing, and the task's option does its talk: the step
+        // after it, which the panel and UITaskList (from the panel) show.
         [Fact]
         public void AcceptATaskFromItsNpc()
         {
@@ -40,21 +41,16 @@ namespace Game.Tests
             int step = task.curStep;
             Assert.True(step > 0);
             string item = string.Format("task_99_{0:00}/task", task.referId);
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find(item) != null, 5));
-            BootedClient.Do("click " + item);
-            AutoTaskInfo auto = AutoTask.GetAutoTaskInfo();
+            AutoTaskInfo auto = GoAndTalk(task);
             Assert.Equal(task.taskId, auto.taskID);
             Assert.Equal("npcpos", auto.linkInfo.szFlag);
-            int npc = NpcPosLink.ParseLink(auto.linkInfo.szInfo).npcTempId;
-            AutoTask.StopTask(true);
-
-            ArriveAndTalk(npc);
+            Assert.Equal(NpcPosLink.ParseLink(auto.linkInfo.szInfo).npcTempId, Player.me.lastDialogNpc.tempID);
             BootedClient.Do("click item_2");
             Assert.True(BootedClient.RunUntil(DialogClosed, 5));
             BootedClient.RunUntil(() => false, 1);
             Assert.Equal(step, TaskManager.Instance.GetTask(task.taskId).curStep);
 
-            ArriveAndTalk(npc);
+            GoAndTalk(task);
             BootedClient.Do("click item_1");
             Assert.True(BootedClient.RunUntil(() => TaskManager.Instance.GetTask(task.taskId).curStep != step, 5));
             Assert.True(BootedClient.RunUntil(DialogClosed, 5));
@@ -69,9 +65,9 @@ namespace Game.Tests
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UITaskList"), 5));
         }
 
-        // The first task's talks done, its reply NPC takes it: the reward dialog shows its pay and
-        // its button hands it in, the role's money rises, the task leaves the list and the next
-        // one comes.
+        // The first task's talks done (each by the walk its item starts), its reply NPC takes it:
+        // it is handed in, the role's money rises by its pay, the task leaves the list and the
+        // next one comes, to whose NPC AutoTask walks on.
         [Fact]
         public void HandInATaskAndGetTheNext()
         {
@@ -81,21 +77,27 @@ namespace Game.Tests
             while (TaskManager.Instance.GetTask(id).curStep > 0)
             {
                 int step = TaskManager.Instance.GetTask(id).curStep;
-                ArriveAndTalk(NpcPosLink.ParseLink(LinkManager.Instance.GetLinkInfo(TaskManager.Instance.GetTask(id).curTargets[0].GetDesc()).szInfo).npcTempId);
+                GoAndTalk(task);
+                Assert.Equal(NpcPosLink.ParseLink(LinkManager.Instance.GetLinkInfo(TaskManager.Instance.GetTask(id).curTargets[0].GetDesc()).szInfo).npcTempId, Player.me.lastDialogNpc.tempID);
                 BootedClient.Do("click item_1");
                 Assert.True(BootedClient.RunUntil(() => TaskManager.Instance.GetTask(id).curStep != step && DialogClosed(), 5));
             }
             Assert.Equal(-1, TaskManager.Instance.GetTask(id).curStep);
             int money = Player.me.GetMyECNum(eCurrencyType.EC_TYPE_JINBI);
 
-            ArriveAndTalk(task.referData.replyNpcId);
-            Assert.Equal("<bs>100", UIDialog.Instance.mTaskRewardNonItem.text);
-            BootedClient.Do("click taskRewardBtn");
-            Assert.True(BootedClient.RunUntil(() => TaskManager.Instance.GetTask(id) == null && TaskManager.Instance.GetTask(id + 1) != null, 5));
-            Assert.True(BootedClient.RunUntil(() => Player.me.GetMyECNum(eCurrencyType.EC_TYPE_JINBI) > money, 5));
+            // The task's item walks to its reply NPC, whose reward dialog (164 AWARD from the
+            // stand-in, only at that NPC) AutoTask, which walked there, takes at once, as the
+            // reward button does: the task's pay (100) comes.
+            BootedClient.Do(string.Format("click task_99_{0:00}/task", task.referId));
+            Assert.True(BootedClient.RunUntil(() => TaskManager.Instance.GetTask(id) == null && TaskManager.Instance.GetTask(id + 1) != null, 20));
+            Assert.True(BootedClient.RunUntil(() => Player.me.GetMyECNum(eCurrencyType.EC_TYPE_JINBI) == money + 100, 5));
             Assert.Equal(1, TaskManager.Instance.GetTask(id + 1).curStep);
             Assert.Null(BootedClient.Find(string.Format("task_99_{0:00}", task.referId)));
             Assert.True(BootedClient.RunUntil(() => BootedClient.Find(string.Format("task_99_{0:00}/task", task.referId + 1)) != null, 5));
+            // AutoTask goes on to the next task: its NPC's dialog opens, and "Leave" ends it.
+            Assert.True(BootedClient.RunUntil(() => !DialogClosed() && BootedClient.Find("item_2") != null, 20));
+            BootedClient.Do("click item_2");
+            Assert.True(BootedClient.RunUntil(DialogClosed, 5));
         }
     }
 }
