@@ -11,6 +11,9 @@ namespace Game.Tests
         // The first task of the role, as the main screen's task panel lists it.
         static Task FirstTask()
         {
+            // AutoTask walks only with at most 6 windows open: the settings window an earlier
+            // log-out (ReconnectJobTests) left in the list is closed.
+            if (UIManager.Instance.getOpenedUiNameList().Contains("UISetting")) UIManager.Instance.CloseUI("UISetting");
             Assert.True(BootedClient.RunUntil(() => TaskManager.Instance.GetPlayerTaskTracks().Count > 0, 5));
             return TaskManager.Instance.GetTask(TaskManager.Instance.GetPlayerTaskTracks()[0]);
         }
