@@ -59,7 +59,7 @@ partial class Game
     const byte DoDeath = 10;
     const byte NpcKindNormal = 0;
     const byte MonsterCamp = 2;
-    const ushort MonsterTemplate = 1001;
+    const ushort MonsterTemplate = 2001;
     const long MonsterLife = 100;
     const int RespawnSeconds = 3;
     const int SyncSeconds = 2;

@@ -92,6 +92,7 @@ partial class Game
                 SyncPosition();
                 SeeOthers();
                 SyncFight();
+                SyncTasks();
             }
             else if (protocol == C2S_REQUEST_QUIT)
             {
