@@ -9,6 +9,7 @@ end
 function GetLoadScript()
 	return {
 		"lua/ExchangeCoin",
+		"lua/Family",
 		"lua/Relation",
 		"lua/ServerCall",
 		"lua/WebApi",

@@ -1,0 +1,43 @@
+-- The family's settings that FamilyHelper reads (the cost of creating a family: 100 金幣,
+-- eCurrencyType 3; the positions' names; which position holds which right), and the server's family
+-- base data: Family.OnFamilyInfo hands a new version to FamilyManager (through FamilyProxy) and has
+-- the family's pages drawn again.
+Family = {}
+
+local figures = { "族長", "副族長", "長老", "組長", "成員", "訪客" }
+-- The rights (FamilyRights) each position below the leader holds; the leader holds every right.
+local rights = { [2] = { 1, 2, 3, 7, 8, 9, 10, 11, 13 }, [3] = { 1, 2, 11, 13 }, [4] = { 1, 11, 13 }, [5] = { 11, 13 } }
+local version
+
+function Family.GetCreateCost()
+	return 100
+end
+
+function Family.GetCreateFamilyCostMoneyType()
+	return 3
+end
+
+function Family.GetFigureDesc(figure)
+	return figures[figure] or ""
+end
+
+function Family.ChecfendeDexMemberRight(figure, right)
+	if figure == 1 then return true end
+	for _, r in ipairs(rights[figure] or {}) do
+		if r == right then return true end
+	end
+	return false
+end
+
+function Family.GetInvalidRightDesc(right)
+	return "沒有此權限"
+end
+
+function Family.OnFamilyInfo(info)
+	local seen = info.nFamilyId .. ":" .. info.nDataVersion
+	if seen ~= version then
+		version = seen
+		FamilyProxy.ProcessFamilyBaseInfo(info)
+	end
+	LuaMessenger.Broadcast("FamilyMsg_RefreshMainPage")
+end
