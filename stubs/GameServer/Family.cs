@@ -73,10 +73,9 @@ partial class Game
                         SystemNotice("金幣不足，無法創建家族");
                     else
                     {
-                        f = new FamilyRecord { Id = (uint)mWorld.Families.Count + 1, Name = name, Announce = args[2] as string ?? "" };
+                        f = new FamilyRecord { Id = mWorld.Families[mWorld.Families.Count - 1].Id + 1, Name = name, Announce = args[2] as string ?? "", Captain = 1 };
                         mWorld.Families.Add(f);
                         JoinFamily(this, f);
-                        f.Captain = mRole.FamilyMemberId;
                         SendScript("FamilyProxy.OnCreateFamilyOk");
                     }
                     Console.WriteLine("[game] '{0}' creates family '{1}': {2}", mRole.Name, name, f != null && f.Name == name ? "done" : "refused");
