@@ -137,6 +137,13 @@ partial class Game
         }
     }
 
+    /// <summary>On entering the world, a role in a family is told which member of which family it is.</summary>
+    void SyncFamily()
+    {
+        if (mRole.Family != null)
+            SendVariable(new PacketWriter(s2c_family).UShort(0).Byte(1).Int(mRole.FamilyMemberId).UInt(mRole.Family.Id));
+    }
+
     /// <summary>Makes the role of that connection a member of the family, tells it (215) and the other members.</summary>
     void JoinFamily(Game game, FamilyRecord f)
     {

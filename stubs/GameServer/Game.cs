@@ -162,6 +162,7 @@ partial class Game
         SyncRelations();
         SendMail(new PacketWriter(MailLoadOk).Byte(0));
         SyncVip();
+        SyncFamily();
         mConnection.Send(new PacketWriter(s2c_syncplayerend));
     }
 
