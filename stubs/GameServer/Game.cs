@@ -167,6 +167,7 @@ partial class Game
         SendMail(new PacketWriter(MailLoadOk).Byte(0));
         SyncVip();
         SyncOpenSystems();
+        SyncFamily();
         mConnection.Send(new PacketWriter(s2c_syncplayerend));
     }
 

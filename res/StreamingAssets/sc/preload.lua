@@ -9,6 +9,7 @@ end
 function GetLoadScript()
 	return {
 		"lua/ExchangeCoin",
+		"lua/Family",
 		"lua/NewbieGuide",
 		"lua/Relation",
 		"lua/ServerCall",
