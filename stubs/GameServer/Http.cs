@@ -5,6 +5,7 @@
 //                    and the one after it (World.Next).
 //   /api/notice      the notices as UIUpdateNotice reads them: {"Notice":[{type,title,status,content}]}
 //   /strengthen/...  recharge products and orders (Recharge.cs)
+//   /rank/lists/     a rank list as RankSystem reads it (Rank.cs)
 using System;
 using System.Collections.Generic;
 using System.Net;
@@ -55,6 +56,11 @@ partial class Http
             body = Commodities();
         else if (path.StartsWith("/strengthen/orders/"))
             body = Order(context.Request.QueryString["productId"]);
+        else if (path.StartsWith("/rank/lists/"))
+        {
+            body = RankList(context.Request.QueryString["t"], context.Request.QueryString["k"]);
+            type = "application/json; charset=utf-8";
+        }
         Console.WriteLine("[http] {0} {1}", body != null ? 200 : 404, context.Request.Url.PathAndQuery);
 
         HttpListenerResponse response = context.Response;
