@@ -1,0 +1,30 @@
+using System.Linq;
+using Xunit;
+
+namespace Game.Tests
+{
+    // Ranks (job 24) as a player opens them against the stand-in: the main screen's rank button opens
+    // UIRank on the level rank (rank_menu 2), which the stand-in's web side lists from its roles.
+    public class RankAchieveTowerJobTests
+    {
+        // The rows come in the stand-in's order, highest level first, numbered from 1; the player's
+        // own row is among them and its place is the window's "my rank".
+        [Fact]
+        public void LevelRankListsTheRolesInOrder()
+        {
+            BootedClient.InWorld();
+            BootedClient.Do("click functions/UIRank");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIRank") && BootedClient.Find("UIRank/list/grid/00/field(Clone)") != null, 10));
+            var rows = BootedClient.Find("UIRank/list/grid").GetComponentsInChildren<UIRankListItem>().Where(r => r.gameObject.activeSelf).OrderBy(r => r.gameObject.name).ToList();
+            Assert.NotEmpty(rows);
+            var levels = rows.Select(r => int.Parse(r.fields[3].contentItem.mDes.text)).ToList();
+            Assert.Equal(levels.OrderByDescending(l => l), levels);
+            int mine = rows.FindIndex(r => r.fields[1].contentItem.mDes.text == Player.me.GetPlayerName());
+            Assert.True(mine >= 0);
+            Assert.Equal((mine + 1).ToString(), BootedClient.Find("UIRank/myRank/rank").GetComponent<UILabel>().text);
+            Assert.Equal("名次", BootedClient.Find("UIRank/title").GetComponentsInChildren<UILabel>()[0].text);
+            BootedClient.Do("click UIRank/closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIRank"), 5));
+        }
+    }
+}
