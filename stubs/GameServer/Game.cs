@@ -162,6 +162,7 @@ partial class Game
         SyncRelations();
         SendMail(new PacketWriter(MailLoadOk).Byte(0));
         SyncVip();
+        SyncAchieves();
         mConnection.Send(new PacketWriter(s2c_syncplayerend));
     }
 
