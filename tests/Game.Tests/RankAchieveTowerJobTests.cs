@@ -26,5 +26,26 @@ namespace Game.Tests
             BootedClient.Do("click UIRank/closeBtn");
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIRank"), 5));
         }
+            // Achievements (job 23): UIAchieve lists the level achievements with the stand-in's progress;
+        // the finished one (level 1) is claimed and its potion lands in the bag; the unfinished one
+        // (level 10) shows its count, has no claim button, and the client sends no claim for it.
+        [Fact]
+        public void FinishedAchievementIsClaimedAndUnfinishedNot()
+        {
+            BootedClient.InWorld();
+            ItemIndex potion = ItemIndex.CreateNew(17, 1, 1, 1);
+            int potions = ItemManager.instance.GetItemNumInBag(potion);
+            BootedClient.Do("click functions/UIAchieve");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIAchieve") && BootedClient.Find("UIAchieve/achieves/grid/achieve_1/slider/count") != null, 10));
+            Assert.Equal("1/10", BootedClient.Find("UIAchieve/achieves/grid/achieve_1/slider/count").GetComponent<UILabel>().text);
+            Assert.Null(BootedClient.Find("GetBtn_2"));
+            AchieveManager.Instance.GetAchieveMent(2);
+            BootedClient.Do("click UIAchieve/achieves/grid/achieve_0/GetBtn_1");
+            Assert.True(BootedClient.RunUntil(() => AchieveManager.Instance.GetAchievementState(1) == AchiveState.e_HasGet, 5));
+            Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemNumInBag(potion) == potions + 1, 5));
+            Assert.Equal(AchiveState.e_NoGet, AchieveManager.Instance.GetAchievementState(2));
+            BootedClient.Do("click UIAchieve/closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIAchieve"), 5));
+        }
     }
 }
