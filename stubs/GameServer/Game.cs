@@ -163,6 +163,7 @@ partial class Game
         SendMail(new PacketWriter(MailLoadOk).Byte(0));
         SyncVip();
         SyncAchieves();
+        SyncTower();
         mConnection.Send(new PacketWriter(s2c_syncplayerend));
     }
 
