@@ -3,8 +3,9 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // Ranks (job 24) as a player opens them against the stand-in: the main screen's rank button opens
-    // UIRank on the level rank (rank_menu 2), which the stand-in's web side lists from its roles.
+    // Ranks (job 24), achievements and a tower (job 23) as a player opens them from the main screen
+    // against the stand-in: UIRank on the level rank (rank_menu 2), which the stand-in's web side lists
+    // from its roles; UIAchieve; UIEndlessTower.
     public class RankAchieveTowerJobTests
     {
         // The rows come in the stand-in's order, highest level first, numbered from 1; the player's
@@ -46,6 +47,22 @@ namespace Game.Tests
             Assert.Equal(AchiveState.e_NoGet, AchieveManager.Instance.GetAchievementState(2));
             BootedClient.Do("click UIAchieve/closeBtn");
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIAchieve"), 5));
+        }
+            // The endless tower (job 23): UIEndlessTower shows the next floor; asking for the daily award
+        // before any challenge is refused by the client with its tip; the challenge closes the window
+        // and the stand-in's floor reached comes back as the task value the window reads.
+        [Fact]
+        public void TowerFloorIsEntered()
+        {
+            BootedClient.InWorld();
+            int floor = Player.me.GetTaskValue(EndlessTowerMgr.TaskGroupId, 1);
+            BootedClient.Do("click functions/UIEndlessTower");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIEndlessTower"), 10));
+            Assert.Equal(string.Format("第{0}層", floor + 1), BootedClient.Find("UIEndlessTower/floor/desc").GetComponent<UILabel>().text);
+            BootedClient.Do("click UIEndlessTower/GetReward");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("ScreenTips").GetComponentsInChildren<UILabel>().Any(l => l.text == "還未挑戰過當前層級！"), 5));
+            BootedClient.Do("click UIEndlessTower/beginFight");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIEndlessTower") && Player.me.GetTaskValue(EndlessTowerMgr.TaskGroupId, 1) == floor + 1, 5));
         }
     }
 }
