@@ -1,27 +1,30 @@
 // The stand-in's rank lists (job 24), fetched by RankSystem.ReqRank over HTTP: /rank/lists/?t=<RankType>&k=<guid>_<type>.
 // The answer is {"selfRank":n,"data":[row...]}; each row is [place, role id, value, "<escaped {n,v,job,l}>"], the
 // fourth element a JSON text that UIRank unescapes. Rank type 1 (rank_type.txt, agreed): the roles of the server by level,
-// highest first, then by the order they were made. selfRank is the place of the role whose guid (server-id) k names, else 0.
+// highest first, then by the order they were made;
+// rank type 21 (UIEndlessTower's gorank): by the endless tower's floor reached (Tower.cs), the same way. selfRank is the place of the role whose guid (server-id) k names, else 0.
+using System;
 using System.Collections.Generic;
 using System.Text.Json;
 
 partial class Http
 {
-    const int RankLevel = 1;
+    const string RankLevel = "1", RankTower = "21";
 
     string RankList(string t, string k)
     {
-        if (t != RankLevel.ToString())
+        if (t != RankLevel && t != RankTower)
             return null;
+        Func<Role, int> value = r => t == RankLevel ? r.Level : r.TowerFloor;
         List<Role> roles = mWorld.AllRoles();
-        roles.Sort((a, b) => a.Level != b.Level ? b.Level.CompareTo(a.Level) : a.Id.CompareTo(b.Id));
+        roles.Sort((a, b) => value(a) != value(b) ? value(b).CompareTo(value(a)) : a.Id.CompareTo(b.Id));
         var data = new List<object>();
         int self = 0;
         for (int i = 0; i < roles.Count; i++)
         {
             Role r = roles[i];
-            var fields = new Dictionary<string, object> { { "n", r.Name }, { "v", r.Level }, { "l", r.Level }, { "job", r.Faction } };
-            data.Add(new object[] { i + 1, r.Id, r.Level, JsonSerializer.Serialize(fields) });
+            var fields = new Dictionary<string, object> { { "n", r.Name }, { "v", value(r) }, { "l", r.Level }, { "job", r.Faction } };
+            data.Add(new object[] { i + 1, r.Id, value(r), JsonSerializer.Serialize(fields) });
             if (k != null && k.StartsWith(mWorld.ServerId + "-" + r.Id + "_"))
                 self = i + 1;
         }
