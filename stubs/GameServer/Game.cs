@@ -168,6 +168,8 @@ partial class Game
         SyncVip();
         SyncOpenSystems();
         SyncFamily();
+        SyncAchieves();
+        SyncTower();
         mConnection.Send(new PacketWriter(s2c_syncplayerend));
     }
 

@@ -1,0 +1,68 @@
+using System.Linq;
+using Xunit;
+
+namespace Game.Tests
+{
+    // Ranks (job 24), achievements and a tower (job 23) as a player opens them from the main screen
+    // against the stand-in: UIRank on the level rank (rank_menu 2), which the stand-in's web side lists
+    // from its roles; UIAchieve; UIEndlessTower.
+    public class RankAchieveTowerJobTests
+    {
+        // The rows come in the stand-in's order, highest level first, numbered from 1; the player's
+        // own row is among them and its place is the window's "my rank".
+        [Fact]
+        public void LevelRankListsTheRolesInOrder()
+        {
+            BootedClient.InWorld();
+            BootedClient.Do("click functions/UIRank");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIRank") && BootedClient.Find("UIRank/list/grid/00/field(Clone)") != null, 10));
+            var rows = BootedClient.Find("UIRank/list/grid").GetComponentsInChildren<UIRankListItem>().Where(r => r.gameObject.activeSelf).OrderBy(r => r.gameObject.name).ToList();
+            Assert.NotEmpty(rows);
+            var levels = rows.Select(r => int.Parse(r.fields[3].contentItem.mDes.text)).ToList();
+            Assert.Equal(levels.OrderByDescending(l => l), levels);
+            int mine = rows.FindIndex(r => r.fields[1].contentItem.mDes.text == Player.me.GetPlayerName());
+            Assert.True(mine >= 0);
+            Assert.Equal((mine + 1).ToString(), BootedClient.Find("UIRank/myRank/rank").GetComponent<UILabel>().text);
+            Assert.Equal("名次", BootedClient.Find("UIRank/title").GetComponentsInChildren<UILabel>()[0].text);
+            BootedClient.Do("click UIRank/closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIRank"), 5));
+        }
+            // Achievements (job 23): UIAchieve lists the level achievements with the stand-in's progress;
+        // the finished one (level 1) is claimed and its potion lands in the bag; the unfinished one
+        // (level 10) shows its count, has no claim button, and the client sends no claim for it.
+        [Fact]
+        public void FinishedAchievementIsClaimedAndUnfinishedNot()
+        {
+            BootedClient.InWorld();
+            ItemIndex potion = ItemIndex.CreateNew(17, 1, 1, 1);
+            int potions = ItemManager.instance.GetItemNumInBag(potion);
+            BootedClient.Do("click functions/UIAchieve");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIAchieve") && BootedClient.Find("UIAchieve/achieves/grid/achieve_1/slider/count") != null, 10));
+            Assert.Equal("1/10", BootedClient.Find("UIAchieve/achieves/grid/achieve_1/slider/count").GetComponent<UILabel>().text);
+            Assert.Null(BootedClient.Find("GetBtn_2"));
+            AchieveManager.Instance.GetAchieveMent(2);
+            BootedClient.Do("click UIAchieve/achieves/grid/achieve_0/GetBtn_1");
+            Assert.True(BootedClient.RunUntil(() => AchieveManager.Instance.GetAchievementState(1) == AchiveState.e_HasGet, 5));
+            Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemNumInBag(potion) == potions + 1, 5));
+            Assert.Equal(AchiveState.e_NoGet, AchieveManager.Instance.GetAchievementState(2));
+            BootedClient.Do("click UIAchieve/closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIAchieve"), 5));
+        }
+            // The endless tower (job 23): UIEndlessTower shows the next floor; asking for the daily award
+        // before any challenge is refused by the client with its tip; the challenge closes the window
+        // and the stand-in's floor reached comes back as the task value the window reads.
+        [Fact]
+        public void TowerFloorIsEntered()
+        {
+            BootedClient.InWorld();
+            int floor = Player.me.GetTaskValue(EndlessTowerMgr.TaskGroupId, 1);
+            BootedClient.Do("click functions/UIEndlessTower");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIEndlessTower"), 10));
+            Assert.Equal(string.Format("第{0}層", floor + 1), BootedClient.Find("UIEndlessTower/floor/desc").GetComponent<UILabel>().text);
+            BootedClient.Do("click UIEndlessTower/GetReward");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("ScreenTips").GetComponentsInChildren<UILabel>().Any(l => l.text == "還未挑戰過當前層級！"), 5));
+            BootedClient.Do("click UIEndlessTower/beginFight");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIEndlessTower") && Player.me.GetTaskValue(EndlessTowerMgr.TaskGroupId, 1) == floor + 1, 5));
+        }
+    }
+}
