@@ -98,6 +98,22 @@ namespace Game.Tests
 
         static int entries;
 
+        /// <summary>From the world: log out with the settings window and enter again with the same role.</summary>
+        public static void EnterAgain()
+        {
+            Do("click UISetting");
+            Expect(() => IsOpen("UISetting"), 5, "settings");
+            Do("click accountBtn");
+            Do("click changeSeverBtn");
+            Do("click okBtn");
+            Expect(() => IsOpen("UILogin") && Find("btnEnterGame") != null, 15, "login screen");
+            Do("click btnEnterGame");
+            Expect(() => IsOpen("UIChooseRoleEx") && GameObject.Find("enter") != null, 15, "role screen");
+            Do("click enter");
+            Expect(() => StateManager.Instance.CurrentStateName == "InGameState", 15, "the world");
+            RunUntil(() => false, 1);
+        }
+
         /// <summary>From the login screen: account, notice, the server from its group in the list, enter.</summary>
         public static void SignIn(string account)
         {

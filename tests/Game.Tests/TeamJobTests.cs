@@ -59,18 +59,7 @@ namespace Game.Tests
         static void InWorldAsItsRole()
         {
             BootedClient.InWorld();
-            if (Player.me.GetNpc() == GameClient.Instance.mainPlayerNpc) return;
-            BootedClient.Do("click UISetting");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UISetting"), 5));
-            BootedClient.Do("click accountBtn");
-            BootedClient.Do("click changeSeverBtn");
-            BootedClient.Do("click okBtn");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UILogin") && BootedClient.Find("btnEnterGame") != null, 15));
-            BootedClient.Do("click btnEnterGame");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIChooseRoleEx") && GameObject.Find("enter") != null, 15));
-            BootedClient.Do("click enter");
-            Assert.True(BootedClient.RunUntil(() => StateManager.Instance.CurrentStateName == "InGameState", 15));
-            BootedClient.RunUntil(() => false, 1);
+            if (Player.me.GetNpc() != GameClient.Instance.mainPlayerNpc) BootedClient.EnterAgain();
         }
 
         static UITeamInfo Window() { return BootedClient.Find("UITeam/team").GetComponent<UITeamInfo>(); }

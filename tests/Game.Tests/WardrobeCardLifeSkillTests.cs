@@ -15,16 +15,8 @@ namespace Game.Tests
             // without one enters the world again with the role.
             if (Player.me.GetNpc().GetActor() == null)
             {
-                BootedClient.Do("click UISetting");
-                BootedClient.RunUntil(() => BootedClient.Find("accountBtn") != null, 5);
-                BootedClient.Do("click accountBtn");
-                BootedClient.Do("click changeSeverBtn");
-                BootedClient.Do("click okBtn");
-                BootedClient.RunUntil(() => BootedClient.IsOpen("UILogin") && BootedClient.Find("btnEnterGame") != null, 15);
-                BootedClient.Do("click btnEnterGame");
-                BootedClient.RunUntil(() => BootedClient.IsOpen("UIChooseRoleEx") && BootedClient.Find("enter") != null, 15);
-                BootedClient.Do("click enter");
-                BootedClient.RunUntil(() => StateManager.Instance.CurrentStateName == "InGameState" && Player.me.GetNpc().GetActor() != null, 15);
+                BootedClient.EnterAgain();
+                BootedClient.RunUntil(() => Player.me.GetNpc().GetActor() != null, 15);
             }
             BootedClient.Do("click UIWardrobe");
             Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIWardrobe/middle/DoAct") != null, 10));
