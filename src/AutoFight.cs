@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// Fights by itself for the local player. While on, and not paused by a move or cast by hand, it
-/// casts on the nearest enemy the first skill of the player's route that is ticked in the auto
+/// casts on the nearest enemy the first quick-bar skill that is ticked in the auto
 /// fight window and off cooldown, else the normal attack; with "nearest" off it keeps to the
 /// player's own target while that lives. Following a team captain it stays near the captain's
 /// place, and with auto revive on it asks to revive where it fell. The window's choices are kept
@@ -52,20 +52,21 @@ public class AutoFight
     }
 
     /// <summary>
-    /// Ticks (1) or unticks (0) the skill of the route's slot index.
+    /// Ticks (1) or unticks (0) the skill of the window's entry index (1 and up; entry 0 is the
+    /// normal attack, always used, so the list holds entries 1 on).
     /// </summary>
     public static void SetSkillList(int index, int on)
     {
-        while (SkillList.Count <= index)
+        while (SkillList.Count < index)
         {
             SkillList.Add(0);
         }
-        SkillList[index] = on;
+        SkillList[index - 1] = on;
     }
 
     public static int GetSkillList(int index)
     {
-        return index < SkillList.Count ? SkillList[index] : 0;
+        return index > 0 && index <= SkillList.Count ? SkillList[index - 1] : 0;
     }
 
     public static int GetSkillListLen()
@@ -180,15 +181,22 @@ public class AutoFight
 
     int NextSkill(Player me, Npc self)
     {
-        List<int> routeSkills = FactionSetting.Instance.GetRouteSkill(self.factionId, 1);
-        if (routeSkills != null)
+        // The window's entries: entry i is the quick-bar slot i + 1, and the entry of slot 6
+        // moves to 6, as UIAutoFight.InitUIAutoFight lays them out.
+        for (int i = 1; i < 10; ++i)
         {
-            for (int i = 0; i < routeSkills.Count; ++i)
+            int skillId = FightSkillShortCut.Instance.GetSkillIdBySlot(i + 1);
+            if (FightSkillManager.instance.GetSkill(skillId, 1) == null)
             {
-                if (GetSkillList(i) == 1 && self.skillList.HasLearnSkill(routeSkills[i]) && me.CheckCooldown(routeSkills[i]))
-                {
-                    return routeSkills[i];
-                }
+                continue;
+            }
+            if (i == 5)
+            {
+                i++;
+            }
+            if (GetSkillList(i) == 1 && self.skillList.HasLearnSkill(skillId) && me.CheckCooldown(skillId))
+            {
+                return skillId;
             }
         }
         return me.normalSkills.Count > 0 ? me.normalSkills[0] : 0;
