@@ -56,6 +56,36 @@ namespace Game.Tests
             LeaveFight();
         }
 
+        // UIAutoFight opens from the main screen with the quick-bar skills to tick: Sword Wave
+        // (slot 2) ticked and saved, auto fight opens with it (80 of the monster's 100 life). A potion
+        // above the role's level is refused on the potion page.
+        [Fact]
+        public void AutoFightWindowTicksTheSkillThatAutoFightCasts()
+        {
+            BootedClient.InWorld("fighter", "Fighter");
+            BootedClient.Do("click UIAutoFight");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIAutoFight") && BootedClient.Find("autoSkill_1") != null, 5));
+            UIToggle sword = BootedClient.Find("autoSkill_1/toggle").GetComponent<UIToggle>();
+            if (!sword.value)
+                BootedClient.Do("click autoSkill_1/toggle");
+            BootedClient.Do("click saveBtn");
+            Assert.Equal(1, AutoFight.GetSkillList(1));
+            BootedClient.Do("click PagingButton_2");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIToggle_1") != null, 2));
+            BootedClient.Do("click UIToggle_1");
+            Assert.False(BootedClient.Find("UIToggle_1").GetComponent<UIToggle>().value);
+            Assert.Equal(0, AutoMedicine.GetMedicineId());
+            BootedClient.Do("click UIAutoFight/closeBtn");
+            Npc wolf = Fight();
+            AutoFight.instance.StartFight();
+            Assert.True(BootedClient.RunUntil(() => wolf.currentLife < wolf.currentLifeMax, 5));
+            Assert.Equal(20, wolf.currentLife);
+            AutoFight.instance.StopFight();
+            AutoFight.SetSkillList(1, 0);
+            Assert.True(BootedClient.RunUntil(() => Player.me.CheckCooldown(2), 6));
+            LeaveFight();
+        }
+
         // UISkill opens from the main screen on its skill tab and lists the learned skill that is no
         // normal attack; with a slot chosen, the skill's select button puts it in that slot.
         [Fact]
