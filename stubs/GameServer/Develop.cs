@@ -4,7 +4,8 @@
 // (mode 19, param slot << 4 | option, option 1 attach, the gem's id second). A change is synced
 // as the piece's ITEM_SYNC 98 again, which carries its enhance level and the gem of each slot;
 // ITEM_ENHANCE_RESULT_SYNC 160 (mode, 1 done or 0 refused) answers each request. Mode 20 adds the
-// next rune level, synced as ITEM_STATE_SYNC 244 after the item's sync. The break-up
+// next rune level, synced as ITEM_STATE_SYNC 244 after the item's sync. Mode 11 (the piece taken
+// off, then the worn one as the second id) hands the star, rune and gems on to the worn piece. The break-up
 // request 126 (length, count, the ids) breaks bag equipment into what it was made of (the
 // enhanceinfo row of its star, mCycleMaterials: star + 1 Iron Ore) and its gems, answered with
 // ITEM_S2C_BREAKUP_RESULT_SYNC 191 (1 done, 0 when any piece could not be broken).
@@ -46,6 +47,7 @@ partial class Game
     const byte ModeEnhance = 1;
     const byte ModeMounting = 19;
     const byte ModeSuite = 20;
+    const byte ModeInherit = 11;
     const byte s2c_syncitem_state = 244;
     // ITEM_STATE.IS_SUITEQUALITY; the rows of suitecost.txt: rune level n costs n Iron Ore.
     const byte StateSuiteQuality = 1;
@@ -78,6 +80,8 @@ partial class Game
                 done = StarUp(equip);
             else if (mode == ModeSuite)
                 done = AddRune(equip);
+            else if (mode == ModeInherit)
+                done = Inherit(equip, mRole.FindItem(ex1));
             else if (mode == ModeMounting && (param & 0xF) == GemAttach)
                 done = AttachGem(equip, (param >> 4) - 1, mRole.FindItem(ex1));
             else
@@ -144,6 +148,37 @@ partial class Game
         TakeFromBag(ore, star);
         ChangeMoney(-StarMoney * star, Currency.BindMoney);
         equip.Enhance = (byte)star;
+        return true;
+    }
+
+    /// <summary>
+    /// Inherit (mode 11, the piece taken off first, the worn piece of its place second): the worn
+    /// piece gets the star (up to its limit), the rune level and, in its empty slots, the gems of
+    /// the other, whose own go back to none (gems with no slot free go to the bag). Free of cost.
+    /// </summary>
+    bool Inherit(BagItem from, BagItem to)
+    {
+        if (to == null || to == from || to.Room != RoomEquip || !to.Kind.Equip || to.Kind.Detail != from.Kind.Detail
+            || (from.Enhance <= to.Enhance && from.Rune <= to.Rune && Array.TrueForAll(from.Gems, g => g == null)))
+            return false;
+        to.Enhance = Math.Max(to.Enhance, Math.Min(from.Enhance, (byte)StarLimit));
+        to.Rune = Math.Max(to.Rune, from.Rune);
+        for (int k = 0; k < from.Gems.Length; k++)
+        {
+            ItemKind g = from.Gems[k];
+            if (g == null)
+                continue;
+            int free = Array.FindIndex(to.Gems, 0, WeaponGemSlots, e => e == null);
+            if (free >= 0)
+                to.Gems[free] = g;
+            else
+                GiveItem(g.Genre, g.Detail, g.Particular, g.Level, 1);
+            from.Gems[k] = null;
+        }
+        Console.WriteLine("[game] '{0}' hands item {1}'s development on to item {2}: star {3}", mRole.Name, from.Id, to.Id, to.Enhance);
+        from.Enhance = 0;
+        from.Rune = 0;
+        SendItem(to, 0);
         return true;
     }
 

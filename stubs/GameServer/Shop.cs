@@ -50,6 +50,8 @@ partial class Game
         // The point shop (UITrading's MyRolePointShop tab, UIPointShop): zone 3, priced in 銀幣.
         new Ware { Id = 3001, Zone = 3, Page = 1, Genre = 22, Detail = 1, Particular = 1, Level = 1, CurrencyType = EcBindMoney, Price = 5 },
         new Ware { Id = 3002, Zone = 3, Page = 1, Genre = 17, Detail = 1, Particular = 1, Level = 1, CurrencyType = EcBindMoney, Price = 15 },
+        // A second Iron Sword, to hand a starred one's development on (job 16's inherit).
+        new Ware { Id = 1004, Zone = 1, Page = 2, Genre = 1, Detail = 1, Particular = 1, Level = 1, CurrencyType = EcMoney, Price = 100 },
     };
 
     /// <summary>The role's money of a currency (eCurrencyType) as the stand-in keeps it, or null when it keeps none.</summary>

@@ -111,6 +111,42 @@ namespace Game.Tests
             Close();
         }
 
+        // A second Iron Sword worn in the starred one's place: the client asks to inherit (125 mode 11)
+        // as the equip switch's check says, and the sword taken off hands its star on; worn again, it
+        // takes the star back.
+        [Fact]
+        public void WornSwordInheritsTheStar()
+        {
+            Item sword = OpenDevelop("equipUpStarBtn", "upstar");
+            if (sword.enhance == 0)
+            {
+                Server("GiveItem", (byte)22, (ushort)1, (ushort)1, (byte)1, 1);
+                Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemNumInBag(Ore) >= 1, 5));
+                BootedClient.Do("click upstarBtn");
+                Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemByID(sword.id).enhance == 1, 5));
+            }
+            int star = ItemManager.instance.GetItemByID(sword.id).enhance;
+            BootedClient.Do("click UIEquipDevelop/closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIEquipDevelop"), 5));
+            Server("GiveItem", (byte)1, (ushort)1, (ushort)1, (byte)1, 1);
+            uint second = 0;
+            Assert.True(BootedClient.RunUntil(() => (second = ItemIds("Iron Sword").LastOrDefault(i => i != sword.id)) != 0 && ItemManager.instance.GetItemByID(second) != null, 5));
+            Wear(second);
+            Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemByID(second).enhance == star && ItemManager.instance.GetItemByID(sword.id).enhance == 0, 5));
+            Wear(sword.id);
+            Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemByID(sword.id).enhance == star && ItemManager.instance.GetItemByID(second).enhance == 0, 5));
+            Server("TakeItem", second, 1);
+            Close();
+        }
+
+        static void Wear(uint id)
+        {
+            BootedClient.Do("click bag_" + id);
+            BootedClient.RunUntil(() => false, 0.2);
+            BootedClient.Do("click equipBtn");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("equipment_" + id) != null, 5));
+        }
+
         // A gem from the bag goes into the first empty slot of the weapon: the slot and the tip show it.
         [Fact]
         public void GemIsSetInASlot()
