@@ -19,6 +19,8 @@ class ItemKind
     public int Price;
     public ushort StackMax = 1;
     public ushort ReqLevel;
+    /// <summary>Only made (a synthesized gem), never in a new role's bag.</summary>
+    public bool Made;
     public bool Equip { get { return Genre >= 1 && Genre <= 6; } }
 
     public bool Is(byte genre, ushort detail, ushort particular, byte level)
@@ -94,6 +96,7 @@ partial class Game
         new ItemKind { Genre = 1, Detail = 1, Particular = 2, Level = 1, Name = "Steel Blade", Price = 300, ReqLevel = 50 },
         new ItemKind { Genre = 26, Detail = 1, Particular = 1, Level = 1, Name = "Red Gem", Price = 20, StackMax = 99 },
         new ItemKind { Genre = 17, Detail = 5, Particular = 1, Level = 1, Name = "Weal Box", StackMax = 99 },
+        new ItemKind { Genre = 26, Detail = 1, Particular = 1, Level = 2, Name = "Red Gem (level 2)", Price = 60, StackMax = 99, Made = true },
     };
 
     public static ItemKind FindKind(byte genre, ushort detail, ushort particular, byte level)
@@ -111,7 +114,7 @@ partial class Game
                 mRole.BagGiven = true;
                 mRole.Money = StartMoney;
                 mRole.BindMoney = StartMoney;
-                foreach (ItemKind k in Kinds)
+                foreach (ItemKind k in Kinds.FindAll(k => !k.Made))
                     Place(k, (ushort)(k.StackMax > 1 ? 5 : 1), RoomBag);
             }
             foreach (BagItem i in mRole.Items)

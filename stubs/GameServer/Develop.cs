@@ -9,6 +9,7 @@
 // request 126 (length, count, the ids) breaks bag equipment into what it was made of (the
 // enhanceinfo row of its star, mCycleMaterials: star + 1 Iron Ore) and its gems, answered with
 // ITEM_S2C_BREAKUP_RESULT_SYNC 191 (1 done, 0 when any piece could not be broken).
+// DirectCompose 24 makes a gem of a higher level from the bag's lower ones (3 of a level make one).
 using System;
 
 partial class BagItem
@@ -180,6 +181,49 @@ partial class Game
         from.Rune = 0;
         SendItem(to, 0);
         return true;
+    }
+
+    // gemuplevelcost.txt: a gem of level n is made of 3 of level n - 1 (so 3^(n-1) of level 1).
+    const int GemsPerLevel = 3;
+
+    /// <summary>
+    /// DirectCompose 24: the target gem's particular and level, the counts of bag and shop
+    /// materials, then each material (its level, or a shop's commodity id; count; price). The bag's
+    /// gems named are taken and one gem of the target level given when they make it; the chamber's
+    /// gems are not sold here, so a request that buys any is refused. Answered by the item syncs.
+    /// </summary>
+    [Protocol(24)]
+    void DirectCompose(PacketReader p)
+    {
+        byte particular = p.Byte(), level = p.Byte();
+        uint bagCount = p.UInt(), shopCount = p.UInt();
+        lock (mWorld.Lock)
+        {
+            var take = new System.Collections.Generic.List<(ItemKind Kind, int Count)>();
+            int units = 0;
+            for (int k = 0; k < bagCount && units >= 0; k++)
+            {
+                int lvl = (int)p.UInt(), count = (int)p.UInt();
+                p.Int();
+                ItemKind g = Kinds.Find(x => x.Genre == GenreGem && x.Particular == particular && x.Level == lvl);
+                if (g == null || lvl >= level || count <= 0 || CountInBag(g) < count)
+                    units = -1;
+                else
+                {
+                    take.Add((g, count));
+                    units += count * (int)Math.Pow(GemsPerLevel, lvl - 1);
+                }
+            }
+            ItemKind target = Kinds.Find(x => x.Genre == GenreGem && x.Particular == particular && x.Level == level);
+            bool done = target != null && shopCount == 0 && units >= (int)Math.Pow(GemsPerLevel, level - 1);
+            if (done)
+            {
+                foreach (var t in take)
+                    TakeFromBag(t.Kind, t.Count);
+                GiveItem(target.Genre, target.Detail, target.Particular, target.Level, 1);
+            }
+            Console.WriteLine("[game] '{0}' composes a level {1} gem: {2}", mRole.Name, level, done ? "made" : "refused");
+        }
     }
 
     bool AttachGem(BagItem equip, int slot, BagItem gem)
