@@ -139,6 +139,38 @@ namespace Game.Tests
             Close();
         }
 
+        // The gem tab's synthesis, fast panel: with one gem taken off the three it counts, the client
+        // refuses (a screen tip, no question); with three, the message box's OK sends DirectCompose 24
+        // and the stand-in makes a level-2 Red Gem of three level-1 ones.
+        [Fact]
+        public void GemsAreComposedIntoAHigherGem()
+        {
+            ItemIndex red1 = ItemIndex.CreateNew(26, 1, 1, 1), red2 = ItemIndex.CreateNew(26, 1, 1, 2);
+            BootedClient.InWorld();
+            Server("GiveItem", (byte)26, (ushort)1, (ushort)1, (byte)1, 3);
+            Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemNumInBag(red1) >= 3, 5));
+            OpenDevelop("equipStuddedBtn", "slot");
+            int have1 = ItemManager.instance.GetItemNumInBag(red1), have2 = ItemManager.instance.GetItemNumInBag(red2);
+            BootedClient.Do("click synthesisBtn");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("synthesis/tabs/fast") != null, 5));
+            BootedClient.Do("click synthesis/tabs/fast");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("fastPanel/left/grid/gem0/decrease") != null, 5));
+            BootedClient.Do("click fastPanel/left/grid/gem0/decrease");
+            Assert.Equal("2/3", BootedClient.Find("fastPanel/total").GetComponent<UILabel>().text);
+            BootedClient.Do("click synthesis/okBtn");
+            BootedClient.RunUntil(() => false, 0.5);
+            Assert.Null(BootedClient.Find("MsgBox/box/okBtn"));
+            BootedClient.Do("click fastPanel/left/grid/gem0/add");
+            BootedClient.Do("click synthesis/okBtn");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("MsgBox/box/okBtn") != null, 5));
+            BootedClient.Do("click MsgBox/box/okBtn");
+            Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemNumInBag(red2) == have2 + 1 && ItemManager.instance.GetItemNumInBag(red1) == have1 - 3, 5));
+            BootedClient.Do("click synthesis/close");
+            BootedClient.Do("click UIEquipDevelop/closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIEquipDevelop"), 5));
+            Close();
+        }
+
         static void Wear(uint id)
         {
             BootedClient.Do("click bag_" + id);
