@@ -181,8 +181,8 @@ public class AutoFight
 
     int NextSkill(Player me, Npc self)
     {
-        // The window's entries: entry i is the quick-bar slot i + 1, and the entry of slot 6
-        // moves to 6, as UIAutoFight.InitUIAutoFight lays them out.
+        // The window's entries, as UIAutoFight.InitUIAutoFight lays them out: entry i is the
+        // quick-bar slot i + 1, except that slot 6 takes entry 6 (entry 5 shows the normal attack).
         for (int i = 1; i < 10; ++i)
         {
             int skillId = FightSkillShortCut.Instance.GetSkillIdBySlot(i + 1);
