@@ -2,8 +2,8 @@
 // client, s2c_mall 216 to it: its size, the module, the message id, then a protocol-buffer message,
 // written and read here over the Google.Protobuf package's coded streams). Module 1 is the chamber
 // (ChamberManager: 1 price page, 2 price list, 3 buy, 4 sell), whose commodities are the rows of
-// the client's commodities.txt at their set prices, paid in money. Module 2 (the exchange) is not
-// answered.
+// the client's commodities.txt at their set prices, paid in money. Module 2 is the exchange
+// (Exchange.cs).
 using System.Collections.Generic;
 using System.IO;
 using Google.Protobuf;
@@ -33,6 +33,7 @@ class PbMessage
     }
 
     public int Int(int field) { return mFields.TryGetValue(field, out var v) ? (int)(long)v[0] : 0; }
+    public long Long(int field) { return mFields.TryGetValue(field, out var v) ? (long)v[0] : 0; }
     public string Str(int field) { return mFields.TryGetValue(field, out var v) ? System.Text.Encoding.UTF8.GetString((byte[])v[0]) : ""; }
     public PbMessage Msg(int field) { return new PbMessage(mFields.TryGetValue(field, out var v) ? (byte[])v[0] : new byte[0]); }
 
@@ -62,6 +63,7 @@ class PbWriter
 
     public PbWriter Int(int field, long v) { mOut.WriteTag(field, WireFormat.WireType.Varint); mOut.WriteInt64(v); return this; }
     public PbWriter Bytes(int field, byte[] v) { mOut.WriteTag(field, WireFormat.WireType.LengthDelimited); mOut.WriteBytes(ByteString.CopyFrom(v)); return this; }
+    public PbWriter Float(int field, float v) { mOut.WriteTag(field, WireFormat.WireType.Fixed32); mOut.WriteFloat(v); return this; }
     public PbWriter Str(int field, string v) { mOut.WriteTag(field, WireFormat.WireType.LengthDelimited); mOut.WriteString(v ?? ""); return this; }
     public PbWriter Msg(int field, PbWriter v) { return Bytes(field, v.ToArray()); }
     public byte[] ToArray() { mOut.Flush(); return mBody.ToArray(); }
@@ -107,11 +109,13 @@ partial class Game
         int size = p.UShort();
         byte module = p.Byte();
         byte message = p.Byte();
-        var body = new PbMessage(p.Bytes(size - 4));
+        byte[] raw = p.Bytes(size - 4);
         lock (mWorld.Lock)
         {
             if (module == ChamberModule)
-                Chamber(message, body);
+                Chamber(message, new PbMessage(raw));
+            else if (module == ExchangeModule)
+                Exchange(message, raw);
             else
                 System.Console.WriteLine("[game] mall module {0} message {1} not handled", module, message);
         }
