@@ -62,5 +62,67 @@ namespace Game.Tests
             Assert.Null(AuctionManager.Instance.GetItem(lot.szGuid));
             CloseTrading();
         }
+    
+
+        // Exchange (module 2): an item of the bag put on sale at one above its reference price
+        // leaves the bag and fills a stall; a revoke gives it back; put on sale again, a second
+        // role in its own process buys it from its category's tab, and the seller is paid the
+        // price less the tenth of tax.
+        [Fact]
+        public void ExchangeSaleIsBoughtBySecondRoleAndRevokeGivesBack()
+        {
+            BootedClient.InWorld();
+            using var buyer = new SecondPlayer("exchange");
+            buyer.EnterWorld("exchange34", "Buyer34");
+            BootedClient.Do("click UITrading");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UITrading"), 10));
+            BootedClient.Do("click type_1_Exchange");
+            BootedClient.Do("click page_sell");
+            Item ore = null;
+            Assert.True(BootedClient.RunUntil(() => (ore = ExchangeItem()) != null, 10));
+            ItemIndex kind = ore.index;
+            int count = ItemManager.instance.GetItemNumInBag(kind), money = Player.me.GetMyECNum(eCurrencyType.EC_TYPE_JINBI);
+            int price = 0;
+
+            Publish(ore, () => price = int.Parse(BootedClient.Find("sellTips/content/unitPrice/num").GetComponent<UILabel>().text));
+            Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemNumInBag(kind) == count - 1, 5));
+            Assert.True(BootedClient.RunUntil(() => ExchangeMgr.Instance.CurStallData != null && ExchangeMgr.Instance.CurStallData.mCommodites.Count == 1, 5));
+            BootedClient.Do("click sellItem");
+            BootedClient.Do("click unSellBtn");
+            Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemNumInBag(kind) == count, 5));
+            Assert.True(BootedClient.RunUntil(() => ExchangeMgr.Instance.CurStallData.mCommodites.Count == 0, 5));
+
+            Publish(ExchangeItem(), null);
+            Assert.True(BootedClient.RunUntil(() => ExchangeMgr.Instance.CurStallData.mCommodites.Count == 1, 5));
+            int category = kind.nGenre == 22 ? 11 : 12;
+            foreach (string line in new[] { "click functions/UITrading", "wait 10", "click type_1_Exchange", "wait 10", "click type_" + category, "wait 20",
+                                             "click buyBtn", "wait 10", "show UITrading/exchange/buyTips/content/cost", "click okBtn" })
+                buyer.Do(line);
+            Assert.True(BootedClient.RunUntil(() => Player.me.GetMyECNum(eCurrencyType.EC_TYPE_JINBI) == money + price - price / 10, 20), buyer.Output);
+            Assert.Equal(count - 1, ItemManager.instance.GetItemNumInBag(kind));
+            CloseTrading();
+        }
+
+        // A tradable item of the sell page's list (the Iron Ore or the Small Potion the role was given).
+        static Item ExchangeItem()
+        {
+            Transform grid = BootedClient.Find("exchange/sell/bag/grid")?.transform;
+            for (int i = 0; grid != null && i < grid.childCount; i++)
+            {
+                Item item = grid.GetChild(i).GetComponent<UIPropItem>().mItem;
+                if (grid.GetChild(i).gameObject.activeSelf && item != null && !item.IsEquip)
+                    return item;
+            }
+            return null;
+        }
+
+        static void Publish(Item item, System.Action priced)
+        {
+            BootedClient.Do("click propItem_" + item.id);
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("sellTips/content/submitBtn") != null, 5));
+            BootedClient.Do("click sellTips/content/unitPrice/addBtn");
+            priced?.Invoke();
+            BootedClient.Do("click submitBtn");
+        }
     }
 }
