@@ -23,6 +23,22 @@ public class UIPointShop : UIWareShopBase
     /// <summary>Ware pages are numbered from 1 in the shop table.</summary>
     const int MaxWareType = byte.MaxValue;
 
+    /// <summary>
+    /// The page is a tab of UITrading, not a window that UIManager opens: it starts and stops
+    /// with its tab.
+    /// </summary>
+    void OnEnable()
+    {
+        RegMsg();
+        OnInit();
+        TrackWareItem();
+    }
+
+    void OnDisable()
+    {
+        UnRegMsg();
+    }
+
     protected override void OnInit()
     {
         PointShop = this;

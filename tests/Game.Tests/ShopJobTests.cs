@@ -107,5 +107,26 @@ namespace Game.Tests
             BootedClient.Do("click UIRecharge/closeBtn");
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIRecharge"), 5));
         }
+    
+
+        // The point shop, UITrading's MyRolePointShop tab: zone 3's wares come from the stand-in;
+        // the Small Potion (15 銀幣) bought costs its price in 銀幣 and lands in the bag.
+        [Fact]
+        public void PointShopWareIsBought()
+        {
+            BootedClient.InWorld();
+            BootedClient.Do("click functions/UITrading");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UITrading"), 10));
+            BootedClient.Do("click type_3_MyRolePointShop");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("pointshop/wares/grid/page0/ware_1/price") != null, 10));
+            int bound = Player.me.GetMyECNum(eCurrencyType.EC_TYPE_YINBI), potions = ItemManager.instance.GetItemNumInBag(Potion);
+            BootedClient.Do("click pointshop/wares/grid/page0/ware_1");
+            Assert.Equal("15", BootedClient.Find("pointshop/buy/cost").GetComponent<UILabel>().text);
+            BootedClient.Do("click pointshop/buy/buyBtn");
+            Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemNumInBag(Potion) == potions + 1, 5));
+            Assert.True(BootedClient.RunUntil(() => Player.me.GetMyECNum(eCurrencyType.EC_TYPE_YINBI) == bound - 15, 5));
+            BootedClient.Do("click UITrading/closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UITrading"), 5));
+        }
     }
 }
