@@ -62,12 +62,11 @@ namespace Game.Tests
             Assert.Null(AuctionManager.Instance.GetItem(lot.szGuid));
             CloseTrading();
         }
-    
 
-        // Exchange (module 2): an item of the bag put on sale at one above its reference price
-        // leaves the bag and fills a stall; a revoke gives it back; put on sale again, a second
-        // role in its own process buys it from its category's tab, and the seller is paid the
-        // price less the tenth of tax.
+        // Exchange (module 2): an item of the bag put on sale leaves the bag and fills a stall (its
+        // unit price can't be pushed past the range); a revoke gives it back; put on sale again at one
+        // above its reference price, a second role in its own process buys it from its category's
+        // tab, and the seller is paid the price less the tenth of tax.
         [Fact]
         public void ExchangeSaleIsBoughtBySecondRoleAndRevokeGivesBack()
         {
@@ -84,7 +83,14 @@ namespace Game.Tests
             int count = ItemManager.instance.GetItemNumInBag(kind), money = Player.me.GetMyECNum(eCurrencyType.EC_TYPE_JINBI);
             int price = 0;
 
-            Publish(ore, () => price = int.Parse(BootedClient.Find("sellTips/content/unitPrice/num").GetComponent<UILabel>().text));
+            // The first time, a unit price pushed past the range stays at its top (twice the reference price).
+            Publish(ore, () =>
+            {
+                int reference = int.Parse(BootedClient.Find("sellTips/content/item/price").GetComponent<UILabel>().text);
+                for (int i = 0; i < 3 * reference; i++)
+                    BootedClient.Do("click sellTips/content/unitPrice/addBtn");
+                Assert.Equal((2 * reference).ToString(), BootedClient.Find("sellTips/content/unitPrice/num").GetComponent<UILabel>().text);
+            });
             Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemNumInBag(kind) == count - 1, 5));
             Assert.True(BootedClient.RunUntil(() => ExchangeMgr.Instance.CurStallData != null && ExchangeMgr.Instance.CurStallData.mCommodites.Count == 1, 5));
             BootedClient.Do("click sellItem");
@@ -92,7 +98,7 @@ namespace Game.Tests
             Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemNumInBag(kind) == count, 5));
             Assert.True(BootedClient.RunUntil(() => ExchangeMgr.Instance.CurStallData.mCommodites.Count == 0, 5));
 
-            Publish(ExchangeItem(), null);
+            Publish(ExchangeItem(), () => price = int.Parse(BootedClient.Find("sellTips/content/unitPrice/num").GetComponent<UILabel>().text));
             Assert.True(BootedClient.RunUntil(() => ExchangeMgr.Instance.CurStallData.mCommodites.Count == 1, 5));
             int category = kind.nGenre == 22 ? 11 : 12;
             foreach (string line in new[] { "click functions/UITrading", "wait 10", "click type_1_Exchange", "wait 10", "click type_" + category, "wait 20",
