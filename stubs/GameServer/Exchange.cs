@@ -1,6 +1,7 @@
 // Stands in for the game server, which is not rebuilt: the exchange, the players' market (module 2
 // of the mall, MallProtoHeader 174 / s2c_mall 216; ExchangeClientProtocol: 1 publish, 2 revoke,
-// 3 buy, 7 query the commodities, 8 the role's own stalls, 11 what publishing an item takes). A
+// 3 buy, 7 query the commodities, 8 the role's own stalls, 11 what publishing an item takes, 12 open
+// one more stall). A
 // role puts an item of its bag on sale at a unit price within the range around the kind's price
 // (the item leaves the bag); another role buys it: the buyer pays, gets the item, and the seller is
 // paid the price less the tax (at once when in the world, else in its money). A revoke gives an
@@ -24,10 +25,16 @@ partial class World
     public readonly List<ExchangeLot> ExchangeLots = new List<ExchangeLot>();
 }
 
+partial class Role
+{
+    /// <summary>The exchange stalls opened beyond the first ones.</summary>
+    public int ExchangeBoxesOpened;
+}
+
 partial class Game
 {
     const byte ExchangeModule = 2;
-    const byte ExchangePublish = 1, ExchangeRevoke = 2, ExchangeBuy = 3, ExchangeQuery = 7, ExchangeSelf = 8, ExchangePublishInfo = 11;
+    const byte ExchangePublish = 1, ExchangeRevoke = 2, ExchangeBuy = 3, ExchangeQuery = 7, ExchangeSelf = 8, ExchangePublishInfo = 11, ExchangeOpenBox = 12;
     const int ExchangeOk = 0, ExchangeRefused = 1;
     // eExchangeBuyType of the query: the equipment tab, a category of the table.
     const int BuyTypeEquipment = 3, BuyTypeCustom = 4;
@@ -43,6 +50,8 @@ partial class Game
         { (17, 1, 1, 1), 12 },
         { (1, 1, 1, 1), 0 },
     };
+
+    int Stalls { get { return ExchangeStalls + mRole.ExchangeBoxesOpened; } }
 
     static bool Traded(ItemKind k, out int category)
     {
@@ -78,7 +87,7 @@ partial class Game
                     return;
                 var info = new PbWriter().Int(1, item.Id).Int(2, body.Int(2)).Int(3, Math.Max(1, item.Kind.Price)).Int(4, ExchangeCurrency)
                     .Float(5, ExchangeLower).Float(6, ExchangeUpper).Float(7, ExchangeTax).Int(8, ExchangeCurrency)
-                    .Int(9, ExchangeStalls - mWorld.ExchangeLots.FindAll(l => l.Seller == mRole).Count).Int(10, ExchangeValidSeconds)
+                    .Int(9, Stalls - mWorld.ExchangeLots.FindAll(l => l.Seller == mRole).Count).Int(10, ExchangeValidSeconds)
                     .Int(11, 0).Int(12, 0).Int(13, ExchangeCurrency);
                 foreach (ExchangeLot lot in mWorld.ExchangeLots.FindAll(l => l.Kind == item.Kind))
                     info.Msg(14, CommodityMessage(lot));
@@ -94,7 +103,7 @@ partial class Game
                 int reference = item == null ? 0 : Math.Max(1, item.Kind.Price);
                 bool ok = item != null && Traded(item.Kind, out _) && item.Room == RoomBag && count > 0 && count <= item.Count
                     && price >= Math.Max(1, (int)(reference * (1 - ExchangeLower))) && price <= (int)(reference * (1 + ExchangeUpper))
-                    && mWorld.ExchangeLots.FindAll(l => l.Seller == mRole).Count < ExchangeStalls;
+                    && mWorld.ExchangeLots.FindAll(l => l.Seller == mRole).Count < Stalls;
                 ItemKind kind = item?.Kind;
                 if (ok && TakeItem(item.Id, count))
                     mWorld.ExchangeLots.Add(new ExchangeLot { Seller = mRole, Kind = kind, Count = count, Price = price });
@@ -165,7 +174,18 @@ partial class Game
                 var answer = new PbWriter().Int(1, ExchangeOk);
                 foreach (ExchangeLot lot in mWorld.ExchangeLots.FindAll(l => l.Seller == mRole))
                     answer.Msg(2, CommodityMessage(lot));
-                SendMall(ExchangeModule, message, answer.Int(3, ExchangeStalls).Int(4, ExchangeMaxStalls).Int(5, ExchangeBoxCost).Int(6, ExchangeCurrency));
+                SendMall(ExchangeModule, message, answer.Int(3, Stalls).Int(4, ExchangeMaxStalls).Int(5, ExchangeBoxCost).Int(6, ExchangeCurrency));
+                break;
+            }
+            case ExchangeOpenBox:
+            {
+                // One more stall for its cost in money, up to the most there are.
+                bool ok = Stalls < ExchangeMaxStalls && ChangeMoney(-ExchangeBoxCost);
+                if (ok)
+                    mRole.ExchangeBoxesOpened++;
+                Console.WriteLine("[game] '{0}' opens an exchange stall: {1}", mRole.Name, ok ? Stalls + " open" : "refused");
+                // OpenOneBoxResponse has no fields: the client asks for its stalls again.
+                SendMall(ExchangeModule, message, new PbWriter());
                 break;
             }
             default:
