@@ -1,5 +1,5 @@
 // Stands in for the game server's VIP (not rebuilt; its server side is a script): the role's VIP exp
-// grows only with paid recharges, which never come here (payment answers unpaid), and its level is the
+// grows only with paid recharges (none from the player, whose payment answers unpaid), and its level is the
 // highest of the client's vip.txt whose Exp it reaches (60, 300, 980). Both are synced at the entry on
 // s2c_SyncPlayer_Value 243 (emSYNC_PLAYER_VALUE 6 level, 7 exp; a value), and again when a paid
 // recharge (Recharge.cs, Pay) adds its 元寶 to the exp. The script call VipCmd
