@@ -5,9 +5,7 @@
 //        (ProductType 1 the 元寶 packs UIRecharge lists, 2, 3 and 9 the week, month and lifelong cards)
 //   /strengthen/orders/{game}/{channel}/?userId=..&productId=..   a new order for a product:
 //        {"err":0,"errMsg":"","data":{"OrderSerial","ProductID"}}, or err 1 for an unknown product.
-// An order stays unpaid: no route or console line marks one paid. Pay, the payment platform's notice
-// that an order was paid, is called only by a test's own call, with the role that paid: it is given
-// the pack's 元寶 and as much VIP exp (Vip.cs).
+// An order stays unpaid: nothing here marks one paid.
 using System.Collections.Generic;
 using System.Text.Json;
 using System.Threading;
@@ -26,8 +24,8 @@ partial class Http
     };
 
     static int sOrders;
-    /// <summary>The orders made (serial → product, its server), all unpaid.</summary>
-    public static readonly Dictionary<string, (string Product, World World)> Orders = new Dictionary<string, (string, World)>();
+    /// <summary>The orders made (serial → product), all unpaid.</summary>
+    public static readonly Dictionary<string, string> Orders = new Dictionary<string, string>();
 
     static string Commodities()
     {
@@ -38,27 +36,13 @@ partial class Http
         return JsonSerializer.Serialize(new Dictionary<string, object> { { "data", data } });
     }
 
-    /// <summary>The payment platform's notice that an order was paid by a role (a test's own call only): the role gets the 元寶.</summary>
-    public static bool Pay(string serial, string roleName)
-    {
-        (string Product, World World) order;
-        lock (Orders)
-            if (!Orders.Remove(serial, out order))
-                return false;
-        Game game = order.World.FindOnline(roleName);
-        if (game == null)
-            return false;
-        game.Recharged(System.Array.Find(Products, p => p.Id == order.Product).Gems);
-        return true;
-    }
-
-    string Order(string productId)
+    static string Order(string productId)
     {
         if (System.Array.FindIndex(Products, p => p.Id == productId) < 0)
             return JsonSerializer.Serialize(new Dictionary<string, object> { { "err", 1 }, { "errMsg", "no such product" }, { "data", null } });
         string serial = "order" + Interlocked.Increment(ref sOrders);
         lock (Orders)
-            Orders[serial] = (productId, mWorld);
+            Orders[serial] = productId;
         System.Console.WriteLine("[http] order {0} for {1}, unpaid", serial, productId);
         return JsonSerializer.Serialize(new Dictionary<string, object> { { "err", 0 }, { "errMsg", "" },
             { "data", new Dictionary<string, string> { { "OrderSerial", serial }, { "ProductID", productId } } } });

@@ -1,8 +1,7 @@
 // Stands in for the game server's VIP (not rebuilt; its server side is a script): the role's VIP exp
-// grows only with paid recharges (none from the player, whose payment answers unpaid), and its level is the
+// grows only with paid recharges, which never come here (payment answers unpaid), and its level is the
 // highest of the client's vip.txt whose Exp it reaches (60, 300, 980). Both are synced at the entry on
-// s2c_SyncPlayer_Value 243 (emSYNC_PLAYER_VALUE 6 level, 7 exp; a value), and again when a paid
-// recharge (Recharge.cs, Pay) adds its 元寶 to the exp. The script call VipCmd
+// s2c_SyncPlayer_Value 243 (emSYNC_PLAYER_VALUE 6 level, 7 exp; a value). The script call VipCmd
 // ("Buy", level) buys that level's pack when the role's VIP level reaches it and its 元寶 pay the
 // discount price (vip.txt: 60, 200, 400): the pack's task (group 3190, task level + 1) becomes 1,
 // synced as a task value (164).
@@ -31,18 +30,6 @@ partial class Game
         for (int level = 1; level < mRole.VipPacks.Length; level++)
             if (mRole.VipPacks[level])
                 Send(new PacketWriter(s2c_syncplayertaskvalue).UInt((uint)(level + 1) | VipTaskGroup).Int(1));
-    }
-
-    /// <summary>A paid recharge of that many 元寶: they are given, and count as VIP exp.</summary>
-    public void Recharged(int gems)
-    {
-        lock (mWorld.Lock)
-        {
-            ChangeMoney(gems, Currency.Gold);
-            mRole.VipExp += gems;
-            SyncVip();
-        }
-        Console.WriteLine("[game] '{0}' recharged {1} 元寶: VIP {2}, exp {3}", mRole.Name, gems, mRole.VipLevel, mRole.VipExp);
     }
 
     [Script("VipCmd")]

@@ -131,11 +131,9 @@ namespace Game.Tests
     
 
         // VIP: UIVip shows the role's level and exp (0, 0/60); its VIP 1 pack is refused below that
-        // level. A recharge of 60 元寶 ends unpaid; the payment platform's notice that it was paid (the
-        // test's own call to the stand-in's web side) gives the 元寶 and as much VIP exp: VIP 1. The pack
-        // bought then costs its discount price (60 元寶) and is marked bought (task 3190/2).
+        // level (VIP exp grows only with paid recharges, and the payment answers unpaid).
         [Fact]
-        public void VipPackIsBoughtAtItsLevel()
+        public void VipPackIsRefusedBelowItsLevel()
         {
             BootedClient.InWorld();
             BootedClient.Do("click functions/UIVip");
@@ -145,30 +143,6 @@ namespace Game.Tests
             BootedClient.Do("click GetReward_1");
             Assert.True(BootedClient.RunUntil(() => BootedClient.Find("MsgBox/box/content")?.GetComponent<UILabel>().text.Contains("VIP等級不足") == true, 5));
             BootedClient.Do("click MsgBox/box/cancelBtn");
-            BootedClient.Do("click UIVip/closeBtn");
-
-            int gold = Player.me.goldMoney;
-            BootedClient.Do("click functions/UIRecharge");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIRecharge") && IAPManager.Instance.ProducList.Count > 0, 5));
-            BootedClient.Do("click UIRecharge/closeBtn");
-            BootedClient.Do("click functions/UIRecharge");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("DoPay_com.allemex.gold60") != null, 5));
-            BootedClient.Do("click DoPay_com.allemex.gold60");
-            Assert.True(BootedClient.RunUntil(() => TipShown("儲值未完成。"), 5));
-            System.Type http = System.Reflection.Assembly.Load("GameServer").GetType("Http");
-            var orders = (System.Collections.IDictionary)http.GetField("Orders").GetValue(null);
-            string serial = orders.Keys.Cast<string>().OrderBy(k => int.Parse(k.Substring(5))).Last();
-            Assert.True((bool)http.GetMethod("Pay").Invoke(null, new object[] { serial, Player.me.GetPlayerName() }));
-            Assert.True(BootedClient.RunUntil(() => Player.me.vipLevel == 1 && Player.me.goldMoney == gold + 60, 5));
-            BootedClient.Do("click UIRecharge/closeBtn");
-
-            BootedClient.Do("click functions/UIVip");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIVip/reward/GetReward_1") != null, 5));
-            Assert.Equal("60/300", BootedClient.Find("UIVip/top/progress/label").GetComponent<UILabel>().text);
-            BootedClient.Do("click GetReward_1");
-            Assert.True(BootedClient.RunUntil(() => Player.me.GetTaskValue(VipManager.TASK_GROUPID, 2) == 1, 5));
-            Assert.True(BootedClient.RunUntil(() => Player.me.goldMoney == gold, 5));
-            Assert.Equal("已購買", BootedClient.Find("UIVip/reward/NoReward_1/label").GetComponent<UILabel>().text);
             BootedClient.Do("click UIVip/closeBtn");
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIVip"), 5));
         }
