@@ -1,3 +1,4 @@
+using System.Linq;
 using Xunit;
 
 namespace Game.Tests
@@ -44,6 +45,41 @@ namespace Game.Tests
             Assert.Equal("icon_star2", BootedClient.Find("UICard/view/info/stars/star_0").GetComponent<UISprite>().spriteName);
             BootedClient.Do("click UICard/Close");
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UICard"), 5));
+        }
+    
+
+        // The alchemy recipe (the Formal tab's first) takes 2 Small Potions and 10 make points and
+        // gives a Great Potion; once fewer than 2 potions are left the client refuses it with the
+        // search tip of the missing material and sends nothing.
+        [Fact]
+        public void MakeRecipe()
+        {
+            BootedClient.InWorld("alchemy", "Brewer");
+            ItemIndex potion = ItemIndex.CreateNew(17, 1, 1, 1), great = ItemIndex.CreateNew(17, 1, 2, 1);
+            BootedClient.Do("click UILifeSkill");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UILifeSkill/info/makeProduceBtn") != null, 10));
+            int potions = ItemManager.instance.GetItemNumInBag(potion), greats = ItemManager.instance.GetItemNumInBag(great);
+            int points = Player.me.GetCurMakePoint();
+            Assert.True(potions >= 2);
+            while (potions >= 2)
+            {
+                BootedClient.Do("click UILifeSkill/info/makeProduceBtn");
+                Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemNumInBag(great) == greats + 1, 5));
+                Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemNumInBag(potion) == potions - 2 && Player.me.GetCurMakePoint() == points - 10, 5));
+                potions -= 2;
+                greats++;
+                points -= 10;
+                BootedClient.RunUntil(() => false, 0.6);
+            }
+            Assert.Equal(string.Format("[00dd00]{0}[-]/10", points), BootedClient.Find("UILifeSkill/info/energy").GetComponent<UILabel>().text);
+
+            BootedClient.Do("click UILifeSkill/info/makeProduceBtn");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("ScreenTips").GetComponentsInChildren<UILabel>().Any(l => l.text.Contains("Small Potion")), 2));
+            BootedClient.RunUntil(() => false, 1);
+            Assert.Equal(greats, ItemManager.instance.GetItemNumInBag(great));
+            BootedClient.Do("click UITips/itemInfoTips");
+            BootedClient.Do("click UILifeSkill/Close");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UILifeSkill"), 5));
         }
     }
 }
