@@ -7,7 +7,9 @@
 // points (a batch as many times as they allow), gives its product, adds its exp (SETSKILLLEVEL 2,
 // SETSKILLEXP 3; a level takes 100 exp times the level, as the client's lifeskillexp.txt says, up
 // to level 3), syncs the make points (s2c_syncplayermakepoint 199) and answers PRODUCTRESULT (6:
-// recipe, 1 made or 0 refused).
+// recipe, 1 made or 0 refused). A new role also gets 2 Vigour Draughts; a draught of the client's
+// Energy.txt that is used (UseItem 29) gives back make points (199) and counts its uses as a task
+// value of group 2024 (164; the client's LifeSkillItem.mGroupID and task ids 2, 6, 14).
 using System;
 using System.Collections.Generic;
 
@@ -31,6 +33,8 @@ partial class Role
     public readonly SortedDictionary<int, (int Level, int Exp)> LifeSkills = new SortedDictionary<int, (int Level, int Exp)>();
     public int MakePoints = Game.MakePointMax;
     public bool LifeSkillsGiven;
+    /// <summary>The uses of each draught (Game.Draughts).</summary>
+    public readonly int[] DraughtsUsed = new int[3];
 }
 
 partial class Game
@@ -42,7 +46,17 @@ partial class Game
     public const int MakePointMax = 100;
     const int LifeSkillMaxLevel = 3, ExpPerLevel = 100;
 
+    const int DraughtGroup = 2024;
+
     static readonly List<RecipeKind> Recipes = MakeRecipes();
+
+    /// <summary>The make-point draughts, in the order of the client's Energy.txt: kind, make points given, task of its uses.</summary>
+    static readonly (ItemKind Kind, int Points, int Task)[] Draughts =
+    {
+        (new ItemKind { Genre = 17, Detail = 3, Particular = 1, Level = 1, Name = "Vigour Draught", Price = 20, StackMax = 99 }, 20, 2),
+        (new ItemKind { Genre = 17, Detail = 3, Particular = 2, Level = 1, Name = "Great Vigour Draught", Price = 50, StackMax = 99 }, 50, 6),
+        (new ItemKind { Genre = 17, Detail = 3, Particular = 3, Level = 1, Name = "Solid Vigour Draught", Price = 100, StackMax = 99 }, 100, 14),
+    };
 
     static List<RecipeKind> MakeRecipes()
     {
@@ -69,7 +83,11 @@ partial class Game
                 mRole.LifeSkillsGiven = true;
                 mRole.LifeSkills[1] = (1, 0);
                 mRole.LifeSkills[4] = (1, 0);
+                SendItem(Place(Draughts[0].Kind, 2, RoomBag), WayBorn);
             }
+            for (int d = 0; d < Draughts.Length; d++)
+                if (mRole.DraughtsUsed[d] > 0)
+                    SendTaskValue(DraughtGroup, Draughts[d].Task, mRole.DraughtsUsed[d]);
             foreach (var s in mRole.LifeSkills)
                 packets.Add(LifeSkillReply(LifeSkillAdd).Int(s.Key).Int(s.Value.Level).Int(s.Value.Exp));
             foreach (RecipeKind r in Recipes)
@@ -124,5 +142,18 @@ partial class Game
         if (level != was)
             SendVariable(LifeSkillReply(LifeSkillLevel).Int(skill).Int(level));
         SendVariable(LifeSkillReply(LifeSkillExp).Int(skill).Int(have));
+    }
+
+    static bool IsDraught(ItemKind kind) { return Array.FindIndex(Draughts, d => d.Kind == kind) >= 0; }
+
+    /// <summary>A draught used: it goes, its make points come (up to the maximum) and its use is counted.</summary>
+    void UseDraught(BagItem i)
+    {
+        int d = Array.FindIndex(Draughts, x => x.Kind == i.Kind);
+        TakeItem(i.Id, 1);
+        mRole.MakePoints = Math.Min(MakePointMax, mRole.MakePoints + Draughts[d].Points);
+        Send(new PacketWriter(s2c_syncplayermakepoint).Int(mRole.MakePoints));
+        SendTaskValue(DraughtGroup, Draughts[d].Task, ++mRole.DraughtsUsed[d]);
+        Send(new PacketWriter(s2c_useitem_result).Byte(1).Int(0));
     }
 }

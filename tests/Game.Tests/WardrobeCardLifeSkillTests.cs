@@ -74,7 +74,7 @@ namespace Game.Tests
             Assert.Equal(string.Format("[00dd00]{0}[-]/10", points), BootedClient.Find("UILifeSkill/info/energy").GetComponent<UILabel>().text);
 
             BootedClient.Do("click UILifeSkill/info/makeProduceBtn");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("ScreenTips").GetComponentsInChildren<UILabel>().Any(l => l.text.Contains("Small Potion")), 2));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("ScreenTips").GetComponentsInChildren<UILabel>().Any(l => l.text == "[9b5c25]Small Potion[-]不足，前往相應介面獲得"), 2));
             BootedClient.RunUntil(() => false, 1);
             Assert.Equal(greats, ItemManager.instance.GetItemNumInBag(great));
             BootedClient.Do("click UITips/itemInfoTips");
