@@ -98,7 +98,7 @@ partial class Game
 
     public static ItemKind FindKind(byte genre, ushort detail, ushort particular, byte level)
     {
-        return Kinds.Find(k => k.Is(genre, detail, particular, level));
+        return Kinds.Find(k => k.Is(genre, detail, particular, level)) ?? Array.Find(Draughts, d => d.Kind.Is(genre, detail, particular, level)).Kind;
     }
 
     /// <summary>A new role's items, then every item and the money of the role, at its entry.</summary>

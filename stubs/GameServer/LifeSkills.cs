@@ -48,8 +48,6 @@ partial class Game
 
     const int DraughtGroup = 2024;
 
-    static readonly List<RecipeKind> Recipes = MakeRecipes();
-
     /// <summary>The make-point draughts, in the order of the client's Energy.txt: kind, make points given, task of its uses.</summary>
     static readonly (ItemKind Kind, int Points, int Task)[] Draughts =
     {
@@ -58,6 +56,8 @@ partial class Game
         (new ItemKind { Genre = 17, Detail = 3, Particular = 3, Level = 1, Name = "Solid Vigour Draught", Price = 100, StackMax = 99 }, 100, 14),
     };
 
+    static readonly List<RecipeKind> Recipes = MakeRecipes();
+
     static List<RecipeKind> MakeRecipes()
     {
         ItemKind ore = FindKind(22, 1, 1, 1), sword = FindKind(1, 1, 1, 1);
@@ -65,6 +65,7 @@ partial class Game
         for (int job = 1; job <= 5; job++)
             recipes.Add(new RecipeKind { Id = (ushort)(100 + job), Skill = 1, Job = job, Cost = 20, Exp = 10, Stuff = ore, StuffCount = 3, Product = sword });
         recipes.Add(new RecipeKind { Id = 401, Skill = 4, Cost = 10, Exp = 40, Stuff = FindKind(17, 1, 1, 1), StuffCount = 2, Product = FindKind(17, 1, 2, 1) });
+        recipes.Add(new RecipeKind { Id = 402, Skill = 4, Cost = 5, Exp = 10, Stuff = FindKind(17, 1, 2, 1), StuffCount = 1, Product = Draughts[0].Kind });
         return recipes;
     }
 

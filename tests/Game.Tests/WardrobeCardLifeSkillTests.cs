@@ -49,8 +49,9 @@ namespace Game.Tests
     
 
         // The alchemy recipe (the Formal tab's first) takes 2 Small Potions and 10 make points and
-        // gives a Great Potion; once fewer than 2 potions are left the client refuses it with the
-        // search tip of the missing material and sends nothing.
+        // gives a Great Potion; a batch makes it as often as both allow. Then the client refuses it,
+        // with the search tip of the missing material or its tip that the make points are short,
+        // and sends nothing.
         [Fact]
         public void MakeRecipe()
         {
@@ -60,23 +61,26 @@ namespace Game.Tests
             Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UILifeSkill/info/makeProduceBtn") != null, 10));
             int potions = ItemManager.instance.GetItemNumInBag(potion), greats = ItemManager.instance.GetItemNumInBag(great);
             int points = Player.me.GetCurMakePoint();
-            Assert.True(potions >= 2);
-            while (potions >= 2)
+            Assert.True(potions >= 2 && points >= 10);
+            BootedClient.Do("click UILifeSkill/info/makeProduceBtn");
+            Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemNumInBag(great) == greats + 1, 5));
+            Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemNumInBag(potion) == potions - 2 && Player.me.GetCurMakePoint() == points - 10, 5));
+            Assert.Equal(string.Format("[00dd00]{0}[-]/10", points - 10), BootedClient.Find("UILifeSkill/info/energy").GetComponent<UILabel>().text);
+
+            int times = System.Math.Min((potions - 2) / 2, (points - 10) / 10);
+            BootedClient.RunUntil(() => false, 0.6);
+            if (times > 0)
             {
-                BootedClient.Do("click UILifeSkill/info/makeProduceBtn");
-                Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemNumInBag(great) == greats + 1, 5));
-                Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemNumInBag(potion) == potions - 2 && Player.me.GetCurMakePoint() == points - 10, 5));
-                potions -= 2;
-                greats++;
-                points -= 10;
+                BootedClient.Do("click UILifeSkill/info/batchMakeProduceBtn");
+                Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemNumInBag(great) == greats + 1 + times, 5));
                 BootedClient.RunUntil(() => false, 0.6);
             }
-            Assert.Equal(string.Format("[00dd00]{0}[-]/10", points), BootedClient.Find("UILifeSkill/info/energy").GetComponent<UILabel>().text);
-
+            bool pointsShort = points - 10 - 10 * times < 10 && (potions - 2 - 2 * times) >= 2;
             BootedClient.Do("click UILifeSkill/info/makeProduceBtn");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("ScreenTips").GetComponentsInChildren<UILabel>().Any(l => l.text == "[9b5c25]Small Potion[-]不足，前往相應介面獲得"), 2));
+            string tip = pointsShort ? "精力不足" : "[9b5c25]Small Potion[-]不足，前往相應介面獲得";
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("ScreenTips").GetComponentsInChildren<UILabel>().Any(l => l.text == tip), 2));
             BootedClient.RunUntil(() => false, 1);
-            Assert.Equal(greats, ItemManager.instance.GetItemNumInBag(great));
+            Assert.Equal(greats + 1 + times, ItemManager.instance.GetItemNumInBag(great));
             BootedClient.Do("click UITips/itemInfoTips");
             BootedClient.Do("click UILifeSkill/Close");
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UILifeSkill"), 5));
