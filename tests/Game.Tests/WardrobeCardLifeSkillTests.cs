@@ -85,5 +85,44 @@ namespace Game.Tests
             BootedClient.Do("click UILifeSkill/Close");
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UILifeSkill"), 5));
         }
+
+        // The window's add-energy button drinks the draughts of the Energy table one by one: each
+        // gives make points back and is counted (task 2 of group 2024); with none left it shows the
+        // draught's search tip. Outside the window that tip offers alchemy, which opens the window
+        // on the draught's recipe, and making it brews one out of a Great Potion.
+        [Fact]
+        public void DrinkDraughtAndBrewOne()
+        {
+            BootedClient.InWorld("alchemy", "Brewer");
+            ItemIndex draught = ItemIndex.CreateNew(17, 3, 1, 1), great = ItemIndex.CreateNew(17, 1, 2, 1);
+            BootedClient.Do("click UILifeSkill");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UILifeSkill/info/sueBtnSprite") != null, 10));
+            int draughts = ItemManager.instance.GetItemNumInBag(draught);
+            Assert.True(draughts > 0);
+            for (; draughts > 0; draughts--)
+            {
+                int points = Player.me.GetCurMakePoint(), drunk = Player.me.GetTaskValue(2024, 2);
+                BootedClient.Do("click UILifeSkill/info/sueBtnSprite");
+                Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemNumInBag(draught) == draughts - 1, 5));
+                Assert.True(BootedClient.RunUntil(() => Player.me.GetCurMakePoint() == System.Math.Min(100, points + 20) && Player.me.GetTaskValue(2024, 2) == drunk + 1, 5));
+            }
+            BootedClient.Do("click UILifeSkill/info/sueBtnSprite");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("ScreenTips").GetComponentsInChildren<UILabel>().Any(l => l.text == "[9b5c25]Vigour Draught[-]不足，前往相應介面獲得"), 2));
+            Assert.Null(BootedClient.Find("TrackRecipe,4"));
+            BootedClient.Do("click UITips/itemInfoTips");
+            BootedClient.Do("click UILifeSkill/Close");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UILifeSkill"), 5));
+
+            UIManager.Instance.ShowSearchItemTip(draught);
+            BootedClient.RunUntil(() => false, 0.2);
+            BootedClient.Do("click TrackRecipe,4");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UILifeSkill") && BootedClient.Find("UILifeSkill/info/makeProduceBtn") != null, 10));
+            Assert.Equal(402, (UIManager.Instance.GetUIByName("UILifeSkill") as UILifeSkill).LifeSkillInfo.DisplayRecipeId);
+            int greats = ItemManager.instance.GetItemNumInBag(great);
+            BootedClient.Do("click UILifeSkill/info/makeProduceBtn");
+            Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemNumInBag(draught) == 1 && ItemManager.instance.GetItemNumInBag(great) == greats - 1, 5));
+            BootedClient.Do("click UILifeSkill/Close");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UILifeSkill"), 5));
+        }
     }
 }
