@@ -1,3 +1,4 @@
+using System.Linq;
 using Xunit;
 
 namespace Game.Tests
@@ -44,6 +45,84 @@ namespace Game.Tests
             Assert.Equal("icon_star2", BootedClient.Find("UICard/view/info/stars/star_0").GetComponent<UISprite>().spriteName);
             BootedClient.Do("click UICard/Close");
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UICard"), 5));
+        }
+    
+
+        // The alchemy recipe (the Formal tab's first) takes 2 Small Potions and 10 make points and
+        // gives a Great Potion; a batch makes it as often as both allow. Then the client refuses it,
+        // with the search tip of the missing material or its tip that the make points are short,
+        // and sends nothing.
+        [Fact]
+        public void MakeRecipe()
+        {
+            BootedClient.InWorld("alchemy", "Brewer");
+            ItemIndex potion = ItemIndex.CreateNew(17, 1, 1, 1), great = ItemIndex.CreateNew(17, 1, 2, 1);
+            BootedClient.Do("click UILifeSkill");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UILifeSkill/info/makeProduceBtn") != null, 10));
+            int potions = ItemManager.instance.GetItemNumInBag(potion), greats = ItemManager.instance.GetItemNumInBag(great);
+            int points = Player.me.GetCurMakePoint();
+            Assert.True(potions >= 2 && points >= 10);
+            BootedClient.Do("click UILifeSkill/info/makeProduceBtn");
+            Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemNumInBag(great) == greats + 1, 5));
+            Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemNumInBag(potion) == potions - 2 && Player.me.GetCurMakePoint() == points - 10, 5));
+            Assert.Equal(string.Format("[00dd00]{0}[-]/10", points - 10), BootedClient.Find("UILifeSkill/info/energy").GetComponent<UILabel>().text);
+
+            int times = System.Math.Min((potions - 2) / 2, (points - 10) / 10);
+            BootedClient.RunUntil(() => false, 0.6);
+            if (times > 0)
+            {
+                BootedClient.Do("click UILifeSkill/info/batchMakeProduceBtn");
+                Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemNumInBag(great) == greats + 1 + times, 5));
+                BootedClient.RunUntil(() => false, 0.6);
+            }
+            bool pointsShort = points - 10 - 10 * times < 10 && (potions - 2 - 2 * times) >= 2;
+            BootedClient.Do("click UILifeSkill/info/makeProduceBtn");
+            string tip = pointsShort ? "精力不足" : "[9b5c25]Small Potion[-]不足，前往相應介面獲得";
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("ScreenTips").GetComponentsInChildren<UILabel>().Any(l => l.text == tip), 2));
+            BootedClient.RunUntil(() => false, 1);
+            Assert.Equal(greats + 1 + times, ItemManager.instance.GetItemNumInBag(great));
+            BootedClient.Do("click UITips/itemInfoTips");
+            BootedClient.Do("click UILifeSkill/Close");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UILifeSkill"), 5));
+        }
+
+        // The window's add-energy button drinks the draughts of the Energy table one by one: each
+        // gives make points back and is counted (task 2 of group 2024); with none left it shows the
+        // draught's search tip. Outside the window that tip offers alchemy, which opens the window
+        // on the draught's recipe, and making it brews one out of a Great Potion.
+        [Fact]
+        public void DrinkDraughtAndBrewOne()
+        {
+            BootedClient.InWorld("alchemy", "Brewer");
+            ItemIndex draught = ItemIndex.CreateNew(17, 3, 1, 1), great = ItemIndex.CreateNew(17, 1, 2, 1);
+            BootedClient.Do("click UILifeSkill");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UILifeSkill/info/sueBtnSprite") != null, 10));
+            int draughts = ItemManager.instance.GetItemNumInBag(draught);
+            Assert.True(draughts > 0);
+            for (; draughts > 0; draughts--)
+            {
+                int points = Player.me.GetCurMakePoint(), drunk = Player.me.GetTaskValue(2024, 2);
+                BootedClient.Do("click UILifeSkill/info/sueBtnSprite");
+                Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemNumInBag(draught) == draughts - 1, 5));
+                Assert.True(BootedClient.RunUntil(() => Player.me.GetCurMakePoint() == System.Math.Min(100, points + 20) && Player.me.GetTaskValue(2024, 2) == drunk + 1, 5));
+            }
+            BootedClient.Do("click UILifeSkill/info/sueBtnSprite");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("ScreenTips").GetComponentsInChildren<UILabel>().Any(l => l.text == "[9b5c25]Vigour Draught[-]不足，前往相應介面獲得"), 2));
+            Assert.Null(BootedClient.Find("TrackRecipe,4"));
+            BootedClient.Do("click UITips/itemInfoTips");
+            BootedClient.Do("click UILifeSkill/Close");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UILifeSkill"), 5));
+
+            UIManager.Instance.ShowSearchItemTip(draught);
+            BootedClient.RunUntil(() => false, 0.2);
+            BootedClient.Do("click TrackRecipe,4");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UILifeSkill") && BootedClient.Find("UILifeSkill/info/makeProduceBtn") != null, 10));
+            Assert.Equal(402, (UIManager.Instance.GetUIByName("UILifeSkill") as UILifeSkill).LifeSkillInfo.DisplayRecipeId);
+            int greats = ItemManager.instance.GetItemNumInBag(great);
+            BootedClient.Do("click UILifeSkill/info/makeProduceBtn");
+            Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemNumInBag(draught) == 1 && ItemManager.instance.GetItemNumInBag(great) == greats - 1, 5));
+            BootedClient.Do("click UILifeSkill/Close");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UILifeSkill"), 5));
         }
     }
 }
