@@ -13,6 +13,7 @@ function GetLoadScript()
 		"lua/NewbieGuide",
 		"lua/Relation",
 		"lua/ServerCall",
+		"lua/UIProfile",
 		"lua/UISkillPosition",
 		"lua/WAndGW",
 		"lua/WebApi",
