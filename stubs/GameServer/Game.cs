@@ -143,8 +143,8 @@ partial class Game
         Role r = mRole;
         lock (mWorld.Lock)
         {
-            // WORLD_SYNC: map, dynamic map copy (none), server, weather, status.
-            mConnection.Send(new PacketWriter(s2c_syncworld).Int(r.MapId).Int(0).Int(mWorld.ServerId).Byte(0).Byte(0));
+            // WORLD_SYNC: map, its copy (the map itself: no dynamic copy), server, weather, status.
+            mConnection.Send(new PacketWriter(s2c_syncworld).Int(r.MapId).Int(r.MapId).Int(mWorld.ServerId).Byte(0).Byte(0));
 
             // NPC_SYNC: id, faction, kind, series, template, level, x, y, life and max (8 each), mana and
             // max, name (32), owner, run speed, doing, direction, camp, current camp, allied camp,
@@ -164,6 +164,7 @@ partial class Game
         SyncPets();
         SyncWing();
         SyncRelations();
+        SyncCouple();
         SendMail(new PacketWriter(MailLoadOk).Byte(0));
         SyncVip();
         SyncOpenSystems();

@@ -60,7 +60,7 @@ partial class Game
             mRole.MapId = mapId;
             mRole.X = x;
             mRole.Y = y;
-            Send(new PacketWriter(s2c_syncworld).Int(mapId).Int(0).Int(mWorld.ServerId).Byte(0).Byte(0));
+            Send(new PacketWriter(s2c_syncworld).Int(mapId).Int(mapId).Int(mWorld.ServerId).Byte(0).Byte(0));
         }
         Console.WriteLine("[game] '{0}' goes to map {1} at ({2}, {3})", mRole.Name, mapId, x, y);
     }

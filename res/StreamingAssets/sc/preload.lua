@@ -12,6 +12,7 @@ function GetLoadScript()
 		"lua/Family",
 		"lua/NewbieGuide",
 		"lua/Relation",
+		"lua/Relations",
 		"lua/ServerCall",
 		"lua/UIProfile",
 		"lua/UISkillPosition",
