@@ -5,8 +5,8 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // Job 31 against the stand-in, with a second player in the world: another role's profile
-    // (PlayerProfile 12 → 232, read past its size and sub-protocol as it is sent) and a rename
+    // Job 31 against the stand-in, with a second player in the world: another role's profile in
+    // UIProfile (PlayerProfile 12 → 232, read past its size and sub-protocol as it is sent) and a rename
     // (ChangeNameInput → 190).
     public class ProfileJobTests : IClassFixture<ProfileJobTests.Other>
     {
@@ -32,27 +32,31 @@ namespace Game.Tests
             return BootedClient.Find("ScreenTips").GetComponentsInChildren<UILabel>().Any(l => l.text == text);
         }
 
-        // The profile of the second role arrives whole (its name and level, not on this server's
-        // flag misread); a name no role has gets the code's NO_DATA tip.
+        // The second role's profile opens from the player menu: the recommend list's portrait opens the
+        // menu (GP_QUERY_INTERACTION_INFO 90 → 249), its Profile button UIProfile, which shows the
+        // profile as it arrives whole (its name and level, not on this server's flag misread); a name no
+        // role has gets the code's NO_DATA tip.
         [Fact]
         public void AnotherRolesProfile()
         {
             BootedClient.InWorld();
-            ProfileInfo got = null;
-            GameMessage<ProfileInfo>.OnGameMessageHandler handler = info => got = info;
-            GameMessage<ProfileInfo>.msgHandlers += handler;
-            try
-            {
-                ProtocolFuns.PlayerProfile(Other.Role);
-                Assert.True(BootedClient.RunUntil(() => got != null, 5));
-                Assert.Equal(Other.Role, got.szPlayerName);
-                Assert.Equal(1, got.bOnthisServer);
-                Assert.Equal(1, got.baseData.level);
-            }
-            finally
-            {
-                GameMessage<ProfileInfo>.msgHandlers -= handler;
-            }
+            BootedClient.Do("click functions/UIRelations");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("btnApplyList") != null, 5));
+            BootedClient.Do("click btnApplyList");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("recommend/inputName") != null, 5));
+            BootedClient.Do("type inputName " + Other.Role);
+            BootedClient.Do("click btnSearch");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("recommend/list/grid/item0/name")?.GetComponent<UILabel>().text == Other.Role, 5));
+            BootedClient.Do("click item0/portrait");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("Interact/btns/btn_Profile") != null, 5));
+            Assert.Equal(Other.Role, BootedClient.Find("Interact/target/name").GetComponent<UILabel>().text);
+            BootedClient.Do("click btn_Profile");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIProfile/intro/name")?.GetComponent<UILabel>().text == Other.Role + "  1級", 5));
+            Assert.False(Tip("該玩家不線上"));
+            BootedClient.Do("click UIProfile/closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIProfile"), 5));
+            BootedClient.Do("click btnCloseFriendsRecommend");
+            BootedClient.Do("click UIRelations/closeBtn");
             ProtocolFuns.PlayerProfile("Nobody37");
             Assert.True(BootedClient.RunUntil(() => Tip(StringsMgr.GetString("PlayerProfile_NotOnLine")), 5));
         }
@@ -65,8 +69,7 @@ namespace Game.Tests
             BootedClient.InWorld();
             string before = Player.me.GetNpc().name;
             BootedClient.Do("click UIMyRole");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIMyRole/info/mNameLabelItem/mNameLabel") != null, 10));
-            Assert.Equal(before, BootedClient.Find("UIMyRole/info/mNameLabelItem/mNameLabel").GetComponent<UILabel>().text);
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIMyRole/info/mNameLabelItem/mNameLabel")?.GetComponent<UILabel>().text == before, 10));
             foreach (string name in new[] { Other.Role, before + "R", before })
             {
                 BootedClient.Do("click changeName");

@@ -1,0 +1,84 @@
+using System;
+using Xunit;
+
+namespace Game.Tests
+{
+    // Job 22 against the stand-in, with a second player in the world: a proposal to a friend
+    // (RelationCoupleCmd ApplyPropose), opened on the other side by the scripts (UIPropose) and
+    // accepted; the couple state (the Lua Relations table) and the relation list say so.
+    public class MarriageJobTests : IClassFixture<MarriageJobTests.Other>
+    {
+        public sealed class Other : IDisposable
+        {
+            public const string Role = "Mara22";
+            internal readonly SecondPlayer Player;
+
+            public Other()
+            {
+                BootedClient.InWorld();
+                Player = new SecondPlayer("marriage");
+                Player.EnterWorld("marriage37", Role);
+            }
+
+            public void Dispose() { Player.Dispose(); }
+        }
+
+        readonly SecondPlayer mOther;
+
+        public MarriageJobTests(Other other) { mOther = other.Player; }
+
+        static bool Enabled(string button)
+        {
+            return BootedClient.Find(button).GetComponent<UIButton>().isEnabled;
+        }
+
+        // The friend chosen in UIPropose gets the proposal and accepts: both are engaged, and the
+        // marriage window offers the wedding, not another proposal; the wedding makes them married.
+        [Fact]
+        public void ProposalIsAccepted()
+        {
+            BootedClient.InWorld();
+            string me = global::Player.me.GetPlayerName();
+            BootedClient.Do("click functions/UIRelations");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("btnApplyList") != null, 5));
+            BootedClient.Do("click btnApplyList");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("recommend/inputName") != null, 5));
+            BootedClient.Do("type inputName " + Other.Role);
+            BootedClient.Do("click btnSearch");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("recommend/list/grid/item0/name")?.GetComponent<UILabel>().text == Other.Role, 5));
+            BootedClient.Do("click item0/btnAdd");
+            foreach (string line in new[] { "wait 30", "click functions/UIRelations", "wait 30", "click btnApplyList", "wait 30", "click btnAccept", "wait 30",
+                                             "click btnCloseApplyList", "wait 10", "click UIRelations/closeBtn" })
+                mOther.Do(line);
+            BootedClient.Do("click btnCloseFriendsRecommend");
+            Assert.True(BootedClient.RunUntil(() => Relations.KRelationList.Instance.HasRelation(Relations.KEPLAYERRELATION_TYPE.emKPLAYERRELATION_TYPE_BINDFRIEND, Other.Role), 15), mOther.Output);
+            BootedClient.Do("click UIRelations/closeBtn");
+
+            BootedClient.Do("click functions/UIMarriage");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIMarriage"), 5));
+            Assert.False(Enabled("UIMarriage/State_1"));
+            BootedClient.Do("click State_0");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIProposeSelect"), 5));
+            BootedClient.Do("click PlayerPropose");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIPropose/theme/des")?.GetComponent<UILabel>().text == "以藥為信", 5));
+            BootedClient.Do("click UIPropose/select/selected");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("select/menu/grid/" + Other.Role) != null, 5));
+            BootedClient.Do("click select/menu/grid/" + Other.Role);
+            BootedClient.Do("click DoPropose");
+
+            Assert.True(mOther.WaitFor("[window] UIPropose opened", 10), mOther.Output);
+            mOther.Do("show UIPropose/desc");
+            Assert.True(mOther.WaitFor(me + "向你求婚", 5), mOther.Output);
+            mOther.Do("click AcceptPropose");
+            Assert.True(BootedClient.RunUntil(() => global::Player.me.GetCoupleState() == 1 && global::Player.me.GetCoupleName() == Other.Role, 10), mOther.Output);
+            BootedClient.Do("click UIPropose/closeBtn");
+
+            BootedClient.Do("click functions/UIMarriage");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIMarriage"), 5));
+            Assert.False(Enabled("UIMarriage/State_0"));
+            BootedClient.Do("click State_1");
+            Assert.True(BootedClient.RunUntil(() => global::Player.me.GetCoupleState() == 3, 5));
+            mOther.Do("click UIPropose/closeBtn");
+        }
+    }
+}
