@@ -79,6 +79,9 @@ namespace Game.Tests
             BootedClient.Do("click State_1");
             Assert.True(BootedClient.RunUntil(() => global::Player.me.GetCoupleState() == 3, 5));
             mOther.Do("click UIPropose/closeBtn");
+            // The friend goes off the list again, so that the other jobs' friend lists start as before.
+            Relations.RelationsManager.Instance.DelRelation(Other.Role, Relations.KEPLAYERRELATION_TYPE.emKPLAYERRELATION_TYPE_BINDFRIEND);
+            BootedClient.RunUntil(() => false, 0.5);
         }
     }
 }
