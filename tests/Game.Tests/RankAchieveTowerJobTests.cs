@@ -64,5 +64,34 @@ namespace Game.Tests
             BootedClient.Do("click UIEndlessTower/beginFight");
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIEndlessTower") && Player.me.GetTaskValue(EndlessTowerMgr.TaskGroupId, 1) == floor + 1, 5));
         }
+
+        // The lock monster tower (job 23): before wave 2 is reached its award can't be claimed (the
+        // button is off); two challenges reach it (task values 4438), and the claim gives its potions.
+        [Fact]
+        public void LockMonsterTowerAwardIsClaimedOnceReached()
+        {
+            BootedClient.InWorld();
+            ItemIndex potion = ItemIndex.CreateNew(17, 1, 1, 1);
+            Assert.True(Player.me.GetTaskValue(LockMonsterTowerMgr.TaskGroupId, 1) == 0);
+            BootedClient.Do("click functions/UILockMonsterTower");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UILockMonsterTower"), 10));
+            Assert.False(BootedClient.Find("UILockMonsterTower/GetReward").GetComponent<UIButton>().isEnabled);
+            for (int wave = 1; wave <= 2; wave++)
+            {
+                if (wave > 1)
+                    BootedClient.Do("click functions/UILockMonsterTower");
+                Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UILockMonsterTower"), 10));
+                Assert.Equal(string.Format("第{0}波", wave), BootedClient.Find("UILockMonsterTower/floor/desc").GetComponent<UILabel>().text);
+                BootedClient.Do("click UILockMonsterTower/beginFight");
+                Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UILockMonsterTower") && Player.me.GetTaskValue(LockMonsterTowerMgr.TaskGroupId, 1) == wave, 5));
+            }
+            int potions = ItemManager.instance.GetItemNumInBag(potion);
+            BootedClient.Do("click functions/UILockMonsterTower");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UILockMonsterTower") && BootedClient.Find("UILockMonsterTower/GetReward_1") != null, 10));
+            BootedClient.Do("click UILockMonsterTower/GetReward_1");
+            Assert.True(BootedClient.RunUntil(() => Player.me.GetTaskValue(LockMonsterTowerMgr.TaskGroupId2, 1) == 1 && ItemManager.instance.GetItemNumInBag(potion) == potions + 2, 5));
+            BootedClient.Do("click UILockMonsterTower/closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UILockMonsterTower"), 5));
+        }
     }
 }
