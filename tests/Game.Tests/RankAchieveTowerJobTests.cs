@@ -93,5 +93,18 @@ namespace Game.Tests
             BootedClient.Do("click UILockMonsterTower/closeBtn");
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UILockMonsterTower"), 5));
         }
+
+        // WuHuiGu (job 23): the panel asks for the role's score as it opens (WuiHuiGuCMD GetScore) and
+        // shows the stand-in's answer with the lord's next time; leaving closes it.
+        [Fact]
+        public void WuHuiGuScoreIsShownAndLeft()
+        {
+            BootedClient.InWorld();
+            BootedClient.Do("click functions/UIWuHuiGu");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIWuHuiGu") && BootedClient.Find("UIWuHuiGu/score").GetComponent<UILabel>().text.Contains("領主刷新時間"), 10));
+            Assert.StartsWith("擊敗敵人：0\n\n擊殺小兵：", BootedClient.Find("UIWuHuiGu/score").GetComponent<UILabel>().text);
+            BootedClient.Do("click UIWuHuiGu/leaveBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIWuHuiGu"), 5));
+        }
     }
 }
