@@ -184,7 +184,7 @@ partial class Game
             if (m.Life <= 0)
             {
                 Send(new PacketWriter(s2c_npcdeath).UInt(m.Id));
-                mRole.MonsterKills++;
+                MonsterKilled();
                 Role role = mRole;
                 Task.Delay(RespawnSeconds * 1000).ContinueWith(_ => { if (role.Monster == m && mWorld.FindOnline(role.Name) == this) SyncFight(); });
                 return;

@@ -106,5 +106,25 @@ namespace Game.Tests
             BootedClient.Do("click UIWuHuiGu/leaveBtn");
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIWuHuiGu"), 5));
         }
+
+        // The world boss (job 23): UIWorldBoss lists the bosses of WorldBoss.txt with the stand-in's
+        // states (WorldBossCmd GetBossState; the level-90 one lives, as no role here can kill it), shows
+        // the one chosen, and goes to one: the window closes
+        // and the auto path heads for the boss's place (stopped here again).
+        [Fact]
+        public void WorldBossIsListedAndGoneTo()
+        {
+            BootedClient.InWorld();
+            BootedClient.Do("click functions/UIWorldBoss");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIWorldBoss") && BootedClient.Find("UIWorldBoss/worldboss/left/grid/tableBtn_2/state") != null, 10));
+            Assert.Contains("已刷新", BootedClient.Find("UIWorldBoss/worldboss/left/grid/tableBtn_2/state").GetComponent<UILabel>().text);
+            BootedClient.Do("click UIWorldBoss/worldboss/left/grid/tableBtn_2");
+            Assert.Equal("90", BootedClient.Find("UIWorldBoss/worldboss/title/level").GetComponent<UILabel>().text);
+            BootedClient.Do("click UIWorldBoss/worldboss/left/grid/tableBtn_1");
+            BootedClient.Do("click UIWorldBoss/worldboss/enterWar");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIWorldBoss"), 5));
+            Assert.True(AutoPath.gotoPos != null && AutoPath.gotoPos.mapId == 1101 && AutoPath.gotoPos.posX == 10 && AutoPath.gotoPos.posY == 45);
+            PlayerManager.Instance.OnClickStopMainPlayerAI();
+        }
     }
 }
