@@ -17,7 +17,7 @@ partial class Role
 partial class Game
 {
     // The activities of the client's activity.txt that run all day.
-    static readonly int[] RunningActivities = { 1, 2, 3 };
+    static readonly int[] RunningActivities = { 1, 2, 3, XuanWuTaiActivity };
     // The welfare item (items.txt genre 17, detail 5) and its award pool's awards (welfareItem.txt).
     public static bool IsWelfareItem(ItemKind kind) { return kind.Genre == 17 && kind.Detail == 5; }
     // Award id: genre, detail, particular, level, count (the pool's rows of welfareItem.txt).
@@ -29,6 +29,8 @@ partial class Game
     {
         if (args.Length == 1 && "ApplyServerActList".Equals(args[0]))
             SendScript("ActivityMgr.Instance.OnGetServerActList", string.Join(",", RunningActivities));
+        else if (args.Length == 3 && "EnterMap".Equals(args[1]) && Convert.ToInt32(args[0]) == XuanWuTaiActivity)
+            XuanWuTaiStart();
         else if (args.Length == 3 && "EnterMap".Equals(args[1]))
             ChangeWorld((ushort)Convert.ToInt32(args[2]), Role.BornX, Role.BornY);
         else if (args.Length == 3 && "Experience".Equals(args[1]))

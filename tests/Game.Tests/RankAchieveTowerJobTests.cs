@@ -126,5 +126,32 @@ namespace Game.Tests
             Assert.True(AutoPath.gotoPos != null && AutoPath.gotoPos.mapId == 1101 && AutoPath.gotoPos.posX == 10 && AutoPath.gotoPos.posY == 45);
             PlayerManager.Instance.OnClickStopMainPlayerAI();
         }
+
+        // XuanWuTai (job 23): entered from the activity list (activity 4's go), the stand-in starts
+        // it (XuanWuTaiMgr S2CStart: the role against floor 1's guardian, UIXuanWuTai on its start
+        // page); after the countdown the floors are fought and the settlement shows the floors won
+        // with the award, which lands in the bag.
+        [Fact]
+        public void XuanWuTaiIsEnteredAndSettled()
+        {
+            BootedClient.InWorld();
+            ItemIndex potion = ItemIndex.CreateNew(17, 1, 1, 1);
+            int potions = ItemManager.instance.GetItemNumInBag(potion);
+            BootedClient.Do("click functions/UIActivity");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIActivity") && BootedClient.Find("list/grid/actInfo_4") != null, 10));
+            BootedClient.Do("click list/grid/actInfo_4");
+            BootedClient.Do("click info/detail/go");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIXuanWuTai") && BootedClient.Find("UIXuanWuTai/exhibit") != null, 5));
+            Assert.Equal("目前是第1層，准備開戰！", BootedClient.Find("UIXuanWuTai/tips/label").GetComponent<UILabel>().text);
+            Assert.Equal(Player.me.GetPlayerName(), BootedClient.Find("UIXuanWuTai/exhibit/members/player_0/show/name").GetComponent<UILabel>().text);
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIXuanWuTai/settlement") != null, 15));
+            int floors = Player.me.GetLevel();
+            Assert.Contains(string.Format("達到[ac0909]{0}[-]層", floors), BootedClient.Find("UIXuanWuTai/settlement/desc").GetComponent<UILabel>().text);
+            Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemNumInBag(potion) == potions + floors, 5));
+            BootedClient.Do("click UIXuanWuTai/settlement/okBtn");
+            if (BootedClient.IsOpen("UIActivity"))
+                BootedClient.Do("click UIActivity/closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIXuanWuTai") && !BootedClient.IsOpen("UIActivity"), 5));
+        }
     }
 }
