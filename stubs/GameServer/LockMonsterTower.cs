@@ -3,7 +3,7 @@
 // lockmonstertowerroom.txt at once (waves 1-3, agreed; wave n awards n Small Potions); the wave reached today and the
 // best wave go back as task values 4438/2 and 4438/1, which UILockMonsterTower reads (LockMonsterTowerMgr). "GetLevelAward"
 // id gives a reached, unclaimed award of lockmonstertoweraward.txt (1: wave 2, 2 potions; 2: wave 3, 3 potions) and
-// marks it claimed (4439/id = 1). "Sweep" (VIP 1 up, 10 of currency 3 below VIP 3, as lockmonsterdefine.txt says) clears
+// marks it claimed (4439/id = 1). "Sweep" (VIP 1 up, 10 of currency 3, 金幣: the role's money, below VIP 3, as lockmonsterdefine.txt says) clears
 // the waves up to the best at once. Synced at the entry too.
 using System;
 
@@ -43,7 +43,7 @@ partial class Game
                 if (done)
                     mRole.LockAwards[id] = true;
             }
-            else if (cmd == "Sweep" && mRole.VipLevel >= 1 && mRole.LockWave < mRole.LockBest && (mRole.VipLevel >= 3 || ChangeMoney(-10, (Currency)3)))
+            else if (cmd == "Sweep" && mRole.VipLevel >= 1 && mRole.LockWave < mRole.LockBest && (mRole.VipLevel >= 3 || ChangeMoney(-10)))
                 while (mRole.LockWave < mRole.LockBest && GiveItem(17, 1, 1, 1, mRole.LockWave + 1))
                     done = ClearLockWave();
         }

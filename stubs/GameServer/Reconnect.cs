@@ -5,6 +5,7 @@
 //   script ROLE FUNCTION VALUE...   the server's own script call to the role (Script.cs).
 //   mail ROLE MONEY TEXT...   a system mail to the role with that money attached (Mail.cs).
 //   level ROLE LEVEL      raises the role to that level (OpenSystem.cs).
+//   demon ROLE ID         gives the role the little demon ID (LittleDemon.cs).
 using System;
 using System.Threading;
 
@@ -47,10 +48,18 @@ static partial class Program
             Console.WriteLine("[server] '{0}' is not in the world", words[1]);
             return false;
         }
+        if (words.Length == 3 && words[0] == "demon" && int.TryParse(words[2], out int demon))
+        {
+            for (World w = sServers; w != null; w = w.Next)
+                if (w.Demon(words[1], demon))
+                    return true;
+            Console.WriteLine("[server] '{0}' is not in the world, or no little demon {1}", words[1], demon);
+            return false;
+        }
         double seconds = 0;
         if (words.Length < 2 || words[0] != "drop" || (words.Length > 2 && !double.TryParse(words[2], out seconds)))
         {
-            if (words.Length > 0) Console.WriteLine("[server] commands: drop ROLE [SECONDS], script ROLE FUNCTION VALUE..., mail ROLE MONEY TEXT..., level ROLE LEVEL");
+            if (words.Length > 0) Console.WriteLine("[server] commands: drop ROLE [SECONDS], script ROLE FUNCTION VALUE..., mail ROLE MONEY TEXT..., level ROLE LEVEL, demon ROLE ID");
             return false;
         }
         for (World w = sServers; w != null; w = w.Next)

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using Xunit;
 
 namespace Game.Tests
@@ -152,6 +153,27 @@ namespace Game.Tests
             if (BootedClient.IsOpen("UIActivity"))
                 BootedClient.Do("click UIActivity/closeBtn");
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIXuanWuTai") && !BootedClient.IsOpen("UIActivity"), 5));
+        }
+
+        // The little demon (job 23): the server gives it (console "demon ROLE 1": push message 1,
+        // UIDemonGot); when its time is out, push message 2 opens UIDemonTimeOut with its renewal
+        // cost, and renewing it (LittleDemonCmd ApplyReNewTime) costs 10 金幣 and gives it again.
+        [Fact]
+        public void LittleDemonIsGotAndRenewed()
+        {
+            BootedClient.InWorld();
+            MethodInfo command = Assembly.Load("GameServer").GetType("Program").GetMethod("Command", BindingFlags.NonPublic | BindingFlags.Static);
+            Assert.True((bool)command.Invoke(null, new object[] { "demon " + Player.me.GetPlayerName() + " 1" }));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIDemonGot") && BootedClient.Find("UIDemonGot/title/label") != null, 10));
+            Assert.Equal("小惡魔", BootedClient.Find("UIDemonGot/title/label").GetComponent<UILabel>().text);
+            BootedClient.Do("click UIDemonGot/OKButton");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIDemonTimeOut") && BootedClient.Find("UIDemonTimeOut/cost") != null, 10));
+            Assert.EndsWith("10", BootedClient.Find("UIDemonTimeOut/cost").GetComponent<UILabel>().text);
+            int coins = Player.me.GetMyECNum(eCurrencyType.EC_TYPE_JINBI);
+            BootedClient.Do("click UIDemonTimeOut/btnOk");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIDemonGot") && Player.me.GetMyECNum(eCurrencyType.EC_TYPE_JINBI) == coins - 10, 5));
+            BootedClient.Do("click UIDemonGot/OKButton");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIDemonGot"), 5));
         }
     }
 }
