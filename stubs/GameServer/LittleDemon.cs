@@ -26,7 +26,7 @@ partial class Game
         Role role = mRole;
         Task.Delay(time < TimeSpan.FromDays(1) ? time : TimeSpan.FromDays(1)).ContinueWith(_ =>
         {
-            if (mWorld.FindOnline(role.Name) == this && role.DemonUntil[id] == until && DateTime.Now >= until)
+            if (mWorld.FindOnline(role.Name) == this && role.DemonUntil[id] == until)
                 SendScript("UIManager.Instance.PushMsg", (double)PushDemonTimeOut, (double)id, (double)(100 * role.Level), 0.0);
         });
     }

@@ -23,12 +23,13 @@ partial class Game
         return mWorld.BossKiller[index] == null || DateTime.Now >= mWorld.BossBack[index];
     }
 
-    /// <summary>A monster the role killed: counted (WuHuiGu's score), and a living boss of its map and level falls.</summary>
+    /// <summary>A monster the role killed: counted (WuHuiGu's score), a HongMeng monster of its map goes, and a living boss of its map and level falls.</summary>
     void MonsterKilled()
     {
         lock (mWorld.Lock)
         {
             mRole.MonsterKills++;
+            HongMengKilled();
             foreach (var b in WorldBosses)
                 if (b.Map == mRole.MapId && mRole.Level >= b.Level && BossLives(b.Index))
                 {

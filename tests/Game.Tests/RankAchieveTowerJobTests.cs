@@ -175,5 +175,25 @@ namespace Game.Tests
             BootedClient.Do("click UIDemonGot/OKButton");
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIDemonGot"), 5));
         }
+
+        // HongMeng (job 23): UIHongmengAmulet lists the stand-in's HongMeng monsters left by map and
+        // line (HongMengCmd ApplyNpcList), a map with none by its next refresh time; a line's go takes
+        // the role to its map (UseUnlimitedTrans); the transmit window brings it back.
+        [Fact]
+        public void HongMengLineIsEntered()
+        {
+            BootedClient.InWorld();
+            BootedClient.Do("click functions/UIHongmengAmulet");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIHongmengAmulet") && BootedClient.Find("UIHongmengAmulet/scroll/grid/item(Clone)/hongmeng_1102_1") != null, 10));
+            var rows = BootedClient.Find("UIHongmengAmulet/scroll/grid").GetComponentsInChildren<UIHongmengAmuletItem>();
+            Assert.Contains(rows, r => r.placeName.text == "新手村" && r.labelUILabel.text == "下次刷新：" && r.numberUILabel.text == "08:00");
+            BootedClient.Do("click UIHongmengAmulet/scroll/grid/item(Clone)/hongmeng_1102_1");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIHongmengAmulet") && LevelManager.currentMapId == 1102 && !LevelManager.playerNewWorld, 20));
+            BootedClient.Do("click UITransmit");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UITransmit/options/item_1") != null, 5));
+            BootedClient.Do("click UITransmit/options/item_1");
+            Assert.True(BootedClient.RunUntil(() => LevelManager.currentMapId == 1101 && !LevelManager.playerNewWorld, 20));
+            if (BootedClient.IsOpen("UITransmit")) BootedClient.Do("click UITransmit/btnClose");
+        }
     }
 }
