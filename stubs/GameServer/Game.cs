@@ -172,6 +172,7 @@ partial class Game
         SyncAchieves();
         SyncTower();
         SyncLifeSkills();
+        SyncLockTower();
         mConnection.Send(new PacketWriter(s2c_syncplayerend));
     }
 

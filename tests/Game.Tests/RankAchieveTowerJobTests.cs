@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using Xunit;
 
 namespace Game.Tests
@@ -63,6 +64,136 @@ namespace Game.Tests
             Assert.True(BootedClient.RunUntil(() => BootedClient.Find("ScreenTips").GetComponentsInChildren<UILabel>().Any(l => l.text == "還未挑戰過當前層級！"), 5));
             BootedClient.Do("click UIEndlessTower/beginFight");
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIEndlessTower") && Player.me.GetTaskValue(EndlessTowerMgr.TaskGroupId, 1) == floor + 1, 5));
+        }
+
+        // The lock monster tower (job 23): before wave 2 is reached its award can't be claimed (the
+        // button is off); two challenges reach it (task values 4438), and the claim gives its potions.
+        [Fact]
+        public void LockMonsterTowerAwardIsClaimedOnceReached()
+        {
+            BootedClient.InWorld();
+            ItemIndex potion = ItemIndex.CreateNew(17, 1, 1, 1);
+            Assert.True(Player.me.GetTaskValue(LockMonsterTowerMgr.TaskGroupId, 1) == 0);
+            BootedClient.Do("click functions/UILockMonsterTower");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UILockMonsterTower"), 10));
+            Assert.False(BootedClient.Find("UILockMonsterTower/GetReward").GetComponent<UIButton>().isEnabled);
+            for (int wave = 1; wave <= 2; wave++)
+            {
+                if (wave > 1)
+                    BootedClient.Do("click functions/UILockMonsterTower");
+                Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UILockMonsterTower"), 10));
+                Assert.Equal(string.Format("第{0}波", wave), BootedClient.Find("UILockMonsterTower/floor/desc").GetComponent<UILabel>().text);
+                BootedClient.Do("click UILockMonsterTower/beginFight");
+                Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UILockMonsterTower") && Player.me.GetTaskValue(LockMonsterTowerMgr.TaskGroupId, 1) == wave, 5));
+            }
+            int potions = ItemManager.instance.GetItemNumInBag(potion);
+            BootedClient.Do("click functions/UILockMonsterTower");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UILockMonsterTower") && BootedClient.Find("UILockMonsterTower/GetReward_1") != null, 10));
+            BootedClient.Do("click UILockMonsterTower/GetReward_1");
+            Assert.True(BootedClient.RunUntil(() => Player.me.GetTaskValue(LockMonsterTowerMgr.TaskGroupId2, 1) == 1 && ItemManager.instance.GetItemNumInBag(potion) == potions + 2, 5));
+            BootedClient.Do("click UILockMonsterTower/closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UILockMonsterTower"), 5));
+        }
+
+        // WuHuiGu (job 23): the panel asks for the role's score as it opens (WuiHuiGuCMD GetScore) and
+        // shows the stand-in's answer with the lord's next time; leaving closes it.
+        [Fact]
+        public void WuHuiGuScoreIsShownAndLeft()
+        {
+            BootedClient.InWorld();
+            BootedClient.Do("click functions/UIWuHuiGu");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIWuHuiGu") && BootedClient.Find("UIWuHuiGu/score").GetComponent<UILabel>().text.Contains("領主刷新時間"), 10));
+            Assert.StartsWith("擊敗敵人：0\n\n擊殺小兵：", BootedClient.Find("UIWuHuiGu/score").GetComponent<UILabel>().text);
+            BootedClient.Do("click UIWuHuiGu/leaveBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIWuHuiGu"), 5));
+        }
+
+        // The world boss (job 23): UIWorldBoss lists the bosses of WorldBoss.txt with the stand-in's
+        // states (WorldBossCmd GetBossState; the level-90 one lives, as no role here can kill it), shows
+        // the one chosen, and goes to one: the window closes
+        // and the auto path heads for the boss's place (stopped here again).
+        [Fact]
+        public void WorldBossIsListedAndGoneTo()
+        {
+            BootedClient.InWorld();
+            BootedClient.Do("click functions/UIWorldBoss");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIWorldBoss") && BootedClient.Find("UIWorldBoss/worldboss/left/grid/tableBtn_2/state") != null, 10));
+            Assert.Contains("已刷新", BootedClient.Find("UIWorldBoss/worldboss/left/grid/tableBtn_2/state").GetComponent<UILabel>().text);
+            BootedClient.Do("click UIWorldBoss/worldboss/left/grid/tableBtn_2");
+            Assert.Equal("90", BootedClient.Find("UIWorldBoss/worldboss/title/level").GetComponent<UILabel>().text);
+            BootedClient.Do("click UIWorldBoss/worldboss/left/grid/tableBtn_1");
+            BootedClient.Do("click UIWorldBoss/worldboss/enterWar");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIWorldBoss"), 5));
+            Assert.True(AutoPath.gotoPos != null && AutoPath.gotoPos.mapId == 1101 && AutoPath.gotoPos.posX == 10 && AutoPath.gotoPos.posY == 45);
+            PlayerManager.Instance.OnClickStopMainPlayerAI();
+        }
+
+        // XuanWuTai (job 23): entered from the activity list (activity 4's go), the stand-in starts
+        // it (XuanWuTaiMgr S2CStart: the role against floor 1's guardian, UIXuanWuTai on its start
+        // page); after the countdown the floors are fought and the settlement shows the floors won
+        // with the award, which lands in the bag.
+        [Fact]
+        public void XuanWuTaiIsEnteredAndSettled()
+        {
+            BootedClient.InWorld();
+            ItemIndex potion = ItemIndex.CreateNew(17, 1, 1, 1);
+            int potions = ItemManager.instance.GetItemNumInBag(potion);
+            BootedClient.Do("click functions/UIActivity");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIActivity") && BootedClient.Find("list/grid/actInfo_4") != null, 10));
+            BootedClient.Do("click list/grid/actInfo_4");
+            BootedClient.Do("click info/detail/go");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIXuanWuTai") && BootedClient.Find("UIXuanWuTai/exhibit") != null, 5));
+            Assert.Equal("目前是第1層，准備開戰！", BootedClient.Find("UIXuanWuTai/tips/label").GetComponent<UILabel>().text);
+            Assert.Equal(Player.me.GetPlayerName(), BootedClient.Find("UIXuanWuTai/exhibit/members/player_0/show/name").GetComponent<UILabel>().text);
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIXuanWuTai/settlement") != null, 15));
+            int floors = Player.me.GetLevel();
+            Assert.Contains(string.Format("達到[ac0909]{0}[-]層", floors), BootedClient.Find("UIXuanWuTai/settlement/desc").GetComponent<UILabel>().text);
+            Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemNumInBag(potion) == potions + floors, 5));
+            BootedClient.Do("click UIXuanWuTai/settlement/okBtn");
+            if (BootedClient.IsOpen("UIActivity"))
+                BootedClient.Do("click UIActivity/closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIXuanWuTai") && !BootedClient.IsOpen("UIActivity"), 5));
+        }
+
+        // The little demon (job 23): the server gives it (console "demon ROLE 1": push message 1,
+        // UIDemonGot); when its time is out, push message 2 opens UIDemonTimeOut with its renewal
+        // cost, and renewing it (LittleDemonCmd ApplyReNewTime) costs 10 金幣 and gives it again.
+        [Fact]
+        public void LittleDemonIsGotAndRenewed()
+        {
+            BootedClient.InWorld();
+            MethodInfo command = Assembly.Load("GameServer").GetType("Program").GetMethod("Command", BindingFlags.NonPublic | BindingFlags.Static);
+            Assert.True((bool)command.Invoke(null, new object[] { "demon " + Player.me.GetPlayerName() + " 1" }));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIDemonGot") && BootedClient.Find("UIDemonGot/title/label") != null, 10));
+            Assert.Equal("小惡魔", BootedClient.Find("UIDemonGot/title/label").GetComponent<UILabel>().text);
+            BootedClient.Do("click UIDemonGot/OKButton");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIDemonTimeOut") && BootedClient.Find("UIDemonTimeOut/cost") != null, 10));
+            Assert.EndsWith("10", BootedClient.Find("UIDemonTimeOut/cost").GetComponent<UILabel>().text);
+            int coins = Player.me.GetMyECNum(eCurrencyType.EC_TYPE_JINBI);
+            BootedClient.Do("click UIDemonTimeOut/btnOk");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIDemonGot") && Player.me.GetMyECNum(eCurrencyType.EC_TYPE_JINBI) == coins - 10, 5));
+            BootedClient.Do("click UIDemonGot/OKButton");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIDemonGot"), 5));
+        }
+
+        // HongMeng (job 23): UIHongmengAmulet lists the stand-in's HongMeng monsters left by map and
+        // line (HongMengCmd ApplyNpcList), a map with none by its next refresh time; a line's go takes
+        // the role to its map (UseUnlimitedTrans); the transmit window brings it back.
+        [Fact]
+        public void HongMengLineIsEntered()
+        {
+            BootedClient.InWorld();
+            BootedClient.Do("click functions/UIHongmengAmulet");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIHongmengAmulet") && BootedClient.Find("UIHongmengAmulet/scroll/grid/item(Clone)/hongmeng_1102_1") != null, 10));
+            var rows = BootedClient.Find("UIHongmengAmulet/scroll/grid").GetComponentsInChildren<UIHongmengAmuletItem>();
+            Assert.Contains(rows, r => r.placeName.text == "新手村" && r.labelUILabel.text == "下次刷新：" && r.numberUILabel.text == "08:00");
+            BootedClient.Do("click UIHongmengAmulet/scroll/grid/item(Clone)/hongmeng_1102_1");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIHongmengAmulet") && LevelManager.currentMapId == 1102 && !LevelManager.playerNewWorld, 20));
+            BootedClient.Do("click UITransmit");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UITransmit/options/item_1") != null, 5));
+            BootedClient.Do("click UITransmit/options/item_1");
+            Assert.True(BootedClient.RunUntil(() => LevelManager.currentMapId == 1101 && !LevelManager.playerNewWorld, 20));
+            if (BootedClient.IsOpen("UITransmit")) BootedClient.Do("click UITransmit/btnClose");
         }
     }
 }
