@@ -3,9 +3,12 @@
 // (emPLAYER_S2C_PET): the base (sync type 0: auto summon, AI mode, the three battle slots) and each
 // pet (sync type 1, PET_PROTOCOL_DATA). The script PetCmd Summon/Recall (pet id) answers through the
 // server script call PetsProxy.s2cSummon/s2cRecall (pet id, result: 0 or the client's PetErrorType)
-// and syncs the pet again.
+// and syncs the pet again. SetPotency (pet id, the four potencies wanted) spends the pet's free potency
+// points (PetMaxPotency in all; a potency never goes down) and answers PetsProxy.s2cSetPotency (pet id,
+// result); GetPet (pet id) is answered with the pet's sync.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 partial class Role
 {
@@ -13,6 +16,7 @@ partial class Role
     {
         public int Id, Template = 1, Level = 1, Life = 1000;
         public bool Summoned;
+        public readonly int[] Potency = new int[4];
     }
 
     /// <summary>The role's pets, by id; a new role has one, in the first battle slot.</summary>
@@ -24,12 +28,18 @@ partial class Game
 {
     const ushort PlayerS2CPet = 7;
     const byte PetSyncBase = 0, PetSyncData = 1;
-    const int PetErrorSummoned = 7, PetErrorNotSummon = 8, PetErrorInvalidPetID = 10;
+    const int PetErrorSummoned = 7, PetErrorNotSummon = 8, PetErrorInvalidPetID = 10, PetErrorInternal = 1;
+    const int PetMaxPotency = 10, PetBasePotency = 10;
 
     [Script("PetCmd")]
     void PetCmd(object[] args)
     {
         string call = args[0] as string;
+        if (call == "SetPotency" || call == "GetPet")
+        {
+            PetPotency(call, args);
+            return;
+        }
         if (call != "Summon" && call != "Recall")
         {
             Console.WriteLine("[game] script PetCmd {0} from '{1}' not handled", call, mRole.Name);
@@ -58,6 +68,34 @@ partial class Game
         SendScript("PetsProxy.s2c" + call, id, result);
     }
 
+    void PetPotency(string call, object[] args)
+    {
+        int id = Convert.ToInt32(args[1]), result = 0;
+        PacketWriter sync = null;
+        lock (mWorld.Lock)
+        {
+            if (!mRole.Pets.TryGetValue(id, out Role.Pet pet))
+                result = PetErrorInvalidPetID;
+            else if (call == "SetPotency")
+            {
+                int[] wanted = new int[4];
+                for (int i = 0; i < 4; i++)
+                    wanted[i] = Convert.ToInt32(args[2 + i]);
+                if (Array.Exists(wanted, p => p < 0) || wanted.Sum() > PetMaxPotency || wanted.Where((p, i) => p < pet.Potency[i]).Any())
+                    result = PetErrorInternal;
+                else
+                    wanted.CopyTo(pet.Potency, 0);
+            }
+            if (pet != null)
+                sync = PetData(pet);
+        }
+        Console.WriteLine("[game] PetCmd {0} pet {1} of '{2}': result {3}", call, id, mRole.Name, result);
+        if (sync != null)
+            SendVariable(sync);
+        if (call == "SetPotency")
+            SendScript("PetsProxy.s2cSetPotency", id, result);
+    }
+
     /// <summary>At log-in: the pets' base (battle slots) and each pet.</summary>
     void SyncPets()
     {
@@ -81,13 +119,15 @@ partial class Game
         PacketWriter w = PlayerExtendReply(PlayerS2CPet).Byte(PetSyncData)
             .Int(pet.Id).UInt((uint)pet.Template).UShort((ushort)pet.Level).Int(0).Int(100).Int(pet.Life).Byte(1)
             .Byte((byte)(pet.Summoned ? 1 : 0)).UShort(1100).UShort(1200).UShort(1000).Int(100).Int(0).Int(0)
-            .Byte(0).UShort(10).Int(0).Int(0);
+            .Byte(0).UShort(PetMaxPotency).Int(0).Int(0);
         for (int i = 0; i < 8; i++)
             w.Int(0);
         for (int i = 0; i < 12; i++)
             w.UShort((ushort)(i < 6 ? 15 : 20));
-        for (int i = 0; i < 8; i++)
-            w.UShort(0);
+        foreach (int potency in pet.Potency)
+            w.UShort((ushort)potency);
+        foreach (int potency in pet.Potency)
+            w.UShort((ushort)(PetBasePotency + potency));
         for (int i = 0; i < 40; i++)
             w.Int(0);
         return w;
