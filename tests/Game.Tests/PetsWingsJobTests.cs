@@ -3,7 +3,8 @@ using Xunit;
 namespace Game.Tests
 {
     // Jobs 19 and 20 in the world against the game server stand-in: the role's pet is summoned and
-    // recalled; summoning it twice is refused. The wing is raised a level through the client's script
+    // recalled; summoning it twice is refused. From the pet window, potency points are added to the pet;
+    // confirming with none chosen is refused. The wing is raised a level through the client's script
     // WAndGW; the next level, beyond the role's money, is refused.
     public class PetsWingsJobTests
     {
@@ -20,6 +21,27 @@ namespace Game.Tests
             Assert.True(BootedClient.RunUntil(() => UIScreenTipsShows(StringsMgr.GetString("Error_Summoned")), 5));
             Player.me.mPets.Recall(1);
             Assert.True(BootedClient.RunUntil(() => Player.me.mPets.GetSummonedPet() == null, 5));
+        }
+
+        [Fact]
+        public void AddPetPotency()
+        {
+            BootedClient.InWorld("pets", "Tamer");
+            Assert.True(BootedClient.RunUntil(() => Player.me.mPets.GetPetItemData(1) != null, 5));
+            BootedClient.Do("click functions/UIPets");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIPets"), 5));
+            Assert.NotNull(BootedClient.Find("leftItem/scroll/grid/petItem_1"));
+            BootedClient.Do("click petAddPoint");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIPetAddPoint"), 5));
+            BootedClient.Do("click UIPetAddPoint/right/btnConfirm");
+            Assert.True(BootedClient.RunUntil(() => UIScreenTipsShows("請先選擇加點數"), 5));
+            int before = Player.me.mPets.GetPetItemData(1).potencyList[0];
+            BootedClient.Do("type UIPetAddPoint/right/points/point_0/slider 1");
+            BootedClient.Do("click UIPetAddPoint/right/btnConfirm");
+            Assert.True(BootedClient.RunUntil(() => Player.me.mPets.GetPetItemData(1).potencyList[0] > before, 5));
+            BootedClient.Do("click UIPetAddPoint/closeBtn");
+            BootedClient.Do("click UIPets/closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIPets") && !BootedClient.IsOpen("UIPetAddPoint"), 5));
         }
 
         [Fact]
