@@ -1,47 +1,63 @@
-// Stands in for the game server's wings (not rebuilt): the script WingCmd ("UpGradeLevel", autoBuy),
-// which the client's script WAndGW.WingUpGradeLevel sends, raises the role's wing level by one for
-// WingLevelCost money a level (level n costs n times it; the stand-in knows WingMaxLevel levels),
-// syncs it as the task value 2113/1 (PLAYER_TASKVALUE_SYNC 164) and answers with the server script
-// call WingManager.Instance.UpGradeResult (result, level, exp). Without the money it is refused.
+// Stands in for the game server's wings and god weapons (not rebuilt): the script WingCmd
+// ("UpGradeLevel", autoBuy), which the client's script WAndGW.WingUpGradeLevel sends, raises the role's
+// wing level by one for WingLevelCost money a level (level n costs n times it; the stand-in knows
+// WingMaxLevel levels), syncs it as the task value 2113/1 (PLAYER_TASKVALUE_SYNC 164) and answers with
+// the server script call WingManager.Instance.UpGradeResult (result, level, exp). Without the money it
+// is refused. GodWeaponCmd (WAndGW.GodWeaponUpLevel) does the same for the god weapon: task value
+// 2113/11, answered by GodWeaponManager.Instance.UpGradeResult.
 using System;
 
 partial class Role
 {
-    public int WingLevel;
+    public int WingLevel, GodWeaponLevel;
 }
 
 partial class Game
 {
-    const uint WingLevelTask = (2113u << 16) | 1;
+    const uint WingLevelTask = (2113u << 16) | 1, GodWeaponLevelTask = (2113u << 16) | 11;
     const int WingLevelCost = 400, WingMaxLevel = 10;
 
     [Script("WingCmd")]
     void WingCmd(object[] args)
     {
+        RaiseLevel("WingCmd", args, ref mRole.WingLevel, WingLevelTask, "WingManager");
+    }
+
+    [Script("GodWeaponCmd")]
+    void GodWeaponCmd(object[] args)
+    {
+        RaiseLevel("GodWeaponCmd", args, ref mRole.GodWeaponLevel, GodWeaponLevelTask, "GodWeaponManager");
+    }
+
+    /// <summary>One level up of a wing-like system for its money; the level syncs as its task value.</summary>
+    void RaiseLevel(string script, object[] args, ref int roleLevel, uint task, string manager)
+    {
         if (args[0] as string != "UpGradeLevel")
         {
-            Console.WriteLine("[game] script WingCmd {0} from '{1}' not handled", args[0], mRole.Name);
+            Console.WriteLine("[game] script {0} {1} from '{2}' not handled", script, args[0], mRole.Name);
             return;
         }
         bool raised;
         int level;
         lock (mWorld.Lock)
         {
-            level = mRole.WingLevel;
+            level = roleLevel;
             raised = level < WingMaxLevel && ChangeMoney(-(level + 1) * WingLevelCost);
             if (raised)
-                level = ++mRole.WingLevel;
+                level = ++roleLevel;
         }
-        Console.WriteLine("[game] WingCmd UpGradeLevel of '{0}': {1}, level {2}", mRole.Name, raised ? "raised" : "refused", level);
+        Console.WriteLine("[game] {0} UpGradeLevel of '{1}': {2}, level {3}", script, mRole.Name, raised ? "raised" : "refused", level);
         if (raised)
-            SyncWing();
-        SendScript("WingManager.Instance.UpGradeResult", raised, level, 0);
+            Send(new PacketWriter(s2c_syncplayertaskvalue).UInt(task).Int(level));
+        SendScript(manager + ".Instance.UpGradeResult", raised, level, 0);
     }
 
-    /// <summary>The role's wing level (task value 2113/1), at log-in and when it changes.</summary>
+    /// <summary>The role's wing and god weapon levels (task values 2113/1, 2113/11), at log-in.</summary>
     void SyncWing()
     {
         if (mRole.WingLevel > 0)
             Send(new PacketWriter(s2c_syncplayertaskvalue).UInt(WingLevelTask).Int(mRole.WingLevel));
+        if (mRole.GodWeaponLevel > 0)
+            Send(new PacketWriter(s2c_syncplayertaskvalue).UInt(GodWeaponLevelTask).Int(mRole.GodWeaponLevel));
     }
 }

@@ -6,3 +6,9 @@ WAndGW = {}
 function WAndGW.WingUpGradeLevel(autoBuy)
 	RemoteProcedureCall.CallServerScriptT("WingCmd", { "UpGradeLevel", autoBuy })
 end
+
+-- The god weapon's level-up (GodWeaponManager.RequireUpGrade): the server script GodWeaponCmd, answered
+-- with GodWeaponManager.Instance.UpGradeResult(result, level, exp); the level is task value 2113/11.
+function WAndGW.GodWeaponUpLevel(autoBuy)
+	RemoteProcedureCall.CallServerScriptT("GodWeaponCmd", { "UpGradeLevel", autoBuy })
+end
