@@ -1,11 +1,13 @@
-// Stands in for the game server's pets (not rebuilt): a new role is given one pet (template 1 of the
-// client's FightPetSetting), synced at log-in on s2c_synplayer_extend (230) with wProtocol 7
+// Stands in for the game server's pets (not rebuilt): a new role is given two pets (templates 1 and 2
+// of the client's FightPetSetting, the first in the battle queue), synced at log-in on s2c_synplayer_extend (230) with wProtocol 7
 // (emPLAYER_S2C_PET): the base (sync type 0: auto summon, AI mode, the three battle slots) and each
 // pet (sync type 1, PET_PROTOCOL_DATA). The script PetCmd Summon/Recall (pet id) answers through the
 // server script call PetsProxy.s2cSummon/s2cRecall (pet id, result: 0 or the client's PetErrorType)
 // and syncs the pet again. SetPotency (pet id, the four potencies wanted) spends the pet's free potency
 // points (PetMaxPotency in all; a potency never goes down) and answers PetsProxy.s2cSetPotency (pet id,
-// result); GetPet (pet id) is answered with the pet's sync.
+// result); GetPet (pet id) is answered with the pet's sync. DeletePet (pet id) and DeletePets ("id,id,")
+// delete pets outside the battle queue: each goes with the sync PET_PROTOCOL_DEL (sync type 2, pet id)
+// and PetsProxy.s2cDeletePet (pet id, result, 0); a pet in the queue is refused (Error_SlotError 4).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -19,16 +21,16 @@ partial class Role
         public readonly int[] Potency = new int[4];
     }
 
-    /// <summary>The role's pets, by id; a new role has one, in the first battle slot.</summary>
-    public readonly Dictionary<int, Pet> Pets = new Dictionary<int, Pet> { { 1, new Pet { Id = 1 } } };
+    /// <summary>The role's pets, by id; a new role has two, the first in the first battle slot.</summary>
+    public readonly Dictionary<int, Pet> Pets = new Dictionary<int, Pet> { { 1, new Pet { Id = 1 } }, { 2, new Pet { Id = 2, Template = 2 } } };
     public readonly int[] PetBattleQueue = { 1, -1, -1 };
 }
 
 partial class Game
 {
     const ushort PlayerS2CPet = 7;
-    const byte PetSyncBase = 0, PetSyncData = 1;
-    const int PetErrorSummoned = 7, PetErrorNotSummon = 8, PetErrorInvalidPetID = 10, PetErrorInternal = 1;
+    const byte PetSyncBase = 0, PetSyncData = 1, PetSyncDel = 2;
+    const int PetErrorSlot = 4, PetErrorSummoned = 7, PetErrorNotSummon = 8, PetErrorInvalidPetID = 10, PetErrorInternal = 1;
     const int PetMaxPotency = 10, PetBasePotency = 10;
 
     [Script("PetCmd")]
@@ -38,6 +40,12 @@ partial class Game
         if (call == "SetPotency" || call == "GetPet")
         {
             PetPotency(call, args);
+            return;
+        }
+        if (call == "DeletePet" || call == "DeletePets")
+        {
+            foreach (string pet in Convert.ToString(args[1]).Split(',', StringSplitOptions.RemoveEmptyEntries))
+                DeletePet(int.Parse(pet));
             return;
         }
         if (call != "Summon" && call != "Recall")
@@ -94,6 +102,24 @@ partial class Game
             SendVariable(sync);
         if (call == "SetPotency")
             SendScript("PetsProxy.s2cSetPotency", id, result);
+    }
+
+    void DeletePet(int id)
+    {
+        int result = 0;
+        lock (mWorld.Lock)
+        {
+            if (!mRole.Pets.ContainsKey(id))
+                result = PetErrorInvalidPetID;
+            else if (Array.IndexOf(mRole.PetBattleQueue, id) >= 0)
+                result = PetErrorSlot;
+            else
+                mRole.Pets.Remove(id);
+        }
+        Console.WriteLine("[game] PetCmd DeletePet pet {0} of '{1}': result {2}", id, mRole.Name, result);
+        if (result == 0)
+            SendVariable(PlayerExtendReply(PlayerS2CPet).Byte(PetSyncDel).Int(id));
+        SendScript("PetsProxy.s2cDeletePet", id, result, 0);
     }
 
     /// <summary>At log-in: the pets' base (battle slots) and each pet.</summary>
