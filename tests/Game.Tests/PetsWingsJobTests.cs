@@ -4,8 +4,9 @@ namespace Game.Tests
 {
     // Jobs 19 and 20 in the world against the game server stand-in: the role's pet is summoned and
     // recalled; summoning it twice is refused. From the pet window, potency points are added to the pet;
-    // confirming with none chosen is refused. The wing is raised a level through the client's script
-    // WAndGW; the next level, beyond the role's money, is refused.
+    // confirming with none chosen is refused. From the wing window, the wing is raised a level through
+    // the client's script WAndGW (its table gives the power shown); the next level, beyond the role's
+    // money, is refused.
     public class PetsWingsJobTests
     {
         [Fact]
@@ -57,16 +58,20 @@ namespace Game.Tests
                 // the one after it.
                 int level = WingManager.Instance.GetLevel(), money = Player.me.GetMyECNum(eCurrencyType.EC_TYPE_JINBI);
                 Assert.InRange(money, 400 * (level + 1), 400 * (2 * level + 3) - 1);
-                WingManager.Instance.RequireUpGrade(false);
+                BootedClient.Do("click functions/UIWingSystem");
+                Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIWingSystem"), 5));
+                BootedClient.Do("click UIWingSystem/page/upgrade/ButtonUpgrade");
                 Assert.True(BootedClient.RunUntil(() => raised == true && WingManager.Instance.GetLevel() == level + 1, 5));
+                Assert.Equal(Global.BattlePointChange(100 * (level + 1)), BootedClient.Find("UIWingSystem/page/power").GetComponent<UILabel>().text);
                 raised = null;
-                WingManager.Instance.RequireUpGrade(false);
+                BootedClient.Do("click UIWingSystem/page/upgrade/ButtonUpgrade");
                 Assert.True(BootedClient.RunUntil(() => raised == false, 5));
                 Assert.Equal(level + 1, WingManager.Instance.GetLevel());
                 Assert.Equal(money - 400 * (level + 1), Player.me.GetMyECNum(eCurrencyType.EC_TYPE_JINBI));
             }
             finally
             {
+                BootedClient.Do("click UIWingSystem/closeBtn");
                 Messenger<bool, int, int>.RemoveListener("Key_WingUpgradeResult", result);
             }
         }
