@@ -278,4 +278,15 @@ public class SeriesMeridianMgr : Singleton<SeriesMeridianMgr>
         }
         return false;
     }
+
+    /// <summary>
+    /// The server's sync of one book's level (zone, book, level): kept for GetBookLevel, then the
+    /// window's books and tips refresh.
+    /// </summary>
+    public void S2CSyncBook(int zoneId, int bookId, int level)
+    {
+        mPlayerBooks[Key(zoneId, bookId)] = level;
+        Messenger.Broadcast(MessengerKeyDefine.Key_MeridianRefreshBook);
+        Messenger.Broadcast(MessengerKeyDefine.Key_MeridianRefreshTips);
+    }
 }

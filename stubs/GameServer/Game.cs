@@ -163,6 +163,7 @@ partial class Game
         SyncWardrobeCardsTitle();
         SyncPets();
         SyncWing();
+        SyncMeridians();
         SyncRelations();
         SendMail(new PacketWriter(MailLoadOk).Byte(0));
         SyncVip();

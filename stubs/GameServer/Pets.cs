@@ -1,13 +1,14 @@
 // Stands in for the game server's pets (not rebuilt): a new role is given two pets (templates 1 and 2
-// of the client's FightPetSetting, the first in the battle queue), synced at log-in on s2c_synplayer_extend (230) with wProtocol 7
-// (emPLAYER_S2C_PET): the base (sync type 0: auto summon, AI mode, the three battle slots) and each
-// pet (sync type 1, PET_PROTOCOL_DATA). The script PetCmd Summon/Recall (pet id) answers through the
-// server script call PetsProxy.s2cSummon/s2cRecall (pet id, result: 0 or the client's PetErrorType)
-// and syncs the pet again. SetPotency (pet id, the four potencies wanted) spends the pet's free potency
-// points (PetMaxPotency in all; a potency never goes down) and answers PetsProxy.s2cSetPotency (pet id,
-// result); GetPet (pet id) is answered with the pet's sync. DeletePet (pet id) and DeletePets ("id,id,")
-// delete pets outside the battle queue: each goes with the sync PET_PROTOCOL_DEL (sync type 2, pet id)
-// and PetsProxy.s2cDeletePet (pet id, result, 0); a pet in the queue is refused (Error_SlotError 4).
+// of the client's FightPetSetting, the first in the battle queue), synced at log-in on
+// s2c_synplayer_extend (230) with wProtocol 7 (emPLAYER_S2C_PET): the base (sync type 0: auto summon,
+// AI mode, the three battle slots) and each pet (sync type 1, PET_PROTOCOL_DATA). The script PetCmd
+// Summon/Recall (pet id) answers through the server script call PetsProxy.s2cSummon/s2cRecall (pet id,
+// result: 0 or the client's PetErrorType) and syncs the pet again. SetPotency (pet id, the four
+// potencies wanted) spends the pet's free potency points (PetMaxPotency in all; a potency never goes
+// down) and answers PetsProxy.s2cSetPotency (pet id, result); GetPet (pet id) is answered with the
+// pet's sync. DeletePet (pet id) and DeletePets ("id,id,") delete pets outside the battle queue: each
+// goes with the sync PET_PROTOCOL_DEL (sync type 2, pet id) and PetsProxy.s2cDeletePet (pet id,
+// result, 0); a pet in the queue is refused (Error_SlotError 4).
 using System;
 using System.Collections.Generic;
 using System.Linq;
