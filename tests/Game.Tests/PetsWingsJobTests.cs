@@ -6,7 +6,7 @@ namespace Game.Tests
     // recalled; summoning it twice is refused. From the pet window, potency points are added to the pet;
     // confirming with none chosen is refused. From the wing window, the wing is raised a level through
     // the client's script WAndGW (its table gives the power shown); the next level, beyond the role's
-    // money, is refused.
+    // money, is refused. From the meridian window a book is raised a level for its items.
     public class PetsWingsJobTests
     {
         [Fact]
@@ -74,6 +74,21 @@ namespace Game.Tests
                 BootedClient.Do("click UIWingSystem/closeBtn");
                 Messenger<bool, int, int>.RemoveListener("Key_WingUpgradeResult", result);
             }
+        }
+
+        [Fact]
+        public void RaiseMeridianBook()
+        {
+            BootedClient.InWorld("meridians", "Sage");
+            BootedClient.Do("click functions/UISeriesMeridian");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UISeriesMeridian"), 5));
+            BootedClient.Do("click UISeriesMeridian/base/tabs/type_1_FUNC_MERIDIAN_BOOK_LEARN");
+            int level = Singleton<SeriesMeridianMgr>.Instance.GetBookLevel(1, 1);
+            BootedClient.Do("click UISeriesMeridian/bookPage/grid/learnBook_1");
+            Assert.True(BootedClient.RunUntil(() => Singleton<SeriesMeridianMgr>.Instance.GetBookLevel(1, 1) == level + 1, 5));
+            Assert.Equal((level + 1).ToString(), BootedClient.Find("bookPage/grid/learnBook_1/level").GetComponent<UILabel>().text);
+            BootedClient.Do("click UISeriesMeridian/closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UISeriesMeridian"), 5));
         }
 
         static bool UIScreenTipsShows(string text)
