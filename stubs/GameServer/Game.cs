@@ -164,6 +164,7 @@ partial class Game
         SyncPets();
         SyncWing();
         SyncMeridians();
+        SyncChangeJob();
         SyncRelations();
         SendMail(new PacketWriter(MailLoadOk).Byte(0));
         SyncVip();
