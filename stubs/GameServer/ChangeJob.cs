@@ -14,7 +14,7 @@ partial class Role
 
 partial class Game
 {
-    const int ChangeJobGroup = 7, ChangeJobStageGroup = 3501, ChangeJobStages = 3, ChangeJobStageCost = 100;
+    const int ChangeJobGroup = 7, ChangeJobStageGroup = 3501, ChangeJobStages = 3, ChangeJobStageCost = 10;
 
     [Script("ChangeJobCmd")]
     void ChangeJobCmd(object[] args)

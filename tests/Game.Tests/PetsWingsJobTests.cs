@@ -6,7 +6,8 @@ namespace Game.Tests
     // recalled; summoning it twice is refused. From the pet window, potency points are added to the pet;
     // confirming with none chosen is refused. From the wing window, the wing is raised a level through
     // the client's script WAndGW (its table gives the power shown); the next level, beyond the role's
-    // money, is refused. From the meridian window a book is raised a level for its items.
+    // money, is refused. From the meridian window a book is raised a level for its items. The change of
+    // job completes its three stages for money, then changes the job.
     public class PetsWingsJobTests
     {
         [Fact]
@@ -89,6 +90,26 @@ namespace Game.Tests
             Assert.Equal((level + 1).ToString(), BootedClient.Find("bookPage/grid/learnBook_1/level").GetComponent<UILabel>().text);
             BootedClient.Do("click UISeriesMeridian/closeBtn");
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UISeriesMeridian"), 5));
+        }
+
+        [Fact]
+        public void ChangeJob()
+        {
+            BootedClient.InWorld("jobs", "Changer");
+            BootedClient.Do("click functions/UIChangeJob");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIChangeJob"), 5));
+            for (int stage = 2; stage <= 4; stage++)
+            {
+                BootedClient.Do("click UIChangeJob/content/oneKeyBtn");
+                int done = stage;
+                Assert.True(BootedClient.RunUntil(() => Player.me.GetTaskValue(3501, done) == 1, 5));
+            }
+            Assert.True(Singleton<ChangeJobMgr>.Instance.IsAllStageFinish);
+            BootedClient.Do("click UIChangeJob/content/goToTask");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIChangeJob/succ") != null, 5));
+            Assert.Equal(1, Singleton<ChangeJobMgr>.Instance.CurChangeJobLevel);
+            BootedClient.Do("click UIChangeJob/closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIChangeJob"), 5));
         }
 
         static bool UIScreenTipsShows(string text)
