@@ -163,6 +163,8 @@ partial class Game
         SyncWardrobeCardsTitle();
         SyncPets();
         SyncWing();
+        SyncMeridians();
+        SyncChangeJob();
         SyncRelations();
         SyncCouple();
         SendMail(new PacketWriter(MailLoadOk).Byte(0));

@@ -3,8 +3,11 @@ using Xunit;
 namespace Game.Tests
 {
     // Jobs 19 and 20 in the world against the game server stand-in: the role's pet is summoned and
-    // recalled; summoning it twice is refused. The wing is raised a level through the client's script
-    // WAndGW; the next level, beyond the role's money, is refused.
+    // recalled; summoning it twice is refused. From the pet window, potency points are added to the pet;
+    // confirming with none chosen is refused. From the wing window, the wing is raised a level through
+    // the client's script WAndGW (its table gives the power shown); the next level, beyond the role's
+    // money, is refused. From the meridian window a book is raised a level for its items. The change of
+    // job completes its three stages for money, then changes the job.
     public class PetsWingsJobTests
     {
         [Fact]
@@ -23,6 +26,27 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AddPetPotency()
+        {
+            BootedClient.InWorld("pets", "Tamer");
+            Assert.True(BootedClient.RunUntil(() => Player.me.mPets.GetPetItemData(1) != null, 5));
+            BootedClient.Do("click functions/UIPets");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIPets"), 5));
+            Assert.NotNull(BootedClient.Find("leftItem/scroll/grid/petItem_1"));
+            BootedClient.Do("click petAddPoint");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIPetAddPoint"), 5));
+            BootedClient.Do("click UIPetAddPoint/right/btnConfirm");
+            Assert.True(BootedClient.RunUntil(() => UIScreenTipsShows("請先選擇加點數"), 5));
+            int before = Player.me.mPets.GetPetItemData(1).potencyList[0];
+            BootedClient.Do("type UIPetAddPoint/right/points/point_0/slider 1");
+            BootedClient.Do("click UIPetAddPoint/right/btnConfirm");
+            Assert.True(BootedClient.RunUntil(() => Player.me.mPets.GetPetItemData(1).potencyList[0] > before, 5));
+            BootedClient.Do("click UIPetAddPoint/closeBtn");
+            BootedClient.Do("click UIPets/closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIPets") && !BootedClient.IsOpen("UIPetAddPoint"), 5));
+        }
+
+        [Fact]
         public void RaiseWing()
         {
             BootedClient.InWorld("wings", "Winged");
@@ -35,18 +59,57 @@ namespace Game.Tests
                 // the one after it.
                 int level = WingManager.Instance.GetLevel(), money = Player.me.GetMyECNum(eCurrencyType.EC_TYPE_JINBI);
                 Assert.InRange(money, 400 * (level + 1), 400 * (2 * level + 3) - 1);
-                WingManager.Instance.RequireUpGrade(false);
+                BootedClient.Do("click functions/UIWingSystem");
+                Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIWingSystem"), 5));
+                BootedClient.Do("click UIWingSystem/page/upgrade/ButtonUpgrade");
                 Assert.True(BootedClient.RunUntil(() => raised == true && WingManager.Instance.GetLevel() == level + 1, 5));
+                Assert.Equal(Global.BattlePointChange(100 * (level + 1)), BootedClient.Find("UIWingSystem/page/power").GetComponent<UILabel>().text);
                 raised = null;
-                WingManager.Instance.RequireUpGrade(false);
+                BootedClient.Do("click UIWingSystem/page/upgrade/ButtonUpgrade");
                 Assert.True(BootedClient.RunUntil(() => raised == false, 5));
                 Assert.Equal(level + 1, WingManager.Instance.GetLevel());
                 Assert.Equal(money - 400 * (level + 1), Player.me.GetMyECNum(eCurrencyType.EC_TYPE_JINBI));
             }
             finally
             {
+                BootedClient.Do("click UIWingSystem/closeBtn");
                 Messenger<bool, int, int>.RemoveListener("Key_WingUpgradeResult", result);
             }
+        }
+
+        [Fact]
+        public void RaiseMeridianBook()
+        {
+            BootedClient.InWorld("meridians", "Sage");
+            BootedClient.Do("click functions/UISeriesMeridian");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UISeriesMeridian"), 5));
+            BootedClient.Do("click UISeriesMeridian/base/tabs/type_1_FUNC_MERIDIAN_BOOK_LEARN");
+            int level = Singleton<SeriesMeridianMgr>.Instance.GetBookLevel(1, 1);
+            BootedClient.Do("click UISeriesMeridian/bookPage/grid/learnBook_1");
+            Assert.True(BootedClient.RunUntil(() => Singleton<SeriesMeridianMgr>.Instance.GetBookLevel(1, 1) == level + 1, 5));
+            Assert.Equal((level + 1).ToString(), BootedClient.Find("bookPage/grid/learnBook_1/level").GetComponent<UILabel>().text);
+            BootedClient.Do("click UISeriesMeridian/closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UISeriesMeridian"), 5));
+        }
+
+        [Fact]
+        public void ChangeJob()
+        {
+            BootedClient.InWorld("jobs", "Changer");
+            BootedClient.Do("click functions/UIChangeJob");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIChangeJob"), 5));
+            for (int stage = 2; stage <= 4; stage++)
+            {
+                BootedClient.Do("click UIChangeJob/content/oneKeyBtn");
+                int done = stage;
+                Assert.True(BootedClient.RunUntil(() => Player.me.GetTaskValue(3501, done) == 1, 5));
+            }
+            Assert.True(Singleton<ChangeJobMgr>.Instance.IsAllStageFinish);
+            BootedClient.Do("click UIChangeJob/content/goToTask");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIChangeJob/succ") != null, 5));
+            Assert.Equal(1, Singleton<ChangeJobMgr>.Instance.CurChangeJobLevel);
+            BootedClient.Do("click UIChangeJob/closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIChangeJob"), 5));
         }
 
         static bool UIScreenTipsShows(string text)
