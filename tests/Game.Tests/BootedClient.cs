@@ -114,6 +114,24 @@ namespace Game.Tests
             RunUntil(() => false, 1);
         }
 
+        /// <summary>The shared role's Small Potions (the tokens and costs of several jobs, used up by
+        /// earlier tests) made up to that many, bought in the mall as a player buys them.</summary>
+        public static void HavePotions(int count)
+        {
+            ItemIndex potion = ItemIndex.CreateNew(17, 1, 1, 1);
+            int have = ItemManager.instance.GetItemNumInBag(potion);
+            if (have >= count) return;
+            Do("click functions/UIIBShop");
+            Expect(() => IsOpen("UIIBShop") && Find("UIIBShop/wares/grid/page0/ware_0/price") != null, 10, "the mall");
+            Do("click ware_0");
+            for (int i = have + 1; i < count; i++)
+                Do("click buy/count/plus");
+            Do("click buyBtn");
+            Expect(() => ItemManager.instance.GetItemNumInBag(potion) >= count, 5, "the potions bought");
+            Do("click UIIBShop/closeBtn");
+            Expect(() => !IsOpen("UIIBShop"), 5, "the mall closed");
+        }
+
         /// <summary>From the login screen: account, notice, the server from its group in the list, enter.</summary>
         public static void SignIn(string account)
         {

@@ -38,6 +38,7 @@ namespace Game.Tests
         public void ProposalIsAccepted()
         {
             BootedClient.InWorld();
+            BootedClient.HavePotions(1);
             string me = global::Player.me.GetPlayerName();
             BootedClient.Do("click functions/UIRelations");
             Assert.True(BootedClient.RunUntil(() => BootedClient.Find("btnApplyList") != null, 5));

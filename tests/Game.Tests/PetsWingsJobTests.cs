@@ -81,6 +81,7 @@ namespace Game.Tests
         public void RaiseMeridianBook()
         {
             BootedClient.InWorld("meridians", "Sage");
+            BootedClient.HavePotions(Singleton<SeriesMeridianMgr>.Instance.GetBookLevel(1, 1) + 1);
             BootedClient.Do("click functions/UISeriesMeridian");
             Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UISeriesMeridian"), 5));
             BootedClient.Do("click UISeriesMeridian/base/tabs/type_1_FUNC_MERIDIAN_BOOK_LEARN");

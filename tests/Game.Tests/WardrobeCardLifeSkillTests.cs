@@ -56,6 +56,7 @@ namespace Game.Tests
         public void MakeRecipe()
         {
             BootedClient.InWorld("alchemy", "Brewer");
+            BootedClient.HavePotions(2);
             ItemIndex potion = ItemIndex.CreateNew(17, 1, 1, 1), great = ItemIndex.CreateNew(17, 1, 2, 1);
             BootedClient.Do("click UILifeSkill");
             Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UILifeSkill/info/makeProduceBtn") != null, 10));
