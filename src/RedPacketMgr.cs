@@ -173,6 +173,45 @@ public class RedPacketMgr : Singleton<RedPacketMgr>
         return remove ? mGotDatas.Dequeue() : mGotDatas.Peek();
     }
 
+    /// <summary>
+    /// The server's word of a packet sent to the player (its script calls RedPacketMgr.Instance.S2CNewRedPacket):
+    /// queued for UIRedPacketTips, which is told it arrived, and shown in the chat.
+    /// </summary>
+    public void S2CNewRedPacket(int key, string playerName, int playerLvl, int faction, int familyPos, int customType, int packetType, int currency, int packetCount, int totalMoney, string content)
+    {
+        RedPacketData data = new RedPacketData();
+        data.key = key;
+        data.playerName = playerName;
+        data.playerLvl = playerLvl;
+        data.faction = faction;
+        data.familyPos = familyPos;
+        data.redPacketCustomType = (eCustomRedPacketType)customType;
+        data.redPacketFrom = data.redPacketCustomType == eCustomRedPacketType.System ? eRedPacketFrom.System : eRedPacketFrom.Player;
+        data.redPacketType = (eRedPacketType)packetType;
+        data.redPacketState = eRedPacketState.UnGet;
+        data.currency = (eCurrencyType)currency;
+        data.packetCount = packetCount;
+        data.totalMoney = totalMoney;
+        data.redPacketContent = content;
+        data.mShowRedPacketUI = true;
+        data.mReceiveTime = Time.time;
+        mReceivePackets.Enqueue(data);
+        ChatManager.instance.AddChat(data);
+        Messenger.Broadcast("Key_NewRedPacketArrived");
+    }
+
+    /// <summary>The server's answer to opening a packet (RedPacketMgr.Instance.S2CRedPacketGot): queued for UIRedPacketEffect.</summary>
+    public void S2CRedPacketGot(int errorCode, int gotMoney, int currency)
+    {
+        RedPacketGotData data = new RedPacketGotData();
+        data.errorCode = errorCode;
+        data.gotMoney = gotMoney;
+        data.currencyType = (eCurrencyType)currency;
+        data.gotTime = Time.realtimeSinceStartup;
+        mGotDatas.Enqueue(data);
+        Messenger.Broadcast("Key_RedPacketGotInfo", MessengerMode.DONT_REQUIRE_LISTENER);
+    }
+
     /// <summary>Sends a packet of kind type (see Load) and starts the wait before the next one.</summary>
     public void C2SSendRedPacket(int type, string content, int count, int totalMoney)
     {

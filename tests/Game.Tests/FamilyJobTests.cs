@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using FendeDex;
 using UnityEngine;
 using Xunit;
@@ -30,10 +31,12 @@ namespace Game.Tests
             Assert.Equal("試煉堂", Label("family/main/name"));
             Assert.Equal("大廳 1級", Label("family/main/buildings/b_0/des"));
 
-            // The new family (no money yet) is the last of the three on the second role's list.
+            // The new family on the second role's list.
             second.Do("click functions/UIFamily");
-            Assert.True(Shows(second, "family/list/scroll/grid/Item_2", "試煉堂"));
-            second.Do("click family/list/scroll/grid/Item_2");
+            Assert.True(Shows(second, "family/list/scroll/grid", "試煉堂"));
+            string[] shown = second.Output.Split('\n');
+            int row = Array.FindLastIndex(shown, l => l.Contains("試煉堂"));
+            second.Do("click family/list/scroll/grid/" + shown[Array.FindLastIndex(shown, row, l => l.Contains("Item_"))].Trim().Split(' ')[0]);
             second.Do("click family/list/join");
             BootedClient.RunUntil(() => false, 2);
             BootedClient.Do("click family/main/pages/tabs/0");
@@ -50,6 +53,72 @@ namespace Game.Tests
             Assert.True(BootedClient.RunUntil(() => !FamilyHelper.HaveFamily(), 10));
             BootedClient.Do("click UIFamily/baseWindow/closeBtn");
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIFamily"), 5));
+        }
+
+        // A family red packet: its window opens from the chat's operation panel; sent with no family it
+        // is refused by the client's own check; sent by the leader it reaches both members, and each
+        // opens a share of it (UIRedPacketTips, then UIRedPacketEffect shows the share).
+        [Fact]
+        public void FamilyRedPacketIsShared()
+        {
+            BootedClient.InWorld();
+            if (FamilyHelper.HaveFamily())
+            {
+                FamilyManager.Instance.QuitFamily();
+                BootedClient.RunUntil(() => !FamilyHelper.HaveFamily(), 10);
+            }
+            using var second = new SecondPlayer("packetmate");
+            second.EnterWorld("packetmate", "Kinsman30");
+            OpenSendPanel();
+            BootedClient.Do("click rpType_1");
+            BootedClient.Do("click rpSendBtn");
+            Assert.True(BootedClient.RunUntil(() => Array.Exists(UnityEngine.Object.FindObjectsOfType<UILabel>(), l => l.text == "您還沒有加入家族！"), 5));
+            BootedClient.Do("click rpSendClose");
+
+            // The second role leads the family; this one applies from its list and is accepted.
+            foreach (string line in new[] { "click functions/UIFamily", "wait 30", "click family/list/create", "type createPanel/name 紅包堂", "click createBtn" })
+                second.Do(line);
+            Assert.True(Shows(second, "family/main/name", "紅包堂"));
+            BootedClient.Do("click functions/UIFamily");
+            string item = null;
+            Assert.True(BootedClient.RunUntil(() => (item = Enumerable.Range(0, 8).Select(i => "family/list/scroll/grid/Item_" + i).FirstOrDefault(i => Label(i + "/name") == "紅包堂")) != null, 10), string.Join(",", Enumerable.Range(0, 8).Select(i => Label("family/list/scroll/grid/Item_" + i + "/name"))));
+            BootedClient.Do("click " + item);
+            BootedClient.Do("click family/list/join");
+            BootedClient.RunUntil(() => false, 1);
+            second.Do("click family/main/pages/tabs/0");
+            second.Do("wait 30");
+            second.Do("click family/main/pages/applications/allacp");
+            Assert.True(BootedClient.RunUntil(() => FamilyHelper.HaveFamily(), 10));
+            BootedClient.Do("click UIFamily/baseWindow/closeBtn");
+
+            int money = Player.me.GetMyECNum(eCurrencyType.EC_TYPE_JINBI);
+            OpenSendPanel();
+            BootedClient.Do("click rpType_1");
+            BootedClient.Do("click rpTotal/inc");
+            BootedClient.Do("click rpSendBtn");
+            Assert.Equal("家族手氣紅包", Label("redPacketTips/review/title"));
+            BootedClient.Do("click rpSend");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("redPacketTips/open/rpOpen") != null, 10));
+            BootedClient.Do("click rpOpen");
+            int share = 0;
+            Assert.True(BootedClient.RunUntil(() => int.TryParse(Label("UIRedPacketEffect/anim/money"), out share), 10));
+            Assert.True(BootedClient.RunUntil(() => Player.me.GetMyECNum(eCurrencyType.EC_TYPE_JINBI) == money - 30 + share, 10));
+            // The other member's share is the rest of the 30.
+            second.Do("click rpOpen");
+            Assert.True(Shows(second, "UIRedPacketEffect", "money  label \"" + (30 - share) + "\""));
+
+            FamilyManager.Instance.QuitFamily();
+            Assert.True(BootedClient.RunUntil(() => !FamilyHelper.HaveFamily() && !BootedClient.IsOpen("UIRedPacketEffect"), 10));
+        }
+
+        static void OpenSendPanel()
+        {
+            if (BootedClient.Find("OperateBtn_RedPacket") == null)
+                BootedClient.Do("click otherBtn");
+            BootedClient.Do("click OperateBtn_RedPacket");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIRedPacket"), 10));
+            BootedClient.Do("click normalBtn");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("redPacketTips/send/rpSendBtn") != null, 5));
         }
 
         static void Create(string name)
