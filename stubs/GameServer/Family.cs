@@ -33,6 +33,8 @@ partial class World
         SeedFamily(1, "天下會", "雄霸"),
         SeedFamily(2, "無雙城", "獨孤一方"),
     };
+    // A family's id is never given again, even once the family is gone (the client knows a family's data by id and version).
+    public uint NextFamilyId = 3;
 
     static FamilyRecord SeedFamily(uint id, string name, string captain)
     {
@@ -73,7 +75,7 @@ partial class Game
                         SystemNotice("金幣不足，無法創建家族");
                     else
                     {
-                        f = new FamilyRecord { Id = mWorld.Families[mWorld.Families.Count - 1].Id + 1, Name = name, Announce = args[2] as string ?? "", Captain = 1 };
+                        f = new FamilyRecord { Id = mWorld.NextFamilyId++, Name = name, Announce = args[2] as string ?? "", Captain = 1 };
                         mWorld.Families.Add(f);
                         JoinFamily(this, f);
                         SendScript("FamilyProxy.OnCreateFamilyOk");

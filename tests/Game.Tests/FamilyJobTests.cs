@@ -81,7 +81,7 @@ namespace Game.Tests
             Assert.True(Shows(second, "family/main/name", "紅包堂"));
             BootedClient.Do("click functions/UIFamily");
             string item = null;
-            Assert.True(BootedClient.RunUntil(() => (item = Enumerable.Range(0, 8).Select(i => "family/list/scroll/grid/Item_" + i).FirstOrDefault(i => Label(i + "/name") == "紅包堂")) != null, 10), string.Join(",", Enumerable.Range(0, 8).Select(i => Label("family/list/scroll/grid/Item_" + i + "/name"))));
+            Assert.True(BootedClient.RunUntil(() => (item = Enumerable.Range(0, 8).Select(i => "family/list/scroll/grid/Item_" + i).FirstOrDefault(i => Label(i + "/name") == "紅包堂")) != null, 10));
             BootedClient.Do("click " + item);
             BootedClient.Do("click family/list/join");
             BootedClient.RunUntil(() => false, 1);
@@ -109,6 +109,38 @@ namespace Game.Tests
 
             FamilyManager.Instance.QuitFamily();
             Assert.True(BootedClient.RunUntil(() => !FamilyHelper.HaveFamily() && !BootedClient.IsOpen("UIRedPacketEffect"), 10));
+        }
+
+        // The family bounty: UIFamily's activity tab opens it; posting with no task finished is refused
+        // by the client; a task's items handed in finish it, and posting (confirmed, one task of two
+        // finished) gives that task's reward.
+        [Fact]
+        public void FamilyBountyTaskIsHandedInAndPosted()
+        {
+            BootedClient.InWorld();
+            BootedClient.Do("click functions/UIFamily");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIFamily") && (FamilyHelper.HaveFamily() || Label("family/list/scroll/grid/Item_0/name") != null), 10));
+            if (!FamilyHelper.HaveFamily())
+                Create("懸賞閣");
+            Assert.True(BootedClient.RunUntil(() => FamilyHelper.HaveFamily(), 10));
+            BootedClient.Do("click type_1_FamilyActivity");
+            Assert.True(BootedClient.RunUntil(() => Label("activity/scroll/grid/Item_0/name") == "家族懸賞", 5));
+            BootedClient.Do("click activity/scroll/grid/Item_0/go");
+            Assert.True(BootedClient.RunUntil(() => Label("UIFamilyBounty/process") == "0/2" && Label("UIFamilyBounty/tasks/table/1/name") == "收集礦石", 10));
+            BootedClient.Do("click postBtn");
+            Assert.True(BootedClient.RunUntil(() => Array.Exists(UnityEngine.Object.FindObjectsOfType<UILabel>(), l => l.text == "你還未完成任何任務，無法上報"), 5));
+
+            int money = Player.me.GetMyECNum(eCurrencyType.EC_TYPE_JINBI);
+            BootedClient.Do("click UIFamilyBounty/tasks/table/1/pay");
+            Assert.True(BootedClient.RunUntil(() => Label("UIFamilyBounty/tasks/table/1/process") == "3/3" && Label("UIFamilyBounty/process") == "1/2", 10));
+            Assert.Equal("50", Label("UIFamilyBounty/rewards/money0/count"));
+            BootedClient.Do("click postBtn");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("MsgBox/box/okBtn") != null, 5));
+            BootedClient.Do("click okBtn");
+            Assert.True(BootedClient.RunUntil(() => Player.me.GetMyECNum(eCurrencyType.EC_TYPE_JINBI) == money + 50 && BootedClient.Find("UIFamilyBounty/postBtn") == null, 10));
+            BootedClient.Do("click UIFamilyBounty/closeBtn");
+            FamilyManager.Instance.QuitFamily();
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIFamilyBounty") && !FamilyHelper.HaveFamily(), 5));
         }
 
         static void OpenSendPanel()
