@@ -149,6 +149,9 @@ namespace FendeDex
                     member.seekInfo = Number(m["nSeekInfo"]);
                     member.BankBouns = Number(m["nBankBonus"]);
                 }
+                // The base data lists every member: one it leaves out has left the family.
+                foreach (int id in family.GetMemberIdLst().ToArray())
+                    if (members[id] == null) family.DelMember(id);
             }
 
             FamilyProxy.FamilyDataChange();

@@ -135,6 +135,20 @@ partial class Game
                     }
                     Console.WriteLine("[game] '{0}' quits family '{1}'", mRole.Name, f.Name);
                     break;
+                case "DissolveFamily":
+                    if (f == null || f.Captain != mRole.FamilyMemberId)
+                        break;
+                    foreach (Role m in f.Members.Values)
+                    {
+                        m.Family = null;
+                        m.FamilyMemberId = 0;
+                        Game g = mWorld.Online.Find(x => x.Role == m);
+                        g?.SendVariable(new PacketWriter(s2c_family).UShort(0).Byte(1).Int(0).UInt(0));
+                        g?.SendScript("FamilyProxy.QuitFamily");
+                    }
+                    mWorld.Families.Remove(f);
+                    Console.WriteLine("[game] '{0}' dissolves family '{1}'", mRole.Name, f.Name);
+                    break;
             }
         }
     }

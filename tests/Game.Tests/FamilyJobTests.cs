@@ -9,7 +9,8 @@ namespace Game.Tests
     // The family job against the stand-in's families: the family window opens from the main screen's
     // button on the stand-in's list; a family name the stand-in already has is refused with its tip;
     // the role creates a family and leads it; a second role in its own process applies from its list
-    // and the leader accepts it on the applications page.
+    // and the leader accepts it on the applications page; the member page lists both, and the second
+    // role quits from it.
     public class FamilyJobTests
     {
         [Fact]
@@ -48,6 +49,13 @@ namespace Game.Tests
             second.Do("wait 10");
             second.Do("click functions/UIFamily");
             Assert.True(Shows(second, "family/main/members", "2/2/30"));
+
+            // The member page lists both; the second role quits from its own member page.
+            BootedClient.Do("click family/main/pages/tabs/1");
+            Assert.True(BootedClient.RunUntil(() => Label("family/main/pages/members/scroll/grid/Item_1/name") == "Kinsman14", 10));
+            foreach (string line in new[] { "click family/main/pages/tabs/1", "wait 30", "click family/main/pages/members/quit", "wait 20", "click okBtn" })
+                second.Do(line);
+            Assert.True(BootedClient.RunUntil(() => FamilyManager.Instance.SelfFamily.GetMemberIdLst().Count == 1 && Label("family/main/pages/members/scroll/grid/Item_1/name") == null, 10));
 
             FamilyManager.Instance.QuitFamily();
             Assert.True(BootedClient.RunUntil(() => !FamilyHelper.HaveFamily(), 10));
