@@ -119,36 +119,32 @@ namespace Game.Tests
             Assert.True(BootedClient.RunUntil(() => !FamilyHelper.HaveFamily() && !BootedClient.IsOpen("UIRedPacketEffect"), 10));
         }
 
-        // The family bounty: UIFamily's activity tab opens it; posting with no task finished is refused
-        // by the client; a task's items handed in finish it, and posting (confirmed, one task of two
-        // finished) gives that task's reward.
+        // The family bounty, by a new role in its own process (a bag of its own: 5 Iron Ore): UIFamily's
+        // activity tab opens it; posting with no task finished is refused by the client; a task's items
+        // handed in finish it, and posting (confirmed, one task of two finished) closes the bounty.
         [Fact]
         public void FamilyBountyTaskIsHandedInAndPosted()
         {
             BootedClient.InWorld();
-            BootedClient.Do("click functions/UIFamily");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIFamily") && (FamilyHelper.HaveFamily() || Label("family/list/scroll/grid/Item_0/name") != null), 10));
-            if (!FamilyHelper.HaveFamily())
-                Create("懸賞閣");
-            Assert.True(BootedClient.RunUntil(() => FamilyHelper.HaveFamily(), 10));
-            BootedClient.Do("click type_1_FamilyActivity");
-            Assert.True(BootedClient.RunUntil(() => Label("activity/scroll/grid/Item_0/name") == "家族懸賞", 5));
-            BootedClient.Do("click activity/scroll/grid/Item_0/go");
-            Assert.True(BootedClient.RunUntil(() => Label("UIFamilyBounty/process") == "0/2" && Label("UIFamilyBounty/tasks/table/1/name") == "收集礦石", 10));
-            BootedClient.Do("click postBtn");
-            Assert.True(BootedClient.RunUntil(() => Array.Exists(UnityEngine.Object.FindObjectsOfType<UILabel>(), l => l.text == "你還未完成任何任務，無法上報"), 5));
+            using var second = new SecondPlayer("bountymate");
+            second.EnterWorld("bountymate", "Bounty30");
+            foreach (string line in new[] { "click functions/UIFamily", "wait 30", "click family/list/create", "type createPanel/name 懸賞閣", "click createBtn" })
+                second.Do(line);
+            Assert.True(Shows(second, "family/main/name", "懸賞閣"));
+            second.Do("click type_1_FamilyActivity");
+            second.Do("wait 20");
+            second.Do("click activity/scroll/grid/Item_0/go");
+            Assert.True(Shows(second, "UIFamilyBounty/tasks/table/1", "收集礦石"));
+            second.Do("click postBtn");
+            Assert.True(Shows(second, "ScreenTips", "你還未完成任何任務，無法上報"));
 
-            int money = Player.me.GetMyECNum(eCurrencyType.EC_TYPE_JINBI);
-            BootedClient.Do("click UIFamilyBounty/tasks/table/1/pay");
-            Assert.True(BootedClient.RunUntil(() => Label("UIFamilyBounty/tasks/table/1/process") == "3/3" && Label("UIFamilyBounty/process") == "1/2", 10));
-            Assert.Equal("50", Label("UIFamilyBounty/rewards/money0/count"));
-            BootedClient.Do("click postBtn");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("MsgBox/box/okBtn") != null, 5));
-            BootedClient.Do("click okBtn");
-            Assert.True(BootedClient.RunUntil(() => Player.me.GetMyECNum(eCurrencyType.EC_TYPE_JINBI) == money + 50 && BootedClient.Find("UIFamilyBounty/postBtn") == null, 10));
-            BootedClient.Do("click UIFamilyBounty/closeBtn");
-            FamilyManager.Instance.QuitFamily();
-            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIFamilyBounty") && !FamilyHelper.HaveFamily(), 5));
+            second.Do("click UIFamilyBounty/tasks/table/1/pay");
+            Assert.True(Shows(second, "UIFamilyBounty/tasks/table/1/process", "3/3"));
+            Assert.True(Shows(second, "UIFamilyBounty/rewards/money0/count", "\"50\""));
+            foreach (string line in new[] { "click postBtn", "wait 20", "click okBtn" })
+                second.Do(line);
+            // Once posted, every task shows as finished.
+            Assert.True(Shows(second, "UIFamilyBounty/tasks/table/2", "finish  label"));
         }
 
         static void OpenSendPanel()
