@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using FendeDex;
 using UnityEngine;
 using Xunit;
@@ -8,7 +9,8 @@ namespace Game.Tests
     // The family job against the stand-in's families: the family window opens from the main screen's
     // button on the stand-in's list; a family name the stand-in already has is refused with its tip;
     // the role creates a family and leads it; a second role in its own process applies from its list
-    // and the leader accepts it on the applications page.
+    // and the leader accepts it on the applications page; the member page lists both, and the second
+    // role quits from it.
     public class FamilyJobTests
     {
         [Fact]
@@ -30,10 +32,12 @@ namespace Game.Tests
             Assert.Equal("試煉堂", Label("family/main/name"));
             Assert.Equal("大廳 1級", Label("family/main/buildings/b_0/des"));
 
-            // The new family (no money yet) is the last of the three on the second role's list.
+            // The new family on the second role's list.
             second.Do("click functions/UIFamily");
-            Assert.True(Shows(second, "family/list/scroll/grid/Item_2", "試煉堂"));
-            second.Do("click family/list/scroll/grid/Item_2");
+            Assert.True(Shows(second, "family/list/scroll/grid", "試煉堂"));
+            string[] shown = second.Output.Split('\n');
+            int row = Array.FindLastIndex(shown, l => l.Contains("試煉堂"));
+            second.Do("click family/list/scroll/grid/" + shown[Array.FindLastIndex(shown, row, l => l.Contains("Item_"))].Trim().Split(' ')[0]);
             second.Do("click family/list/join");
             BootedClient.RunUntil(() => false, 2);
             BootedClient.Do("click family/main/pages/tabs/0");
@@ -46,10 +50,111 @@ namespace Game.Tests
             second.Do("click functions/UIFamily");
             Assert.True(Shows(second, "family/main/members", "2/2/30"));
 
+            // The member page lists both; the second role quits from its own member page.
+            BootedClient.Do("click family/main/pages/tabs/1");
+            Assert.True(BootedClient.RunUntil(() => Label("family/main/pages/members/scroll/grid/Item_1/name") == "Kinsman14", 10));
+            foreach (string line in new[] { "click family/main/pages/tabs/1", "wait 30", "click family/main/pages/members/quit", "wait 20", "click okBtn" })
+                second.Do(line);
+            Assert.True(BootedClient.RunUntil(() => FamilyManager.Instance.SelfFamily.GetMemberIdLst().Count == 1 && Label("family/main/pages/members/scroll/grid/Item_1/name") == null, 10));
+
             FamilyManager.Instance.QuitFamily();
             Assert.True(BootedClient.RunUntil(() => !FamilyHelper.HaveFamily(), 10));
             BootedClient.Do("click UIFamily/baseWindow/closeBtn");
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIFamily"), 5));
+        }
+
+        // A family red packet: its window opens from the chat's operation panel; sent with no family it
+        // is refused by the client's own check; sent by the leader it reaches both members, and each
+        // opens a share of it (UIRedPacketTips, then UIRedPacketEffect shows the share).
+        [Fact]
+        public void FamilyRedPacketIsShared()
+        {
+            BootedClient.InWorld();
+            if (FamilyHelper.HaveFamily())
+            {
+                FamilyManager.Instance.QuitFamily();
+                BootedClient.RunUntil(() => !FamilyHelper.HaveFamily(), 10);
+            }
+            using var second = new SecondPlayer("packetmate");
+            second.EnterWorld("packetmate", "Kinsman30");
+            OpenSendPanel();
+            BootedClient.Do("click rpType_1");
+            BootedClient.Do("click rpSendBtn");
+            Assert.True(BootedClient.RunUntil(() => Array.Exists(UnityEngine.Object.FindObjectsOfType<UILabel>(), l => l.text == "您還沒有加入家族！"), 5));
+            BootedClient.Do("click rpSendClose");
+
+            // The second role leads the family; this one applies from its list and is accepted.
+            foreach (string line in new[] { "click functions/UIFamily", "wait 30", "click family/list/create", "type createPanel/name 紅包堂", "click createBtn" })
+                second.Do(line);
+            Assert.True(Shows(second, "family/main/name", "紅包堂"));
+            BootedClient.Do("click functions/UIFamily");
+            string item = null;
+            Assert.True(BootedClient.RunUntil(() => (item = Enumerable.Range(0, 8).Select(i => "family/list/scroll/grid/Item_" + i).FirstOrDefault(i => Label(i + "/name") == "紅包堂")) != null, 10));
+            BootedClient.Do("click " + item);
+            BootedClient.Do("click family/list/join");
+            BootedClient.RunUntil(() => false, 1);
+            second.Do("click family/main/pages/tabs/0");
+            second.Do("wait 30");
+            second.Do("click family/main/pages/applications/allacp");
+            Assert.True(BootedClient.RunUntil(() => FamilyHelper.HaveFamily(), 10));
+            BootedClient.Do("click UIFamily/baseWindow/closeBtn");
+
+            int money = Player.me.GetMyECNum(eCurrencyType.EC_TYPE_JINBI);
+            OpenSendPanel();
+            BootedClient.Do("click rpType_1");
+            BootedClient.Do("click rpTotal/inc");
+            BootedClient.Do("click rpSendBtn");
+            Assert.Equal("家族手氣紅包", Label("redPacketTips/review/title"));
+            BootedClient.Do("click rpSend");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("redPacketTips/open/rpOpen") != null, 10));
+            BootedClient.Do("click rpOpen");
+            int share = 0;
+            Assert.True(BootedClient.RunUntil(() => int.TryParse(Label("UIRedPacketEffect/anim/money"), out share), 10));
+            Assert.True(BootedClient.RunUntil(() => Player.me.GetMyECNum(eCurrencyType.EC_TYPE_JINBI) == money - 30 + share, 10));
+            // The other member's share is the rest of the 30.
+            second.Do("click rpOpen");
+            Assert.True(Shows(second, "UIRedPacketEffect", "money  label \"" + (30 - share) + "\""));
+
+            FamilyManager.Instance.QuitFamily();
+            Assert.True(BootedClient.RunUntil(() => !FamilyHelper.HaveFamily() && !BootedClient.IsOpen("UIRedPacketEffect"), 10));
+        }
+
+        // The family bounty, by a new role in its own process (a bag of its own: 5 Iron Ore): UIFamily's
+        // activity tab opens it; posting with no task finished is refused by the client; a task's items
+        // handed in finish it, and posting (confirmed, one task of two finished) closes the bounty.
+        [Fact]
+        public void FamilyBountyTaskIsHandedInAndPosted()
+        {
+            BootedClient.InWorld();
+            using var second = new SecondPlayer("bountymate");
+            second.EnterWorld("bountymate", "Bounty30");
+            foreach (string line in new[] { "click functions/UIFamily", "wait 30", "click family/list/create", "type createPanel/name 懸賞閣", "click createBtn" })
+                second.Do(line);
+            Assert.True(Shows(second, "family/main/name", "懸賞閣"));
+            second.Do("click type_1_FamilyActivity");
+            second.Do("wait 20");
+            second.Do("click activity/scroll/grid/Item_0/go");
+            Assert.True(Shows(second, "UIFamilyBounty/tasks/table/1", "收集礦石"));
+            second.Do("click postBtn");
+            Assert.True(Shows(second, "ScreenTips", "你還未完成任何任務，無法上報"));
+
+            second.Do("click UIFamilyBounty/tasks/table/1/pay");
+            Assert.True(Shows(second, "UIFamilyBounty/tasks/table/1/process", "3/3"));
+            Assert.True(Shows(second, "UIFamilyBounty/rewards/money0/count", "\"50\""));
+            foreach (string line in new[] { "click postBtn", "wait 20", "click okBtn" })
+                second.Do(line);
+            // Once posted, every task shows as finished.
+            Assert.True(Shows(second, "UIFamilyBounty/tasks/table/2", "finish  label"));
+        }
+
+        static void OpenSendPanel()
+        {
+            if (BootedClient.Find("OperateBtn_RedPacket") == null)
+                BootedClient.Do("click otherBtn");
+            BootedClient.Do("click OperateBtn_RedPacket");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIRedPacket"), 10));
+            BootedClient.Do("click normalBtn");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("redPacketTips/send/rpSendBtn") != null, 5));
         }
 
         static void Create(string name)
