@@ -94,6 +94,7 @@ partial class Game
         new ItemKind { Genre = 1, Detail = 1, Particular = 2, Level = 1, Name = "Steel Blade", Price = 300, ReqLevel = 50 },
         new ItemKind { Genre = 26, Detail = 1, Particular = 1, Level = 1, Name = "Red Gem", Price = 20, StackMax = 99 },
         new ItemKind { Genre = 17, Detail = 5, Particular = 1, Level = 1, Name = "Weal Box", StackMax = 99 },
+        new ItemKind { Genre = 17, Detail = 6, Particular = 1, Level = 1, Name = "Lock Box", StackMax = 99 },
     };
 
     public static ItemKind FindKind(byte genre, ushort detail, ushort particular, byte level)

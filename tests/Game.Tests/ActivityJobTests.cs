@@ -10,6 +10,7 @@ namespace Game.Tests
     public class ActivityJobTests
     {
         static readonly ItemIndex WealBox = ItemIndex.CreateNew(17, 5, 1, 1);
+        static readonly ItemIndex LockBox = ItemIndex.CreateNew(17, 6, 1, 1);
 
         static bool TipShown(string text)
         {
@@ -67,6 +68,27 @@ namespace Game.Tests
             BootedClient.Do("click UIWealItem/closeBtn");
             BootedClient.Do("click closeBtn");
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIWealItem") && !BootedClient.IsOpen("UIMyRole"), 5));
+        }
+
+        // A lock box's tip opens UIWealBox over its pool's 25 cells (welfarelockbox.txt); opening it
+        // spins the light on the client and shows the cell it stops on.
+        [Fact]
+        public void LockBoxSpinsToAnAward()
+        {
+            BootedClient.InWorld();
+            BootedClient.Do("click UIMyRole");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIMyRole") && BootedClient.Find("bagCells") != null, 10));
+            BootedClient.Do("click bag_" + ItemManager.instance.GetItemByIndex(LockBox).id);
+            BootedClient.Do("click useBtn");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIWealBox"), 5));
+            Assert.Equal(25, BootedClient.Find("UIWealBox/rewards").transform.childCount);
+            UIPropItem award = BootedClient.Find("UIWealBox/reward").GetComponent<UIPropItem>();
+            BootedClient.Do("click openBtn");
+            Assert.True(BootedClient.RunUntil(() => award.mItem != null, 15));
+            Assert.Equal("繼續開啟", BootedClient.Find("UIWealBox/openBtn/label").GetComponent<UILabel>().text);
+            BootedClient.Do("click UIWealBox/closeBtn");
+            BootedClient.Do("click closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIWealBox") && !BootedClient.IsOpen("UIMyRole"), 5));
         }
     }
 }
