@@ -90,5 +90,28 @@ namespace Game.Tests
             BootedClient.Do("click closeBtn");
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIWealBox") && !BootedClient.IsOpen("UIMyRole"), 5));
         }
+
+        // The weal activity's go opens UIWeal (a Lua window): the sign-in weal's award comes into the
+        // bag once; the second ask is refused by the script's check.
+        [Fact]
+        public void WealSignInIsTakenOnce()
+        {
+            BootedClient.InWorld();
+            BootedClient.Do("click functions/UIActivity");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("list/grid/actInfo_4") != null, 10));
+            BootedClient.Do("click list/grid/actInfo_4");
+            BootedClient.Do("click info/detail/go");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIWeal") && BootedClient.Find("UIWeal/weal/name").GetComponent<UILabel>().text == "每日簽到", 5));
+            UILabel state = BootedClient.Find("UIWeal/weal/state").GetComponent<UILabel>();
+            int potions = ItemManager.instance.GetItemNumInBag(ItemIndex.CreateNew(17, 1, 1, 1));
+            Assert.Equal("可領取", state.text);
+            BootedClient.Do("click UIWeal/getBtn");
+            Assert.True(BootedClient.RunUntil(() => state.text == "已領取" && ItemManager.instance.GetItemNumInBag(ItemIndex.CreateNew(17, 1, 1, 1)) == potions + 2, 5));
+            BootedClient.Do("click UIWeal/getBtn");
+            Assert.True(BootedClient.RunUntil(() => TipShown("今日已領取"), 2));
+            BootedClient.Do("click UIWeal/closeBtn");
+            BootedClient.Do("click UIActivity/closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIWeal") && !BootedClient.IsOpen("UIActivity"), 5));
+        }
     }
 }

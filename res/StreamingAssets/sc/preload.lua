@@ -15,6 +15,7 @@ function GetLoadScript()
 		"lua/ServerCall",
 		"lua/UISkillPosition",
 		"lua/WAndGW",
+		"lua/Weal",
 		"lua/WebApi",
 	}
 end

@@ -1,0 +1,39 @@
+// Stands in for the game server's welfare (not rebuilt): the client's script call WealCmd
+// ("ApplyWealList"; "ApplyReward", weal id) is answered with WealManager.OnWealData, the weals as
+// rows {weal id, type, client index, name, begin time, award id, end time, flag} (flag 1 while the
+// award waits). The daily sign-in weal (1) gives 2 Small Potions once a day.
+using System;
+using System.Collections.Generic;
+
+partial class Role
+{
+    public DateTime WealSignDay;
+}
+
+partial class Game
+{
+    const int SignInWeal = 1;
+
+    [Script("WealCmd")]
+    void WealCmd(object[] args)
+    {
+        if (args.Length == 2 && "ApplyReward".Equals(args[0]) && Convert.ToInt32(args[1]) == SignInWeal)
+        {
+            lock (mWorld.Lock)
+            {
+                if (mRole.WealSignDay == DateTime.Today)
+                    Console.WriteLine("[game] '{0}' has had its sign-in weal today", mRole.Name);
+                else if (GiveItem(17, 1, 1, 1, 2))
+                    mRole.WealSignDay = DateTime.Today;
+            }
+        }
+        else if (!"ApplyWealList".Equals(args[0]))
+        {
+            Console.WriteLine("[game] WealCmd {0} from '{1}' not handled", string.Join(", ", args), mRole.Name);
+            return;
+        }
+        double day = (DateTime.Today - DateTime.UnixEpoch).TotalSeconds;
+        var signIn = new List<object> { (double)SignInWeal, 1.0, 1.0, "每日簽到", day, 1.0, day + 86400, mRole.WealSignDay == DateTime.Today ? 0.0 : 1.0 };
+        SendScript("WealManager.OnWealData", new List<object> { signIn });
+    }
+}
