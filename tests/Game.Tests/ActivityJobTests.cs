@@ -113,5 +113,26 @@ namespace Game.Tests
             BootedClient.Do("click UIActivity/closeBtn");
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIWeal") && !BootedClient.IsOpen("UIActivity"), 5));
         }
+
+        // The puzzle activity's go opens UIPintu; its two pieces finish it (the title says so and the
+        // background closes it, which is locked before).
+        [Fact]
+        public void PuzzleIsFinishedByItsPieces()
+        {
+            BootedClient.InWorld();
+            BootedClient.Do("click functions/UIActivity");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("list/grid/actInfo_5") != null, 10));
+            BootedClient.Do("click list/grid/actInfo_5");
+            BootedClient.Do("click info/detail/go");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIPintu"), 5));
+            Assert.False(BootedClient.Find("UIPintu/bg").GetComponent<UIButton>().enabled);
+            BootedClient.Do("click UIPintu/piece_1");
+            BootedClient.Do("click UIPintu/piece_2");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIPintu/title").GetComponent<UILabel>().text == "拼圖完成，點擊任意地方關閉介面。", 2));
+            BootedClient.Do("click UIPintu/bg");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIPintu") && BootedClient.IsOpen("UIActivity"), 5));
+            BootedClient.Do("click UIActivity/closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIActivity"), 5));
+        }
     }
 }
