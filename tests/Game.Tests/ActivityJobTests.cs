@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using Xunit;
 
@@ -131,6 +132,32 @@ namespace Game.Tests
             Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIPintu/title").GetComponent<UILabel>().text == "拼圖完成，點擊任意地方關閉介面。", 2));
             BootedClient.Do("click UIPintu/bg");
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIPintu") && BootedClient.IsOpen("UIActivity"), 5));
+            BootedClient.Do("click UIActivity/closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIActivity"), 5));
+        }
+
+        // The carnival activity's go opens UICarnival on day 1: the finished task's award comes into
+        // the bag and the task (listed first while its award waits) turns to 完成, its button no longer
+        // taking clicks; its star fills the bar.
+        [Fact]
+        public void CarnivalTaskAwardIsTaken()
+        {
+            BootedClient.InWorld();
+            BootedClient.Do("click functions/UIActivity");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("list/grid/actInfo_6") != null, 10));
+            BootedClient.Do("click list/grid/actInfo_6");
+            BootedClient.Do("click info/detail/go");
+            Func<UICarnivalTaskItem> levelOne = () => BootedClient.Find("UICarnival/tasks/grid").GetComponentsInChildren<UICarnivalTaskItem>()
+                .FirstOrDefault(t => t.description.text.StartsWith("等級達到1級("));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UICarnival") && levelOne() != null, 5));
+            Assert.Equal("領取", levelOne().buttonLabel.text);
+            int potions = ItemManager.instance.GetItemNumInBag(ItemIndex.CreateNew(17, 1, 1, 1));
+            BootedClient.Do("click UICarnival/tasks/grid/task(Clone)/btn");
+            Assert.True(BootedClient.RunUntil(() => levelOne().buttonLabel.text == "完成" && ItemManager.instance.GetItemNumInBag(ItemIndex.CreateNew(17, 1, 1, 1)) == potions + 2, 5));
+            Assert.False(levelOne().buttonCollider.enabled);
+            Assert.Equal("1", BootedClient.Find("UICarnival/stars/count").GetComponent<UILabel>().text);
+            BootedClient.Do("click UICarnival/closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UICarnival") && BootedClient.IsOpen("UIActivity"), 5));
             BootedClient.Do("click UIActivity/closeBtn");
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIActivity"), 5));
         }
