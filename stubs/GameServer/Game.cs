@@ -171,6 +171,7 @@ partial class Game
         SyncAchieves();
         SyncTower();
         SyncCarnival();
+        SendWeals();
         mConnection.Send(new PacketWriter(s2c_syncplayerend));
     }
 

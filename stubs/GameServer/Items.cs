@@ -37,6 +37,8 @@ partial class Game
                 Switch(room, x, y, RoomEquip, i.Kind.Detail <= 2 ? EquipWeaponCell : (byte)(i.Kind.Detail - 2), 0, true);
             else if (IsWelfareItem(i.Kind))
                 UseWelfareItem(i);
+            else if (IsTreasureMap(i.Kind))
+                UseTreasureMap(i);
             else
             {
                 TakeItem(i.Id, Math.Max(1, Math.Min((int)count, (int)i.Count)));

@@ -1,7 +1,8 @@
 // Stands in for the game server's welfare (not rebuilt): the client's script call WealCmd
 // ("ApplyWealList"; "ApplyReward", weal id) is answered with WealManager.OnWealData, the weals as
 // rows {weal id, type, client index, name, begin time, award id, end time, flag} (flag 1 while the
-// award waits). The daily sign-in weal (1) gives 2 Small Potions once a day.
+// award waits), at the entry too. The daily sign-in weal (1) gives 2 Small Potions once a day; weal 2
+// is the golden egg's (type 8, client index 1: GoldenEggMgr's), whose eggs GoldenEgg.cs answers.
 using System;
 using System.Collections.Generic;
 
@@ -32,8 +33,14 @@ partial class Game
             Console.WriteLine("[game] WealCmd {0} from '{1}' not handled", string.Join(", ", args), mRole.Name);
             return;
         }
+        SendWeals();
+    }
+
+    void SendWeals()
+    {
         double day = (DateTime.Today - DateTime.UnixEpoch).TotalSeconds;
         var signIn = new List<object> { (double)SignInWeal, 1.0, 1.0, "每日簽到", day, 1.0, day + 86400, mRole.WealSignDay == DateTime.Today ? 0.0 : 1.0 };
-        SendScript("WealManager.OnWealData", new List<object> { signIn });
+        var goldenEgg = new List<object> { 2.0, 8.0, 1.0, "砸金蛋", day, 0.0, day + 7 * 86400, 0.0 };
+        SendScript("WealManager.OnWealData", new List<object> { signIn, goldenEgg });
     }
 }

@@ -161,5 +161,49 @@ namespace Game.Tests
             BootedClient.Do("click UIActivity/closeBtn");
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIActivity"), 5));
         }
+
+        // The golden egg activity's go opens UIGoldenEgg over the stand-in's eggs: smashing them all
+        // takes a hammer each and reaches the step (3 eggs), whose award is then taken; a smashed egg
+        // is refused with the code's tip.
+        [Fact]
+        public void GoldenEggsAreSmashed()
+        {
+            BootedClient.InWorld();
+            BootedClient.Do("click functions/UIActivity");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("list/grid/actInfo_7") != null, 10));
+            BootedClient.Do("click list/grid/actInfo_7");
+            BootedClient.Do("click info/detail/go");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIGoldenEgg") && BootedClient.Find("UIGoldenEgg/right/scroll/grid/0/GetBtn_10") != null, 5));
+            int hammers = ItemManager.instance.GetItemNumInBag(ItemIndex.CreateNew(17, 8, 1, 1));
+            BootedClient.Do("click UIGoldenEgg/AllGetBtn");
+            UILabel step = BootedClient.Find("UIGoldenEgg/right/scroll/grid/0/GetBtn_10/label").GetComponent<UILabel>();
+            Assert.True(BootedClient.RunUntil(() => step.text == "領取" && ItemManager.instance.GetItemNumInBag(ItemIndex.CreateNew(17, 8, 1, 1)) == hammers - 3, 5));
+            BootedClient.Do("click UIGoldenEgg/eggs/eggBtn_1");
+            Assert.True(BootedClient.RunUntil(() => TipShown("已經砸過了"), 2));
+            BootedClient.Do("click UIGoldenEgg/right/scroll/grid/0/GetBtn_10");
+            Assert.True(BootedClient.RunUntil(() => step.text == "已領取", 5));
+            BootedClient.Do("click UIGoldenEgg/closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIGoldenEgg") && BootedClient.IsOpen("UIActivity"), 5));
+            BootedClient.Do("click UIActivity/closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIActivity"), 5));
+        }
+
+        // A treasure map used from the bag is handed in: UITreasureMap opens on the stand-in's result.
+        [Fact]
+        public void TreasureMapIsHandedIn()
+        {
+            BootedClient.InWorld();
+            BootedClient.Do("click UIMyRole");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIMyRole") && BootedClient.Find("bagCells") != null, 10));
+            Item map = ItemManager.instance.GetItemByIndex(ItemIndex.CreateNew(17, 7, 1, 1));
+            int maps = map.count;
+            BootedClient.Do("click bag_" + map.id);
+            BootedClient.Do("click useBtn");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UITreasureMap") && map.count == maps - 1, 5));
+            Assert.Single(BootedClient.Find("UITreasureMap/results").GetComponentsInChildren<UILabel>());
+            BootedClient.Do("click UITreasureMap/closeBtn");
+            BootedClient.Do("click closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UITreasureMap") && !BootedClient.IsOpen("UIMyRole"), 5));
+        }
     }
 }
