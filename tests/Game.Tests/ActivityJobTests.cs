@@ -205,5 +205,31 @@ namespace Game.Tests
             BootedClient.Do("click closeBtn");
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UITreasureMap") && !BootedClient.IsOpen("UIMyRole"), 5));
         }
+
+        // The treasure hunting activity's go opens UITreasureHunting over the Lua RandAward's draw
+        // types: the day's free draw lights the ring and shows the kind drawn; the next, paid, is
+        // refused for want of gold (the code's message box).
+        [Fact]
+        public void TreasureIsHunted()
+        {
+            BootedClient.InWorld();
+            BootedClient.Do("click functions/UIActivity");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("list/grid/actInfo_8") != null, 10));
+            BootedClient.Do("click list/grid/actInfo_8");
+            BootedClient.Do("click info/detail/go");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UITreasureHunting"), 5));
+            Assert.Equal("免費抽取(1)", BootedClient.Find("UITreasureHunting/mbtn_x_1/label").GetComponent<UILabel>().text);
+            BootedClient.Do("click UITreasureHunting/mbtn_x_1");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UITreasureHunting/awardEnd/grid/cell_0/item")?.GetComponentInChildren<UIPropItem>() != null, 10));
+            Assert.Equal("1", BootedClient.Find("UITreasureHunting/lucky").GetComponent<UILabel>().text);
+            BootedClient.Do("click UITreasureHunting/awardEnd/BtnOk");
+            BootedClient.Do("click UITreasureHunting/mbtn_x_1");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("MsgBox/box/content") != null, 5));
+            BootedClient.Do("click cancelBtn");
+            BootedClient.Do("click UITreasureHunting/closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UITreasureHunting") && BootedClient.IsOpen("UIActivity"), 5));
+            BootedClient.Do("click UIActivity/closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIActivity"), 5));
+        }
     }
 }

@@ -11,6 +11,7 @@ function GetLoadScript()
 		"lua/ExchangeCoin",
 		"lua/Family",
 		"lua/NewbieGuide",
+		"lua/RandAward",
 		"lua/Relation",
 		"lua/ServerCall",
 		"lua/UISkillPosition",
