@@ -17,7 +17,7 @@ partial class Role
 partial class Game
 {
     // The activities of the client's activity.txt that run all day.
-    static readonly int[] RunningActivities = { 1, 2, 3, 4, 5, 6, 7, 8 };
+    static readonly int[] RunningActivities = { 1, 2, 3, 4, 5, 6, 7, 8, 9 };
     // The welfare item (items.txt genre 17, detail 5) and its award pool's awards (welfareItem.txt).
     public static bool IsWelfareItem(ItemKind kind) { return kind.Genre == 17 && kind.Detail == 5; }
     // Award id: genre, detail, particular, level, count (the pool's rows of welfareItem.txt).

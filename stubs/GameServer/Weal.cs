@@ -2,7 +2,8 @@
 // ("ApplyWealList"; "ApplyReward", weal id) is answered with WealManager.OnWealData, the weals as
 // rows {weal id, type, client index, name, begin time, award id, end time, flag} (flag 1 while the
 // award waits), at the entry too. The daily sign-in weal (1) gives 2 Small Potions once a day; weal 2
-// is the golden egg's (type 8, client index 1: GoldenEggMgr's), whose eggs GoldenEgg.cs answers.
+// is the golden egg's (type 8, client index 1: GoldenEggMgr's), whose eggs GoldenEgg.cs answers; 3 the
+// maze treasure hunt's (type 7, index 1: ActMiGongXunBaoMgr's; ActMiGong.cs).
 using System;
 using System.Collections.Generic;
 
@@ -41,6 +42,7 @@ partial class Game
         double day = (DateTime.Today - DateTime.UnixEpoch).TotalSeconds;
         var signIn = new List<object> { (double)SignInWeal, 1.0, 1.0, "每日簽到", day, 1.0, day + 86400, mRole.WealSignDay == DateTime.Today ? 0.0 : 1.0 };
         var goldenEgg = new List<object> { 2.0, 8.0, 1.0, "砸金蛋", day, 0.0, day + 7 * 86400, 0.0 };
-        SendScript("WealManager.OnWealData", new List<object> { signIn, goldenEgg });
+        var maze = new List<object> { 3.0, 7.0, 1.0, "迷宮尋寶", day, 0.0, day + 7 * 86400, 0.0 };
+        SendScript("WealManager.OnWealData", new List<object> { signIn, goldenEgg, maze });
     }
 }

@@ -231,5 +231,28 @@ namespace Game.Tests
             BootedClient.Do("click UIActivity/closeBtn");
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIActivity"), 5));
         }
+
+        // The maze activity's go opens UIMiGongXunBao over the stand-in's tiles: the free roll walks the
+        // figure on to a tile, whose mark is set, and the next roll costs gold.
+        [Fact]
+        public void MazeRollWalksOn()
+        {
+            BootedClient.InWorld();
+            BootedClient.Do("click functions/UIActivity");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("list/grid/actInfo_9") != null, 10));
+            BootedClient.Do("click list/grid/actInfo_9");
+            BootedClient.Do("click info/detail/go");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIMiGongXunBao") && BootedClient.Find("UIMiGongXunBao/btnPrize/free") != null, 5));
+            Assert.Equal("免費次數:1", BootedClient.Find("UIMiGongXunBao/btnPrize/free").GetComponent<UILabel>().text);
+            BootedClient.Do("click UIMiGongXunBao/btnPrize");
+            Assert.True(BootedClient.RunUntil(() => ActMiGongXunBaoMgr.Instance.CurrLunStep > 0 && BootedClient.Find("UIMiGongXunBao/btnPrize/cost") != null, 10));
+            int step = ActMiGongXunBaoMgr.Instance.CurrLunStep;
+            Assert.NotNull(BootedClient.Find("UIMiGongXunBao/path/tile_" + (step - 1) + "/person"));
+            Assert.NotNull(BootedClient.Find("UIMiGongXunBao/path/tile_" + (step - 1) + "/mark"));
+            BootedClient.Do("click UIMiGongXunBao/closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIMiGongXunBao") && BootedClient.IsOpen("UIActivity"), 5));
+            BootedClient.Do("click UIActivity/closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIActivity"), 5));
+        }
     }
 }
