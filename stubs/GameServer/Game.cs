@@ -175,6 +175,8 @@ partial class Game
         SyncTower();
         SyncLifeSkills();
         SyncLockTower();
+        SyncCarnival();
+        SendWeals();
         mConnection.Send(new PacketWriter(s2c_syncplayerend));
     }
 

@@ -39,6 +39,8 @@ partial class Game
                 UseWelfareItem(i);
             else if (IsDraught(i.Kind))
                 UseDraught(i);
+            else if (IsTreasureMap(i.Kind))
+                UseTreasureMap(i);
             else
             {
                 TakeItem(i.Id, Math.Max(1, Math.Min((int)count, (int)i.Count)));

@@ -12,7 +12,7 @@ using System.Threading.Tasks;
 
 partial class Game
 {
-    const int XuanWuTaiActivity = 4, CountDown = 6;
+    const int XuanWuTaiActivity = 10, CountDown = 6;
 
     static List<object> XwtMember(string name, int level, int faction, double param1, double param2 = -1)
     {

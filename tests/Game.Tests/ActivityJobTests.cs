@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using Xunit;
 
@@ -10,6 +11,7 @@ namespace Game.Tests
     public class ActivityJobTests
     {
         static readonly ItemIndex WealBox = ItemIndex.CreateNew(17, 5, 1, 1);
+        static readonly ItemIndex LockBox = ItemIndex.CreateNew(17, 6, 1, 1);
 
         static bool TipShown(string text)
         {
@@ -67,6 +69,190 @@ namespace Game.Tests
             BootedClient.Do("click UIWealItem/closeBtn");
             BootedClient.Do("click closeBtn");
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIWealItem") && !BootedClient.IsOpen("UIMyRole"), 5));
+        }
+
+        // A lock box's tip opens UIWealBox over its pool's 25 cells (welfarelockbox.txt); opening it
+        // spins the light on the client and shows the cell it stops on.
+        [Fact]
+        public void LockBoxSpinsToAnAward()
+        {
+            BootedClient.InWorld();
+            BootedClient.Do("click UIMyRole");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIMyRole") && BootedClient.Find("bagCells") != null, 10));
+            BootedClient.Do("click bag_" + ItemManager.instance.GetItemByIndex(LockBox).id);
+            BootedClient.Do("click useBtn");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIWealBox"), 5));
+            Assert.Equal(25, BootedClient.Find("UIWealBox/rewards").transform.childCount);
+            UIPropItem award = BootedClient.Find("UIWealBox/reward").GetComponent<UIPropItem>();
+            BootedClient.Do("click openBtn");
+            Assert.True(BootedClient.RunUntil(() => award.mItem != null, 15));
+            Assert.Equal("繼續開啟", BootedClient.Find("UIWealBox/openBtn/label").GetComponent<UILabel>().text);
+            BootedClient.Do("click UIWealBox/closeBtn");
+            BootedClient.Do("click closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIWealBox") && !BootedClient.IsOpen("UIMyRole"), 5));
+        }
+
+        // The weal activity's go opens UIWeal (a Lua window): the sign-in weal's award comes into the
+        // bag once; the second ask is refused by the script's check.
+        [Fact]
+        public void WealSignInIsTakenOnce()
+        {
+            BootedClient.InWorld();
+            BootedClient.Do("click functions/UIActivity");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("list/grid/actInfo_4") != null, 10));
+            BootedClient.Do("click list/grid/actInfo_4");
+            BootedClient.Do("click info/detail/go");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIWeal") && BootedClient.Find("UIWeal/weal/name").GetComponent<UILabel>().text == "每日簽到", 5));
+            UILabel state = BootedClient.Find("UIWeal/weal/state").GetComponent<UILabel>();
+            int potions = ItemManager.instance.GetItemNumInBag(ItemIndex.CreateNew(17, 1, 1, 1));
+            Assert.Equal("可領取", state.text);
+            BootedClient.Do("click UIWeal/getBtn");
+            Assert.True(BootedClient.RunUntil(() => state.text == "已領取" && ItemManager.instance.GetItemNumInBag(ItemIndex.CreateNew(17, 1, 1, 1)) == potions + 2, 5));
+            BootedClient.Do("click UIWeal/getBtn");
+            Assert.True(BootedClient.RunUntil(() => TipShown("今日已領取"), 2));
+            BootedClient.Do("click UIWeal/closeBtn");
+            BootedClient.Do("click UIActivity/closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIWeal") && !BootedClient.IsOpen("UIActivity"), 5));
+        }
+
+        // The puzzle activity's go opens UIPintu; its two pieces finish it (the title says so and the
+        // background closes it, which is locked before).
+        [Fact]
+        public void PuzzleIsFinishedByItsPieces()
+        {
+            BootedClient.InWorld();
+            BootedClient.Do("click functions/UIActivity");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("list/grid/actInfo_5") != null, 10));
+            BootedClient.Do("click list/grid/actInfo_5");
+            BootedClient.Do("click info/detail/go");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIPintu"), 5));
+            Assert.False(BootedClient.Find("UIPintu/bg").GetComponent<UIButton>().enabled);
+            BootedClient.Do("click UIPintu/piece_1");
+            BootedClient.Do("click UIPintu/piece_2");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIPintu/title").GetComponent<UILabel>().text == "拼圖完成，點擊任意地方關閉介面。", 2));
+            BootedClient.Do("click UIPintu/bg");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIPintu") && BootedClient.IsOpen("UIActivity"), 5));
+            BootedClient.Do("click UIActivity/closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIActivity"), 5));
+        }
+
+        // The carnival activity's go opens UICarnival on day 1: the finished task's award comes into
+        // the bag and the task (listed first while its award waits) turns to 完成, its button no longer
+        // taking clicks; its star fills the bar.
+        [Fact]
+        public void CarnivalTaskAwardIsTaken()
+        {
+            BootedClient.InWorld();
+            BootedClient.Do("click functions/UIActivity");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("list/grid/actInfo_6") != null, 10));
+            BootedClient.Do("click list/grid/actInfo_6");
+            BootedClient.Do("click info/detail/go");
+            Func<UICarnivalTaskItem> levelOne = () => BootedClient.Find("UICarnival/tasks/grid").GetComponentsInChildren<UICarnivalTaskItem>()
+                .FirstOrDefault(t => t.description.text.StartsWith("等級達到1級("));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UICarnival") && levelOne() != null, 5));
+            Assert.Equal("領取", levelOne().buttonLabel.text);
+            int potions = ItemManager.instance.GetItemNumInBag(ItemIndex.CreateNew(17, 1, 1, 1));
+            BootedClient.Do("click UICarnival/tasks/grid/task(Clone)/btn");
+            Assert.True(BootedClient.RunUntil(() => levelOne().buttonLabel.text == "完成" && ItemManager.instance.GetItemNumInBag(ItemIndex.CreateNew(17, 1, 1, 1)) == potions + 2, 5));
+            Assert.False(levelOne().buttonCollider.enabled);
+            Assert.Equal("1", BootedClient.Find("UICarnival/stars/count").GetComponent<UILabel>().text);
+            BootedClient.Do("click UICarnival/closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UICarnival") && BootedClient.IsOpen("UIActivity"), 5));
+            BootedClient.Do("click UIActivity/closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIActivity"), 5));
+        }
+
+        // The golden egg activity's go opens UIGoldenEgg over the stand-in's eggs: smashing them all
+        // takes a hammer each and reaches the step (3 eggs), whose award is then taken; a smashed egg
+        // is refused with the code's tip.
+        [Fact]
+        public void GoldenEggsAreSmashed()
+        {
+            BootedClient.InWorld();
+            BootedClient.Do("click functions/UIActivity");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("list/grid/actInfo_7") != null, 10));
+            BootedClient.Do("click list/grid/actInfo_7");
+            BootedClient.Do("click info/detail/go");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIGoldenEgg") && BootedClient.Find("UIGoldenEgg/right/scroll/grid/0/GetBtn_10") != null, 5));
+            int hammers = ItemManager.instance.GetItemNumInBag(ItemIndex.CreateNew(17, 8, 1, 1));
+            BootedClient.Do("click UIGoldenEgg/AllGetBtn");
+            UILabel step = BootedClient.Find("UIGoldenEgg/right/scroll/grid/0/GetBtn_10/label").GetComponent<UILabel>();
+            Assert.True(BootedClient.RunUntil(() => step.text == "領取" && ItemManager.instance.GetItemNumInBag(ItemIndex.CreateNew(17, 8, 1, 1)) == hammers - 3, 5));
+            BootedClient.Do("click UIGoldenEgg/eggs/eggBtn_1");
+            Assert.True(BootedClient.RunUntil(() => TipShown("已經砸過了"), 2));
+            BootedClient.Do("click UIGoldenEgg/right/scroll/grid/0/GetBtn_10");
+            Assert.True(BootedClient.RunUntil(() => step.text == "已領取", 5));
+            BootedClient.Do("click UIGoldenEgg/closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIGoldenEgg") && BootedClient.IsOpen("UIActivity"), 5));
+            BootedClient.Do("click UIActivity/closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIActivity"), 5));
+        }
+
+        // A treasure map used from the bag is handed in: UITreasureMap opens on the stand-in's result.
+        [Fact]
+        public void TreasureMapIsHandedIn()
+        {
+            BootedClient.InWorld();
+            BootedClient.Do("click UIMyRole");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIMyRole") && BootedClient.Find("bagCells") != null, 10));
+            Item map = ItemManager.instance.GetItemByIndex(ItemIndex.CreateNew(17, 7, 1, 1));
+            int maps = map.count;
+            BootedClient.Do("click bag_" + map.id);
+            BootedClient.Do("click useBtn");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UITreasureMap") && map.count == maps - 1, 5));
+            Assert.Single(BootedClient.Find("UITreasureMap/results").GetComponentsInChildren<UILabel>());
+            BootedClient.Do("click UITreasureMap/closeBtn");
+            BootedClient.Do("click closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UITreasureMap") && !BootedClient.IsOpen("UIMyRole"), 5));
+        }
+
+        // The treasure hunting activity's go opens UITreasureHunting over the Lua RandAward's draw
+        // types: the day's free draw lights the ring and shows the kind drawn; the next, paid, is
+        // refused for want of gold (the code's message box).
+        [Fact]
+        public void TreasureIsHunted()
+        {
+            BootedClient.InWorld();
+            BootedClient.Do("click functions/UIActivity");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("list/grid/actInfo_8") != null, 10));
+            BootedClient.Do("click list/grid/actInfo_8");
+            BootedClient.Do("click info/detail/go");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UITreasureHunting"), 5));
+            Assert.Equal("免費抽取(1)", BootedClient.Find("UITreasureHunting/mbtn_x_1/label").GetComponent<UILabel>().text);
+            BootedClient.Do("click UITreasureHunting/mbtn_x_1");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UITreasureHunting/awardEnd/grid/cell_0/item")?.GetComponentInChildren<UIPropItem>() != null, 10));
+            Assert.Equal("1", BootedClient.Find("UITreasureHunting/lucky").GetComponent<UILabel>().text);
+            BootedClient.Do("click UITreasureHunting/awardEnd/BtnOk");
+            BootedClient.Do("click UITreasureHunting/mbtn_x_1");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("MsgBox/box/content") != null, 5));
+            BootedClient.Do("click cancelBtn");
+            BootedClient.Do("click UITreasureHunting/closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UITreasureHunting") && BootedClient.IsOpen("UIActivity"), 5));
+            BootedClient.Do("click UIActivity/closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIActivity"), 5));
+        }
+
+        // The maze activity's go opens UIMiGongXunBao over the stand-in's tiles: the free roll walks the
+        // figure on to a tile, whose mark is set, and the next roll costs gold.
+        [Fact]
+        public void MazeRollWalksOn()
+        {
+            BootedClient.InWorld();
+            BootedClient.Do("click functions/UIActivity");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("list/grid/actInfo_9") != null, 10));
+            BootedClient.Do("click list/grid/actInfo_9");
+            BootedClient.Do("click info/detail/go");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIMiGongXunBao") && BootedClient.Find("UIMiGongXunBao/btnPrize/free") != null, 5));
+            Assert.Equal("免費次數:1", BootedClient.Find("UIMiGongXunBao/btnPrize/free").GetComponent<UILabel>().text);
+            BootedClient.Do("click UIMiGongXunBao/btnPrize");
+            Assert.True(BootedClient.RunUntil(() => ActMiGongXunBaoMgr.Instance.CurrLunStep > 0 && BootedClient.Find("UIMiGongXunBao/btnPrize/cost") != null, 10));
+            int step = ActMiGongXunBaoMgr.Instance.CurrLunStep;
+            Assert.NotNull(BootedClient.Find("UIMiGongXunBao/path/tile_" + (step - 1) + "/person"));
+            Assert.NotNull(BootedClient.Find("UIMiGongXunBao/path/tile_" + (step - 1) + "/mark"));
+            BootedClient.Do("click UIMiGongXunBao/closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIMiGongXunBao") && BootedClient.IsOpen("UIActivity"), 5));
+            BootedClient.Do("click UIActivity/closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIActivity"), 5));
         }
     }
 }

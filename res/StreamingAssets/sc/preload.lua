@@ -11,6 +11,7 @@ function GetLoadScript()
 		"lua/ExchangeCoin",
 		"lua/Family",
 		"lua/NewbieGuide",
+		"lua/RandAward",
 		"lua/RedPacket",
 		"lua/Relation",
 		"lua/Relations",
@@ -18,6 +19,7 @@ function GetLoadScript()
 		"lua/UIProfile",
 		"lua/UISkillPosition",
 		"lua/WAndGW",
+		"lua/Weal",
 		"lua/WebApi",
 	}
 end
