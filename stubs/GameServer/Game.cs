@@ -170,6 +170,7 @@ partial class Game
         SyncFamily();
         SyncAchieves();
         SyncTower();
+        SyncFightPower();
         mConnection.Send(new PacketWriter(s2c_syncplayerend));
     }
 

@@ -2,20 +2,20 @@
 // The answer is {"selfRank":n,"data":[row...]}; each row is [place, role id, value, "<escaped {n,v,job,l}>"], the
 // fourth element a JSON text that UIRank unescapes. Rank type 1 (rank_type.txt, agreed): the roles of the server by level,
 // highest first, then by the order they were made;
-// rank type 21 (UIEndlessTower's gorank): by the endless tower's floor reached (Tower.cs), the same way. selfRank is the place of the role whose guid (server-id) k names, else 0.
+// rank type 2: by fight power (Accomplishment.cs); rank type 21 (UIEndlessTower's gorank): by the endless tower's floor reached (Tower.cs), the same way. selfRank is the place of the role whose guid (server-id) k names, else 0.
 using System;
 using System.Collections.Generic;
 using System.Text.Json;
 
 partial class Http
 {
-    const string RankLevel = "1", RankTower = "21";
+    const string RankLevel = "1", RankTower = "21", RankPower = "2";
 
     string RankList(string t, string k)
     {
-        if (t != RankLevel && t != RankTower)
+        if (t != RankLevel && t != RankTower && t != RankPower)
             return null;
-        Func<Role, int> value = r => t == RankLevel ? r.Level : r.TowerFloor;
+        Func<Role, int> value = r => t == RankLevel ? r.Level : t == RankPower ? r.FightPower : r.TowerFloor;
         List<Role> roles = mWorld.AllRoles();
         roles.Sort((a, b) => value(a) != value(b) ? value(b).CompareTo(value(a)) : a.Id.CompareTo(b.Id));
         var data = new List<object>();
