@@ -1,0 +1,69 @@
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    // The fight-power rank (job 24) and the accomplishment window (job 23) against the stand-in:
+    // UIRank's 戰力 menu lists the roles by the stand-in's fight power; the server opens
+    // UIAccomplishment by its text protocol, whose player panel leads to the achievements.
+    public class RankAccomplishmentJobTests
+    {
+        static bool Server(string line)
+        {
+            MethodInfo command = Assembly.Load("GameServer").GetType("Program").GetMethod("Command", BindingFlags.NonPublic | BindingFlags.Static);
+            return (bool)command.Invoke(null, new object[] { line });
+        }
+
+        // The rows come highest fight power first; the role's own row is among them, its place is
+        // "my rank" and its power is the one the stand-in sent at the entry (100 a level at least).
+        [Fact]
+        public void FightPowerRankListsTheRolesInOrder()
+        {
+            BootedClient.InWorld("ranker", "Ranker");
+            BootedClient.Do("click functions/UIRank");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIRank") && BootedClient.Find("03戰力") != null, 10));
+            BootedClient.Do("click 03戰力");
+            BootedClient.RunUntil(() => false, 0.3);
+            BootedClient.Do("click 01戰力榜");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIRank/myRank/title").GetComponent<UILabel>().text == "我的戰力", 10));
+            var rows = BootedClient.Find("UIRank/list/grid").GetComponentsInChildren<UIRankListItem>().Where(r => r.gameObject.activeSelf).OrderBy(r => r.gameObject.name).ToList();
+            var powers = rows.Select(r => int.Parse(r.fields[3].contentItem.mDes.text)).ToList();
+            Assert.Equal(powers.OrderByDescending(p => p), powers);
+            int mine = rows.FindIndex(r => r.fields[1].contentItem.mDes.text == Player.me.GetPlayerName());
+            Assert.True(mine >= 0);
+            Assert.Equal((mine + 1).ToString(), BootedClient.Find("UIRank/myRank/rank").GetComponent<UILabel>().text);
+            Assert.True(powers[mine] >= 100 * Player.me.GetLevel() && Player.me.curBattlePoint >= 100);
+            Assert.Equal("戰力", BootedClient.Find("UIRank/title").GetComponentsInChildren<UILabel>()[3].text);
+            BootedClient.Do("click UIRank/closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIRank"), 5));
+        }
+
+        // The server's text protocol gives the window its UIAccomplishmentData: the player panel counts the finished achievements, its button opens
+        // UIAchieve, where the finished level-1 one is claimed and the panel's claim mark goes off.
+        // Opened with no data, the window closes at once.
+        [Fact]
+        public void AccomplishmentLeadsToTheAchievements()
+        {
+            BootedClient.InWorld("ranker", "Ranker");
+            string me = Player.me.GetNpc().name;
+            Assert.True(Server("script " + me + " UIManager.Instance.OpenUITextProto UIAccomplishment title"));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIAccomplishment") && BootedClient.Find("UIAccomplishment/info") != null && BootedClient.Find("UIAccomplishment/info").activeInHierarchy, 10));
+            string finished = Player.me.GetLevel() >= 10 ? "2/2" : "1/2";
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIAccomplishment/info/mAccomplishmentLabelItem/mAccomplishmentLabel").GetComponent<UILabel>().text == finished, 5));
+            BootedClient.Do("click UIAccomplishment/info/btnAchieve");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIAchieve") && BootedClient.Find("UIAchieve/achieves/grid/achieve_0") != null, 10));
+            if (AchieveManager.Instance.GetAchievementState(1) == AchiveState.e_CanGet)
+                BootedClient.Do("click UIAchieve/achieves/grid/achieve_0/GetBtn_1");
+            Assert.True(BootedClient.RunUntil(() => AchieveManager.Instance.GetAchievementState(1) == AchiveState.e_HasGet, 5));
+            Assert.Equal(Player.me.GetLevel() >= 10 && AchieveManager.Instance.GetAchievementState(2) == AchiveState.e_CanGet, BootedClient.Find("UIAccomplishment/info/mAccomplishmentLabelItem").GetComponent<UIMainGeneralItem>().mExtObj.activeSelf);
+            BootedClient.Do("click UIAchieve/closeBtn");
+            BootedClient.Do("click UIAccomplishment/closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIAchieve") && !BootedClient.IsOpen("UIAccomplishment"), 5));
+            Assert.True(Server("script " + me + " UIManager.Instance.OpenUI UIAccomplishment"));
+            BootedClient.RunUntil(() => false, 1);
+            Assert.False(BootedClient.IsOpen("UIAccomplishment"));
+        }
+    }
+}
