@@ -152,6 +152,8 @@ partial class Game
             }
             if (answer)
                 Send(new PacketWriter(s2c_switchitem).Byte((byte)(ok ? 1 : 0)).Byte(pickRoom).Byte(pickX).Byte(pickY).Byte(dropRoom).Byte(dropX).Byte(dropY));
+            if (ok && (pickRoom == RoomEquip || dropRoom == RoomEquip))
+                SyncFightPower();
         }
     }
 
