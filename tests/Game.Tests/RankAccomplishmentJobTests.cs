@@ -40,8 +40,9 @@ namespace Game.Tests
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIRank"), 5));
         }
 
-        // The server's text protocol gives the window its UIAccomplishmentData: the player panel counts the finished achievements, its button opens
-        // UIAchieve, where the finished level-1 one is claimed and the panel's claim mark goes off.
+        // The server's text protocol gives the window its UIAccomplishmentData: the player panel
+        // counts the finished achievements, with a mark while one can be claimed, and its button
+        // opens UIAchieve (where RankAchieveTowerJobTests claims).
         // Opened with no data, the window closes at once.
         [Fact]
         public void AccomplishmentLeadsToTheAchievements()
@@ -54,10 +55,7 @@ namespace Game.Tests
             Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIAccomplishment/info/mAccomplishmentLabelItem/mAccomplishmentLabel").GetComponent<UILabel>().text == finished, 5));
             BootedClient.Do("click UIAccomplishment/info/btnAchieve");
             Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIAchieve") && BootedClient.Find("UIAchieve/achieves/grid/achieve_0") != null, 10));
-            if (AchieveManager.Instance.GetAchievementState(1) == AchiveState.e_CanGet)
-                BootedClient.Do("click UIAchieve/achieves/grid/achieve_0/GetBtn_1");
-            Assert.True(BootedClient.RunUntil(() => AchieveManager.Instance.GetAchievementState(1) == AchiveState.e_HasGet, 5));
-            Assert.Equal(Player.me.GetLevel() >= 10 && AchieveManager.Instance.GetAchievementState(2) == AchiveState.e_CanGet, BootedClient.Find("UIAccomplishment/info/mAccomplishmentLabelItem").GetComponent<UIMainGeneralItem>().mExtObj.activeSelf);
+            Assert.Equal(AchieveManager.Instance.GetAchievementByState(AchiveState.e_CanGet).Count > 0, BootedClient.Find("UIAccomplishment/info/mAccomplishmentLabelItem").GetComponent<UIMainGeneralItem>().mExtObj.activeSelf);
             BootedClient.Do("click UIAchieve/closeBtn");
             BootedClient.Do("click UIAccomplishment/closeBtn");
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIAchieve") && !BootedClient.IsOpen("UIAccomplishment"), 5));
