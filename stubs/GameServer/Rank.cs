@@ -2,7 +2,7 @@
 // The answer is {"selfRank":n,"data":[row...]}; each row is [place, role id, value, "<escaped {n,v,job,l}>"], the
 // fourth element a JSON text that UIRank unescapes. Rank type 1 (rank_type.txt, agreed): the roles of the server by level,
 // highest first, then by the order they were made;
-// rank type 21 (UIEndlessTower's gorank): by the endless tower's floor reached (Tower.cs), the same way; 22 (UILockMonsterTower's
+// rank type 2: by fight power (Accomplishment.cs); rank type 21 (UIEndlessTower's gorank): by the endless tower's floor reached (Tower.cs), the same way; 22 (UILockMonsterTower's
 // gorank): by the lock monster tower's best wave (LockMonsterTower.cs). selfRank is the place of the role whose guid (server-id) k names, else 0.
 using System;
 using System.Collections.Generic;
@@ -10,13 +10,13 @@ using System.Text.Json;
 
 partial class Http
 {
-    const string RankLevel = "1", RankTower = "21", RankLockTower = "22";
+    const string RankLevel = "1", RankTower = "21", RankLockTower = "22", RankPower = "2";
 
     string RankList(string t, string k)
     {
-        if (t != RankLevel && t != RankTower && t != RankLockTower)
+        if (t != RankLevel && t != RankTower && t != RankLockTower && t != RankPower)
             return null;
-        Func<Role, int> value = r => t == RankLevel ? r.Level : t == RankTower ? r.TowerFloor : r.LockBest;
+        Func<Role, int> value = r => t == RankLevel ? r.Level : t == RankPower ? r.FightPower : t == RankTower ? r.TowerFloor : r.LockBest;
         List<Role> roles = mWorld.AllRoles();
         roles.Sort((a, b) => value(a) != value(b) ? value(b).CompareTo(value(a)) : a.Id.CompareTo(b.Id));
         var data = new List<object>();
