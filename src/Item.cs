@@ -12,6 +12,7 @@ public class Item
     /// </summary>
     public const int LINK_DATA_LENGTH = 102;
     const int LINK_RAND_ATT_COUNT = 6;
+    public const int RAND_ATT_BYTES = LINK_RAND_ATT_COUNT * 8;
     const int LINK_GEM_COUNT = 4;
 
     public uint id;
@@ -62,19 +63,7 @@ public class Item
         curDur = BitConverter.ToUInt16(data, p); p += 2;
         maxDur = BitConverter.ToUInt16(data, p); p += 2;
         battlePoint = BitConverter.ToInt32(data, p); p += 4;
-        randMaAtt = new RandomMaSet[randCount];
-        for (int i = 0; i < LINK_RAND_ATT_COUNT; i++)
-        {
-            MAGIC_ATTRIB type = (MAGIC_ATTRIB)BitConverter.ToUInt16(data, p);
-            int lvl = data[p + 2];
-            bool active = data[p + 3] != 0;
-            int value = BitConverter.ToInt32(data, p + 4);
-            p += 8;
-            if (i < randCount)
-            {
-                randMaAtt[i] = new RandomMaSet() { bActive = active, bVisible = true, nLvl = lvl, sMagicAttrib = new MagicAttrib(type, value, 0, 0) };
-            }
-        }
+        randMaAtt = ReadRandAtts(data, ref p, randCount);
         gemData = new EquipGemData[LINK_GEM_COUNT];
         for (int i = 0; i < LINK_GEM_COUNT; i++)
         {
@@ -94,6 +83,28 @@ public class Item
             enhanceAtt = row.enhanceAtt;
             baseBattlePoint = row.baseBattlePoint;
         }
+    }
+
+    /// <summary>
+    /// The first count of the RAND_ATT_SLOTS random attributes at p (each its type, level, active
+    /// flag and value, 8 bytes), as a chat link and ITEM_SYNC carry them.
+    /// </summary>
+    static RandomMaSet[] ReadRandAtts(byte[] data, ref int p, int count)
+    {
+        RandomMaSet[] atts = new RandomMaSet[Math.Min(count, LINK_RAND_ATT_COUNT)];
+        for (int i = 0; i < LINK_RAND_ATT_COUNT; i++)
+        {
+            MAGIC_ATTRIB type = (MAGIC_ATTRIB)BitConverter.ToUInt16(data, p);
+            int lvl = data[p + 2];
+            bool active = data[p + 3] != 0;
+            int value = BitConverter.ToInt32(data, p + 4);
+            p += 8;
+            if (i < atts.Length)
+            {
+                atts[i] = new RandomMaSet() { bActive = active, bVisible = true, nLvl = lvl, sMagicAttrib = new MagicAttrib(type, value, 0, 0) };
+            }
+        }
+        return atts;
     }
 
     /// <summary>
@@ -149,7 +160,7 @@ public class Item
 
     /// <summary>
     /// The item of a view the server sent: the table row of its index, with the view's id,
-    /// count, enhance level and gems. Null when the table does not know the index.
+    /// count, enhance level, random attributes and gems. Null when the table does not know the index.
     /// </summary>
     public static Item CreateItem(VIEWITEMINFO view)
     {
@@ -160,6 +171,8 @@ public class Item
             item.id = view.dwID;
             item.count = view.wCount;
             item.enhance = view.byEnhance;
+            int p = 0;
+            item.randMaAtt = ReadRandAtts(view.abyRandAtt, ref p, view.byRandAttCount);
             for (int i = 0; i < view.aGems.Length && i < item.gemData.Length; i++)
             {
                 if (!view.aGems[i].IsEmpty())

@@ -40,8 +40,9 @@ public class UIEquipDevelopItemBase : MonoBehaviour
 
     void OnClick()
     {
+        // Only the window's list of worn pieces selects; the pages' items have their own buttons.
         UIEquipDevelop develop = GetComponentInParent<UIEquipDevelop>();
-        if (develop != null)
+        if (develop != null && transform.parent == develop.mEquipDevelopItemGrid.transform)
             develop.ItemClick(this);
     }
 }

@@ -13,9 +13,12 @@ public class VIEWITEMINFO
     public byte byLevel;
     public ushort wCount;
     // What the player's own equipment carries beyond its row (ITEM_SYNC only): its enhance (star)
-    // level and the gem of each slot (an empty index for none).
+    // level, its random attributes (their count, then Item.RAND_ATT_BYTES as in a chat link) and
+    // the gem of each slot (an empty index for none).
     public const int GEM_SLOTS = 4;
     public byte byEnhance;
+    public byte byRandAttCount;
+    public byte[] abyRandAtt = new byte[Item.RAND_ATT_BYTES];
     public ItemIndex[] aGems = new ItemIndex[0];
 
     public void Decode(PacketDecoder pd)
@@ -29,12 +32,14 @@ public class VIEWITEMINFO
     }
 
     /// <summary>
-    /// The enhance level, then the gem of each of the GEM_SLOTS slots: its index (genre, detail,
-    /// particular, level).
+    /// The enhance level, the random attributes, then the gem of each of the GEM_SLOTS slots: its
+    /// index (genre, detail, particular, level).
     /// </summary>
     public void DecodeDevelop(PacketDecoder pd)
     {
         byEnhance = pd.UnpackByte();
+        byRandAttCount = pd.UnpackByte();
+        abyRandAtt = pd.UnpackByteArray(Item.RAND_ATT_BYTES);
         aGems = new ItemIndex[GEM_SLOTS];
         for (int i = 0; i < aGems.Length; i++)
         {

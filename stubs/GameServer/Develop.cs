@@ -5,7 +5,8 @@
 // as the piece's ITEM_SYNC 98 again, which carries its enhance level and the gem of each slot;
 // ITEM_ENHANCE_RESULT_SYNC 160 (mode, 1 done or 0 refused) answers each request. Mode 20 adds the
 // next rune level, synced as ITEM_STATE_SYNC 244 after the item's sync. Mode 11 (the piece taken
-// off, then the worn one as the second id) hands the star, rune and gems on to the worn piece. The break-up
+// off, then the worn one as the second id) hands the star, rune and gems on to the worn piece; mode 18
+// refines (Refine.cs). The break-up
 // request 126 (length, count, the ids) breaks bag equipment into what it was made of (the
 // enhanceinfo row of its star, mCycleMaterials: star + 1 Iron Ore) and its gems, answered with
 // ITEM_S2C_BREAKUP_RESULT_SYNC 191 (1 done, 0 when any piece could not be broken).
@@ -25,10 +26,10 @@ static class DevelopWire
     // VIEWITEMINFO.GEM_SLOTS.
     public const int GemSlots = 4;
 
-    /// <summary>The enhance level, then the index of the gem of each slot (zeros for none).</summary>
+    /// <summary>The enhance level, the random attributes (Refine.cs), then the index of the gem of each slot (zeros for none).</summary>
     public static PacketWriter Develop(this PacketWriter w, BagItem i)
     {
-        w.Byte(i.Enhance);
+        w.Byte(i.Enhance).RandAtts(i);
         foreach (ItemKind g in i.Gems)
         {
             if (g == null)
@@ -83,6 +84,8 @@ partial class Game
                 done = AddRune(equip);
             else if (mode == ModeInherit)
                 done = Inherit(equip, mRole.FindItem(ex1));
+            else if (mode == ModeSuccinct)
+                done = Refine(equip, mRole.FindItem(ex1), param >> 4, param & 0xF);
             else if (mode == ModeMounting && (param & 0xF) == GemAttach)
                 done = AttachGem(equip, (param >> 4) - 1, mRole.FindItem(ex1));
             else
