@@ -194,5 +194,49 @@ namespace Game.Tests
             Assert.Contains("Red Gem", tip.transform.Find("view/content/stones/grid/stone_" + slot + "/des").GetComponent<UILabel>().text);
             Close();
         }
+
+        // The refine tab: a Steel Blade picked as the material, its level-2 armour attribute chosen;
+        // with no bound money for the cost (shown in red) the client sends nothing; with it, the
+        // stand-in moves the attribute onto the worn sword, takes the money, and the tip lists it.
+        [Fact]
+        public void RefineMovesAnAttributeOntoTheWornSword()
+        {
+            BootedClient.InWorld();
+            Server("GiveItem", (byte)1, (ushort)1, (ushort)2, (byte)1, 1);
+            uint blade = 0;
+            Assert.True(BootedClient.RunUntil(() => (blade = ItemIds("Steel Blade").Max()) != 0 && ItemManager.instance.GetItemByID(blade) != null, 5));
+            Item sword = OpenDevelop("equipRefinementBtn", "refine");
+            BootedClient.Do("click materialItem");
+            BootedClient.Do("click inheritItem_" + blade);
+            BootedClient.Do("click materialAttItem_0");
+            Assert.Equal("[00a0ff]Steel Blade[-]", BootedClient.Find("UIEquipDevelop/refine/material/name").GetComponent<UILabel>().text);
+            Func<bool> moved = () => ItemManager.instance.GetItemByID(blade).randMaAtt.Length == 1
+                && ItemManager.instance.GetItemByID(sword.id).randMaAtt.Any(a => a.sMagicAttrib.attribType == MAGIC_ATTRIB.magic_armordefense_v && a.nLvl == 2);
+            UILabel cost = BootedClient.Find("UIEquipDevelop/refine/money").GetComponent<UILabel>();
+            int money = Player.me.mTaskValue.GetTaskValueEx((uint)GameDefine.TASKVALUE_BINDMONEY);
+            BindMoney(-money);
+            Assert.True(BootedClient.RunUntil(() => cost.text == "[ff0000]<bs>x100[-]", 5));
+            BootedClient.Do("click refineBtn");
+            Assert.False(BootedClient.RunUntil(moved, 1));
+
+            BindMoney(money);
+            Assert.True(BootedClient.RunUntil(() => cost.text == "<bs>x100", 5));
+            BootedClient.Do("click refineBtn");
+            Assert.True(BootedClient.RunUntil(moved, 5));
+            Assert.True(BootedClient.RunUntil(() => Player.me.mTaskValue.GetTaskValueEx((uint)GameDefine.TASKVALUE_BINDMONEY) == money - 100, 5));
+
+            GameObject tip = WeaponTip(sword.id);
+            Assert.Contains("（2階）", tip.transform.Find("view/content/rand/text").GetComponent<UILabel>().text);
+            Close();
+            Server("TakeItem", blade, 1);
+        }
+
+        // The stand-in's bound money (Currency.BindMoney) changed by delta.
+        static void BindMoney(int delta)
+        {
+            object game = Game();
+            Type currency = Assembly.Load("GameServer").GetType("Currency");
+            game.GetType().GetMethod("ChangeMoney", new[] { typeof(int), currency }).Invoke(game, new object[] { delta, Enum.ToObject(currency, 3) });
+        }
     }
 }
