@@ -226,7 +226,7 @@ namespace Game.Tests
             Assert.True(BootedClient.RunUntil(() => Player.me.mTaskValue.GetTaskValueEx((uint)GameDefine.TASKVALUE_BINDMONEY) == money - 100, 5));
 
             GameObject tip = WeaponTip(sword.id);
-            Assert.Contains("（2階）", tip.transform.Find("view/content/rand/text").GetComponent<UILabel>().text);
+            Assert.Contains("護甲 +15（2階）", tip.transform.Find("view/content/rand/text").GetComponent<UILabel>().text);
             Close();
             Server("TakeItem", blade, 1);
         }

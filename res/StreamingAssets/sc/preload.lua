@@ -10,6 +10,7 @@ function GetLoadScript()
 	return {
 		"lua/ExchangeCoin",
 		"lua/Family",
+		"lua/FightSkill",
 		"lua/NewbieGuide",
 		"lua/Relation",
 		"lua/ServerCall",
