@@ -45,9 +45,9 @@ static class RefineWire
 partial class Game
 {
     const byte ModeSuccinct = 18;
-    // MAGIC_ATTRIB.magic_armordefense_v and magic_lifemax_v.
+    // MAGIC_ATTRIB.magic_armordefense_v and magic_staminamax_v.
     const ushort AttArmor = 1;
-    const ushort AttLifeMax = 17;
+    const ushort AttStaminaMax = 30;
     // meleeweapon.txt's nRANumLimit; succinctinfo.txt: an attribute of level n costs 50 * n.
     const int RandAttLimit = 3;
     const int RefineMoney = 50;
@@ -57,11 +57,11 @@ partial class Game
     {
         var rows = new List<RandAtt>();
         if (kind.Name == "Iron Sword")
-            rows.Add(new RandAtt { Type = AttLifeMax, Level = 1, Value = 20 });
+            rows.Add(new RandAtt { Type = AttStaminaMax, Level = 1, Value = 20 });
         else if (kind.Name == "Steel Blade")
         {
             rows.Add(new RandAtt { Type = AttArmor, Level = 2, Value = 15 });
-            rows.Add(new RandAtt { Type = AttLifeMax, Level = 1, Value = 20 });
+            rows.Add(new RandAtt { Type = AttStaminaMax, Level = 1, Value = 20 });
         }
         return rows;
     }

@@ -5,7 +5,7 @@ FightSkill = {}
 
 FightSkill.tbMagicDesc = {
 	armordefense_v = "護甲 +%d",
-	lifemax_v = "生命上限 +%d",
+	staminamax_v = "體力上限 +%d",
 }
 
 function FightSkill.GetMagicDesc(szName, tbValue)
