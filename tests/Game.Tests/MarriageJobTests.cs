@@ -1,4 +1,3 @@
-using System;
 using Xunit;
 
 namespace Game.Tests
@@ -8,19 +7,11 @@ namespace Game.Tests
     // accepted; the couple state (the Lua Relations table) and the relation list say so.
     public class MarriageJobTests : IClassFixture<MarriageJobTests.Other>
     {
-        public sealed class Other : IDisposable
+        public sealed class Other : OtherRole
         {
             public const string Role = "Mara22";
-            internal readonly SecondPlayer Player;
 
-            public Other()
-            {
-                BootedClient.InWorld();
-                Player = new SecondPlayer("marriage");
-                Player.EnterWorld("marriage37", Role);
-            }
-
-            public void Dispose() { Player.Dispose(); }
+            public Other() : base("marriage", "marriage37", Role) { }
         }
 
         readonly SecondPlayer mOther;

@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using Networking;
 using Xunit;
@@ -10,19 +9,11 @@ namespace Game.Tests
     // (ChangeNameInput → 190).
     public class ProfileJobTests : IClassFixture<ProfileJobTests.Other>
     {
-        public sealed class Other : IDisposable
+        public sealed class Other : OtherRole
         {
             public const string Role = "Odile37";
-            internal readonly SecondPlayer Player;
 
-            public Other()
-            {
-                BootedClient.InWorld();
-                Player = new SecondPlayer("profile");
-                Player.EnterWorld("profile37", Role);
-            }
-
-            public void Dispose() { Player.Dispose(); }
+            public Other() : base("profile", "profile37", Role) { }
         }
 
         public ProfileJobTests(Other other) { }

@@ -9,19 +9,11 @@ namespace Game.Tests
     public class RelationsJobTests : IClassFixture<RelationsJobTests.Other>
     {
         // The second player, in the world once for the tests of this class.
-        public sealed class Other : IDisposable
+        public sealed class Other : OtherRole
         {
             public const string Role = "Mirabel";
-            internal readonly SecondPlayer Player;
 
-            public Other()
-            {
-                BootedClient.InWorld();
-                Player = new SecondPlayer("relations");
-                Player.EnterWorld("relations28", Role);
-            }
-
-            public void Dispose() { Player.Dispose(); }
+            public Other() : base("relations", "relations28", Role) { }
         }
 
         readonly SecondPlayer mOther;

@@ -9,6 +9,21 @@ namespace Game.Tests
     // A second player for the jobs between two roles: the player program in a process of its own,
     // against the same stand-in, with its own persistent folder; lines go to its input and what it
     // prints is kept.
+    /// <summary>A test class's fixture: a second player in the world with an account and role of its own.</summary>
+    public abstract class OtherRole : IDisposable
+    {
+        internal readonly SecondPlayer Player;
+
+        protected OtherRole(string folder, string account, string role)
+        {
+            BootedClient.InWorld();
+            Player = new SecondPlayer(folder);
+            Player.EnterWorld(account, role);
+        }
+
+        public void Dispose() { Player.Dispose(); }
+    }
+
     sealed class SecondPlayer : IDisposable
     {
         readonly Process mProcess;
