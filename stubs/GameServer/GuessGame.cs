@@ -1,0 +1,97 @@
+// Stands in for the game server's guess game (job 23; its server side is a script): the script call
+// GuessGameCmd ("ShowGameInfo"; "BeginGuess"; "Guess", question number, option, both from 1) is
+// answered through GuessGameManager.Instance's S2CGameGuessInfo, S2CBeginGuess and S2CAnswer. The
+// game runs all day (state 2). A role's round is its own copy of guessgame_question.txt's questions
+// 1-3 (their right options below), begun once a day; a guess out of turn is dropped. A right answer
+// gives 100 money, kept as task value (4459, 1), the Lua GuessGame's TaskId_CurrencyAward. The rank
+// is the place of the role's right answers among the roles that began.
+using System;
+using System.Collections.Generic;
+
+partial class World
+{
+    public readonly Dictionary<string, int> GuessRight = new Dictionary<string, int>();
+}
+
+partial class Role
+{
+    public DateTime GuessDay;
+    public int GuessAnswered, GuessRight, GuessTime;
+    public long GuessBegin;
+}
+
+partial class Game
+{
+    const int GuessGroup = 4459, GuessMoneyTask = 1, GuessMoney = 100;
+    static readonly int[] GuessRightOption = { 3, 2, 3 };
+
+    [Script("GuessGameCmd")]
+    void GuessGameCmd(object[] args)
+    {
+        lock (mWorld.Lock)
+        {
+            bool begun = mRole.GuessDay == DateTime.Today;
+            switch (args[0] as string)
+            {
+                case "ShowGameInfo":
+                    var info = new Dictionary<string, object> { { "nState", 2.0 }, { "nBeginTime", (double)Unix(DateTime.Today) },
+                        { "nEndTime", (double)Unix(DateTime.Today.AddDays(1)) }, { "nRank", (double)GuessRank() },
+                        { "nExpCanRecover", 0.0 }, { "nExpRecoverCurrencyType", 0.0 }, { "nExpRecoverCurrency", 0.0 } };
+                    if (begun)
+                        info["tbPlayerRoundData"] = GuessRound();
+                    SendScript("GuessGameManager.Instance.S2CGameGuessInfo", info);
+                    break;
+                case "BeginGuess":
+                    if (!begun)
+                    {
+                        mRole.GuessDay = DateTime.Today;
+                        mRole.GuessAnswered = mRole.GuessRight = mRole.GuessTime = 0;
+                        mRole.GuessBegin = Unix(DateTime.Now);
+                        mWorld.GuessRight[mRole.Name] = 0;
+                    }
+                    SendScript("GuessGameManager.Instance.S2CBeginGuess", begun ? -2.0 : 0.0, GuessRound());
+                    break;
+                case "Guess":
+                    int question = Convert.ToInt32(args[1]), option = Convert.ToInt32(args[2]);
+                    if (!begun || question != mRole.GuessAnswered + 1 || question > GuessRightOption.Length)
+                        break;
+                    int right = GuessRightOption[question - 1];
+                    if (option == right)
+                    {
+                        mRole.GuessRight++;
+                        mWorld.GuessRight[mRole.Name] = mRole.GuessRight;
+                        ChangeMoney(GuessMoney);
+                        SendTaskValue(GuessGroup, GuessMoneyTask, mRole.GuessRight * GuessMoney);
+                    }
+                    mRole.GuessAnswered = question;
+                    mRole.GuessTime = (int)(Unix(DateTime.Now) - mRole.GuessBegin);
+                    SendScript("GuessGameManager.Instance.S2CAnswer", (double)question, (double)option, (double)right,
+                        question < GuessRightOption.Length ? 1.0 : 0.0, (double)GuessRank(), GuessRound());
+                    break;
+            }
+        }
+    }
+
+    static long Unix(DateTime time) { return new DateTimeOffset(time).ToUnixTimeSeconds(); }
+
+    // 0 (not ranked) until the role begins.
+    int GuessRank()
+    {
+        if (!mWorld.GuessRight.ContainsKey(mRole.Name))
+            return 0;
+        int rank = 1;
+        foreach (int other in mWorld.GuessRight.Values)
+            if (other > mRole.GuessRight)
+                rank++;
+        return rank;
+    }
+
+    Dictionary<string, object> GuessRound()
+    {
+        var questions = new List<object>();
+        for (int i = 1; i <= GuessRightOption.Length; i++)
+            questions.Add((double)i);
+        return new Dictionary<string, object> { { "tbQuestions", questions }, { "nCorrectCount", (double)mRole.GuessRight },
+            { "nBeginTime", (double)mRole.GuessBegin }, { "nTimeTaken", (double)mRole.GuessTime }, { "nIndex", (double)mRole.GuessAnswered } };
+    }
+}
