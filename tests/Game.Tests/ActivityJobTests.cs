@@ -254,5 +254,32 @@ namespace Game.Tests
             BootedClient.Do("click UIActivity/closeBtn");
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIActivity"), 5));
         }
+
+        // The guess game's activity opens UIGuessGame on the stand-in's info: the round begun, a guess
+        // is answered (the right option marked, the right count and the money got raised); a second
+        // choice before the next question is ignored by the window.
+        [Fact]
+        public void GuessGameAnswersAGuess()
+        {
+            BootedClient.InWorld();
+            BootedClient.Do("click functions/UIActivity");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("list/grid/actInfo_11") != null, 10));
+            BootedClient.Do("click list/grid/actInfo_11");
+            BootedClient.Do("click info/detail/go");
+            GuessGameManager guess = Singleton<GuessGameManager>.Instance;
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIGuessGame") && guess.GuessGameState == GuessGameManager.eGuessGameState.CanOpen, 5));
+            BootedClient.Do("click UIGuessGame/canopen/beginAnswerBtn");
+            Assert.True(BootedClient.RunUntil(() => guess.GuessGameState == GuessGameManager.eGuessGameState.Opened, 5));
+            Assert.Equal("一年有幾個季節？", BootedClient.Find("UIGuessGame/answer/opened/question").GetComponent<UILabel>().text);
+            BootedClient.Do("click UIGuessGame/answer/opened/choiceBtn_2");
+            BootedClient.Do("click UIGuessGame/answer/opened/choiceBtn_1");
+            Assert.True(BootedClient.RunUntil(() => guess.AnswerTotalCount == 1 && guess.AnswerRightCount == 1 && guess.MoneyGot == 100, 5));
+            Assert.True(BootedClient.Find("UIGuessGame/answer/opened/choiceBtn_2/mark")?.activeSelf == true);
+            Assert.False(BootedClient.Find("UIGuessGame/answer/opened/choiceBtn_1/mark")?.activeSelf == true);
+            BootedClient.Do("click UIGuessGame/closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIGuessGame") && BootedClient.IsOpen("UIActivity"), 5));
+            BootedClient.Do("click UIActivity/closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIActivity"), 5));
+        }
     }
 }
