@@ -11,6 +11,7 @@ function GetLoadScript()
 		"lua/ExchangeCoin",
 		"lua/Family",
 		"lua/FightSkill",
+		"lua/GuessGame",
 		"lua/NewbieGuide",
 		"lua/RandAward",
 		"lua/RedPacket",
