@@ -177,6 +177,7 @@ partial class Game
         SyncLockTower();
         SyncCarnival();
         SendWeals();
+        SyncGoldSilverTower();
         mConnection.Send(new PacketWriter(s2c_syncplayerend));
     }
 

@@ -3,7 +3,8 @@
 // rows {weal id, type, client index, name, begin time, award id, end time, flag} (flag 1 while the
 // award waits), at the entry too. The daily sign-in weal (1) gives 2 Small Potions once a day; weal 2
 // is the golden egg's (type 8, client index 1: GoldenEggMgr's), whose eggs GoldenEgg.cs answers; 3 the
-// maze treasure hunt's (type 7, index 1: ActMiGongXunBaoMgr's; ActMiGong.cs).
+// maze treasure hunt's (type 7, index 1: ActMiGongXunBaoMgr's; ActMiGong.cs); 35 the gold and silver
+// tower's (type 3, index 7, award id 1: GoldAndSilverTowerMgr's; GoldSilverTower.cs).
 using System;
 using System.Collections.Generic;
 
@@ -43,6 +44,7 @@ partial class Game
         var signIn = new List<object> { (double)SignInWeal, 1.0, 1.0, "每日簽到", day, 1.0, day + 86400, mRole.WealSignDay == DateTime.Today ? 0.0 : 1.0 };
         var goldenEgg = new List<object> { 2.0, 8.0, 1.0, "砸金蛋", day, 0.0, day + 7 * 86400, 0.0 };
         var maze = new List<object> { 3.0, 7.0, 1.0, "迷宮尋寶", day, 0.0, day + 7 * 86400, 0.0 };
-        SendScript("WealManager.OnWealData", new List<object> { signIn, goldenEgg, maze });
+        var goldSilverTower = new List<object> { 35.0, 3.0, 7.0, "聚寶閣", day, 1.0, day + 7 * 86400, 0.0 };
+        SendScript("WealManager.OnWealData", new List<object> { signIn, goldenEgg, maze, goldSilverTower });
     }
 }

@@ -157,6 +157,7 @@ return wrap, newclass, E, setmetatable({}, { __mode = 'v' }), function(m) return
             Lua s = LuaDLL.S(L);
             string name = s.ToString(1, false);
             Bind(L, name);
+            Bind(L, "Lua" + name); // LuaMessenger<T>'s wraps (LuaMessenger_uintWrap) register as Messenger_uint
             s.PushGlobalTable();
             s.PushString(name);
             if (s.RawGet(-2) != LuaType.Nil || !typesTried.Add(name)) return 0;

@@ -10,6 +10,7 @@ function GetLoadScript()
 	return {
 		"lua/ExchangeCoin",
 		"lua/Family",
+		"lua/GoldSilverTower",
 		"lua/NewbieGuide",
 		"lua/RandAward",
 		"lua/RedPacket",
