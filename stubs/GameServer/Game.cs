@@ -178,6 +178,7 @@ partial class Game
         SyncCarnival();
         SendWeals();
         SyncFightPower();
+        SyncGoldSilverTower();
         mConnection.Send(new PacketWriter(s2c_syncplayerend));
     }
 
