@@ -3,7 +3,8 @@
 // rows {weal id, type, client index, name, begin time, award id, end time, flag} (flag 1 while the
 // award waits), at the entry too. The daily sign-in weal (1) gives 2 Small Potions once a day; weal 2
 // is the golden egg's (type 8, client index 1: GoldenEggMgr's), whose eggs GoldenEgg.cs answers; 3 the
-// maze treasure hunt's (type 7, index 1: ActMiGongXunBaoMgr's; ActMiGong.cs).
+// maze treasure hunt's (type 7, index 1: ActMiGongXunBaoMgr's; ActMiGong.cs); 4 and 5 the recharge weals
+// (WealRecharge.cs).
 using System;
 using System.Collections.Generic;
 
@@ -29,6 +30,8 @@ partial class Game
                     mRole.WealSignDay = DateTime.Today;
             }
         }
+        else if (WealRecharge(args) && !"ApplyWealList".Equals(args[0]))
+            return;
         else if (!"ApplyWealList".Equals(args[0]))
         {
             Console.WriteLine("[game] WealCmd {0} from '{1}' not handled", string.Join(", ", args), mRole.Name);
@@ -43,6 +46,8 @@ partial class Game
         var signIn = new List<object> { (double)SignInWeal, 1.0, 1.0, "每日簽到", day, 1.0, day + 86400, mRole.WealSignDay == DateTime.Today ? 0.0 : 1.0 };
         var goldenEgg = new List<object> { 2.0, 8.0, 1.0, "砸金蛋", day, 0.0, day + 7 * 86400, 0.0 };
         var maze = new List<object> { 3.0, 7.0, 1.0, "迷宮尋寶", day, 0.0, day + 7 * 86400, 0.0 };
-        SendScript("WealManager.OnWealData", new List<object> { signIn, goldenEgg, maze });
+        var weals = new List<object> { signIn, goldenEgg, maze };
+        weals.AddRange(RechargeWeals(day));
+        SendScript("WealManager.OnWealData", weals);
     }
 }
