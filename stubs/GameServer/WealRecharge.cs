@@ -3,9 +3,10 @@
 // 8: UIInvestFund), both shown in UIWeal. The day's tiers are task values of group 4421: today's
 // recharged amount at 500 (0: no recharge is ever paid) and tier n's state at 500 + n (0 not reached,
 // 1 reached, 2 taken); WealCmd ("ApplyGetTodayRewards", weal, tier) gives a reached tier's items. The
-// fund: WealCmd ("Invest", weal, fund) takes its cost in money and keeps the fund in group 4440 (the fund
-// at 1, the days since the buy at 2, the buy day counting 1); each profit whose day is reached waits at
-// its id in group 4441 (1) until WealCmd ("GetProfit", weal, day) gives it (0); the answers go to
+// fund: WealCmd ("Invest", 8, fund) (8, the fund's client index, is what UIInvestFund sends as its weal
+// id) takes its cost in money and keeps the fund in group 4440 (the fund at 1, the days since the buy
+// at 2, the buy day counting 1); each profit whose day is reached waits at
+// its id in group 4441 (1) until WealCmd ("GetProfit", 8, day) gives it (0); the answers go to
 // GrandceremonySettings.Instance's Invest_C2 and GetProfit_C2 (0 done, 1 refused).
 using System;
 
@@ -23,7 +24,7 @@ partial class Role
 
 partial class Game
 {
-    const int DayRechargeWeal = 4, FundWeal = 5, DayRechargeGroup = 4421, FundGroup = 4440, ProfitGroup = 4441, FundCost = 100;
+    const int DayRechargeWeal = 4, FundWeal = 5, FundIndex = 8, DayRechargeGroup = 4421, FundGroup = 4440, ProfitGroup = 4441, FundCost = 100;
 
     // The rows of the recharge weals, for WealManager.OnWealData.
     object[] RechargeWeals(double day)
@@ -55,7 +56,7 @@ partial class Game
                         mRole.DayRechargeTaken[n - 1] = 1;
                     break;
                 case "Invest":
-                    bool bought = weal == FundWeal && n == 1 && mRole.Fund == 0 && ChangeMoney(-FundCost);
+                    bool bought = weal == FundIndex && n == 1 && mRole.Fund == 0 && ChangeMoney(-FundCost);
                     if (bought)
                     {
                         mRole.Fund = n;
@@ -66,7 +67,7 @@ partial class Game
                     return true;
                 case "GetProfit":
                     int i = Array.FindIndex(Role.FundProfits, p => p[1] == n);
-                    bool got = weal == FundWeal && i >= 0 && ProfitState(i) == 1 && GiveRewardItem(Role.FundProfits[i], 2);
+                    bool got = weal == FundIndex && i >= 0 && ProfitState(i) == 1 && GiveRewardItem(Role.FundProfits[i], 2);
                     if (got)
                         mRole.ProfitTaken[i] = true;
                     SyncRecharge();
