@@ -4,7 +4,7 @@
 // recharged amount at 500 (0: no recharge is ever paid) and tier n's state at 500 + n (0 not reached,
 // 1 reached, 2 taken); WealCmd ("ApplyGetTodayRewards", weal, tier) gives a reached tier's items. The
 // fund: WealCmd ("Invest", 8, fund) (8, the fund's client index, is what UIInvestFund sends as its weal
-// id) takes its cost in money and keeps the fund in group 4440 (the fund at 1, the days since the buy
+// id) takes its cost in 銀幣 (bound money) and keeps the fund in group 4440 (the fund at 1, the days since the buy
 // at 2, the buy day counting 1); each profit whose day is reached waits at
 // its id in group 4441 (1) until WealCmd ("GetProfit", 8, day) gives it (0); the answers go to
 // GrandceremonySettings.Instance's Invest_C2 and GetProfit_C2 (0 done, 1 refused).
@@ -56,7 +56,7 @@ partial class Game
                         mRole.DayRechargeTaken[n - 1] = 1;
                     break;
                 case "Invest":
-                    bool bought = weal == FundIndex && n == 1 && mRole.Fund == 0 && ChangeMoney(-FundCost);
+                    bool bought = weal == FundIndex && n == 1 && mRole.Fund == 0 && ChangeMoney(-FundCost, Currency.BindMoney);
                     if (bought)
                     {
                         mRole.Fund = n;

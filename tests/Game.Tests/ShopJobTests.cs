@@ -146,5 +146,41 @@ namespace Game.Tests
             BootedClient.Do("click UIVip/closeBtn");
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIVip"), 5));
         }
+
+        // The recharge weals in UIWeal (issue 41): the daily recharge's free tier is claimed, its 60
+        // tier is refused by the client (no recharge is paid) and opens UIRecharge; the mount fund
+        // is bought in 銀幣 and its first day's profit claimed, the second day's left 未達成.
+        [Fact]
+        public void RechargeWealTiersAreClaimed()
+        {
+            BootedClient.InWorld();
+            BootedClient.Do("click functions/UIActivity");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("list/grid/actInfo_4") != null, 10));
+            BootedClient.Do("click list/grid/actInfo_4");
+            BootedClient.Do("click info/detail/go");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIWeal"), 5));
+            for (int i = 0; i < 10 && BootedClient.Find("UIWeal/weal/name").GetComponent<UILabel>().text != "每日儲值"; i++)
+                BootedClient.Do("click UIWeal/nextBtn");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("dayRecharge/scroll/grid/Item_0/btn/label")?.GetComponent<UILabel>().text == "領取", 5));
+            int potions = ItemManager.instance.GetItemNumInBag(Potion);
+            BootedClient.Do("click dayRecharge/scroll/grid/Item_0/btn");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("Item_0/btn/taken") != null, 5));
+            Assert.Equal(potions + 2, ItemManager.instance.GetItemNumInBag(Potion));
+            BootedClient.Do("click dayRecharge/scroll/grid/Item_1/btn");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIRecharge"), 5));
+            BootedClient.Do("click UIRecharge/closeBtn");
+            BootedClient.Do("click UIWeal/nextBtn");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("investFund/scroll/grid/item_1/GetReward_2") != null, 5));
+            int bound = Player.me.GetMyECNum(eCurrencyType.EC_TYPE_YINBI);
+            BootedClient.Do("click investFund/buyBtn");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("investFund/buyBtn/label").GetComponent<UILabel>().text == "已投資", 5));
+            Assert.True(BootedClient.RunUntil(() => Player.me.GetMyECNum(eCurrencyType.EC_TYPE_YINBI) == bound - 100, 5));
+            BootedClient.Do("click GetReward_1");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("GetReward_1/label").GetComponent<UILabel>().text == "已領取", 5));
+            Assert.Equal("未達成", BootedClient.Find("GetReward_2/label").GetComponent<UILabel>().text);
+            BootedClient.Do("click UIWeal/closeBtn");
+            BootedClient.Do("click UIActivity/closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIWeal") && !BootedClient.IsOpen("UIActivity") && !BootedClient.IsOpen("UIRecharge"), 5));
+        }
     }
 }
