@@ -163,6 +163,7 @@ partial class Game
         SyncWardrobeCardsTitle();
         SyncPets();
         SyncWing();
+        SyncRing();
         SyncMeridians();
         SyncChangeJob();
         SyncRelations();

@@ -84,5 +84,41 @@ namespace Game.Tests
             Relations.RelationsManager.Instance.DelRelation(Other.Role, Relations.KEPLAYERRELATION_TYPE.emKPLAYERRELATION_TYPE_BINDFRIEND);
             BootedClient.RunUntil(() => false, 0.5);
         }
+
+        // A Love Knot used from the bag opens UICoupleRing on its ring, which levels once for it
+        // (CoupleRingCmd UpGradeLevel: the level is the task value 2113/21). Its marriage tab's
+        // divorce (UIMarry, then UIDivorce's free divorce) is asked by this role; the partner gets
+        // UIAskDivorce and accepts: both are single again. UIDivorce opening closes UICoupleRing and
+        // UIMyRole.
+        [Fact]
+        public void RingLevelsAndDivorceIsAccepted()
+        {
+            BootedClient.InWorld();
+            if (global::Player.me.GetCoupleState() != 3)
+                ProposalIsAccepted();
+            BootedClient.Do("click UIMyRole");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIMyRole") && BootedClient.Find("bagCells") != null, 10));
+            Item knot = ItemManager.instance.GetItemByIndex(ItemIndex.CreateNew(17, 37, 1, 1));
+            int knots = knot.count, level = global::Player.me.GetTaskValue(CoupleRingMgr.TaskGroupId, 21);
+            BootedClient.Do("click bag_" + knot.id);
+            BootedClient.Do("click useBtn");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UICoupleRing/ring/info/level/des")?.GetComponent<UILabel>().text == level + "級", 5));
+            BootedClient.Do("click upgradeBtn");
+            Assert.True(BootedClient.RunUntil(() => global::Player.me.GetTaskValue(CoupleRingMgr.TaskGroupId, 21) == level + 1 && knot.count == knots - 1, 5));
+            Assert.Equal(string.Format("{0}級", level + 1), BootedClient.Find("UICoupleRing/ring/info/level/des").GetComponent<UILabel>().text);
+
+            BootedClient.Do("click type_1_CoupleRing");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UICoupleRing/marry/married/DivorceBtn") != null, 5));
+            Assert.Equal(Other.Role, BootedClient.Find("marry/married/lover/des").GetComponent<UILabel>().text);
+            BootedClient.Do("click DivorceBtn");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIDivorce"), 5));
+            BootedClient.Do("click FreeDivorce");
+            BootedClient.Do("click UIDivorce/OK");
+            Assert.True(mOther.WaitFor("[window] UIAskDivorce opened", 10), mOther.Output);
+            mOther.Do("click UIAskDivorce/OK");
+            Assert.True(BootedClient.RunUntil(() => global::Player.me.GetCoupleState() == 0 && global::Player.me.GetCoupleName() == "", 10), mOther.Output);
+            BootedClient.Do("click UIDivorce/Cancel");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UICoupleRing") && !BootedClient.IsOpen("UIMyRole") && !BootedClient.IsOpen("UIDivorce"), 5));
+        }
     }
 }
