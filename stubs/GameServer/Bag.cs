@@ -100,6 +100,7 @@ partial class Game
         new ItemKind { Genre = 17, Detail = 6, Particular = 1, Level = 1, Name = "Lock Box", StackMax = 99 },
         new ItemKind { Genre = 17, Detail = 7, Particular = 1, Level = 1, Name = "Treasure Map", StackMax = 99 },
         new ItemKind { Genre = 17, Detail = 8, Particular = 1, Level = 1, Name = "Golden Hammer", StackMax = 99 },
+        new ItemKind { Genre = 17, Detail = 35, Particular = 1, Level = 1, Name = "God Equipment Stone", StackMax = 99 },
     };
 
     public static ItemKind FindKind(byte genre, ushort detail, ushort particular, byte level)

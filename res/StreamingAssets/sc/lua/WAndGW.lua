@@ -12,3 +12,9 @@ end
 function WAndGW.GodWeaponUpLevel(autoBuy)
 	RemoteProcedureCall.CallServerScriptT("GodWeaponCmd", { "UpGradeLevel", autoBuy })
 end
+
+-- The god equipment's level-up (GodEquipmentManager.C2SGodEquipmentUpGrade): the server script GodRobotCmd,
+-- answered with GodEquipmentManager.Instance.S2CGodEquipmentUpGrade(result); the level is task value 2113/13.
+function WAndGW.GodRobotUpLevel(autoBuy)
+	RemoteProcedureCall.CallServerScriptT("GodRobotCmd", { "UpGradeLevel", autoBuy })
+end
