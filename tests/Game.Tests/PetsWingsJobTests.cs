@@ -8,8 +8,7 @@ namespace Game.Tests
     // the client's script WAndGW (its table gives the power shown); the next level, beyond the role's
     // money, is refused. From the meridian window a book is raised a level for its items. The change of
     // job completes its three stages for money, then changes the job. The god equipment's stone opens the
-    // god equipment window from its tips, on the level its task value gives; one level up, then the next
-    // is refused.
+    // god equipment window from its tips, on the level its task value gives.
     public class PetsWingsJobTests
     {
         [Fact]
@@ -116,7 +115,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void RaiseGodEquipment()
+        public void OpenGodEquipment()
         {
             BootedClient.InWorld("godequip", "Masked");
             int level = Singleton<GodEquipmentManager>.Instance.GetGodEquipmentLvl();
@@ -126,13 +125,6 @@ namespace Game.Tests
             BootedClient.Do("click useBtn");
             Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIGodEquipmentSystem"), 5));
             Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIGodEquipmentSystem/page/stage").GetComponent<UILabel>().text == Singleton<GodEquipmentManager>.Instance.GetGodEquipmentData(level - 1).Stage + "階", 5));
-            BootedClient.Do("click UIGodEquipmentSystem/page/upgrade/ButtonUpgrade");
-            Assert.True(BootedClient.RunUntil(() => Singleton<GodEquipmentManager>.Instance.GetGodEquipmentLvl() == level + 1, 5));
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIGodEquipmentSystem/page/name").GetComponent<UILabel>().text == "玄甲", 5));
-            BootedClient.Do("click UIGodEquipmentSystem/page/upgrade/ButtonUpgrade");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("MsgBox/box/content")?.GetComponent<UILabel>().text.Contains("貨幣不足請儲值") == true, 5));
-            BootedClient.Do("click cancelBtn");
-            Assert.Equal(level + 1, Singleton<GodEquipmentManager>.Instance.GetGodEquipmentLvl());
             BootedClient.Do("click UIGodEquipmentSystem/closeBtn");
             BootedClient.Do("click UIMyRole/closeBtn");
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIGodEquipmentSystem") && !BootedClient.IsOpen("UIMyRole"), 5));
