@@ -98,10 +98,7 @@ namespace Game.Tests
         public void WealSignInIsTakenOnce()
         {
             BootedClient.InWorld();
-            BootedClient.Do("click functions/UIActivity");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("list/grid/actInfo_4") != null, 10));
-            BootedClient.Do("click list/grid/actInfo_4");
-            BootedClient.Do("click info/detail/go");
+            BootedClient.GoToActivity(4);
             Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIWeal") && BootedClient.Find("UIWeal/weal/name").GetComponent<UILabel>().text == "每日簽到", 5));
             UILabel state = BootedClient.Find("UIWeal/weal/state").GetComponent<UILabel>();
             int potions = ItemManager.instance.GetItemNumInBag(ItemIndex.CreateNew(17, 1, 1, 1));
@@ -121,10 +118,7 @@ namespace Game.Tests
         public void PuzzleIsFinishedByItsPieces()
         {
             BootedClient.InWorld();
-            BootedClient.Do("click functions/UIActivity");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("list/grid/actInfo_5") != null, 10));
-            BootedClient.Do("click list/grid/actInfo_5");
-            BootedClient.Do("click info/detail/go");
+            BootedClient.GoToActivity(5);
             Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIPintu"), 5));
             Assert.False(BootedClient.Find("UIPintu/bg").GetComponent<UIButton>().enabled);
             BootedClient.Do("click UIPintu/piece_1");
@@ -143,10 +137,7 @@ namespace Game.Tests
         public void CarnivalTaskAwardIsTaken()
         {
             BootedClient.InWorld();
-            BootedClient.Do("click functions/UIActivity");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("list/grid/actInfo_6") != null, 10));
-            BootedClient.Do("click list/grid/actInfo_6");
-            BootedClient.Do("click info/detail/go");
+            BootedClient.GoToActivity(6);
             Func<UICarnivalTaskItem> levelOne = () => BootedClient.Find("UICarnival/tasks/grid").GetComponentsInChildren<UICarnivalTaskItem>()
                 .FirstOrDefault(t => t.description.text.StartsWith("等級達到1級("));
             Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UICarnival") && levelOne() != null, 5));
@@ -169,10 +160,7 @@ namespace Game.Tests
         public void GoldenEggsAreSmashed()
         {
             BootedClient.InWorld();
-            BootedClient.Do("click functions/UIActivity");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("list/grid/actInfo_7") != null, 10));
-            BootedClient.Do("click list/grid/actInfo_7");
-            BootedClient.Do("click info/detail/go");
+            BootedClient.GoToActivity(7);
             Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIGoldenEgg") && BootedClient.Find("UIGoldenEgg/right/scroll/grid/0/GetBtn_10") != null, 5));
             int hammers = ItemManager.instance.GetItemNumInBag(ItemIndex.CreateNew(17, 8, 1, 1));
             BootedClient.Do("click UIGoldenEgg/AllGetBtn");
@@ -213,10 +201,7 @@ namespace Game.Tests
         public void TreasureIsHunted()
         {
             BootedClient.InWorld();
-            BootedClient.Do("click functions/UIActivity");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("list/grid/actInfo_8") != null, 10));
-            BootedClient.Do("click list/grid/actInfo_8");
-            BootedClient.Do("click info/detail/go");
+            BootedClient.GoToActivity(8);
             Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UITreasureHunting"), 5));
             Assert.Equal("免費抽取(1)", BootedClient.Find("UITreasureHunting/mbtn_x_1/label").GetComponent<UILabel>().text);
             BootedClient.Do("click UITreasureHunting/mbtn_x_1");
@@ -238,10 +223,7 @@ namespace Game.Tests
         public void MazeRollWalksOn()
         {
             BootedClient.InWorld();
-            BootedClient.Do("click functions/UIActivity");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("list/grid/actInfo_9") != null, 10));
-            BootedClient.Do("click list/grid/actInfo_9");
-            BootedClient.Do("click info/detail/go");
+            BootedClient.GoToActivity(9);
             Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIMiGongXunBao") && BootedClient.Find("UIMiGongXunBao/btnPrize/free") != null, 5));
             Assert.Equal("免費次數:1", BootedClient.Find("UIMiGongXunBao/btnPrize/free").GetComponent<UILabel>().text);
             BootedClient.Do("click UIMiGongXunBao/btnPrize");
@@ -262,10 +244,7 @@ namespace Game.Tests
         public void GuessGameAnswersAGuess()
         {
             BootedClient.InWorld();
-            BootedClient.Do("click functions/UIActivity");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("list/grid/actInfo_11") != null, 10));
-            BootedClient.Do("click list/grid/actInfo_11");
-            BootedClient.Do("click info/detail/go");
+            BootedClient.GoToActivity(11);
             GuessGameManager guess = Singleton<GuessGameManager>.Instance;
             Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIGuessGame") && guess.GuessGameState == GuessGameManager.eGuessGameState.CanOpen, 5));
             BootedClient.Do("click UIGuessGame/canopen/beginAnswerBtn");

@@ -114,6 +114,15 @@ namespace Game.Tests
             RunUntil(() => false, 1);
         }
 
+        /// <summary>From the world: the activity list, the activity's row, its go button (its window opens or its map is entered).</summary>
+        public static void GoToActivity(int id)
+        {
+            Do("click functions/UIActivity");
+            Expect(() => IsOpen("UIActivity") && Find("list/grid/actInfo_" + id) != null, 10, "the activity " + id);
+            Do("click list/grid/actInfo_" + id);
+            Do("click info/detail/go");
+        }
+
         /// <summary>The shared role's Small Potions (the tokens and costs of several jobs, used up by
         /// earlier tests) made up to that many, bought in the mall as a player buys them.</summary>
         public static void HavePotions(int count)

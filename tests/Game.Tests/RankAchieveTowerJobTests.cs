@@ -138,10 +138,7 @@ namespace Game.Tests
             BootedClient.InWorld();
             ItemIndex potion = ItemIndex.CreateNew(17, 1, 1, 1);
             int potions = ItemManager.instance.GetItemNumInBag(potion);
-            BootedClient.Do("click functions/UIActivity");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIActivity") && BootedClient.Find("list/grid/actInfo_10") != null, 10));
-            BootedClient.Do("click list/grid/actInfo_10");
-            BootedClient.Do("click info/detail/go");
+            BootedClient.GoToActivity(10);
             Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIXuanWuTai") && BootedClient.Find("UIXuanWuTai/exhibit") != null, 5));
             Assert.Equal("目前是第1層，准備開戰！", BootedClient.Find("UIXuanWuTai/tips/label").GetComponent<UILabel>().text);
             Assert.Equal(Player.me.GetPlayerName(), BootedClient.Find("UIXuanWuTai/exhibit/members/player_0/show/name").GetComponent<UILabel>().text);

@@ -154,10 +154,7 @@ namespace Game.Tests
         public void RechargeWealTiersAreClaimed()
         {
             BootedClient.InWorld();
-            BootedClient.Do("click functions/UIActivity");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("list/grid/actInfo_4") != null, 10));
-            BootedClient.Do("click list/grid/actInfo_4");
-            BootedClient.Do("click info/detail/go");
+            BootedClient.GoToActivity(4);
             Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIWeal"), 5));
             for (int i = 0; i < 10 && BootedClient.Find("UIWeal/weal/name").GetComponent<UILabel>().text != "每日儲值"; i++)
                 BootedClient.Do("click UIWeal/nextBtn");
