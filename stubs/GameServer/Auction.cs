@@ -60,8 +60,7 @@ partial class Game
     /// <summary>The command (a writer begun with it) under the auction id and its size.</summary>
     static PacketWriter AuctionPacket(PacketWriter command)
     {
-        byte[] b = command.ToArray();
-        return new PacketWriter(s2c_auction).UShort((ushort)(b.Length + 2)).Bytes(b);
+        return PacketWriter.Sized(s2c_auction, command);
     }
 
     /// <summary>byFlag of a lot for this role: 0 no bid, 2 its own bid, 1 another's.</summary>

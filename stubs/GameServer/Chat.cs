@@ -81,7 +81,6 @@ partial class Game
     /// <summary>s2c_extendchat: the id, a 2-byte size counting what follows the id, then the sub-protocol's body.</summary>
     static PacketWriter ExtendChat(PacketWriter body)
     {
-        byte[] b = body.ToArray();
-        return new PacketWriter(s2c_extendchat).UShort((ushort)(b.Length + 2)).Bytes(b);
+        return PacketWriter.Sized(s2c_extendchat, body);
     }
 }

@@ -89,8 +89,7 @@ partial class Game
     /// <summary>A s2c_mail packet: its size, then the body (nCmd and the rest).</summary>
     public void SendMail(PacketWriter body)
     {
-        byte[] bytes = body.ToArray();
-        Send(new PacketWriter(s2c_mail).UShort((ushort)(bytes.Length + 2)).Bytes(bytes));
+        Send(PacketWriter.Sized(s2c_mail, body));
     }
 
     [Protocol(C2S_MAIL)]

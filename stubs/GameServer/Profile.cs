@@ -36,8 +36,7 @@ partial class Game
         else
             body = new PacketWriter(2).Byte(0).Byte(1).FixedString(other.Name, 32).Int(other.Level).Byte(other.Faction)
                 .Byte(0).Int(0).FixedString("", 32).Byte(0).Zeros(1 + 4 + 16 + 64 + 128).UInt(other.Id).Zeros(35).Zeros(23 * 12);
-        byte[] bytes = body.ToArray();
-        Send(new PacketWriter(232).UShort((ushort)(bytes.Length + 2)).Bytes(bytes));
+        Send(PacketWriter.Sized(232, body));
         Console.WriteLine("[game] '{0}' looks at the profile of '{1}': {2}", mRole.Name, name, other != null ? "sent" : "no data");
     }
 

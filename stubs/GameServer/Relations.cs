@@ -42,8 +42,7 @@ partial class Game
     /// <summary>A s2c_playerrelation packet: its size, then the body (sub-protocol and the rest).</summary>
     void SendRelation(PacketWriter body)
     {
-        byte[] bytes = body.ToArray();
-        Send(new PacketWriter(s2c_playerrelation).UShort((ushort)(bytes.Length + 2)).Bytes(bytes));
+        Send(PacketWriter.Sized(s2c_playerrelation, body));
     }
 
     [Protocol(C2S_RELATION)]

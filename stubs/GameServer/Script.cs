@@ -90,8 +90,7 @@ partial class Game
         call.UShort((ushort)name.Length).Bytes(name);
         foreach (object v in values)
             PackScriptValue(call, v);
-        byte[] body = call.Byte(RPC_CMD_END).ToArray();
-        return new PacketWriter(s2c_scriptcall).UShort((ushort)(body.Length + 2)).Bytes(body);
+        return PacketWriter.Sized(s2c_scriptcall, call.Byte(RPC_CMD_END));
     }
 
     static void PackScriptValue(PacketWriter w, object v)

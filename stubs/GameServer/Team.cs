@@ -252,8 +252,7 @@ partial class Game
     /// <summary>s2c_team: the length (counting itself, the message id and the fields), then the message.</summary>
     public void SendTeam(PacketWriter message)
     {
-        byte[] b = message.ToArray();
-        Send(new PacketWriter(s2c_team).UShort((ushort)(b.Length + 2)).Bytes(b));
+        Send(PacketWriter.Sized(s2c_team, message));
     }
 
     /// <summary>SetTeamTarget: type 1, target 2, levels 3 and 4, factions 5, description 6.</summary>

@@ -26,6 +26,13 @@ class PacketWriter
     public PacketWriter Bytes(byte[] v) { mBody.Write(v, 0, v.Length); return this; }
     public PacketWriter Zeros(int n) { return Bytes(new byte[n]); }
 
+    /// <summary>A variable-length packet: the id, a 2-byte size counting itself and the body, then the body's bytes.</summary>
+    public static PacketWriter Sized(byte protocol, PacketWriter body)
+    {
+        byte[] b = body.ToArray();
+        return new PacketWriter(protocol).UShort((ushort)(b.Length + 2)).Bytes(b);
+    }
+
     /// <summary>UTF-8 in exactly size bytes, zero-filled or cut.</summary>
     public PacketWriter FixedString(string s, int size)
     {
