@@ -84,6 +84,7 @@ partial class Game
     {
         var p = Array.Find(GoldPrizes, x => x.Id == id);
         GiveItem(p.G, p.D, p.P, p.L, p.Count);
+        RecordDraw(false, p.G, p.D, p.P, p.L, p.Count);
         if (p.Rare && mRole.GoldFloor < GoldFloors)
             mRole.GoldFloor++;
     }

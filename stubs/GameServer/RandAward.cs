@@ -39,6 +39,7 @@ partial class Game
                 int kind = sRandAward.Next(RandAwardKinds.Length);
                 int[] k = RandAwardKinds[kind];
                 GiveItem((byte)k[0], (ushort)k[1], (ushort)k[2], (byte)k[3], k[4]);
+                RecordDraw(true, (byte)k[0], (ushort)k[1], (ushort)k[2], (byte)k[3], k[4]);
                 GiveItem(22, 1, 1, 1, 1);
                 kinds.Add((double)(kind + 1));
             }
