@@ -29,7 +29,7 @@ public class HomeWorldBossUI : MonoBehaviour
 
     public virtual eFunctionType GetFunctionType()
     {
-        return eFunctionType.WorldBoss;
+        return eFunctionType.eFunctionType_HomeWorldBossInfo;
     }
 
     void FixedUpdate()
@@ -87,7 +87,7 @@ public class HomeWorldBossGlbUI : HomeWorldBossUI
     /// </summary>
     public virtual eFunctionType GetFunctionType()
     {
-        return eFunctionType.WorldBossGlb;
+        return eFunctionType.eFunctionType_HomeWorldBossGlbInfo;
     }
 
     void FixedUpdate()

@@ -34,7 +34,7 @@ public class UIHomeWBTips : UIBase
 
             // In message-box mode val is a home-boss id, and the boss is expected to be a
             // WorldBossHomeItemInfo that carries the ticket and currency cost.
-            var bossInfo = Singleton<WorldBossSetting>.Instance.GetBossItemById(mData.val, eFunctionType.HomeLandBoss) as WorldBossHomeItemInfo;
+            var bossInfo = Singleton<WorldBossSetting>.Instance.GetBossItemById(mData.val, eFunctionType.eFunctionType_HomeWorldBossInfo) as WorldBossHomeItemInfo;
             var item = UIPropItemMgr.Instance.GetPropItem(this, itemGrid.transform);
             item.gameObject.SetActive(true);
             item.FastSetClickDefault(null);
@@ -76,7 +76,7 @@ public class UIHomeWBTips : UIBase
                     // The boss list window is closed before the entry request is sent.
                     UIManager.Instance.CloseUI("UIWorldBoss", true);
                     Networking.RemoteProcedureCall.CallServerScript("WorldBossCmd", new object[] { "ApplyInHomeBoss", mData.val });
-                    var info = Singleton<WorldBossSetting>.Instance.GetBossItemById(mData.val, eFunctionType.HomeLandBoss);
+                    var info = Singleton<WorldBossSetting>.Instance.GetBossItemById(mData.val, eFunctionType.eFunctionType_HomeWorldBossInfo);
                     // The link string starts with a comma, followed by map id, x and y.
                     HomeWorldBossUI.posLink = string.Format(",{0},{1},{2}", info.mapId, info.Pos.x, info.Pos.y);
                 }

@@ -38,7 +38,7 @@ public class WorldBossHomeItem  : WorldBossItemBase
 
     public override eFunctionType GetFunctionType()
     {
-        return eFunctionType.WorldBossHome;
+        return eFunctionType.eFunctionType_HomeWorldBossInfo;
     }
 
     protected override void Init()
@@ -60,7 +60,7 @@ public class WorldBossHomeItem  : WorldBossItemBase
     /// </summary>
     void FixedUpdate()
     {
-        if (GetFunctionType() != eFunctionType.WorldBossHome)
+        if (GetFunctionType() != eFunctionType.eFunctionType_HomeWorldBossInfo)
             return;
 
         if (mCurSelLevelSec <= 0)
@@ -444,7 +444,7 @@ public class WorldBossHomeGlbItem : WorldBossHomeItem
 {
     public override eFunctionType GetFunctionType()
     {
-        return eFunctionType.WorldBossHomeGlb;
+        return eFunctionType.eFunctionType_HomeWorldBossGlbInfo;
     }
 
     /// <summary>

@@ -24,7 +24,7 @@ public class HomeWorldBossSelMenu : MonoBehaviour
 
     public virtual eFunctionType GetFunctionType()
     {
-        return eFunctionType.WorldBoss;
+        return eFunctionType.eFunctionType_HomeWorldBossInfo;
     }
 
     /// <summary>
@@ -35,7 +35,7 @@ public class HomeWorldBossSelMenu : MonoBehaviour
     {
         Messenger<List<BossStateInfo>>.AddListener("Key_GetHomeWorldBossStateInfo", S2cGetBossStateInfo);
 
-        int section = Singleton<WorldBossSetting>.Instance.GetHomeBossLevelSection(LevelManager.currentMapId, eFunctionType.WorldBoss);
+        int section = Singleton<WorldBossSetting>.Instance.GetHomeBossLevelSection(LevelManager.currentMapId, GetFunctionType());
         RemoteProcedureCall.CallServerScript("WorldBossCmd", "GetHomeBossState", section);
     }
 
@@ -142,7 +142,7 @@ public class HomeWorldBossGlbSelMenu : HomeWorldBossSelMenu
 {
     public override eFunctionType GetFunctionType()
     {
-        return eFunctionType.WorldBossGlb;
+        return eFunctionType.eFunctionType_HomeWorldBossGlbInfo;
     }
 
     protected override void Init()

@@ -30,6 +30,7 @@ partial class Game
         {
             mRole.MonsterKills++;
             HongMengKilled();
+            HomeBossKilled();
             foreach (var b in WorldBosses)
                 if (b.Map == mRole.MapId && mRole.Level >= b.Level && BossLives(b.Index))
                 {
@@ -59,6 +60,8 @@ partial class Game
             }
             else if (cmd == "GetRedTipsState")
                 SendScript("WorldBossProxy.s2cGetRedTipsState", new List<object> { Array.Exists(WorldBosses, b => mRole.Level >= b.Level && BossLives(b.Index)) ? 1.0 : 0.0 });
+            else if (cmd.Contains("HomeBoss"))
+                HomeBossCmd(args);
             else
                 Console.WriteLine("[game] WorldBossCmd {0} from '{1}' not handled", string.Join(", ", args), mRole.Name);
         }
