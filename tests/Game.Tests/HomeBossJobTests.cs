@@ -1,0 +1,43 @@
+using Xunit;
+
+namespace Game.Tests
+{
+    // The home boss (job 23): UIWorldBoss's home boss tab lists the floors of homeworldboss.txt and
+    // their bosses with the stand-in's states (WorldBossCmd GetHomeBossState); a floor above the
+    // role's level shows no challenge mark; the challenge asks in UIHomeWBTips for the ticket or the
+    // money, and ApplyInHomeBoss takes the role to the boss's map with a pass, whose countdown the
+    // server opens; the transmit window brings it back.
+    public class HomeBossJobTests
+    {
+        [Fact]
+        public void HomeBossFloorIsEnteredWithAPass()
+        {
+            BootedClient.InWorld();
+            BootedClient.Do("click functions/UIWorldBoss");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIWorldBoss"), 10));
+            BootedClient.Do("click type_1_HomeLandBoss");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIWorldBoss/homeboss/bosses/grid/BossItem_1") != null, 10));
+            Assert.Equal("第2層", BootedClient.Find("UIWorldBoss/homeboss/left/grid/TabItem_2/name").GetComponent<UILabel>().text);
+            BootedClient.Do("click TabItem_2/toggle");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIWorldBoss/homeboss/title/level").GetComponent<UILabel>().text == "90", 5));
+            var tab = BootedClient.Find("UIWorldBoss/homeboss").GetComponent<WorldBossHomeItem>();
+            Assert.False(tab.btnInfo.mExtObj.activeSelf);
+            BootedClient.Do("click TabItem_1/toggle");
+            Assert.True(BootedClient.RunUntil(() => tab.btnInfo.mExtObj.activeSelf, 5));
+            Assert.Equal("300秒", BootedClient.Find("UIWorldBoss/homeboss/limits/revive/num").GetComponent<UILabel>().text);
+            BootedClient.Do("click homeboss/enterWar");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIHomeWBTips"), 5));
+            Assert.Contains("消耗首領巢穴入場券：1", BootedClient.Find("UIHomeWBTips/tabs/msg/text").GetComponent<UILabel>().text);
+            BootedClient.Do("click UIHomeWBTips/btnGrid/okBtn");
+            Assert.True(BootedClient.RunUntil(() => LevelManager.currentMapId == 1102 && !LevelManager.playerNewWorld && BootedClient.Find("UIHomeWBTips/tabs/cool") != null, 20));
+            Assert.True(Player.me.GetTaskValue(3122, 1) > GameUtils.GetTime());
+            Assert.Contains("通行時間", BootedClient.Find("UIHomeWBTips/tabs/cool/text").GetComponent<UILabel>().text);
+            BootedClient.Do("click UIHomeWBTips/btnGrid/cancelBtn");
+            BootedClient.Do("click UITransmit");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UITransmit/options/item_1") != null, 5));
+            BootedClient.Do("click UITransmit/options/item_1");
+            Assert.True(BootedClient.RunUntil(() => LevelManager.currentMapId == 1101 && !LevelManager.playerNewWorld, 20));
+            if (BootedClient.IsOpen("UITransmit")) BootedClient.Do("click UITransmit/btnClose");
+        }
+    }
+}
