@@ -180,6 +180,7 @@ partial class Game
         SendWeals();
         SyncFightPower();
         SyncGoldSilverTower();
+        SyncHomeBoss();
         mConnection.Send(new PacketWriter(s2c_syncplayerend));
     }
 

@@ -4,11 +4,11 @@
 // boss, who killed it last; a killed boss is back after its TIME seconds (300, 600). A monster killed on a living home
 // boss's map by a role of the boss's level or above kills that boss. WorldBossCmd "GetHomeBossState" [floor] is answered
 // with WorldBossProxy.s2cGetHomeBossState {index: {szKillerName, bLive, nReviveTime (the time it is back)}} for the
-// floor's bosses (all without one), after the role's passes of the floors as task values 3122/floor (the time each ends).
+// floor's bosses (all without one). The role's passes of the floors are task values 3122/floor (the time each ends), synced at the entry too.
 // "ApplyInHomeBoss" index lets a role of the boss's level in: free at VIP 3 (FREECOST) or while its floor's pass runs,
 // else for the COSTITEM ticket (agreed: Iron Ore, 1 on floor 1, 2 on floor 2) or, with too few, COST (10 or 20 of
-// currency 3, 金幣: the role's money), which buys a pass of PassSeconds; the role goes to the boss's place and, with a
-// pass, the server opens UIHomeWBTips on its countdown (UIHomeWBTipsData {nShowType 1, nVal: the pass's end}). When the
+// currency 3, 金幣: the role's money), which buys a pass of PassSeconds; the role goes to the boss's map (its born place:
+// the client's boss panel walks it to the boss) and, with a pass, the server opens UIHomeWBTips on its countdown (UIHomeWBTipsData {nShowType 1, nVal: the pass's end}). When the
 // pass ends the role still on the boss's map is put out at the starting town's born place.
 using System;
 using System.Collections.Generic;
@@ -24,6 +24,8 @@ partial class Role
 {
     /// <summary>The end of the role's pass of each floor (unix seconds).</summary>
     public readonly long[] HomeBossPass = new long[3];
+    /// <summary>The floor the role last entered.</summary>
+    public int HomeBossFloor;
 }
 
 partial class Game
@@ -59,12 +61,9 @@ partial class Game
         {
             var states = new Dictionary<double, object>();
             foreach (var b in HomeBosses)
-            {
-                SendTaskValue(HomeBossGroup, b.Floor, (int)mRole.HomeBossPass[b.Floor]);
                 if (arg == 0 || arg == b.Floor)
                     states[b.Index] = new Dictionary<string, object> { { "szKillerName", mWorld.HomeBossKiller[b.Index] ?? "" }, { "bLive", HomeBossLives(b.Index) },
                         { "nReviveTime", HomeBossLives(b.Index) ? 0.0 : (double)new DateTimeOffset(mWorld.HomeBossBack[b.Index]).ToUnixTimeSeconds() } };
-            }
             SendScript("WorldBossProxy.s2cGetHomeBossState", states);
         }
         else if (cmd == "ApplyInHomeBoss" && Array.Exists(HomeBosses, b => b.Index == arg))
@@ -89,16 +88,32 @@ partial class Game
         if (paid)
             mRole.HomeBossPass[b.Floor] = Now + PassSeconds;
         long pass = mRole.HomeBossPass[b.Floor];
+        mRole.HomeBossFloor = b.Floor;
         SendTaskValue(HomeBossGroup, b.Floor, (int)pass);
-        ChangeWorld((ushort)b.Map, b.X * 128, b.Y * 128);
+        ChangeWorld((ushort)b.Map, Role.BornX, Role.BornY);
         if (mRole.VipLevel >= HomeBossFreeVip)
             return;
         SendScript("UIManager.Instance.OpenUITextProto2", "UIHomeWBTips", new Dictionary<string, object> { { "nShowType", 1.0 }, { "nVal", (double)pass } });
+        PutOutAtPassEnd();
+    }
+
+    /// <summary>At the entry: the role's passes, and its put-out at the end of the pass of the floor it is on.</summary>
+    void SyncHomeBoss()
+    {
+        foreach (var b in HomeBosses)
+            SendTaskValue(HomeBossGroup, b.Floor, (int)mRole.HomeBossPass[b.Floor]);
+        if (mRole.HomeBossFloor > 0 && mRole.VipLevel < HomeBossFreeVip)
+            PutOutAtPassEnd();
+    }
+
+    void PutOutAtPassEnd()
+    {
         Role role = mRole;
-        Task.Delay((int)(pass - Now) * 1000).ContinueWith(_ =>
+        int floor = role.HomeBossFloor, map = Array.Find(HomeBosses, b => b.Floor == floor).Map;
+        Task.Delay((int)Math.Max(0, role.HomeBossPass[floor] - Now) * 1000).ContinueWith(_ =>
         {
             lock (mWorld.Lock)
-                if (mWorld.FindOnline(role.Name) == this && role.MapId == b.Map && role.HomeBossPass[b.Floor] <= Now)
+                if (mWorld.FindOnline(role.Name) == this && role.MapId == map && role.HomeBossFloor == floor && role.HomeBossPass[floor] <= Now)
                     ChangeWorld(1101, Role.BornX, Role.BornY);
         });
     }

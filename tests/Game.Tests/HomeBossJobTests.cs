@@ -6,7 +6,8 @@ namespace Game.Tests
     // their bosses with the stand-in's states (WorldBossCmd GetHomeBossState); a floor above the
     // role's level shows no challenge mark; the challenge asks in UIHomeWBTips for the ticket or the
     // money, and ApplyInHomeBoss takes the role to the boss's map with a pass, whose countdown the
-    // server opens; the transmit window brings it back.
+    // server opens; on the boss's map its panel counts the pass down and its boss menu lists the
+    // floor's bosses; the transmit window brings the role back.
     public class HomeBossJobTests
     {
         [Fact]
@@ -33,6 +34,15 @@ namespace Game.Tests
             Assert.True(Player.me.GetTaskValue(3122, 1) > GameUtils.GetTime());
             Assert.Contains("通行時間", BootedClient.Find("UIHomeWBTips/tabs/cool/text").GetComponent<UILabel>().text);
             BootedClient.Do("click UIHomeWBTips/btnGrid/cancelBtn");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("homeWorldBoss/coolDown/time") != null, 5));
+            Assert.Matches(@"^\d+:\d\d$", BootedClient.Find("homeWorldBoss/coolDown/time").GetComponent<UILabel>().text);
+            BootedClient.Do("click homeWorldBoss/BtnDropList");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("homeWorldBoss/dropList/grid/0001_0") != null, 5));
+            Assert.Equal("Grey Wolf(1級)", BootedClient.Find("homeWorldBoss/dropList/grid/0001_0/name").GetComponent<UILabel>().text);
+            Assert.Null(BootedClient.Find("homeWorldBoss/dropList/grid/0090_1"));
+            BootedClient.Do("click homeWorldBoss/dropList/grid/0001_0");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.Find("homeWorldBoss").transform.Find("dropList").gameObject.activeSelf, 5));
+            PlayerManager.Instance.OnClickStopMainPlayerAI();
             BootedClient.Do("click UITransmit");
             Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UITransmit/options/item_1") != null, 5));
             BootedClient.Do("click UITransmit/options/item_1");
