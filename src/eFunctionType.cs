@@ -63,14 +63,11 @@ public enum eFunctionType
     GodEquipment,
     GodGem,
     GodMount,
-    GodQiQu,
-    GodQiQu_StarUp,
     GodWeapon,
     GodWeaponFund,
     GodWing,
     God_Equipment_UpStar,
     God_FaBao,
-    God_Ride,
     God_Weapon_UpStar,
     Godtool,
     Handbook,
@@ -81,7 +78,6 @@ public enum eFunctionType
     Mall,
     Medicine,
     Meridian,
-    MountEnhance,
     MountFund,
     MyRoleBag,
     MyRoleCloth,
@@ -133,7 +129,6 @@ public enum eFunctionType
     WeaponAtk,
     WeaponEnhance,
     Wing,
-    WingBase,
     WingEnhance,
     WingGodEquipGod,
     WingGodUpgrade,
@@ -173,7 +168,6 @@ public enum eFunctionType
     seriesMeridian,
     seriesMeridian_SERIES2,
     xiulizhuangbei,
-    zuoqixitong,
 
     // The shop's zone tabs, in the order of the zone list (UIIBShop counts from IBShop_HotZone):
     // keep them consecutive.
@@ -202,4 +196,11 @@ public enum eFunctionType
     RuneTransform = EquipRune,
     Equip_Rune = EquipRune,
     ReFine = EquipDurability,
+    // The god ride's tabs (UIGodeRideSystem): its wardrobe, which UIWingExBase names eFunctionGodRide, and its level page.
+    WingBase = eFunctionGodRide,
+    zuoqixitong = eFunctionGodRide,
+    God_Ride = eFunctionGodRide,
+    GodQiQu_StarUp = eFunctionGodRide,
+    GodQiQu = WingGodUpgrade,
+    MountEnhance = WingGodUpgrade,
 }

@@ -163,6 +163,7 @@ partial class Game
         SyncWardrobeCardsTitle();
         SyncPets();
         SyncWing();
+        SyncGodRide();
         SyncRing();
         SyncMeridians();
         SyncChangeJob();

@@ -35,7 +35,7 @@ partial class Game
     [Script("GodRobotCmd")]
     void GodRobotCmd(object[] args)
     {
-        bool raised = RaiseLevel("GodRobotCmd", args, ref mRole.GodEquipmentLevel, GodEquipmentLevelTask, null);
+        bool raised = RaiseByStones("GodRobotCmd", args, ref mRole.GodEquipmentLevel, GodEquipmentLevelTask, 35);
         if (args[0] as string == "UpGradeLevel")
             SendScript("GodEquipmentManager.Instance.S2CGodEquipmentUpGrade", raised ? 0 : 1);
     }

@@ -8,7 +8,8 @@ namespace Game.Tests
     // the client's script WAndGW (its table gives the power shown); the next level, beyond the role's
     // money, is refused. From the meridian window a book is raised a level for its items. The change of
     // job completes its three stages for money, then changes the job. The god equipment's stone opens the
-    // god equipment window from its tips, on the level its task value gives.
+    // god equipment window from its tips, on the level its task value gives; one level up for three
+    // stones, then the next, short of them and bought with gold the role lacks, is refused.
     public class PetsWingsJobTests
     {
         [Fact]
@@ -115,7 +116,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void OpenGodEquipment()
+        public void RaiseGodEquipment()
         {
             BootedClient.InWorld("godequip", "Masked");
             int level = Singleton<GodEquipmentManager>.Instance.GetGodEquipmentLvl();
@@ -125,6 +126,15 @@ namespace Game.Tests
             BootedClient.Do("click useBtn");
             Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIGodEquipmentSystem"), 5));
             Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIGodEquipmentSystem/page/stage").GetComponent<UILabel>().text == Singleton<GodEquipmentManager>.Instance.GetGodEquipmentData(level - 1).Stage + "階", 5));
+            BootedClient.Do("click UIGodEquipmentSystem/page/upgrade/ButtonUpgrade");
+            Assert.True(BootedClient.RunUntil(() => Singleton<GodEquipmentManager>.Instance.GetGodEquipmentLvl() == level + 1, 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIGodEquipmentSystem/page/name").GetComponent<UILabel>().text == "玄甲", 5));
+            // Two stones are left, short of the next level's three: bought with the gold coins the role lacks.
+            BootedClient.Do("click UIGodEquipmentSystem/page/upgrade/CheckBox");
+            BootedClient.Do("click UIGodEquipmentSystem/page/upgrade/ButtonUpgrade");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("MsgBox/box/content")?.GetComponent<UILabel>().text.Contains("貨幣不足請儲值") == true, 5));
+            BootedClient.Do("click cancelBtn");
+            Assert.Equal(level + 1, Singleton<GodEquipmentManager>.Instance.GetGodEquipmentLvl());
             BootedClient.Do("click UIGodEquipmentSystem/closeBtn");
             BootedClient.Do("click UIMyRole/closeBtn");
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIGodEquipmentSystem") && !BootedClient.IsOpen("UIMyRole"), 5));

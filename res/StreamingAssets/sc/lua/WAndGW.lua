@@ -18,3 +18,9 @@ end
 function WAndGW.GodRobotUpLevel(autoBuy)
 	RemoteProcedureCall.CallServerScriptT("GodRobotCmd", { "UpGradeLevel", autoBuy })
 end
+
+-- The god ride's level-up (GodRideManager.C2SGodRideUpGrade): the server script GodRideCmd, answered
+-- with GodRideManager.Instance.S2CGodRideUpGrade(result); the level is task value 2113/33.
+function WAndGW.GodRideUpLevel(autoBuy)
+	RemoteProcedureCall.CallServerScriptT("GodRideCmd", { "UpGradeLevel", autoBuy })
+end

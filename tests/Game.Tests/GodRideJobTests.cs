@@ -1,0 +1,36 @@
+using Xunit;
+
+namespace Game.Tests
+{
+    // Job 20's god ride in the world against the game server stand-in: the Mount Stone's tips open the
+    // god ride window (UIGodRideSystem, its class UIGodeRideSystem) on its level page, at the level of
+    // its task value; one level up through the client's script WAndGW for three stones, then the next,
+    // short of them, is refused by the page, which shows the stone's tips.
+    public class GodRideJobTests
+    {
+        [Fact]
+        public void RaiseGodRide()
+        {
+            BootedClient.InWorld("godride", "Rider");
+            int level = Singleton<GodRideManager>.Instance.GetGodRideLvl();
+            BootedClient.Do("click UIMyRole");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIMyRole") && BootedClient.Find("bagCells") != null, 10));
+            BootedClient.Do("click bag_" + ItemManager.instance.GetItemByIndex(ItemIndex.CreateNew(17, 36, 1, 1)).id);
+            BootedClient.Do("click useBtn");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIGodRideSystem"), 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIGodRideSystem/page/stage").GetComponent<UILabel>().text == Singleton<GodRideManager>.Instance.GetGodRideData(level - 1).Stage + "階", 5));
+            BootedClient.Do("click UIGodRideSystem/page/upgrade/ButtonUpgrade");
+            Assert.True(BootedClient.RunUntil(() => Singleton<GodRideManager>.Instance.GetGodRideLvl() == level + 1, 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIGodRideSystem/page/name").GetComponent<UILabel>().text == "踏雲", 5));
+            Assert.Equal("[FF0000]2/3[-]", BootedClient.Find("UIGodRideSystem/page/cost/count").GetComponent<UILabel>().text);
+            BootedClient.Do("click UIGodRideSystem/page/upgrade/ButtonUpgrade");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UITips/propTips/view/content/detail")?.GetComponent<UILabel>().text.Contains("Feeds the god ride.") == true, 5));
+            BootedClient.RunUntil(() => false, 1);
+            Assert.Equal(level + 1, Singleton<GodRideManager>.Instance.GetGodRideLvl());
+            BootedClient.Do("click UITips/itemInfoTips");
+            BootedClient.Do("click UIGodRideSystem/closeBtn");
+            BootedClient.Do("click UIMyRole/closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIGodRideSystem") && !BootedClient.IsOpen("UIMyRole"), 5));
+        }
+    }
+}
