@@ -125,7 +125,6 @@ public enum eFunctionType
     UIEQUIPDEVELOP_ENHANCE,
     USEITEM_STALL,
     Wash,
-    Weapon,
     WeaponAtk,
     WeaponEnhance,
     Wing,
@@ -203,4 +202,6 @@ public enum eFunctionType
     GodQiQu_StarUp = eFunctionGodRide,
     GodQiQu = WingGodUpgrade,
     MountEnhance = WingGodUpgrade,
+    // The god weapon window's wardrobe tab (UIWingSystemBase), which UIWingExBase names eFunctionWeapon.
+    Weapon = eFunctionWeapon,
 }

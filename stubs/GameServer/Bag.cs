@@ -103,6 +103,7 @@ partial class Game
         new ItemKind { Genre = 17, Detail = 37, Particular = 1, Level = 1, Name = "Love Knot", StackMax = 99 },
         new ItemKind { Genre = 17, Detail = 35, Particular = 1, Level = 1, Name = "God Equipment Stone", StackMax = 99 },
         new ItemKind { Genre = 17, Detail = 36, Particular = 1, Level = 1, Name = "Mount Stone", StackMax = 99 },
+        new ItemKind { Genre = 17, Detail = 38, Particular = 1, Level = 1, Name = "Weapon Soul", StackMax = 99 },
     };
 
     public static ItemKind FindKind(byte genre, ushort detail, ushort particular, byte level)

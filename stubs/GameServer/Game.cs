@@ -164,6 +164,7 @@ partial class Game
         SyncPets();
         SyncWing();
         SyncGodRide();
+        SyncWeaponSoul();
         SyncRing();
         SyncMeridians();
         SyncChangeJob();

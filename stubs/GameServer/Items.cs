@@ -41,6 +41,8 @@ partial class Game
                 UseDraught(i);
             else if (IsTreasureMap(i.Kind))
                 UseTreasureMap(i);
+            else if (IsSoulItem(i.Kind))
+                UseSoulItem(i);
             else
             {
                 TakeItem(i.Id, Math.Max(1, Math.Min((int)count, (int)i.Count)));

@@ -5,7 +5,9 @@ namespace Game.Tests
     // Job 20's god ride in the world against the game server stand-in: the Mount Stone's tips open the
     // god ride window (UIGodRideSystem, its class UIGodeRideSystem) on its level page, at the level of
     // its task value; one level up through the client's script WAndGW for three stones, then the next,
-    // short of them, is refused by the page, which shows the stone's tips.
+    // short of them, is refused by the page, which shows the stone's tips. The god weapon window's
+    // wardrobe tab (UIWingExBase) opens the weapon soul window from its soul button, where a Weapon
+    // Soul is used to raise the soul a level.
     public class GodRideJobTests
     {
         [Fact]
@@ -31,6 +33,24 @@ namespace Game.Tests
             BootedClient.Do("click UIGodRideSystem/closeBtn");
             BootedClient.Do("click UIMyRole/closeBtn");
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIGodRideSystem") && !BootedClient.IsOpen("UIMyRole"), 5));
+        }
+
+        [Fact]
+        public void FeedWeaponSoul()
+        {
+            BootedClient.InWorld("souls", "Souled");
+            int level = Player.me.GetTaskValue(GhostSoulManager.GhostSoulTaskGroup, 1);
+            BootedClient.Do("click functions/UIGodWeaponSystem");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIGodWeaponSystem"), 5));
+            BootedClient.Do("click UIGodWeaponSystem/base/tabs/type_1_" + eFunctionType.Weapon);
+            BootedClient.Do("click UIGodWeaponSystem/basePage/BtnBinLing");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIWeaponAndWingSoul") && BootedClient.Find("UIWeaponAndWingSoul/grid/1/CanUSeBtn") != null, 5));
+            BootedClient.Do("click UIWeaponAndWingSoul/grid/1/CanUSeBtn");
+            Assert.True(BootedClient.RunUntil(() => Player.me.GetTaskValue(GhostSoulManager.GhostSoulTaskGroup, 1) == level + 1, 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIWeaponAndWingSoul/grid/1/level").GetComponent<UILabel>().text == (level + 1) + "/5", 5));
+            BootedClient.Do("click UIWeaponAndWingSoul/closeBtn");
+            BootedClient.Do("click UIGodWeaponSystem/closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIWeaponAndWingSoul") && !BootedClient.IsOpen("UIGodWeaponSystem"), 5));
         }
     }
 }
