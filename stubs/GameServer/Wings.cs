@@ -5,8 +5,8 @@
 // the server script call WingManager.Instance.UpGradeResult (result, level, exp). Without the money it
 // is refused. GodWeaponCmd (WAndGW.GodWeaponUpLevel) does the same for the god weapon: task value
 // 2113/11, answered by GodWeaponManager.Instance.UpGradeResult; GodRobotCmd (WAndGW.GodRobotUpLevel) for
-// the god equipment: task value 2113/13, answered by GodEquipmentManager.Instance.S2CGodEquipmentUpGrade
-// (0 done, 1 short of money: the client's EC_LUAEQUIP_UPGRADE_RESULT).
+// the god equipment, for its stones (GodRide.cs RaiseByStones): task value 2113/13, answered by
+// GodEquipmentManager.Instance.S2CGodEquipmentUpGrade (0 done, 1 short: the client's EC_LUAEQUIP_UPGRADE_RESULT).
 using System;
 
 partial class Role
