@@ -163,6 +163,8 @@ partial class Game
         SyncWardrobeCardsTitle();
         SyncPets();
         SyncWing();
+        SyncGodRide();
+        SyncWeaponSoul();
         SyncRing();
         SyncMeridians();
         SyncChangeJob();
