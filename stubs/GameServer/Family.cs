@@ -149,6 +149,7 @@ partial class Game
                     mWorld.Families.Remove(f);
                     Console.WriteLine("[game] '{0}' dissolves family '{1}'", mRole.Name, f.Name);
                     break;
+                default: FamilyPagesCmd(args); break;
             }
         }
     }
@@ -176,7 +177,7 @@ partial class Game
         f.Version++;
         foreach (Game g in mWorld.Online)
             if (g.mRole.Family == f)
-                g.SendScript("Family.OnFamilyInfo", FamilyInfo(f));
+                g.SendScript("Family.OnFamilyInfo", g.FamilyInfo(f));
     }
 
     /// <summary>The family's base data as FamilyManager.ProcessFamilyBase reads it.</summary>
@@ -192,7 +193,7 @@ partial class Game
         return new Dictionary<string, object>
         {
             { "nFamilyId", (int)f.Id }, { "szName", f.Name }, { "nCaptain", f.Captain }, { "szAnnounce", f.Announce }, { "nFamilyMoney", f.Money },
-            { "nDataVersion", f.Version }, { "tbBuildingLv", new List<object> { 1, 0, 0, 0, 0 } }, { "tbMember", members },
+            { "nDataVersion", f.Version }, { "tbBuildingLv", EstateLevels(f) }, { "nFamilyWood", Estate(f).Wood }, { "nSelfMoney", mRole.FamilyCurrency }, { "tbMember", EstateMembers(f, members) },
         };
     }
 
