@@ -8,13 +8,14 @@
 // - UpgradeBuilding (index, FamilyBuildingType): the leader's alone; below the building's top level,
 //   no building above the hall's level, paid from the family's money and wood (its own copy of the
 //   Level tables: the hall 1000 and 100 wood from level 1, the others 100 from level 0, 500 from 1; top 2).
-// - ShowDonateInfo / Donate: three donations a day; the first is free, the others cost 20 綁元
+// - ShowDonateInfo / Donate: three donations (the stand-in keeps no days); the first is free, the others cost 20 綁元
 //   (eCurrencyType LINGYU); each gives the family 100 money and the role 10 family money and weekly
 //   contribution. Answers FamilyProxy.ShowDonateInfo({...}) and FamilyProxy.Donate().
 // - ShowCultivateInfo ([skill]) / Cultivate (skill, use item, times): its own copy of
 //   MilitaryHouseCultivate.txt (skills 1 and 2: each time 10 銀幣 and 5 family money for 10 exp, 20
 //   exp a level, level 2 needs the military house at level 1); answers FamilyProxy.OnCultivate(skill,
 //   done) and FamilyProxy.OnShowCultivateInfo({[skill] = {nCurrentExp, nSkillLevel}}).
+// - The family shop is the mall's zone 5 (Shop.cs: ware 5001), sold once the family's shop is built.
 using System;
 using System.Collections.Generic;
 
@@ -41,6 +42,7 @@ partial class World
 
 partial class Game
 {
+    const int FamilyShopZone = 5, FamilyShop = 2;
     const int FigureCaptain = 1, FigureViceCaptain = 2, FigureMember = 5, MaxViceCaptains = 2;
     const int DonateTimes = 3, DonateCost = 20, DonateFamilyMoney = 100, DonateOwnMoney = 10;
     const int CultivateCost = 10, CultivateFamilyCost = 5, CultivateExp = 10, CultivateLevelExp = 20, CultivateTopLevel = 2;
@@ -203,6 +205,12 @@ partial class Game
             if (skill == 0 || s.Key == skill)
                 skills[s.Key] = new Dictionary<string, object> { { "nSkillLevel", s.Value[0] }, { "nCurrentExp", s.Value[1] } };
         SendScript("FamilyProxy.OnShowCultivateInfo", skills);
+    }
+
+    /// <summary>A ware of the family shop (zone 5, warelist.txt's condition 2) is sold to a member of a family whose shop is built.</summary>
+    bool FamilyShopOpen(Ware w)
+    {
+        return w.Zone != FamilyShopZone || (mRole.Family != null && Estate(mRole.Family).Levels[FamilyShop] >= 1);
     }
 
     /// <summary>The buildings' levels for the family's base data.</summary>

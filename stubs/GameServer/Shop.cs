@@ -52,6 +52,8 @@ partial class Game
         new Ware { Id = 3002, Zone = 3, Page = 1, Genre = 17, Detail = 1, Particular = 1, Level = 1, CurrencyType = EcBindMoney, Price = 15 },
         // A second Iron Sword, to hand a starred one's development on (job 16's inherit).
         new Ware { Id = 1004, Zone = 1, Page = 2, Genre = 1, Detail = 1, Particular = 1, Level = 1, CurrencyType = EcMoney, Price = 100 },
+        // The family shop (zone 5, FamilyPages.cs): a Small Potion in 銀幣 once the family's shop is built.
+        new Ware { Id = 5001, Zone = 5, Page = 1, Genre = 17, Detail = 1, Particular = 1, Level = 1, CurrencyType = EcBindMoney, Price = 10 },
     };
 
     /// <summary>The role's money of a currency (eCurrencyType) as the stand-in keeps it, or null when it keeps none.</summary>
@@ -101,7 +103,7 @@ partial class Game
             lock (mWorld.Lock)
             {
                 Currency? c = w == null ? null : CurrencyOf(w.CurrencyType);
-                if (c == null || count <= 0 || currencyType != w.CurrencyType)
+                if (c == null || count <= 0 || !FamilyShopOpen(w) || currencyType != w.CurrencyType)
                     error = IBShopErrorWare;
                 else if (!ChangeMoney(-w.Price * count, c.Value))
                     error = IBShopErrorMoney;
