@@ -1,0 +1,142 @@
+using System;
+using FendeDex;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    // The family's pages against the stand-in: the member page's appointments between two roles, and the
+    // buildings' pages of the role's own family (the bank's donations, the buildings' upgrades, the family
+    // shop and the military house). Each test makes its family and dissolves it at the end.
+    public class FamilyPagesJobTests
+    {
+        // The leader makes the second role a vice captain from the member page, and both see it; the vice
+        // captain may not upgrade a building (the client's right check); the leader dismisses him again.
+        [Fact]
+        public void LeaderAppointsAViceCaptain()
+        {
+            LeaveFamily();
+            using var second = new SecondPlayer("pagesmate");
+            second.EnterWorld("pagesmate", "Deputy30");
+            BootedClient.Do("click functions/UIFamily");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIFamily") && Label("family/list/scroll/grid/Item_0/name") != null, 10));
+            Create("任命堂");
+            Assert.True(BootedClient.RunUntil(() => Label("family/main/name") == "任命堂", 10));
+
+            second.Do("click functions/UIFamily");
+            Assert.True(Shows(second, "family/list/scroll/grid", "任命堂"));
+            string[] shown = second.Output.Split('\n');
+            int row = Array.FindLastIndex(shown, l => l.Contains("任命堂"));
+            second.Do("click family/list/scroll/grid/" + shown[Array.FindLastIndex(shown, row, l => l.Contains("Item_"))].Trim().Split(' ')[0]);
+            second.Do("click family/list/join");
+            BootedClient.RunUntil(() => false, 2);
+            BootedClient.Do("click family/main/pages/tabs/0");
+            Assert.True(BootedClient.RunUntil(() => Label("family/main/pages/applications/scroll/grid/row_0/name") == "Deputy30", 10));
+            BootedClient.Do("click family/main/pages/applications/allacp");
+            BootedClient.Do("click family/main/pages/tabs/1");
+            Assert.True(BootedClient.RunUntil(() => Label("family/main/pages/members/scroll/grid/Item_1/name") == "Deputy30", 10));
+
+            BootedClient.Do("click family/main/pages/members/scroll/grid/Item_1");
+            BootedClient.Do("click family/main/pages/members/set");
+            Assert.True(BootedClient.RunUntil(() => Label("family/main/pages/members/scroll/grid/Item_1/position") == "副族長", 10));
+            foreach (string line in new[] { "click UIFamily/baseWindow/closeBtn", "wait 10", "click functions/UIFamily", "wait 30", "click family/main/pages/tabs/1", "wait 30" })
+                second.Do(line);
+            Assert.True(Shows(second, "family/main/pages/members/scroll/grid/Item_1", "position  label \"副族長\""));
+            foreach (string line in new[] { "click family/main/buildings/building_1", "wait 20", "click family/main/upgrade/tabs/1", "click family/main/upgrade/upgradeBtn" })
+                second.Do(line);
+            Assert.True(Shows(second, "ScreenTips", "沒有此權限"));
+
+            BootedClient.Do("click family/main/pages/members/fire");
+            Assert.True(BootedClient.RunUntil(() => Label("family/main/pages/members/scroll/grid/Item_1/position") == "成員", 10));
+            LeaveFamily();
+        }
+
+        // The role's own family: the bank's first donation of the day is free and fills the family's money,
+        // the next asks for 綁元 the role has not (the client offers the exchange); the money builds the
+        // shop, and is then too short for the bank (the stand-in refuses); the shop sells its ware; the
+        // military house trains a skill with the family money the donation gave.
+        [Fact]
+        public void FamilyBuildingsPagesRun()
+        {
+            LeaveFamily();
+            BootedClient.Do("click functions/UIFamily");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIFamily") && Label("family/list/scroll/grid/Item_0/name") != null, 10));
+            Create("建業堂");
+            Assert.True(BootedClient.RunUntil(() => Label("family/main/name") == "建業堂", 10));
+
+            BootedClient.Do("click family/main/buildings/building_2");
+            Assert.True(BootedClient.RunUntil(() => Label("family/main/bank/root/left") == "3/3" && Label("family/main/bank/root/cost") == "0", 10));
+            BootedClient.Do("click family/main/bank/root/donateBtn");
+            Assert.True(BootedClient.RunUntil(() => Label("family/main/money") == "100" && Label("family/main/bank/root/left") == "2/3", 10));
+            BootedClient.Do("click family/main/bank/root/donateBtn");
+            Assert.True(BootedClient.RunUntil(() => Label("exchangeTip/box/need") == "20", 5));
+            BootedClient.Do("click exchangeTip/box/close");
+            BootedClient.Do("click family/main/bank/closeBtn");
+
+            BootedClient.Do("click family/main/buildings/building_1");
+            Assert.True(BootedClient.RunUntil(() => Label("family/main/upgrade/name") == "大廳", 5));
+            BootedClient.Do("click family/main/upgrade/tabs/2");
+            Assert.True(BootedClient.RunUntil(() => Label("family/main/upgrade/notMax/money") == "100/100", 5));
+            BootedClient.Do("click family/main/upgrade/upgradeBtn");
+            Assert.True(BootedClient.RunUntil(() => Label("family/main/buildings/b_2/des") == "商店 1級", 10));
+            BootedClient.Do("click family/main/upgrade/tabs/1");
+            BootedClient.Do("click family/main/upgrade/upgradeBtn");
+            Assert.True(BootedClient.RunUntil(() => Array.Exists(UnityEngine.Object.FindObjectsOfType<UILabel>(), l => l.text.Contains("家族資金或木材不足")), 10));
+            BootedClient.Do("click family/main/upgrade/closeBtn");
+
+            int silver = Player.me.GetMyECNum(eCurrencyType.EC_TYPE_YINBI);
+            BootedClient.Do("click family/main/buildings/building_3");
+            Assert.True(BootedClient.RunUntil(() => Label("family/main/shop/info/condition") == "家族商店1級可購買", 10));
+            BootedClient.Do("click family/main/shop/buy/buyBtn");
+            Assert.True(BootedClient.RunUntil(() => Player.me.GetMyECNum(eCurrencyType.EC_TYPE_YINBI) == silver - 10, 10));
+
+            BootedClient.Do("click family/main/buildings/building_5");
+            Assert.True(BootedClient.RunUntil(() => Label("family/main/military/root/name") == "強身訣" && Label("family/main/military/root/notMax/familyOwn") == "10", 10));
+            BootedClient.Do("click family/main/military/root/upgrade_1");
+            Assert.True(BootedClient.RunUntil(() => Label("family/main/military/root/exp/label") == "10/20", 10));
+            BootedClient.Do("click family/main/military/root/upgrade_1");
+            Assert.True(BootedClient.RunUntil(() => Label("family/main/military/root/level") == "1", 10));
+            LeaveFamily();
+        }
+
+        // The role leaves any family it is in (a leader dissolves it) and closes the family window.
+        static void LeaveFamily()
+        {
+            BootedClient.InWorld();
+            if (FamilyHelper.HaveFamily())
+            {
+                if (FamilyHelper.CheckSelfPosition(FamilyPosition.CAPTAIN))
+                    FamilyManager.Instance.DissolveFamily();
+                else
+                    FamilyManager.Instance.QuitFamily();
+                Assert.True(BootedClient.RunUntil(() => !FamilyHelper.HaveFamily(), 10));
+            }
+            if (BootedClient.IsOpen("UIFamily"))
+                BootedClient.Do("click UIFamily/baseWindow/closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIFamily"), 5));
+        }
+
+        static void Create(string name)
+        {
+            BootedClient.Do("click family/list/create");
+            BootedClient.Do("type createPanel/name " + name);
+            BootedClient.Do("click createBtn");
+        }
+
+        static string Label(string path)
+        {
+            GameObject go = BootedClient.Find(path);
+            return go != null ? go.GetComponent<UILabel>().text : null;
+        }
+
+        static bool Shows(SecondPlayer player, string path, string text)
+        {
+            for (int i = 0; i < 10; i++)
+            {
+                player.Do("show " + path);
+                if (player.WaitFor(text, 2)) return true;
+            }
+            return false;
+        }
+    }
+}
