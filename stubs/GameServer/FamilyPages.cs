@@ -7,14 +7,18 @@
 //   two vice captains (nFigure 2); the leader's client is told FamilyProxy.FamilyPositionChange.
 // - UpgradeBuilding (index, FamilyBuildingType): the leader's alone; below the building's top level,
 //   no building above the hall's level, paid from the family's money and wood (its own copy of the
-//   Level tables: the hall 1000 and 100 wood from level 1, the others 100 from level 0, 500 from 1; top 2).
+//   Level tables: the hall 1000 and 100 wood from level 1, the others 50 from level 0, 500 from 1; top 2).
 // - ShowDonateInfo / Donate: three donations (the stand-in keeps no days); the first is free, the others cost 20 綁元
-//   (eCurrencyType LINGYU); each gives the family 100 money and the role 10 family money and weekly
+//   (eCurrencyType LINGYU); each gives the family 200 money and the role 10 family money and weekly
 //   contribution. Answers FamilyProxy.ShowDonateInfo({...}) and FamilyProxy.Donate().
 // - ShowCultivateInfo ([skill]) / Cultivate (skill, use item, times): its own copy of
 //   MilitaryHouseCultivate.txt (skills 1 and 2: each time 10 銀幣 and 5 family money for 10 exp, 20
 //   exp a level, level 2 needs the military house at level 1); answers FamilyProxy.OnCultivate(skill,
 //   done) and FamilyProxy.OnShowCultivateInfo({[skill] = {nCurrentExp, nSkillLevel}}).
+// - ShowBankBonusInfo / SetBankBonus (percent, contribution) / GetBonus: the bank's bonus (its copy of
+//   BankBonus.txt: from bank level 1, 0, 5 or 10 % of the family's money, shared by the members whose
+//   weekly contribution reaches 0, 10 or 50, set by the leader; each member takes it once, in 金幣).
+//   Answers FamilyProxy.ShowBankBonusInfo({...}), OnSetBankBonusSuccess() and OnGetBonusSuccess().
 // - The family shop is the mall's zone 5 (Shop.cs: ware 5001), sold once the family's shop is built.
 using System;
 using System.Collections.Generic;
@@ -25,6 +29,8 @@ class FamilyEstate
     public int Wood;
     public readonly Dictionary<int, int> Figures = new Dictionary<int, int>();
     public readonly List<string> History = new List<string>();
+    public int BonusPercent, BonusNeed;
+    public readonly List<Role> BonusTaken = new List<Role>();
 }
 
 partial class Role
@@ -42,9 +48,11 @@ partial class World
 
 partial class Game
 {
-    const int FamilyShopZone = 5, FamilyShop = 2;
+    const int FamilyShopZone = 5, FamilyShop = 2, FamilyBank = 1;
+    // BankBonus.txt's bank level 1: the bonus shares (percent of the family's money) and the weekly contributions they may ask.
+    static readonly int[] BonusPercents = { 0, 5, 10 }, BonusNeeds = { 0, 10, 50 };
     const int FigureCaptain = 1, FigureViceCaptain = 2, FigureMember = 5, MaxViceCaptains = 2;
-    const int DonateTimes = 3, DonateCost = 20, DonateFamilyMoney = 100, DonateOwnMoney = 10;
+    const int DonateTimes = 3, DonateCost = 20, DonateFamilyMoney = 200, DonateOwnMoney = 10;
     const int CultivateCost = 10, CultivateFamilyCost = 5, CultivateExp = 10, CultivateLevelExp = 20, CultivateTopLevel = 2;
     // The cost of upgrading each building from a level (money, wood), as its Level table says.
     static readonly Dictionary<int, int[]>[] BuildingCosts =
@@ -53,7 +61,7 @@ partial class Game
         BuildingCost(), BuildingCost(), BuildingCost(), BuildingCost(),
     };
 
-    static Dictionary<int, int[]> BuildingCost() { return new Dictionary<int, int[]> { { 0, new[] { 100, 0 } }, { 1, new[] { 500, 0 } } }; }
+    static Dictionary<int, int[]> BuildingCost() { return new Dictionary<int, int[]> { { 0, new[] { 50, 0 } }, { 1, new[] { 500, 0 } } }; }
 
     FamilyEstate Estate(FamilyRecord f)
     {
@@ -147,6 +155,38 @@ partial class Game
                     Console.WriteLine("[game] '{0}' donates to family '{1}': {2}", mRole.Name, f.Name, f.Money);
                 }
                 break;
+            case "ShowBankBonusInfo":
+                SendBonusInfo(f, e);
+                break;
+            case "SetBankBonus":
+                int percent = Convert.ToInt32(args[1]), need = Convert.ToInt32(args[2]);
+                if (!leader)
+                    SystemNotice("沒有此權限");
+                else if (e.Levels[FamilyBank] < 1 || Array.IndexOf(BonusPercents, percent) < 0 || Array.IndexOf(BonusNeeds, need) < 0)
+                    SystemNotice("錢莊沒有此分紅設置");
+                else
+                {
+                    e.BonusPercent = percent;
+                    e.BonusNeed = need;
+                    SendScript("FamilyProxy.OnSetBankBonusSuccess");
+                }
+                break;
+            case "GetBonus":
+                int share = BonusShare(f, e, out int _);
+                if (e.BonusTaken.Contains(mRole))
+                    SystemNotice("分紅已領取");
+                else if (mRole.WeeklyContribution < e.BonusNeed || share <= 0)
+                    SystemNotice("沒有可領取的分紅");
+                else
+                {
+                    f.Money -= share;
+                    ChangeMoney(share);
+                    e.BonusTaken.Add(mRole);
+                    SendScript("FamilyProxy.OnGetBonusSuccess");
+                    FamilyChanged(f);
+                }
+                Console.WriteLine("[game] '{0}' takes the bonus of family '{1}': {2}", mRole.Name, f.Name, e.BonusTaken.Contains(mRole) ? share : 0);
+                break;
             case "ShowCultivateInfo":
                 SendCultivateInfo(args.Length > 1 ? Convert.ToInt32(args[1]) : 0);
                 break;
@@ -195,6 +235,29 @@ partial class Game
             { "tbHistory", new List<object>(e.History) }, { "nCurrentCount", mRole.Donations }, { "nMaxCount", DonateTimes },
             { "nFamilyCurrency", mRole.FamilyCurrency }, { "nFamilyMoney", mRole.Family.Money }, { "nMoney", DonateFamilyMoney },
             { "nCurrency", DonateOwnMoney }, { "nMoneyCost", mRole.Donations == 0 ? 0 : DonateCost },
+        });
+    }
+
+    /// <summary>The bonus share of each member whose weekly contribution reaches the bank's need: the set part of the family's money.</summary>
+    int BonusShare(FamilyRecord f, FamilyEstate e, out int members)
+    {
+        members = 0;
+        foreach (Role m in f.Members.Values)
+            if (m.WeeklyContribution >= e.BonusNeed) members++;
+        return f.Money * e.BonusPercent / 100 / Math.Max(1, members);
+    }
+
+    void SendBonusInfo(FamilyRecord f, FamilyEstate e)
+    {
+        int share = BonusShare(f, e, out int members);
+        if (e.BonusTaken.Contains(mRole))
+            share = 0;
+        SendScript("FamilyProxy.ShowBankBonusInfo", new Dictionary<string, object>
+        {
+            { "nBankLevel", e.Levels[FamilyBank] }, { "nMoney", f.Money }, { "nMaxBonusPercent", e.Levels[FamilyBank] > 0 ? BonusPercents[^1] : 0 },
+            { "nBonusPercent", e.BonusPercent }, { "nBonusWeeklyContributionNeed", e.BonusNeed }, { "nBonus", f.Money * e.BonusPercent / 100 },
+            { "nBonusMemberCount", members }, { "nBonusPerMember", share }, { "nLastWeekBonus", 0 }, { "nLastWeekMoney", 0 },
+            { "nLastWeekBonusMemberCount", 0 }, { "nLastWeekBonusPerMember", 0 },
         });
     }
 

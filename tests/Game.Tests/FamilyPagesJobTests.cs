@@ -51,10 +51,10 @@ namespace Game.Tests
             LeaveFamily();
         }
 
-        // The role's own family: the bank's first donation of the day is free and fills the family's money,
-        // the next asks for 綁元 the role has not (the client offers the exchange); the money builds the
-        // shop, and is then too short for the bank (the stand-in refuses); the shop sells its ware; the
-        // military house trains a skill with the family money the donation gave.
+        // The role's own family: the bank's first donation is free and fills the family's money, the next
+        // asks for 綁元 the role has not (the client offers the exchange); the money builds the shop and the
+        // bank, which the stand-in keeps at the hall's level; the bank's bonus is set and taken; the shop
+        // sells its ware; the military house trains a skill with the family money the donation gave.
         [Fact]
         public void FamilyBuildingsPagesRun()
         {
@@ -67,22 +67,36 @@ namespace Game.Tests
             BootedClient.Do("click family/main/buildings/building_2");
             Assert.True(BootedClient.RunUntil(() => Label("family/main/bank/root/left") == "3/3" && Label("family/main/bank/root/cost") == "0", 10));
             BootedClient.Do("click family/main/bank/root/donateBtn");
-            Assert.True(BootedClient.RunUntil(() => Label("family/main/money") == "100" && Label("family/main/bank/root/left") == "2/3", 10));
+            Assert.True(BootedClient.RunUntil(() => Label("family/main/money") == "200" && Label("family/main/bank/root/left") == "2/3", 10));
             BootedClient.Do("click family/main/bank/root/donateBtn");
             Assert.True(BootedClient.RunUntil(() => Label("exchangeTip/box/need") == "20", 5));
             BootedClient.Do("click exchangeTip/box/close");
             BootedClient.Do("click family/main/bank/closeBtn");
 
+            // The shop and the bank are built; the bank may not pass the hall's level.
             BootedClient.Do("click family/main/buildings/building_1");
             Assert.True(BootedClient.RunUntil(() => Label("family/main/upgrade/name") == "大廳", 5));
             BootedClient.Do("click family/main/upgrade/tabs/2");
-            Assert.True(BootedClient.RunUntil(() => Label("family/main/upgrade/notMax/money") == "100/100", 5));
+            Assert.True(BootedClient.RunUntil(() => Label("family/main/upgrade/notMax/money") == "200/50", 5));
             BootedClient.Do("click family/main/upgrade/upgradeBtn");
             Assert.True(BootedClient.RunUntil(() => Label("family/main/buildings/b_2/des") == "商店 1級", 10));
             BootedClient.Do("click family/main/upgrade/tabs/1");
             BootedClient.Do("click family/main/upgrade/upgradeBtn");
-            Assert.True(BootedClient.RunUntil(() => Array.Exists(UnityEngine.Object.FindObjectsOfType<UILabel>(), l => l.text.Contains("家族資金或木材不足")), 10));
+            Assert.True(BootedClient.RunUntil(() => Label("family/main/buildings/b_1/des") == "錢莊 1級", 10));
+            BootedClient.Do("click family/main/upgrade/upgradeBtn");
+            Assert.True(BootedClient.RunUntil(() => Array.Exists(UnityEngine.Object.FindObjectsOfType<UILabel>(), l => l.text.Contains("建築等級不能超過大廳等級")), 10));
             BootedClient.Do("click family/main/upgrade/closeBtn");
+
+            // The leader sets the bank's bonus (10 %, to a weekly contribution of 10) and takes his share in 金幣.
+            int gold = Player.me.GetMyECNum(eCurrencyType.EC_TYPE_JINBI);
+            BootedClient.Do("click family/main/buildings/building_2");
+            Assert.True(BootedClient.RunUntil(() => Label("family/main/bank/bonus/default/max") == "10%", 10));
+            foreach (string button in new[] { "btnEdit", "handle/btnSetBonus", "bonusPage/scroll/grid/Item_2", "handle/btnSetCondition", "conditionPage/scroll/grid/Item_1", "handle/btnSave" })
+                BootedClient.Do("click family/main/bank/bonus/" + button);
+            Assert.True(BootedClient.RunUntil(() => Label("family/main/bank/bonus/default/cur/share") == "10", 10));
+            BootedClient.Do("click family/main/bank/bonus/default/btnGet");
+            Assert.True(BootedClient.RunUntil(() => Player.me.GetMyECNum(eCurrencyType.EC_TYPE_JINBI) == gold + 10 && Label("family/main/money") == "90", 10));
+            BootedClient.Do("click family/main/bank/closeBtn");
 
             int silver = Player.me.GetMyECNum(eCurrencyType.EC_TYPE_YINBI);
             BootedClient.Do("click family/main/buildings/building_3");

@@ -1,5 +1,5 @@
 -- The family's settings that FamilyHelper reads (the cost of creating a family: 100 金幣,
--- eCurrencyType 3; the positions' names; which position holds which right), and the server's family
+-- eCurrencyType 3; the positions' names; which position holds which right; the bank bonus's description), and the server's family
 -- base data: Family.OnFamilyInfo hands a new version to FamilyManager (through FamilyProxy) and has
 -- the family's pages drawn again.
 Family = {}
@@ -40,4 +40,8 @@ function Family.OnFamilyInfo(info)
 		FamilyProxy.ProcessFamilyBaseInfo(info)
 	end
 	LuaMessenger.Broadcast("FamilyMsg_RefreshMainPage")
+end
+
+function Family.GetBonusDesc()
+	return "族長從家族資金中撥出分紅，本週貢獻達到要求的成員各領一份"
 end
