@@ -1,16 +1,16 @@
 // Stands in for the game server's family pages (not rebuilt; their server side is a script): the
 // FamilyCmd requests of the member page's appointments, the buildings' upgrades, the bank's donations
-// and the military house, on the state each family and role keeps here (Family.cs sends it in the
-// family's base data: the buildings' levels, the family's wood, the role's own family money and each
-// member's position and weekly contribution).
+// and bonus, the military house and the family shop, on the state each family and role keeps here
+// (Family.cs sends it in the family's base data: the buildings' levels, the family's wood, the role's
+// own family money and each member's position and weekly contribution).
 // - AppointViceCaptain / DismissViceCaptain / AssignCaptain (member id): the leader's alone; at most
 //   two vice captains (nFigure 2); the leader's client is told FamilyProxy.FamilyPositionChange.
 // - UpgradeBuilding (index, FamilyBuildingType): the leader's alone; below the building's top level,
 //   no building above the hall's level, paid from the family's money and wood (its own copy of the
 //   Level tables: the hall 1000 and 100 wood from level 1, the others 50 from level 0, 500 from 1; top 2).
-// - ShowDonateInfo / Donate: three donations (the stand-in keeps no days); the first is free, the others cost 20 綁元
-//   (eCurrencyType LINGYU); each gives the family 200 money and the role 10 family money and weekly
-//   contribution. Answers FamilyProxy.ShowDonateInfo({...}) and FamilyProxy.Donate().
+// - ShowDonateInfo / Donate: three donations (the stand-in keeps no days); the first is free, the
+//   others cost 20 綁元 (eCurrencyType LINGYU); each gives the family 200 money and the role 10 family
+//   money and weekly contribution. Answers FamilyProxy.ShowDonateInfo({...}) and FamilyProxy.Donate().
 // - ShowCultivateInfo ([skill]) / Cultivate (skill, use item, times): its own copy of
 //   MilitaryHouseCultivate.txt (skills 1 and 2: each time 10 銀幣 and 5 family money for 10 exp, 20
 //   exp a level, level 2 needs the military house at level 1); answers FamilyProxy.OnCultivate(skill,
