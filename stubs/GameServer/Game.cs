@@ -164,6 +164,7 @@ partial class Game
         SyncPets();
         SyncWing();
         SyncRing();
+        SyncCoupleFight();
         SyncMeridians();
         SyncChangeJob();
         SyncRelations();
