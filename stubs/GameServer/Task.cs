@@ -81,6 +81,8 @@ partial class Game
     {
         new TaskDef { Id = 1, Steps = new[] { ((ushort)1001, "I will take the letter"), ((ushort)1002, "Here is the Elder's letter") }, ReplyNpc = 1001, Money = 100, Next = 2 },
         new TaskDef { Id = 2, Steps = new[] { ((ushort)1002, "I will ask about the ore"), ((ushort)1001, "Has the ore come?") }, ReplyNpc = 1002, Money = 200 },
+        // The photo (Photo.cs): its one step is done by the client's task value, and it is handed in at once.
+        new TaskDef { Id = PhotoTask, Steps = new[] { ((ushort)0, "") }, Money = 100 },
     };
 
     // The options of the dialog last sent: the task each answers (0 for leaving).
@@ -123,6 +125,7 @@ partial class Game
             {
                 mRole.TaskGiven = true;
                 mRole.Tasks[FirstTask] = 1;
+                mRole.Tasks[PhotoTask] = 1;
             }
             var done = new List<(ushort, int)>();
             foreach (int id in mRole.TasksDone)
@@ -240,6 +243,15 @@ partial class Game
                 Console.WriteLine("[game] '{0}' hands in task {1}, not finished: refused", mRole.Name, id);
                 return;
             }
+            HandIn(id, refer);
+        }
+    }
+
+    /// <summary>A finished task handed in: its pay, then the next task.</summary>
+    void HandIn(int id, int refer)
+    {
+        lock (mWorld.Lock)
+        {
             TaskDef def = FindTask(id);
             mRole.Tasks.Remove(id);
             mRole.TasksDone.Add(id);

@@ -210,7 +210,7 @@ namespace UnityEngine
         internal static void QueueDestroy(Object obj, float delay) { destroyQueue.Add((obj, Time.time + delay)); }
         internal static void AddPending(AsyncOperation op) { pendingOps.Add(op); }
 
-        // Runs one frame: Start, FixedUpdate, Update, Invoke, coroutines, animation events, LateUpdate, end-of-frame waits, destroys.
+        // Runs one frame: Start, FixedUpdate, Update, Invoke, coroutines, animation events, LateUpdate, the cameras' render, end-of-frame waits, destroys.
         public static void Tick(float deltaTime)
         {
             Time.Advance(deltaTime);
@@ -229,6 +229,7 @@ namespace UnityEngine
                 foreach (Component c in go.components.ToArray())
                     if (c is Animator an && an.isActiveAndEnabled) Safe(an.SendEvents);
             foreach (MonoBehaviour mb in live) if (mb.started && mb.isActiveAndEnabled && LifeCycle.Has(mb, "LateUpdate")) LifeCycle.Call(mb, "LateUpdate");
+            Camera.RenderAll();
             StepCoroutines(w => w is WaitForEndOfFrame);
             SceneManagement.SceneManager.RunPendingLoads();
             foreach (var d in destroyQueue.ToArray())

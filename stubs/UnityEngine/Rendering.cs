@@ -1,4 +1,4 @@
-// Stands in for the Unity engine (no Unity here): cameras, renderers, meshes, materials, shaders, textures — plain holders.
+// Stands in for the Unity engine (no Unity here): cameras, renderers, meshes, materials, shaders, textures — plain holders; a camera renders a blank frame (nothing is drawn) between its callbacks, and a texture encodes to a real PNG.
 using System;
 using System.Collections.Generic;
 
@@ -53,7 +53,15 @@ namespace UnityEngine
         public Matrix4x4 worldToCameraMatrix { get { return transform.worldToLocalMatrix; } }
         public Matrix4x4 cameraToWorldMatrix { get { return transform.localToWorldMatrix; } }
 
-        public void Render() { }
+        // Nothing is drawn (the renderer is not rebuilt): a render is a blank frame, with the camera callbacks around it.
+        public void Render() { onPreCull?.Invoke(this); onPreRender?.Invoke(this); onPostRender?.Invoke(this); }
+        // Each frame's render: every active camera, from the lowest depth up.
+        internal static void RenderAll()
+        {
+            Camera[] all = allCameras;
+            Array.Sort(all, (a, b) => a.depth.CompareTo(b.depth));
+            foreach (Camera c in all) EngineLoop.Safe(c.Render);
+        }
 
         // A simple pinhole (or orthographic) projection with the camera looking along its forward axis.
         public Vector3 WorldToScreenPoint(Vector3 p)
@@ -198,7 +206,22 @@ namespace UnityEngine
             Resize((data[16] << 24) | (data[17] << 16) | (data[18] << 8) | data[19], (data[20] << 24) | (data[21] << 16) | (data[22] << 8) | data[23]);
             return true;
         }
-        public byte[] EncodeToPNG() { return new byte[0]; }
+        // The pixels as a PNG (Unity's rows go up from the bottom, a PNG's down), written by the BigGustave package.
+        public byte[] EncodeToPNG()
+        {
+            bool alpha = format != TextureFormat.RGB24 && format != TextureFormat.RGB565;
+            var png = BigGustave.PngBuilder.Create(width, height, alpha);
+            for (int y = 0; y < height; y++)
+                for (int x = 0; x < width; x++)
+                {
+                    Color c = GetPixel(x, height - 1 - y);
+                    png.SetPixel(new BigGustave.Pixel(Byte(c.r), Byte(c.g), Byte(c.b), alpha ? Byte(c.a) : (byte)255, false), x, y);
+                }
+            var bytes = new System.IO.MemoryStream();
+            png.Save(bytes);
+            return bytes.ToArray();
+        }
+        static byte Byte(float v) { return (byte)Math.Round(Math.Clamp(v, 0f, 1f) * 255f); }
     }
 
     public class RenderTexture : Texture

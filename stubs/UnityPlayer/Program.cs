@@ -80,7 +80,10 @@ static class Program
         top.transform.SetParent(ui.transform, false);
         Camera topCamera = top.AddComponent<Camera>();
         top.AddComponent<UICamera>();
-        var mask = Child(Child(Child(Child(top, "GuideMask"), "Root"), "Anchor"), "Mask");
+        // The guide's mask camera, the parent of UIGuideMask, is a camera of its own: the guide switches it off and on.
+        var maskCamera = Child(top, "MaskCamera");
+        maskCamera.AddComponent<Camera>();
+        var mask = Child(Child(Child(Child(maskCamera, "GuideMask"), "Root"), "Anchor"), "Mask");
         mask.transform.parent.gameObject.AddComponent<UIWidget>();
         mask.AddComponent<UIWidget>();
         mask.AddComponent<TweenScale>();
