@@ -53,7 +53,7 @@ partial class Game
                 : mRole.CoupleState != Married || other == null ? "需與線上的伴侶一同進入"
                 : Math.Max(CoupleFightsToday(mRole), CoupleFightsToday(partner)) >= CoupleFightsADay ? "今日剩餘次數不足"
                 : Math.Min(mRole.Level, partner.Level) < fight[1] ? "等級不足" : mRole.CoupleFightFrom != null ? "已在副本中" : null;
-            Console.WriteLine("[game] CoupleFightCmd {0} {1} of '{2}': {3}", what, fight?[0], mRole.Name, refused ?? "done");
+            Console.WriteLine("[game] CoupleFightCmd {0}{1} of '{2}': {3}", what, fight != null ? " " + fight[0] : "", mRole.Name, refused ?? "done");
             if (refused != null)
                 SendScript("UIManager.Instance.PushScreenTip", refused);
             else if (what == "ApplySweep")
