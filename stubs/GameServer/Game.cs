@@ -166,6 +166,7 @@ partial class Game
         SyncGodRide();
         SyncWeaponSoul();
         SyncRing();
+        SyncCoupleFight();
         SyncMeridians();
         SyncChangeJob();
         SyncRelations();
