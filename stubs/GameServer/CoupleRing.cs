@@ -19,6 +19,8 @@ partial class Game
     [Script("CoupleRingCmd")]
     void CoupleRingCmd(object[] args)
     {
+        if (CoupleRingMore(args))
+            return;
         if (args[0] as string != "UpGradeLevel" || Convert.ToInt32(args[1]) != 1 || Convert.ToInt32(args[2]) != 1)
         {
             Console.WriteLine("[game] CoupleRingCmd {0} from '{1}' not handled", args[0], mRole.Name);

@@ -41,6 +41,7 @@ partial class Game
                 case "ApplyPropose":
                 {
                     int id = Convert.ToInt32(args[1]);
+                    if (id == RightHandOffer) { ProposeRightHand(); break; }
                     Role other = mWorld.FindRole(args[2] as string);
                     Game game = other != null ? mWorld.FindOnline(other.Name) : null;
                     string refused = game == null || !mRole.RelationList(Friend).Contains(other) ? "只能向線上的好友求婚"
@@ -158,5 +159,6 @@ partial class Game
     void SyncCouple()
     {
         SendScript("Relations.SyncCouple", mRole.CoupleState, mRole.CoupleTime);
+        SyncTransferSkill();
     }
 }

@@ -4,11 +4,11 @@
 // id, camp, faction, ability title). PlayerProfile 12 (sub 1, name (32)) is answered with
 // s2c_playerprofile 232 (row "232 0"): size (2), sub-protocol (2), then for a role this server
 // doesn't know sub 1 with the info code NO_DATA (1), else sub 2 (PLAYER_PROFILE_ALL): on this
-// server (1), name (32), level, faction, vip, title, family (32), no card (a zeroed card of
-// 1+1+4+16+64+128 bytes), the looks (39 bytes of PLAYER_FEATURE_SYNC) and 23 empty equipment
-// views (12 bytes each). The script call ChangeNameInput(name) renames the role when no role has
-// the name and answers s2c_changerolename_result 190 (result: 0 done, 4 the name is taken as in
-// CreateRoleFailReason; the new name (32)).
+// server (1), name (32), level, faction, vip, title, family (32), the card (ProfileEdit.cs), the
+// looks (39 bytes of PLAYER_FEATURE_SYNC) and 23 empty equipment views (12 bytes each). The script
+// call ChangeNameInput(name) renames the role when no role has the name and answers
+// s2c_changerolename_result 190 (result: 0 done, 4 the name is taken as in CreateRoleFailReason;
+// the new name (32)).
 using System;
 
 partial class Game
@@ -34,8 +34,8 @@ partial class Game
         if (other == null)
             body = new PacketWriter(1).Byte(0).Int(1);
         else
-            body = new PacketWriter(2).Byte(0).Byte(1).FixedString(other.Name, 32).Int(other.Level).Byte(other.Faction)
-                .Byte(0).Int(0).FixedString("", 32).Byte(0).Zeros(1 + 4 + 16 + 64 + 128).UInt(other.Id).Zeros(35).Zeros(23 * 12);
+            body = ProfileCard(new PacketWriter(2).Byte(0).Byte(1).FixedString(other.Name, 32).Int(other.Level).Byte(other.Faction)
+                .Byte(0).Int(0).FixedString("", 32), other).UInt(other.Id).Zeros(35).Zeros(23 * 12);
         Send(PacketWriter.Sized(232, body));
         Console.WriteLine("[game] '{0}' looks at the profile of '{1}': {2}", mRole.Name, name, other != null ? "sent" : "no data");
     }
