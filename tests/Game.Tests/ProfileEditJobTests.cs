@@ -44,8 +44,9 @@ namespace Game.Tests
         }
 
         // The own profile (the friends page's 資料) opens on the editor: a city asked for before a place is
-        // refused with the code's tip; sex, birthday, place and words are each sent as they change,
-        // kept by the stand-in and shown again when the profile is reopened, and on the other role's card.
+        // refused with the code's tip; sex, birthday, place, an own title and the words are each sent as
+        // they change, kept by the stand-in and shown again when the profile is reopened, and on the
+        // other role's card.
         [Fact]
         public void OwnProfileEditShowsOnReopeningAndToAnotherRole()
         {
@@ -70,6 +71,12 @@ namespace Game.Tests
                     BootedClient.Do("click " + change[1]);
                     Assert.True(BootedClient.RunUntil(() => replies > before, 5));
                 }
+                int titled = replies;
+                BootedClient.Do("click editor/customEditor");
+                BootedClient.Do("type titlePage/input Brave");
+                BootedClient.Do("click titlePage/process");
+                BootedClient.Do("click closeCustomEditor");
+                Assert.True(BootedClient.RunUntil(() => replies > titled, 5));
                 BootedClient.Do("type editor/desc Edited-by-" + me);
                 BootedClient.Do("click editor/save");
                 BootedClient.Do("click UIProfile/closeBtn");
@@ -77,6 +84,7 @@ namespace Game.Tests
                 BootedClient.Do("click btnInfo");
                 Assert.True(BootedClient.RunUntil(() => Text("UIProfile/intro/editor/desc/label") == "Edited-by-" + me, 5));
                 Assert.Equal("女生", Text("editor/sex/des"));
+                Assert.Equal("Brave", Text("intro/titles/0/des"));
                 Assert.Equal(new[] { "1991", "3", "8", "南部", "港城" }, new[] { "year", "month", "day", "location/province/item", "location/city/item" }.Select(i => Text("editor/" + i + "/des")));
                 BootedClient.Do("click UIProfile/closeBtn");
                 Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIProfile"), 5));
@@ -88,11 +96,12 @@ namespace Game.Tests
             }
 
             OtherDoes("click UIRelations", "wait 30", "click btnApplyList", "wait 30", "type inputName " + me, "click btnSearch", "wait 30",
-                      "click item0/portrait", "wait 30", "click btn_Profile", "wait 30", "show UIProfile/intro/card");
+                      "click item0/portrait", "wait 30", "click btn_Profile", "wait 30", "show UIProfile/intro/titles", "show UIProfile/intro/card");
             Assert.True(mOther.WaitFor("desc  input \"Edited-by-" + me + "\"", 15), mOther.Output);
             Assert.Contains("birthday  input \"1991年3月8日\"", mOther.Output);
             Assert.Contains("location  input \"南部 港城\"", mOther.Output);
             Assert.Contains("sex  label \"女\"", mOther.Output);
+            Assert.Contains("des  label \"Brave\"", mOther.Output);
             OtherDoes("click UIProfile/closeBtn", "wait 10", "click btnCloseFriendsRecommend", "click UIRelations/closeBtn");
         }
 
