@@ -103,6 +103,8 @@ partial class Game
                     else if (type == 0)
                         SendScript("UIManager.Instance.OpenUITextProto2", "UIDivorce", new List<object>
                             { new List<object> { EcMoney, 0 }, new List<object> { EcMoney, ForcedDivorceCost } });
+                    else if (type == 1 && partner == mRole)
+                        LeaveRightHand();
                     else if (type == 2 && ChangeMoney(-ForcedDivorceCost))
                         Divorce(mRole, partner);
                     else if (type == 1 && game != null)

@@ -4,7 +4,8 @@
 // asked: the role takes the offer's token (1 Small Potion), gets its awards (2 Small Potions) and
 // is married at once to 柳表妹, whose couple relation bears the role's own name, as UIMarry checks
 // (Player.GetCoupleName equal to the role's name: the fixed model, 柳表妹, no transfer button).
-// A role with a partner already, or without the token, is refused with a tip.
+// A role with a partner already, or without the token, is refused with a tip. A free divorce
+// (ApplyDivorce 1) from the right hand asks no one: it ends at once.
 using System;
 
 partial class Game
@@ -27,5 +28,13 @@ partial class Game
         GiveItem(17, 1, 1, 1, 2);
         mRole.CoupleTime = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
         SetCouple(mRole, Married);
+    }
+
+    void LeaveRightHand()
+    {
+        Console.WriteLine("[game] '{0}' leaves the right hand", mRole.Name);
+        mRole.RelationList(Couple).Remove(mRole);
+        SendRelation(new PacketWriter(RelDeleted).Byte(Couple).FixedString(mRole.Name, 32));
+        SetCouple(mRole, 0);
     }
 }
