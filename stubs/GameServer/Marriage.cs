@@ -41,6 +41,7 @@ partial class Game
                 case "ApplyPropose":
                 {
                     int id = Convert.ToInt32(args[1]);
+                    if (id == RightHandOffer) { ProposeRightHand(); break; }
                     Role other = mWorld.FindRole(args[2] as string);
                     Game game = other != null ? mWorld.FindOnline(other.Name) : null;
                     string refused = game == null || !mRole.RelationList(Friend).Contains(other) ? "只能向線上的好友求婚"
@@ -102,6 +103,8 @@ partial class Game
                     else if (type == 0)
                         SendScript("UIManager.Instance.OpenUITextProto2", "UIDivorce", new List<object>
                             { new List<object> { EcMoney, 0 }, new List<object> { EcMoney, ForcedDivorceCost } });
+                    else if (type == 1 && partner == mRole)
+                        LeaveRightHand();
                     else if (type == 2 && ChangeMoney(-ForcedDivorceCost))
                         Divorce(mRole, partner);
                     else if (type == 1 && game != null)
@@ -158,5 +161,6 @@ partial class Game
     void SyncCouple()
     {
         SendScript("Relations.SyncCouple", mRole.CoupleState, mRole.CoupleTime);
+        SyncTransferSkill();
     }
 }
