@@ -5,7 +5,7 @@
 // every role (sub 34). 251 is variable-length: the client's protocol_size table holds the row
 //   251 -1.
 // The world channel reaches every role in the world, the screen channel the roles on the sender's map;
-// the stand-in keeps no teams or families, so their channels reach the sender alone.
+// the family channel the members of the sender's family (Family.cs); the team channel reaches the sender alone.
 using System;
 
 partial class Game
@@ -32,7 +32,7 @@ partial class Game
         var line = new PacketWriter(ChatChannelSync).Byte(channel).FixedString(mRole.Name, 32).Int(mRole.Level).Byte(0).Byte(mRole.Faction).Int(0).UInt(0)
             .UShort((ushort)text.Length).Bytes(text).UShort((ushort)data.Length).Bytes(data);
         foreach (Game g in mWorld.Online)
-            if (g == this || channel == ChannelWorld || (channel == ChannelScreen && g.Role.MapId == mRole.MapId))
+            if (g == this || channel == ChannelWorld || (channel == ChannelScreen && g.Role.MapId == mRole.MapId) || (channel == ChannelFamily && mRole.Family != null && g.Role.Family == mRole.Family))
                 g.Send(ExtendChat(line));
         Console.WriteLine("[game] '{0}' says on channel {1}", mRole.Name, channel);
     }

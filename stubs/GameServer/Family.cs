@@ -150,6 +150,7 @@ partial class Game
                     Console.WriteLine("[game] '{0}' dissolves family '{1}'", mRole.Name, f.Name);
                     break;
             }
+            SyncFamilyIds();
         }
     }
 
@@ -158,6 +159,7 @@ partial class Game
     {
         if (mRole.Family != null)
             SendVariable(new PacketWriter(s2c_family).UShort(0).Byte(1).Int(mRole.FamilyMemberId).UInt(mRole.Family.Id));
+        SyncFamilyIds();
     }
 
     /// <summary>Makes the role of that connection a member of the family, tells it (215) and the other members.</summary>

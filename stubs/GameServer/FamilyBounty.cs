@@ -48,20 +48,9 @@ partial class Game
                     BountyTask task = Array.Find(BountyTasks, t => t.Id == Convert.ToInt32(args[1]));
                     if (task == null || mRole.BountyPosted || mRole.BountyDone.ContainsKey(task.Id))
                         return;
-                    List<BagItem> stacks = mRole.Items.FindAll(i => i.Kind == task.Need && i.Room == RoomBag);
-                    int have = 0;
-                    stacks.ForEach(i => have += i.Count);
-                    if (have < task.NeedCount)
-                    {
-                        SystemNotice("上交的物品不足");
+                    if (!TakeTaskItems(task))
                         return;
-                    }
-                    for (int left = task.NeedCount, k = 0; left > 0; k++)
-                    {
-                        int take = Math.Min(left, (int)stacks[k].Count);
-                        TakeItem(stacks[k].Id, take);
-                        left -= take;
-                    }
+                    mRole.BountySeeks.Remove(task.Id);
                     mRole.BountyDone[task.Id] = task.NeedCount;
                     SendScript("FamilyBountyManager.Instance.OnHandInItemResult", task.Id);
                     Console.WriteLine("[game] '{0}' hands in bounty task {1}", mRole.Name, task.Id);
@@ -82,6 +71,9 @@ partial class Game
                     SendScript("FamilyBountyManager.Instance.OnOfferRewardResult", 1);
                     Console.WriteLine("[game] '{0}' posts the bounty: {1} of {2} tasks", mRole.Name, mRole.BountyDone.Count, BountyTasks.Length);
                     return;
+                case "SeekHelp": case "ApplyHelpData": case "ForHelp":
+                    FamilyBountyHelp(args);
+                    return;
                 default:
                     Console.WriteLine("[game] FamilyBountyCmd {0} not handled", args[0]);
                     return;
@@ -89,7 +81,7 @@ partial class Game
             List<object> tasks = new List<object>();
             foreach (BountyTask t in BountyTasks)
                 tasks.Add(new Dictionary<string, object> { { "TaskId", t.Id }, { "CurValue", mRole.BountyDone.ContainsKey(t.Id) ? t.NeedCount : 0 }, { "MaxValue", t.NeedCount } });
-            SendScript("FamilyBountyManager.Instance.OnOfferInfoList", new Dictionary<string, object> { { "Posted", mRole.BountyPosted ? 1 : 0 }, { "SeekCount", BountySeekCount }, { "Tasks", tasks } });
+            SendScript("FamilyBountyManager.Instance.OnOfferInfoList", new Dictionary<string, object> { { "Posted", mRole.BountyPosted ? 1 : 0 }, { "SeekCount", BountySeekCount - mRole.BountySeeksMade }, { "Tasks", tasks } });
         }
     }
 }

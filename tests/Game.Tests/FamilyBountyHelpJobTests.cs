@@ -1,0 +1,91 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using FendeDex;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    // Asking the family for help with a bounty task: a second role in its own process (raised to the
+    // family channel's speaking level by the stand-in's console) leads a family that this role joins, and
+    // asks help with its potion task in UIFamilyBounty; the family channel shows the request with its
+    // link on this role's chat, which opens UIFamilyBountySeekHelp on the task; helping hands in this
+    // role's potions and finishes the other's task.
+    public class FamilyBountyHelpJobTests
+    {
+        [Fact]
+        public void FamilyMemberHelpsWithABountyTask()
+        {
+            BootedClient.InWorld();
+            if (FamilyHelper.HaveFamily())
+            {
+                FamilyManager.Instance.QuitFamily();
+                BootedClient.RunUntil(() => !FamilyHelper.HaveFamily(), 10);
+            }
+            BootedClient.HavePotions(2);
+            using var second = new SecondPlayer("helpmate");
+            second.EnterWorld("helpmate", "Seeker30");
+            // The family channel's speaking level (its opening tips close the windows open then).
+            Assembly.Load("GameServer").GetType("Program").GetMethod("Command", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { "level Seeker30 10" });
+            Assert.True(second.WaitFor("UISystemOpentips opened", 10), second.Output);
+            foreach (string line in new[] { "click functions/UIFamily", "wait 30", "click family/list/create", "type createPanel/name 互助堂", "click createBtn" })
+                second.Do(line);
+            Assert.True(Shows(second, "family/main/name", "label \"互助堂\""));
+            BootedClient.Do("click functions/UIFamily");
+            string item = null;
+            Assert.True(BootedClient.RunUntil(() => (item = Enumerable.Range(0, 8).Select(i => "family/list/scroll/grid/Item_" + i).FirstOrDefault(i => Label(i + "/name") == "互助堂")) != null, 10));
+            BootedClient.Do("click " + item);
+            BootedClient.Do("click family/list/join");
+            BootedClient.RunUntil(() => false, 1);
+            second.Do("click family/main/pages/tabs/0");
+            second.Do("wait 30");
+            second.Do("click family/main/pages/applications/allacp");
+            Assert.True(BootedClient.RunUntil(() => FamilyHelper.HaveFamily(), 10));
+            BootedClient.Do("click UIFamily/baseWindow/closeBtn");
+
+            // The second role asks help with its potion task (2 Small Potions).
+            foreach (string line in new[] { "click type_1_FamilyActivity", "wait 20", "click activity/scroll/grid/Item_0/go" })
+                second.Do(line);
+            Assert.True(Shows(second, "UIFamilyBounty/tasks/table/2", "收集藥水"));
+            second.Do("click UIFamilyBounty/tasks/table/2/seek");
+            BootedClient.Do("click channelBtn_3");
+            UILabel request = null;
+            Assert.True(BootedClient.RunUntil(() => (request = BootedClient.Find("chat/moveArea/chatPanel/offset").GetComponentsInChildren<UILabel>().FirstOrDefault(l => l.text.Contains("OnFamilySeekHelp"))) != null, 10), second.Output);
+            Assert.Contains("Seeker30在家族懸賞中求助：", request.text);
+            UICamera.lastWorldPosition = request.transform.position;
+            BootedClient.Do("click dragObject");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIFamilyBountySeekHelp") && Label("UIFamilyBountySeekHelp/member") == "Seeker30", 10));
+            Assert.True(BootedClient.RunUntil(() => Label("UIFamilyBountySeekHelp/tasks/table/0/name") == "收集藥水", 5));
+            Assert.Equal("3", Label("UIFamilyBountySeekHelp/payCount"));
+
+            // Helping takes this role's 2 potions and finishes the other's task; the task leaves the list.
+            ItemIndex potion = ItemIndex.CreateNew(17, 1, 1, 1);
+            int potions = ItemManager.instance.GetItemNumInBag(potion);
+            BootedClient.Do("click UIFamilyBountySeekHelp/tasks/table/0/help");
+            Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemNumInBag(potion) == potions - 2 && Label("UIFamilyBountySeekHelp/payCount") == "2", 10));
+            Assert.Null(BootedClient.Find("UIFamilyBountySeekHelp/tasks/table/0"));
+            Assert.True(Shows(second, "UIFamilyBounty/tasks/table/2/process", "2/2"));
+
+            BootedClient.Do("click UIFamilyBountySeekHelp/CloseBtn");
+            FamilyManager.Instance.QuitFamily();
+            Assert.True(BootedClient.RunUntil(() => !FamilyHelper.HaveFamily() && !BootedClient.IsOpen("UIFamilyBountySeekHelp"), 10));
+        }
+
+        static string Label(string path)
+        {
+            GameObject go = BootedClient.Find(path);
+            return go != null ? go.GetComponent<UILabel>().text : null;
+        }
+
+        static bool Shows(SecondPlayer player, string path, string text)
+        {
+            for (int i = 0; i < 10; i++)
+            {
+                player.Do("show " + path);
+                if (player.WaitFor(text, 2)) return true;
+            }
+            return false;
+        }
+    }
+}
