@@ -1,10 +1,13 @@
+using System.Collections;
 using System.Collections.Generic;
+using LuaInterface;
 using UnityEngine;
 
 /// <summary>
 /// Red packets: the send settings of the "redpacket" table, the queue of packets received and
 /// waiting for the player (UIRedPacketTips walks it), the results of opening one
-/// (UIRedPacketEffect shows them) and the requests to the server's script to send and open them.
+/// (UIRedPacketEffect shows them), the packets of the world and the player's family that the server
+/// lists (UIRedPacket shows them) and the requests to the server's script to send, open and list them.
 /// </summary>
 public class RedPacketMgr : Singleton<RedPacketMgr>
 {
@@ -105,6 +108,7 @@ public class RedPacketMgr : Singleton<RedPacketMgr>
     readonly Dictionary<int, RedPacketInputInfo> mInputInfos = new Dictionary<int, RedPacketInputInfo>();
     readonly Queue<RedPacketData> mReceivePackets = new Queue<RedPacketData>();
     readonly Queue<RedPacketGotData> mGotDatas = new Queue<RedPacketGotData>();
+    readonly List<RedPacketData> mPacketList = new List<RedPacketData>();
 
     /// <summary>Time.realtimeSinceStartup from which another packet may be sent.</summary>
     public float NextCanSendPacketTime { get; private set; }
@@ -210,6 +214,66 @@ public class RedPacketMgr : Singleton<RedPacketMgr>
         data.gotTime = Time.realtimeSinceStartup;
         mGotDatas.Enqueue(data);
         Messenger.Broadcast("Key_RedPacketGotInfo", MessengerMode.DONT_REQUIRE_LISTENER);
+    }
+
+    /// <summary>The packets of the server's last list, newest first.</summary>
+    public List<RedPacketData> GetRedPacketList()
+    {
+        return mPacketList;
+    }
+
+    /// <summary>
+    /// The server's list of the packets the player may see (RedPacketMgr.Instance.S2CRedPacketList): one table
+    /// a packet, {Key, Name, Level, Faction, FamilyPos, CustomType, PacketType, Currency, Count, Total,
+    /// Content, State (eRedPacketState for the player), GetList = {{Name, Faction, Level, Money}, ...}}.
+    /// </summary>
+    public void S2CRedPacketList(LuaTable list)
+    {
+        mPacketList.Clear();
+        foreach (DictionaryEntry entry in list)
+        {
+            LuaTable t = (LuaTable)entry.Value;
+            RedPacketData data = new RedPacketData();
+            data.key = Number(t["Key"]);
+            data.playerName = t["Name"] as string;
+            data.playerLvl = Number(t["Level"]);
+            data.faction = Number(t["Faction"]);
+            data.familyPos = Number(t["FamilyPos"]);
+            data.redPacketCustomType = (eCustomRedPacketType)Number(t["CustomType"]);
+            data.redPacketFrom = data.redPacketCustomType == eCustomRedPacketType.System ? eRedPacketFrom.System : eRedPacketFrom.Player;
+            data.redPacketType = (eRedPacketType)Number(t["PacketType"]);
+            data.redPacketState = (eRedPacketState)Number(t["State"]);
+            data.currency = (eCurrencyType)Number(t["Currency"]);
+            data.packetCount = Number(t["Count"]);
+            data.totalMoney = Number(t["Total"]);
+            data.redPacketContent = t["Content"] as string;
+            foreach (DictionaryEntry got in (LuaTable)t["GetList"])
+            {
+                LuaTable g = (LuaTable)got.Value;
+                PlayerRedPacketInfoData info = new PlayerRedPacketInfoData();
+                info.playerName = g["Name"] as string;
+                info.faction = Number(g["Faction"]);
+                info.level = Number(g["Level"]);
+                info.currency = data.currency;
+                info.money = Number(g["Money"]);
+                data.getList.Add(info);
+                data.gotCount++;
+                data.gotMoney += info.money;
+            }
+            mPacketList.Add(data);
+        }
+        mPacketList.Sort((a, b) => b.key.CompareTo(a.key));
+        Messenger.Broadcast("Key_RefreshPacketList", MessengerMode.DONT_REQUIRE_LISTENER);
+    }
+
+    static int Number(object value)
+    {
+        return value == null ? 0 : (int)(double)value;
+    }
+
+    public void C2SApplyRedPacketList()
+    {
+        Networking.RemoteProcedureCall.CallServerScript(ServerScript, "ApplyRedPacketList");
     }
 
     /// <summary>Sends a packet of kind type (see Load) and starts the wait before the next one.</summary>

@@ -11,6 +11,10 @@
 // A role's family id reaches the roles in the world (its own client's Npc.FamilyId, which the chat's
 // family channel asks for) as PLAYER_NORMAL_SYNC_MINI (s2c_syncplayermin 75, fixed size: the
 // protocol_size row `75 19`) when it enters the world and when a family request changes it.
+// RedPacketCmd ApplyRedPacketList (RedPacket.cs) lists the red packets of the world and of the role's
+// family, as RedPacketMgr.Instance.S2CRedPacketList({{Key, Name, Level, Faction, FamilyPos, CustomType,
+// PacketType, Currency, Count, Total, Content, State, GetList = {{Name, Faction, Level, Money}}}}), State
+// being 1 (not opened by the role), 2 (opened by it) or 3 (every share taken: eRedPacketState).
 using System;
 using System.Collections.Generic;
 
@@ -20,6 +24,16 @@ partial class Role
     public readonly List<int> BountySeeks = new List<int>();
     public int BountySeeksMade;
     public int BountyHelpsLeft = 3;
+}
+
+partial class RedPacketRecord
+{
+    public Role Sender;
+    public FamilyRecord Family;
+    public int Total;
+    public string Wish;
+    /// <summary>The share each of the Openers got.</summary>
+    public readonly List<int> Got = new List<int>();
 }
 
 partial class Game
@@ -115,5 +129,27 @@ partial class Game
             left -= take;
         }
         return true;
+    }
+
+    /// <summary>The red packets this role may see: the world's and its family's.</summary>
+    void RedPacketList()
+    {
+        List<object> list = new List<object>();
+        foreach (RedPacketRecord p in mWorld.RedPackets)
+        {
+            if (p.Family != null && p.Family != mRole.Family)
+                continue;
+            List<object> got = new List<object>();
+            for (int i = 0; i < p.Openers.Count; i++)
+                got.Add(new Dictionary<string, object> { { "Name", p.Openers[i].Name }, { "Faction", (int)p.Openers[i].Faction }, { "Level", (int)p.Openers[i].Level }, { "Money", p.Got[i] } });
+            list.Add(new Dictionary<string, object>
+            {
+                { "Key", p.Key }, { "Name", p.Sender.Name }, { "Level", (int)p.Sender.Level }, { "Faction", (int)p.Sender.Faction },
+                { "FamilyPos", p.Family == null ? 0 : p.Family.Captain == p.Sender.FamilyMemberId ? 1 : 5 }, { "CustomType", (p.Kind - 1) / 2 },
+                { "PacketType", (p.Kind - 1) % 2 }, { "Currency", RedPacketCurrency }, { "Count", p.Shares.Count + p.Openers.Count }, { "Total", p.Total },
+                { "Content", p.Wish }, { "State", p.Openers.Contains(mRole) ? 2 : p.Shares.Count == 0 ? 3 : 1 }, { "GetList", got },
+            });
+        }
+        SendScript("RedPacketMgr.Instance.S2CRedPacketList", list);
     }
 }

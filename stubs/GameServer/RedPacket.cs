@@ -9,7 +9,7 @@
 using System;
 using System.Collections.Generic;
 
-class RedPacketRecord
+partial class RedPacketRecord
 {
     public int Key;
     public int Kind;
@@ -45,7 +45,7 @@ partial class Game
                         SystemNotice("紅包發送失敗");
                         break;
                     }
-                    RedPacketRecord packet = new RedPacketRecord { Key = mWorld.RedPackets.Count + 1, Kind = kind };
+                    RedPacketRecord packet = new RedPacketRecord { Key = mWorld.RedPackets.Count + 1, Kind = kind, Sender = mRole, Family = family ? mRole.Family : null, Total = total, Wish = args[2] as string ?? "" };
                     // Each share gets 1, the rest goes out by luck.
                     int[] shares = new int[count];
                     for (int i = 0; i < count; i++)
@@ -69,10 +69,14 @@ partial class Game
                         share = p.Shares[0];
                         p.Shares.RemoveAt(0);
                         p.Openers.Add(mRole);
+                        p.Got.Add(share);
                         ChangeMoney(share);
                     }
                     SendScript("RedPacketMgr.Instance.S2CRedPacketGot", error, share, RedPacketCurrency);
                     Console.WriteLine("[game] '{0}' opens red packet {1}: {2}", mRole.Name, args[1], error == 0 ? share.ToString() : "error " + error);
+                    break;
+                case "ApplyRedPacketList":
+                    RedPacketList();
                     break;
             }
         }

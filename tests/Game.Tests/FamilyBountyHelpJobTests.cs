@@ -11,11 +11,12 @@ namespace Game.Tests
     // family channel's speaking level by the stand-in's console) leads a family that this role joins, and
     // asks help with its potion task in UIFamilyBounty; the family channel shows the request with its
     // link on this role's chat, which opens UIFamilyBountySeekHelp on the task; helping hands in this
-    // role's potions and finishes the other's task.
+    // role's potions and finishes the other's task. Then the red packet window lists the family packet
+    // the other role sends, opens it from its row and shows its record.
     public class FamilyBountyHelpJobTests
     {
         [Fact]
-        public void FamilyMemberHelpsWithABountyTask()
+        public void FamilyMemberHelpsWithABountyTaskAndRedPacketsAreListed()
         {
             BootedClient.InWorld();
             if (FamilyHelper.HaveFamily())
@@ -68,8 +69,38 @@ namespace Game.Tests
             Assert.True(Shows(second, "UIFamilyBounty/tasks/table/2/process", "2/2"));
 
             BootedClient.Do("click UIFamilyBountySeekHelp/CloseBtn");
+
+            // The red packet window's lists: the family packet the other role sends shows on the family tab
+            // (not on the world's), is opened from its row, and then shows its record.
+            foreach (string line in new[] { "click UIFamilyBounty/closeBtn", "click otherBtn", "click OperateBtn_RedPacket", "wait 20", "click normalBtn", "wait 10",
+                                             "click rpType_1", "type rpContent 同舟共濟", "click rpSendBtn", "click rpSend" })
+                second.Do(line);
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("redPacketTips/open/rpOpen") != null, 10));
+            BootedClient.Do("click otherBtn");
+            BootedClient.Do("click OperateBtn_RedPacket");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIRedPacket"), 10));
+            BootedClient.Do("click tab_0");
+            Assert.True(BootedClient.RunUntil(() => Label("UIRedPacket/list/grid/packet_0/name") == null, 5));
+            BootedClient.Do("click tab_1");
+            Assert.True(BootedClient.RunUntil(() => Label("UIRedPacket/list/grid/packet_0/name") == "Seeker30", 10));
+            Assert.Contains("同舟共濟", Label("UIRedPacket/list/grid/packet_0/content"));
+            int money = Player.me.GetMyECNum(eCurrencyType.EC_TYPE_JINBI);
+            BootedClient.Do("click UIRedPacket/list/grid/packet_0");
+            Assert.True(BootedClient.RunUntil(() => Label("UIRedPacket/list/grid/packet_0/state") == "點擊查看", 10));
+            int share = Player.me.GetMyECNum(eCurrencyType.EC_TYPE_JINBI) - money;
+            Assert.True(share > 0);
+            BootedClient.Do("click UIRedPacket/list/grid/packet_0");
+            Assert.Equal("家族紅包", Label("UIRedPacket/info/type"));
+            Assert.Contains("已領 [ac0909]1/2[-] 個", Label("UIRedPacket/info/got"));
+            Assert.StartsWith(share.ToString(), Label("UIRedPacket/info/money"));
+            BootedClient.Do("click closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIRedPacket"), 5));
+            // The same packet, waiting in the main screen's tips, is refused once opened.
+            BootedClient.Do("click rpOpen");
+            Assert.True(BootedClient.RunUntil(() => Array.Exists(UnityEngine.Object.FindObjectsOfType<UILabel>(), l => l.text == "你已經領過這個紅包了"), 10));
+            Assert.Equal(money + share, Player.me.GetMyECNum(eCurrencyType.EC_TYPE_JINBI));
             FamilyManager.Instance.QuitFamily();
-            Assert.True(BootedClient.RunUntil(() => !FamilyHelper.HaveFamily() && !BootedClient.IsOpen("UIFamilyBountySeekHelp"), 10));
+            Assert.True(BootedClient.RunUntil(() => !FamilyHelper.HaveFamily() && !BootedClient.IsOpen("UIFamilyBountySeekHelp") && !BootedClient.IsOpen("UIRedPacketEffect"), 10));
         }
 
         static string Label(string path)
