@@ -2,6 +2,7 @@
 // components the scene holds, runs the engine stand-in's frame loop at 30 frames a second, and
 // takes typed lines on standard input for what a player does on screen:
 //   click <path or name>   sends OnClick to the object, as NGUI's camera does on a tap
+//   click <path> at <path> the tap lands where the second object is (UICamera.lastWorldPosition)
 //   press / release <path> sends OnPress(true) / OnPress(false), a key held down and let go
 //   type <path> <text>     sets the text of the UIInput there (or the value of a slider)
 //   show <window>          prints the labels, sprites and values of what is shown in a window
@@ -163,7 +164,9 @@ static class Program
             case "quit": return false;
             case "wait": if (parts.Length < 2 || !int.TryParse(parts[1], out waitFrames)) waitFrames = 1; break;
             case "click":
-                GameObject target = Find(parts.Length > 1 ? line.Substring(6).Trim() : "");
+                string[] tap = (parts.Length > 1 ? line.Substring(6).Trim() : "").Split(" at ");
+                GameObject target = Find(tap[0]), point = tap.Length > 1 ? Find(tap[1]) : null;
+                if (point != null) UICamera.lastWorldPosition = point.transform.position;
                 if (target != null) target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
                 break;
             case "press":

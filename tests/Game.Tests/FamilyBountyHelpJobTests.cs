@@ -50,6 +50,10 @@ namespace Game.Tests
                 second.Do(line);
             Assert.True(Shows(second, "UIFamilyBounty/tasks/table/2", "收集藥水"));
             second.Do("click UIFamilyBounty/tasks/table/2/seek");
+            // Its own request's link is refused to it (the tap lands on the line: the player's "click ... at ...").
+            foreach (string line in new[] { "wait 20", "click channelBtn_3", "wait 10", "click dragObject at offset/item/offset/content" })
+                second.Do(line);
+            Assert.True(Shows(second, "ScreenTips", "無法幫助自己"));
             BootedClient.Do("click channelBtn_3");
             UILabel request = null;
             Assert.True(BootedClient.RunUntil(() => (request = BootedClient.Find("chat/moveArea/chatPanel/offset").GetComponentsInChildren<UILabel>().FirstOrDefault(l => l.text.Contains("OnFamilySeekHelp"))) != null, 10), second.Output);
