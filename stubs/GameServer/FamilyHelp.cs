@@ -88,11 +88,11 @@ partial class Game
                 if (!mRole.Family.Members.TryGetValue(id, out member))
                     return;
                 SendScript("FamilyBountyManager.Instance.OnHelpDataList", id, new Dictionary<string, object>
-                    { { "Name", member.Name }, { "PayCount", mRole.BountyHelpsLeft }, { "Tasks", new List<int>(member.BountySeeks).ConvertAll(t => (object)t) } });
+                    { { "Name", member.Name }, { "PayCount", mRole.BountyHelpsLeft }, { "Tasks", member.BountyPosted ? new List<object>() : member.BountySeeks.ConvertAll(t => (object)t) } });
                 return;
             case "ForHelp":
                 id = Convert.ToInt32(args[1]);
-                if (task == null || !mRole.Family.Members.TryGetValue(id, out member) || member == mRole || !member.BountySeeks.Contains(task.Id))
+                if (task == null || !mRole.Family.Members.TryGetValue(id, out member) || member == mRole || member.BountyPosted || !member.BountySeeks.Contains(task.Id))
                     return;
                 if (mRole.BountyHelpsLeft <= 0)
                 {

@@ -86,7 +86,7 @@ namespace Game.Tests
             // The second role leads the family; this one applies from its list and is accepted.
             foreach (string line in new[] { "click functions/UIFamily", "wait 30", "click family/list/create", "type createPanel/name 紅包堂", "click createBtn" })
                 second.Do(line);
-            Assert.True(Shows(second, "family/main/name", "紅包堂"));
+            Assert.True(Shows(second, "family/main/name", "label \"紅包堂\""));
             BootedClient.Do("click functions/UIFamily");
             string item = null;
             Assert.True(BootedClient.RunUntil(() => (item = Enumerable.Range(0, 8).Select(i => "family/list/scroll/grid/Item_" + i).FirstOrDefault(i => Label(i + "/name") == "紅包堂")) != null, 10));
