@@ -151,6 +151,7 @@ partial class Game
                     break;
                 default: FamilyPagesCmd(args); break;
             }
+            SyncFamilyIds();
         }
     }
 
@@ -159,6 +160,7 @@ partial class Game
     {
         if (mRole.Family != null)
             SendVariable(new PacketWriter(s2c_family).UShort(0).Byte(1).Int(mRole.FamilyMemberId).UInt(mRole.Family.Id));
+        SyncFamilyIds();
     }
 
     /// <summary>Makes the role of that connection a member of the family, tells it (215) and the other members.</summary>
