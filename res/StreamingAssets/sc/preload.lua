@@ -10,6 +10,7 @@ function GetLoadScript()
 	return {
 		"lua/ExchangeCoin",
 		"lua/Family",
+		"lua/FamilyBoiteLua",
 		"lua/FightSkill",
 		"lua/GoldSilverTower",
 		"lua/GuessGame",
