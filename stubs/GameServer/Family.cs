@@ -149,9 +149,7 @@ partial class Game
                     mWorld.Families.Remove(f);
                     Console.WriteLine("[game] '{0}' dissolves family '{1}'", mRole.Name, f.Name);
                     break;
-                default:
-                    FamilyTerritoryCmd(args);
-                    break;
+                default: FamilyTerritoryCmd(args); break;
             }
         }
     }

@@ -8,6 +8,14 @@
 // raises the family's drinks → SetDrinkNum to each member on the map; GetCurQuestion → SetQuestion;
 // GuessQuestion → SetOnGuess (1 right) and SetParamChange {rightnum}, and SetDice once two are right;
 // DoDice (once a party, after two right answers) → SetOnDice, the dice's sum in 金幣.
+// The family battle (the territory war of UIFamily's FamilyLordBattle tab) on the cities of
+// familybattlemap.txt (the stand-in's own copy: cities 1 and 2 the small blocks that a family declares
+// war on, 1 for free, 2 for 500 of the family's money a round, 3 the main city): FamilyCmd
+// ShowFamilyBattleCityInfo → FamilyProxy.ShowFamilyBattleCityInfo {city: {OwnerFamilyId, OwnerFamily,
+// CompetitiveRound, CompetitiveData {FamilyId, Family}}}; ShowActivityInfo → FamilyProxy.ShowActivityInfo
+// (war is declared from 00:00, the battle at 23:59, every day); CompeteCity (the leader, a small block, one
+// city a family, three families a city) → FamilyProxy.ShowCompeteCityResult(city, 1), a refusal a system
+// line. The tab opens by the time frame "Openfamilybattle", sent at the entry (TimeFrameProxy.OnReceive).
 using System;
 using System.Collections.Generic;
 
@@ -31,6 +39,9 @@ partial class Role
 partial class World
 {
     public readonly Dictionary<FamilyRecord, FamilyPartyRecord> Parties = new Dictionary<FamilyRecord, FamilyPartyRecord>();
+    // The families that declared war on each small block, by city.
+    public readonly Dictionary<int, List<FamilyRecord>> CityCompetitors = new Dictionary<int, List<FamilyRecord>>();
+    public readonly DateTime Started = DateTime.Now;
 }
 
 partial class Game
@@ -44,6 +55,10 @@ partial class Game
         new[] { "骰子有幾面？", "4", "6", "8", "12", "6" },
         new[] { "家族的族長稱為？", "族長", "長老", "組長", "成員", "族長" },
     };
+
+    // The cities: id, type (2 a small block), the cost of declaring war a round.
+    static readonly int[][] BattleCities = { new[] { 1, 2, 0 }, new[] { 2, 2, 500 }, new[] { 3, 1, 0 } };
+    const int CityCompetitorsMax = 3;
 
     /// <summary>The family's requests that Family.cs leaves to this file.</summary>
     void FamilyTerritoryCmd(object[] args)
@@ -70,7 +85,70 @@ partial class Game
                 ChangeWorld(mRole.TerritoryBackMap, mRole.TerritoryBackX, mRole.TerritoryBackY);
                 SendScript("UIManager.Instance.CloseUI", "UIFamilyParty", true);
                 break;
+            case "ShowActivityInfo":
+                Dictionary<string, object> At(int hour, int min) => new Dictionary<string, object> { { "hour", hour }, { "min", min } };
+                SendScript("FamilyProxy.ShowActivityInfo", new Dictionary<string, object>
+                {
+                    { "GCNow", DateTimeOffset.Now.ToUnixTimeSeconds() }, { "CompetitionTime", At(0, 0) }, { "BattleBeginTime", At(23, 59) },
+                    { "BattleEndTime", At(23, 59) }, { "Week", new List<object> { 0, 1, 2, 3, 4, 5, 6 } },
+                });
+                break;
+            case "ShowFamilyBattleCityInfo":
+                SendCities();
+                break;
+            case "CompeteCity":
+                int[] city = Array.Find(BattleCities, c => c[0] == Convert.ToInt32(args[1]));
+                List<FamilyRecord> competitors = city == null ? null : Competitors(city[0]);
+                int round = Math.Max(1, Convert.ToInt32(args[2]));
+                string refusal = f == null || f.Captain != mRole.FamilyMemberId ? "只有族長可以宣戰"
+                    : city == null || city[1] != 2 ? "此城不可宣戰"
+                    : Array.Exists(BattleCities, c => Competitors(c[0]).Contains(f)) ? "家族已經宣戰"
+                    : competitors.Count >= CityCompetitorsMax ? "宣戰家族已滿"
+                    : f.Money < city[2] * round ? "家族資金不足" : null;
+                if (refusal != null)
+                {
+                    SystemNotice(refusal);
+                    break;
+                }
+                f.Money -= city[2] * round;
+                competitors.Add(f);
+                SendScript("FamilyProxy.ShowCompeteCityResult", city[0], 1);
+                Console.WriteLine("[game] family '{0}' declares war on city {1}", f.Name, city[0]);
+                break;
         }
+    }
+
+    List<FamilyRecord> Competitors(int city)
+    {
+        if (!mWorld.CityCompetitors.TryGetValue(city, out List<FamilyRecord> list))
+            mWorld.CityCompetitors[city] = list = new List<FamilyRecord>();
+        list.RemoveAll(x => !mWorld.Families.Contains(x));
+        return list;
+    }
+
+    /// <summary>The cities as FamilyProxy.ShowFamilyBattleCityInfo reads them (no city has an owner: the battle is not run).</summary>
+    void SendCities()
+    {
+        Dictionary<int, object> cities = new Dictionary<int, object>();
+        foreach (int[] c in BattleCities)
+        {
+            List<object> data = Competitors(c[0]).ConvertAll(x => (object)new Dictionary<string, object> { { "FamilyId", (int)x.Id }, { "Family", x.Name } });
+            cities[c[0]] = new Dictionary<string, object> { { "OwnerFamilyId", 0 }, { "OwnerFamily", "" }, { "CompetitiveRound", 1 }, { "CompetitiveData", data } };
+        }
+        SendScript("FamilyProxy.ShowFamilyBattleCityInfo", cities);
+    }
+
+    /// <summary>The time frames (TimeFrameProxy.OnReceive, in one batch and the closing one): the family battle is open from the server's start.</summary>
+    void SyncTimeFrames()
+    {
+        Dictionary<string, object> battle = new Dictionary<string, object>
+        {
+            { "nId", 1 }, { "szName", "家族爭奪戰" }, { "szTexName", "" }, { "nTimeFrame", 0 }, { "nTimeFrameTime", 0 },
+            { "szClassName", "Openfamilybattle" }, { "szDesc", "" }, { "nShow", 0 }, { "nPriority", 0 },
+        };
+        int start = (int)new DateTimeOffset(mWorld.Started).ToUnixTimeSeconds();
+        SendScript("TimeFrameProxy.OnReceive", new Dictionary<int, object> { { 1, battle } }, 1, start);
+        SendScript("TimeFrameProxy.OnReceive", new Dictionary<int, object>(), -1, start);
     }
 
     /// <summary>The role leaves its family's party (it goes off the family map).</summary>

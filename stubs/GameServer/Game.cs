@@ -172,6 +172,7 @@ partial class Game
         SyncVip();
         SyncOpenSystems();
         SyncFamily();
+        SyncTimeFrames();
         SyncAchieves();
         SyncTower();
         SyncLifeSkills();

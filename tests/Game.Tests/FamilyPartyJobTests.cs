@@ -7,7 +7,7 @@ namespace Game.Tests
     // The family party against the stand-in: the role makes a family, enters its territory from the
     // family's main page (the family map, where the stand-in opens UIFamilyParty), asks for the party's
     // data, answers its question wrong (marked wrong), adds a drink for 金幣 (the experience rate goes up),
-    // and goes back to the map it came from; it leaves the family at the end.
+    // and goes back to the map it came from; it leaves the family at the end. And the family battle.
     public class FamilyPartyJobTests
     {
         [Fact]
@@ -49,6 +49,45 @@ namespace Game.Tests
 
             FamilyManager.Instance.QuitFamily();
             Assert.True(BootedClient.RunUntil(() => !FamilyHelper.HaveFamily(), 10));
+        }
+
+        // The family battle: UIFamily's FamilyLordBattle tab (opened by the stand-in's time frame) shows the
+        // cities of familybattlemap.txt; the main city is no one's to declare war on (the client's own
+        // check); the leader declares war on a small block and its family is listed there.
+        [Fact]
+        public void FamilyBattleWarIsDeclared()
+        {
+            BootedClient.InWorld();
+            if (FamilyHelper.HaveFamily())
+            {
+                FamilyManager.Instance.QuitFamily();
+                BootedClient.RunUntil(() => !FamilyHelper.HaveFamily(), 10);
+            }
+            BootedClient.Do("click functions/UIFamily");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("family/list/create") != null, 10));
+            BootedClient.Do("click family/list/create");
+            BootedClient.Do("type createPanel/name 爭城堂");
+            BootedClient.Do("click createBtn");
+            Assert.True(BootedClient.RunUntil(() => Label("family/main/name") == "爭城堂", 10));
+
+            BootedClient.Do("click type_2_FamilyLordBattle");
+            Transform cities = null;
+            Assert.True(BootedClient.RunUntil(() => (cities = BootedClient.Find("battle/cities")?.transform) != null && cities.childCount == 3, 10));
+            Assert.Equal("洛陽", cities.GetChild(2).Find("name").GetComponent<UILabel>().text);
+            cities.GetChild(2).Find("city").gameObject.SendMessage("OnClick");
+            Assert.True(BootedClient.RunUntil(() => Label("battle/tip/reminder/label") == "主城不可進行宣戰", 10));
+            Assert.Null(BootedClient.Find("battle/tip/attackBtn"));
+            BootedClient.Do("click battle/tip/close");
+
+            cities.GetChild(0).Find("city").gameObject.SendMessage("OnClick");
+            Assert.True(BootedClient.RunUntil(() => Label("battle/tip/name") == "青石寨" && BootedClient.Find("battle/tip/attackBtn") != null, 10));
+            BootedClient.Do("click battle/tip/attackBtn");
+            Assert.True(BootedClient.RunUntil(() => Label("battle/tip/attack/family1") == "爭城堂" && FamilyProxy.FindMyFamilyCompeteInfo() == 1, 10));
+
+            FamilyManager.Instance.QuitFamily();
+            Assert.True(BootedClient.RunUntil(() => !FamilyHelper.HaveFamily(), 10));
+            BootedClient.Do("click UIFamily/baseWindow/closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIFamily"), 5));
         }
 
         static string Label(string path)
