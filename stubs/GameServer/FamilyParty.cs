@@ -2,9 +2,9 @@
 // server side is a script). FamilyCmd EnterTerritory takes a role of a family to the family map (3001:
 // the client's eDungeonMapType.DMT_FAMILY, maplist type "tongmission") and ExitTerritory back to where
 // it stood. The party runs on the map: it starts when the first member arrives and lasts PartySeconds.
-// The server opens the client's UIFamilyParty there (UIManager.Instance.OpenUITextProto) and answers the party's
-// script call FamilyBoiteCmd (sent by the client's sc/lua/FamilyBoiteLua.lua) with script calls to the
-// client's FamilyBoite: GetBaseInfo → SetBaseInfo; DoDrink (PartyDrinkCost 金幣, eCurrencyType 3)
+// The server opens the client's UIFamilyParty there (UIManager.Instance.OpenUITextProto) and answers
+// the party's script call FamilyBoiteCmd (sent by the client's sc/lua/FamilyBoiteLua.lua) with script
+// calls to the client's FamilyBoite: GetBaseInfo → SetBaseInfo; DoDrink (PartyDrinkCost 金幣, eCurrencyType 3)
 // raises the family's drinks → SetDrinkNum to each member on the map; GetCurQuestion → SetQuestion;
 // GuessQuestion → SetOnGuess (1 right) and SetParamChange {rightnum}, and SetDice once two are right;
 // DoDice (once a party, after two right answers) → SetOnDice, the dice's sum in 金幣.
@@ -110,8 +110,12 @@ partial class Game
                     SystemNotice(refusal);
                     break;
                 }
-                f.Money -= city[2] * round;
                 competitors.Add(f);
+                if (city[2] > 0)
+                {
+                    f.Money -= city[2] * round;
+                    FamilyChanged(f);
+                }
                 SendScript("FamilyProxy.ShowCompeteCityResult", city[0], 1);
                 Console.WriteLine("[game] family '{0}' declares war on city {1}", f.Name, city[0]);
                 break;

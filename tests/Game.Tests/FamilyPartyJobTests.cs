@@ -1,30 +1,29 @@
+using System.Linq;
 using FendeDex;
 using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
 {
-    // The family party against the stand-in: the role makes a family, enters its territory from the
-    // family's main page (the family map, where the stand-in opens UIFamilyParty), asks for the party's
-    // data, answers its question wrong (marked wrong), adds a drink for 金幣 (the experience rate goes up),
-    // and goes back to the map it came from; it leaves the family at the end. And the family battle.
+    // The family party and the family battle against the stand-in. A second role in its own process
+    // leads a family and this role joins it (the shared role's money is spared). The party: this role
+    // enters the territory from the family's main page (the family map, where the stand-in opens
+    // UIFamilyParty), asks for the party's data, answers its question wrong (marked wrong), adds a drink
+    // for 金幣 (the experience rate goes up) and goes back to the map it came from. The battle: the leader
+    // declares war on a small block; this role's battle tab shows the main city as no one's to declare
+    // war on (the client's own check) and the small block with the family listed. This role leaves the
+    // family at the end.
     public class FamilyPartyJobTests
     {
         [Fact]
         public void FamilyPartyRunsOnTheFamilyMap()
         {
             BootedClient.InWorld();
-            if (FamilyHelper.HaveFamily())
-            {
-                FamilyManager.Instance.QuitFamily();
-                BootedClient.RunUntil(() => !FamilyHelper.HaveFamily(), 10);
-            }
+            using var second = new SecondPlayer("partymate");
+            second.EnterWorld("partymate", "Feaster30");
             int map = LevelManager.currentMapId;
+            JoinFamilyOf(second, "宴飲堂");
             BootedClient.Do("click functions/UIFamily");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("family/list/create") != null, 10));
-            BootedClient.Do("click family/list/create");
-            BootedClient.Do("type createPanel/name 宴飲堂");
-            BootedClient.Do("click createBtn");
             Assert.True(BootedClient.RunUntil(() => Label("family/main/name") == "宴飲堂" && BootedClient.Find("family/main/enterMap/map") != null, 10));
 
             BootedClient.Do("click family/main/enterMap/map");
@@ -51,25 +50,19 @@ namespace Game.Tests
             Assert.True(BootedClient.RunUntil(() => !FamilyHelper.HaveFamily(), 10));
         }
 
-        // The family battle: UIFamily's FamilyLordBattle tab (opened by the stand-in's time frame) shows the
-        // cities of familybattlemap.txt; the main city is no one's to declare war on (the client's own
-        // check); the leader declares war on a small block and its family is listed there.
         [Fact]
         public void FamilyBattleWarIsDeclared()
         {
             BootedClient.InWorld();
-            if (FamilyHelper.HaveFamily())
-            {
-                FamilyManager.Instance.QuitFamily();
-                BootedClient.RunUntil(() => !FamilyHelper.HaveFamily(), 10);
-            }
-            BootedClient.Do("click functions/UIFamily");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("family/list/create") != null, 10));
-            BootedClient.Do("click family/list/create");
-            BootedClient.Do("type createPanel/name 爭城堂");
-            BootedClient.Do("click createBtn");
-            Assert.True(BootedClient.RunUntil(() => Label("family/main/name") == "爭城堂", 10));
+            using var second = new SecondPlayer("battlemate");
+            second.EnterWorld("battlemate", "Warlord30");
+            JoinFamilyOf(second, "爭城堂");
+            foreach (string line in new[] { "click type_2_FamilyLordBattle", "wait 30", "click battle/cities/cityTemplate(Clone)/city", "wait 30", "click battle/tip/attackBtn" })
+                second.Do(line);
+            Assert.True(Shows(second, "battle/tip/attack/family1", "family1  label \"爭城堂\""), second.Output);
 
+            BootedClient.Do("click functions/UIFamily");
+            Assert.True(BootedClient.RunUntil(() => Label("family/main/name") == "爭城堂", 10));
             BootedClient.Do("click type_2_FamilyLordBattle");
             Transform cities = null;
             Assert.True(BootedClient.RunUntil(() => (cities = BootedClient.Find("battle/cities")?.transform) != null && cities.childCount == 3, 10));
@@ -80,12 +73,38 @@ namespace Game.Tests
             BootedClient.Do("click battle/tip/close");
 
             cities.GetChild(0).Find("city").gameObject.SendMessage("OnClick");
-            Assert.True(BootedClient.RunUntil(() => Label("battle/tip/name") == "青石寨" && BootedClient.Find("battle/tip/attackBtn") != null, 10));
-            BootedClient.Do("click battle/tip/attackBtn");
-            Assert.True(BootedClient.RunUntil(() => Label("battle/tip/attack/family1") == "爭城堂" && FamilyProxy.FindMyFamilyCompeteInfo() == 1, 10));
+            Assert.True(BootedClient.RunUntil(() => Label("battle/tip/name") == "青石寨" && Label("battle/tip/attack/family1") == "爭城堂", 10));
+            Assert.True(FamilyProxy.FindMyFamilyCompeteInfo() == 1);
 
             FamilyManager.Instance.QuitFamily();
             Assert.True(BootedClient.RunUntil(() => !FamilyHelper.HaveFamily(), 10));
+            BootedClient.Do("click UIFamily/baseWindow/closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIFamily"), 5));
+        }
+
+        // The second role makes the family; this role applies from its list and the second accepts it.
+        static void JoinFamilyOf(SecondPlayer second, string name)
+        {
+            if (FamilyHelper.HaveFamily())
+            {
+                FamilyManager.Instance.QuitFamily();
+                BootedClient.RunUntil(() => !FamilyHelper.HaveFamily(), 10);
+            }
+            second.Do("click functions/UIFamily");
+            Assert.True(Shows(second, "family/list/create", "create  sprite"));
+            foreach (string line in new[] { "click family/list/create", "type createPanel/name " + name, "click createBtn" })
+                second.Do(line);
+            Assert.True(Shows(second, "family/main/name", "name  label \"" + name + "\""), second.Output);
+            BootedClient.Do("click functions/UIFamily");
+            string item = null;
+            Assert.True(BootedClient.RunUntil(() => (item = Enumerable.Range(0, 8).Select(i => "family/list/scroll/grid/Item_" + i).FirstOrDefault(i => Label(i + "/name") == name)) != null, 10));
+            BootedClient.Do("click " + item);
+            BootedClient.Do("click family/list/join");
+            BootedClient.RunUntil(() => false, 1);
+            second.Do("click family/main/pages/tabs/0");
+            Assert.True(Shows(second, "family/main/pages/applications/scroll/grid/row_0/name", "name  label \"" + Player.me.GetPlayerName() + "\""));
+            second.Do("click family/main/pages/applications/allacp");
+            Assert.True(BootedClient.RunUntil(() => FamilyHelper.HaveFamily(), 10));
             BootedClient.Do("click UIFamily/baseWindow/closeBtn");
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIFamily"), 5));
         }
@@ -94,6 +113,16 @@ namespace Game.Tests
         {
             GameObject go = BootedClient.Find(path);
             return go != null ? go.GetComponent<UILabel>().text : null;
+        }
+
+        static bool Shows(SecondPlayer player, string path, string text)
+        {
+            for (int i = 0; i < 10; i++)
+            {
+                player.Do("show " + path);
+                if (player.WaitFor(text, 2)) return true;
+            }
+            return false;
         }
     }
 }
