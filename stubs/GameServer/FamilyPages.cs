@@ -70,7 +70,7 @@ partial class Game
         return e;
     }
 
-    /// <summary>The family's requests of its pages (the FamilyCmd requests Family.cs leaves).</summary>
+    /// <summary>The family's requests of its pages (the FamilyCmd requests FamilyParty.cs leaves).</summary>
     void FamilyPagesCmd(object[] args)
     {
         FamilyRecord f = mRole.Family;

@@ -175,6 +175,7 @@ partial class Game
         SyncVip();
         SyncOpenSystems();
         SyncFamily();
+        SyncTimeFrames();
         SyncAchieves();
         SyncTower();
         SyncLifeSkills();
