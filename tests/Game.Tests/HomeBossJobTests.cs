@@ -32,7 +32,8 @@ namespace Game.Tests
             BootedClient.Do("click UIHomeWBTips/btnGrid/okBtn");
             Assert.True(BootedClient.RunUntil(() => LevelManager.currentMapId == 1102 && !LevelManager.playerNewWorld && BootedClient.Find("UIHomeWBTips/tabs/cool") != null, 20));
             Assert.True(Player.me.GetTaskValue(3122, 1) > GameUtils.GetTime());
-            Assert.Contains("通行時間", BootedClient.Find("UIHomeWBTips/tabs/cool/text").GetComponent<UILabel>().text);
+            // The countdown's text is written at the window's next FixedUpdate.
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIHomeWBTips/tabs/cool/text").GetComponent<UILabel>().text.Contains("通行時間"), 5));
             BootedClient.Do("click UIHomeWBTips/btnGrid/cancelBtn");
             Assert.True(BootedClient.RunUntil(() => BootedClient.Find("homeWorldBoss/coolDown/time") != null, 5));
             Assert.Matches(@"^\d+:\d\d$", BootedClient.Find("homeWorldBoss/coolDown/time").GetComponent<UILabel>().text);
