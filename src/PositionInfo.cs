@@ -9,7 +9,7 @@ using FendeDex;
 [System.Serializable]
 public class PositionInfo
 {
-    public FamilyPosition position;
+    public string position;
     public UISprite factionSpr;
     public UISprite headSpr;
     public UILabel levelLab;

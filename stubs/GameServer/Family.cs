@@ -190,11 +190,11 @@ partial class Game
                 { "nPlayerId", (int)m.Value.Id }, { "szName", m.Value.Name }, { "nLevel", (int)m.Value.Level }, { "nFaction", (int)m.Value.Faction },
                 { "nFigure", m.Key == f.Captain ? 1 : 5 }, { "nOnline", mWorld.Online.Exists(g => g.mRole == m.Value) ? 1 : 0 },
             };
-        return new Dictionary<string, object>
+        return SquadInfo(f, new Dictionary<string, object>
         {
             { "nFamilyId", (int)f.Id }, { "szName", f.Name }, { "nCaptain", f.Captain }, { "szAnnounce", f.Announce }, { "nFamilyMoney", f.Money },
             { "nDataVersion", f.Version }, { "tbBuildingLv", EstateLevels(f) }, { "nFamilyWood", Estate(f).Wood }, { "nSelfMoney", mRole.FamilyCurrency }, { "tbMember", EstateMembers(f, members) },
-        };
+        });
     }
 
     /// <summary>A line of the system chat channel to this role (as Chat.cs sends one).</summary>

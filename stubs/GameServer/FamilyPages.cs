@@ -223,7 +223,7 @@ partial class Game
                 Console.WriteLine("[game] '{0}' cultivates skill {1}: level {2}, exp {3}", mRole.Name, skill, s[0], s[1]);
                 break;
             default:
-                Console.WriteLine("[game] FamilyCmd {0} from '{1}' not handled", args[0], mRole.Name);
+                FamilySquadCmd(args);
                 break;
         }
     }

@@ -5,8 +5,9 @@
 Family = {}
 
 local figures = { "族長", "副族長", "長老", "組長", "成員", "訪客" }
--- The rights (FamilyRights) each position below the leader holds; the leader holds every right.
-local rights = { [2] = { 1, 2, 3, 7, 8, 9, 10, 11, 13 }, [3] = { 1, 2, 11, 13 }, [4] = { 1, 11, 13 }, [5] = { 11, 13 } }
+-- The rights (FamilyRights, then FamilyRight's from 16) each position below the leader holds; the leader
+-- holds every right but those of being named (20 captain, 21 vice captain, 22 squad leader).
+local rights = { [2] = { 1, 2, 3, 7, 8, 9, 10, 11, 13 }, [3] = { 1, 2, 11, 13, 21 }, [4] = { 1, 11, 13, 21 }, [5] = { 11, 13, 21, 22 } }
 local version
 
 function Family.GetCreateCost()
@@ -22,7 +23,7 @@ function Family.GetFigureDesc(figure)
 end
 
 function Family.ChecfendeDexMemberRight(figure, right)
-	if figure == 1 then return true end
+	if figure == 1 then return right < 20 or right > 22 end
 	for _, r in ipairs(rights[figure] or {}) do
 		if r == right then return true end
 	end
