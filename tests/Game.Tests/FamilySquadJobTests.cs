@@ -1,0 +1,92 @@
+using System;
+using FendeDex;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    // The family's squads against the stand-in: the positions page (UIFamilyPosition) between two roles.
+    public class FamilySquadJobTests
+    {
+        // The leader makes the second role the first squad's leader, and both see it; the hall's level
+        // opens no third squad, and a member may not appoint (the client's checks); the leader dismisses him.
+        [Fact]
+        public void LeaderAppointsASquadLeader()
+        {
+            LeaveFamily();
+            using var second = new SecondPlayer("squadmate");
+            second.EnterWorld("squadmate", "Squaddie30");
+            BootedClient.Do("click functions/UIFamily");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIFamily") && Label("family/list/scroll/grid/Item_0/name") != null, 10));
+            BootedClient.Do("click family/list/create");
+            BootedClient.Do("type createPanel/name 小組堂");
+            BootedClient.Do("click createBtn");
+            Assert.True(BootedClient.RunUntil(() => Label("family/main/name") == "小組堂", 10));
+
+            second.Do("click functions/UIFamily");
+            Assert.True(Shows(second, "family/list/scroll/grid", "小組堂"));
+            string[] shown = second.Output.Split('\n');
+            int row = Array.FindLastIndex(shown, l => l.Contains("小組堂"));
+            second.Do("click family/list/scroll/grid/" + shown[Array.FindLastIndex(shown, row, l => l.Contains("Item_"))].Trim().Split(' ')[0]);
+            second.Do("click family/list/join");
+            BootedClient.RunUntil(() => false, 2);
+            BootedClient.Do("click family/main/pages/tabs/0");
+            Assert.True(BootedClient.RunUntil(() => Label("family/main/pages/applications/scroll/grid/row_0/name") == "Squaddie30", 10));
+            BootedClient.Do("click family/main/pages/applications/allacp");
+            Assert.True(BootedClient.RunUntil(() => FamilyManager.Instance.SelfFamily.GetMemberCount() == 2, 10));
+
+            const string page = "family/main/pages/positions/";
+            BootedClient.Do("click family/main/pages/tabs/2");
+            BootedClient.Do("click " + page + "squad_3/groupLeader_2");
+            Assert.True(BootedClient.RunUntil(() => Array.Exists(UnityEngine.Object.FindObjectsOfType<UILabel>(), l => l.text == "大廳等級不足，該小組尚未開放"), 5));
+            BootedClient.Do("click " + page + "squad_1/groupLeader_0");
+            Assert.True(BootedClient.RunUntil(() => Label(page + "memberPage/scroll/grid/Item_0/name") == "Squaddie30", 5));
+            BootedClient.Do("click " + page + "memberPage/scroll/grid/Item_0");
+            Assert.True(BootedClient.RunUntil(() => Label(page + "squad_1/info/name") == "Squaddie30", 10));
+
+            foreach (string line in new[] { "click UIFamily/baseWindow/closeBtn", "wait 10", "click functions/UIFamily", "wait 30", "click family/main/pages/tabs/2", "wait 30" })
+                second.Do(line);
+            Assert.True(Shows(second, page + "squad_1/info", "name  label \"Squaddie30\""));
+            second.Do("click " + page + "squad_2/groupLeader_1");
+            Assert.True(Shows(second, "ScreenTips", "沒有此權限"));
+
+            BootedClient.Do("click " + page + "squad_1/" + BootedClient.Find(page + "squad_1").transform.GetChild(3).name);
+            BootedClient.Do("click okBtn");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find(page + "squad_1/none") != null && FamilyManager.Instance.SelfFamily.GroupLeaders[0] == 0, 10));
+            LeaveFamily();
+        }
+
+        // The role leaves any family it is in (a leader dissolves it) and closes the family window.
+        static void LeaveFamily()
+        {
+            BootedClient.InWorld();
+            if (FamilyHelper.HaveFamily())
+            {
+                if (FamilyHelper.CheckSelfPosition(FamilyPosition.CAPTAIN))
+                    FamilyManager.Instance.DissolveFamily();
+                else
+                    FamilyManager.Instance.QuitFamily();
+                Assert.True(BootedClient.RunUntil(() => !FamilyHelper.HaveFamily(), 10));
+            }
+            if (BootedClient.IsOpen("UIFamily"))
+                BootedClient.Do("click UIFamily/baseWindow/closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIFamily"), 5));
+        }
+
+        static string Label(string path)
+        {
+            GameObject go = BootedClient.Find(path);
+            return go != null ? go.GetComponent<UILabel>().text : null;
+        }
+
+        static bool Shows(SecondPlayer player, string path, string text)
+        {
+            for (int i = 0; i < 10; i++)
+            {
+                player.Do("show " + path);
+                if (player.WaitFor(text, 2)) return true;
+            }
+            return false;
+        }
+    }
+}
