@@ -9,7 +9,8 @@ namespace Game.Tests
     public class FamilySquadJobTests
     {
         // The leader makes the second role the first squad's leader, and both see it; the hall's level
-        // opens no third squad, and a member may not appoint (the client's checks); the leader dismisses him.
+        // opens no third squad, and a member may not appoint (the client's checks); the squads' page shows him
+        // leading the first squad; the leader dismisses him.
         [Fact]
         public void LeaderAppointsASquadLeader()
         {
@@ -50,6 +51,9 @@ namespace Game.Tests
             second.Do("click " + page + "squad_2/groupLeader_1");
             Assert.True(Shows(second, "ScreenTips", "沒有此權限"));
 
+            BootedClient.Do("click family/main/pages/tabs/3");
+            Assert.True(BootedClient.RunUntil(() => Label("family/main/pages/squads/group_1/have/leader") == "Squaddie30" && Label("family/main/pages/squads/group_3/closed/label") == "大廳2級開放", 5));
+            BootedClient.Do("click family/main/pages/tabs/2");
             BootedClient.Do("click " + page + "squad_1/" + BootedClient.Find(page + "squad_1").transform.GetChild(3).name);
             BootedClient.Do("click okBtn");
             Assert.True(BootedClient.RunUntil(() => BootedClient.Find(page + "squad_1/none") != null && FamilyManager.Instance.SelfFamily.GroupLeaders[0] == 0, 10));
