@@ -45,7 +45,7 @@ partial class Game
         lock (mWorld.Lock)
         {
             bool owned = role.WardrobePieces.ContainsKey(key);
-            if (syn == WardrobeActivate && !owned)
+            if (syn == WardrobeActivate && !owned && MayActivate(type, id))
                 role.WardrobePieces[key] = (p.UInt(), p.UInt());
             else if (syn == WardrobeEquip && owned)
                 role.WardrobeWorn[type] = id;
