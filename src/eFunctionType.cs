@@ -127,7 +127,6 @@ public enum eFunctionType
     Wash,
     WeaponAtk,
     WeaponEnhance,
-    Wing,
     WingEnhance,
     WingGodEquipGod,
     WingGodUpgrade,
@@ -204,4 +203,6 @@ public enum eFunctionType
     MountEnhance = WingGodUpgrade,
     // The god weapon window's wardrobe tab (UIWingSystemBase), which UIWingExBase names eFunctionWeapon.
     Weapon = eFunctionWeapon,
+    // The wing window's wardrobe tab (UIWingSystemBase), which UIWingExBase names eFunctionWing.
+    Wing = eFunctionWing,
 }
