@@ -4,7 +4,8 @@ namespace Game.Tests
 {
     // Job 20's god ride wardrobe tab (UIWingExBase, eFunctionGodRide) in the world against the game
     // server stand-in: the joystick's opening shows the mount skins of wbhorse; 黑馬, below its level,
-    // is refused by the stand-in; 白馬 is activated and worn (and taken off again).
+    // is refused by the stand-in; 白馬 is activated and worn (and taken off again). The wing window's
+    // wardrobe tab (eFunctionWing, through UIWingSystemBase) wears the wing skin 青羽 the same way.
     public class WardrobeTabJobTests
     {
         [Fact]
@@ -43,6 +44,35 @@ namespace Game.Tests
             Assert.True(BootedClient.RunUntil(() => horses.mCurEquipItem == null, 5));
             BootedClient.Do("click UIGodRideSystem/closeBtn");
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIGodRideSystem"), 5));
+        }
+
+        [Fact]
+        public void WearWingSkin()
+        {
+            BootedClient.InWorld("ridewardrobe", "Groom");
+            WardrobeBase clothes = Player.me.mWardrobe.GetWardrobe((byte)KE_WardrobeType.emWARDROBE_CLOTHES);
+            if (clothes.mCurEquipItem == null)
+            {
+                Player.me.mWardrobe.ApplyActivation((byte)KE_WardrobeType.emWARDROBE_CLOTHES, 102);
+                Player.me.mWardrobe.ApplyEquip((byte)KE_WardrobeType.emWARDROBE_CLOTHES, 102);
+                Assert.True(BootedClient.RunUntil(() => clothes.mCurEquipItem != null, 5));
+            }
+            UIManager.Instance.OpenUI("UIWingSystem", new UIWingSystemBaseData(eFunctionType.Wing));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIWingSystem/basePage/itemPage/scroll/grid/btnItem_401") != null, 5));
+            WardrobeBase wings = Player.me.mWardrobe.GetWardrobe((byte)KE_WardrobeType.emWARDROBE_BACK);
+            if (wings.GetItem(401) == null)
+            {
+                BootedClient.Do("click UIWingSystem/basePage/middle/DoAct");
+                Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIWingSystem/basePage/activeTips/OKButton") != null, 5));
+                BootedClient.Do("click UIWingSystem/basePage/activeTips/OKButton");
+            }
+            else
+                BootedClient.Do("click UIWingSystem/basePage/middle/DoEqu");
+            Assert.True(BootedClient.RunUntil(() => wings.mCurEquipItem != null && wings.mCurEquipItem.id == 401, 5));
+            BootedClient.Do("click UIWingSystem/basePage/middle/DoUnEqu");
+            Assert.True(BootedClient.RunUntil(() => wings.mCurEquipItem == null, 5));
+            BootedClient.Do("click UIWingSystem/closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIWingSystem"), 5));
         }
     }
 }
