@@ -1,0 +1,78 @@
+using Xunit;
+
+namespace Game.Tests
+{
+    // Job 20's god ride wardrobe tab (UIWingExBase, eFunctionGodRide) in the world against the game
+    // server stand-in: the joystick's opening shows the mount skins of wbhorse; 黑馬, below its level,
+    // is refused by the stand-in; 白馬 is activated and worn (and taken off again). The wing window's
+    // wardrobe tab (eFunctionWing, through UIWingSystemBase) wears the wing skin 青羽 the same way.
+    public class WardrobeTabJobTests
+    {
+        [Fact]
+        public void WearMountSkin()
+        {
+            BootedClient.InWorld("ridewardrobe", "Groom");
+            // The tab's activation tips take the camera of the clothes worn: a role wears clothes.
+            WardrobeBase clothes = Player.me.mWardrobe.GetWardrobe((byte)KE_WardrobeType.emWARDROBE_CLOTHES);
+            if (clothes.mCurEquipItem == null)
+            {
+                Player.me.mWardrobe.ApplyActivation((byte)KE_WardrobeType.emWARDROBE_CLOTHES, 102);
+                Player.me.mWardrobe.ApplyEquip((byte)KE_WardrobeType.emWARDROBE_CLOTHES, 102);
+                Assert.True(BootedClient.RunUntil(() => clothes.mCurEquipItem != null, 5));
+            }
+            UIManager.Instance.OpenUI("UIGodRideSystem", new UIGodRideSystemData(eFunctionType.zuoqixitong));
+            const string grid = "UIGodRideSystem/basePage/itemPage/scroll/grid/";
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find(grid + "btnItem_202") != null, 5));
+            WardrobeBase horses = Player.me.mWardrobe.GetWardrobe((byte)KE_WardrobeType.emWARDROBE_HORSE);
+            BootedClient.Do("click " + grid + "btnItem_202");
+            BootedClient.Do("click UIGodRideSystem/basePage/middle/DoAct");
+            BootedClient.RunUntil(() => false, 1);
+            Assert.Null(horses.GetItem(202));
+            Assert.Equal("[AC0909]未啟動[-]", BootedClient.Find(grid + "btnItem_202/state").GetComponent<UILabel>().text);
+            BootedClient.Do("click " + grid + "btnItem_201");
+            if (horses.GetItem(201) == null)
+            {
+                BootedClient.Do("click UIGodRideSystem/basePage/middle/DoAct");
+                Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIGodRideSystem/basePage/activeTips/OKButton") != null, 5));
+                BootedClient.Do("click UIGodRideSystem/basePage/activeTips/OKButton");
+            }
+            else
+                BootedClient.Do("click UIGodRideSystem/basePage/middle/DoEqu");
+            Assert.True(BootedClient.RunUntil(() => horses.mCurEquipItem != null && horses.mCurEquipItem.id == 201, 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find(grid + "btnItem_201/state").GetComponent<UILabel>().text == "[007801]已啟動[-]", 5));
+            BootedClient.Do("click UIGodRideSystem/basePage/middle/DoUnEqu");
+            Assert.True(BootedClient.RunUntil(() => horses.mCurEquipItem == null, 5));
+            BootedClient.Do("click UIGodRideSystem/closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIGodRideSystem"), 5));
+        }
+
+        [Fact]
+        public void WearWingSkin()
+        {
+            BootedClient.InWorld("ridewardrobe", "Groom");
+            WardrobeBase clothes = Player.me.mWardrobe.GetWardrobe((byte)KE_WardrobeType.emWARDROBE_CLOTHES);
+            if (clothes.mCurEquipItem == null)
+            {
+                Player.me.mWardrobe.ApplyActivation((byte)KE_WardrobeType.emWARDROBE_CLOTHES, 102);
+                Player.me.mWardrobe.ApplyEquip((byte)KE_WardrobeType.emWARDROBE_CLOTHES, 102);
+                Assert.True(BootedClient.RunUntil(() => clothes.mCurEquipItem != null, 5));
+            }
+            UIManager.Instance.OpenUI("UIWingSystem", new UIWingSystemBaseData(eFunctionType.Wing));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIWingSystem/basePage/itemPage/scroll/grid/btnItem_401") != null, 5));
+            WardrobeBase wings = Player.me.mWardrobe.GetWardrobe((byte)KE_WardrobeType.emWARDROBE_BACK);
+            if (wings.GetItem(401) == null)
+            {
+                BootedClient.Do("click UIWingSystem/basePage/middle/DoAct");
+                Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIWingSystem/basePage/activeTips/OKButton") != null, 5));
+                BootedClient.Do("click UIWingSystem/basePage/activeTips/OKButton");
+            }
+            else
+                BootedClient.Do("click UIWingSystem/basePage/middle/DoEqu");
+            Assert.True(BootedClient.RunUntil(() => wings.mCurEquipItem != null && wings.mCurEquipItem.id == 401, 5));
+            BootedClient.Do("click UIWingSystem/basePage/middle/DoUnEqu");
+            Assert.True(BootedClient.RunUntil(() => wings.mCurEquipItem == null, 5));
+            BootedClient.Do("click UIWingSystem/closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIWingSystem"), 5));
+        }
+    }
+}
