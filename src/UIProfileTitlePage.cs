@@ -225,10 +225,8 @@ public class UIProfileTitlePage : MonoBehaviour
                             return true;
                     };
 
-                // Set before renaming, so any validator call here reads the pooled object's
-                // previous name.
-                toggle.value = CheckItemIsSelected(tmpList[i].Id);
                 main.name = string.Format("default_{0}",tmpList[i].Id);
+                toggle.value = CheckItemIsSelected(tmpList[i].Id);
                 _defaultItemToggles[tmpList[i].Id] = toggle;
                 
                 main.gameObject.SetActive(true);
