@@ -154,5 +154,27 @@ namespace Game.Tests
             Assert.DoesNotContain("TransferBtn", after);
             OtherDoes("click UICoupleRing/closeBtn", "wait 10", "click UIMyRole/closeBtn");
         }
+
+        // The other role's own title page lists playerProfile.txt's preset pages: tags picked on two
+        // pages stay chosen across the switch; a fifth preset and a typed title past the four are
+        // refused (the tip 標籤已滿); the tags are sent (ProCmd EditInfo title) and show on reopening.
+        [Fact]
+        public void PresetTitlesArePickedAcrossPagesAndKept()
+        {
+            BootedClient.InWorld();
+            OtherDoes("click UIRelations", "wait 30", "click btnInfo", "wait 30", "click editor/customEditor", "wait 10", "click ProfilePage_1", "wait 5",
+                      "click default_1", "click default_3", "click ProfilePage_2", "wait 5", "click default_4", "click default_5", "click default_6",
+                      "show editor/titlePage/count", "show editor/titlePage/items/default_6", "type titlePage/input Brave", "click titlePage/process", "wait 3",
+                      "show ScreenTips", "click closeCustomEditor", "wait 30", "click UIProfile/closeBtn", "wait 10", "click btnInfo", "wait 30",
+                      "show UIProfile/intro/titles");
+            Assert.True(mOther.WaitFor("> show UIProfile/intro/titles", 20), mOther.Output);
+            Assert.True(mOther.WaitFor("des  label \"Golf\"", 5), mOther.Output);
+            Assert.Contains("count  label \"4/4\"", mOther.Output);
+            Assert.Contains("default_6  toggle False", mOther.Output);
+            Assert.Contains("text  label \"標籤已滿\"", mOther.Output);
+            string shown = mOther.Output.Substring(mOther.Output.LastIndexOf("> show UIProfile/intro/titles"));
+            Assert.Equal(new[] { "Calm", "Bold", "Tea", "Golf" }, Regex.Matches(shown, "des  label \"(\\w+)\"").Select(m => m.Groups[1].Value));
+            OtherDoes("click UIProfile/closeBtn", "wait 10", "click UIRelations/closeBtn");
+        }
     }
 }
