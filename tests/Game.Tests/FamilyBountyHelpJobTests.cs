@@ -4,6 +4,7 @@ using System.Reflection;
 using FendeDex;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.FamilySteps;
 
 namespace Game.Tests
 {
@@ -30,20 +31,7 @@ namespace Game.Tests
             // The family channel's speaking level (its opening tips close the windows open then).
             Assembly.Load("GameServer").GetType("Program").GetMethod("Command", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { "level Seeker30 10" });
             Assert.True(second.WaitFor("UISystemOpentips opened", 10), second.Output);
-            foreach (string line in new[] { "click functions/UIFamily", "wait 30", "click family/list/create", "type createPanel/name 互助堂", "click createBtn" })
-                second.Do(line);
-            Assert.True(Shows(second, "family/main/name", "label \"互助堂\""));
-            BootedClient.Do("click functions/UIFamily");
-            string item = null;
-            Assert.True(BootedClient.RunUntil(() => (item = Enumerable.Range(0, 8).Select(i => "family/list/scroll/grid/Item_" + i).FirstOrDefault(i => Label(i + "/name") == "互助堂")) != null, 10));
-            BootedClient.Do("click " + item);
-            BootedClient.Do("click family/list/join");
-            BootedClient.RunUntil(() => false, 1);
-            second.Do("click family/main/pages/tabs/0");
-            second.Do("wait 30");
-            second.Do("click family/main/pages/applications/allacp");
-            Assert.True(BootedClient.RunUntil(() => FamilyHelper.HaveFamily(), 10));
-            BootedClient.Do("click UIFamily/baseWindow/closeBtn");
+            JoinFamilyOf(second, "互助堂");
 
             // The second role asks help with its potion task (2 Small Potions).
             foreach (string line in new[] { "click type_1_FamilyActivity", "wait 20", "click activity/scroll/grid/Item_0/go" })
@@ -105,22 +93,6 @@ namespace Game.Tests
             Assert.Equal(money + share, Player.me.GetMyECNum(eCurrencyType.EC_TYPE_JINBI));
             FamilyManager.Instance.QuitFamily();
             Assert.True(BootedClient.RunUntil(() => !FamilyHelper.HaveFamily() && !BootedClient.IsOpen("UIFamilyBountySeekHelp") && !BootedClient.IsOpen("UIRedPacketEffect"), 10));
-        }
-
-        static string Label(string path)
-        {
-            GameObject go = BootedClient.Find(path);
-            return go != null ? go.GetComponent<UILabel>().text : null;
-        }
-
-        static bool Shows(SecondPlayer player, string path, string text)
-        {
-            for (int i = 0; i < 10; i++)
-            {
-                player.Do("show " + path);
-                if (player.WaitFor(text, 2)) return true;
-            }
-            return false;
         }
     }
 }

@@ -3,6 +3,7 @@ using System.Linq;
 using FendeDex;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.FamilySteps;
 
 namespace Game.Tests
 {
@@ -84,20 +85,7 @@ namespace Game.Tests
             BootedClient.Do("click rpSendClose");
 
             // The second role leads the family; this one applies from its list and is accepted.
-            foreach (string line in new[] { "click functions/UIFamily", "wait 30", "click family/list/create", "type createPanel/name 紅包堂", "click createBtn" })
-                second.Do(line);
-            Assert.True(Shows(second, "family/main/name", "label \"紅包堂\""));
-            BootedClient.Do("click functions/UIFamily");
-            string item = null;
-            Assert.True(BootedClient.RunUntil(() => (item = Enumerable.Range(0, 8).Select(i => "family/list/scroll/grid/Item_" + i).FirstOrDefault(i => Label(i + "/name") == "紅包堂")) != null, 10));
-            BootedClient.Do("click " + item);
-            BootedClient.Do("click family/list/join");
-            BootedClient.RunUntil(() => false, 1);
-            second.Do("click family/main/pages/tabs/0");
-            second.Do("wait 30");
-            second.Do("click family/main/pages/applications/allacp");
-            Assert.True(BootedClient.RunUntil(() => FamilyHelper.HaveFamily(), 10));
-            BootedClient.Do("click UIFamily/baseWindow/closeBtn");
+            JoinFamilyOf(second, "紅包堂");
 
             int money = Player.me.GetMyECNum(eCurrencyType.EC_TYPE_JINBI);
             OpenSendPanel();
@@ -155,29 +143,6 @@ namespace Game.Tests
             Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIRedPacket"), 10));
             BootedClient.Do("click normalBtn");
             Assert.True(BootedClient.RunUntil(() => BootedClient.Find("redPacketTips/send/rpSendBtn") != null, 5));
-        }
-
-        static void Create(string name)
-        {
-            BootedClient.Do("click family/list/create");
-            BootedClient.Do("type createPanel/name " + name);
-            BootedClient.Do("click createBtn");
-        }
-
-        static string Label(string path)
-        {
-            GameObject go = BootedClient.Find(path);
-            return go != null ? go.GetComponent<UILabel>().text : null;
-        }
-
-        static bool Shows(SecondPlayer player, string path, string text)
-        {
-            for (int i = 0; i < 10; i++)
-            {
-                player.Do("show " + path);
-                if (player.WaitFor(text, 2)) return true;
-            }
-            return false;
         }
     }
 }

@@ -2,6 +2,7 @@ using System.Linq;
 using FendeDex;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.FamilySteps;
 
 namespace Game.Tests
 {
@@ -80,49 +81,6 @@ namespace Game.Tests
             Assert.True(BootedClient.RunUntil(() => !FamilyHelper.HaveFamily(), 10));
             BootedClient.Do("click UIFamily/baseWindow/closeBtn");
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIFamily"), 5));
-        }
-
-        // The second role makes the family; this role applies from its list and the second accepts it.
-        static void JoinFamilyOf(SecondPlayer second, string name)
-        {
-            if (FamilyHelper.HaveFamily())
-            {
-                FamilyManager.Instance.QuitFamily();
-                BootedClient.RunUntil(() => !FamilyHelper.HaveFamily(), 10);
-            }
-            second.Do("click functions/UIFamily");
-            Assert.True(Shows(second, "family/list/create", "create  sprite"));
-            foreach (string line in new[] { "click family/list/create", "type createPanel/name " + name, "click createBtn" })
-                second.Do(line);
-            Assert.True(Shows(second, "family/main/name", "name  label \"" + name + "\""), second.Output);
-            BootedClient.Do("click functions/UIFamily");
-            string item = null;
-            Assert.True(BootedClient.RunUntil(() => (item = Enumerable.Range(0, 8).Select(i => "family/list/scroll/grid/Item_" + i).FirstOrDefault(i => Label(i + "/name") == name)) != null, 10));
-            BootedClient.Do("click " + item);
-            BootedClient.Do("click family/list/join");
-            BootedClient.RunUntil(() => false, 1);
-            second.Do("click family/main/pages/tabs/0");
-            Assert.True(Shows(second, "family/main/pages/applications/scroll/grid/row_0/name", "name  label \"" + Player.me.GetPlayerName() + "\""));
-            second.Do("click family/main/pages/applications/allacp");
-            Assert.True(BootedClient.RunUntil(() => FamilyHelper.HaveFamily(), 10));
-            BootedClient.Do("click UIFamily/baseWindow/closeBtn");
-            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIFamily"), 5));
-        }
-
-        static string Label(string path)
-        {
-            GameObject go = BootedClient.Find(path);
-            return go != null ? go.GetComponent<UILabel>().text : null;
-        }
-
-        static bool Shows(SecondPlayer player, string path, string text)
-        {
-            for (int i = 0; i < 10; i++)
-            {
-                player.Do("show " + path);
-                if (player.WaitFor(text, 2)) return true;
-            }
-            return false;
         }
     }
 }

@@ -2,6 +2,7 @@ using System;
 using FendeDex;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.FamilySteps;
 
 namespace Game.Tests
 {
@@ -58,39 +59,6 @@ namespace Game.Tests
             BootedClient.Do("click okBtn");
             Assert.True(BootedClient.RunUntil(() => BootedClient.Find(page + "squad_1/none") != null && FamilyManager.Instance.SelfFamily.GroupLeaders[0] == 0, 10));
             LeaveFamily();
-        }
-
-        // The role leaves any family it is in (a leader dissolves it) and closes the family window.
-        static void LeaveFamily()
-        {
-            BootedClient.InWorld();
-            if (FamilyHelper.HaveFamily())
-            {
-                if (FamilyHelper.CheckSelfPosition(FamilyPosition.CAPTAIN))
-                    FamilyManager.Instance.DissolveFamily();
-                else
-                    FamilyManager.Instance.QuitFamily();
-                Assert.True(BootedClient.RunUntil(() => !FamilyHelper.HaveFamily(), 10));
-            }
-            if (BootedClient.IsOpen("UIFamily"))
-                BootedClient.Do("click UIFamily/baseWindow/closeBtn");
-            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIFamily"), 5));
-        }
-
-        static string Label(string path)
-        {
-            GameObject go = BootedClient.Find(path);
-            return go != null ? go.GetComponent<UILabel>().text : null;
-        }
-
-        static bool Shows(SecondPlayer player, string path, string text)
-        {
-            for (int i = 0; i < 10; i++)
-            {
-                player.Do("show " + path);
-                if (player.WaitFor(text, 2)) return true;
-            }
-            return false;
         }
     }
 }

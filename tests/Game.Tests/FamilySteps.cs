@@ -1,0 +1,79 @@
+using System.Linq;
+using FendeDex;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    // The family tests' shared steps: a family made and joined between two roles, the family left, and
+    // what the windows show, here or in a second player.
+    static class FamilySteps
+    {
+        // The second role makes the family; this role applies from its list and the second accepts it.
+        public static void JoinFamilyOf(SecondPlayer second, string name)
+        {
+            if (FamilyHelper.HaveFamily())
+            {
+                FamilyManager.Instance.QuitFamily();
+                BootedClient.RunUntil(() => !FamilyHelper.HaveFamily(), 10);
+            }
+            second.Do("click functions/UIFamily");
+            Assert.True(Shows(second, "family/list/create", "create  sprite"));
+            foreach (string line in new[] { "click family/list/create", "type createPanel/name " + name, "click createBtn" })
+                second.Do(line);
+            Assert.True(Shows(second, "family/main/name", "name  label \"" + name + "\""), second.Output);
+            BootedClient.Do("click functions/UIFamily");
+            string item = null;
+            Assert.True(BootedClient.RunUntil(() => (item = Enumerable.Range(0, 8).Select(i => "family/list/scroll/grid/Item_" + i).FirstOrDefault(i => Label(i + "/name") == name)) != null, 10));
+            BootedClient.Do("click " + item);
+            BootedClient.Do("click family/list/join");
+            BootedClient.RunUntil(() => false, 1);
+            second.Do("click family/main/pages/tabs/0");
+            Assert.True(Shows(second, "family/main/pages/applications/scroll/grid/row_0/name", "name  label \"" + Player.me.GetPlayerName() + "\""));
+            second.Do("click family/main/pages/applications/allacp");
+            Assert.True(BootedClient.RunUntil(() => FamilyHelper.HaveFamily(), 10));
+            BootedClient.Do("click UIFamily/baseWindow/closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIFamily"), 5));
+        }
+
+        // The role leaves any family it is in (a leader dissolves it) and closes the family window.
+        public static void LeaveFamily()
+        {
+            BootedClient.InWorld();
+            if (FamilyHelper.HaveFamily())
+            {
+                if (FamilyHelper.CheckSelfPosition(FamilyPosition.CAPTAIN))
+                    FamilyManager.Instance.DissolveFamily();
+                else
+                    FamilyManager.Instance.QuitFamily();
+                Assert.True(BootedClient.RunUntil(() => !FamilyHelper.HaveFamily(), 10));
+            }
+            if (BootedClient.IsOpen("UIFamily"))
+                BootedClient.Do("click UIFamily/baseWindow/closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIFamily"), 5));
+        }
+
+        public static void Create(string name)
+        {
+            BootedClient.Do("click family/list/create");
+            BootedClient.Do("type createPanel/name " + name);
+            BootedClient.Do("click createBtn");
+        }
+
+        public static string Label(string path)
+        {
+            GameObject go = BootedClient.Find(path);
+            return go != null ? go.GetComponent<UILabel>().text : null;
+        }
+
+        public static bool Shows(SecondPlayer player, string path, string text)
+        {
+            for (int i = 0; i < 10; i++)
+            {
+                player.Do("show " + path);
+                if (player.WaitFor(text, 2)) return true;
+            }
+            return false;
+        }
+    }
+}
