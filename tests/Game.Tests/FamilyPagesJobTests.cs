@@ -19,21 +19,7 @@ namespace Game.Tests
             LeaveFamily();
             using var second = new SecondPlayer("pagesmate");
             second.EnterWorld("pagesmate", "Deputy30");
-            BootedClient.Do("click functions/UIFamily");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIFamily") && Label("family/list/scroll/grid/Item_0/name") != null, 10));
-            Create("任命堂");
-            Assert.True(BootedClient.RunUntil(() => Label("family/main/name") == "任命堂", 10));
-
-            second.Do("click functions/UIFamily");
-            Assert.True(Shows(second, "family/list/scroll/grid", "任命堂"));
-            string[] shown = second.Output.Split('\n');
-            int row = Array.FindLastIndex(shown, l => l.Contains("任命堂"));
-            second.Do("click family/list/scroll/grid/" + shown[Array.FindLastIndex(shown, row, l => l.Contains("Item_"))].Trim().Split(' ')[0]);
-            second.Do("click family/list/join");
-            BootedClient.RunUntil(() => false, 2);
-            BootedClient.Do("click family/main/pages/tabs/0");
-            Assert.True(BootedClient.RunUntil(() => Label("family/main/pages/applications/scroll/grid/row_0/name") == "Deputy30", 10));
-            BootedClient.Do("click family/main/pages/applications/allacp");
+            LeadFamilyJoinedBy(second, "任命堂", "Deputy30");
             BootedClient.Do("click family/main/pages/tabs/1");
             Assert.True(BootedClient.RunUntil(() => Label("family/main/pages/members/scroll/grid/Item_1/name") == "Deputy30", 10));
 

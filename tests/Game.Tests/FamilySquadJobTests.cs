@@ -18,23 +18,7 @@ namespace Game.Tests
             LeaveFamily();
             using var second = new SecondPlayer("squadmate");
             second.EnterWorld("squadmate", "Squaddie30");
-            BootedClient.Do("click functions/UIFamily");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIFamily") && Label("family/list/scroll/grid/Item_0/name") != null, 10));
-            BootedClient.Do("click family/list/create");
-            BootedClient.Do("type createPanel/name 小組堂");
-            BootedClient.Do("click createBtn");
-            Assert.True(BootedClient.RunUntil(() => Label("family/main/name") == "小組堂", 10));
-
-            second.Do("click functions/UIFamily");
-            Assert.True(Shows(second, "family/list/scroll/grid", "小組堂"));
-            string[] shown = second.Output.Split('\n');
-            int row = Array.FindLastIndex(shown, l => l.Contains("小組堂"));
-            second.Do("click family/list/scroll/grid/" + shown[Array.FindLastIndex(shown, row, l => l.Contains("Item_"))].Trim().Split(' ')[0]);
-            second.Do("click family/list/join");
-            BootedClient.RunUntil(() => false, 2);
-            BootedClient.Do("click family/main/pages/tabs/0");
-            Assert.True(BootedClient.RunUntil(() => Label("family/main/pages/applications/scroll/grid/row_0/name") == "Squaddie30", 10));
-            BootedClient.Do("click family/main/pages/applications/allacp");
+            LeadFamilyJoinedBy(second, "小組堂", "Squaddie30");
             Assert.True(BootedClient.RunUntil(() => FamilyManager.Instance.SelfFamily.GetMemberCount() == 2, 10));
 
             const string page = "family/main/pages/positions/";

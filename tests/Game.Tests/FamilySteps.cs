@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using FendeDex;
 using UnityEngine;
@@ -34,6 +35,27 @@ namespace Game.Tests
             Assert.True(BootedClient.RunUntil(() => FamilyHelper.HaveFamily(), 10));
             BootedClient.Do("click UIFamily/baseWindow/closeBtn");
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIFamily"), 5));
+        }
+
+        // This role makes the family from the family window; the second role applies from its list and this
+        // one accepts it on the applications page.
+        public static void LeadFamilyJoinedBy(SecondPlayer second, string name, string role)
+        {
+            BootedClient.Do("click functions/UIFamily");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIFamily") && Label("family/list/scroll/grid/Item_0/name") != null, 10));
+            Create(name);
+            Assert.True(BootedClient.RunUntil(() => Label("family/main/name") == name, 10));
+
+            second.Do("click functions/UIFamily");
+            Assert.True(Shows(second, "family/list/scroll/grid", name));
+            string[] shown = second.Output.Split('\n');
+            int row = Array.FindLastIndex(shown, l => l.Contains(name));
+            second.Do("click family/list/scroll/grid/" + shown[Array.FindLastIndex(shown, row, l => l.Contains("Item_"))].Trim().Split(' ')[0]);
+            second.Do("click family/list/join");
+            BootedClient.RunUntil(() => false, 2);
+            BootedClient.Do("click family/main/pages/tabs/0");
+            Assert.True(BootedClient.RunUntil(() => Label("family/main/pages/applications/scroll/grid/row_0/name") == role, 10));
+            BootedClient.Do("click family/main/pages/applications/allacp");
         }
 
         // The role leaves any family it is in (a leader dissolves it) and closes the family window.
