@@ -12,14 +12,7 @@ namespace Game.Tests
         public void WearMountSkin()
         {
             BootedClient.InWorld("ridewardrobe", "Groom");
-            // The tab's activation tips take the camera of the clothes worn: a role wears clothes.
-            WardrobeBase clothes = Player.me.mWardrobe.GetWardrobe((byte)KE_WardrobeType.emWARDROBE_CLOTHES);
-            if (clothes.mCurEquipItem == null)
-            {
-                Player.me.mWardrobe.ApplyActivation((byte)KE_WardrobeType.emWARDROBE_CLOTHES, 102);
-                Player.me.mWardrobe.ApplyEquip((byte)KE_WardrobeType.emWARDROBE_CLOTHES, 102);
-                Assert.True(BootedClient.RunUntil(() => clothes.mCurEquipItem != null, 5));
-            }
+            WearClothes();
             UIManager.Instance.OpenUI("UIGodRideSystem", new UIGodRideSystemData(eFunctionType.zuoqixitong));
             const string grid = "UIGodRideSystem/basePage/itemPage/scroll/grid/";
             Assert.True(BootedClient.RunUntil(() => BootedClient.Find(grid + "btnItem_202") != null, 5));
@@ -30,15 +23,7 @@ namespace Game.Tests
             Assert.Null(horses.GetItem(202));
             Assert.Equal("[AC0909]未啟動[-]", BootedClient.Find(grid + "btnItem_202/state").GetComponent<UILabel>().text);
             BootedClient.Do("click " + grid + "btnItem_201");
-            if (horses.GetItem(201) == null)
-            {
-                BootedClient.Do("click UIGodRideSystem/basePage/middle/DoAct");
-                Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIGodRideSystem/basePage/activeTips/OKButton") != null, 5));
-                BootedClient.Do("click UIGodRideSystem/basePage/activeTips/OKButton");
-            }
-            else
-                BootedClient.Do("click UIGodRideSystem/basePage/middle/DoEqu");
-            Assert.True(BootedClient.RunUntil(() => horses.mCurEquipItem != null && horses.mCurEquipItem.id == 201, 5));
+            Wear("UIGodRideSystem", horses, 201);
             Assert.True(BootedClient.RunUntil(() => BootedClient.Find(grid + "btnItem_201/state").GetComponent<UILabel>().text == "[007801]已啟動[-]", 5));
             BootedClient.Do("click UIGodRideSystem/basePage/middle/DoUnEqu");
             Assert.True(BootedClient.RunUntil(() => horses.mCurEquipItem == null, 5));
@@ -50,6 +35,20 @@ namespace Game.Tests
         public void WearWingSkin()
         {
             BootedClient.InWorld("ridewardrobe", "Groom");
+            WearClothes();
+            UIManager.Instance.OpenUI("UIWingSystem", new UIWingSystemBaseData(eFunctionType.Wing));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIWingSystem/basePage/itemPage/scroll/grid/btnItem_401") != null, 5));
+            WardrobeBase wings = Player.me.mWardrobe.GetWardrobe((byte)KE_WardrobeType.emWARDROBE_BACK);
+            Wear("UIWingSystem", wings, 401);
+            BootedClient.Do("click UIWingSystem/basePage/middle/DoUnEqu");
+            Assert.True(BootedClient.RunUntil(() => wings.mCurEquipItem == null, 5));
+            BootedClient.Do("click UIWingSystem/closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIWingSystem"), 5));
+        }
+
+        // The tab's activation tips take the camera of the clothes worn: a role wears clothes.
+        static void WearClothes()
+        {
             WardrobeBase clothes = Player.me.mWardrobe.GetWardrobe((byte)KE_WardrobeType.emWARDROBE_CLOTHES);
             if (clothes.mCurEquipItem == null)
             {
@@ -57,22 +56,20 @@ namespace Game.Tests
                 Player.me.mWardrobe.ApplyEquip((byte)KE_WardrobeType.emWARDROBE_CLOTHES, 102);
                 Assert.True(BootedClient.RunUntil(() => clothes.mCurEquipItem != null, 5));
             }
-            UIManager.Instance.OpenUI("UIWingSystem", new UIWingSystemBaseData(eFunctionType.Wing));
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIWingSystem/basePage/itemPage/scroll/grid/btnItem_401") != null, 5));
-            WardrobeBase wings = Player.me.mWardrobe.GetWardrobe((byte)KE_WardrobeType.emWARDROBE_BACK);
-            if (wings.GetItem(401) == null)
+        }
+
+        // The chosen skin of the window's wardrobe tab is activated and worn (only worn when the role has it).
+        static void Wear(string window, WardrobeBase wardrobe, uint id)
+        {
+            if (wardrobe.GetItem(id) == null)
             {
-                BootedClient.Do("click UIWingSystem/basePage/middle/DoAct");
-                Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIWingSystem/basePage/activeTips/OKButton") != null, 5));
-                BootedClient.Do("click UIWingSystem/basePage/activeTips/OKButton");
+                BootedClient.Do("click " + window + "/basePage/middle/DoAct");
+                Assert.True(BootedClient.RunUntil(() => BootedClient.Find(window + "/basePage/activeTips/OKButton") != null, 5));
+                BootedClient.Do("click " + window + "/basePage/activeTips/OKButton");
             }
             else
-                BootedClient.Do("click UIWingSystem/basePage/middle/DoEqu");
-            Assert.True(BootedClient.RunUntil(() => wings.mCurEquipItem != null && wings.mCurEquipItem.id == 401, 5));
-            BootedClient.Do("click UIWingSystem/basePage/middle/DoUnEqu");
-            Assert.True(BootedClient.RunUntil(() => wings.mCurEquipItem == null, 5));
-            BootedClient.Do("click UIWingSystem/closeBtn");
-            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIWingSystem"), 5));
+                BootedClient.Do("click " + window + "/basePage/middle/DoEqu");
+            Assert.True(BootedClient.RunUntil(() => wardrobe.mCurEquipItem != null && wardrobe.mCurEquipItem.id == id, 5));
         }
     }
 }
