@@ -1,7 +1,7 @@
 // Stands in for the game server's achievements (job 23; its server side is a script). The stand-in's own
 // copy of the client's achievement.txt and achieve_award.txt rows (agreed): achievement 1 "reach level 1"
-// and 2 "reach level 10", counted by the role's level, awarding 1 and 2 Small Potions. At the entry the
-// role's progress goes to AchieveManager.Instance.S2CSC_Achievement as {msgType="list", tbAchieve={{nId,
+// and 2 "reach level 10", counted by the role's level, awarding 1 and 2 Small Potions. At the entry (and as
+// an "update" after a level-up, OpenSystem.cs) the role's progress goes to AchieveManager.Instance.S2CSC_Achievement as {msgType="list", tbAchieve={{nId,
 // nCount, nState}...}} (nState: 0 not finished, 1 finished, 2 claimed); the script call AchieveCmd
 // ("GetAchieveAward", id) claims a finished one: its award lands in the bag and an "update" follows.
 using System;

@@ -4,26 +4,32 @@
 // game runs all day (state 2). A role's round is its own copy of guessgame_question.txt's questions
 // 1-3 (their right options below), begun once a day; a guess out of turn is dropped. A right answer
 // gives 100 money, kept as task value (4459, 1), the Lua GuessGame's TaskId_CurrencyAward. The rank
-// is the place of the role's right answers among the roles that began.
+// is the place of the role's right answers among the roles that began (fewer seconds first on a tie).
+// "OpenBox", box (from 1) opens a box of the Lua GuessGame's AWARD_BOX (1 and 3 right answers) once the
+// role's round has them: task value (4459, 10 + box) set to 1 and the box's award, box n n Small Potions,
+// answered with S2CGetBoxAward (box, 0; -1 opened already; -2 too few right). "ShowRankList" is answered
+// with S2CGetRankList, the roles that began in rank order, each {name, right answers, seconds taken}.
 using System;
 using System.Collections.Generic;
 
 partial class World
 {
     public readonly Dictionary<string, int> GuessRight = new Dictionary<string, int>();
+    public readonly Dictionary<string, int> GuessTime = new Dictionary<string, int>();
 }
 
 partial class Role
 {
     public DateTime GuessDay;
     public int GuessAnswered, GuessRight, GuessTime;
+    public readonly HashSet<int> GuessBoxes = new HashSet<int>();
     public long GuessBegin;
 }
 
 partial class Game
 {
     const int GuessGroup = 4459, GuessMoneyTask = 1, GuessMoney = 100;
-    static readonly int[] GuessRightOption = { 3, 2, 3 };
+    static readonly int[] GuessRightOption = { 3, 2, 3 }, GuessBoxRight = { 1, 3 };
 
     [Script("GuessGameCmd")]
     void GuessGameCmd(object[] args)
@@ -47,7 +53,9 @@ partial class Game
                         mRole.GuessDay = DateTime.Today;
                         mRole.GuessAnswered = mRole.GuessRight = mRole.GuessTime = 0;
                         mRole.GuessBegin = Unix(DateTime.Now);
+                        mRole.GuessBoxes.Clear();
                         mWorld.GuessRight[mRole.Name] = 0;
+                        mWorld.GuessTime[mRole.Name] = 0;
                     }
                     SendScript("GuessGameManager.Instance.S2CBeginGuess", begun ? -2.0 : 0.0, GuessRound());
                     break;
@@ -65,8 +73,30 @@ partial class Game
                     }
                     mRole.GuessAnswered = question;
                     mRole.GuessTime = (int)(Unix(DateTime.Now) - mRole.GuessBegin);
+                    mWorld.GuessTime[mRole.Name] = mRole.GuessTime;
                     SendScript("GuessGameManager.Instance.S2CAnswer", (double)question, (double)option, (double)right,
                         question < GuessRightOption.Length ? 1.0 : 0.0, (double)GuessRank(), GuessRound());
+                    break;
+                case "OpenBox":
+                    int box = Convert.ToInt32(args[1]), result = 0;
+                    if (box < 1 || box > GuessBoxRight.Length || !begun || mRole.GuessRight < GuessBoxRight[box - 1])
+                        result = -2;
+                    else if (mRole.GuessBoxes.Contains(box))
+                        result = -1;
+                    else if (!GiveItem(17, 1, 1, 1, box))
+                        result = -4;
+                    if (result == 0)
+                    {
+                        mRole.GuessBoxes.Add(box);
+                        SendTaskValue(GuessGroup, 10 + box, 1);
+                    }
+                    SendScript("GuessGameManager.Instance.S2CGetBoxAward", (double)box, (double)result);
+                    break;
+                case "ShowRankList":
+                    var rows = new List<object>();
+                    foreach (string name in GuessRanked())
+                        rows.Add(new List<object> { name, (double)mWorld.GuessRight[name], (double)mWorld.GuessTime[name] });
+                    SendScript("GuessGameManager.Instance.S2CGetRankList", rows);
                     break;
             }
         }
@@ -75,15 +105,14 @@ partial class Game
     static long Unix(DateTime time) { return new DateTimeOffset(time).ToUnixTimeSeconds(); }
 
     // 0 (not ranked) until the role begins.
-    int GuessRank()
+    int GuessRank() { return GuessRanked().IndexOf(mRole.Name) + 1; }
+
+    // The roles that began: most right answers first, then fewest seconds taken.
+    List<string> GuessRanked()
     {
-        if (!mWorld.GuessRight.ContainsKey(mRole.Name))
-            return 0;
-        int rank = 1;
-        foreach (int other in mWorld.GuessRight.Values)
-            if (other > mRole.GuessRight)
-                rank++;
-        return rank;
+        var names = new List<string>(mWorld.GuessRight.Keys);
+        names.Sort((a, b) => mWorld.GuessRight[a] != mWorld.GuessRight[b] ? mWorld.GuessRight[b] - mWorld.GuessRight[a] : mWorld.GuessTime[a] - mWorld.GuessTime[b]);
+        return names;
     }
 
     Dictionary<string, object> GuessRound()

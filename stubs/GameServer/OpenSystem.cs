@@ -2,7 +2,8 @@
 // are task values of group 4402 (task id the system's id, 1 when open), the guides a role has done
 // those of group 4407 (task id the guide's id), both synced with PLAYER_TASKVALUE_SYNC 164 when the
 // role enters the world and when they change. The console's `level ROLE N` raises a role to level N,
-// one PLAYER_LEVELUP 129 for each level, as exp from kills or task awards would.
+// one PLAYER_LEVELUP 129 for each level, as exp from kills or task awards would; the achievements' progress
+// and the fight power, which the level counts, follow as updates.
 using System;
 using System.Collections.Generic;
 
@@ -45,6 +46,8 @@ partial class Game
             }
             Console.WriteLine("[game] '{0}' is level {1}", mRole.Name, mRole.Level);
             SyncOpenSystems();
+            SendAchieves("update", Achievements.Keys);
+            SyncFightPower();
         }
     }
 

@@ -153,9 +153,9 @@ namespace Game.Tests
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIActivity"), 5));
         }
 
-        // The golden egg activity's go opens UIGoldenEgg over the stand-in's eggs: smashing them all
-        // takes a hammer each and reaches the step (3 eggs), whose award is then taken; a smashed egg
-        // is refused with the code's tip.
+        // The golden egg activity's go opens UIGoldenEgg over the stand-in's eggs: one egg is smashed
+        // when its hammer's tween ends (AnimOver), then the others at once; a hammer each reaches the
+        // step (3 eggs), whose award is then taken; a smashed egg is refused with the code's tip.
         [Fact]
         public void GoldenEggsAreSmashed()
         {
@@ -163,6 +163,9 @@ namespace Game.Tests
             BootedClient.GoToActivity(7);
             Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIGoldenEgg") && BootedClient.Find("UIGoldenEgg/right/scroll/grid/0/GetBtn_10") != null, 5));
             int hammers = ItemManager.instance.GetItemNumInBag(ItemIndex.CreateNew(17, 8, 1, 1));
+            BootedClient.Do("click UIGoldenEgg/eggs/eggBtn_2");
+            Assert.True(BootedClient.RunUntil(() => Player.me.GetTaskValue(GoldenEggMgr.TaskGroupId, GoldenEggMgr.TASK_DAN_POS1(2)) != 0 && ItemManager.instance.GetItemNumInBag(ItemIndex.CreateNew(17, 8, 1, 1)) == hammers - 1, 5));
+            Assert.Equal(0, Player.me.GetTaskValue(GoldenEggMgr.TaskGroupId, GoldenEggMgr.TASK_DAN_POS1(1)));
             BootedClient.Do("click UIGoldenEgg/AllGetBtn");
             UILabel step = BootedClient.Find("UIGoldenEgg/right/scroll/grid/0/GetBtn_10/label").GetComponent<UILabel>();
             Assert.True(BootedClient.RunUntil(() => step.text == "領取" && ItemManager.instance.GetItemNumInBag(ItemIndex.CreateNew(17, 8, 1, 1)) == hammers - 3, 5));
@@ -239,7 +242,8 @@ namespace Game.Tests
 
         // The guess game's activity opens UIGuessGame on the stand-in's info: the round begun, a guess
         // is answered (the right option marked, the right count and the money got raised); a second
-        // choice before the next question is ignored by the window.
+        // choice before the next question is ignored by the window. The box of one right answer is
+        // opened (its potion, then greyed), and the rank lists the role with its right answer.
         [Fact]
         public void GuessGameAnswersAGuess()
         {
@@ -255,6 +259,12 @@ namespace Game.Tests
             Assert.True(BootedClient.RunUntil(() => guess.AnswerTotalCount == 1 && guess.AnswerRightCount == 1 && guess.MoneyGot == 100, 5));
             Assert.True(BootedClient.Find("UIGuessGame/answer/opened/choiceBtn_2/mark")?.activeSelf == true);
             Assert.False(BootedClient.Find("UIGuessGame/answer/opened/choiceBtn_1/mark")?.activeSelf == true);
+            int potions = ItemManager.instance.GetItemNumInBag(ItemIndex.CreateNew(17, 1, 1, 1));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIGuessGame/rewards/boxRewardBtn_0/label")?.GetComponent<UILabel>().text == "可領取", 5));
+            BootedClient.Do("click UIGuessGame/rewards/boxRewardBtn_0");
+            Assert.True(BootedClient.RunUntil(() => guess.GetBoxRewardState(0) == -1 && ItemManager.instance.GetItemNumInBag(ItemIndex.CreateNew(17, 1, 1, 1)) == potions + 1, 5));
+            BootedClient.Do("click UIGuessGame/rankBtn");
+            Assert.True(BootedClient.RunUntil(() => guess.RankList.Exists(r => r.PlayerName == Player.me.GetPlayerName() && r.RightAnswerCount == 1 && r.Rank == guess.MyRank), 5));
             BootedClient.Do("click UIGuessGame/closeBtn");
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIGuessGame") && BootedClient.IsOpen("UIActivity"), 5));
             BootedClient.Do("click UIActivity/closeBtn");

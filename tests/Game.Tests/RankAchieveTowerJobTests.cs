@@ -39,7 +39,7 @@ namespace Game.Tests
             int potions = ItemManager.instance.GetItemNumInBag(potion);
             BootedClient.Do("click functions/UIAchieve");
             Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIAchieve") && BootedClient.Find("UIAchieve/achieves/grid/achieve_1/slider/count") != null, 10));
-            Assert.Equal("1/10", BootedClient.Find("UIAchieve/achieves/grid/achieve_1/slider/count").GetComponent<UILabel>().text);
+            Assert.Equal(Player.me.GetLevel() + "/10", BootedClient.Find("UIAchieve/achieves/grid/achieve_1/slider/count").GetComponent<UILabel>().text);
             Assert.Null(BootedClient.Find("GetBtn_2"));
             AchieveManager.Instance.GetAchieveMent(2);
             BootedClient.Do("click UIAchieve/achieves/grid/achieve_0/GetBtn_1");
@@ -51,7 +51,8 @@ namespace Game.Tests
         }
             // The endless tower (job 23): UIEndlessTower shows the next floor; asking for the daily award
         // before any challenge is refused by the client with its tip; the challenge closes the window
-        // and the stand-in's floor reached comes back as the task value the window reads.
+        // and the stand-in's floor reached comes back as the task value the window reads; the daily
+        // award of that floor is then claimed once (task value 3), and the close button closes.
         [Fact]
         public void TowerFloorIsEntered()
         {
@@ -64,6 +65,12 @@ namespace Game.Tests
             Assert.True(BootedClient.RunUntil(() => BootedClient.Find("ScreenTips").GetComponentsInChildren<UILabel>().Any(l => l.text == "還未挑戰過當前層級！"), 5));
             BootedClient.Do("click UIEndlessTower/beginFight");
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIEndlessTower") && Player.me.GetTaskValue(EndlessTowerMgr.TaskGroupId, 1) == floor + 1, 5));
+            BootedClient.Do("click functions/UIEndlessTower");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIEndlessTower") && BootedClient.Find("UIEndlessTower/daily/rewards/grid/0") != null, 10));
+            BootedClient.Do("click UIEndlessTower/GetReward");
+            Assert.True(BootedClient.RunUntil(() => Player.me.GetTaskValue(EndlessTowerMgr.TaskGroupId, 3) == 1 && BootedClient.Find("UIEndlessTower/GetReward/label").GetComponent<UILabel>().text == "已領取", 5));
+            BootedClient.Do("click UIEndlessTower/closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIEndlessTower"), 5));
         }
 
         // The lock monster tower (job 23): before wave 2 is reached its award can't be claimed (the

@@ -1,0 +1,32 @@
+using System.Reflection;
+using Xunit;
+
+namespace Game.Tests
+{
+    // A level-up in the world (jobs 23 and 26): the stand-in's console raises the role to level 10
+    // and sends what the level counts as updates: the achievements' progress, so that the level-10
+    // achievement is claimed from UIAchieve, and the fight power. It raises the shared role, so its
+    // class sorts after the other jobs' (the collections run by name).
+    public class WorldLevelUpJobTests
+    {
+        [Fact]
+        public void AchievementIsClaimedAfterItsLevelIsReached()
+        {
+            BootedClient.InWorld();
+            int level = Player.me.GetLevel(), power = Player.me.curBattlePoint;
+            ItemIndex potion = ItemIndex.CreateNew(17, 1, 1, 1);
+            int potions = ItemManager.instance.GetItemNumInBag(potion);
+            Assert.Equal(AchiveState.e_NoGet, AchieveManager.Instance.GetAchievementState(2));
+            MethodInfo command = Assembly.Load("GameServer").GetType("Program").GetMethod("Command", BindingFlags.NonPublic | BindingFlags.Static);
+            Assert.True((bool)command.Invoke(null, new object[] { "level " + Player.me.GetNpc().name + " 10" }));
+            Assert.True(BootedClient.RunUntil(() => AchieveManager.Instance.GetAchievementState(2) == AchiveState.e_CanGet && Player.me.curBattlePoint == power + 100 * (10 - level), 10));
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UISystemOpentips"), 10));
+            BootedClient.Do("click functions/UIAchieve");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIAchieve") && BootedClient.Find("UIAchieve/achieves/grid/achieve_1/GetBtn_2") != null, 10));
+            BootedClient.Do("click UIAchieve/achieves/grid/achieve_1/GetBtn_2");
+            Assert.True(BootedClient.RunUntil(() => AchieveManager.Instance.GetAchievementState(2) == AchiveState.e_HasGet && ItemManager.instance.GetItemNumInBag(potion) == potions + 2, 5));
+            BootedClient.Do("click UIAchieve/closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIAchieve"), 5));
+        }
+    }
+}
