@@ -7,7 +7,7 @@
 // is the place of the role's right answers among the roles that began (fewer seconds first on a tie).
 // "OpenBox", box (from 1) opens a box of the Lua GuessGame's AWARD_BOX (1 and 3 right answers) once the
 // role's round has them: task value (4459, 10 + box) set to 1 and the box's award, box n n Small Potions,
-// answered with S2CGetBoxAward (box, 0; -1 opened already; -2 too few right). "ShowRankList" is answered
+// answered with S2CGetBoxAward (box, 0; -1 opened already; -2 too few right; -4 the bag full). "ShowRankList" is answered
 // with S2CGetRankList, the roles that began in rank order, each {name, right answers, seconds taken}.
 using System;
 using System.Collections.Generic;
