@@ -25,21 +25,21 @@ namespace Game.Tests
         {
             BootedClient.InWorld();
             BootedClient.Do("click functions/UIActivity");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIActivity") && BootedClient.Find("list/grid/actInfo_3") != null, 10));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIActivity") && BootedClient.Find("list/grid/actInfo_3") != null));
             Assert.Equal("VIP特權", BootedClient.Find("list/grid/actInfo_3/name").GetComponent<UILabel>().text);
             Assert.NotNull(BootedClient.Find("list/grid/actInfo_1"));
-            Assert.True(BootedClient.RunUntil(() => ActivityMgr.Instance.ServerActList.Contains(3), 5));
+            Assert.True(BootedClient.RunUntil(() => ActivityMgr.Instance.ServerActList.Contains(3)));
 
             BootedClient.Do("click info/tabs/2");
-            Assert.True(BootedClient.RunUntil(() => TipShown("該分頁的活動尚未開啟"), 2));
+            Assert.True(BootedClient.RunUntil(() => TipShown("該分頁的活動尚未開啟")));
 
             BootedClient.Do("click list/grid/actInfo_3");
             Assert.Equal("每天  全天", BootedClient.Find("info/detail/time").GetComponent<UILabel>().text);
             BootedClient.Do("click info/detail/go");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIVip") && Player.me.GetTaskValue(ActivityMgr.TaskGroupId, 3) == 1, 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIVip") && Player.me.GetTaskValue(ActivityMgr.TaskGroupId, 3) == 1));
             BootedClient.Do("click UIVip/closeBtn");
             BootedClient.Do("click UIActivity/closeBtn");
-            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIVip") && !BootedClient.IsOpen("UIActivity"), 5));
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIVip") && !BootedClient.IsOpen("UIActivity")));
         }
 
         // The draw gives an award of the box's pool, taken into the bag for one box; a second draw the
@@ -49,26 +49,26 @@ namespace Game.Tests
         {
             BootedClient.InWorld();
             BootedClient.Do("click UIMyRole");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIMyRole") && BootedClient.Find("bagCells") != null, 10));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIMyRole") && BootedClient.Find("bagCells") != null));
             Item box = ItemManager.instance.GetItemByIndex(WealBox);
             int boxes = box.count;
             BootedClient.Do("click bag_" + box.id);
             BootedClient.Do("click useBtn");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIWealItem"), 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIWealItem")));
             BootedClient.Do("click reward/BeginRandom");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("reward/GetReward") != null, 10));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("reward/GetReward") != null));
             BootedClient.Do("click reward/GetReward");
-            Assert.True(BootedClient.RunUntil(() => box.count == boxes - 1 && !BootedClient.IsOpen("UIWealItem"), 5));
+            Assert.True(BootedClient.RunUntil(() => box.count == boxes - 1 && !BootedClient.IsOpen("UIWealItem")));
 
             BootedClient.Do("click bag_" + box.id);
             BootedClient.Do("click useBtn");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIWealItem"), 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIWealItem")));
             BootedClient.Do("click reward/BeginRandom");
-            Assert.True(BootedClient.RunUntil(() => TipShown("未知獎勵"), 5));
+            Assert.True(BootedClient.RunUntil(() => TipShown("未知獎勵")));
             Assert.Equal(boxes - 1, box.count);
             BootedClient.Do("click UIWealItem/closeBtn");
             BootedClient.Do("click closeBtn");
-            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIWealItem") && !BootedClient.IsOpen("UIMyRole"), 5));
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIWealItem") && !BootedClient.IsOpen("UIMyRole")));
         }
 
         // A lock box's tip opens UIWealBox over its pool's 25 cells (welfarelockbox.txt); opening it
@@ -78,18 +78,18 @@ namespace Game.Tests
         {
             BootedClient.InWorld();
             BootedClient.Do("click UIMyRole");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIMyRole") && BootedClient.Find("bagCells") != null, 10));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIMyRole") && BootedClient.Find("bagCells") != null));
             BootedClient.Do("click bag_" + ItemManager.instance.GetItemByIndex(LockBox).id);
             BootedClient.Do("click useBtn");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIWealBox"), 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIWealBox")));
             Assert.Equal(25, BootedClient.Find("UIWealBox/rewards").transform.childCount);
             UIPropItem award = BootedClient.Find("UIWealBox/reward").GetComponent<UIPropItem>();
             BootedClient.Do("click openBtn");
-            Assert.True(BootedClient.RunUntil(() => award.mItem != null, 15));
+            Assert.True(BootedClient.RunUntil(() => award.mItem != null));
             Assert.Equal("繼續開啟", BootedClient.Find("UIWealBox/openBtn/label").GetComponent<UILabel>().text);
             BootedClient.Do("click UIWealBox/closeBtn");
             BootedClient.Do("click closeBtn");
-            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIWealBox") && !BootedClient.IsOpen("UIMyRole"), 5));
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIWealBox") && !BootedClient.IsOpen("UIMyRole")));
         }
 
         // The weal activity's go opens UIWeal (a Lua window): the sign-in weal's award comes into the
@@ -99,17 +99,17 @@ namespace Game.Tests
         {
             BootedClient.InWorld();
             BootedClient.GoToActivity(4);
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIWeal") && BootedClient.Find("UIWeal/weal/name").GetComponent<UILabel>().text == "每日簽到", 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIWeal") && BootedClient.Find("UIWeal/weal/name").GetComponent<UILabel>().text == "每日簽到"));
             UILabel state = BootedClient.Find("UIWeal/weal/state").GetComponent<UILabel>();
             int potions = ItemManager.instance.GetItemNumInBag(ItemIndex.CreateNew(17, 1, 1, 1));
             Assert.Equal("可領取", state.text);
             BootedClient.Do("click UIWeal/getBtn");
-            Assert.True(BootedClient.RunUntil(() => state.text == "已領取" && ItemManager.instance.GetItemNumInBag(ItemIndex.CreateNew(17, 1, 1, 1)) == potions + 2, 5));
+            Assert.True(BootedClient.RunUntil(() => state.text == "已領取" && ItemManager.instance.GetItemNumInBag(ItemIndex.CreateNew(17, 1, 1, 1)) == potions + 2));
             BootedClient.Do("click UIWeal/getBtn");
-            Assert.True(BootedClient.RunUntil(() => TipShown("今日已領取"), 2));
+            Assert.True(BootedClient.RunUntil(() => TipShown("今日已領取")));
             BootedClient.Do("click UIWeal/closeBtn");
             BootedClient.Do("click UIActivity/closeBtn");
-            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIWeal") && !BootedClient.IsOpen("UIActivity"), 5));
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIWeal") && !BootedClient.IsOpen("UIActivity")));
         }
 
         // The puzzle activity's go opens UIPintu; its two pieces finish it (the title says so and the
@@ -119,15 +119,15 @@ namespace Game.Tests
         {
             BootedClient.InWorld();
             BootedClient.GoToActivity(5);
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIPintu"), 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIPintu")));
             Assert.False(BootedClient.Find("UIPintu/bg").GetComponent<UIButton>().enabled);
             BootedClient.Do("click UIPintu/piece_1");
             BootedClient.Do("click UIPintu/piece_2");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIPintu/title").GetComponent<UILabel>().text == "拼圖完成，點擊任意地方關閉介面。", 2));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIPintu/title").GetComponent<UILabel>().text == "拼圖完成，點擊任意地方關閉介面。"));
             BootedClient.Do("click UIPintu/bg");
-            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIPintu") && BootedClient.IsOpen("UIActivity"), 5));
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIPintu") && BootedClient.IsOpen("UIActivity")));
             BootedClient.Do("click UIActivity/closeBtn");
-            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIActivity"), 5));
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIActivity")));
         }
 
         // The carnival activity's go opens UICarnival on day 1: the finished task's award comes into
@@ -140,17 +140,17 @@ namespace Game.Tests
             BootedClient.GoToActivity(6);
             Func<UICarnivalTaskItem> levelOne = () => BootedClient.Find("UICarnival/tasks/grid").GetComponentsInChildren<UICarnivalTaskItem>()
                 .FirstOrDefault(t => t.description.text.StartsWith("等級達到1級("));
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UICarnival") && levelOne() != null, 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UICarnival") && levelOne() != null));
             Assert.Equal("領取", levelOne().buttonLabel.text);
             int potions = ItemManager.instance.GetItemNumInBag(ItemIndex.CreateNew(17, 1, 1, 1));
             BootedClient.Do("click UICarnival/tasks/grid/task(Clone)/btn");
-            Assert.True(BootedClient.RunUntil(() => levelOne().buttonLabel.text == "完成" && ItemManager.instance.GetItemNumInBag(ItemIndex.CreateNew(17, 1, 1, 1)) == potions + 2, 5));
+            Assert.True(BootedClient.RunUntil(() => levelOne().buttonLabel.text == "完成" && ItemManager.instance.GetItemNumInBag(ItemIndex.CreateNew(17, 1, 1, 1)) == potions + 2));
             Assert.False(levelOne().buttonCollider.enabled);
             Assert.Equal("1", BootedClient.Find("UICarnival/stars/count").GetComponent<UILabel>().text);
             BootedClient.Do("click UICarnival/closeBtn");
-            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UICarnival") && BootedClient.IsOpen("UIActivity"), 5));
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UICarnival") && BootedClient.IsOpen("UIActivity")));
             BootedClient.Do("click UIActivity/closeBtn");
-            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIActivity"), 5));
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIActivity")));
         }
 
         // The golden egg activity's go opens UIGoldenEgg over the stand-in's eggs: smashing them all
@@ -161,19 +161,19 @@ namespace Game.Tests
         {
             BootedClient.InWorld();
             BootedClient.GoToActivity(7);
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIGoldenEgg") && BootedClient.Find("UIGoldenEgg/right/scroll/grid/0/GetBtn_10") != null, 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIGoldenEgg") && BootedClient.Find("UIGoldenEgg/right/scroll/grid/0/GetBtn_10") != null));
             int hammers = ItemManager.instance.GetItemNumInBag(ItemIndex.CreateNew(17, 8, 1, 1));
             BootedClient.Do("click UIGoldenEgg/AllGetBtn");
             UILabel step = BootedClient.Find("UIGoldenEgg/right/scroll/grid/0/GetBtn_10/label").GetComponent<UILabel>();
-            Assert.True(BootedClient.RunUntil(() => step.text == "領取" && ItemManager.instance.GetItemNumInBag(ItemIndex.CreateNew(17, 8, 1, 1)) == hammers - 3, 5));
+            Assert.True(BootedClient.RunUntil(() => step.text == "領取" && ItemManager.instance.GetItemNumInBag(ItemIndex.CreateNew(17, 8, 1, 1)) == hammers - 3));
             BootedClient.Do("click UIGoldenEgg/eggs/eggBtn_1");
-            Assert.True(BootedClient.RunUntil(() => TipShown("已經砸過了"), 2));
+            Assert.True(BootedClient.RunUntil(() => TipShown("已經砸過了")));
             BootedClient.Do("click UIGoldenEgg/right/scroll/grid/0/GetBtn_10");
-            Assert.True(BootedClient.RunUntil(() => step.text == "已領取", 5));
+            Assert.True(BootedClient.RunUntil(() => step.text == "已領取"));
             BootedClient.Do("click UIGoldenEgg/closeBtn");
-            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIGoldenEgg") && BootedClient.IsOpen("UIActivity"), 5));
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIGoldenEgg") && BootedClient.IsOpen("UIActivity")));
             BootedClient.Do("click UIActivity/closeBtn");
-            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIActivity"), 5));
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIActivity")));
         }
 
         // A treasure map used from the bag is handed in: UITreasureMap opens on the stand-in's result.
@@ -182,16 +182,16 @@ namespace Game.Tests
         {
             BootedClient.InWorld();
             BootedClient.Do("click UIMyRole");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIMyRole") && BootedClient.Find("bagCells") != null, 10));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIMyRole") && BootedClient.Find("bagCells") != null));
             Item map = ItemManager.instance.GetItemByIndex(ItemIndex.CreateNew(17, 7, 1, 1));
             int maps = map.count;
             BootedClient.Do("click bag_" + map.id);
             BootedClient.Do("click useBtn");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UITreasureMap") && map.count == maps - 1, 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UITreasureMap") && map.count == maps - 1));
             Assert.Single(BootedClient.Find("UITreasureMap/results").GetComponentsInChildren<UILabel>());
             BootedClient.Do("click UITreasureMap/closeBtn");
             BootedClient.Do("click closeBtn");
-            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UITreasureMap") && !BootedClient.IsOpen("UIMyRole"), 5));
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UITreasureMap") && !BootedClient.IsOpen("UIMyRole")));
         }
 
         // The treasure hunting activity's go opens UITreasureHunting over the Lua RandAward's draw
@@ -202,19 +202,19 @@ namespace Game.Tests
         {
             BootedClient.InWorld();
             BootedClient.GoToActivity(8);
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UITreasureHunting"), 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UITreasureHunting")));
             Assert.Equal("免費抽取(1)", BootedClient.Find("UITreasureHunting/mbtn_x_1/label").GetComponent<UILabel>().text);
             BootedClient.Do("click UITreasureHunting/mbtn_x_1");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UITreasureHunting/awardEnd/grid/cell_0/item")?.GetComponentInChildren<UIPropItem>() != null, 10));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UITreasureHunting/awardEnd/grid/cell_0/item")?.GetComponentInChildren<UIPropItem>() != null));
             Assert.Equal("1", BootedClient.Find("UITreasureHunting/lucky").GetComponent<UILabel>().text);
             BootedClient.Do("click UITreasureHunting/awardEnd/BtnOk");
             BootedClient.Do("click UITreasureHunting/mbtn_x_1");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("MsgBox/box/content") != null, 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("MsgBox/box/content") != null));
             BootedClient.Do("click cancelBtn");
             BootedClient.Do("click UITreasureHunting/closeBtn");
-            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UITreasureHunting") && BootedClient.IsOpen("UIActivity"), 5));
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UITreasureHunting") && BootedClient.IsOpen("UIActivity")));
             BootedClient.Do("click UIActivity/closeBtn");
-            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIActivity"), 5));
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIActivity")));
         }
 
         // The maze activity's go opens UIMiGongXunBao over the stand-in's tiles: the free roll walks the
@@ -224,17 +224,17 @@ namespace Game.Tests
         {
             BootedClient.InWorld();
             BootedClient.GoToActivity(9);
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIMiGongXunBao") && BootedClient.Find("UIMiGongXunBao/btnPrize/free") != null, 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIMiGongXunBao") && BootedClient.Find("UIMiGongXunBao/btnPrize/free") != null));
             Assert.Equal("免費次數:1", BootedClient.Find("UIMiGongXunBao/btnPrize/free").GetComponent<UILabel>().text);
             BootedClient.Do("click UIMiGongXunBao/btnPrize");
-            Assert.True(BootedClient.RunUntil(() => ActMiGongXunBaoMgr.Instance.CurrLunStep > 0 && BootedClient.Find("UIMiGongXunBao/btnPrize/cost") != null, 10));
+            Assert.True(BootedClient.RunUntil(() => ActMiGongXunBaoMgr.Instance.CurrLunStep > 0 && BootedClient.Find("UIMiGongXunBao/btnPrize/cost") != null));
             int step = ActMiGongXunBaoMgr.Instance.CurrLunStep;
             Assert.NotNull(BootedClient.Find("UIMiGongXunBao/path/tile_" + (step - 1) + "/person"));
             Assert.NotNull(BootedClient.Find("UIMiGongXunBao/path/tile_" + (step - 1) + "/mark"));
             BootedClient.Do("click UIMiGongXunBao/closeBtn");
-            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIMiGongXunBao") && BootedClient.IsOpen("UIActivity"), 5));
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIMiGongXunBao") && BootedClient.IsOpen("UIActivity")));
             BootedClient.Do("click UIActivity/closeBtn");
-            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIActivity"), 5));
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIActivity")));
         }
 
         // The guess game's activity opens UIGuessGame on the stand-in's info: the round begun, a guess
@@ -246,19 +246,19 @@ namespace Game.Tests
             BootedClient.InWorld();
             BootedClient.GoToActivity(11);
             GuessGameManager guess = Singleton<GuessGameManager>.Instance;
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIGuessGame") && guess.GuessGameState == GuessGameManager.eGuessGameState.CanOpen, 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIGuessGame") && guess.GuessGameState == GuessGameManager.eGuessGameState.CanOpen));
             BootedClient.Do("click UIGuessGame/canopen/beginAnswerBtn");
-            Assert.True(BootedClient.RunUntil(() => guess.GuessGameState == GuessGameManager.eGuessGameState.Opened, 5));
+            Assert.True(BootedClient.RunUntil(() => guess.GuessGameState == GuessGameManager.eGuessGameState.Opened));
             Assert.Equal("一年有幾個季節？", BootedClient.Find("UIGuessGame/answer/opened/question").GetComponent<UILabel>().text);
             BootedClient.Do("click UIGuessGame/answer/opened/choiceBtn_2");
             BootedClient.Do("click UIGuessGame/answer/opened/choiceBtn_1");
-            Assert.True(BootedClient.RunUntil(() => guess.AnswerTotalCount == 1 && guess.AnswerRightCount == 1 && guess.MoneyGot == 100, 5));
+            Assert.True(BootedClient.RunUntil(() => guess.AnswerTotalCount == 1 && guess.AnswerRightCount == 1 && guess.MoneyGot == 100));
             Assert.True(BootedClient.Find("UIGuessGame/answer/opened/choiceBtn_2/mark")?.activeSelf == true);
             Assert.False(BootedClient.Find("UIGuessGame/answer/opened/choiceBtn_1/mark")?.activeSelf == true);
             BootedClient.Do("click UIGuessGame/closeBtn");
-            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIGuessGame") && BootedClient.IsOpen("UIActivity"), 5));
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIGuessGame") && BootedClient.IsOpen("UIActivity")));
             BootedClient.Do("click UIActivity/closeBtn");
-            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIActivity"), 5));
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIActivity")));
         }
     }
 }

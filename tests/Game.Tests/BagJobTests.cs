@@ -21,18 +21,18 @@ namespace Game.Tests
         {
             BootedClient.InWorld();
             BootedClient.Do("click UIMyRole");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIMyRole") && BootedClient.Find("bagCells") != null, 10));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIMyRole") && BootedClient.Find("bagCells") != null));
             Item item = ItemManager.instance.GetItemByIndex(index);
             Assert.NotNull(item);
             BootedClient.Do("click bag_" + item.id);
-            BootedClient.RunUntil(() => false, 0.2);
+            BootedClient.RunUntil(() => BootedClient.IsOpen("UITips"));
             return item;
         }
 
         static void CloseBag()
         {
             BootedClient.Do("click closeBtn");
-            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIMyRole"), 5));
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIMyRole")));
         }
 
         // Use on the potion's tip: the stand-in takes one, and the bag cell's count goes down.
@@ -44,7 +44,7 @@ namespace Game.Tests
             Assert.Equal("使 用", BootedClient.Find("propTips/useBtn/label").GetComponent<UILabel>().text);
             BootedClient.Do("click useBtn");
 
-            Assert.True(BootedClient.RunUntil(() => potion.count == before - 1, 5));
+            Assert.True(BootedClient.RunUntil(() => potion.count == before - 1));
             Assert.Equal((before - 1).ToString(), BootedClient.Find("bag_" + potion.id + "/num").GetComponent<UILabel>().text);
             CloseBag();
         }
@@ -56,14 +56,14 @@ namespace Game.Tests
         {
             Item blade = OpenBagAndTap(Blade);
             BootedClient.Do("click equipBtn");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("ScreenTips").GetComponentsInChildren<UILabel>().Any(l => l.text == "等級不足50級，無法裝備。"), 2));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("ScreenTips").GetComponentsInChildren<UILabel>().Any(l => l.text == "等級不足50級，無法裝備。")));
             Assert.Equal(ITEM_ROOM.MAINBAG, PlayerItem.GetItemPos(blade.id).room);
             CloseBag();
 
             Item sword = OpenBagAndTap(Sword);
             BootedClient.Do("click equipBtn");
 
-            Assert.True(BootedClient.RunUntil(() => PlayerItem.GetItemPos(sword.id).room == ITEM_ROOM.EQUIP, 5));
+            Assert.True(BootedClient.RunUntil(() => PlayerItem.GetItemPos(sword.id).room == ITEM_ROOM.EQUIP));
             Assert.Equal(sword.id, PlayerItem.GetRoom(ITEM_ROOM.EQUIP).GetCell((int)KE_EQUIP_POSITION.equippos_weapon, 0));
             Assert.Null(BootedClient.Find("bag_" + sword.id));
             CloseBag();
@@ -83,8 +83,8 @@ namespace Game.Tests
             BootedClient.Do("click sellBtn");
             BootedClient.Do("click okBtn");
 
-            Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemByID(ore.id) == null, 5));
-            Assert.True(BootedClient.RunUntil(() => Player.me.GetMyECNum(eCurrencyType.EC_TYPE_YINBI) == money + worth, 5));
+            Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemByID(ore.id) == null));
+            Assert.True(BootedClient.RunUntil(() => Player.me.GetMyECNum(eCurrencyType.EC_TYPE_YINBI) == money + worth));
             Assert.Null(BootedClient.Find("bag_" + ore.id));
             CloseBag();
         }
@@ -97,21 +97,21 @@ namespace Game.Tests
         {
             BootedClient.InWorld();
             BootedClient.Do("click UIMyRole");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIMyRole"), 10));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIMyRole")));
             BootedClient.Do("click type_1_MyRoleBag");
             Item item = OpenBagAndTap(GreatPotion);
             BootedClient.Do("click depositBtn");
-            Assert.True(BootedClient.RunUntil(() => PlayerItem.GetItemPos(item.id).room == ITEM_ROOM.REPOSITORY, 5));
+            Assert.True(BootedClient.RunUntil(() => PlayerItem.GetItemPos(item.id).room == ITEM_ROOM.REPOSITORY));
             Assert.NotNull(BootedClient.Find("depot_" + item.id));
 
             BootedClient.Do("click depot_" + item.id);
             BootedClient.Do("click extractionBtn");
-            Assert.True(BootedClient.RunUntil(() => PlayerItem.GetItemPos(item.id).room == ITEM_ROOM.MAINBAG, 5));
+            Assert.True(BootedClient.RunUntil(() => PlayerItem.GetItemPos(item.id).room == ITEM_ROOM.MAINBAG));
             Assert.Null(BootedClient.Find("depot_" + item.id));
 
             BootedClient.Do("click sortBtn");
-            BootedClient.RunUntil(() => false, 0.5);
             ItemPos pos = PlayerItem.GetItemPos(item.id);
+            BootedClient.RunUntil(() => BootedClient.Find("bagCells/grid").transform.GetChild((pos = PlayerItem.GetItemPos(item.id)).y * 5 + pos.x).name == "bag_" + item.id);
             Assert.Equal("bag_" + item.id, BootedClient.Find("bagCells/grid").transform.GetChild(pos.y * 5 + pos.x).name);
             UIBaseWindow window = ((UIMyRole)UIManager.Instance.GetUIByName("UIMyRole")).mBaseWindow;
             BootedClient.Do("click " + window.mTypeBtns[0].name);

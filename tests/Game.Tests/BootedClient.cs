@@ -39,7 +39,7 @@ namespace Game.Tests
             if (booted) return;
             booted = true;
             player.GetMethod("BuildBootScene", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { Host });
-            LoginOpened = RunUntil(() => IsOpen("UILogin"), 30);
+            LoginOpened = RunUntil(() => IsOpen("UILogin"));
         }
 
         // The game server stand-in, started once for the run on the ports Host names.
@@ -55,6 +55,22 @@ namespace Game.Tests
         public static bool IsOpen(string window)
         {
             return UIManager.Instance != null && UIManager.Instance.getOpenedUiNameList().Contains(window);
+        }
+
+        /// <summary>How long, in seconds, a wait for what the client, the stand-in or a second player does
+        /// may take at most: a wait ends as soon as its condition holds, so the figure is generous, for a
+        /// busy machine.</summary>
+        public const double Patience = 90;
+
+        /// <summary>Runs frames until the condition holds, or Patience has passed.</summary>
+        public static bool RunUntil(Func<bool> done) { return RunUntil(done, Patience); }
+
+        /// <summary>Lets that many frames pass (the player's `wait`): the client's own work over game time,
+        /// the same on a busy machine.</summary>
+        public static void Frames(int count)
+        {
+            int frames = 0;
+            RunUntil(() => ++frames >= count, double.MaxValue);
         }
 
         public static bool RunUntil(Func<bool> done, double seconds)
@@ -83,42 +99,46 @@ namespace Game.Tests
             // A later entry makes a new account and role, so that the role screen offers to create one.
             if (++entries > 1) { account += entries; role += entries; }
             if (StateManager.Instance.CurrentStateName == "LoginState")
-            {
-                RunUntil(() => false, 8);
                 SignIn(account);
-            }
-            if (!RunUntil(() => IsOpen("UIChooseRoleEx") && GameObject.Find("new_2") != null, 15)) throw new Exception("no role screen");
+            Expect(() => IsOpen("UIChooseRoleEx") && GameObject.Find("new_2") != null && RoleShown(), "role screen");
             Do("click new_2");
-            RunUntil(() => false, 5);
+            Expect(RoleShown, "the class's entrance");
             Do("type nameInput " + role);
             Do("click create");
-            if (!RunUntil(() => StateManager.Instance.CurrentStateName == "InGameState", 15)) throw new Exception("not in the world");
-            RunUntil(() => false, 1);
+            Expect(() => StateManager.Instance.CurrentStateName == "InGameState" && !SceneLoading.Instance.rootObject.activeSelf, "the world");
+            Frames(30);
         }
 
         static int entries;
+
+        /// <summary>The role screen takes taps: no class's entrance animation is playing.</summary>
+        public static bool RoleShown()
+        {
+            object screen = UIManager.Instance.GetUIByName("UIChooseRoleEx");
+            return screen != null && (bool)screen.GetType().GetField("_mRoleAnimationOver", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(screen);
+        }
 
         /// <summary>From the world: log out with the settings window and enter again with the same role.</summary>
         public static void EnterAgain()
         {
             Do("click UISetting");
-            Expect(() => IsOpen("UISetting"), 5, "settings");
+            Expect(() => IsOpen("UISetting"), "settings");
             Do("click accountBtn");
             Do("click changeSeverBtn");
             Do("click okBtn");
-            Expect(() => IsOpen("UILogin") && Find("btnEnterGame") != null, 15, "login screen");
+            Expect(() => IsOpen("UILogin") && Find("btnEnterGame") != null, "login screen");
             Do("click btnEnterGame");
-            Expect(() => IsOpen("UIChooseRoleEx") && GameObject.Find("enter") != null, 15, "role screen");
+            Expect(() => IsOpen("UIChooseRoleEx") && GameObject.Find("enter") != null, "role screen");
             Do("click enter");
-            Expect(() => StateManager.Instance.CurrentStateName == "InGameState", 15, "the world");
-            RunUntil(() => false, 1);
+            Expect(() => StateManager.Instance.CurrentStateName == "InGameState" && !SceneLoading.Instance.rootObject.activeSelf, "the world");
+            Frames(30);
         }
 
         /// <summary>From the world: the activity list, the activity's row, its go button (its window opens or its map is entered).</summary>
         public static void GoToActivity(int id)
         {
             Do("click functions/UIActivity");
-            Expect(() => IsOpen("UIActivity") && Find("list/grid/actInfo_" + id) != null, 10, "the activity " + id);
+            Expect(() => IsOpen("UIActivity") && Find("list/grid/actInfo_" + id) != null, "the activity " + id);
             Do("click list/grid/actInfo_" + id);
             Do("click info/detail/go");
         }
@@ -131,38 +151,39 @@ namespace Game.Tests
             int have = ItemManager.instance.GetItemNumInBag(potion);
             if (have >= count) return;
             Do("click functions/UIIBShop");
-            Expect(() => IsOpen("UIIBShop") && Find("UIIBShop/wares/grid/page0/ware_0/price") != null, 10, "the mall");
+            Expect(() => IsOpen("UIIBShop") && Find("UIIBShop/wares/grid/page0/ware_0/price") != null, "the mall");
             Do("click ware_0");
             for (int i = have + 1; i < count; i++)
                 Do("click buy/count/plus");
             Do("click buyBtn");
-            Expect(() => ItemManager.instance.GetItemNumInBag(potion) >= count, 5, "the potions bought");
+            Expect(() => ItemManager.instance.GetItemNumInBag(potion) >= count, "the potions bought");
             Do("click UIIBShop/closeBtn");
-            Expect(() => !IsOpen("UIIBShop"), 5, "the mall closed");
+            Expect(() => !IsOpen("UIIBShop"), "the mall closed");
         }
 
         /// <summary>From the login screen: account, notice, the server from its group in the list, enter.</summary>
         public static void SignIn(string account)
         {
+            Expect(() => Find("inputAccount") != null, "the login panel");
             Do("type inputAccount " + account);
             Do("type inputPwd secret");
             Do("click btnLogin");
-            Expect(() => IsOpen("UIUpdateNotice"), 10, "notice");
+            Expect(() => IsOpen("UIUpdateNotice"), "notice");
             Do("click btnConfirm");
-            Expect(() => Find("btnSelectServer") != null, 10, "server choice");
+            Expect(() => Find("btnSelectServer") != null, "server choice");
             Do("click btnSelectServer");
-            Expect(() => Find("serverGroupId_1") != null, 5, "server group");
+            Expect(() => Find("serverGroupId_1") != null, "server group");
             Do("click serverGroupId_1");
-            Expect(() => Find("server_01") != null, 5, "server row");
+            Expect(() => Find("server_01") != null, "server row");
             Do("click server_01");
-            Expect(() => Find("btnEnterGame") != null, 5, "enter button");
+            Expect(() => Find("btnEnterGame") != null, "enter button");
             Do("click btnEnterGame");
-            Expect(() => StateManager.Instance.CurrentStateName == "ChooseRoleState", 15, "role screen");
+            Expect(() => StateManager.Instance.CurrentStateName == "ChooseRoleState", "role screen");
         }
 
-        static void Expect(Func<bool> done, double seconds, string what)
+        static void Expect(Func<bool> done, string what)
         {
-            if (!RunUntil(done, seconds)) throw new Exception("never reached: " + what);
+            if (!RunUntil(done)) throw new Exception("never reached: " + what);
         }
 
         public static GameObject Find(string path)

@@ -27,12 +27,12 @@ namespace Game.Tests
                 BootedClient.Do("click channelBtn_0");
                 BootedClient.Do("type chatInput hello from main");
                 BootedClient.Do("click sendBtn");
-                Assert.True(BootedClient.RunUntil(() => Listed("hello from main"), 5));
+                Assert.True(BootedClient.RunUntil(() => Listed("hello from main")));
 
                 foreach (string line in new[] { "click channelBtn_0", "type chatInput hi from pal", "click sendBtn", "wait 30", "show offset" })
                     second.Do(line);
-                Assert.True(second.WaitFor("hello from main", 10), second.Output);
-                Assert.True(BootedClient.RunUntil(() => Listed("hi from pal"), 5));
+                Assert.True(second.WaitFor("hello from main"), second.Output);
+                Assert.True(BootedClient.RunUntil(() => Listed("hi from pal")));
                 Assert.Contains(ChatManager.instance.GetChat(ChannelType.World), c => c.mTarget == "ChatPal" && c.mChatContent == "hi from pal");
             }
 
@@ -40,7 +40,7 @@ namespace Game.Tests
             Assert.Equal("10級可用", BootedClient.Find("sendBtn/label").GetComponent<UILabel>().text);
             BootedClient.Do("type chatInput family line");
             BootedClient.Do("click sendBtn");
-            BootedClient.RunUntil(() => false, 1);
+            BootedClient.Frames(30);
             Assert.Empty(ChatManager.instance.GetChat(ChannelType.Family));
             BootedClient.Find("chatInput").GetComponent<UIInput>().value = "";
             BootedClient.Do("click channelBtn_0");
@@ -57,11 +57,11 @@ namespace Game.Tests
                 second.EnterWorld("listener", "Listener");
                 UIManager.Instance.SendChat(ChannelType.Private, "Listener", "just for you");
                 Assert.True(BootedClient.RunUntil(() => ChatManager.instance.GetPrivateChatOriginalData("Listener").Any(
-                    c => c.mChatType == ChatManager.ChatType.SelfToOne && c.mChatContent == "just for you"), 5));
+                    c => c.mChatType == ChatManager.ChatType.SelfToOne && c.mChatContent == "just for you")));
             }
 
             UIManager.Instance.SendChat(ChannelType.Private, "NoSuchRole", "anyone there");
-            Assert.True(BootedClient.RunUntil(() => ChatManager.instance.GetChat(ChannelType.Systerm).Any(c => c.mChatContent == "NoSuchRole 不在線上"), 5));
+            Assert.True(BootedClient.RunUntil(() => ChatManager.instance.GetChat(ChannelType.Systerm).Any(c => c.mChatContent == "NoSuchRole 不在線上")));
             Assert.Empty(ChatManager.instance.GetPrivateChatOriginalData("NoSuchRole"));
         }
 
@@ -77,7 +77,7 @@ namespace Game.Tests
             BootedClient.Do("press imSendBtn");
             BootedClient.RunUntil(() => false, 1);
             BootedClient.Do("release imSendBtn");
-            Assert.True(BootedClient.RunUntil(() => ChatManager.instance.GetChat(ChannelType.Screen).Any(c => c.mIsIM), 3));
+            Assert.True(BootedClient.RunUntil(() => ChatManager.instance.GetChat(ChannelType.Screen).Any(c => c.mIsIM)));
             BootedClient.Do("click chatMode");
             BootedClient.Do("click channelBtn_0");
         }

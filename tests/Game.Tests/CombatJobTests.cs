@@ -13,7 +13,7 @@ namespace Game.Tests
             BootedClient.InWorld("fighter", "Fighter");
             Npc me = Player.me.GetNpc(), wolf = null;
             Assert.True(BootedClient.RunUntil(() => (wolf = Player.me.FindNearestEnemy()) != null && wolf.currentLife == wolf.currentLifeMax
-                && me.currentLife == me.currentLifeMax, 10));
+                && me.currentLife == me.currentLifeMax));
             if (!UIMain.Instance.mSkillBtnParent.activeSelf)
                 BootedClient.Do("click fight");
             return wolf;
@@ -33,13 +33,13 @@ namespace Game.Tests
             Npc wolf = Fight();
             uint id = wolf.id;
             BootedClient.Do("click skill_2");
-            Assert.True(BootedClient.RunUntil(() => wolf.currentLife == 20, 5));
+            Assert.True(BootedClient.RunUntil(() => wolf.currentLife == 20));
             Assert.False(Player.me.CheckCooldown(2));
             BootedClient.Do("click skill_2");
-            BootedClient.RunUntil(() => false, 1);
+            BootedClient.Frames(30);
             Assert.Equal(20, wolf.currentLife);
             BootedClient.Do("click skill_1");
-            Assert.True(BootedClient.RunUntil(() => NpcSet.instance.GetNpc(id) == null || NpcSet.instance.GetNpc(id).IsDead(), 5));
+            Assert.True(BootedClient.RunUntil(() => NpcSet.instance.GetNpc(id) == null || NpcSet.instance.GetNpc(id).IsDead()));
             LeaveFight();
         }
 
@@ -50,7 +50,7 @@ namespace Game.Tests
         {
             Npc wolf = Fight();
             AutoPath.CBFight(0);
-            Assert.True(BootedClient.RunUntil(() => wolf.currentLife < wolf.currentLifeMax, 5));
+            Assert.True(BootedClient.RunUntil(() => wolf.currentLife < wolf.currentLifeMax));
             Assert.Same(wolf, Player.me.target);
             AutoFight.instance.StopFight();
             LeaveFight();
@@ -64,25 +64,25 @@ namespace Game.Tests
         {
             BootedClient.InWorld("fighter", "Fighter");
             BootedClient.Do("click UIAutoFight");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIAutoFight") && BootedClient.Find("autoSkill_1") != null, 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIAutoFight") && BootedClient.Find("autoSkill_1") != null));
             UIToggle sword = BootedClient.Find("autoSkill_1/toggle").GetComponent<UIToggle>();
             if (!sword.value)
                 BootedClient.Do("click autoSkill_1/toggle");
             BootedClient.Do("click saveBtn");
             Assert.Equal(1, AutoFight.GetSkillList(1));
             BootedClient.Do("click PagingButton_2");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIToggle_1") != null, 2));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIToggle_1") != null));
             BootedClient.Do("click UIToggle_1");
             Assert.False(BootedClient.Find("UIToggle_1").GetComponent<UIToggle>().value);
             Assert.Equal(0, AutoMedicine.GetMedicineId());
             BootedClient.Do("click UIAutoFight/closeBtn");
             Npc wolf = Fight();
             AutoFight.instance.StartFight();
-            Assert.True(BootedClient.RunUntil(() => wolf.currentLife < wolf.currentLifeMax, 5));
+            Assert.True(BootedClient.RunUntil(() => wolf.currentLife < wolf.currentLifeMax));
             Assert.Equal(20, wolf.currentLife);
             AutoFight.instance.StopFight();
             AutoFight.SetSkillList(1, 0);
-            Assert.True(BootedClient.RunUntil(() => Player.me.CheckCooldown(2), 6));
+            Assert.True(BootedClient.RunUntil(() => Player.me.CheckCooldown(2)));
             LeaveFight();
         }
 
@@ -93,7 +93,7 @@ namespace Game.Tests
         {
             BootedClient.InWorld("fighter", "Fighter");
             BootedClient.Do("click UISkill");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("position/list2/grid/temp(Clone)/name") != null, 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("position/list2/grid/temp(Clone)/name") != null));
             Assert.Equal("Sword Wave", BootedClient.Find("position/list2/grid/temp(Clone)/name").GetComponent<UILabel>().text);
             BootedClient.Do("click ps_3");
             BootedClient.Do("click select_2");
@@ -103,7 +103,7 @@ namespace Game.Tests
             BootedClient.Do("click select_2");
             Assert.Equal(2, FightSkillShortCut.Instance.GetSkillIdBySlot(2));
             BootedClient.Do("click closeBtn");
-            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UISkill"), 2));
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UISkill")));
         }
 
         // Strikes on the monster until it has bitten the role to death: UIRevivePanel opens; a revive
@@ -121,7 +121,7 @@ namespace Game.Tests
             Assert.True(BootedClient.IsOpen("UIRevivePanel"));
             Assert.True(me.IsDead());
             BootedClient.Do("click situBtn");
-            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIRevivePanel") && !me.IsDead() && me.currentLife == me.currentLifeMax, 5));
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIRevivePanel") && !me.IsDead() && me.currentLife == me.currentLifeMax));
             LeaveFight();
         }
     }

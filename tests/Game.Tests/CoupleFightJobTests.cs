@@ -32,38 +32,38 @@ namespace Game.Tests
         {
             BootedClient.HavePotions(1);
             BootedClient.Do("click functions/UIRelations");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("btnApplyList") != null, 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("btnApplyList") != null));
             BootedClient.Do("click btnApplyList");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("recommend/inputName") != null, 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("recommend/inputName") != null));
             BootedClient.Do("type inputName " + Other.Role);
             BootedClient.Do("click btnSearch");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("recommend/list/grid/item0/name")?.GetComponent<UILabel>().text == Other.Role, 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("recommend/list/grid/item0/name")?.GetComponent<UILabel>().text == Other.Role));
             BootedClient.Do("click item0/btnAdd");
             foreach (string line in new[] { "wait 30", "click functions/UIRelations", "wait 30", "click btnApplyList", "wait 30", "click btnAccept", "wait 30",
                                              "click btnCloseApplyList", "wait 10", "click UIRelations/closeBtn" })
                 mOther.Do(line);
             BootedClient.Do("click btnCloseFriendsRecommend");
-            Assert.True(BootedClient.RunUntil(() => Relations.KRelationList.Instance.HasRelation(Relations.KEPLAYERRELATION_TYPE.emKPLAYERRELATION_TYPE_BINDFRIEND, Other.Role), 15), mOther.Output);
+            Assert.True(BootedClient.RunUntil(() => Relations.KRelationList.Instance.HasRelation(Relations.KEPLAYERRELATION_TYPE.emKPLAYERRELATION_TYPE_BINDFRIEND, Other.Role)), mOther.Output);
             BootedClient.Do("click UIRelations/closeBtn");
             BootedClient.Do("click functions/UIMarriage");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIMarriage"), 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIMarriage")));
             BootedClient.Do("click State_0");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIProposeSelect"), 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIProposeSelect")));
             BootedClient.Do("click PlayerPropose");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIPropose"), 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIPropose")));
             BootedClient.Do("click UIPropose/select/selected");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("select/menu/grid/" + Other.Role) != null, 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("select/menu/grid/" + Other.Role) != null));
             BootedClient.Do("click select/menu/grid/" + Other.Role);
             BootedClient.Do("click DoPropose");
-            Assert.True(mOther.WaitFor("[window] UIPropose opened", 10), mOther.Output);
+            Assert.True(mOther.WaitFor("[window] UIPropose opened"), mOther.Output);
             mOther.Do("click AcceptPropose");
-            Assert.True(BootedClient.RunUntil(() => global::Player.me.GetCoupleState() == 1, 10), mOther.Output);
+            Assert.True(BootedClient.RunUntil(() => global::Player.me.GetCoupleState() == 1), mOther.Output);
             BootedClient.Do("click UIPropose/closeBtn");
             mOther.Do("click UIPropose/closeBtn");
             BootedClient.Do("click functions/UIMarriage");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIMarriage"), 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIMarriage")));
             BootedClient.Do("click State_1");
-            Assert.True(BootedClient.RunUntil(() => global::Player.me.GetCoupleState() == 3, 5));
+            Assert.True(BootedClient.RunUntil(() => global::Player.me.GetCoupleState() == 3));
         }
 
         // Refused while single (the stand-in's tip); married, the dungeon the role's level picks
@@ -77,7 +77,7 @@ namespace Game.Tests
             BootedClient.InWorld();
             int map = LevelManager.currentMapId;
             BootedClient.Do("click functions/UICoupleFight");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UICoupleFight") && Text("UICoupleFight/title/label") == "情緣試煉·初", 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UICoupleFight") && Text("UICoupleFight/title/label") == "情緣試煉·初"));
             Assert.Equal("2/2", Text("UICoupleFight/daily/label"));
             BootedClient.Do("click TabItem_2/toggle");
             Assert.Equal("比翼雙飛·精", Text("UICoupleFight/title/label"));
@@ -86,33 +86,33 @@ namespace Game.Tests
             BootedClient.Do("click TabItem_1/toggle");
             Assert.Equal("情緣試煉·初", Text("UICoupleFight/title/label"));
             BootedClient.Do("click enterWar");
-            Assert.True(BootedClient.RunUntil(() => TipShown("需與線上的伴侶一同進入"), 5));
+            Assert.True(BootedClient.RunUntil(() => TipShown("需與線上的伴侶一同進入")));
             BootedClient.Do("click UICoupleFight/closeBtn");
 
             Marry();
             ItemIndex potion = ItemIndex.CreateNew(17, 1, 1, 1);
             int potions = ItemManager.instance.GetItemNumInBag(potion);
             BootedClient.Do("click functions/UICoupleFight");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UICoupleFight"), 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UICoupleFight")));
             BootedClient.Do("click enterWar");
-            Assert.True(BootedClient.RunUntil(() => LevelManager.currentMapId == 1102, 10));
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UISettlement"), 10));
-            Assert.True(mOther.WaitFor("[window] UISettlement opened", 5), mOther.Output);
+            Assert.True(BootedClient.RunUntil(() => LevelManager.currentMapId == 1102));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UISettlement")));
+            Assert.True(mOther.WaitFor("[window] UISettlement opened"), mOther.Output);
             Assert.Equal("js_pj01", BootedClient.Find("coupleFight/info/icon").GetComponent<UISprite>().spriteName);
-            Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemNumInBag(potion) == potions + 2 && global::Player.me.GetTaskValue(UICoupleFight.s_nCoupleFight, 32) == 1, 5));
+            Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemNumInBag(potion) == potions + 2 && global::Player.me.GetTaskValue(UICoupleFight.s_nCoupleFight, 32) == 1));
             BootedClient.Do("click coupleFight/CloseBtn");
-            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UISettlement") && LevelManager.currentMapId == map && !LevelManager.playerNewWorld, 20));
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UISettlement") && LevelManager.currentMapId == map && !LevelManager.playerNewWorld));
             BootedClient.Do("click functions/UICoupleFight");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UICoupleFight") && Text("UICoupleFight/daily/label") == "1/2", 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UICoupleFight") && Text("UICoupleFight/daily/label") == "1/2"));
             BootedClient.Do("click UICoupleFight/closeBtn");
 
             // Divorced (free, the partner agrees) and no longer friends, as the role was.
             Networking.RemoteProcedureCall.CallServerScript("RelationCoupleCmd", new object[] { "ApplyDivorce", 1 });
-            Assert.True(mOther.WaitFor("[window] UIAskDivorce opened", 10), mOther.Output);
+            Assert.True(mOther.WaitFor("[window] UIAskDivorce opened"), mOther.Output);
             mOther.Do("click UIAskDivorce/OK");
-            Assert.True(BootedClient.RunUntil(() => global::Player.me.GetCoupleState() == 0, 10), mOther.Output);
+            Assert.True(BootedClient.RunUntil(() => global::Player.me.GetCoupleState() == 0), mOther.Output);
             Relations.RelationsManager.Instance.DelRelation(Other.Role, Relations.KEPLAYERRELATION_TYPE.emKPLAYERRELATION_TYPE_BINDFRIEND);
-            BootedClient.RunUntil(() => false, 0.5);
+            BootedClient.RunUntil(() => Relations.RelationsManager.Instance.IsStranger(Other.Role));
         }
     }
 }

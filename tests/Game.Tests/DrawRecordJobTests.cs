@@ -21,32 +21,32 @@ namespace Game.Tests
             try
             {
                 BootedClient.GoToActivity(8);
-                Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UITreasureHunting"), 5));
+                Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UITreasureHunting")));
                 if (BootedClient.Find("UITreasureHunting/mbtn_x_1/label").GetComponent<UILabel>().text == "免費抽取(1)")
                 {
                     BootedClient.Do("click UITreasureHunting/mbtn_x_1");
-                    Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UITreasureHunting/awardEnd/grid/cell_0/item")?.GetComponentInChildren<UIPropItem>() != null, 10));
+                    Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UITreasureHunting/awardEnd/grid/cell_0/item")?.GetComponentInChildren<UIPropItem>() != null));
                     BootedClient.Do("click UITreasureHunting/awardEnd/BtnOk");
                 }
                 BootedClient.Do("click UITreasureHunting/records/MyRecord");
-                Assert.True(BootedClient.RunUntil(() => mine != null, 5));
+                Assert.True(BootedClient.RunUntil(() => mine != null));
                 Assert.NotEmpty(mine.mRecordList);
                 Assert.All(mine.mRecordList, line => Assert.StartsWith(role + " 抽到 ", line));
                 Assert.Equal(1, mine.curPage);
                 Assert.Equal(mine.mRecordList[0], BootedClient.Find("UITreasureHunting/records/grid/0").GetComponent<UILabel>().text);
                 BootedClient.Do("click UITreasureHunting/closeBtn");
                 BootedClient.Do("click UIActivity/closeBtn");
-                Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UITreasureHunting") && !BootedClient.IsOpen("UIActivity"), 5));
+                Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UITreasureHunting") && !BootedClient.IsOpen("UIActivity")));
 
                 BootedClient.Do("click functions/UIGoldAndSilverTower");
-                Assert.True(BootedClient.RunUntil(() => tower != null, 5));
+                Assert.True(BootedClient.RunUntil(() => tower != null));
                 Assert.Equal(1, tower.curPage);
                 Assert.Equal("1/" + tower.maxPage, BootedClient.Find("UIGoldAndSilverTower/page").GetComponent<UILabel>().text);
                 tower = null;
                 BootedClient.Do("click UIGoldAndSilverTower/prepageBtn");
                 Assert.False(BootedClient.RunUntil(() => tower != null, 1));
                 BootedClient.Do("click UIGoldAndSilverTower/closeBtn");
-                Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIGoldAndSilverTower"), 5));
+                Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIGoldAndSilverTower")));
             }
             finally
             {

@@ -50,20 +50,20 @@ namespace Game.Tests
         {
             BootedClient.InWorld();
             BootedClient.Do("click UIMyRole");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIMyRole") && BootedClient.Find("bagCells") != null, 10));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIMyRole") && BootedClient.Find("bagCells") != null));
             uint id = ItemIds("Iron Sword")[0];
             if (PlayerItem.GetItemPos(id).room != ITEM_ROOM.EQUIP)
             {
                 BootedClient.Do("click bag_" + id);
-                BootedClient.RunUntil(() => false, 0.2);
+                BootedClient.RunUntil(() => BootedClient.Find("equipBtn") != null);
                 BootedClient.Do("click equipBtn");
-                Assert.True(BootedClient.RunUntil(() => BootedClient.Find("equipment_" + id) != null, 5));
+                Assert.True(BootedClient.RunUntil(() => BootedClient.Find("equipment_" + id) != null));
             }
             BootedClient.Do("click equipment_" + id);
-            BootedClient.RunUntil(() => false, 0.2);
+            BootedClient.RunUntil(() => BootedClient.Find("moreBtn") != null);
             BootedClient.Do("click moreBtn");
             BootedClient.Do("click " + button);
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIEquipDevelop") && BootedClient.Find("UIEquipDevelop/" + panel) != null, 10));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIEquipDevelop") && BootedClient.Find("UIEquipDevelop/" + panel) != null));
             return ItemManager.instance.GetItemByID(id);
         }
 
@@ -71,16 +71,16 @@ namespace Game.Tests
         static GameObject WeaponTip(uint id)
         {
             BootedClient.Do("click UIEquipDevelop/closeBtn");
-            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIEquipDevelop"), 5));
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIEquipDevelop")));
             BootedClient.Do("click equipment_" + id);
-            BootedClient.RunUntil(() => false, 0.2);
+            BootedClient.RunUntil(() => BootedClient.Find("selectEquipTips") != null);
             return BootedClient.Find("selectEquipTips");
         }
 
         static void Close()
         {
             BootedClient.Do("click closeBtn");
-            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIMyRole"), 5));
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIMyRole")));
         }
 
         // With less ore than the next star needs (shown in red), the client sends nothing; given the ore,
@@ -92,7 +92,7 @@ namespace Game.Tests
             foreach (uint ore in ItemIds("Iron Ore"))
             {
                 Server("TakeItem", ore, (int)ItemManager.instance.GetItemByID(ore).count);
-                Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemByID(ore) == null, 5));
+                Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemByID(ore) == null));
             }
             Item sword = OpenDevelop("equipUpStarBtn", "upstar");
             int star = sword.enhance + 1;
@@ -101,10 +101,10 @@ namespace Game.Tests
             Assert.False(BootedClient.RunUntil(() => ItemManager.instance.GetItemByID(sword.id).enhance == star, 1));
 
             Server("GiveItem", (byte)22, (ushort)1, (ushort)1, (byte)1, star);
-            Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemNumInBag(Ore) == star, 5));
+            Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemNumInBag(Ore) == star));
             BootedClient.Do("click upstarBtn");
-            Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemByID(sword.id).enhance == star, 5));
-            Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemNumInBag(Ore) == 0, 5));
+            Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemByID(sword.id).enhance == star));
+            Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemNumInBag(Ore) == 0));
 
             GameObject tip = WeaponTip(sword.id);
             Assert.Equal("icon_star1", tip.transform.Find("stars/star_" + (star - 1)).GetComponent<UISprite>().spriteName);
@@ -121,20 +121,20 @@ namespace Game.Tests
             if (sword.enhance == 0)
             {
                 Server("GiveItem", (byte)22, (ushort)1, (ushort)1, (byte)1, 1);
-                Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemNumInBag(Ore) >= 1, 5));
+                Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemNumInBag(Ore) >= 1));
                 BootedClient.Do("click upstarBtn");
-                Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemByID(sword.id).enhance == 1, 5));
+                Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemByID(sword.id).enhance == 1));
             }
             int star = ItemManager.instance.GetItemByID(sword.id).enhance;
             BootedClient.Do("click UIEquipDevelop/closeBtn");
-            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIEquipDevelop"), 5));
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIEquipDevelop")));
             Server("GiveItem", (byte)1, (ushort)1, (ushort)1, (byte)1, 1);
             uint second = 0;
-            Assert.True(BootedClient.RunUntil(() => (second = ItemIds("Iron Sword").LastOrDefault(i => i != sword.id)) != 0 && ItemManager.instance.GetItemByID(second) != null, 5));
+            Assert.True(BootedClient.RunUntil(() => (second = ItemIds("Iron Sword").LastOrDefault(i => i != sword.id)) != 0 && ItemManager.instance.GetItemByID(second) != null));
             Wear(second);
-            Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemByID(second).enhance == star && ItemManager.instance.GetItemByID(sword.id).enhance == 0, 5));
+            Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemByID(second).enhance == star && ItemManager.instance.GetItemByID(sword.id).enhance == 0));
             Wear(sword.id);
-            Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemByID(sword.id).enhance == star && ItemManager.instance.GetItemByID(second).enhance == 0, 5));
+            Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemByID(sword.id).enhance == star && ItemManager.instance.GetItemByID(second).enhance == 0));
             Server("TakeItem", second, 1);
             Close();
         }
@@ -148,35 +148,35 @@ namespace Game.Tests
             ItemIndex red1 = ItemIndex.CreateNew(26, 1, 1, 1), red2 = ItemIndex.CreateNew(26, 1, 1, 2);
             BootedClient.InWorld();
             Server("GiveItem", (byte)26, (ushort)1, (ushort)1, (byte)1, 3);
-            Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemNumInBag(red1) >= 3, 5));
+            Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemNumInBag(red1) >= 3));
             OpenDevelop("equipStuddedBtn", "slot");
             int have1 = ItemManager.instance.GetItemNumInBag(red1), have2 = ItemManager.instance.GetItemNumInBag(red2);
             BootedClient.Do("click synthesisBtn");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("synthesis/tabs/fast") != null, 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("synthesis/tabs/fast") != null));
             BootedClient.Do("click synthesis/tabs/fast");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("fastPanel/left/grid/gem0/decrease") != null, 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("fastPanel/left/grid/gem0/decrease") != null));
             BootedClient.Do("click fastPanel/left/grid/gem0/decrease");
             Assert.Equal("2/3", BootedClient.Find("fastPanel/total").GetComponent<UILabel>().text);
             BootedClient.Do("click synthesis/okBtn");
-            BootedClient.RunUntil(() => false, 0.5);
+            BootedClient.Frames(15);
             Assert.Null(BootedClient.Find("MsgBox/box/okBtn"));
             BootedClient.Do("click fastPanel/left/grid/gem0/add");
             BootedClient.Do("click synthesis/okBtn");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("MsgBox/box/okBtn") != null, 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("MsgBox/box/okBtn") != null));
             BootedClient.Do("click MsgBox/box/okBtn");
-            Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemNumInBag(red2) == have2 + 1 && ItemManager.instance.GetItemNumInBag(red1) == have1 - 3, 5));
+            Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemNumInBag(red2) == have2 + 1 && ItemManager.instance.GetItemNumInBag(red1) == have1 - 3));
             BootedClient.Do("click synthesis/close");
             BootedClient.Do("click UIEquipDevelop/closeBtn");
-            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIEquipDevelop"), 5));
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIEquipDevelop")));
             Close();
         }
 
         static void Wear(uint id)
         {
             BootedClient.Do("click bag_" + id);
-            BootedClient.RunUntil(() => false, 0.2);
+            BootedClient.RunUntil(() => BootedClient.Find("equipBtn") != null);
             BootedClient.Do("click equipBtn");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("equipment_" + id) != null, 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("equipment_" + id) != null));
         }
 
         // A gem from the bag goes into the first empty slot of the weapon: the slot and the tip show it.
@@ -187,7 +187,7 @@ namespace Game.Tests
             int slot = Array.FindIndex(sword.gemData, g => g.mGem == null);
             Item gem = ItemManager.instance.GetItemByID(ItemIds("Red Gem")[0]);
             BootedClient.Do("click gem_" + gem.id);
-            Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemByID(sword.id).gemData[slot].mGem != null, 5));
+            Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemByID(sword.id).gemData[slot].mGem != null));
             Assert.Equal("1級", BootedClient.Find("UIEquipDevelop/slot/slots/slot_" + slot + "/level/lvl").GetComponent<UILabel>().text);
 
             GameObject tip = WeaponTip(sword.id);
@@ -204,7 +204,7 @@ namespace Game.Tests
             BootedClient.InWorld();
             Server("GiveItem", (byte)1, (ushort)1, (ushort)2, (byte)1, 1);
             uint blade = 0;
-            Assert.True(BootedClient.RunUntil(() => (blade = ItemIds("Steel Blade").Max()) != 0 && ItemManager.instance.GetItemByID(blade) != null, 5));
+            Assert.True(BootedClient.RunUntil(() => (blade = ItemIds("Steel Blade").Max()) != 0 && ItemManager.instance.GetItemByID(blade) != null));
             Item sword = OpenDevelop("equipRefinementBtn", "refine");
             BootedClient.Do("click materialItem");
             BootedClient.Do("click inheritItem_" + blade);
@@ -215,15 +215,15 @@ namespace Game.Tests
             UILabel cost = BootedClient.Find("UIEquipDevelop/refine/money").GetComponent<UILabel>();
             int money = Player.me.mTaskValue.GetTaskValueEx((uint)GameDefine.TASKVALUE_BINDMONEY);
             BindMoney(-money);
-            Assert.True(BootedClient.RunUntil(() => cost.text == "[ff0000]<bs>x100[-]", 5));
+            Assert.True(BootedClient.RunUntil(() => cost.text == "[ff0000]<bs>x100[-]"));
             BootedClient.Do("click refineBtn");
             Assert.False(BootedClient.RunUntil(moved, 1));
 
             BindMoney(money);
-            Assert.True(BootedClient.RunUntil(() => cost.text == "<bs>x100", 5));
+            Assert.True(BootedClient.RunUntil(() => cost.text == "<bs>x100"));
             BootedClient.Do("click refineBtn");
-            Assert.True(BootedClient.RunUntil(moved, 5));
-            Assert.True(BootedClient.RunUntil(() => Player.me.mTaskValue.GetTaskValueEx((uint)GameDefine.TASKVALUE_BINDMONEY) == money - 100, 5));
+            Assert.True(BootedClient.RunUntil(moved));
+            Assert.True(BootedClient.RunUntil(() => Player.me.mTaskValue.GetTaskValueEx((uint)GameDefine.TASKVALUE_BINDMONEY) == money - 100));
 
             GameObject tip = WeaponTip(sword.id);
             Assert.Contains("護甲 +15（2階）", tip.transform.Find("view/content/rand/text").GetComponent<UILabel>().text);

@@ -21,47 +21,48 @@ namespace Game.Tests
             using var second = new SecondPlayer("familymate");
             second.EnterWorld("familymate", "Kinsman14");
             BootedClient.Do("click functions/UIFamily");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIFamily") && Label("family/list/scroll/grid/Item_0/name") == "天下會", 10));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIFamily") && Label("family/list/scroll/grid/Item_0/name") == "天下會"));
 
             // A taken name: the stand-in refuses it and says so on the system channel.
             Create("天下會");
-            Assert.True(BootedClient.RunUntil(() => Array.Exists(UnityEngine.Object.FindObjectsOfType<UILabel>(), l => l.text.Contains("家族名「天下會」已被使用")), 10));
+            Assert.True(BootedClient.RunUntil(() => Array.Exists(UnityEngine.Object.FindObjectsOfType<UILabel>(), l => l.text.Contains("家族名「天下會」已被使用"))));
             Assert.False(FamilyHelper.HaveFamily());
 
             Create("試煉堂");
-            Assert.True(BootedClient.RunUntil(() => FamilyHelper.CheckSelfPosition(FamilyPosition.CAPTAIN) && Label("family/main/leader") != "", 10));
+            Assert.True(BootedClient.RunUntil(() => FamilyHelper.CheckSelfPosition(FamilyPosition.CAPTAIN) && Label("family/main/leader") != ""));
             Assert.Equal("試煉堂", Label("family/main/name"));
             Assert.Equal("大廳 1級", Label("family/main/buildings/b_0/des"));
 
             // The new family on the second role's list.
             second.Do("click functions/UIFamily");
-            Assert.True(Shows(second, "family/list/scroll/grid", "試煉堂"));
+            Assert.True(second.Shows("family/list/scroll/grid", "試煉堂"));
             string[] shown = second.Output.Split('\n');
             int row = Array.FindLastIndex(shown, l => l.Contains("試煉堂"));
+            int applications = FendeDex.UIFamilyApplicationPage.dataCnt;
             second.Do("click family/list/scroll/grid/" + shown[Array.FindLastIndex(shown, row, l => l.Contains("Item_"))].Trim().Split(' ')[0]);
             second.Do("click family/list/join");
-            BootedClient.RunUntil(() => false, 2);
+            BootedClient.RunUntil(() => FendeDex.UIFamilyApplicationPage.dataCnt > applications);
             BootedClient.Do("click family/main/pages/tabs/0");
-            Assert.True(BootedClient.RunUntil(() => Label("family/main/pages/applications/scroll/grid/row_0/name") == "Kinsman14", 10));
+            Assert.True(BootedClient.RunUntil(() => Label("family/main/pages/applications/scroll/grid/row_0/name") == "Kinsman14"));
             BootedClient.Do("click family/main/pages/applications/allacp");
-            Assert.True(BootedClient.RunUntil(() => FamilyManager.Instance.SelfFamily.GetMemberIdLst().Count == 2, 10));
+            Assert.True(BootedClient.RunUntil(() => FamilyManager.Instance.SelfFamily.GetMemberIdLst().Count == 2));
             // The second role's window shows its family's pages once opened again.
             second.Do("click UIFamily/baseWindow/closeBtn");
             second.Do("wait 10");
             second.Do("click functions/UIFamily");
-            Assert.True(Shows(second, "family/main/members", "2/2/30"));
+            Assert.True(second.Shows("family/main/members", "2/2/30"));
 
             // The member page lists both; the second role quits from its own member page.
             BootedClient.Do("click family/main/pages/tabs/1");
-            Assert.True(BootedClient.RunUntil(() => Label("family/main/pages/members/scroll/grid/Item_1/name") == "Kinsman14", 10));
+            Assert.True(BootedClient.RunUntil(() => Label("family/main/pages/members/scroll/grid/Item_1/name") == "Kinsman14"));
             foreach (string line in new[] { "click family/main/pages/tabs/1", "wait 30", "click family/main/pages/members/quit", "wait 20", "click okBtn" })
                 second.Do(line);
-            Assert.True(BootedClient.RunUntil(() => FamilyManager.Instance.SelfFamily.GetMemberIdLst().Count == 1 && Label("family/main/pages/members/scroll/grid/Item_1/name") == null, 10));
+            Assert.True(BootedClient.RunUntil(() => FamilyManager.Instance.SelfFamily.GetMemberIdLst().Count == 1 && Label("family/main/pages/members/scroll/grid/Item_1/name") == null));
 
             FamilyManager.Instance.QuitFamily();
-            Assert.True(BootedClient.RunUntil(() => !FamilyHelper.HaveFamily(), 10));
+            Assert.True(BootedClient.RunUntil(() => !FamilyHelper.HaveFamily()));
             BootedClient.Do("click UIFamily/baseWindow/closeBtn");
-            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIFamily"), 5));
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIFamily")));
         }
 
         // A family red packet: its window opens from the chat's operation panel; sent with no family it
@@ -74,14 +75,14 @@ namespace Game.Tests
             if (FamilyHelper.HaveFamily())
             {
                 FamilyManager.Instance.QuitFamily();
-                BootedClient.RunUntil(() => !FamilyHelper.HaveFamily(), 10);
+                BootedClient.RunUntil(() => !FamilyHelper.HaveFamily());
             }
             using var second = new SecondPlayer("packetmate");
             second.EnterWorld("packetmate", "Kinsman30");
             OpenSendPanel();
             BootedClient.Do("click rpType_1");
             BootedClient.Do("click rpSendBtn");
-            Assert.True(BootedClient.RunUntil(() => Array.Exists(UnityEngine.Object.FindObjectsOfType<UILabel>(), l => l.text == "您還沒有加入家族！"), 5));
+            Assert.True(BootedClient.RunUntil(() => Array.Exists(UnityEngine.Object.FindObjectsOfType<UILabel>(), l => l.text == "您還沒有加入家族！")));
             BootedClient.Do("click rpSendClose");
 
             // The second role leads the family; this one applies from its list and is accepted.
@@ -94,17 +95,17 @@ namespace Game.Tests
             BootedClient.Do("click rpSendBtn");
             Assert.Equal("家族手氣紅包", Label("redPacketTips/review/title"));
             BootedClient.Do("click rpSend");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("redPacketTips/open/rpOpen") != null, 10));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("redPacketTips/open/rpOpen") != null));
             BootedClient.Do("click rpOpen");
             int share = 0;
-            Assert.True(BootedClient.RunUntil(() => int.TryParse(Label("UIRedPacketEffect/anim/money"), out share), 10));
-            Assert.True(BootedClient.RunUntil(() => Player.me.GetMyECNum(eCurrencyType.EC_TYPE_JINBI) == money - 30 + share, 10));
+            Assert.True(BootedClient.RunUntil(() => int.TryParse(Label("UIRedPacketEffect/anim/money"), out share)));
+            Assert.True(BootedClient.RunUntil(() => Player.me.GetMyECNum(eCurrencyType.EC_TYPE_JINBI) == money - 30 + share));
             // The other member's share is the rest of the 30.
             second.Do("click rpOpen");
-            Assert.True(Shows(second, "UIRedPacketEffect", "money  label \"" + (30 - share) + "\""));
+            Assert.True(second.Shows("UIRedPacketEffect", "money  label \"" + (30 - share) + "\""));
 
             FamilyManager.Instance.QuitFamily();
-            Assert.True(BootedClient.RunUntil(() => !FamilyHelper.HaveFamily() && !BootedClient.IsOpen("UIRedPacketEffect"), 10));
+            Assert.True(BootedClient.RunUntil(() => !FamilyHelper.HaveFamily() && !BootedClient.IsOpen("UIRedPacketEffect")));
         }
 
         // The family bounty, by a new role in its own process (a bag of its own: 5 Iron Ore): UIFamily's
@@ -118,21 +119,21 @@ namespace Game.Tests
             second.EnterWorld("bountymate", "Bounty30");
             foreach (string line in new[] { "click functions/UIFamily", "wait 30", "click family/list/create", "type createPanel/name 懸賞閣", "click createBtn" })
                 second.Do(line);
-            Assert.True(Shows(second, "family/main/name", "懸賞閣"));
+            Assert.True(second.Shows("family/main/name", "懸賞閣"));
             second.Do("click type_1_FamilyActivity");
             second.Do("wait 20");
             second.Do("click activity/scroll/grid/Item_0/go");
-            Assert.True(Shows(second, "UIFamilyBounty/tasks/table/1", "收集礦石"));
+            Assert.True(second.Shows("UIFamilyBounty/tasks/table/1", "收集礦石"));
             second.Do("click postBtn");
-            Assert.True(Shows(second, "ScreenTips", "你還未完成任何任務，無法上報"));
+            Assert.True(second.Shows("ScreenTips", "你還未完成任何任務，無法上報"));
 
             second.Do("click UIFamilyBounty/tasks/table/1/pay");
-            Assert.True(Shows(second, "UIFamilyBounty/tasks/table/1/process", "3/3"));
-            Assert.True(Shows(second, "UIFamilyBounty/rewards/money0/count", "\"50\""));
+            Assert.True(second.Shows("UIFamilyBounty/tasks/table/1/process", "3/3"));
+            Assert.True(second.Shows("UIFamilyBounty/rewards/money0/count", "\"50\""));
             foreach (string line in new[] { "click postBtn", "wait 20", "click okBtn" })
                 second.Do(line);
             // Once posted, every task shows as finished.
-            Assert.True(Shows(second, "UIFamilyBounty/tasks/table/2", "finish  label"));
+            Assert.True(second.Shows("UIFamilyBounty/tasks/table/2", "finish  label"));
         }
 
         static void OpenSendPanel()
@@ -140,9 +141,9 @@ namespace Game.Tests
             if (BootedClient.Find("OperateBtn_RedPacket") == null)
                 BootedClient.Do("click otherBtn");
             BootedClient.Do("click OperateBtn_RedPacket");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIRedPacket"), 10));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIRedPacket")));
             BootedClient.Do("click normalBtn");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("redPacketTips/send/rpSendBtn") != null, 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("redPacketTips/send/rpSendBtn") != null));
         }
     }
 }

@@ -25,30 +25,30 @@ namespace Game.Tests
             int map = LevelManager.currentMapId;
             JoinFamilyOf(second, "宴飲堂");
             BootedClient.Do("click functions/UIFamily");
-            Assert.True(BootedClient.RunUntil(() => Label("family/main/name") == "宴飲堂" && BootedClient.Find("family/main/enterMap/map") != null, 10));
+            Assert.True(BootedClient.RunUntil(() => Label("family/main/name") == "宴飲堂" && BootedClient.Find("family/main/enterMap/map") != null));
 
             BootedClient.Do("click family/main/enterMap/map");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIFamilyParty") && LevelManager.currentMapId == (int)eDungeonMapType.DMT_FAMILY, 10));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIFamilyParty") && LevelManager.currentMapId == (int)eDungeonMapType.DMT_FAMILY));
             BootedClient.Do("click UIFamilyParty/OpenBtn");
-            Assert.True(BootedClient.RunUntil(() => Label("UIFamilyParty/family/data/joined") == "1" && Label("UIFamilyParty/answerAndDice/answer/question") == "家族宴會每次加酒提高多少經驗？", 10));
+            Assert.True(BootedClient.RunUntil(() => Label("UIFamilyParty/family/data/joined") == "1" && Label("UIFamilyParty/answerAndDice/answer/question") == "家族宴會每次加酒提高多少經驗？"));
             Assert.Equal("100%", Label("UIFamilyParty/family/data/exp"));
 
             // A wrong answer is marked wrong.
             BootedClient.Do("click UIFamilyParty/answerAndDice/answer/AnsBtn2");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIFamilyParty/answerAndDice/answer/AnsBtn2/wrong") != null, 10));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIFamilyParty/answerAndDice/answer/AnsBtn2/wrong") != null));
 
             int money = Player.me.GetMyECNum(eCurrencyType.EC_TYPE_JINBI);
             BootedClient.Do("click UIFamilyParty/family/Btn1");
             BootedClient.Do("click okBtn");
-            Assert.True(BootedClient.RunUntil(() => Label("UIFamilyParty/family/data/exp") == "105%" && Player.me.GetMyECNum(eCurrencyType.EC_TYPE_JINBI) == money - 10, 10));
+            Assert.True(BootedClient.RunUntil(() => Label("UIFamilyParty/family/data/exp") == "105%" && Player.me.GetMyECNum(eCurrencyType.EC_TYPE_JINBI) == money - 10));
 
             BootedClient.Do("click functions/UIFamily");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("family/main/exitMap") != null, 10));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("family/main/exitMap") != null));
             BootedClient.Do("click family/main/exitMap");
-            Assert.True(BootedClient.RunUntil(() => LevelManager.currentMapId == map && !BootedClient.IsOpen("UIFamilyParty") && !BootedClient.IsOpen("UIFamily"), 10));
+            Assert.True(BootedClient.RunUntil(() => LevelManager.currentMapId == map && !BootedClient.IsOpen("UIFamilyParty") && !BootedClient.IsOpen("UIFamily")));
 
             FamilyManager.Instance.QuitFamily();
-            Assert.True(BootedClient.RunUntil(() => !FamilyHelper.HaveFamily(), 10));
+            Assert.True(BootedClient.RunUntil(() => !FamilyHelper.HaveFamily()));
         }
 
         [Fact]
@@ -60,27 +60,27 @@ namespace Game.Tests
             JoinFamilyOf(second, "爭城堂");
             foreach (string line in new[] { "click type_2_FamilyLordBattle", "wait 30", "click battle/cities/cityTemplate(Clone)/city", "wait 30", "click battle/tip/attackBtn" })
                 second.Do(line);
-            Assert.True(Shows(second, "battle/tip/attack/family1", "family1  label \"爭城堂\""), second.Output);
+            Assert.True(second.Shows("battle/tip/attack/family1", "family1  label \"爭城堂\""), second.Output);
 
             BootedClient.Do("click functions/UIFamily");
-            Assert.True(BootedClient.RunUntil(() => Label("family/main/name") == "爭城堂", 10));
+            Assert.True(BootedClient.RunUntil(() => Label("family/main/name") == "爭城堂"));
             BootedClient.Do("click type_2_FamilyLordBattle");
             Transform cities = null;
-            Assert.True(BootedClient.RunUntil(() => (cities = BootedClient.Find("battle/cities")?.transform) != null && cities.childCount == 3, 10));
+            Assert.True(BootedClient.RunUntil(() => (cities = BootedClient.Find("battle/cities")?.transform) != null && cities.childCount == 3));
             Assert.Equal("洛陽", cities.GetChild(2).Find("name").GetComponent<UILabel>().text);
             cities.GetChild(2).Find("city").gameObject.SendMessage("OnClick");
-            Assert.True(BootedClient.RunUntil(() => Label("battle/tip/reminder/label") == "主城不可進行宣戰", 10));
+            Assert.True(BootedClient.RunUntil(() => Label("battle/tip/reminder/label") == "主城不可進行宣戰"));
             Assert.Null(BootedClient.Find("battle/tip/attackBtn"));
             BootedClient.Do("click battle/tip/close");
 
             cities.GetChild(0).Find("city").gameObject.SendMessage("OnClick");
-            Assert.True(BootedClient.RunUntil(() => Label("battle/tip/name") == "青石寨" && Label("battle/tip/attack/family1") == "爭城堂", 10));
+            Assert.True(BootedClient.RunUntil(() => Label("battle/tip/name") == "青石寨" && Label("battle/tip/attack/family1") == "爭城堂"));
             Assert.True(FamilyProxy.FindMyFamilyCompeteInfo() == 1);
 
             FamilyManager.Instance.QuitFamily();
-            Assert.True(BootedClient.RunUntil(() => !FamilyHelper.HaveFamily(), 10));
+            Assert.True(BootedClient.RunUntil(() => !FamilyHelper.HaveFamily()));
             BootedClient.Do("click UIFamily/baseWindow/closeBtn");
-            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIFamily"), 5));
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIFamily")));
         }
     }
 }

@@ -19,29 +19,29 @@ namespace Game.Tests
             using var second = new SecondPlayer("squadmate");
             second.EnterWorld("squadmate", "Squaddie30");
             LeadFamilyJoinedBy(second, "小組堂", "Squaddie30");
-            Assert.True(BootedClient.RunUntil(() => FamilyManager.Instance.SelfFamily.GetMemberCount() == 2, 10));
+            Assert.True(BootedClient.RunUntil(() => FamilyManager.Instance.SelfFamily.GetMemberCount() == 2));
 
             const string page = "family/main/pages/positions/";
             BootedClient.Do("click family/main/pages/tabs/2");
             BootedClient.Do("click " + page + "squad_3/groupLeader_2");
-            Assert.True(BootedClient.RunUntil(() => Array.Exists(UnityEngine.Object.FindObjectsOfType<UILabel>(), l => l.text == "大廳等級不足，該小組尚未開放"), 5));
+            Assert.True(BootedClient.RunUntil(() => Array.Exists(UnityEngine.Object.FindObjectsOfType<UILabel>(), l => l.text == "大廳等級不足，該小組尚未開放")));
             BootedClient.Do("click " + page + "squad_1/groupLeader_0");
-            Assert.True(BootedClient.RunUntil(() => Label(page + "memberPage/scroll/grid/Item_0/name") == "Squaddie30", 5));
+            Assert.True(BootedClient.RunUntil(() => Label(page + "memberPage/scroll/grid/Item_0/name") == "Squaddie30"));
             BootedClient.Do("click " + page + "memberPage/scroll/grid/Item_0");
-            Assert.True(BootedClient.RunUntil(() => Label(page + "squad_1/info/name") == "Squaddie30", 10));
+            Assert.True(BootedClient.RunUntil(() => Label(page + "squad_1/info/name") == "Squaddie30"));
 
             foreach (string line in new[] { "click UIFamily/baseWindow/closeBtn", "wait 10", "click functions/UIFamily", "wait 30", "click family/main/pages/tabs/2", "wait 30" })
                 second.Do(line);
-            Assert.True(Shows(second, page + "squad_1/info", "name  label \"Squaddie30\""));
+            Assert.True(second.Shows(page + "squad_1/info", "name  label \"Squaddie30\""));
             second.Do("click " + page + "squad_2/groupLeader_1");
-            Assert.True(Shows(second, "ScreenTips", "沒有此權限"));
+            Assert.True(second.Shows("ScreenTips", "沒有此權限"));
 
             BootedClient.Do("click family/main/pages/tabs/3");
-            Assert.True(BootedClient.RunUntil(() => Label("family/main/pages/squads/group_1/have/leader") == "Squaddie30" && Label("family/main/pages/squads/group_3/closed/label") == "大廳2級開放", 5));
+            Assert.True(BootedClient.RunUntil(() => Label("family/main/pages/squads/group_1/have/leader") == "Squaddie30" && Label("family/main/pages/squads/group_3/closed/label") == "大廳2級開放"));
             BootedClient.Do("click family/main/pages/tabs/2");
             BootedClient.Do("click " + page + "squad_1/" + BootedClient.Find(page + "squad_1").transform.GetChild(3).name);
             BootedClient.Do("click okBtn");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find(page + "squad_1/none") != null && FamilyManager.Instance.SelfFamily.GroupLeaders[0] == 0, 10));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find(page + "squad_1/none") != null && FamilyManager.Instance.SelfFamily.GroupLeaders[0] == 0));
             LeaveFamily();
         }
     }

@@ -16,25 +16,26 @@ namespace Game.Tests
             if (FamilyHelper.HaveFamily())
             {
                 FamilyManager.Instance.QuitFamily();
-                BootedClient.RunUntil(() => !FamilyHelper.HaveFamily(), 10);
+                BootedClient.RunUntil(() => !FamilyHelper.HaveFamily());
             }
             second.Do("click functions/UIFamily");
-            Assert.True(Shows(second, "family/list/create", "create  sprite"));
+            Assert.True(second.Shows("family/list/create", "create  sprite"));
             foreach (string line in new[] { "click family/list/create", "type createPanel/name " + name, "click createBtn" })
                 second.Do(line);
-            Assert.True(Shows(second, "family/main/name", "name  label \"" + name + "\""), second.Output);
+            Assert.True(second.Shows("family/main/name", "name  label \"" + name + "\""), second.Output);
             BootedClient.Do("click functions/UIFamily");
             string item = null;
-            Assert.True(BootedClient.RunUntil(() => (item = Enumerable.Range(0, 8).Select(i => "family/list/scroll/grid/Item_" + i).FirstOrDefault(i => Label(i + "/name") == name)) != null, 10));
+            Assert.True(BootedClient.RunUntil(() => (item = Enumerable.Range(0, 8).Select(i => "family/list/scroll/grid/Item_" + i).FirstOrDefault(i => Label(i + "/name") == name)) != null));
             BootedClient.Do("click " + item);
+            int notices = Notices(name);
             BootedClient.Do("click family/list/join");
-            BootedClient.RunUntil(() => false, 1);
+            BootedClient.RunUntil(() => Notices(name) > notices);
             second.Do("click family/main/pages/tabs/0");
-            Assert.True(Shows(second, "family/main/pages/applications/scroll/grid/row_0/name", "name  label \"" + Player.me.GetPlayerName() + "\""));
+            Assert.True(second.Shows("family/main/pages/applications/scroll/grid/row_0/name", "name  label \"" + Player.me.GetPlayerName() + "\""));
             second.Do("click family/main/pages/applications/allacp");
-            Assert.True(BootedClient.RunUntil(() => FamilyHelper.HaveFamily(), 10));
+            Assert.True(BootedClient.RunUntil(() => FamilyHelper.HaveFamily()));
             BootedClient.Do("click UIFamily/baseWindow/closeBtn");
-            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIFamily"), 5));
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIFamily")));
         }
 
         // This role makes the family from the family window; the second role applies from its list and this
@@ -42,19 +43,20 @@ namespace Game.Tests
         public static void LeadFamilyJoinedBy(SecondPlayer second, string name, string role)
         {
             BootedClient.Do("click functions/UIFamily");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIFamily") && Label("family/list/scroll/grid/Item_0/name") != null, 10));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIFamily") && Label("family/list/scroll/grid/Item_0/name") != null));
             Create(name);
-            Assert.True(BootedClient.RunUntil(() => Label("family/main/name") == name, 10));
+            Assert.True(BootedClient.RunUntil(() => Label("family/main/name") == name));
 
             second.Do("click functions/UIFamily");
-            Assert.True(Shows(second, "family/list/scroll/grid", name));
+            Assert.True(second.Shows("family/list/scroll/grid", name));
             string[] shown = second.Output.Split('\n');
             int row = Array.FindLastIndex(shown, l => l.Contains(name));
+            int applications = FendeDex.UIFamilyApplicationPage.dataCnt;
             second.Do("click family/list/scroll/grid/" + shown[Array.FindLastIndex(shown, row, l => l.Contains("Item_"))].Trim().Split(' ')[0]);
             second.Do("click family/list/join");
-            BootedClient.RunUntil(() => false, 2);
+            BootedClient.RunUntil(() => FendeDex.UIFamilyApplicationPage.dataCnt > applications);
             BootedClient.Do("click family/main/pages/tabs/0");
-            Assert.True(BootedClient.RunUntil(() => Label("family/main/pages/applications/scroll/grid/row_0/name") == role, 10));
+            Assert.True(BootedClient.RunUntil(() => Label("family/main/pages/applications/scroll/grid/row_0/name") == role));
             BootedClient.Do("click family/main/pages/applications/allacp");
         }
 
@@ -68,11 +70,17 @@ namespace Game.Tests
                     FamilyManager.Instance.DissolveFamily();
                 else
                     FamilyManager.Instance.QuitFamily();
-                Assert.True(BootedClient.RunUntil(() => !FamilyHelper.HaveFamily(), 10));
+                Assert.True(BootedClient.RunUntil(() => !FamilyHelper.HaveFamily()));
             }
             if (BootedClient.IsOpen("UIFamily"))
                 BootedClient.Do("click UIFamily/baseWindow/closeBtn");
-            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIFamily"), 5));
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIFamily")));
+        }
+
+        // The system's notices of an application to the family of that name, on any channel.
+        static int Notices(string family)
+        {
+            return Enum.GetValues(typeof(ChannelType)).Cast<ChannelType>().Sum(c => ChatManager.instance.GetChat(c)?.Count(m => m.mChatContent != null && m.mChatContent.Contains("「" + family + "」")) ?? 0);
         }
 
         public static void Create(string name)
@@ -86,16 +94,6 @@ namespace Game.Tests
         {
             GameObject go = BootedClient.Find(path);
             return go != null ? go.GetComponent<UILabel>().text : null;
-        }
-
-        public static bool Shows(SecondPlayer player, string path, string text)
-        {
-            for (int i = 0; i < 10; i++)
-            {
-                player.Do("show " + path);
-                if (player.WaitFor(text, 2)) return true;
-            }
-            return false;
         }
     }
 }

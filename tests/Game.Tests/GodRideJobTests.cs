@@ -16,23 +16,23 @@ namespace Game.Tests
             BootedClient.InWorld("godride", "Rider");
             int level = Singleton<GodRideManager>.Instance.GetGodRideLvl();
             BootedClient.Do("click UIMyRole");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIMyRole") && BootedClient.Find("bagCells") != null, 10));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIMyRole") && BootedClient.Find("bagCells") != null));
             BootedClient.Do("click bag_" + ItemManager.instance.GetItemByIndex(ItemIndex.CreateNew(17, 36, 1, 1)).id);
             BootedClient.Do("click useBtn");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIGodRideSystem"), 5));
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIGodRideSystem/page/stage").GetComponent<UILabel>().text == Singleton<GodRideManager>.Instance.GetGodRideData(level - 1).Stage + "階", 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIGodRideSystem")));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIGodRideSystem/page/stage").GetComponent<UILabel>().text == Singleton<GodRideManager>.Instance.GetGodRideData(level - 1).Stage + "階"));
             BootedClient.Do("click UIGodRideSystem/page/upgrade/ButtonUpgrade");
-            Assert.True(BootedClient.RunUntil(() => Singleton<GodRideManager>.Instance.GetGodRideLvl() == level + 1, 5));
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIGodRideSystem/page/name").GetComponent<UILabel>().text == "踏雲", 5));
+            Assert.True(BootedClient.RunUntil(() => Singleton<GodRideManager>.Instance.GetGodRideLvl() == level + 1));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIGodRideSystem/page/name").GetComponent<UILabel>().text == "踏雲"));
             Assert.Equal("[FF0000]2/3[-]", BootedClient.Find("UIGodRideSystem/page/cost/count").GetComponent<UILabel>().text);
             BootedClient.Do("click UIGodRideSystem/page/upgrade/ButtonUpgrade");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UITips/propTips/view/content/detail")?.GetComponent<UILabel>().text.Contains("Feeds the god ride.") == true, 5));
-            BootedClient.RunUntil(() => false, 1);
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UITips/propTips/view/content/detail")?.GetComponent<UILabel>().text.Contains("Feeds the god ride.") == true));
+            BootedClient.Frames(30);
             Assert.Equal(level + 1, Singleton<GodRideManager>.Instance.GetGodRideLvl());
             BootedClient.Do("click UITips/itemInfoTips");
             BootedClient.Do("click UIGodRideSystem/closeBtn");
             BootedClient.Do("click UIMyRole/closeBtn");
-            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIGodRideSystem") && !BootedClient.IsOpen("UIMyRole"), 5));
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIGodRideSystem") && !BootedClient.IsOpen("UIMyRole")));
         }
 
         [Fact]
@@ -41,16 +41,16 @@ namespace Game.Tests
             BootedClient.InWorld("souls", "Souled");
             int level = Player.me.GetTaskValue(GhostSoulManager.GhostSoulTaskGroup, 1);
             BootedClient.Do("click functions/UIGodWeaponSystem");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIGodWeaponSystem"), 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIGodWeaponSystem")));
             BootedClient.Do("click UIGodWeaponSystem/base/tabs/type_1_" + eFunctionType.Weapon);
             BootedClient.Do("click UIGodWeaponSystem/basePage/BtnBinLing");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIWeaponAndWingSoul") && BootedClient.Find("UIWeaponAndWingSoul/grid/1/CanUSeBtn") != null, 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIWeaponAndWingSoul") && BootedClient.Find("UIWeaponAndWingSoul/grid/1/CanUSeBtn") != null));
             BootedClient.Do("click UIWeaponAndWingSoul/grid/1/CanUSeBtn");
-            Assert.True(BootedClient.RunUntil(() => Player.me.GetTaskValue(GhostSoulManager.GhostSoulTaskGroup, 1) == level + 1, 5));
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIWeaponAndWingSoul/grid/1/level").GetComponent<UILabel>().text == (level + 1) + "/5", 5));
+            Assert.True(BootedClient.RunUntil(() => Player.me.GetTaskValue(GhostSoulManager.GhostSoulTaskGroup, 1) == level + 1));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIWeaponAndWingSoul/grid/1/level").GetComponent<UILabel>().text == (level + 1) + "/5"));
             BootedClient.Do("click UIWeaponAndWingSoul/closeBtn");
             BootedClient.Do("click UIGodWeaponSystem/closeBtn");
-            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIWeaponAndWingSoul") && !BootedClient.IsOpen("UIGodWeaponSystem"), 5));
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIWeaponAndWingSoul") && !BootedClient.IsOpen("UIGodWeaponSystem")));
         }
     }
 }

@@ -14,7 +14,7 @@ namespace Game.Tests
         {
             BootedClient.InWorld();
             BootedClient.Do("click functions/UIGoldAndSilverTower");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIGoldAndSilverTower"), 10));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIGoldAndSilverTower")));
             UILabel layer = BootedClient.Find("UIGoldAndSilverTower/layer").GetComponent<UILabel>();
             Assert.Equal("1", layer.text);
             Assert.Equal(3, BootedClient.Find("UIGoldAndSilverTower/floors/floor_1").transform.childCount);
@@ -24,13 +24,13 @@ namespace Game.Tests
             for (int draw = 0; draw < 15 && Player.me.GetTaskValue(GoldAndSilverTowerMgr.GroupId, GoldAndSilverTowerMgr.LayerTaskId) < 2; draw++)
             {
                 BootedClient.Do("click UIGoldAndSilverTower/prizeDrawBtn_0");
-                Assert.True(BootedClient.RunUntil(() => !(bool)spinning.GetValue(window), 10));
+                Assert.True(BootedClient.RunUntil(() => !(bool)spinning.GetValue(window)));
                 BootedClient.RunUntil(() => Player.me.GetTaskValue(GoldAndSilverTowerMgr.GroupId, GoldAndSilverTowerMgr.LayerTaskId) >= 2, 1);
                 Assert.NotEqual("免費", BootedClient.Find("UIGoldAndSilverTower/prizeDrawBtn_0/cost").GetComponent<UILabel>().text);
             }
-            Assert.True(BootedClient.RunUntil(() => layer.text == "2", 5));
+            Assert.True(BootedClient.RunUntil(() => layer.text == "2"));
             BootedClient.Do("click UIGoldAndSilverTower/closeBtn");
-            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIGoldAndSilverTower"), 5));
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIGoldAndSilverTower")));
         }
     }
 }

@@ -21,26 +21,26 @@ namespace Game.Tests
             BootedClient.InWorld("opening", "Opener");
             Assert.Equal(1, Player.me.GetLevel());
             BootedClient.Do("click UIHelp");
-            BootedClient.RunUntil(() => false, 0.5);
+            BootedClient.Frames(15);
             Assert.False(BootedClient.IsOpen("UIHelp"));
             Assert.True(Server("level " + Player.me.GetNpc().name + " 2"));
             // The tips show the system's name in their centre, then fly to its button and close.
-            Assert.True(BootedClient.RunUntil(() => GameObject.Find("UISystemOpentips/center/table/name")?.GetComponent<UILabel>().text == "幫助", 10));
+            Assert.True(BootedClient.RunUntil(() => GameObject.Find("UISystemOpentips/center/table/name")?.GetComponent<UILabel>().text == "幫助"));
             Assert.True(OpenSystemManager.Instance.IsOpened("UIHelp"));
-            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UISystemOpentips"), 10));
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UISystemOpentips")));
             // The level's guide points at the help button; its click opens the window, where the
             // guide's last step finishes it.
-            Assert.True(BootedClient.RunUntil(() => GameObject.Find("UINewbieGuide/Content/text")?.GetComponent<UILabel>().text == "點擊這裡，看看變強的途徑", 5));
+            Assert.True(BootedClient.RunUntil(() => GameObject.Find("UINewbieGuide/Content/text")?.GetComponent<UILabel>().text == "點擊這裡，看看變強的途徑"));
             BootedClient.Do("click quan");
-            Assert.True(BootedClient.RunUntil(() => GameObject.Find("UINewbieGuide/Content/text")?.GetComponent<UILabel>().text == "這裡是你的戰力，點擊完成引導", 5));
+            Assert.True(BootedClient.RunUntil(() => GameObject.Find("UINewbieGuide/Content/text")?.GetComponent<UILabel>().text == "這裡是你的戰力，點擊完成引導"));
             Assert.Equal("卡牌", BootedClient.Find("UI/UIHelp/tabs/tabTemplate(Clone)/items/grid/itemTemplate/name").GetComponent<UILabel>().text);
             BootedClient.Do("click quan");
-            Assert.True(BootedClient.RunUntil(() => Player.me.GetTaskValue(4407, 1) == 1 && GameObject.Find("UINewbieGuide/Circle") == null, 5));
+            Assert.True(BootedClient.RunUntil(() => Player.me.GetTaskValue(4407, 1) == 1 && GameObject.Find("UINewbieGuide/Circle") == null));
             BootedClient.Do("click UI/UIHelp/Close");
-            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIHelp"), 5));
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIHelp")));
             // The level's guide starts from the main screen with the chat hidden; it comes back.
             UIManager.Instance.mUIMain.mChat.Hide = false;
-            BootedClient.RunUntil(() => false, 1);
+            BootedClient.Frames(30);
         }
 
         [Fact]
@@ -48,29 +48,29 @@ namespace Game.Tests
         {
             BootedClient.InWorld("settings", "Tuner");
             BootedClient.Do("click UISetting");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UISetting/panel_1/music") != null, 5));
-            BootedClient.RunUntil(() => false, 0.5);   // the tabs start
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UISetting/panel_1/music") != null));
+            BootedClient.Frames(15);   // the tabs start
             BootedClient.Do("type UISetting/panel_1/music 0.3");
             Assert.Equal("30%", BootedClient.Find("panel_1/music/label").GetComponent<UILabel>().text);
             Assert.Equal(0.3f, ResourceManager<AudioClip, SoundEffectMgr>.GetInstance().MusicVolume, 3);
             // The fifth tab shows the personal panel in place of the first.
             BootedClient.Do("click tab_5");
             Assert.Null(GameObject.Find("UISetting/panel_1"));
-            BootedClient.RunUntil(() => false, 0.5);   // its toggles start
+            BootedClient.Frames(15);   // its toggles start
             BootedClient.Do("click battleEffect/No");
             Assert.Equal(0, IndividualSetData.Instance.m_displayBattleEffectState);
             BootedClient.Do("click UISetting/Close");
-            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UISetting"), 5));
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UISetting")));
             Assert.Equal(0.3f, PlayerPrefs.GetFloat("OnSetBGMVulume", 1f), 3);
             // A start reads the personal settings back.
             IndividualSetData.Instance.m_displayBattleEffectState = 1;
             IndividualSetData.Instance.InitData();
             Assert.Equal(0, IndividualSetData.Instance.m_displayBattleEffectState);
             BootedClient.Do("click UISetting");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UISetting/panel_1/music") != null, 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UISetting/panel_1/music") != null));
             Assert.Equal(0.3f, BootedClient.Find("panel_1/music").GetComponent<UISlider>().value, 3);
             BootedClient.Do("click UISetting/Close");
-            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UISetting"), 5));
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UISetting")));
         }
     }
 }

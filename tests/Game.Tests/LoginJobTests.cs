@@ -22,7 +22,7 @@ namespace Game.Tests
             Start();
             BootedClient.Find("inputAccount").GetComponent<UIInput>().value = "";
             BootedClient.Do("click btnLogin");
-            BootedClient.RunUntil(() => false, 1);
+            BootedClient.Frames(30);
             Assert.False(BootedClient.IsOpen("UIUpdateNotice"));
             Assert.Contains(BootedClient.Find("ScreenTips").GetComponentsInChildren<UILabel>(), l => l.text == "請輸入帳號");
 
@@ -37,17 +37,17 @@ namespace Game.Tests
         public void NewRoleIsCreatedAndEntersTheWorld()
         {
             if (Start()) SignIn("maker");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIChooseRoleEx") && GameObject.Find("new_2") != null, 15));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIChooseRoleEx") && GameObject.Find("new_2") != null));
 
             BootedClient.Do("click new_2");
-            BootedClient.RunUntil(() => false, 5);
+            BootedClient.RunUntil(BootedClient.RoleShown);
             BootedClient.Do("type nameInput Hero3");
             BootedClient.Do("click create");
 
-            Assert.True(BootedClient.RunUntil(() => StateManager.Instance.CurrentStateName == "InGameState", 15));
+            Assert.True(BootedClient.RunUntil(() => StateManager.Instance.CurrentStateName == "InGameState"));
             Assert.Equal("Hero3", Player.me.GetNpc().name);
             Assert.Equal(1, Player.me.GetLevel());
-            BootedClient.RunUntil(() => false, 1);
+            BootedClient.Frames(30);
             Assert.Equal("Hero3", BootedClient.Find("head/name").GetComponent<UILabel>().text);
             Assert.Equal("1", BootedClient.Find("head/level").GetComponent<UILabel>().text);
         }
@@ -58,12 +58,12 @@ namespace Game.Tests
         {
             if (StateManager.Instance == null || StateManager.Instance.CurrentStateName != "InGameState") NewRoleIsCreatedAndEntersTheWorld();
             BootedClient.Do("click UISetting");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UISetting"), 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UISetting")));
             BootedClient.Do("click accountBtn");
             BootedClient.Do("click changeSeverBtn");
             BootedClient.Do("click okBtn");
 
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UILogin") && BootedClient.Find("btnEnterGame") != null, 15));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UILogin") && BootedClient.Find("btnEnterGame") != null));
             Assert.Equal("LoginState", StateManager.Instance.CurrentStateName);
         }
 
@@ -73,10 +73,10 @@ namespace Game.Tests
         {
             if (StateManager.Instance == null || StateManager.Instance.CurrentStateName != "LoginState") PlayerLogsOutToTheLoginScreen();
             BootedClient.Do("click btnEnterGame");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIChooseRoleEx") && GameObject.Find("enter") != null, 15));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIChooseRoleEx") && GameObject.Find("enter") != null));
             BootedClient.Do("click enter");
 
-            Assert.True(BootedClient.RunUntil(() => StateManager.Instance.CurrentStateName == "InGameState", 15));
+            Assert.True(BootedClient.RunUntil(() => StateManager.Instance.CurrentStateName == "InGameState"));
             Assert.Equal("Hero3", Player.me.GetNpc().name);
         }
 
@@ -85,9 +85,7 @@ namespace Game.Tests
         {
             BootedClient.StartServer();
             BootedClient.Boot();
-            if (StateManager.Instance.CurrentStateName != "LoginState") return false;
-            BootedClient.RunUntil(() => false, 8);
-            return true;
+            return StateManager.Instance.CurrentStateName == "LoginState" && BootedClient.RunUntil(() => BootedClient.Find("inputAccount") != null);
         }
 
         static void SignIn(string account) { BootedClient.SignIn(account); }

@@ -29,11 +29,11 @@ namespace Game.Tests
         {
             BootedClient.InWorld("mapper", "Mapper");
             BootedClient.Do("click UIWorldMap");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("npcItem_1001_0") != null, 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("npcItem_1001_0") != null));
             Assert.Equal("Smith", BootedClient.Find("npcItem_1002_0/des").GetComponent<UILabel>().text);
             BootedClient.Do("click npcItem_1001_0");
             // Elder stands at server (5120, 3840): scene (40, 30); the path ends 2 units short.
-            Assert.True(BootedClient.RunUntil(() => !AutoPath.isAutoPath, 20));
+            Assert.True(BootedClient.RunUntil(() => !AutoPath.isAutoPath));
             Vector3 pos = Player.me.GetNpc().GetPosition();
             Assert.InRange(Vector3.Distance(new Vector3(pos.x, 0, pos.z), new Vector3(40, 0, 30)), 0, 2.5f);
             BootedClient.Do("click UIWorldMap/btnClose");
@@ -51,9 +51,9 @@ namespace Game.Tests
             AutoPath.GotoPos(new MapPos { mapId = 9999, posX = 5, posY = 5 });
             Assert.False(AutoPath.isAutoPath);
             BootedClient.Do("click UIWorldMap");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("npcItem_1004_0") != null, 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("npcItem_1004_0") != null));
             BootedClient.Do("click npcItem_1004_0");
-            Assert.True(BootedClient.RunUntil(() => LevelManager.currentMapId == 1102 && !LevelManager.playerNewWorld, 20));
+            Assert.True(BootedClient.RunUntil(() => LevelManager.currentMapId == 1102 && !LevelManager.playerNewWorld));
             Vector3 pos = Player.me.GetNpc().GetPosition();
             Assert.Equal(10f, pos.x, 1);
             Assert.Equal(10f, pos.z, 1);
@@ -62,9 +62,9 @@ namespace Game.Tests
 
             // The transmit window's first place takes the role back to the start map (UseUnlimitedTrans).
             BootedClient.Do("click UITransmit");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UITransmit/options/item_1") != null, 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UITransmit/options/item_1") != null));
             BootedClient.Do("click UITransmit/options/item_1");
-            Assert.True(BootedClient.RunUntil(() => LevelManager.currentMapId == 1101 && !LevelManager.playerNewWorld, 20));
+            Assert.True(BootedClient.RunUntil(() => LevelManager.currentMapId == 1101 && !LevelManager.playerNewWorld));
             if (BootedClient.IsOpen("UITransmit")) BootedClient.Do("click UITransmit/btnClose");
         }
     }

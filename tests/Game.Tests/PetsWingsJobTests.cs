@@ -16,36 +16,36 @@ namespace Game.Tests
         public void SummonPet()
         {
             BootedClient.InWorld("pets", "Tamer");
-            Assert.True(BootedClient.RunUntil(() => Player.me.mPets.GetPetItemData(1) != null, 5));
+            Assert.True(BootedClient.RunUntil(() => Player.me.mPets.GetPetItemData(1) != null));
             PetItem pet = Player.me.mPets.GetPetItemData(1);
             Assert.Equal("白狐", pet.petName);
             Player.me.mPets.Summon(1);
-            Assert.True(BootedClient.RunUntil(() => Player.me.mPets.GetSummonedPet() != null, 5));
+            Assert.True(BootedClient.RunUntil(() => Player.me.mPets.GetSummonedPet() != null));
             Player.me.mPets.Summon(1);
-            Assert.True(BootedClient.RunUntil(() => UIScreenTipsShows(StringsMgr.GetString("Error_Summoned")), 5));
+            Assert.True(BootedClient.RunUntil(() => UIScreenTipsShows(StringsMgr.GetString("Error_Summoned"))));
             Player.me.mPets.Recall(1);
-            Assert.True(BootedClient.RunUntil(() => Player.me.mPets.GetSummonedPet() == null, 5));
+            Assert.True(BootedClient.RunUntil(() => Player.me.mPets.GetSummonedPet() == null));
         }
 
         [Fact]
         public void AddPetPotency()
         {
             BootedClient.InWorld("pets", "Tamer");
-            Assert.True(BootedClient.RunUntil(() => Player.me.mPets.GetPetItemData(1) != null, 5));
+            Assert.True(BootedClient.RunUntil(() => Player.me.mPets.GetPetItemData(1) != null));
             BootedClient.Do("click functions/UIPets");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIPets"), 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIPets")));
             Assert.NotNull(BootedClient.Find("leftItem/scroll/grid/petItem_1"));
             BootedClient.Do("click petAddPoint");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIPetAddPoint"), 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIPetAddPoint")));
             BootedClient.Do("click UIPetAddPoint/right/btnConfirm");
-            Assert.True(BootedClient.RunUntil(() => UIScreenTipsShows("請先選擇加點數"), 5));
+            Assert.True(BootedClient.RunUntil(() => UIScreenTipsShows("請先選擇加點數")));
             int before = Player.me.mPets.GetPetItemData(1).potencyList[0];
             BootedClient.Do("type UIPetAddPoint/right/points/point_0/slider 1");
             BootedClient.Do("click UIPetAddPoint/right/btnConfirm");
-            Assert.True(BootedClient.RunUntil(() => Player.me.mPets.GetPetItemData(1).potencyList[0] > before, 5));
+            Assert.True(BootedClient.RunUntil(() => Player.me.mPets.GetPetItemData(1).potencyList[0] > before));
             BootedClient.Do("click UIPetAddPoint/closeBtn");
             BootedClient.Do("click UIPets/closeBtn");
-            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIPets") && !BootedClient.IsOpen("UIPetAddPoint"), 5));
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIPets") && !BootedClient.IsOpen("UIPetAddPoint")));
         }
 
         [Fact]
@@ -62,13 +62,13 @@ namespace Game.Tests
                 int level = WingManager.Instance.GetLevel(), money = Player.me.GetMyECNum(eCurrencyType.EC_TYPE_JINBI);
                 Assert.InRange(money, 400 * (level + 1), 400 * (2 * level + 3) - 1);
                 BootedClient.Do("click functions/UIWingSystem");
-                Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIWingSystem"), 5));
+                Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIWingSystem")));
                 BootedClient.Do("click UIWingSystem/page/upgrade/ButtonUpgrade");
-                Assert.True(BootedClient.RunUntil(() => raised == true && WingManager.Instance.GetLevel() == level + 1, 5));
+                Assert.True(BootedClient.RunUntil(() => raised == true && WingManager.Instance.GetLevel() == level + 1));
                 Assert.Equal(Global.BattlePointChange(100 * (level + 1)), BootedClient.Find("UIWingSystem/page/power").GetComponent<UILabel>().text);
                 raised = null;
                 BootedClient.Do("click UIWingSystem/page/upgrade/ButtonUpgrade");
-                Assert.True(BootedClient.RunUntil(() => raised == false, 5));
+                Assert.True(BootedClient.RunUntil(() => raised == false));
                 Assert.Equal(level + 1, WingManager.Instance.GetLevel());
                 Assert.Equal(money - 400 * (level + 1), Player.me.GetMyECNum(eCurrencyType.EC_TYPE_JINBI));
             }
@@ -85,14 +85,14 @@ namespace Game.Tests
             BootedClient.InWorld("meridians", "Sage");
             BootedClient.HavePotions(Singleton<SeriesMeridianMgr>.Instance.GetBookLevel(1, 1) + 1);
             BootedClient.Do("click functions/UISeriesMeridian");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UISeriesMeridian"), 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UISeriesMeridian")));
             BootedClient.Do("click UISeriesMeridian/base/tabs/type_1_FUNC_MERIDIAN_BOOK_LEARN");
             int level = Singleton<SeriesMeridianMgr>.Instance.GetBookLevel(1, 1);
             BootedClient.Do("click UISeriesMeridian/bookPage/grid/learnBook_1");
-            Assert.True(BootedClient.RunUntil(() => Singleton<SeriesMeridianMgr>.Instance.GetBookLevel(1, 1) == level + 1, 5));
+            Assert.True(BootedClient.RunUntil(() => Singleton<SeriesMeridianMgr>.Instance.GetBookLevel(1, 1) == level + 1));
             Assert.Equal((level + 1).ToString(), BootedClient.Find("bookPage/grid/learnBook_1/level").GetComponent<UILabel>().text);
             BootedClient.Do("click UISeriesMeridian/closeBtn");
-            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UISeriesMeridian"), 5));
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UISeriesMeridian")));
         }
 
         [Fact]
@@ -100,19 +100,19 @@ namespace Game.Tests
         {
             BootedClient.InWorld("jobs", "Changer");
             BootedClient.Do("click functions/UIChangeJob");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIChangeJob"), 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIChangeJob")));
             for (int stage = 2; stage <= 4; stage++)
             {
                 BootedClient.Do("click UIChangeJob/content/oneKeyBtn");
                 int done = stage;
-                Assert.True(BootedClient.RunUntil(() => Player.me.GetTaskValue(3501, done) == 1, 5));
+                Assert.True(BootedClient.RunUntil(() => Player.me.GetTaskValue(3501, done) == 1));
             }
             Assert.True(Singleton<ChangeJobMgr>.Instance.IsAllStageFinish);
             BootedClient.Do("click UIChangeJob/content/goToTask");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIChangeJob/succ") != null, 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIChangeJob/succ") != null));
             Assert.Equal(1, Singleton<ChangeJobMgr>.Instance.CurChangeJobLevel);
             BootedClient.Do("click UIChangeJob/closeBtn");
-            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIChangeJob"), 5));
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIChangeJob")));
         }
 
         [Fact]
@@ -121,23 +121,23 @@ namespace Game.Tests
             BootedClient.InWorld("godequip", "Masked");
             int level = Singleton<GodEquipmentManager>.Instance.GetGodEquipmentLvl();
             BootedClient.Do("click UIMyRole");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIMyRole") && BootedClient.Find("bagCells") != null, 10));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIMyRole") && BootedClient.Find("bagCells") != null));
             BootedClient.Do("click bag_" + ItemManager.instance.GetItemByIndex(ItemIndex.CreateNew(17, 35, 1, 1)).id);
             BootedClient.Do("click useBtn");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIGodEquipmentSystem"), 5));
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIGodEquipmentSystem/page/stage").GetComponent<UILabel>().text == Singleton<GodEquipmentManager>.Instance.GetGodEquipmentData(level - 1).Stage + "階", 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIGodEquipmentSystem")));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIGodEquipmentSystem/page/stage").GetComponent<UILabel>().text == Singleton<GodEquipmentManager>.Instance.GetGodEquipmentData(level - 1).Stage + "階"));
             BootedClient.Do("click UIGodEquipmentSystem/page/upgrade/ButtonUpgrade");
-            Assert.True(BootedClient.RunUntil(() => Singleton<GodEquipmentManager>.Instance.GetGodEquipmentLvl() == level + 1, 5));
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIGodEquipmentSystem/page/name").GetComponent<UILabel>().text == "玄甲", 5));
+            Assert.True(BootedClient.RunUntil(() => Singleton<GodEquipmentManager>.Instance.GetGodEquipmentLvl() == level + 1));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIGodEquipmentSystem/page/name").GetComponent<UILabel>().text == "玄甲"));
             // Two stones are left, short of the next level's three: bought with the gold coins the role lacks.
             BootedClient.Do("click UIGodEquipmentSystem/page/upgrade/CheckBox");
             BootedClient.Do("click UIGodEquipmentSystem/page/upgrade/ButtonUpgrade");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("MsgBox/box/content")?.GetComponent<UILabel>().text.Contains("貨幣不足請儲值") == true, 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("MsgBox/box/content")?.GetComponent<UILabel>().text.Contains("貨幣不足請儲值") == true));
             BootedClient.Do("click cancelBtn");
             Assert.Equal(level + 1, Singleton<GodEquipmentManager>.Instance.GetGodEquipmentLvl());
             BootedClient.Do("click UIGodEquipmentSystem/closeBtn");
             BootedClient.Do("click UIMyRole/closeBtn");
-            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIGodEquipmentSystem") && !BootedClient.IsOpen("UIMyRole"), 5));
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIGodEquipmentSystem") && !BootedClient.IsOpen("UIMyRole")));
         }
 
         static bool UIScreenTipsShows(string text)

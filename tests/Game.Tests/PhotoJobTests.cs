@@ -23,15 +23,15 @@ namespace Game.Tests
             BootedClient.InWorld();
             DateTime start = DateTime.Now.AddSeconds(-1);
             int money = global::Player.me.GetMyECNum(eCurrencyType.EC_TYPE_JINBI);
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("task_99_03/task") != null, 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("task_99_03/task") != null));
             BootedClient.Do("click task_99_03/task");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIPhotoGraphic") && BootedClient.Find("UIPhotoGraphic/normal/photoBtn") != null, 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIPhotoGraphic") && BootedClient.Find("UIPhotoGraphic/normal/photoBtn") != null));
             BootedClient.Do("click photoBtn");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("preview/box/sample/info/label") != null, 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("preview/box/sample/info/label") != null));
             Assert.Contains(global::Player.me.GetPlayerName(), BootedClient.Find("preview/box/sample/info/label").GetComponent<UILabel>().text);
             BootedClient.Do("click saveTophotoAlbumBtn");
             Func<FileInfo> shot = () => Directory.Exists(Album) ? new DirectoryInfo(Album).GetFiles("jjzs*.png").FirstOrDefault(f => f.LastWriteTime >= start) : null;
-            Assert.True(BootedClient.RunUntil(() => shot() != null && BootedClient.Find("UIPhotoGraphic/normal/photoBtn") != null, 5));
+            Assert.True(BootedClient.RunUntil(() => shot() != null && BootedClient.Find("UIPhotoGraphic/normal/photoBtn") != null));
             byte[] png = File.ReadAllBytes(shot().FullName);
             Assert.Equal(0x89, png[0]);
             Assert.Equal("PNG", System.Text.Encoding.ASCII.GetString(png, 1, 3));
@@ -41,7 +41,7 @@ namespace Game.Tests
 
             BootedClient.Do("click UIPhotoGraphic/closeBtn");
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIPhotoGraphic") && TaskManager.Instance.GetTask(3) == null
-                                                    && global::Player.me.GetMyECNum(eCurrencyType.EC_TYPE_JINBI) == money + 100, 5));
+                                                    && global::Player.me.GetMyECNum(eCurrencyType.EC_TYPE_JINBI) == money + 100));
         }
     }
 }

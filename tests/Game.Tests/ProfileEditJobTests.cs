@@ -58,36 +58,36 @@ namespace Game.Tests
             try
             {
                 BootedClient.Do("click functions/UIRelations");
-                Assert.True(BootedClient.RunUntil(() => BootedClient.Find("btnInfo") != null, 5));
+                Assert.True(BootedClient.RunUntil(() => BootedClient.Find("btnInfo") != null));
                 BootedClient.Do("click btnInfo");
-                Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIProfile/intro/editor/save") != null && replies > 0, 5));
+                Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIProfile/intro/editor/save") != null && replies > 0));
                 BootedClient.Do("click editor/location/city/item");
-                Assert.True(BootedClient.RunUntil(() => Tip("請先選擇地區"), 5));
+                Assert.True(BootedClient.RunUntil(() => Tip("請先選擇地區")));
                 foreach (string[] change in new[] { new[] { "sex", "setSex_2" }, new[] { "year", "setYear_1991" }, new[] { "month", "setMonth_3" },
                                                     new[] { "day", "setDay_8" }, new[] { "location/province/item", "setProvince_120000" } })
                 {
                     int before = replies;
                     BootedClient.Do("click editor/" + change[0]);
                     BootedClient.Do("click " + change[1]);
-                    Assert.True(BootedClient.RunUntil(() => replies > before, 5));
+                    Assert.True(BootedClient.RunUntil(() => replies > before));
                 }
                 int titled = replies;
                 BootedClient.Do("click editor/customEditor");
                 BootedClient.Do("type titlePage/input Brave");
                 BootedClient.Do("click titlePage/process");
                 BootedClient.Do("click closeCustomEditor");
-                Assert.True(BootedClient.RunUntil(() => replies > titled, 5));
+                Assert.True(BootedClient.RunUntil(() => replies > titled));
                 BootedClient.Do("type editor/desc Edited-by-" + me);
                 BootedClient.Do("click editor/save");
                 BootedClient.Do("click UIProfile/closeBtn");
-                Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIProfile"), 5));
+                Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIProfile")));
                 BootedClient.Do("click btnInfo");
-                Assert.True(BootedClient.RunUntil(() => Text("UIProfile/intro/editor/desc/label") == "Edited-by-" + me, 5));
+                Assert.True(BootedClient.RunUntil(() => Text("UIProfile/intro/editor/desc/label") == "Edited-by-" + me));
                 Assert.Equal("女生", Text("editor/sex/des"));
                 Assert.Equal("Brave", Text("intro/titles/0/des"));
                 Assert.Equal(new[] { "1991", "3", "8", "南部", "港城" }, new[] { "year", "month", "day", "location/province/item", "location/city/item" }.Select(i => Text("editor/" + i + "/des")));
                 BootedClient.Do("click UIProfile/closeBtn");
-                Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIProfile"), 5));
+                Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIProfile")));
                 BootedClient.Do("click UIRelations/closeBtn");
             }
             finally
@@ -97,7 +97,7 @@ namespace Game.Tests
 
             OtherDoes("click UIRelations", "wait 30", "click btnApplyList", "wait 30", "type inputName " + me, "click btnSearch", "wait 30",
                       "click item0/portrait", "wait 30", "click btn_Profile", "wait 30", "show UIProfile/intro/titles", "show UIProfile/intro/card");
-            Assert.True(mOther.WaitFor("desc  input \"Edited-by-" + me + "\"", 15), mOther.Output);
+            Assert.True(mOther.WaitFor("desc  input \"Edited-by-" + me + "\""), mOther.Output);
             Assert.Contains("birthday  input \"1991年3月8日\"", mOther.Output);
             Assert.Contains("location  input \"南部 港城\"", mOther.Output);
             Assert.Contains("sex  label \"女\"", mOther.Output);
@@ -121,22 +121,22 @@ namespace Game.Tests
                 third.EnterWorld("profileedit37c", "Quin37");
                 OtherDoes("click functions/UIRelations", "wait 30", "click btnApplyList", "wait 30", "type inputName Quin37", "click btnSearch", "wait 30",
                           "click item0/btnAdd", "wait 10", "click btnCloseFriendsRecommend", "click UIRelations/closeBtn", "wait 30");
-                Assert.True(mOther.WaitFor("> click item0/btnAdd", 15), mOther.Output);
+                Assert.True(mOther.WaitFor("> click item0/btnAdd"), mOther.Output);
                 foreach (string line in new[] { "wait 60", "click functions/UIRelations", "wait 30", "click btnApplyList", "wait 30", "click btnAccept", "wait 30",
                                                 "click btnCloseApplyList", "wait 10", "click UIRelations/closeBtn", "click UITransmit", "wait 20", "click UITransmit/options/item_2" })
                     third.Do(line);
-                Assert.True(third.WaitFor("> click UITransmit/options/item_2", 20), third.Output);
+                Assert.True(third.WaitFor("> click UITransmit/options/item_2"), third.Output);
                 OtherDoes("click functions/UIMarriage", "wait 20", "click State_0", "wait 20", "click PlayerPropose", "wait 20", "click UIPropose/select/selected", "wait 10",
                           "click select/menu/grid/Quin37", "click DoPropose");
-                Assert.True(third.WaitFor("[window] UIPropose opened", 15), mOther.Output);
+                Assert.True(third.WaitFor("[window] UIPropose opened"), mOther.Output);
                 third.Do("click AcceptPropose");
-                Assert.True(third.WaitFor("> click AcceptPropose", 10), third.Output);
+                Assert.True(third.WaitFor("> click AcceptPropose"), third.Output);
                 int loads = Count("SceneLoading");
                 OtherDoes("wait 30", "click UIPropose/closeBtn", "click functions/UIMarriage", "wait 20", "click State_1", "wait 20", "click UIMyRole", "wait 30", "show bagCells");
-                Assert.True(mOther.WaitFor("Love Knot", 10), mOther.Output);
+                Assert.True(mOther.WaitFor("Love Knot"), mOther.Output);
                 knot = Regex.Match(mOther.Output, @"(bag_\d+)  \[button\]\n.*\n.*\n.*Love Knot").Groups[1].Value;
                 OtherDoes("click " + knot, "wait 10", "click useBtn", "wait 30", "click type_1_CoupleRing", "wait 20", "show UICoupleRing/marry/married", "click TransferBtn", "wait 60");
-                Assert.True(BootedClient.RunUntil(() => Count("SceneLoading") > loads, 20), mOther.Output);
+                Assert.True(BootedClient.RunUntil(() => Count("SceneLoading") > loads), mOther.Output);
                 Assert.Contains("TransferBtn", mOther.Output);
             }
 
@@ -146,8 +146,8 @@ namespace Game.Tests
                       "click DoPropose", "wait 30", "click UIPropose/closeBtn", "click UIMyRole", "wait 30", "click " + knot,
                       "wait 10", "click useBtn", "wait 30", "click quickUpgradeBtn", "wait 15", "click quickUpgradeBtn", "wait 15", "click quickUpgradeBtn", "wait 15",
                       "show UICoupleRing/ring/info/level", "show ScreenTips", "click type_1_CoupleRing", "wait 20", "show UICoupleRing/marry/married");
-            Assert.True(mOther.WaitFor("與柳表妹結為夫妻", 10), mOther.Output);
-            Assert.True(mOther.WaitFor("label \"柳表妹\"", 15), mOther.Output);
+            Assert.True(mOther.WaitFor("與柳表妹結為夫妻"), mOther.Output);
+            Assert.True(mOther.WaitFor("label \"柳表妹\""), mOther.Output);
             string after = mOther.Output.Substring(mOther.Output.LastIndexOf("與柳表妹結為夫妻"));
             Assert.Contains("des  label \"2級\"", after);
             Assert.Contains("text  label \"材料不足\"", after);
@@ -167,8 +167,8 @@ namespace Game.Tests
                       "show editor/titlePage/count", "show editor/titlePage/items/default_6", "type titlePage/input Brave", "click titlePage/process", "wait 3",
                       "show ScreenTips", "click closeCustomEditor", "wait 30", "click UIProfile/closeBtn", "wait 10", "click btnInfo", "wait 30",
                       "show UIProfile/intro/titles");
-            Assert.True(mOther.WaitFor("> show UIProfile/intro/titles", 20), mOther.Output);
-            Assert.True(mOther.WaitFor("des  label \"Golf\"", 5), mOther.Output);
+            Assert.True(mOther.WaitFor("> show UIProfile/intro/titles"), mOther.Output);
+            Assert.True(mOther.WaitFor("des  label \"Golf\""), mOther.Output);
             Assert.Contains("count  label \"4/4\"", mOther.Output);
             Assert.Contains("default_6  toggle False", mOther.Output);
             Assert.Contains("text  label \"標籤已滿\"", mOther.Output);

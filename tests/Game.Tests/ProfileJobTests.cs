@@ -32,24 +32,24 @@ namespace Game.Tests
         {
             BootedClient.InWorld();
             BootedClient.Do("click functions/UIRelations");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("btnApplyList") != null, 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("btnApplyList") != null));
             BootedClient.Do("click btnApplyList");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("recommend/inputName") != null, 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("recommend/inputName") != null));
             BootedClient.Do("type inputName " + Other.Role);
             BootedClient.Do("click btnSearch");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("recommend/list/grid/item0/name")?.GetComponent<UILabel>().text == Other.Role, 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("recommend/list/grid/item0/name")?.GetComponent<UILabel>().text == Other.Role));
             BootedClient.Do("click item0/portrait");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("Interact/btns/btn_Profile") != null, 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("Interact/btns/btn_Profile") != null));
             Assert.Equal(Other.Role, BootedClient.Find("Interact/target/name").GetComponent<UILabel>().text);
             BootedClient.Do("click btn_Profile");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIProfile/intro/name")?.GetComponent<UILabel>().text == Other.Role + "  1級", 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIProfile/intro/name")?.GetComponent<UILabel>().text == Other.Role + "  1級"));
             Assert.False(Tip("該玩家不線上"));
             BootedClient.Do("click UIProfile/closeBtn");
-            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIProfile"), 5));
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIProfile")));
             BootedClient.Do("click btnCloseFriendsRecommend");
             BootedClient.Do("click UIRelations/closeBtn");
             ProtocolFuns.PlayerProfile("Nobody37");
-            Assert.True(BootedClient.RunUntil(() => Tip(StringsMgr.GetString("PlayerProfile_NotOnLine")), 5));
+            Assert.True(BootedClient.RunUntil(() => Tip(StringsMgr.GetString("PlayerProfile_NotOnLine"))));
         }
 
         // UIMyRole opens on its info tab; its rename button opens UIRename: a name another role
@@ -60,21 +60,21 @@ namespace Game.Tests
             BootedClient.InWorld();
             string before = Player.me.GetNpc().name;
             BootedClient.Do("click UIMyRole");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIMyRole/info/mNameLabelItem/mNameLabel")?.GetComponent<UILabel>().text == before, 10));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIMyRole/info/mNameLabelItem/mNameLabel")?.GetComponent<UILabel>().text == before));
             foreach (string name in new[] { Other.Role, before + "R", before })
             {
                 BootedClient.Do("click changeName");
-                Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIRename"), 5));
+                Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIRename")));
                 BootedClient.Do("type nameInput " + name);
                 BootedClient.Do("click okBtn");
                 if (name == Other.Role)
-                    Assert.True(BootedClient.RunUntil(() => Tip(StringsMgr.GetString("G_STR_PLAYERNAME_EXIST")), 5));
+                    Assert.True(BootedClient.RunUntil(() => Tip(StringsMgr.GetString("G_STR_PLAYERNAME_EXIST"))));
                 else
-                    Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIMyRole/info/mNameLabelItem/mNameLabel").GetComponent<UILabel>().text == name, 5));
+                    Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIMyRole/info/mNameLabelItem/mNameLabel").GetComponent<UILabel>().text == name));
                 Assert.Equal(name == Other.Role ? before : name, Player.me.GetNpc().name);
             }
             BootedClient.Do("click UIMyRole/closeBtn");
-            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIMyRole"), 5));
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIMyRole")));
         }
     }
 }

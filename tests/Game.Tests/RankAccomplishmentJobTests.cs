@@ -23,11 +23,11 @@ namespace Game.Tests
         {
             BootedClient.InWorld("ranker", "Ranker");
             BootedClient.Do("click functions/UIRank");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIRank") && BootedClient.Find("03戰力") != null, 10));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIRank") && BootedClient.Find("03戰力") != null));
             BootedClient.Do("click 03戰力");
-            BootedClient.RunUntil(() => false, 0.3);
+            BootedClient.RunUntil(() => BootedClient.Find("01戰力榜") != null);
             BootedClient.Do("click 01戰力榜");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIRank/myRank/title").GetComponent<UILabel>().text == "我的戰力", 10));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIRank/myRank/title").GetComponent<UILabel>().text == "我的戰力"));
             var rows = BootedClient.Find("UIRank/list/grid").GetComponentsInChildren<UIRankListItem>().Where(r => r.gameObject.activeSelf).OrderBy(r => r.gameObject.name).ToList();
             var powers = rows.Select(r => int.Parse(r.fields[3].contentItem.mDes.text)).ToList();
             Assert.Equal(powers.OrderByDescending(p => p), powers);
@@ -37,7 +37,7 @@ namespace Game.Tests
             Assert.True(powers[mine] >= 100 * Player.me.GetLevel() && Player.me.curBattlePoint >= 100);
             Assert.Equal("戰力", BootedClient.Find("UIRank/title").GetComponentsInChildren<UILabel>()[3].text);
             BootedClient.Do("click UIRank/closeBtn");
-            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIRank"), 5));
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIRank")));
         }
 
         // The server's text protocol gives the window its UIAccomplishmentData: the player panel
@@ -50,15 +50,15 @@ namespace Game.Tests
             BootedClient.InWorld("ranker", "Ranker");
             string me = Player.me.GetNpc().name;
             Assert.True(Server("script " + me + " UIManager.Instance.OpenUITextProto UIAccomplishment title"));
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIAccomplishment") && BootedClient.Find("UIAccomplishment/info") != null && BootedClient.Find("UIAccomplishment/info").activeInHierarchy, 10));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIAccomplishment") && BootedClient.Find("UIAccomplishment/info") != null && BootedClient.Find("UIAccomplishment/info").activeInHierarchy));
             string finished = Player.me.GetLevel() >= 10 ? "2/2" : "1/2";
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIAccomplishment/info/mAccomplishmentLabelItem/mAccomplishmentLabel").GetComponent<UILabel>().text == finished, 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIAccomplishment/info/mAccomplishmentLabelItem/mAccomplishmentLabel").GetComponent<UILabel>().text == finished));
             BootedClient.Do("click UIAccomplishment/info/btnAchieve");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIAchieve") && BootedClient.Find("UIAchieve/achieves/grid/achieve_0") != null, 10));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIAchieve") && BootedClient.Find("UIAchieve/achieves/grid/achieve_0") != null));
             Assert.Equal(AchieveManager.Instance.GetAchievementByState(AchiveState.e_CanGet).Count > 0, BootedClient.Find("UIAccomplishment/info/mAccomplishmentLabelItem").GetComponent<UIMainGeneralItem>().mExtObj.activeSelf);
             BootedClient.Do("click UIAchieve/closeBtn");
             BootedClient.Do("click UIAccomplishment/closeBtn");
-            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIAchieve") && !BootedClient.IsOpen("UIAccomplishment"), 5));
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIAchieve") && !BootedClient.IsOpen("UIAccomplishment")));
             Assert.True(Server("script " + me + " UIManager.Instance.OpenUI UIAccomplishment"));
             BootedClient.RunUntil(() => false, 1);
             Assert.False(BootedClient.IsOpen("UIAccomplishment"));

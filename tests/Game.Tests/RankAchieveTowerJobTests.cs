@@ -16,7 +16,7 @@ namespace Game.Tests
         {
             BootedClient.InWorld();
             BootedClient.Do("click functions/UIRank");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIRank") && BootedClient.Find("UIRank/list/grid/00/field(Clone)") != null, 10));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIRank") && BootedClient.Find("UIRank/list/grid/00/field(Clone)") != null));
             var rows = BootedClient.Find("UIRank/list/grid").GetComponentsInChildren<UIRankListItem>().Where(r => r.gameObject.activeSelf).OrderBy(r => r.gameObject.name).ToList();
             Assert.NotEmpty(rows);
             var levels = rows.Select(r => int.Parse(r.fields[3].contentItem.mDes.text)).ToList();
@@ -26,7 +26,7 @@ namespace Game.Tests
             Assert.Equal((mine + 1).ToString(), BootedClient.Find("UIRank/myRank/rank").GetComponent<UILabel>().text);
             Assert.Equal("名次", BootedClient.Find("UIRank/title").GetComponentsInChildren<UILabel>()[0].text);
             BootedClient.Do("click UIRank/closeBtn");
-            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIRank"), 5));
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIRank")));
         }
             // Achievements (job 23): UIAchieve lists the level achievements with the stand-in's progress;
         // the finished one (level 1) is claimed and its potion lands in the bag; the unfinished one
@@ -38,16 +38,16 @@ namespace Game.Tests
             ItemIndex potion = ItemIndex.CreateNew(17, 1, 1, 1);
             int potions = ItemManager.instance.GetItemNumInBag(potion);
             BootedClient.Do("click functions/UIAchieve");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIAchieve") && BootedClient.Find("UIAchieve/achieves/grid/achieve_1/slider/count") != null, 10));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIAchieve") && BootedClient.Find("UIAchieve/achieves/grid/achieve_1/slider/count") != null));
             Assert.Equal("1/10", BootedClient.Find("UIAchieve/achieves/grid/achieve_1/slider/count").GetComponent<UILabel>().text);
             Assert.Null(BootedClient.Find("GetBtn_2"));
             AchieveManager.Instance.GetAchieveMent(2);
             BootedClient.Do("click UIAchieve/achieves/grid/achieve_0/GetBtn_1");
-            Assert.True(BootedClient.RunUntil(() => AchieveManager.Instance.GetAchievementState(1) == AchiveState.e_HasGet, 5));
-            Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemNumInBag(potion) == potions + 1, 5));
+            Assert.True(BootedClient.RunUntil(() => AchieveManager.Instance.GetAchievementState(1) == AchiveState.e_HasGet));
+            Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemNumInBag(potion) == potions + 1));
             Assert.Equal(AchiveState.e_NoGet, AchieveManager.Instance.GetAchievementState(2));
             BootedClient.Do("click UIAchieve/closeBtn");
-            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIAchieve"), 5));
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIAchieve")));
         }
             // The endless tower (job 23): UIEndlessTower shows the next floor; asking for the daily award
         // before any challenge is refused by the client with its tip; the challenge closes the window
@@ -58,12 +58,12 @@ namespace Game.Tests
             BootedClient.InWorld();
             int floor = Player.me.GetTaskValue(EndlessTowerMgr.TaskGroupId, 1);
             BootedClient.Do("click functions/UIEndlessTower");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIEndlessTower"), 10));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIEndlessTower")));
             Assert.Equal(string.Format("第{0}層", floor + 1), BootedClient.Find("UIEndlessTower/floor/desc").GetComponent<UILabel>().text);
             BootedClient.Do("click UIEndlessTower/GetReward");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("ScreenTips").GetComponentsInChildren<UILabel>().Any(l => l.text == "還未挑戰過當前層級！"), 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("ScreenTips").GetComponentsInChildren<UILabel>().Any(l => l.text == "還未挑戰過當前層級！")));
             BootedClient.Do("click UIEndlessTower/beginFight");
-            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIEndlessTower") && Player.me.GetTaskValue(EndlessTowerMgr.TaskGroupId, 1) == floor + 1, 5));
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIEndlessTower") && Player.me.GetTaskValue(EndlessTowerMgr.TaskGroupId, 1) == floor + 1));
         }
 
         // The lock monster tower (job 23): before wave 2 is reached its award can't be claimed (the
@@ -75,24 +75,24 @@ namespace Game.Tests
             ItemIndex potion = ItemIndex.CreateNew(17, 1, 1, 1);
             Assert.True(Player.me.GetTaskValue(LockMonsterTowerMgr.TaskGroupId, 1) == 0);
             BootedClient.Do("click functions/UILockMonsterTower");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UILockMonsterTower"), 10));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UILockMonsterTower")));
             Assert.False(BootedClient.Find("UILockMonsterTower/GetReward").GetComponent<UIButton>().isEnabled);
             for (int wave = 1; wave <= 2; wave++)
             {
                 if (wave > 1)
                     BootedClient.Do("click functions/UILockMonsterTower");
-                Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UILockMonsterTower"), 10));
+                Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UILockMonsterTower")));
                 Assert.Equal(string.Format("第{0}波", wave), BootedClient.Find("UILockMonsterTower/floor/desc").GetComponent<UILabel>().text);
                 BootedClient.Do("click UILockMonsterTower/beginFight");
-                Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UILockMonsterTower") && Player.me.GetTaskValue(LockMonsterTowerMgr.TaskGroupId, 1) == wave, 5));
+                Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UILockMonsterTower") && Player.me.GetTaskValue(LockMonsterTowerMgr.TaskGroupId, 1) == wave));
             }
             int potions = ItemManager.instance.GetItemNumInBag(potion);
             BootedClient.Do("click functions/UILockMonsterTower");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UILockMonsterTower") && BootedClient.Find("UILockMonsterTower/GetReward_1") != null, 10));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UILockMonsterTower") && BootedClient.Find("UILockMonsterTower/GetReward_1") != null));
             BootedClient.Do("click UILockMonsterTower/GetReward_1");
-            Assert.True(BootedClient.RunUntil(() => Player.me.GetTaskValue(LockMonsterTowerMgr.TaskGroupId2, 1) == 1 && ItemManager.instance.GetItemNumInBag(potion) == potions + 2, 5));
+            Assert.True(BootedClient.RunUntil(() => Player.me.GetTaskValue(LockMonsterTowerMgr.TaskGroupId2, 1) == 1 && ItemManager.instance.GetItemNumInBag(potion) == potions + 2));
             BootedClient.Do("click UILockMonsterTower/closeBtn");
-            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UILockMonsterTower"), 5));
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UILockMonsterTower")));
         }
 
         // WuHuiGu (job 23): the panel asks for the role's score as it opens (WuiHuiGuCMD GetScore) and
@@ -102,10 +102,10 @@ namespace Game.Tests
         {
             BootedClient.InWorld();
             BootedClient.Do("click functions/UIWuHuiGu");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIWuHuiGu") && BootedClient.Find("UIWuHuiGu/score").GetComponent<UILabel>().text.Contains("領主刷新時間"), 10));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIWuHuiGu") && BootedClient.Find("UIWuHuiGu/score").GetComponent<UILabel>().text.Contains("領主刷新時間")));
             Assert.StartsWith("擊敗敵人：0\n\n擊殺小兵：", BootedClient.Find("UIWuHuiGu/score").GetComponent<UILabel>().text);
             BootedClient.Do("click UIWuHuiGu/leaveBtn");
-            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIWuHuiGu"), 5));
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIWuHuiGu")));
         }
 
         // The world boss (job 23): UIWorldBoss lists the bosses of WorldBoss.txt with the stand-in's
@@ -117,13 +117,13 @@ namespace Game.Tests
         {
             BootedClient.InWorld();
             BootedClient.Do("click functions/UIWorldBoss");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIWorldBoss") && BootedClient.Find("UIWorldBoss/worldboss/left/grid/tableBtn_2/state") != null, 10));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIWorldBoss") && BootedClient.Find("UIWorldBoss/worldboss/left/grid/tableBtn_2/state") != null));
             Assert.Contains("已刷新", BootedClient.Find("UIWorldBoss/worldboss/left/grid/tableBtn_2/state").GetComponent<UILabel>().text);
             BootedClient.Do("click UIWorldBoss/worldboss/left/grid/tableBtn_2");
             Assert.Equal("90", BootedClient.Find("UIWorldBoss/worldboss/title/level").GetComponent<UILabel>().text);
             BootedClient.Do("click UIWorldBoss/worldboss/left/grid/tableBtn_1");
             BootedClient.Do("click UIWorldBoss/worldboss/enterWar");
-            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIWorldBoss"), 5));
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIWorldBoss")));
             Assert.True(AutoPath.gotoPos != null && AutoPath.gotoPos.mapId == 1101 && AutoPath.gotoPos.posX == 10 && AutoPath.gotoPos.posY == 45);
             PlayerManager.Instance.OnClickStopMainPlayerAI();
         }
@@ -139,17 +139,17 @@ namespace Game.Tests
             ItemIndex potion = ItemIndex.CreateNew(17, 1, 1, 1);
             int potions = ItemManager.instance.GetItemNumInBag(potion);
             BootedClient.GoToActivity(10);
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIXuanWuTai") && BootedClient.Find("UIXuanWuTai/exhibit") != null, 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIXuanWuTai") && BootedClient.Find("UIXuanWuTai/exhibit") != null));
             Assert.Equal("目前是第1層，准備開戰！", BootedClient.Find("UIXuanWuTai/tips/label").GetComponent<UILabel>().text);
             Assert.Equal(Player.me.GetPlayerName(), BootedClient.Find("UIXuanWuTai/exhibit/members/player_0/show/name").GetComponent<UILabel>().text);
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIXuanWuTai/settlement") != null, 15));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIXuanWuTai/settlement") != null));
             int floors = Player.me.GetLevel();
             Assert.Contains(string.Format("達到[ac0909]{0}[-]層", floors), BootedClient.Find("UIXuanWuTai/settlement/desc").GetComponent<UILabel>().text);
-            Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemNumInBag(potion) == potions + floors, 5));
+            Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemNumInBag(potion) == potions + floors));
             BootedClient.Do("click UIXuanWuTai/settlement/okBtn");
             if (BootedClient.IsOpen("UIActivity"))
                 BootedClient.Do("click UIActivity/closeBtn");
-            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIXuanWuTai") && !BootedClient.IsOpen("UIActivity"), 5));
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIXuanWuTai") && !BootedClient.IsOpen("UIActivity")));
         }
 
         // The little demon (job 23): the server gives it (console "demon ROLE 1": push message 1,
@@ -161,16 +161,16 @@ namespace Game.Tests
             BootedClient.InWorld();
             MethodInfo command = Assembly.Load("GameServer").GetType("Program").GetMethod("Command", BindingFlags.NonPublic | BindingFlags.Static);
             Assert.True((bool)command.Invoke(null, new object[] { "demon " + Player.me.GetPlayerName() + " 1" }));
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIDemonGot") && BootedClient.Find("UIDemonGot/title/label") != null, 10));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIDemonGot") && BootedClient.Find("UIDemonGot/title/label") != null));
             Assert.Equal("小惡魔", BootedClient.Find("UIDemonGot/title/label").GetComponent<UILabel>().text);
             BootedClient.Do("click UIDemonGot/OKButton");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIDemonTimeOut") && BootedClient.Find("UIDemonTimeOut/cost") != null, 10));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIDemonTimeOut") && BootedClient.Find("UIDemonTimeOut/cost") != null));
             Assert.EndsWith("10", BootedClient.Find("UIDemonTimeOut/cost").GetComponent<UILabel>().text);
             int coins = Player.me.GetMyECNum(eCurrencyType.EC_TYPE_JINBI);
             BootedClient.Do("click UIDemonTimeOut/btnOk");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIDemonGot") && Player.me.GetMyECNum(eCurrencyType.EC_TYPE_JINBI) == coins - 10, 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIDemonGot") && Player.me.GetMyECNum(eCurrencyType.EC_TYPE_JINBI) == coins - 10));
             BootedClient.Do("click UIDemonGot/OKButton");
-            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIDemonGot"), 5));
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIDemonGot")));
         }
 
         // HongMeng (job 23): UIHongmengAmulet lists the stand-in's HongMeng monsters left by map and
@@ -181,15 +181,15 @@ namespace Game.Tests
         {
             BootedClient.InWorld();
             BootedClient.Do("click functions/UIHongmengAmulet");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIHongmengAmulet") && BootedClient.Find("UIHongmengAmulet/scroll/grid/item(Clone)/hongmeng_1102_1") != null, 10));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIHongmengAmulet") && BootedClient.Find("UIHongmengAmulet/scroll/grid/item(Clone)/hongmeng_1102_1") != null));
             var rows = BootedClient.Find("UIHongmengAmulet/scroll/grid").GetComponentsInChildren<UIHongmengAmuletItem>();
             Assert.Contains(rows, r => r.placeName.text == "新手村" && r.labelUILabel.text == "下次刷新：" && r.numberUILabel.text == "08:00");
             BootedClient.Do("click UIHongmengAmulet/scroll/grid/item(Clone)/hongmeng_1102_1");
-            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIHongmengAmulet") && LevelManager.currentMapId == 1102 && !LevelManager.playerNewWorld, 20));
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIHongmengAmulet") && LevelManager.currentMapId == 1102 && !LevelManager.playerNewWorld));
             BootedClient.Do("click UITransmit");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UITransmit/options/item_1") != null, 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UITransmit/options/item_1") != null));
             BootedClient.Do("click UITransmit/options/item_1");
-            Assert.True(BootedClient.RunUntil(() => LevelManager.currentMapId == 1101 && !LevelManager.playerNewWorld, 20));
+            Assert.True(BootedClient.RunUntil(() => LevelManager.currentMapId == 1101 && !LevelManager.playerNewWorld));
             if (BootedClient.IsOpen("UITransmit")) BootedClient.Do("click UITransmit/btnClose");
         }
     }

@@ -28,16 +28,16 @@ namespace Game.Tests
             string role = Player.me.GetNpc().name;
             Assert.True(Server("drop " + role));
 
-            Assert.True(BootedClient.RunUntil(() => GameClient.Instance.bReconnect, 5));
+            Assert.True(BootedClient.RunUntil(() => GameClient.Instance.bReconnect));
             GameObject tip = BootedClient.Find("ConnectTips/tip");
             Assert.True(tip.activeSelf);
             Assert.Equal(StringsMgr.GetString("G_RECONNETMSG_3"), tip.GetComponentInChildren<UILabel>().text);
 
-            Assert.True(BootedClient.RunUntil(() => !GameClient.Instance.bReconnect, 30));
+            Assert.True(BootedClient.RunUntil(() => !GameClient.Instance.bReconnect));
             Assert.Equal("InGameState", StateManager.Instance.CurrentStateName);
             Assert.Equal(KgNetAgent.ConnectionState.GameServer, KgNetAgent.Instance.NetConnectionState);
             Assert.Equal(role, Player.me.GetNpc().name);
-            Assert.True(BootedClient.RunUntil(() => !tip.activeSelf, 3));
+            Assert.True(BootedClient.RunUntil(() => !tip.activeSelf));
         }
 
         // Log out, pick the second server: it has none of the first server's roles; a role is made
@@ -47,13 +47,13 @@ namespace Game.Tests
         {
             BootedClient.InWorld();
             EnterServer("server_02");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIChooseRoleEx") && GameObject.Find("new_2") != null, 15));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIChooseRoleEx") && GameObject.Find("new_2") != null));
             Assert.Equal(0, ChooseRoleState.characterListData.count);
             BootedClient.Do("click new_2");
-            BootedClient.RunUntil(() => false, 5);
+            BootedClient.RunUntil(BootedClient.RoleShown);
             BootedClient.Do("type nameInput Vera6");
             BootedClient.Do("click create");
-            Assert.True(BootedClient.RunUntil(() => StateManager.Instance.CurrentStateName == "InGameState", 15));
+            Assert.True(BootedClient.RunUntil(() => StateManager.Instance.CurrentStateName == "InGameState"));
             Assert.Equal(2, ServerLstMgr.Instance.mCurServerInfo.nSvrId);
             Assert.Equal("Vera6", Player.me.GetNpc().name);
 
@@ -65,25 +65,25 @@ namespace Game.Tests
         // On the role screen of an account with roles: enter the world with the chosen one.
         static void EnterRole()
         {
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIChooseRoleEx") && GameObject.Find("enter") != null, 15));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIChooseRoleEx") && GameObject.Find("enter") != null));
             BootedClient.Do("click enter");
-            Assert.True(BootedClient.RunUntil(() => StateManager.Instance.CurrentStateName == "InGameState", 15));
-            BootedClient.RunUntil(() => false, 1);
+            Assert.True(BootedClient.RunUntil(() => StateManager.Instance.CurrentStateName == "InGameState"));
+            BootedClient.Frames(30);
         }
 
         // From the world: log out with the settings window, choose the server in the list, enter it.
         static void EnterServer(string server)
         {
             BootedClient.Do("click UISetting");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UISetting"), 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UISetting")));
             BootedClient.Do("click accountBtn");
             BootedClient.Do("click changeSeverBtn");
             BootedClient.Do("click okBtn");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("btnSelectServer") != null, 15));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("btnSelectServer") != null));
             BootedClient.Do("click btnSelectServer");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("serverGroupId_1") != null, 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("serverGroupId_1") != null));
             BootedClient.Do("click serverGroupId_1");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find(server) != null, 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find(server) != null));
             BootedClient.Do("click " + server);
             BootedClient.Do("click btnEnterGame");
         }

@@ -29,7 +29,7 @@ namespace Game.Tests
         static void OpenRelations()
         {
             BootedClient.Do("click functions/UIRelations");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIRelations/window") != null, 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIRelations/window") != null));
         }
 
         // A mail to a name no role has is refused with the client's tip; one to this client's role
@@ -42,20 +42,20 @@ namespace Game.Tests
             foreach (string line in new[] { "click functions/UIRelations", "wait 30", "click type_1_Relation_Mail", "wait 10", "click MailSend",
                                              "type form/receiver Nobody28", "type form/caption Hi", "type form/content Hello", "click form/send", "wait 30", "show UIPlayerInteract" })
                 mOther.Do(line);
-            Assert.True(mOther.WaitFor("發送郵件失敗,收件人錯誤", 10), mOther.Output);
+            Assert.True(mOther.WaitFor("發送郵件失敗,收件人錯誤"), mOther.Output);
             foreach (string line in new[] { "click okBtn", "type form/receiver " + me, "type form/caption Greetings", "type form/content Meet-at-noon", "click form/send", "wait 30",
                                              "click UIRelations/closeBtn" })
                 mOther.Do(line);
 
             OpenRelations();
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("type_1_Relation_Mail/tip") != null, 10));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("type_1_Relation_Mail/tip") != null));
             BootedClient.Do("click type_1_Relation_Mail");
-            Assert.True(BootedClient.RunUntil(() => Text("mail/box/read/text") == "Meet-at-noon", 5));
+            Assert.True(BootedClient.RunUntil(() => Text("mail/box/read/text") == "Meet-at-noon"));
             Assert.Equal(Other.Role, Text("mail/box/read/name"));
             Assert.Equal("Greetings", Text("mail/box/list/grid/item0/caption"));
             Assert.Null(BootedClient.Find("type_1_Relation_Mail/tip"));
             BootedClient.Do("click UIRelations/closeBtn");
-            BootedClient.RunUntil(() => false, 0.3);
+            BootedClient.RunUntil(() => !BootedClient.IsOpen("UIRelations"));
         }
 
         // A search for a name no role has gets the client's tip; the other role found and asked accepts, and
@@ -67,29 +67,28 @@ namespace Game.Tests
             string me = global::Player.me.GetPlayerName();
             OpenRelations();
             BootedClient.Do("click btnApplyList");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("recommend/inputName") != null, 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("recommend/inputName") != null));
             BootedClient.Do("type inputName Nobody28");
             BootedClient.Do("click btnSearch");
-            Assert.True(BootedClient.RunUntil(() => Array.Exists(BootedClient.Find("ScreenTips").GetComponentsInChildren<UILabel>(), l => l.text == "查無此玩家"), 5));
+            Assert.True(BootedClient.RunUntil(() => Array.Exists(BootedClient.Find("ScreenTips").GetComponentsInChildren<UILabel>(), l => l.text == "查無此玩家")));
             BootedClient.Do("type inputName " + Other.Role);
             BootedClient.Do("click btnSearch");
-            Assert.True(BootedClient.RunUntil(() => Text("recommend/list/grid/item0/name") == Other.Role, 5));
+            Assert.True(BootedClient.RunUntil(() => Text("recommend/list/grid/item0/name") == Other.Role));
             BootedClient.Do("click item0/btnAdd");
 
             foreach (string line in new[] { "click functions/UIRelations", "wait 30", "click btnApplyList", "wait 30", "click btnAccept", "wait 30",
                                              "click btnCloseApplyList", "wait 20", "show contacts" })
                 mOther.Do(line);
-            Assert.True(mOther.WaitFor("name  label \"" + me + "\"", 15), mOther.Output);
+            Assert.True(mOther.WaitFor("name  label \"" + me + "\""), mOther.Output);
 
             BootedClient.Do("click btnCloseFriendsRecommend");
-            Assert.True(BootedClient.RunUntil(() => Text("friends/contacts/list/grid/item0/name") == Other.Role, 5));
+            Assert.True(BootedClient.RunUntil(() => Text("friends/contacts/list/grid/item0/name") == Other.Role));
             Relations.RelationsManager.Instance.DelRelation(Other.Role, Relations.KEPLAYERRELATION_TYPE.emKPLAYERRELATION_TYPE_BINDFRIEND);
-            BootedClient.RunUntil(() => false, 1);
-            mOther.Do("show contacts");
-            Assert.True(mOther.WaitFor("number  label \"(0/100)\"", 10), mOther.Output);
+            BootedClient.RunUntil(() => Relations.RelationsManager.Instance.IsStranger(Other.Role));
+            Assert.True(mOther.Shows("contacts", "number  label \"(0/100)\""), mOther.Output);
             mOther.Do("click UIRelations/closeBtn");
             BootedClient.Do("click UIRelations/closeBtn");
-            BootedClient.RunUntil(() => false, 0.3);
+            BootedClient.RunUntil(() => !BootedClient.IsOpen("UIRelations"));
         }
     }
 }

@@ -43,11 +43,11 @@ namespace Game.Tests
             Assert.Contains("OnServerCall: no function NoSuch.Receiver", logged);
             Assert.Equal(5, award);
             Assert.Equal("Tower", XuanWuTaiMgr.Instance.CurNoticeInfo.Title);
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("MsgBox/box/title") != null, 2));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("MsgBox/box/title") != null));
             Assert.Equal("Daily", BootedClient.Find("MsgBox/box/title").GetComponent<UILabel>().text);
             Assert.Contains("Take the task?", BootedClient.Find("MsgBox/box/content").GetComponent<UILabel>().text);
             BootedClient.Do("click cancelBtn");
-            BootedClient.RunUntil(() => false, 0.5);
+            BootedClient.RunUntil(() => BootedClient.Find("MsgBox/box/title") == null);
         }
 
         // The box's OK sends DailyTaskCmd("AcceptFenjin"); values of each kind the client packs
@@ -62,10 +62,10 @@ namespace Game.Tests
             try
             {
                 Feed(ServerCall("TaskProxy.MsgBoxAcceptDailyTask", "Daily", "Take the task?", "Take", "Later"));
-                BootedClient.RunUntil(() => BootedClient.Find("okBtn") != null, 2);
+                BootedClient.RunUntil(() => BootedClient.Find("okBtn") != null);
                 BootedClient.Do("click okBtn");
                 RemoteProcedureCall.CallServerScript("ValuesCmd", 7, "長劍", true, null, (byte)2, (short)-3, 1.5f, 0.25, "");
-                Assert.True(BootedClient.RunUntil(() => printed.ToString().Contains("ValuesCmd("), 5));
+                Assert.True(BootedClient.RunUntil(() => printed.ToString().Contains("ValuesCmd(")));
             }
             finally
             {

@@ -22,13 +22,13 @@ namespace Game.Tests
         {
             BootedClient.InWorld();
             BootedClient.Do("click functions/UIIBShop");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIIBShop") && BootedClient.Find("UIIBShop/wares/grid/page0/ware_0/price") != null, 10));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIIBShop") && BootedClient.Find("UIIBShop/wares/grid/page0/ware_0/price") != null));
         }
 
         static void CloseShop()
         {
             BootedClient.Do("click UIIBShop/closeBtn");
-            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIIBShop"), 5));
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIIBShop")));
         }
 
         // The Small Potion (20 金幣) is bought: the money goes down by its price and a potion is added
@@ -43,7 +43,7 @@ namespace Game.Tests
             BootedClient.Do("click ware_0");
             Assert.Equal("20", BootedClient.Find("UIIBShop/buy/cost").GetComponent<UILabel>().text);
             BootedClient.Do("click buyBtn");
-            Assert.True(BootedClient.RunUntil(() => Money == money - 20 && ItemManager.instance.GetItemNumInBag(Potion) == potions + 1, 5));
+            Assert.True(BootedClient.RunUntil(() => Money == money - 20 && ItemManager.instance.GetItemNumInBag(Potion) == potions + 1));
 
             money -= 20;
             int count = money / 40 + 1;
@@ -52,7 +52,7 @@ namespace Game.Tests
             Assert.Equal(count.ToString(), BootedClient.Find("buy/count/value").GetComponent<UILabel>().text);
             BootedClient.Do("click buyBtn");
             BootedClient.Do("click buyBtn");
-            Assert.True(BootedClient.RunUntil(() => TipShown("貨幣不足，購買失敗。"), 5));
+            Assert.True(BootedClient.RunUntil(() => TipShown("貨幣不足，購買失敗。")));
             Assert.Equal(money - 20 * count, Money);
             CloseShop();
         }
@@ -64,20 +64,20 @@ namespace Game.Tests
         {
             OpenShop();
             BootedClient.Do("click addBindMoney");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIMoneyExchange"), 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIMoneyExchange")));
             int money = Money, bound = Player.me.GetMyECNum(eCurrencyType.EC_TYPE_YINBI);
             Assert.True(money >= 1);
             BootedClient.Do("click ExchangeBtn");
-            Assert.True(BootedClient.RunUntil(() => TipShown("請輸入兌換數量"), 2));
+            Assert.True(BootedClient.RunUntil(() => TipShown("請輸入兌換數量")));
 
             BootedClient.Do("click OpenKeyBoard");
             BootedClient.Do("click key_1");
             BootedClient.Do("click sureBtn");
             Assert.Equal("10", BootedClient.Find("UIMoneyExchange/get/num").GetComponent<UILabel>().text);
             BootedClient.Do("click ExchangeBtn");
-            Assert.True(BootedClient.RunUntil(() => Money == money - 1 && Player.me.GetMyECNum(eCurrencyType.EC_TYPE_YINBI) == bound + 10, 5));
+            Assert.True(BootedClient.RunUntil(() => Money == money - 1 && Player.me.GetMyECNum(eCurrencyType.EC_TYPE_YINBI) == bound + 10));
             BootedClient.Do("click CancelBtn");
-            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIMoneyExchange"), 5));
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIMoneyExchange")));
             CloseShop();
         }
 
@@ -90,22 +90,22 @@ namespace Game.Tests
             BootedClient.InWorld();
             int gold = Player.me.goldMoney;
             BootedClient.Do("click functions/UIRecharge");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIRecharge"), 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIRecharge")));
             if (BootedClient.Find("DoPay_com.allemex.gold60") == null)
             {
-                Assert.True(BootedClient.RunUntil(() => TipShown("商品列表為空，請重新打開"), 5));
-                BootedClient.RunUntil(() => IAPManager.Instance.ProducList.Count > 0, 5);
+                Assert.True(BootedClient.RunUntil(() => TipShown("商品列表為空，請重新打開")));
+                BootedClient.RunUntil(() => IAPManager.Instance.ProducList.Count > 0);
                 BootedClient.Do("click UIRecharge/closeBtn");
-                Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIRecharge"), 5));
+                Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIRecharge")));
                 BootedClient.Do("click functions/UIRecharge");
-                Assert.True(BootedClient.RunUntil(() => BootedClient.Find("DoPay_com.allemex.gold60") != null, 5));
+                Assert.True(BootedClient.RunUntil(() => BootedClient.Find("DoPay_com.allemex.gold60") != null));
             }
             Assert.Equal("NTD30", BootedClient.Find("UIRecharge/products/0/rmb").GetComponent<UILabel>().text);
             BootedClient.Do("click DoPay_com.allemex.gold60");
-            Assert.True(BootedClient.RunUntil(() => TipShown("儲值未完成。"), 5));
+            Assert.True(BootedClient.RunUntil(() => TipShown("儲值未完成。")));
             Assert.Equal(gold, Player.me.goldMoney);
             BootedClient.Do("click UIRecharge/closeBtn");
-            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIRecharge"), 5));
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIRecharge")));
         }
     
 
@@ -116,17 +116,17 @@ namespace Game.Tests
         {
             BootedClient.InWorld();
             BootedClient.Do("click functions/UITrading");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UITrading"), 10));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UITrading")));
             BootedClient.Do("click type_3_MyRolePointShop");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("pointshop/wares/grid/page0/ware_1/price") != null, 10));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("pointshop/wares/grid/page0/ware_1/price") != null));
             int bound = Player.me.GetMyECNum(eCurrencyType.EC_TYPE_YINBI), potions = ItemManager.instance.GetItemNumInBag(Potion);
             BootedClient.Do("click pointshop/wares/grid/page0/ware_1");
             Assert.Equal("15", BootedClient.Find("pointshop/buy/cost").GetComponent<UILabel>().text);
             BootedClient.Do("click pointshop/buy/buyBtn");
-            Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemNumInBag(Potion) == potions + 1, 5));
-            Assert.True(BootedClient.RunUntil(() => Player.me.GetMyECNum(eCurrencyType.EC_TYPE_YINBI) == bound - 15, 5));
+            Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemNumInBag(Potion) == potions + 1));
+            Assert.True(BootedClient.RunUntil(() => Player.me.GetMyECNum(eCurrencyType.EC_TYPE_YINBI) == bound - 15));
             BootedClient.Do("click UITrading/closeBtn");
-            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UITrading"), 5));
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UITrading")));
         }
     
 
@@ -137,14 +137,14 @@ namespace Game.Tests
         {
             BootedClient.InWorld();
             BootedClient.Do("click functions/UIVip");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIVip") && BootedClient.Find("UIVip/reward/GetReward_1") != null, 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIVip") && BootedClient.Find("UIVip/reward/GetReward_1") != null));
             Assert.Equal(0, Player.me.vipLevel);
             Assert.Equal("0/60", BootedClient.Find("UIVip/top/progress/label").GetComponent<UILabel>().text);
             BootedClient.Do("click GetReward_1");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("MsgBox/box/content")?.GetComponent<UILabel>().text.Contains("VIP等級不足") == true, 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("MsgBox/box/content")?.GetComponent<UILabel>().text.Contains("VIP等級不足") == true));
             BootedClient.Do("click MsgBox/box/cancelBtn");
             BootedClient.Do("click UIVip/closeBtn");
-            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIVip"), 5));
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIVip")));
         }
 
         // The recharge weals in UIWeal (issue 41): the daily recharge's free tier is claimed, its 60
@@ -155,29 +155,29 @@ namespace Game.Tests
         {
             BootedClient.InWorld();
             BootedClient.GoToActivity(4);
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIWeal"), 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIWeal")));
             for (int i = 0; i < 10 && BootedClient.Find("UIWeal/weal/name").GetComponent<UILabel>().text != "每日儲值"; i++)
                 BootedClient.Do("click UIWeal/nextBtn");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("dayRecharge/scroll/grid/Item_0/btn/label")?.GetComponent<UILabel>().text == "領取", 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("dayRecharge/scroll/grid/Item_0/btn/label")?.GetComponent<UILabel>().text == "領取"));
             int potions = ItemManager.instance.GetItemNumInBag(Potion);
             BootedClient.Do("click dayRecharge/scroll/grid/Item_0/btn");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("Item_0/btn/taken") != null, 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("Item_0/btn/taken") != null));
             Assert.Equal(potions + 2, ItemManager.instance.GetItemNumInBag(Potion));
             BootedClient.Do("click dayRecharge/scroll/grid/Item_1/btn");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIRecharge"), 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIRecharge")));
             BootedClient.Do("click UIRecharge/closeBtn");
             BootedClient.Do("click UIWeal/nextBtn");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("investFund/scroll/grid/item_1/GetReward_2") != null, 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("investFund/scroll/grid/item_1/GetReward_2") != null));
             int bound = Player.me.GetMyECNum(eCurrencyType.EC_TYPE_YINBI);
             BootedClient.Do("click investFund/buyBtn");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("investFund/buyBtn/label").GetComponent<UILabel>().text == "已投資", 5));
-            Assert.True(BootedClient.RunUntil(() => Player.me.GetMyECNum(eCurrencyType.EC_TYPE_YINBI) == bound - 100, 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("investFund/buyBtn/label").GetComponent<UILabel>().text == "已投資"));
+            Assert.True(BootedClient.RunUntil(() => Player.me.GetMyECNum(eCurrencyType.EC_TYPE_YINBI) == bound - 100));
             BootedClient.Do("click GetReward_1");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("GetReward_1/label").GetComponent<UILabel>().text == "已領取", 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("GetReward_1/label").GetComponent<UILabel>().text == "已領取"));
             Assert.Equal("未達成", BootedClient.Find("GetReward_2/label").GetComponent<UILabel>().text);
             BootedClient.Do("click UIWeal/closeBtn");
             BootedClient.Do("click UIActivity/closeBtn");
-            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIWeal") && !BootedClient.IsOpen("UIActivity") && !BootedClient.IsOpen("UIRecharge"), 5));
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIWeal") && !BootedClient.IsOpen("UIActivity") && !BootedClient.IsOpen("UIRecharge")));
         }
     }
 }

@@ -14,7 +14,7 @@ namespace Game.Tests
             // AutoTask walks only with at most 6 windows open: the settings window an earlier
             // log-out (ReconnectJobTests) left in the list is closed.
             if (UIManager.Instance.getOpenedUiNameList().Contains("UISetting")) UIManager.Instance.CloseUI("UISetting");
-            Assert.True(BootedClient.RunUntil(() => TaskManager.Instance.GetPlayerTaskTracks().Count > 0, 5));
+            Assert.True(BootedClient.RunUntil(() => TaskManager.Instance.GetPlayerTaskTracks().Count > 0));
             return TaskManager.Instance.GetTask(TaskManager.Instance.GetPlayerTaskTracks()[0]);
         }
 
@@ -24,10 +24,10 @@ namespace Game.Tests
         static AutoTaskInfo GoAndTalk(Task task)
         {
             string item = string.Format("task_99_{0:00}/task", task.referId);
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find(item) != null && DialogClosed(), 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find(item) != null && DialogClosed()));
             BootedClient.Do("click " + item);
             AutoTaskInfo auto = AutoTask.GetAutoTaskInfo();
-            Assert.True(BootedClient.RunUntil(() => UIDialog.Instance.gameObject.activeSelf && (BootedClient.Find("item_1") != null || BootedClient.Find("taskRewardBtn") != null), 20));
+            Assert.True(BootedClient.RunUntil(() => UIDialog.Instance.gameObject.activeSelf && (BootedClient.Find("item_1") != null || BootedClient.Find("taskRewardBtn") != null)));
             return auto;
         }
 
@@ -49,23 +49,23 @@ namespace Game.Tests
             Assert.Equal("npcpos", auto.linkInfo.szFlag);
             Assert.Equal(NpcPosLink.ParseLink(auto.linkInfo.szInfo).npcTempId, Player.me.lastDialogNpc.tempID);
             BootedClient.Do("click item_2");
-            Assert.True(BootedClient.RunUntil(DialogClosed, 5));
+            Assert.True(BootedClient.RunUntil(DialogClosed));
             BootedClient.RunUntil(() => false, 1);
             Assert.Equal(step, TaskManager.Instance.GetTask(task.taskId).curStep);
 
             GoAndTalk(task);
             BootedClient.Do("click item_1");
-            Assert.True(BootedClient.RunUntil(() => TaskManager.Instance.GetTask(task.taskId).curStep != step, 5));
-            Assert.True(BootedClient.RunUntil(DialogClosed, 5));
+            Assert.True(BootedClient.RunUntil(() => TaskManager.Instance.GetTask(task.taskId).curStep != step));
+            Assert.True(BootedClient.RunUntil(DialogClosed));
             Assert.Equal(step + 1, TaskManager.Instance.GetTask(task.taskId).curStep);
             UILabel content = BootedClient.Find(item.Replace("/task", "/content")).GetComponent<UILabel>();
             Assert.Equal(TaskManager.Instance.GetTask(task.taskId).curTargets[0].GetStaticDesc(), content.text);
 
             BootedClient.Do("click taskBtn");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UITaskList") && BootedClient.Find("window/info/target") != null, 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UITaskList") && BootedClient.Find("window/info/target") != null));
             Assert.Equal(content.text, BootedClient.Find("window/info/target").GetComponent<UILabel>().text);
             BootedClient.Do("click window/closeBtn");
-            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UITaskList"), 5));
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UITaskList")));
         }
 
         // The first task's talks done (each by the walk its item starts), its reply NPC takes it:
@@ -83,7 +83,7 @@ namespace Game.Tests
                 GoAndTalk(task);
                 Assert.Equal(NpcPosLink.ParseLink(LinkManager.Instance.GetLinkInfo(TaskManager.Instance.GetTask(id).curTargets[0].GetDesc()).szInfo).npcTempId, Player.me.lastDialogNpc.tempID);
                 BootedClient.Do("click item_1");
-                Assert.True(BootedClient.RunUntil(() => TaskManager.Instance.GetTask(id).curStep != step && DialogClosed(), 5));
+                Assert.True(BootedClient.RunUntil(() => TaskManager.Instance.GetTask(id).curStep != step && DialogClosed()));
             }
             Assert.Equal(-1, TaskManager.Instance.GetTask(id).curStep);
             int money = Player.me.GetMyECNum(eCurrencyType.EC_TYPE_JINBI);
@@ -92,15 +92,15 @@ namespace Game.Tests
             // stand-in, only at that NPC) AutoTask, which walked there, takes at once, as the
             // reward button does: the task's pay (100) comes.
             BootedClient.Do(string.Format("click task_99_{0:00}/task", task.referId));
-            Assert.True(BootedClient.RunUntil(() => TaskManager.Instance.GetTask(id) == null && TaskManager.Instance.GetTask(id + 1) != null, 20));
-            Assert.True(BootedClient.RunUntil(() => Player.me.GetMyECNum(eCurrencyType.EC_TYPE_JINBI) == money + 100, 5));
+            Assert.True(BootedClient.RunUntil(() => TaskManager.Instance.GetTask(id) == null && TaskManager.Instance.GetTask(id + 1) != null));
+            Assert.True(BootedClient.RunUntil(() => Player.me.GetMyECNum(eCurrencyType.EC_TYPE_JINBI) == money + 100));
             Assert.Equal(1, TaskManager.Instance.GetTask(id + 1).curStep);
             Assert.Null(BootedClient.Find(string.Format("task_99_{0:00}", task.referId)));
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find(string.Format("task_99_{0:00}/task", task.referId + 1)) != null, 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find(string.Format("task_99_{0:00}/task", task.referId + 1)) != null));
             // AutoTask goes on to the next task: its NPC's dialog opens, and "Leave" ends it.
-            Assert.True(BootedClient.RunUntil(() => !DialogClosed() && BootedClient.Find("item_2") != null, 20));
+            Assert.True(BootedClient.RunUntil(() => !DialogClosed() && BootedClient.Find("item_2") != null));
             BootedClient.Do("click item_2");
-            Assert.True(BootedClient.RunUntil(DialogClosed, 5));
+            Assert.True(BootedClient.RunUntil(DialogClosed));
         }
     }
 }

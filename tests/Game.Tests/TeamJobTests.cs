@@ -18,11 +18,11 @@ namespace Game.Tests
             BootedClient.Do("click createBtn");
             BootedClient.Do("click createBtn");
 
-            Assert.True(BootedClient.RunUntil(() => TeamMgr.Instance.IsCaptain(), 10));
+            Assert.True(BootedClient.RunUntil(() => TeamMgr.Instance.IsCaptain()));
             string name = GameClient.Instance.mainPlayerNpc.name;
             Assert.Contains(name, Window().mTeammates[0].mTitleInfoLabel.text);
             Assert.True(BootedClient.Find("taskTeam/team/captain").activeSelf);
-            Assert.True(BootedClient.RunUntil(() => MessageBox() == "[9b5c25]玩家本身已經屬於某一支隊伍[-]", 5));
+            Assert.True(BootedClient.RunUntil(() => MessageBox() == "[9b5c25]玩家本身已經屬於某一支隊伍[-]"));
             BootedClient.Do("click okBtn");
 
             LeaveAndClose();
@@ -36,20 +36,20 @@ namespace Game.Tests
             second.EnterWorld("teammate", "Mate29");
             OpenTeamWindow();
             BootedClient.Do("click createBtn");
-            Assert.True(BootedClient.RunUntil(() => TeamMgr.Instance.IsCaptain(), 10));
+            Assert.True(BootedClient.RunUntil(() => TeamMgr.Instance.IsCaptain()));
 
             // An empty slot opens the list of players around; the second role's row invites it.
             BootedClient.Do("click UITeam/team/info/teammate_1");
             UITeamInvitationItem row = null;
             Assert.True(BootedClient.RunUntil(() => (row = Array.Find(Window().mInviteObj.GetComponentsInChildren<UITeamInvitationItem>(),
-                r => r.mNameLabel.text.Contains("Mate29"))) != null, 10));
+                r => r.mNameLabel.text.Contains("Mate29"))) != null));
             row.mBtn.gameObject.SendMessage("OnClick");
 
-            Assert.True(Shows(second, "teamInviteBox", GameClient.Instance.mainPlayerNpc.name + "[-]邀請你加入隊伍"));
+            Assert.True(second.Shows("teamInviteBox", GameClient.Instance.mainPlayerNpc.name + "[-]邀請你加入隊伍"));
             second.Do("click agreeBtn");
-            Assert.True(BootedClient.RunUntil(() => TeamMgr.Instance.GetTeamCount() == 2, 15));
+            Assert.True(BootedClient.RunUntil(() => TeamMgr.Instance.GetTeamCount() == 2));
             Assert.Contains("Mate29", Window().mTeammates[1].mTitleInfoLabel.text);
-            Assert.True(Shows(second, "taskTeam", "[00ffff]" + GameClient.Instance.mainPlayerNpc.name + "[-]"));
+            Assert.True(second.Shows("taskTeam", "[00ffff]" + GameClient.Instance.mainPlayerNpc.name + "[-]"));
 
             LeaveAndClose();
         }
@@ -67,7 +67,7 @@ namespace Game.Tests
         static void OpenTeamWindow()
         {
             BootedClient.Do("click functions/UITeam");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UITeam"), 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UITeam")));
         }
 
         static string MessageBox()
@@ -76,26 +76,15 @@ namespace Game.Tests
             return box != null ? box.mContent.text : null;
         }
 
-        // The second player shows the object until its print holds the text.
-        static bool Shows(SecondPlayer player, string path, string text)
-        {
-            for (int i = 0; i < 10; i++)
-            {
-                player.Do("show " + path);
-                if (player.WaitFor(text, 2)) return true;
-            }
-            return false;
-        }
-
         // Leaves the team through the window and the message box, and closes the window.
         static void LeaveAndClose()
         {
             BootedClient.Do("click exitTeamBtn");
-            BootedClient.RunUntil(() => MessageBox() != null, 5);
+            BootedClient.RunUntil(() => MessageBox() != null);
             BootedClient.Do("click okBtn");
-            Assert.True(BootedClient.RunUntil(() => !TeamMgr.Instance.IsInTheTeam(), 10));
+            Assert.True(BootedClient.RunUntil(() => !TeamMgr.Instance.IsInTheTeam()));
             BootedClient.Do("click UITeam/baseWindow/closeBtn");
-            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UITeam"), 5));
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UITeam")));
         }
     }
 }

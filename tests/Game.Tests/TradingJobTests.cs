@@ -14,7 +14,7 @@ namespace Game.Tests
         static void CloseTrading()
         {
             BootedClient.Do("click closeBtn");
-            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UITrading"), 5));
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UITrading")));
         }
 
         // Commodity 1001 (the Small Potion, 20 in money): one bought from the buy page.
@@ -23,15 +23,15 @@ namespace Game.Tests
         {
             BootedClient.InWorld();
             BootedClient.Do("click UITrading");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UITrading") && BootedClient.Find("market/buy/goods/grid/page0/1001") != null, 10));
-            Assert.True(BootedClient.RunUntil(() => ITrading.UITradingMarketData.Instance.GetCommodityData(1001) != null, 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UITrading") && BootedClient.Find("market/buy/goods/grid/page0/1001") != null));
+            Assert.True(BootedClient.RunUntil(() => ITrading.UITradingMarketData.Instance.GetCommodityData(1001) != null));
             int money = Player.me.GetMyECNum(eCurrencyType.EC_TYPE_JINBI);
             int potions = ItemManager.instance.GetItemNumInBag(Potion);
 
             BootedClient.Do("click 1001");
             BootedClient.Do("click buyBtn");
-            Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemNumInBag(Potion) == potions + 1, 5));
-            Assert.True(BootedClient.RunUntil(() => Player.me.GetMyECNum(eCurrencyType.EC_TYPE_JINBI) == money - 20, 5));
+            Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemNumInBag(Potion) == potions + 1));
+            Assert.True(BootedClient.RunUntil(() => Player.me.GetMyECNum(eCurrencyType.EC_TYPE_JINBI) == money - 20));
             Assert.Equal("20", BootedClient.Find("market/buy/goods/grid/page0/1001/price").GetComponent<UILabel>().text);
             CloseTrading();
         }
@@ -44,9 +44,9 @@ namespace Game.Tests
         {
             BootedClient.InWorld();
             BootedClient.Do("click UITrading");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UITrading"), 10));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UITrading")));
             BootedClient.Do("click type_2_Chamber_Auction");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("auction/detail/all/onetimebtn") != null, 10));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("auction/detail/all/onetimebtn") != null));
             AuctionGoodData lot = AuctionManager.Instance.GetGoodList(0, 1)[0];
             int money = Player.me.GetMyECNum(eCurrencyType.EC_TYPE_JINBI);
             int potions = ItemManager.instance.GetItemNumInBag(GreatPotion);
@@ -57,8 +57,8 @@ namespace Game.Tests
             Assert.Equal(money, Player.me.GetMyECNum(eCurrencyType.EC_TYPE_JINBI));
 
             BootedClient.Do("click onetimebtn");
-            Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemNumInBag(GreatPotion) == potions + 1, 5));
-            Assert.True(BootedClient.RunUntil(() => Player.me.GetMyECNum(eCurrencyType.EC_TYPE_JINBI) == money - 200, 5));
+            Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemNumInBag(GreatPotion) == potions + 1));
+            Assert.True(BootedClient.RunUntil(() => Player.me.GetMyECNum(eCurrencyType.EC_TYPE_JINBI) == money - 200));
             Assert.Null(AuctionManager.Instance.GetItem(lot.szGuid));
             CloseTrading();
         }
@@ -74,11 +74,11 @@ namespace Game.Tests
             using var buyer = new SecondPlayer("exchange");
             buyer.EnterWorld("exchange34", "Buyer34");
             BootedClient.Do("click UITrading");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UITrading"), 10));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UITrading")));
             BootedClient.Do("click type_1_Exchange");
             BootedClient.Do("click page_sell");
             Item ore = null;
-            Assert.True(BootedClient.RunUntil(() => (ore = ExchangeItem()) != null, 10));
+            Assert.True(BootedClient.RunUntil(() => (ore = ExchangeItem()) != null));
             ItemIndex kind = ore.index;
             int count = ItemManager.instance.GetItemNumInBag(kind), money = Player.me.GetMyECNum(eCurrencyType.EC_TYPE_JINBI);
             int price = 0;
@@ -91,20 +91,20 @@ namespace Game.Tests
                     BootedClient.Do("click sellTips/content/unitPrice/addBtn");
                 Assert.Equal((2 * reference).ToString(), BootedClient.Find("sellTips/content/unitPrice/num").GetComponent<UILabel>().text);
             });
-            Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemNumInBag(kind) == count - 1, 5));
-            Assert.True(BootedClient.RunUntil(() => ExchangeMgr.Instance.CurStallData != null && ExchangeMgr.Instance.CurStallData.mCommodites.Count == 1, 5));
+            Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemNumInBag(kind) == count - 1));
+            Assert.True(BootedClient.RunUntil(() => ExchangeMgr.Instance.CurStallData != null && ExchangeMgr.Instance.CurStallData.mCommodites.Count == 1));
             BootedClient.Do("click sellItem");
             BootedClient.Do("click unSellBtn");
-            Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemNumInBag(kind) == count, 5));
-            Assert.True(BootedClient.RunUntil(() => ExchangeMgr.Instance.CurStallData.mCommodites.Count == 0, 5));
+            Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemNumInBag(kind) == count));
+            Assert.True(BootedClient.RunUntil(() => ExchangeMgr.Instance.CurStallData.mCommodites.Count == 0));
 
             Publish(ExchangeItem(), () => price = int.Parse(BootedClient.Find("sellTips/content/unitPrice/num").GetComponent<UILabel>().text));
-            Assert.True(BootedClient.RunUntil(() => ExchangeMgr.Instance.CurStallData.mCommodites.Count == 1, 5));
+            Assert.True(BootedClient.RunUntil(() => ExchangeMgr.Instance.CurStallData.mCommodites.Count == 1));
             int category = kind.nGenre == 22 ? 11 : 12;
             foreach (string line in new[] { "click functions/UITrading", "wait 10", "click type_1_Exchange", "wait 10", "click type_" + category, "wait 20",
                                              "click buyBtn", "wait 10", "show UITrading/exchange/buyTips/content/cost", "click okBtn" })
                 buyer.Do(line);
-            Assert.True(BootedClient.RunUntil(() => Player.me.GetMyECNum(eCurrencyType.EC_TYPE_JINBI) == money + price - price / 10, 20), buyer.Output);
+            Assert.True(BootedClient.RunUntil(() => Player.me.GetMyECNum(eCurrencyType.EC_TYPE_JINBI) == money + price - price / 10), buyer.Output);
             Assert.Equal(count - 1, ItemManager.instance.GetItemNumInBag(kind));
             CloseTrading();
         }
@@ -125,7 +125,7 @@ namespace Game.Tests
         static void Publish(Item item, System.Action priced)
         {
             BootedClient.Do("click propItem_" + item.id);
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("sellTips/content/submitBtn") != null, 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("sellTips/content/submitBtn") != null));
             BootedClient.Do("click sellTips/content/unitPrice/addBtn");
             priced?.Invoke();
             BootedClient.Do("click submitBtn");

@@ -17,18 +17,18 @@ namespace Game.Tests
             if (Player.me.GetNpc().GetActor() == null)
             {
                 BootedClient.EnterAgain();
-                BootedClient.RunUntil(() => Player.me.GetNpc().GetActor() != null, 15);
+                BootedClient.RunUntil(() => Player.me.GetNpc().GetActor() != null);
             }
             BootedClient.Do("click UIWardrobe");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIWardrobe/middle/DoAct") != null, 10));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIWardrobe/middle/DoAct") != null));
             BootedClient.Do("click DoAct");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIWardrobe/activeTips/OKButton") != null, 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIWardrobe/activeTips/OKButton") != null));
             BootedClient.Do("click OKButton");
             WardrobeBase clothes = Player.me.mWardrobe.GetWardrobe((int)KE_WardrobeType.emWARDROBE_CLOTHES);
-            Assert.True(BootedClient.RunUntil(() => clothes.mCurEquipItem != null && clothes.mCurEquipItem.id == 101, 5));
+            Assert.True(BootedClient.RunUntil(() => clothes.mCurEquipItem != null && clothes.mCurEquipItem.id == 101));
             Assert.Equal("[007801]已啟動[-]", BootedClient.Find("btnItem_101/state").GetComponent<UILabel>().text);
             BootedClient.Do("click UIWardrobe/Close");
-            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIWardrobe"), 5));
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIWardrobe")));
         }
 
         [Fact]
@@ -36,15 +36,15 @@ namespace Game.Tests
         {
             BootedClient.InWorld("cards", "Collector");
             BootedClient.Do("click UICard");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UICard/view/cards/grid/card_2") != null, 10));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UICard/view/cards/grid/card_2") != null));
             BootedClient.Do("click card_2");
             BootedClient.Do("click UICard/view/info/att/operate");
-            Assert.True(BootedClient.RunUntil(() => Player.me.mCard.GetCardData(2) != null, 5));
+            Assert.True(BootedClient.RunUntil(() => Player.me.mCard.GetCardData(2) != null));
             BootedClient.Do("click UICard/view/info/att/operate");
-            Assert.True(BootedClient.RunUntil(() => Player.me.mCard.GetCardData(2).Level == 1, 5));
+            Assert.True(BootedClient.RunUntil(() => Player.me.mCard.GetCardData(2).Level == 1));
             Assert.Equal("icon_star2", BootedClient.Find("UICard/view/info/stars/star_0").GetComponent<UISprite>().spriteName);
             BootedClient.Do("click UICard/Close");
-            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UICard"), 5));
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UICard")));
         }
     
 
@@ -59,32 +59,32 @@ namespace Game.Tests
             BootedClient.HavePotions(2);
             ItemIndex potion = ItemIndex.CreateNew(17, 1, 1, 1), great = ItemIndex.CreateNew(17, 1, 2, 1);
             BootedClient.Do("click UILifeSkill");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UILifeSkill/info/makeProduceBtn") != null, 10));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UILifeSkill/info/makeProduceBtn") != null));
             int potions = ItemManager.instance.GetItemNumInBag(potion), greats = ItemManager.instance.GetItemNumInBag(great);
             int points = Player.me.GetCurMakePoint();
             Assert.True(potions >= 2 && points >= 10);
             BootedClient.Do("click UILifeSkill/info/makeProduceBtn");
-            Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemNumInBag(great) == greats + 1, 5));
-            Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemNumInBag(potion) == potions - 2 && Player.me.GetCurMakePoint() == points - 10, 5));
+            Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemNumInBag(great) == greats + 1));
+            Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemNumInBag(potion) == potions - 2 && Player.me.GetCurMakePoint() == points - 10));
             Assert.Equal(string.Format("[00dd00]{0}[-]/10", points - 10), BootedClient.Find("UILifeSkill/info/energy").GetComponent<UILabel>().text);
 
             int times = System.Math.Min((potions - 2) / 2, (points - 10) / 10);
-            BootedClient.RunUntil(() => false, 0.6);
+            BootedClient.Frames(20);
             if (times > 0)
             {
                 BootedClient.Do("click UILifeSkill/info/batchMakeProduceBtn");
-                Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemNumInBag(great) == greats + 1 + times, 5));
-                BootedClient.RunUntil(() => false, 0.6);
+                Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemNumInBag(great) == greats + 1 + times));
+                BootedClient.Frames(20);
             }
             bool pointsShort = points - 10 - 10 * times < 10 && (potions - 2 - 2 * times) >= 2;
             BootedClient.Do("click UILifeSkill/info/makeProduceBtn");
             string tip = pointsShort ? "精力不足" : "[9b5c25]Small Potion[-]不足，前往相應介面獲得";
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("ScreenTips").GetComponentsInChildren<UILabel>().Any(l => l.text == tip), 2));
-            BootedClient.RunUntil(() => false, 1);
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("ScreenTips").GetComponentsInChildren<UILabel>().Any(l => l.text == tip)));
+            BootedClient.Frames(30);
             Assert.Equal(greats + 1 + times, ItemManager.instance.GetItemNumInBag(great));
             BootedClient.Do("click UITips/itemInfoTips");
             BootedClient.Do("click UILifeSkill/Close");
-            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UILifeSkill"), 5));
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UILifeSkill")));
         }
 
         // The window's add-energy button drinks the draughts of the Energy table one by one: each
@@ -97,33 +97,33 @@ namespace Game.Tests
             BootedClient.InWorld("alchemy", "Brewer");
             ItemIndex draught = ItemIndex.CreateNew(17, 3, 1, 1), great = ItemIndex.CreateNew(17, 1, 2, 1);
             BootedClient.Do("click UILifeSkill");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UILifeSkill/info/sueBtnSprite") != null, 10));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UILifeSkill/info/sueBtnSprite") != null));
             int draughts = ItemManager.instance.GetItemNumInBag(draught);
             Assert.True(draughts > 0);
             for (; draughts > 0; draughts--)
             {
                 int points = Player.me.GetCurMakePoint(), drunk = Player.me.GetTaskValue(2024, 2);
                 BootedClient.Do("click UILifeSkill/info/sueBtnSprite");
-                Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemNumInBag(draught) == draughts - 1, 5));
-                Assert.True(BootedClient.RunUntil(() => Player.me.GetCurMakePoint() == System.Math.Min(100, points + 20) && Player.me.GetTaskValue(2024, 2) == drunk + 1, 5));
+                Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemNumInBag(draught) == draughts - 1));
+                Assert.True(BootedClient.RunUntil(() => Player.me.GetCurMakePoint() == System.Math.Min(100, points + 20) && Player.me.GetTaskValue(2024, 2) == drunk + 1));
             }
             BootedClient.Do("click UILifeSkill/info/sueBtnSprite");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("ScreenTips").GetComponentsInChildren<UILabel>().Any(l => l.text == "[9b5c25]Vigour Draught[-]不足，前往相應介面獲得"), 2));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("ScreenTips").GetComponentsInChildren<UILabel>().Any(l => l.text == "[9b5c25]Vigour Draught[-]不足，前往相應介面獲得")));
             Assert.Null(BootedClient.Find("TrackRecipe,4"));
             BootedClient.Do("click UITips/itemInfoTips");
             BootedClient.Do("click UILifeSkill/Close");
-            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UILifeSkill"), 5));
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UILifeSkill")));
 
             UIManager.Instance.ShowSearchItemTip(draught);
-            BootedClient.RunUntil(() => false, 0.2);
+            BootedClient.RunUntil(() => BootedClient.Find("TrackRecipe,4") != null);
             BootedClient.Do("click TrackRecipe,4");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UILifeSkill") && BootedClient.Find("UILifeSkill/info/makeProduceBtn") != null, 10));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UILifeSkill") && BootedClient.Find("UILifeSkill/info/makeProduceBtn") != null));
             Assert.Equal(402, (UIManager.Instance.GetUIByName("UILifeSkill") as UILifeSkill).LifeSkillInfo.DisplayRecipeId);
             int greats = ItemManager.instance.GetItemNumInBag(great);
             BootedClient.Do("click UILifeSkill/info/makeProduceBtn");
-            Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemNumInBag(draught) == 1 && ItemManager.instance.GetItemNumInBag(great) == greats - 1, 5));
+            Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemNumInBag(draught) == 1 && ItemManager.instance.GetItemNumInBag(great) == greats - 1));
             BootedClient.Do("click UILifeSkill/Close");
-            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UILifeSkill"), 5));
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UILifeSkill")));
         }
     }
 }

@@ -15,7 +15,7 @@ namespace Game.Tests
             WearClothes();
             UIManager.Instance.OpenUI("UIGodRideSystem", new UIGodRideSystemData(eFunctionType.zuoqixitong));
             const string grid = "UIGodRideSystem/basePage/itemPage/scroll/grid/";
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find(grid + "btnItem_202") != null, 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find(grid + "btnItem_202") != null));
             WardrobeBase horses = Player.me.mWardrobe.GetWardrobe((byte)KE_WardrobeType.emWARDROBE_HORSE);
             BootedClient.Do("click " + grid + "btnItem_202");
             BootedClient.Do("click UIGodRideSystem/basePage/middle/DoAct");
@@ -24,11 +24,11 @@ namespace Game.Tests
             Assert.Equal("[AC0909]未啟動[-]", BootedClient.Find(grid + "btnItem_202/state").GetComponent<UILabel>().text);
             BootedClient.Do("click " + grid + "btnItem_201");
             Wear("UIGodRideSystem", horses, 201);
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find(grid + "btnItem_201/state").GetComponent<UILabel>().text == "[007801]已啟動[-]", 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find(grid + "btnItem_201/state").GetComponent<UILabel>().text == "[007801]已啟動[-]"));
             BootedClient.Do("click UIGodRideSystem/basePage/middle/DoUnEqu");
-            Assert.True(BootedClient.RunUntil(() => horses.mCurEquipItem == null, 5));
+            Assert.True(BootedClient.RunUntil(() => horses.mCurEquipItem == null));
             BootedClient.Do("click UIGodRideSystem/closeBtn");
-            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIGodRideSystem"), 5));
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIGodRideSystem")));
         }
 
         [Fact]
@@ -37,13 +37,13 @@ namespace Game.Tests
             BootedClient.InWorld("ridewardrobe", "Groom");
             WearClothes();
             UIManager.Instance.OpenUI("UIWingSystem", new UIWingSystemBaseData(eFunctionType.Wing));
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIWingSystem/basePage/itemPage/scroll/grid/btnItem_401") != null, 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIWingSystem/basePage/itemPage/scroll/grid/btnItem_401") != null));
             WardrobeBase wings = Player.me.mWardrobe.GetWardrobe((byte)KE_WardrobeType.emWARDROBE_BACK);
             Wear("UIWingSystem", wings, 401);
             BootedClient.Do("click UIWingSystem/basePage/middle/DoUnEqu");
-            Assert.True(BootedClient.RunUntil(() => wings.mCurEquipItem == null, 5));
+            Assert.True(BootedClient.RunUntil(() => wings.mCurEquipItem == null));
             BootedClient.Do("click UIWingSystem/closeBtn");
-            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIWingSystem"), 5));
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIWingSystem")));
         }
 
         // The tab's activation tips take the camera of the clothes worn: a role wears clothes.
@@ -54,7 +54,7 @@ namespace Game.Tests
             {
                 Player.me.mWardrobe.ApplyActivation((byte)KE_WardrobeType.emWARDROBE_CLOTHES, 102);
                 Player.me.mWardrobe.ApplyEquip((byte)KE_WardrobeType.emWARDROBE_CLOTHES, 102);
-                Assert.True(BootedClient.RunUntil(() => clothes.mCurEquipItem != null, 5));
+                Assert.True(BootedClient.RunUntil(() => clothes.mCurEquipItem != null));
             }
         }
 
@@ -64,12 +64,12 @@ namespace Game.Tests
             if (wardrobe.GetItem(id) == null)
             {
                 BootedClient.Do("click " + window + "/basePage/middle/DoAct");
-                Assert.True(BootedClient.RunUntil(() => BootedClient.Find(window + "/basePage/activeTips/OKButton") != null, 5));
+                Assert.True(BootedClient.RunUntil(() => BootedClient.Find(window + "/basePage/activeTips/OKButton") != null));
                 BootedClient.Do("click " + window + "/basePage/activeTips/OKButton");
             }
             else
                 BootedClient.Do("click " + window + "/basePage/middle/DoEqu");
-            Assert.True(BootedClient.RunUntil(() => wardrobe.mCurEquipItem != null && wardrobe.mCurEquipItem.id == id, 5));
+            Assert.True(BootedClient.RunUntil(() => wardrobe.mCurEquipItem != null && wardrobe.mCurEquipItem.id == id));
         }
     }
 }
