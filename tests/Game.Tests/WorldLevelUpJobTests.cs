@@ -19,14 +19,14 @@ namespace Game.Tests
             Assert.Equal(AchiveState.e_NoGet, AchieveManager.Instance.GetAchievementState(2));
             MethodInfo command = Assembly.Load("GameServer").GetType("Program").GetMethod("Command", BindingFlags.NonPublic | BindingFlags.Static);
             Assert.True((bool)command.Invoke(null, new object[] { "level " + Player.me.GetNpc().name + " 10" }));
-            Assert.True(BootedClient.RunUntil(() => AchieveManager.Instance.GetAchievementState(2) == AchiveState.e_CanGet && Player.me.curBattlePoint == power + 100 * (10 - level), 10));
-            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UISystemOpentips"), 10));
+            Assert.True(BootedClient.RunUntil(() => AchieveManager.Instance.GetAchievementState(2) == AchiveState.e_CanGet && Player.me.curBattlePoint == power + 100 * (10 - level)));
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UISystemOpentips")));
             BootedClient.Do("click functions/UIAchieve");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIAchieve") && BootedClient.Find("UIAchieve/achieves/grid/achieve_1/GetBtn_2") != null, 10));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIAchieve") && BootedClient.Find("UIAchieve/achieves/grid/achieve_1/GetBtn_2") != null));
             BootedClient.Do("click UIAchieve/achieves/grid/achieve_1/GetBtn_2");
-            Assert.True(BootedClient.RunUntil(() => AchieveManager.Instance.GetAchievementState(2) == AchiveState.e_HasGet && ItemManager.instance.GetItemNumInBag(potion) == potions + 2, 5));
+            Assert.True(BootedClient.RunUntil(() => AchieveManager.Instance.GetAchievementState(2) == AchiveState.e_HasGet && ItemManager.instance.GetItemNumInBag(potion) == potions + 2));
             BootedClient.Do("click UIAchieve/closeBtn");
-            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIAchieve"), 5));
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIAchieve")));
         }
     }
 }
