@@ -108,7 +108,8 @@ namespace ManyMgrs
         }
 
         /// <summary>
-        /// Loads a clone of an effect for a window; the window's effects are released with it.
+        /// Loads a clone of an effect for a window; the window's effects are released with it. A
+        /// null owner (a part that wakes before its window is registered) keeps the clone to itself.
         /// </summary>
         public void LoadEffect(UIBase owner, string abName, string resName, ResourceLoadCallback callback, object callback_arg)
         {
@@ -117,13 +118,16 @@ namespace ManyMgrs
             entry.resName = resName;
             entry.callback = callback;
             entry.arg = callback_arg;
-            List<EffectEntry> list;
-            if (!_mEffects.TryGetValue(owner, out list))
+            if (owner != null)
             {
-                list = new List<EffectEntry>();
-                _mEffects.Add(owner, list);
+                List<EffectEntry> list;
+                if (!_mEffects.TryGetValue(owner, out list))
+                {
+                    list = new List<EffectEntry>();
+                    _mEffects.Add(owner, list);
+                }
+                list.Add(entry);
             }
-            list.Add(entry);
             Load(abName, resName, OnEffectLoaded, entry);
         }
 

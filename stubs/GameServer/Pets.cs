@@ -17,7 +17,7 @@ partial class Role
 {
     public class Pet
     {
-        public int Id, Template = 1, Level = 1, Life = 1000;
+        public int Id, Template = 1, Level = 1, Life = Game.PetBasicLife;
         public bool Summoned;
         public readonly int[] Potency = new int[4];
     }
@@ -140,17 +140,24 @@ partial class Game
             SendVariable(packet);
     }
 
+    // The pet tables' values (the client's settings; both templates' rows alike): FightPetDefine's
+    // BasicLife, PetLevelInfo's NeedExp by level, and FightPetSetting's FightPower, GrowLowerLimit and
+    // GrowUpperLimit, Aptitude1LL..Aptitude6UL (a pet's grow and aptitudes are the middle of their range).
+    public const int PetBasicLife = 100;
+    static readonly int[] PetNeedExp = { 0, 100, 200 };
+    const int PetFightPower = 100, PetGrowLower = 1000, PetGrowUpper = 1200, PetAptitudeLower = 10, PetAptitudeUpper = 20;
+
     /// <summary>PET_PROTOCOL_DATA: the scalars, then 8 extra skills, 6 aptitudes and their limits, 4 potencies and their finals, 20 item limits.</summary>
     static PacketWriter PetData(Role.Pet pet)
     {
         PacketWriter w = PlayerExtendReply(PlayerS2CPet).Byte(PetSyncData)
-            .Int(pet.Id).UInt((uint)pet.Template).UShort((ushort)pet.Level).Int(0).Int(100).Int(pet.Life).Byte(1)
-            .Byte((byte)(pet.Summoned ? 1 : 0)).UShort(1100).UShort(1200).UShort(1000).Int(100).Int(0).Int(0)
-            .Byte(0).UShort(PetMaxPotency).Int(0).Int(0);
+            .Int(pet.Id).UInt((uint)pet.Template).UShort((ushort)pet.Level).Int(0).Int(PetNeedExp[pet.Level]).Int(pet.Life).Byte(1)
+            .Byte((byte)(pet.Summoned ? 1 : 0)).UShort((PetGrowLower + PetGrowUpper) / 2).UShort(PetGrowUpper).UShort(PetGrowLower)
+            .Int(PetFightPower).Int(0).Int(0).Byte(0).UShort(PetMaxPotency).Int(0).Int(0);
         for (int i = 0; i < 8; i++)
             w.Int(0);
         for (int i = 0; i < 12; i++)
-            w.UShort((ushort)(i < 6 ? 15 : 20));
+            w.UShort((ushort)(i < 6 ? (PetAptitudeLower + PetAptitudeUpper) / 2 : PetAptitudeUpper));
         foreach (int potency in pet.Potency)
             w.UShort((ushort)potency);
         foreach (int potency in pet.Potency)

@@ -1,35 +1,40 @@
 // Stands in for the game server's wings and god weapons (not rebuilt): the script WingCmd
-// ("UpGradeLevel", autoBuy), which the client's script WAndGW.WingUpGradeLevel sends, raises the role's
-// wing level by one for WingLevelCost money a level (level n costs n times it; the stand-in knows
-// WingMaxLevel levels), syncs it as the task value 2113/1 (PLAYER_TASKVALUE_SYNC 164) and answers with
-// the server script call WingManager.Instance.UpGradeResult (result, level, exp). Without the money it
-// is refused. GodWeaponCmd (WAndGW.GodWeaponUpLevel) does the same for the god weapon: task value
-// 2113/11, answered by GodWeaponManager.Instance.UpGradeResult; GodRobotCmd (WAndGW.GodRobotUpLevel) for
-// the god equipment, for its stones (GodRide.cs RaiseByStones): task value 2113/13, answered by
+// ("UpGradeLevel", autoBuy), which the client's script WAndGW.WingUpGradeLevel sends, takes the cost of
+// the client's wing table (WingItemCount Small Potions, 17,1,1,1: its GDPL and Count; with autoBuy the
+// missing ones cost StoneGold gold coins each) and adds its AddExp (WingAddExp) to the wing's exp; the exp
+// of a level (the table's Exp: WingLevelExp times the level) raises the wing a level (the stand-in knows
+// WingMaxLevel levels). Level and exp sync as the task values 2113/1 and 2113/2 (PLAYER_TASKVALUE_SYNC
+// 164), and the answer is the server script call WingManager.Instance.UpGradeResult (true, level, exp),
+// or (false, the reason, exp) when refused: 3 (the client's prompt for currency) with the gold short, 1
+// with the potions short and no autoBuy or at the top level. GodWeaponCmd (WAndGW.GodWeaponUpLevel) does
+// the same for the god weapon (its table alike): task values 2113/11 and 2113/12, answered by
+// GodWeaponManager.Instance.UpGradeResult; GodRobotCmd (WAndGW.GodRobotUpLevel) for the god equipment,
+// for its stones (GodRide.cs RaiseByStones): task value 2113/13, answered by
 // GodEquipmentManager.Instance.S2CGodEquipmentUpGrade (0 done, 1 short: the client's EC_LUAEQUIP_UPGRADE_RESULT).
 using System;
 
 partial class Role
 {
-    public int WingLevel, GodWeaponLevel, GodEquipmentLevel;
+    public int WingLevel, GodWeaponLevel, GodEquipmentLevel, WingExp, GodWeaponExp;
 }
 
 partial class Game
 {
     const uint WingLevelTask = (2113u << 16) | 1, GodWeaponLevelTask = (2113u << 16) | 11,
-        GodEquipmentLevelTask = (2113u << 16) | 13;
-    const int WingLevelCost = 400, WingMaxLevel = 10;
+        GodEquipmentLevelTask = (2113u << 16) | 13, WingExpTask = (2113u << 16) | 2, GodWeaponExpTask = (2113u << 16) | 12;
+    const int WingMaxLevel = 10, WingItemCount = 1, WingAddExp = 50, WingLevelExp = 100;
+    const int WingRefused = 1, WingGoldShort = 3;
 
     [Script("WingCmd")]
     void WingCmd(object[] args)
     {
-        RaiseLevel("WingCmd", args, ref mRole.WingLevel, WingLevelTask, "WingManager");
+        RaiseLevel("WingCmd", args, ref mRole.WingLevel, ref mRole.WingExp, WingLevelTask, "WingManager");
     }
 
     [Script("GodWeaponCmd")]
     void GodWeaponCmd(object[] args)
     {
-        RaiseLevel("GodWeaponCmd", args, ref mRole.GodWeaponLevel, GodWeaponLevelTask, "GodWeaponManager");
+        RaiseLevel("GodWeaponCmd", args, ref mRole.GodWeaponLevel, ref mRole.GodWeaponExp, GodWeaponLevelTask, "GodWeaponManager");
     }
 
     [Script("GodRobotCmd")]
@@ -40,38 +45,52 @@ partial class Game
             SendScript("GodEquipmentManager.Instance.S2CGodEquipmentUpGrade", raised ? 0 : 1);
     }
 
-    /// <summary>One level up of a wing-like system for its money; the level syncs as its task value.</summary>
-    bool RaiseLevel(string script, object[] args, ref int roleLevel, uint task, string manager)
+    /// <summary>One use of a wing-like system's cost: its exp, and a level when the exp reaches the level's; both sync as task values (the exp's is the level's next).</summary>
+    void RaiseLevel(string script, object[] args, ref int roleLevel, ref int roleExp, uint task, string manager)
     {
         if (args[0] as string != "UpGradeLevel")
         {
             Console.WriteLine("[game] script {0} {1} from '{2}' not handled", script, args[0], mRole.Name);
-            return false;
+            return;
         }
-        bool raised;
-        int level;
+        int refused = 0, level, exp;
         lock (mWorld.Lock)
         {
+            BagItem have = mRole.Items.Find(i => i.Kind == FindKind(17, 1, 1, 1) && i.Room == RoomBag);
+            int taken = Math.Min(WingItemCount, have == null ? 0 : have.Count);
+            if (roleLevel >= WingMaxLevel || taken < WingItemCount && !true.Equals(args[1]))
+                refused = WingRefused;
+            else if (taken < WingItemCount && !ChangeMoney(-(WingItemCount - taken) * StoneGold, Currency.Gold))
+                refused = WingGoldShort;
+            else if (taken == 0 || TakeItem(have.Id, taken))
+            {
+                roleExp += WingAddExp;
+                if (roleExp >= (roleLevel + 1) * WingLevelExp)
+                    roleExp -= ++roleLevel * WingLevelExp;
+            }
             level = roleLevel;
-            raised = level < WingMaxLevel && ChangeMoney(-(level + 1) * WingLevelCost);
-            if (raised)
-                level = ++roleLevel;
+            exp = roleExp;
         }
-        Console.WriteLine("[game] {0} UpGradeLevel of '{1}': {2}, level {3}", script, mRole.Name, raised ? "raised" : "refused", level);
-        if (raised)
+        Console.WriteLine("[game] {0} UpGradeLevel of '{1}': {2}, level {3}, exp {4}", script, mRole.Name, refused == 0 ? "raised" : "refused", level, exp);
+        if (refused == 0)
+        {
             Send(new PacketWriter(s2c_syncplayertaskvalue).UInt(task).Int(level));
-        if (manager != null)
-            SendScript(manager + ".Instance.UpGradeResult", raised, level, 0);
-        return raised;
+            Send(new PacketWriter(s2c_syncplayertaskvalue).UInt(task + 1).Int(exp));
+        }
+        SendScript(manager + ".Instance.UpGradeResult", refused == 0, refused == 0 ? level : refused, exp);
     }
 
-    /// <summary>The role's wing, god weapon and god equipment levels (task values 2113/1, 11, 13), at log-in.</summary>
+    /// <summary>The role's wing, god weapon and god equipment levels and the exps (task values 2113/1, 2, 11, 12, 13), at log-in.</summary>
     void SyncWing()
     {
         if (mRole.WingLevel > 0)
             Send(new PacketWriter(s2c_syncplayertaskvalue).UInt(WingLevelTask).Int(mRole.WingLevel));
+        if (mRole.WingExp > 0)
+            Send(new PacketWriter(s2c_syncplayertaskvalue).UInt(WingExpTask).Int(mRole.WingExp));
         if (mRole.GodWeaponLevel > 0)
             Send(new PacketWriter(s2c_syncplayertaskvalue).UInt(GodWeaponLevelTask).Int(mRole.GodWeaponLevel));
+        if (mRole.GodWeaponExp > 0)
+            Send(new PacketWriter(s2c_syncplayertaskvalue).UInt(GodWeaponExpTask).Int(mRole.GodWeaponExp));
         if (mRole.GodEquipmentLevel > 0)
             Send(new PacketWriter(s2c_syncplayertaskvalue).UInt(GodEquipmentLevelTask).Int(mRole.GodEquipmentLevel));
     }
