@@ -4,9 +4,9 @@ namespace Game.Tests
 {
     // Jobs 19 and 20 in the world against the game server stand-in: the role's pet is summoned and
     // recalled; summoning it twice is refused. From the pet window, potency points are added to the pet;
-    // confirming with none chosen is refused. From the wing window, the wing is raised a level through
-    // the client's script WAndGW (its table gives the power shown); the next level, beyond the role's
-    // money, is refused. From the meridian window a book is raised a level for its items. The change of
+    // confirming with none chosen is refused. From the wing window, the wing is fed a Small Potion
+    // through the client's script WAndGW for its table's exp (a level when the exp reaches the level's).
+    // From the meridian window a book is raised a level for its items. The change of
     // job completes its three stages for money, then changes the job. The god equipment's stone opens the
     // god equipment window from its tips, on the level its task value gives; one level up for three
     // stones, then the next, short of them and bought with gold the role lacks, is refused.
@@ -52,25 +52,27 @@ namespace Game.Tests
         public void RaiseWing()
         {
             BootedClient.InWorld("wings", "Winged");
+            BootedClient.HavePotions(1);
             bool? raised = null;
             Callback<bool, int, int> result = (ok, level, exp) => raised = ok;
             Messenger<bool, int, int>.AddListener("Key_WingUpgradeResult", result);
             try
             {
-                // The stand-in's price of level n is 400 n 金幣: the role can pay the next level, not
-                // the one after it.
-                int level = WingManager.Instance.GetLevel(), money = Player.me.GetMyECNum(eCurrencyType.EC_TYPE_JINBI);
-                Assert.InRange(money, 400 * (level + 1), 400 * (2 * level + 3) - 1);
+                // A use costs the wing table's Count of its GDPL (a Small Potion) and adds its AddExp;
+                // the next level's Exp raises the wing a level.
+                int level = WingManager.Instance.GetLevel(), exp = WingManager.Instance.GetExp();
+                int potions = ItemManager.instance.GetItemNumInBag(ItemIndex.CreateNew(17, 1, 1, 1));
+                WingSystemSettingData cost = WingSystemSetting.Instance.GetWingData(level);
+                int newExp = exp + cost.AddExp, newLevel = newExp >= cost.Exp ? level + 1 : level;
+                newExp -= newLevel > level ? cost.Exp : 0;
                 BootedClient.Do("click functions/UIWingSystem");
                 Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIWingSystem"), 5));
+                Assert.Equal(string.Format("[FFFFFF]{0}/{1}[-]", potions, cost.Count), BootedClient.Find("UIWingSystem/page/cost/count").GetComponent<UILabel>().text);
                 BootedClient.Do("click UIWingSystem/page/upgrade/ButtonUpgrade");
-                Assert.True(BootedClient.RunUntil(() => raised == true && WingManager.Instance.GetLevel() == level + 1, 5));
-                Assert.Equal(Global.BattlePointChange(100 * (level + 1)), BootedClient.Find("UIWingSystem/page/power").GetComponent<UILabel>().text);
-                raised = null;
-                BootedClient.Do("click UIWingSystem/page/upgrade/ButtonUpgrade");
-                Assert.True(BootedClient.RunUntil(() => raised == false, 5));
-                Assert.Equal(level + 1, WingManager.Instance.GetLevel());
-                Assert.Equal(money - 400 * (level + 1), Player.me.GetMyECNum(eCurrencyType.EC_TYPE_JINBI));
+                Assert.True(BootedClient.RunUntil(() => raised == true && WingManager.Instance.GetExp() == newExp, 5));
+                Assert.Equal(newLevel, WingManager.Instance.GetLevel());
+                Assert.Equal(newExp + "/" + WingSystemSetting.Instance.GetWingData(newLevel).Exp, BootedClient.Find("UIWingSystem/page/exp/value").GetComponent<UILabel>().text);
+                Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemNumInBag(ItemIndex.CreateNew(17, 1, 1, 1)) == potions - cost.Count, 5));
             }
             finally
             {

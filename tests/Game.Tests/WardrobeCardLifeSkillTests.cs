@@ -4,8 +4,8 @@ using Xunit;
 namespace Game.Tests
 {
     // Jobs 21, 29 and 30 in the world against the game server stand-in: a garment of the wardrobe is
-    // activated and worn; a card is activated and levelled up; a recipe is made, and refused without
-    // its materials.
+    // activated and worn; the card window opens without an exception, and a card is activated and
+    // levelled up; a recipe is made, and refused without its materials.
     public class WardrobeCardLifeSkillTests
     {
         [Fact]
@@ -35,8 +35,14 @@ namespace Game.Tests
         public void LevelCard()
         {
             BootedClient.InWorld("cards", "Collector");
+            // The card panel wakes before its window is registered: its effect loads without an owner.
+            var exceptions = new System.Collections.Generic.List<string>();
+            UnityEngine.Application.LogCallback log = (text, stack, type) => { if (type == UnityEngine.LogType.Exception) exceptions.Add(text); };
+            UnityEngine.Application.logMessageReceived += log;
             BootedClient.Do("click UICard");
             Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UICard/view/cards/grid/card_2") != null, 10));
+            UnityEngine.Application.logMessageReceived -= log;
+            Assert.Empty(exceptions);
             BootedClient.Do("click card_2");
             BootedClient.Do("click UICard/view/info/att/operate");
             Assert.True(BootedClient.RunUntil(() => Player.me.mCard.GetCardData(2) != null, 5));
