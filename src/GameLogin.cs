@@ -55,7 +55,8 @@ public class GameLogin
         if (string.IsNullOrEmpty(Global.ReChargeChannel)) Global.ReChargeChannel = GameData.Instance.channelCode;
         if (string.IsNullOrEmpty(Global.AppKey)) Global.AppKey = Application.identifier;
         if (string.IsNullOrEmpty(Global.SdkVersion)) Global.SdkVersion = Application.version;
-        KgNetAgent.Instance.Token = session[1];
+        // The whole session "user id|token|channel": IAPManager reads the user of an order from it.
+        KgNetAgent.Instance.Token = GameData.Instance.identifyCode;
         KgNetAgent.Instance.Channel = session[2];
         mLoginState = eLoginState.l_connect_server;
         KgNetAgent.Instance.Close();

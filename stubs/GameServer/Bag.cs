@@ -19,7 +19,7 @@ class ItemKind
     public int Price;
     public ushort StackMax = 1;
     public ushort ReqLevel;
-    /// <summary>Only made (a synthesized gem), never in a new role's bag.</summary>
+    /// <summary>Only made or bought (a synthesized gem, the rename token), never in a new role's bag.</summary>
     public bool Made;
     public bool Equip { get { return Genre >= 1 && Genre <= 6; } }
 
@@ -104,6 +104,7 @@ partial class Game
         new ItemKind { Genre = 17, Detail = 35, Particular = 1, Level = 1, Name = "God Equipment Stone", StackMax = 99 },
         new ItemKind { Genre = 17, Detail = 36, Particular = 1, Level = 1, Name = "Mount Stone", StackMax = 99 },
         new ItemKind { Genre = 17, Detail = 38, Particular = 1, Level = 1, Name = "Weapon Soul", StackMax = 99 },
+        new ItemKind { Genre = 18, Detail = 207, Particular = 1, Level = 1, Name = "Rename Token", Price = 50, StackMax = 99, Made = true },
     };
 
     public static ItemKind FindKind(byte genre, ushort detail, ushort particular, byte level)

@@ -37,6 +37,11 @@ partial class Game
     [Script("PetCmd")]
     void PetCmd(object[] args)
     {
+        if (args[0] as string == "ViewOther")
+        {
+            PetViewOther(Convert.ToString(args[1]));
+            return;
+        }
         string call = args[0] as string;
         if (call == "SetPotency" || call == "GetPet")
         {

@@ -52,6 +52,8 @@ partial class Game
         new Ware { Id = 3002, Zone = 3, Page = 1, Genre = 17, Detail = 1, Particular = 1, Level = 1, CurrencyType = EcBindMoney, Price = 15 },
         // A second Iron Sword, to hand a starred one's development on (job 16's inherit).
         new Ware { Id = 1004, Zone = 1, Page = 2, Genre = 1, Detail = 1, Particular = 1, Level = 1, CurrencyType = EcMoney, Price = 100 },
+        // The rename token (銀錢, job 31's UIRename).
+        new Ware { Id = 1005, Zone = 1, Page = 2, Genre = 18, Detail = 207, Particular = 1, Level = 1, CurrencyType = EcMoney, Price = 10 },
         // The family shop (zone 5, FamilyPages.cs): a Small Potion in 銀幣 once the family's shop is built.
         new Ware { Id = 5001, Zone = 5, Page = 1, Genre = 17, Detail = 1, Particular = 1, Level = 1, CurrencyType = EcBindMoney, Price = 10 },
     };

@@ -4,7 +4,8 @@
 // s2c_SyncPlayer_Value 243 (emSYNC_PLAYER_VALUE 6 level, 7 exp; a value). The script call VipCmd
 // ("Buy", level) buys that level's pack when the role's VIP level reaches it and its 元寶 pay the
 // discount price (vip.txt: 60, 200, 400): the pack's task (group 3190, task level + 1) becomes 1,
-// synced as a task value (164).
+// synced as a task value (164), and the pack's items (vip.txt's Reward, of which it keeps a copy) come
+// into the bag.
 using System;
 
 partial class Role
@@ -22,6 +23,8 @@ partial class Game
     const byte SpvVipExp = 7;
     const uint VipTaskGroup = 3190u << 16;
     static readonly int[] VipPackPrices = { 0, 60, 200, 400 };
+    // Each pack's items, five numbers an item: genre, detail, particular, level, count.
+    static readonly int[][] VipPackItems = { new int[0], new[] { 17, 1, 1, 1, 2, 22, 1, 1, 1, 5 }, new[] { 17, 1, 2, 1, 2, 26, 1, 1, 1, 2 }, new[] { 17, 1, 2, 1, 5, 26, 1, 1, 1, 5 } };
 
     void SyncVip()
     {
@@ -41,7 +44,11 @@ partial class Game
         {
             if (args[0] as string == "Buy" && level >= 1 && level <= mRole.VipLevel && level < mRole.VipPacks.Length && !mRole.VipPacks[level]
                 && ChangeMoney(-VipPackPrices[level], Currency.Gold))
+            {
                 done = mRole.VipPacks[level] = true;
+                for (int i = 0; i < VipPackItems[level].Length; i += 5)
+                    GiveItem((byte)VipPackItems[level][i], (ushort)VipPackItems[level][i + 1], (ushort)VipPackItems[level][i + 2], (byte)VipPackItems[level][i + 3], VipPackItems[level][i + 4]);
+            }
         }
         Console.WriteLine("[game] '{0}' buys the VIP {1} pack: {2}", mRole.Name, level, done ? "bought" : "refused");
         if (done)

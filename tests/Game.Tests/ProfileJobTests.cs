@@ -1,12 +1,14 @@
 using System.Linq;
+using System.Text.RegularExpressions;
 using Networking;
 using Xunit;
 
 namespace Game.Tests
 {
     // Job 31 against the stand-in, with a second player in the world: another role's profile in
-    // UIProfile (PlayerProfile 12 → 232, read past its size and sub-protocol as it is sent) and a rename
-    // (ChangeNameInput → 190).
+    // UIProfile (PlayerProfile 12 → 232, read past its size and sub-protocol as it is sent, with the
+    // items the role wears; its companion page from PetCmd ViewOther → PetsProxy.s2cGetOtherAllInfo)
+    // and a rename (ChangeNameInput → 190), which takes the token bought in the mall.
     public class ProfileJobTests : IClassFixture<ProfileJobTests.Other>
     {
         public sealed class Other : OtherRole
@@ -16,21 +18,32 @@ namespace Game.Tests
             public Other() : base("profile", "profile37", Role) { }
         }
 
-        public ProfileJobTests(Other other) { }
+        readonly Other mOther;
+
+        public ProfileJobTests(Other other) { mOther = other; }
 
         static bool Tip(string text)
         {
             return BootedClient.Find("ScreenTips").GetComponentsInChildren<UILabel>().Any(l => l.text == text);
         }
 
-        // The second role's profile opens from the player menu: the recommend list's portrait opens the
-        // menu (GP_QUERY_INTERACTION_INFO 90 → 249), its Profile button UIProfile, which shows the
-        // profile as it arrives whole (its name and level, not on this server's flag misread); a name no
-        // role has gets the code's NO_DATA tip.
+        // The second role wears its Iron Sword; its profile opens from the player menu: the recommend
+        // list's portrait opens the menu (GP_QUERY_INTERACTION_INFO 90 → 249), its Profile button
+        // UIProfile, which shows the profile as it arrives whole (its name and level, not on this
+        // server's flag misread, the sword in its slot) and, on the companion tab, the role's pet in
+        // battle; a name no role has gets the code's NO_DATA tip.
         [Fact]
         public void AnotherRolesProfile()
         {
             BootedClient.InWorld();
+            SecondPlayer other = mOther.Player;
+            foreach (string line in new[] { "click UIMyRole", "wait 30", "show bagCells" })
+                other.Do(line);
+            Assert.True(other.WaitFor("Iron Sword", 30));
+            string sword = Regex.Match(other.Output, @"bag_(\d+)  \[button\]\n(?:.*\n){2}.*Iron Sword").Groups[1].Value;
+            foreach (string line in new[] { "click bag_" + sword, "wait 10", "click equipBtn", "wait 20", "click UIMyRole/closeBtn" })
+                other.Do(line);
+            Assert.True(other.WaitFor("> click UIMyRole/closeBtn", 30));
             BootedClient.Do("click functions/UIRelations");
             Assert.True(BootedClient.RunUntil(() => BootedClient.Find("btnApplyList") != null, 5));
             BootedClient.Do("click btnApplyList");
@@ -44,6 +57,10 @@ namespace Game.Tests
             BootedClient.Do("click btn_Profile");
             Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIProfile/intro/name")?.GetComponent<UILabel>().text == Other.Role + "  1級", 5));
             Assert.False(Tip("該玩家不線上"));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIProfile/intro/equips/equipment_" + sword) != null, 5));
+            BootedClient.Do("click type_1_Pet");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIProfile/pet/middle/name")?.GetComponent<UILabel>().text.Contains("白狐") == true, 5));
+            Assert.NotNull(BootedClient.Find("UIProfile/pet/left/petItem_1"));
             BootedClient.Do("click UIProfile/closeBtn");
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIProfile"), 5));
             BootedClient.Do("click btnCloseFriendsRecommend");
@@ -52,13 +69,33 @@ namespace Game.Tests
             Assert.True(BootedClient.RunUntil(() => Tip(StringsMgr.GetString("PlayerProfile_NotOnLine")), 5));
         }
 
-        // UIMyRole opens on its info tab; its rename button opens UIRename: a name another role
-        // has is refused with the code's tip, a free one renames the role and the tab shows it.
+        // UIMyRole opens on its info tab; its rename button opens UIRename: with no token (銀錢) the
+        // stand-in refuses; with two bought in the mall, a name another role has is refused with the
+        // code's tip, a free one renames the role (a token each) and the tab shows it.
         [Fact]
         public void Rename()
         {
             BootedClient.InWorld();
             string before = Player.me.GetNpc().name;
+            ItemIndex token = ItemIndex.CreateNew(18, 207, 1, 1);
+            BootedClient.Do("click UIMyRole");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIMyRole/info/changeName") != null, 10));
+            BootedClient.Do("click changeName");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIRename"), 5));
+            Assert.Equal("[ff0000]0[-][000000]/1[-]", BootedClient.Find("UIRename/count").GetComponent<UILabel>().text);
+            BootedClient.Do("type nameInput " + before + "R");
+            BootedClient.Do("click okBtn");
+            Assert.True(BootedClient.RunUntil(() => Tip("銀錢不足"), 5));
+            BootedClient.Do("click UIMyRole/closeBtn");
+            BootedClient.Do("click functions/UIIBShop");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIIBShop/wares/grid/page0/ware_0/price") != null, 10));
+            BootedClient.Do("click pages/2");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIIBShop/wares/grid/page0/ware_2") != null, 5));
+            BootedClient.Do("click ware_2");
+            BootedClient.Do("click buy/count/plus");
+            BootedClient.Do("click buyBtn");
+            Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemNumInBag(token) == 2, 5));
+            BootedClient.Do("click UIIBShop/closeBtn");
             BootedClient.Do("click UIMyRole");
             Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIMyRole/info/mNameLabelItem/mNameLabel")?.GetComponent<UILabel>().text == before, 10));
             foreach (string name in new[] { Other.Role, before + "R", before })
