@@ -58,6 +58,7 @@ public enum NPC_DOING
     do_flydown,
 
     do_dodge,      //闪避
+    do_lie,        // lying down (the client and the server's own agreement: after do_dodge)
 	/// <summary>
 	/// do_num counts the states above it, so keep it last.
 	/// </summary>

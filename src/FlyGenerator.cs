@@ -145,7 +145,9 @@ public class FlyGenerator : MonoBehaviour
         {
             return;
         }
-        Transform child = GameObjectTools.FindChildDeep(mOwner.transform, part);
+        Transform child = null;
+        foreach (Transform t in mOwner.GetComponentsInChildren<Transform>(true))
+            if (t != mOwner.transform && t.name == part) { child = t; break; }
         if (child != null)
         {
             child.gameObject.SetActive(show);

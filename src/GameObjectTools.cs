@@ -265,21 +265,6 @@ public static class GameObjectTools
         }
     }
 
-    /// <summary>
-    /// The first descendant of that name, searched depth first, hidden ones included.
-    /// </summary>
-    public static Transform FindChildDeep(Transform parent, string name)
-    {
-        for (int i = 0; i < parent.childCount; ++i)
-        {
-            Transform child = parent.GetChild(i);
-            if (child.name == name) return child;
-            Transform found = FindChildDeep(child, name);
-            if (found != null) return found;
-        }
-        return null;
-    }
-
     public static GameObject FindChildByName(GameObject root, string name)
     {
         if (root == null)

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 
 using UnityEngine;
+using Engine;
 
 /// <summary>
 /// Countdown for one timed attribute state. The Add* methods only accumulate, and neither

@@ -190,9 +190,9 @@ public class NpcProtocol
         }
         else
         {
-            // Sit and death are taken directly as the current state, without playing a command,
+            // Lie and death are taken directly as the current state, without playing a command,
             // when they differ from what the client shows.
-            if (toDoing != (int)npc.doing && (toDoing == (int)NPC_DOING.do_sit || toDoing == (int)NPC_DOING.do_death))
+            if (toDoing != (int)npc.doing && (toDoing == (int)NPC_DOING.do_lie || toDoing == (int)NPC_DOING.do_death))
             {
                 npc.doing = (NPC_DOING)toDoing;
             }
@@ -294,13 +294,13 @@ public class NpcProtocol
                     if (npc.IsMainPlayer() == false)
                     {
                         // Moving actions are started from stand so the move command begins cleanly
-                        // at the synced position. Sit is shown as death.
+                        // at the synced position. Lie is shown as death.
                         if (info.byDoing == (int)NPC_DOING.do_walk || info.byDoing == (int)NPC_DOING.do_run || info.byDoing == (int)NPC_DOING.do_rushattack)
                         {
                             npc.SetDoing(NPC_DOING.do_stand);
                             npc.SendCommand((NPC_DOING)info.byDoing, pos: position);
                         }
-                        else if (info.byDoing == (int)NPC_DOING.do_death || info.byDoing == (int)NPC_DOING.do_sit)
+                        else if (info.byDoing == (int)NPC_DOING.do_death || info.byDoing == (int)NPC_DOING.do_lie)
                         {
                             npc.SetDoing(NPC_DOING.do_death);
                         }

@@ -1319,7 +1319,6 @@ public class TaskManager : IManager
         {
             Player.me.mTaskValue.SetTaskValueEx((nTaskGroup | (uint)ptbinfo.atpPairs[i].wTaskID), ptbinfo.atpPairs[i].nValue);
         }
-        Protocol.EndParse(ptbinfo);
 
         return true;
     }

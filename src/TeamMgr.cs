@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using Networking;
+using Engine;
 using Google.ProtocolBuffers;
 using TeamClient;
 

@@ -19,7 +19,8 @@ public class UIEquipDevelopData : UIData
     /// </summary>
     public uint mMaterialId;
 
-    public UIEquipDevelopData(eFunctionType open, KE_EQUIP_POSITION pos)
+    /// <summary>Without a slot, the window opens on the current job's default one.</summary>
+    public UIEquipDevelopData(eFunctionType open, KE_EQUIP_POSITION pos = KE_EQUIP_POSITION.equip_pos_cur_job)
     {
         mWhichOpen = open;
         mEquipPos = pos;

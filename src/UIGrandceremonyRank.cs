@@ -650,7 +650,7 @@ public class UIGrandceremonyRank : UIBase
                 data = new UIWingSystemBaseData(improveData.FuncType);
                 break;
             case "UIEquipDevelop":
-                data = new UIEquipDevelopData(improveData.FuncType, KE_EQUIP_POSITION.equip_pos_cur_job);
+                data = new UIEquipDevelopData(improveData.FuncType);
                 break;
             case "UIActivity":
                 data = new UIActivityData();

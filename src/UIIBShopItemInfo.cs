@@ -15,4 +15,10 @@ public class UIIBShopItemInfo : UIWareShopItemInfoBase
         mOrgPriceLab.gameObject.SetActive(discount);
         disFlagSp.gameObject.SetActive(discount);
     }
+
+    // A tap on the cell selects its ware in the shop window and in the other cells.
+    void OnClick()
+    {
+        GameMessage<MSG_SelectItem>.Call(new MSG_SelectItem() { sender = this, selectIdx = _mWareId });
+    }
 }

@@ -218,7 +218,9 @@ public class UIMain : UIBase
     /// <summary>The main-screen button of a system is named after the window it opens.</summary>
     public UIMainSystemInfo GetMainSystemInfo(string sysUIName)
     {
-        Transform btn = GameObjectTools.FindChildDeep(transform, sysUIName);
+        Transform btn = null;
+        foreach (Transform t in GetComponentsInChildren<Transform>(true))
+            if (t != transform && t.name == sysUIName) { btn = t; break; }
         if (btn == null) return null;
         UIMainSystemInfo info = new UIMainSystemInfo();
         info.mBtnInfo = btn.gameObject;

@@ -555,34 +555,6 @@ public class UIMyDepot : MonoBehaviour
                     temp.CanClick = false;
                 }
             }
-            RefreshEquipCells();
-    }
-
-    /// <summary>
-    /// The worn equipment, one cell per slot of mEquipPosInfos, named equipment_&lt;id&gt; (0 for an
-    /// empty slot, which shows the slot's default icon); a tap on a worn piece shows its tips.
-    /// </summary>
-    void RefreshEquipCells()
-    {
-        if (mEquipGrid == null || mEquipPosInfos == null)
-            return;
-        ItemRoom equip = PlayerItem.GetRoom(ITEM_ROOM.EQUIP);
-        while (mEquipGrid.transform.childCount < mEquipPosInfos.Count)
-        {
-            UIPropItem cell = UIPropItemMgr.Instance.GetPropItem(mUIMyRole, mEquipGrid.transform, Vector3.zero, "", "NGUI", true);
-            cell.FastSetClickEvent(this, "OnClickEvent");
-        }
-        for (int i = 0; i < mEquipPosInfos.Count; i++)
-        {
-            UIPropItem cell = mEquipGrid.transform.GetChild(i).GetComponent<UIPropItem>();
-            Item item = ItemManager.instance.GetItemByID(equip.GetCell((int)mEquipPosInfos[i].mEquipPos, 0));
-            if (item != null)
-                cell.Init(item, 0, (uint)UIPropItem.ITEM_SHOW_STATE.NAME);
-            else
-                cell.Init(mEquipPosInfos[i].mDefaultIconString, null);
-            cell.name = string.Format("equipment_{0}", item != null ? item.id : 0);
-        }
-        mEquipGrid.Reposition();
     }
     /// 刷新仓库
     public void leftDepotbox()

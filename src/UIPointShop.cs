@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using IShop;
+using FendeDex;
 
 /// <summary>
 /// The point shop page of the trading window (tab MyRolePointShop): the shops paid with points
@@ -178,9 +179,9 @@ public class UIPointShop : UIWareShopBase
     /// </summary>
     public void UpdateCondition()
     {
-        bool met = UIQuickBuy.CheckCondition(_mCurSelectWareId);
+        bool met = CheckCondition(_mCurSelectWareId);
         string desc = Singleton<ShopWareSettingDataMgr>.Instance.GetWareDataById(_mCurSelectWareId) != null
-            ? UIQuickBuy.GetConditionDesc(_mCurSelectWareId) : string.Empty;
+            ? GetConditionDesc(_mCurSelectWareId) : string.Empty;
         if (mConditionLabel != null)
         {
             mConditionLabel.text = desc;
@@ -190,5 +191,40 @@ public class UIPointShop : UIWareShopBase
         {
             buyButton.isEnabled = false;
         }
+    }
+
+    /// <summary>
+    /// As the quick buy checks a ware: met when the ware asks nothing it knows, or when the weekly
+    /// family contribution (ConditionParams[0]) or the family shop's level (ConditionParams[1]) reaches it.
+    /// </summary>
+    static bool CheckCondition(int wareId)
+    {
+        var data = ShopWareSettingDataMgr.Instance.GetWareDataById(wareId);
+        if (data == null)
+            return true;
+        switch (data.ConditionType)
+        {
+            case ShopWareSettingData.ConditionEnum.WeeklyContributionSum:
+                var self = FamilyManager.Instance.SelfMember;
+                return self == null || self.WeeklyContributionSum >= data.ConditionParams[0];
+            case ShopWareSettingData.ConditionEnum.FamilyBuildingLevel:
+                return FamilyManager.Instance.SelfFamily.BuildingLv[(int)FamilyBuildingType.Shop] >= data.ConditionParams[1];
+        }
+        return true;
+    }
+
+    static string GetConditionDesc(int wareId)
+    {
+        var data = ShopWareSettingDataMgr.Instance.GetWareDataById(wareId);
+        switch (data.ConditionType)
+        {
+            case ShopWareSettingData.ConditionEnum.WeeklyContributionSum:
+                var self = FamilyManager.Instance.SelfMember;
+                return self == null ? string.Empty
+                    : string.Format(StringsMgr.GetString("IPointShopCondotion1"), data.ConditionParams[0], self.WeeklyContributionSum);
+            case ShopWareSettingData.ConditionEnum.FamilyBuildingLevel:
+                return string.Format(StringsMgr.GetString("IPointShopCondotion2"), data.ConditionParams[1]);
+        }
+        return string.Empty;
     }
 }

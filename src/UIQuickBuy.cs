@@ -426,7 +426,7 @@ public class UIQuickBuy : MonoBehaviour
     /// Returns true when the ware is not found or has no recognised condition; a
     /// weekly-contribution condition also passes when the player has no family member record.
     /// </summary>
-    public static bool CheckCondition(int mWareId)
+    private bool CheckCondition(int mWareId)
     {
         var data = IShop.ShopWareSettingDataMgr.Instance.GetWareDataById(mWareId);
         if (data != null)
@@ -458,7 +458,7 @@ public class UIQuickBuy : MonoBehaviour
     /// <summary>
     /// Returns an empty string for conditions it does not describe.
     /// </summary>
-    public static string GetConditionDesc(int mWareId)
+    private string GetConditionDesc(int mWareId)
     {
         var data = IShop.ShopWareSettingDataMgr.Instance.GetWareDataById(mWareId);
         switch (data.ConditionType)

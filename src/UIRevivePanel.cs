@@ -181,6 +181,5 @@ public class UIRevivePanel : UIBase
     }
     public void Close()
     {
-        UIManager.Instance.CloseUI("UIRevivePanel", true);
     }
 }

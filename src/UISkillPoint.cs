@@ -402,7 +402,7 @@ public class UISkillPoint : MonoBehaviour
     {
         if (CheckInvaildId(currentSklId))
         {
-            FightSkillProtocol.ApplyC2SAddSkillPoint(currentSklId);
+            FightSkillProtocol.ApplyC2SAddSkillPoint(currentSklId, Protocol.Constants.e_skillpoint_type.e_skillpoint_Fight);
         }
     }
 

@@ -29,14 +29,14 @@ public class UIVictoryData : UIData
         {
             RewardData rewardData = new RewardData();
             rewardData.lstParams = new List<int>();
-            LuaTable tbReward = (LuaTable)tbAwards[i + 1];
+            LuaTable tbReward = (LuaTable)tbAwards[(object)(i + 1)];
 
             // The first element of each award is the reward type. The remaining elements become
             // lstParams in order.
-            rewardData.type = (eRewardType)(int)(double)(tbReward[1]);
+            rewardData.type = (eRewardType)(int)(double)(tbReward[(object)1]);
             for(int j = 1; j < tbReward.Count; j++)
             {
-                rewardData.lstParams.Add((int)(double)(tbReward[j + 1]));
+                rewardData.lstParams.Add((int)(double)(tbReward[(object)(j + 1)]));
             }
 
             // Item rewards go to the grid. Every other type goes to the currency and experience
@@ -54,10 +54,10 @@ public class UIVictoryData : UIData
         LuaTable szTeam = (LuaTable)param2["szTeam"];
         for (int i = 0; i < szTeam.Count; i++)
         {
-            LuaTable tbReward = (LuaTable)szTeam[i + 1];
+            LuaTable tbReward = (LuaTable)szTeam[(object)(i + 1)];
             // Each team entry is {playerId, score}. A repeated player id overwrites the earlier
             // score.
-            DictTeamFinalPoint[(uint)(double)(tbReward[1])] = (int)(double)(tbReward[2]);
+            DictTeamFinalPoint[(uint)(double)(tbReward[(object)1])] = (int)(double)(tbReward[(object)2]);
         }
     }
 }

@@ -20,12 +20,12 @@ public class UIVictoryHongMengData : UIData
         {
             RewardData rewardData = new RewardData();
             rewardData.lstParams = new List<int>();
-            LuaTable tbReward = (LuaTable)tbAwards[i + 1];
+            LuaTable tbReward = (LuaTable)tbAwards[(object)(i + 1)];
 
-            rewardData.type = (eRewardType)(int)(double)(tbReward[1]);
+            rewardData.type = (eRewardType)(int)(double)(tbReward[(object)1]);
             for (int j = 1; j < tbReward.Count; j++)
             {
-                rewardData.lstParams.Add((int)(double)(tbReward[j + 1]));
+                rewardData.lstParams.Add((int)(double)(tbReward[(object)(j + 1)]));
             }
 
             if (rewardData.type == eRewardType.REWARD_Type_Item)

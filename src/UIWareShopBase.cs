@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using IIBShop;
 using IShop;
 using Networking;
 using System;
@@ -528,12 +529,6 @@ public class UIWareShopItemInfoBase : MonoBehaviour
         {
             ResourceManager<AudioClip, SoundEffectMgr>.GetInstance().PlayUIAudio(4045);
         }
-    }
-
-    // A tap on the cell selects its ware in the shop window and in the other cells.
-    void OnClick()
-    {
-        GameMessage<MSG_SelectItem>.Call(new MSG_SelectItem() { sender = this, selectIdx = _mWareId });
     }
 
     void OnServerWareData(int wareId)

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Engine;
 using System.Collections.Generic;
 
 public class WeekRankNumData

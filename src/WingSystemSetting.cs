@@ -1,4 +1,5 @@
 using System;
+using Engine;
 using System.Collections.Generic;
 using UnityEngine;
 

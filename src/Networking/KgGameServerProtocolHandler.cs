@@ -159,7 +159,7 @@ namespace Networking
     		AddHandler(S2CProto.s2c_notifyplayerexchange, OnSwitchServerMsg);
 		    AddHandler(S2CProto.s2c_itemdurabilitychange, OnItemChangeDurability);            
             AddHandler(S2CProto.s2c_playerprofile, OnPlayerProfile);
-            AddHandler(S2CProto.s2c_changerolename_result, OnChangeRoleName);
+            AddHandler(S2CProto.s2c_changerolename_result, ChangeRoleNameHandler.OnChangeRoleName);
             AddHandler(S2CProto.s2c_queryinteractioninfo, OnQueryPlayerInteractInfo);
             AddHandler(S2CProto.s2c_auction, AuctionManager.Instance.OnAuction);
             AddHandler(S2CProto.s2c_adventure, AdventureManager.Instance.ProtocolProcess);
@@ -1272,27 +1272,6 @@ namespace Networking
                 }
             }
             finally 
-            {
-                Protocol.EndParse(proto);
-            }
-        }
-
-        private void OnChangeRoleName(byte[] packet, int startIndex)
-        {
-            KChangeRoleNameResult proto = Protocol.Parse<KChangeRoleNameResult>(packet, startIndex);
-            try
-            {
-                if ((CreateRoleFailReason)proto.byResult == CreateRoleFailReason.FAIL_REASON_NAME_EXIST)
-                {
-                    UIManager.Instance.PushScreenTip(StringsMgr.GetString("G_STR_PLAYERNAME_EXIST"));
-                }
-                else if (proto.byResult == 0)
-                {
-                    Player.me.GetNpc().name = proto.szName;
-                    Messenger.Broadcast("ChangeUIPlayerInfo");
-                }
-            }
-            finally
             {
                 Protocol.EndParse(proto);
             }

@@ -35,7 +35,7 @@ namespace Networking
         }
 
         /// <summary>
-        /// Item quality tiers that the server and the client agree on (README: agreed numbers).
+        /// Item quality tiers that the server and the client agree on.
         /// </summary>
         public static class ItemQuality
         {

@@ -10,7 +10,8 @@
 // later. A monster that lives bites back (NPC_SKILL_SYNC 93: caster, skill, level, x, y, then 159); at 0
 // the role dies (90) and the server opens UIRevivePanel (script call UIManager.Instance.OpenUITextProto2).
 // NPC_REVIVE_COMMAND 6 (1 on the spot, 0 at the camp, the born place) stands the role up again with its
-// whole life: NPC_REVIVE_SYNC 138 (id), then 80. A living monster or role not hit for RestSeconds gets
+// whole life: NPC_REVIVE_SYNC 138 (id), then 80, and closes UIRevivePanel (script call
+// UIManager.Instance.CloseUI). A living monster or role not hit for RestSeconds gets
 // its whole life back (80). Size rows: 224 0, 93 18, 159 14, 90 5, 138 5, 80 35. The skills and the
 // monster mirror the client's skill.txt and npc.txt rows.
 using System;
@@ -225,6 +226,7 @@ partial class Game
             Send(new PacketWriter(s2c_playerrevive).UInt(mRole.Id));
             Send(NormalSync(mRole.Id, mRole.X, mRole.Y, mRole.Camp, mRole.Life, mRole.MaxLife));
         }
+        SendScript("UIManager.Instance.CloseUI", "UIRevivePanel", true);
         SyncPosition();
     }
 }
