@@ -70,8 +70,10 @@ public class GameClient : MonoBehaviour
         if (InitOver)
         {
             mGameManagers.FixedUpdate();
-            // the world's npcs and the local player's own automation (auto path, auto fight) step
-            NpcSet.instance.FixedUpdate();
+            // the world's npcs (while the player has its npc in the world: none from a log-out to
+            // the next entry) and the local player's own automation (auto path, auto fight) step
+            if (Player.me.GetNpc() != null)
+                NpcSet.instance.FixedUpdate();
             Player.me.FixedUpdate();
         }
         Singleton<TimeListener>.Instance.FixedUpdate();

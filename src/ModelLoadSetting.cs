@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// Model limits by hardware level, from the "modelloadsetting" table (columns Level, MinMemory,
 /// MaxNpcCount, MaxMonsterCount; names in row 1, data from row 3). The device's level is the
-/// highest one whose MinMemory its memory reaches.
+/// highest one whose MinMemory its memory reaches; its row gives NpcSet its display counts.
 /// </summary>
 public class ModelLoadSetting : Singleton<ModelLoadSetting>
 {
@@ -28,6 +28,13 @@ public class ModelLoadSetting : Singleton<ModelLoadSetting>
             data.maxMonsterCount = file.GetInteger(i, "MaxMonsterCount");
             mDatas.Add(data);
         }
+        // Once at start: the display counts, the saved ones (UISetting) or the device level's.
+        NpcSet.instance.InitMaxDisPlayCount(GetData(GetHardWareLevel()));
+    }
+
+    public ModelLoadSettingData GetData(HardWareLevel level)
+    {
+        return mDatas.Find(d => d.level == level);
     }
 
     public HardWareLevel GetHardWareLevel()

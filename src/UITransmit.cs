@@ -96,7 +96,6 @@ public class UITransmit : UIBase
 		UIManager.Instance.mUIMain.SwitchFight(false);
 		Networking.RemoteProcedureCall.CallServerScript("UseUnlimitedTrans", new object[]
 		{
-			1,
 			chuanSongFuData[index - 1].mapId
 		});
 		UIManager.Instance.CloseUI("UITransmit", true);

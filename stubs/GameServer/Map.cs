@@ -66,19 +66,15 @@ partial class Game
     }
 
     /// <summary>
-    /// The server script "UseUnlimitedTrans" (type, map), as the world map's city, the auto path
-    /// and the transmit window call it: type 1 takes the role to the born place of that map.
+    /// The server script "UseUnlimitedTrans" in each form the client sends it: (map) from the
+    /// transmit window, (1, map) from the world map's city and the auto path's teleport, (a coach
+    /// driver's template id, map) from the coach, (1, map, line) from the HongMeng amulet. Each takes
+    /// the role to the born place of that map.
     /// </summary>
     [Script("UseUnlimitedTrans")]
     void UseUnlimitedTrans(object[] args)
     {
-        UseUnlimitedTrans(Convert.ToInt32(args[0]), Convert.ToInt32(args[1]));
-    }
-
-    public void UseUnlimitedTrans(int type, int mapId)
-    {
-        if (type == 1)
-            ChangeWorld((ushort)mapId, Role.BornX, Role.BornY);
+        ChangeWorld((ushort)Convert.ToInt32(args[args.Length == 1 ? 0 : 1]), Role.BornX, Role.BornY);
     }
 
     /// <summary>NPC_RUN_COMMAND: where the role stands and where it runs to; a stop gives the same place twice.</summary>

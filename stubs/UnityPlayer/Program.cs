@@ -3,6 +3,7 @@
 // takes typed lines on standard input for what a player does on screen:
 //   click <path or name>   sends OnClick to the object, as NGUI's camera does on a tap
 //   click <path> at <path> the tap lands where the second object is (UICamera.lastWorldPosition)
+//   <path>#<n>             (in any line) the n-th of several objects at that path
 //   press / release <path> sends OnPress(true) / OnPress(false), a key held down and let go
 //   type <path> <text>     sets the text of the UIInput there (or the value of a slider)
 //   show <window>          prints the labels, sprites and values of what is shown in a window
@@ -195,12 +196,16 @@ static class Program
     }
 
     // A path from a root ("_SceneRoot/UI/UILogin/btnLogin"), or the name of any object shown.
+    // "path#n" is the n-th object at that path (copies of one template share their name).
     static GameObject Find(string path)
     {
-        GameObject go = GameObject.Find(path);
+        int hash = path.LastIndexOf('#'), nth;
+        if (hash < 0 || !int.TryParse(path.Substring(hash + 1), out nth)) nth = 1;
+        else path = path.Substring(0, hash);
+        GameObject go = nth == 1 ? GameObject.Find(path) : null;
         if (go == null)
             foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
-                if (t.gameObject.activeInHierarchy && (t.name == path || Path(t).EndsWith("/" + path))) { go = t.gameObject; break; }
+                if (t.gameObject.activeInHierarchy && (t.name == path || Path(t).EndsWith("/" + path)) && --nth == 0) { go = t.gameObject; break; }
         if (go == null) Console.WriteLine("not found: " + path);
         return go;
     }

@@ -1,0 +1,78 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    // Jobs 6 and 7: nothing throws from a log-out to the next entry (a new role of the account); the
+    // world map's picture takes a tap and walks the role there, its city tab teleports to a map of
+    // the role's level and refuses one above it.
+    [TestCaseOrderer("Game.Tests.ByName", "Game.Tests")]
+    public class LogoutWorldMapJobTests
+    {
+        [Fact]
+        public void A_NoExceptionFromLogOutToTheNextEntry()
+        {
+            BootedClient.InWorld("leaver", "Leaver");
+            var exceptions = new List<string>();
+            Application.LogCallback log = (text, stack, type) => { if (type == LogType.Exception) exceptions.Add(text); };
+            Application.logMessageReceived += log;
+            try
+            {
+                BootedClient.Do("click UISetting");
+                Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UISetting"), 5));
+                BootedClient.Do("click accountBtn");
+                BootedClient.Do("click changeSeverBtn");
+                BootedClient.Do("click okBtn");
+                Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UILogin") && BootedClient.Find("btnEnterGame") != null, 15));
+                BootedClient.RunUntil(() => false, 3);   // the world's npcs would be checked every 2 s
+                BootedClient.Do("click btnEnterGame");
+                Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIChooseRoleEx") && GameObject.Find("new_3") != null, 15));
+                BootedClient.Do("click new_3");
+                BootedClient.RunUntil(() => false, 5);
+                BootedClient.Do("type nameInput Leaver54");
+                BootedClient.Do("click create");
+                Assert.True(BootedClient.RunUntil(() => StateManager.Instance.CurrentStateName == "InGameState", 15));
+                BootedClient.RunUntil(() => false, 1);
+            }
+            finally
+            {
+                Application.logMessageReceived -= log;
+            }
+            Assert.Empty(exceptions);
+            Assert.Equal("Leaver54", Player.me.GetNpc().name);
+        }
+
+        // A tap at the map's centre (scene (32, 32) of map 1101's 64 units) walks the new role (the
+        // one A made, level 1) there; the family land (level 2) is refused, map 1102 (level 1) is
+        // teleported to, and the transmit window (the map alone) takes the role back.
+        [Fact]
+        public void B_MapTapWalksAndCityTeleports()
+        {
+            BootedClient.InWorld("leaver", "Leaver");
+            Assert.Equal(1, Player.me.GetLevel());
+            Assert.True(BootedClient.RunUntil(() => ResourceManager<TextAsset, GridMapMgr>.GetInstance().GetCurrGridMap() != null, 5));
+            BootedClient.Do("click UIWorldMap");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIWorldMap/map/view/offset/mapTex") != null && BootedClient.Find("npcItem_1001_0") != null, 5));
+            BootedClient.Do("click UIWorldMap/map/view/offset/mapTex at UIWorldMap/map/view/offset/marks");
+            Assert.True(BootedClient.RunUntil(() => !AutoPath.isAutoPath, 20));
+            Vector3 pos = Player.me.GetNpc().GetPosition();
+            Assert.InRange(Vector3.Distance(new Vector3(pos.x, 0, pos.z), new Vector3(32, 0, 32)), 0, 2.5f);
+
+            BootedClient.Do("click type_1_ReallyWorldMap");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIWorldMap/world/cities/city(Clone)#3") != null, 5));
+            Assert.Equal("家族領地", BootedClient.Find("cities/city(Clone)#3").GetComponent<City>().CityName.text);
+            BootedClient.Do("click cities/city(Clone)#3");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("ScreenTips").GetComponentsInChildren<UILabel>().Any(l => l.text == "等級不足，無法傳送到該地圖"), 2));
+            Assert.True(BootedClient.IsOpen("UIWorldMap"));
+            BootedClient.Do("click cities/city(Clone)#2");
+            Assert.True(BootedClient.RunUntil(() => LevelManager.currentMapId == 1102 && !LevelManager.playerNewWorld, 20));
+
+            BootedClient.Do("click UITransmit");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UITransmit/options/item_1") != null, 5));
+            BootedClient.Do("click UITransmit/options/item_1");
+            Assert.True(BootedClient.RunUntil(() => LevelManager.currentMapId == 1101 && !LevelManager.playerNewWorld, 20));
+        }
+    }
+}
