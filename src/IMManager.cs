@@ -284,15 +284,15 @@ public class IMManager
     }
 
     /// <summary>
-    /// A voice message sent to a player shows in the sender's own chat too (room messages come
-    /// back to the sender as room members).
+    /// A voice message sent to a player shows in the sender's own chat too, in its private chat
+    /// with that player (room messages come back to the sender as room members).
     /// </summary>
     private void OnSendAudioMessageStatus(ulong requestId, int result, IMMessage message)
     {
         if (result != IMAPI.Success || message.ChatType != IMAPI.ChatPrivate || mLoginUser == null)
             return;
         IMInfo info = new IMInfo();
-        info.target = mLoginUser;
+        info.target = message.ReceiverID;
         info.channel = ChannelType.Private;
         info.chatType = ChatManager.ChatType.SelfToOne;
         info.audioId = message.MessageID;

@@ -5,7 +5,8 @@
 // every role (sub 34). 251 is variable-length: the client's protocol_size table holds the row
 //   251 -1.
 // The world channel reaches every role in the world, the screen channel the roles on the sender's map;
-// the family channel the members of the sender's family (Family.cs); the team channel reaches the sender alone.
+// the family channel the members of the sender's family (Family.cs), the team channel the members of the
+// sender's team (Team.cs).
 using System;
 
 partial class Game
@@ -18,6 +19,7 @@ partial class Game
     // ChatManager.ChatChannel
     const byte ChannelSystem = 0;
     const byte ChannelScreen = 1;
+    const byte ChannelTeam = 2;
     const byte ChannelWorld = 3;
 
     /// <summary>SCHAT_CHANNELCHAT_CMD: size, sub-protocol, channel, the text and the chat data, each with a 2-byte length.</summary>
@@ -32,7 +34,8 @@ partial class Game
         var line = new PacketWriter(ChatChannelSync).Byte(channel).FixedString(mRole.Name, 32).Int(mRole.Level).Byte(0).Byte(mRole.Faction).Int(0).UInt(0)
             .UShort((ushort)text.Length).Bytes(text).UShort((ushort)data.Length).Bytes(data);
         foreach (Game g in mWorld.Online)
-            if (g == this || channel == ChannelWorld || (channel == ChannelScreen && g.Role.MapId == mRole.MapId) || (channel == ChannelFamily && mRole.Family != null && g.Role.Family == mRole.Family))
+            if (g == this || channel == ChannelWorld || (channel == ChannelScreen && g.Role.MapId == mRole.MapId) || (channel == ChannelFamily && mRole.Family != null && g.Role.Family == mRole.Family)
+                || (channel == ChannelTeam && mRole.Team != null && g.Role.Team == mRole.Team))
                 g.Send(ExtendChat(line));
         Console.WriteLine("[game] '{0}' says on channel {1}", mRole.Name, channel);
     }

@@ -7,6 +7,7 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
+using System.Threading;
 
 /// <summary>Marks a Game method that answers one protocol of the client (its id); the method takes the packet after the id.</summary>
 [AttributeUsage(AttributeTargets.Method)]
@@ -200,14 +201,39 @@ partial class Game
             .Int(0).Int(0).Int(0).Int(0).FixedString("", 32).Byte(0).Byte(0).Byte(0);
     }
 
-    /// <summary>The roles on one map see each other: each gets the other's npc.</summary>
+    // The client drops an npc not synced for 6 s (GameDefine.MAX_SYNC_TIMES_NPC).
+    const int SeeOthersMs = 2000;
+    Timer mSeeTimer;
+
+    /// <summary>
+    /// The roles on one map see each other: each gets the other's npc at entry; as a game server keeps
+    /// the roles in view synced, the role then gets the npcs of the others on its map (78, then 80)
+    /// every SeeOthersMs while it is online.
+    /// </summary>
     void SeeOthers()
     {
-        foreach (Game other in mWorld.Online)
-            if (other != this && other.mRole.MapId == mRole.MapId)
+        lock (mWorld.Lock)
+        {
+            if (mWorld.FindOnline(mRole.Name) != this)
             {
-                Send(NpcSync(other.mRole));
-                other.Send(NpcSync(mRole));
+                mSeeTimer?.Dispose(); // the role has left the world
+                return;
             }
+            foreach (Game other in mWorld.Online)
+                if (other != this && other.mRole.MapId == mRole.MapId)
+                {
+                    Send(NpcSync(other.mRole));
+                    if (other.mRole.Life >= 0) // its life is set once its own entry is synced (SyncFight)
+                        Send(NormalSync(other.mRole.Id, other.mRole.X, other.mRole.Y, other.mRole.Camp, other.mRole.Life, other.mRole.MaxLife));
+                    if (mSeeTimer == null)
+                        other.Send(NpcSync(mRole));
+                }
+        }
+        if (mSeeTimer == null)
+            mSeeTimer = new Timer(_ =>
+            {
+                try { SeeOthers(); }
+                catch (Exception) { mSeeTimer.Dispose(); } // the connection has closed
+            }, null, SeeOthersMs, SeeOthersMs);
     }
 }

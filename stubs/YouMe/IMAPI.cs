@@ -1,9 +1,10 @@
 // Stands in for the YouMe IM SDK's API (YIMEngine.IMAPI); the SDK's enums that the project keeps stay
 // in src/YIMEngine, so chat types are passed here as their numbers (1 private, 2 room) and results as
-// ints (0 success). The IM service runs in this process: a room message goes to every member of the
-// room, the sender too; a private message goes to its receiver when that user is the one signed in
-// here. Each answer reaches the listeners on the next frame. There is no microphone: a recording is a
-// silent WAV file as long as the key was held.
+// ints (0 success). The IM service runs in this process and, through the relay (ImRelay.cs), in the
+// other players on this machine: a room message goes to every member of the room, the sender too; a
+// private message goes to its receiver where that user is the one signed in. Each answer reaches the
+// listeners on the next frame. There is no microphone: a recording is a silent WAV file as long as the
+// key was held.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -47,9 +48,15 @@ namespace YIMEngine
 
         private string user;
         private readonly HashSet<string> rooms = new HashSet<string>();
-        private ulong lastID;
+        // Message ids are the service's: unique among the players on this machine.
+        private ulong lastID = (ulong)Environment.ProcessId << 32;
         private IMMessage recording;
         private Stopwatch recordClock;
+
+        private IMAPI()
+        {
+            ImRelay.Received = message => SdkPump.Answer(delegate { Deliver(message); });
+        }
 
         public static IMAPI Instance()
         {
@@ -61,6 +68,8 @@ namespace YIMEngine
             if (string.IsNullOrEmpty(userID))
                 return ParamInvalid;
             user = userID;
+            SdkPump.Ready();
+            ImRelay.Reach();
             return Success;
         }
 
@@ -100,6 +109,7 @@ namespace YIMEngine
                 return result;
             requestID = message.MessageID;
             Deliver(message);
+            ImRelay.Send(message);
             return Success;
         }
 
@@ -127,6 +137,7 @@ namespace YIMEngine
             message.AudioPath = WriteSilence(message.MessageID, message.AudioTime);
             SdkPump.Answer(delegate { if (OnSendAudioMessageStatus != null) OnSendAudioMessageStatus(message.MessageID, Success, message); });
             Deliver(message);
+            ImRelay.Send(message);
             return Success;
         }
 

@@ -1,5 +1,5 @@
 // Stands in for the YouMe voice and IM SDK: like the SDK, which answers on the game's main thread, its
-// answers are queued and handed to the game on the next frame by this component.
+// answers are queued (from any thread) and handed to the game on the next frame by this component.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -9,9 +9,10 @@ namespace YouMe
     internal sealed class SdkPump : MonoBehaviour
     {
         private static SdkPump pump;
-        private readonly Queue<Action> answers = new Queue<Action>();
+        private static readonly Queue<Action> answers = new Queue<Action>();
 
-        internal static void Answer(Action answer)
+        /// <summary>Makes the pump, on the game's thread.</summary>
+        internal static void Ready()
         {
             if (pump == null)
             {
@@ -19,14 +20,25 @@ namespace YouMe
                 DontDestroyOnLoad(owner);
                 pump = owner.AddComponent<SdkPump>();
             }
-            pump.answers.Enqueue(answer);
+        }
+
+        internal static void Answer(Action answer)
+        {
+            Ready();
+            lock (answers)
+                answers.Enqueue(answer);
         }
 
         private void Update()
         {
-            int count = answers.Count;
-            for (int i = 0; i < count; i++)
-                answers.Dequeue()();
+            Action[] due;
+            lock (answers)
+            {
+                due = answers.ToArray();
+                answers.Clear();
+            }
+            foreach (Action answer in due)
+                answer();
         }
     }
 }
