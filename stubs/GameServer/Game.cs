@@ -201,8 +201,9 @@ partial class Game
             .Int(0).Int(0).Int(0).Int(0).FixedString("", 32).Byte(0).Byte(0).Byte(0);
     }
 
-    // The client drops an npc not synced for 6 s (GameDefine.MAX_SYNC_TIMES_NPC).
-    const int SeeOthersMs = 2000;
+    // The client drops an npc not synced for 6 s of its own time (GameDefine.MAX_SYNC_TIMES_NPC), which
+    // passes faster than the clock where its frames run faster than 30 a second (a test's).
+    const int SeeOthersMs = 500;
     Timer mSeeTimer;
 
     /// <summary>

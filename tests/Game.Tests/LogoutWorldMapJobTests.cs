@@ -21,20 +21,20 @@ namespace Game.Tests
             try
             {
                 BootedClient.Do("click UISetting");
-                Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UISetting"), 5));
+                Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UISetting")));
                 BootedClient.Do("click accountBtn");
                 BootedClient.Do("click changeSeverBtn");
                 BootedClient.Do("click okBtn");
-                Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UILogin") && BootedClient.Find("btnEnterGame") != null, 15));
-                BootedClient.RunUntil(() => false, 3);   // the world's npcs would be checked every 2 s
+                Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UILogin") && BootedClient.Find("btnEnterGame") != null));
+                BootedClient.Frames(90);   // the world's npcs would be checked every 2 s
                 BootedClient.Do("click btnEnterGame");
-                Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIChooseRoleEx") && GameObject.Find("new_3") != null, 15));
+                Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIChooseRoleEx") && GameObject.Find("new_3") != null));
                 BootedClient.Do("click new_3");
-                BootedClient.RunUntil(() => false, 5);
+                BootedClient.RunUntil(BootedClient.RoleShown);
                 BootedClient.Do("type nameInput Leaver54");
                 BootedClient.Do("click create");
-                Assert.True(BootedClient.RunUntil(() => StateManager.Instance.CurrentStateName == "InGameState", 15));
-                BootedClient.RunUntil(() => false, 1);
+                Assert.True(BootedClient.RunUntil(() => StateManager.Instance.CurrentStateName == "InGameState"));
+                BootedClient.Frames(30);
             }
             finally
             {
@@ -54,25 +54,25 @@ namespace Game.Tests
             Assert.Equal(1, Player.me.GetLevel());
             Assert.True(BootedClient.RunUntil(() => ResourceManager<TextAsset, GridMapMgr>.GetInstance().GetCurrGridMap() != null, 5));
             BootedClient.Do("click UIWorldMap");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIWorldMap/map/view/offset/mapTex") != null && BootedClient.Find("npcItem_1001_0") != null, 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIWorldMap/map/view/offset/mapTex") != null && BootedClient.Find("npcItem_1001_0") != null));
             BootedClient.Do("click UIWorldMap/map/view/offset/mapTex at UIWorldMap/map/view/offset/marks");
-            Assert.True(BootedClient.RunUntil(() => !AutoPath.isAutoPath, 20));
+            Assert.True(BootedClient.RunUntil(() => !AutoPath.isAutoPath));
             Vector3 pos = Player.me.GetNpc().GetPosition();
             Assert.InRange(Vector3.Distance(new Vector3(pos.x, 0, pos.z), new Vector3(32, 0, 32)), 0, 2.5f);
 
             BootedClient.Do("click type_1_ReallyWorldMap");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIWorldMap/world/cities/city(Clone)#3") != null, 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIWorldMap/world/cities/city(Clone)#3") != null));
             Assert.Equal("家族領地", BootedClient.Find("cities/city(Clone)#3").GetComponent<City>().CityName.text);
             BootedClient.Do("click cities/city(Clone)#3");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("ScreenTips").GetComponentsInChildren<UILabel>().Any(l => l.text == "等級不足，無法傳送到該地圖"), 2));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("ScreenTips").GetComponentsInChildren<UILabel>().Any(l => l.text == "等級不足，無法傳送到該地圖")));
             Assert.True(BootedClient.IsOpen("UIWorldMap"));
             BootedClient.Do("click cities/city(Clone)#2");
-            Assert.True(BootedClient.RunUntil(() => LevelManager.currentMapId == 1102 && !LevelManager.playerNewWorld, 20));
+            Assert.True(BootedClient.RunUntil(() => LevelManager.currentMapId == 1102 && !LevelManager.playerNewWorld));
 
             BootedClient.Do("click UITransmit");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UITransmit/options/item_1") != null, 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UITransmit/options/item_1") != null));
             BootedClient.Do("click UITransmit/options/item_1");
-            Assert.True(BootedClient.RunUntil(() => LevelManager.currentMapId == 1101 && !LevelManager.playerNewWorld, 20));
+            Assert.True(BootedClient.RunUntil(() => LevelManager.currentMapId == 1101 && !LevelManager.playerNewWorld));
         }
     }
 }

@@ -39,11 +39,11 @@ namespace Game.Tests
             SecondPlayer other = mOther.Player;
             foreach (string line in new[] { "click UIMyRole", "wait 30", "show bagCells" })
                 other.Do(line);
-            Assert.True(other.WaitFor("Iron Sword", 30));
+            Assert.True(other.WaitFor("Iron Sword"));
             string sword = Regex.Match(other.Output, @"bag_(\d+)  \[button\]\n(?:.*\n){2}.*Iron Sword").Groups[1].Value;
             foreach (string line in new[] { "click bag_" + sword, "wait 10", "click equipBtn", "wait 20", "click UIMyRole/closeBtn" })
                 other.Do(line);
-            Assert.True(other.WaitFor("> click UIMyRole/closeBtn", 30));
+            Assert.True(other.WaitFor("> click UIMyRole/closeBtn"));
             BootedClient.Do("click functions/UIRelations");
             Assert.True(BootedClient.RunUntil(() => BootedClient.Find("btnApplyList") != null));
             BootedClient.Do("click btnApplyList");
@@ -57,9 +57,9 @@ namespace Game.Tests
             BootedClient.Do("click btn_Profile");
             Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIProfile/intro/name")?.GetComponent<UILabel>().text == Other.Role + "  1級"));
             Assert.False(Tip("該玩家不線上"));
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIProfile/intro/equips/equipment_" + sword) != null, 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIProfile/intro/equips/equipment_" + sword) != null));
             BootedClient.Do("click type_1_Pet");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIProfile/pet/middle/name")?.GetComponent<UILabel>().text.Contains("白狐") == true, 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIProfile/pet/middle/name")?.GetComponent<UILabel>().text.Contains("白狐") == true));
             Assert.NotNull(BootedClient.Find("UIProfile/pet/left/petItem_1"));
             BootedClient.Do("click UIProfile/closeBtn");
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIProfile")));
@@ -79,22 +79,22 @@ namespace Game.Tests
             string before = Player.me.GetNpc().name;
             ItemIndex token = ItemIndex.CreateNew(18, 207, 1, 1);
             BootedClient.Do("click UIMyRole");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIMyRole/info/changeName") != null, 10));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIMyRole/info/changeName") != null));
             BootedClient.Do("click changeName");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIRename"), 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIRename")));
             Assert.Equal("[ff0000]0[-][000000]/1[-]", BootedClient.Find("UIRename/count").GetComponent<UILabel>().text);
             BootedClient.Do("type nameInput " + before + "R");
             BootedClient.Do("click okBtn");
-            Assert.True(BootedClient.RunUntil(() => Tip("銀錢不足"), 5));
+            Assert.True(BootedClient.RunUntil(() => Tip("銀錢不足")));
             BootedClient.Do("click UIMyRole/closeBtn");
             BootedClient.Do("click functions/UIIBShop");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIIBShop/wares/grid/page0/ware_0/price") != null, 10));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIIBShop/wares/grid/page0/ware_0/price") != null));
             BootedClient.Do("click pages/2");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIIBShop/wares/grid/page0/ware_2") != null, 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIIBShop/wares/grid/page0/ware_2") != null));
             BootedClient.Do("click ware_2");
             BootedClient.Do("click buy/count/plus");
             BootedClient.Do("click buyBtn");
-            Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemNumInBag(token) == 2, 5));
+            Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemNumInBag(token) == 2));
             BootedClient.Do("click UIIBShop/closeBtn");
             BootedClient.Do("click UIMyRole");
             Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIMyRole/info/mNameLabelItem/mNameLabel")?.GetComponent<UILabel>().text == before));
