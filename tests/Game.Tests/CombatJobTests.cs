@@ -115,8 +115,12 @@ namespace Game.Tests
             Npc me = Player.me.GetNpc();
             for (int i = 0; i < 4 && !BootedClient.IsOpen("UIRevivePanel"); ++i)
             {
+                int skill = FightSkillShortCut.Instance.GetSkillIdBySlot(1);
+                BootedClient.RunUntil(() => Player.me.CheckCooldown(skill));
+                var life = me.currentLife;
                 BootedClient.Do("click skill_1");
-                BootedClient.RunUntil(() => BootedClient.IsOpen("UIRevivePanel"));
+                // The monster bites back; the panel opens once a bite has killed the role.
+                BootedClient.RunUntil(() => BootedClient.IsOpen("UIRevivePanel") || (me.currentLife < life && !me.IsDead()));
             }
             Assert.True(BootedClient.IsOpen("UIRevivePanel"));
             Assert.True(me.IsDead());

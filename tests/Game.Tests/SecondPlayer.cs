@@ -102,7 +102,7 @@ namespace Game.Tests
             do
             {
                 Send("show " + path);
-                if (WaitFor(text)) return true;
+                if (WaitFor(text, 1)) return true;
             } while (clock.Elapsed.TotalSeconds < BootedClient.Patience);
             return false;
         }
