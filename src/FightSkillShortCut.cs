@@ -3,7 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// The player's skill quick bar: ten slots (two pages of five, 1 to 10) holding the skills the
-/// skill buttons cast. The slots live in the player's NpcSkill.dicFightSkillSlot (which also drops a
+/// skill buttons cast. The server adds skills with no slot: the slots are the player's own, put in
+/// the skill window. They live in the player's NpcSkill.dicFightSkillSlot (which also drops a
 /// skill's slot when the skill goes) and are kept for each character in PlayerPrefs, like the auto
 /// medicine settings, so they come back after logging in.
 /// </summary>
@@ -68,7 +69,8 @@ public class FightSkillShortCut : IManager
     }
 
     /// <summary>
-    /// The skill in slot, or -1 for an empty slot.
+    /// The skill in slot, or -1 for an empty slot. Slot 1 holds the normal attack (UISklBtn shows
+    /// it there) until the player puts another skill in it.
     /// </summary>
     public int GetSkillIdBySlot(int slot)
     {
@@ -76,6 +78,8 @@ public class FightSkillShortCut : IManager
         var slots = Slots;
         if (slots != null && slots.TryGetValue((NpcSkill.ENPCFIGHTSKILL_SLOTINDEX)slot, out skillId))
             return skillId;
+        if (slot == 1 && slots != null && Player.me.normalSkills.Count > 0)
+            return Player.me.normalSkills[0];
         return -1;
     }
 

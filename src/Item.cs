@@ -118,6 +118,9 @@ public class Item
         Item item = new Item();
         item.index = index;
         item.info = row;
+        // An item of a cooldown type (nCDType) times out as a cooldown.
+        if (item.CurCDType > 0)
+            item.timeOutType = (int)item_timeout_type.Time_CD;
         ItemSetting.BASICPROP_EQUIPMENT equip = row as ItemSetting.BASICPROP_EQUIPMENT;
         if (equip != null)
         {

@@ -110,8 +110,6 @@ public class NpcSkill
             
             dicFightSkill[nSkillId] = data_;
         }
-        if (eSlot != ENPCFIGHTSKILL_SLOTINDEX.emKNPCFIGHTSKILL_TYPE_NONE)
-            dicFightSkillSlot[eSlot] = nSkillId;
 
         OnSkillModify(nSkillId);
 

@@ -158,9 +158,9 @@ public class FightSkillProtocol
         Networking.KfightskillKgAddskill data = Protocol.Parse<Networking.KfightskillKgAddskill>(packet, startIndex);
         try
         {
-            // Adds the skill with exp 0 in the slot the server gives, even though the message also
-            // decodes exp and temp flag.
-            Player.me.GetNpc().skillList.AddSkill(data.nSkillId, data.nSkillLevel, 0, (NpcSkill.ENPCFIGHTSKILL_SLOTINDEX)data.nSlot);
+            // Adds the skill with exp 0 and no slot, even though the message also decodes exp,
+            // slot and temp flag.
+            Player.me.GetNpc().skillList.AddSkill(data.nSkillId, data.nSkillLevel, 0, NpcSkill.ENPCFIGHTSKILL_SLOTINDEX.emKNPCFIGHTSKILL_TYPE_NONE);
             FightSkillTemplate skillTemplate = FightSkillManager.instance.GetOriginalTemplate(data.nSkillId);
             // Only missile, instant-missile, melee and passive-state skills refresh the skill UI
             // and the normal-attack list; other types are added silently.

@@ -19,6 +19,8 @@ class ItemKind
     public int Price;
     public ushort StackMax = 1;
     public ushort ReqLevel;
+    /// <summary>A potion's life restored (medicine.txt's aryExtParam) and its cooldown type (nCDType).</summary>
+    public int Life, CDType;
     /// <summary>Only made (a synthesized gem), never in a new role's bag.</summary>
     public bool Made;
     public bool Equip { get { return Genre >= 1 && Genre <= 6; } }
@@ -89,10 +91,10 @@ partial class Game
     /// <summary>The item kinds the server gives (each a row of the client's item tables).</summary>
     public static readonly List<ItemKind> Kinds = new List<ItemKind>
     {
-        new ItemKind { Genre = 17, Detail = 1, Particular = 1, Level = 1, Name = "Small Potion", Price = 10, StackMax = 99 },
+        new ItemKind { Genre = 17, Detail = 1, Particular = 1, Level = 1, Name = "Small Potion", Price = 10, StackMax = 99, Life = 100, CDType = 1 },
         new ItemKind { Genre = 1, Detail = 1, Particular = 1, Level = 1, Name = "Iron Sword", Price = 100 },
         new ItemKind { Genre = 22, Detail = 1, Particular = 1, Level = 1, Name = "Iron Ore", Price = 5, StackMax = 999 },
-        new ItemKind { Genre = 17, Detail = 1, Particular = 2, Level = 1, Name = "Great Potion", Price = 50, StackMax = 99, ReqLevel = 50 },
+        new ItemKind { Genre = 17, Detail = 1, Particular = 2, Level = 1, Name = "Great Potion", Price = 50, StackMax = 99, ReqLevel = 50, Life = 1000, CDType = 1 },
         new ItemKind { Genre = 1, Detail = 1, Particular = 2, Level = 1, Name = "Steel Blade", Price = 300, ReqLevel = 50 },
         new ItemKind { Genre = 26, Detail = 1, Particular = 1, Level = 1, Name = "Red Gem", Price = 20, StackMax = 99 },
         new ItemKind { Genre = 17, Detail = 5, Particular = 1, Level = 1, Name = "Weal Box", StackMax = 99 },

@@ -6,9 +6,10 @@
 // it, synced (80) every SyncSeconds and whole again (78) when the client asks for it
 // (NPC_REQUEST_COMMAND 3: id). A cast (NPC_SKILL_COMMAND 4: skill, x, y; x -1 names a target npc in y)
 // on the monster hits it for the skill's damage, at most its life left (KNPC_SYNC_FLYCHAR 159: npc,
-// type, value, other npc); at 0 it dies (NPC_DEATH_SYNC 90) and a new one stands there RespawnSeconds
-// later. A monster that lives bites back (NPC_SKILL_SYNC 93: caster, skill, level, x, y, then 159); at 0
-// the role dies (90) and the server opens UIRevivePanel (script call UIManager.Instance.OpenUITextProto2).
+// type, value, other npc); at 0 it dies (NPC_DEATH_SYNC 90), its exp goes to the role (PLAYER_EXP_SYNC 95,
+// with PLAYER_LEVELUP 129 for each level it reaches) and a new one stands there RespawnSeconds later.
+// A monster that lives bites back (NPC_SKILL_SYNC 93: caster, skill, level, x, y, then 159); at 0 the role
+// dies (90) and the server opens UIRevivePanel (script call UIManager.Instance.OpenUITextProto2).
 // NPC_REVIVE_COMMAND 6 (1 on the spot, 0 at the camp, the born place) stands the role up again with its
 // whole life: NPC_REVIVE_SYNC 138 (id), then 80. A living monster or role not hit for RestSeconds gets
 // its whole life back (80). Size rows: 224 0, 93 18, 159 14, 90 5, 138 5, 80 35. The skills and the
@@ -41,6 +42,7 @@ partial class Role
     public DateTime LastHit;
     public Monster Monster;
     public long MaxLife { get { return 100L * Level; } }
+    public long Exp;
 }
 
 partial class Game
@@ -66,6 +68,9 @@ partial class Game
     const int RestSeconds = 3;
     const int BiteSkill = 3;
     const int BiteDamage = 40;
+    const byte s2c_playerexp = 95;
+    // The monster's level is 1: attrib_level_*.txt's BASE_AWARD_EXP of level 1; a level n needs 100·n² exp (EXP_UPGRADE).
+    const int MonsterExp = 60;
     // A monster stands two scene units east of the role; ids of monsters start here.
     const int MonsterOffset = 2 * 128;
     const uint FirstMonsterId = 0x40000000;
@@ -185,6 +190,7 @@ partial class Game
             {
                 Send(new PacketWriter(s2c_npcdeath).UInt(m.Id));
                 MonsterKilled();
+                AwardExp(MonsterExp);
                 Role role = mRole;
                 Task.Delay(RespawnSeconds * 1000).ContinueWith(_ => { if (role.Monster == m && mWorld.FindOnline(role.Name) == this) SyncFight(); });
                 return;
@@ -201,6 +207,22 @@ partial class Game
         }
         SendScript("UIManager.Instance.OpenUITextProto2", "UIRevivePanel", new Dictionary<string, object>
             { { "btnLocalState", 1 }, { "btnHomeState", 1 }, { "nLocalCost", 0 }, { "nRemoteCost", 0 } });
+    }
+
+    /// <summary>The kill's exp: the levels it reaches (PLAYER_LEVELUP 129 each, the new whole life 80), then PLAYER_EXP_SYNC 95 (exp, change, bonus percent).</summary>
+    void AwardExp(int exp)
+    {
+        mRole.Exp += exp;
+        int level = mRole.Level;
+        while (mRole.Exp >= 100L * level * level)
+            mRole.Exp -= 100L * level * level++;
+        if (level > mRole.Level)
+        {
+            LevelTo(level);
+            Send(NormalSync(mRole.Id, mRole.X, mRole.Y, mRole.Camp, mRole.Life, mRole.MaxLife));
+        }
+        Console.WriteLine("[game] '{0}' gets {1} exp: {2}", mRole.Name, exp, mRole.Exp);
+        Send(new PacketWriter(s2c_playerexp).Long(mRole.Exp).Int(exp).Int(0));
     }
 
     /// <summary>NPC_REVIVE_COMMAND: a dead role stands again with its whole life, on the spot (1) or at the born place (0).</summary>

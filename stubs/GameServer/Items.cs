@@ -6,9 +6,18 @@
 // RoomSizeRest 127 (room, rows opened), the item syncs of Bag.cs and s2c_switchitem_end 142 (no
 // body) once a batch of switches is done.
 using System;
+using System.Collections.Generic;
+
+partial class Role
+{
+    /// <summary>Till when each item cooldown type cools down.</summary>
+    public readonly Dictionary<int, DateTime> CoolDowns = new Dictionary<int, DateTime>();
+}
 
 partial class Game
 {
+    // cdtype.txt: cooldown type 1 lasts 54 server frames (18 a second).
+    const int CDSeconds = 3;
     const byte s2c_switchitem = 126;
     const byte s2c_useitem_result = 141;
     const byte s2c_switchitem_end = 142;
@@ -43,12 +52,33 @@ partial class Game
                 UseTreasureMap(i);
             else if (IsSoulItem(i.Kind))
                 UseSoulItem(i);
+            else if (i.Kind.Life > 0)
+                UsePotion(i);
             else
             {
                 TakeItem(i.Id, Math.Max(1, Math.Min((int)count, (int)i.Count)));
                 Send(new PacketWriter(s2c_useitem_result).Byte(1).Int(0));
             }
         }
+    }
+
+    /// <summary>A potion: one goes, the role gets its life back (at most its whole life, NPC_NORMAL_SYNC 80) and the answer names its
+    /// cooldown type; refused while that type cools down (CDSeconds, the client's cdtype.txt).</summary>
+    void UsePotion(BagItem i)
+    {
+        DateTime until;
+        if (mRole.CoolDowns.TryGetValue(i.Kind.CDType, out until) && until > DateTime.UtcNow)
+        {
+            Console.WriteLine("[game] '{0}' drinks a {1}: cooling down", mRole.Name, i.Kind.Name);
+            Send(new PacketWriter(s2c_useitem_result).Byte(0).Int(i.Kind.CDType));
+            return;
+        }
+        mRole.CoolDowns[i.Kind.CDType] = DateTime.UtcNow.AddSeconds(CDSeconds);
+        TakeItem(i.Id, 1);
+        mRole.Life = Math.Min(mRole.MaxLife, Math.Max(0, mRole.Life) + i.Kind.Life);
+        Console.WriteLine("[game] '{0}' drinks a {1}: life {2}", mRole.Name, i.Kind.Name, mRole.Life);
+        Send(NormalSync(mRole.Id, mRole.X, mRole.Y, mRole.Camp, mRole.Life, mRole.MaxLife));
+        Send(new PacketWriter(s2c_useitem_result).Byte(1).Int(i.Kind.CDType));
     }
 
     [Protocol(27)]
