@@ -174,6 +174,12 @@ public class Item
             item.id = view.dwID;
             item.count = view.wCount;
             item.enhance = view.byEnhance;
+            // Each star adds its growth (attribgrow.txt) to the base attributes.
+            ItemSetting.BASICPROP_EQUIPMENT equip = item.info as ItemSetting.BASICPROP_EQUIPMENT;
+            for (int i = 0; equip != null && i < item.baseAtt.Length && i < equip.aryBasic.Length; i++)
+            {
+                item.baseAtt[i].value[0] += ItemSetting.GetGrowthValue(equip.aryBasic[i].growID, item.enhance).nMin;
+            }
             int p = 0;
             item.randMaAtt = ReadRandAtts(view.abyRandAtt, ref p, view.byRandAttCount);
             for (int i = 0; i < view.aGems.Length && i < item.gemData.Length; i++)

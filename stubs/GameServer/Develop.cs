@@ -11,6 +11,9 @@
 // enhanceinfo row of its star, mCycleMaterials: star + 1 Iron Ore) and its gems, answered with
 // ITEM_S2C_BREAKUP_RESULT_SYNC 191 (1 done, 0 when any piece could not be broken).
 // DirectCompose 24 makes a gem of a higher level from the bag's lower ones (3 of a level make one).
+// Mode 19 also takes a slot's gem out (option 2) and raises a bag gem (4) or a slot's gem (5) from
+// the bag's gems of its kind; the slot's up button asks QuickUpgradePrice 26 (answered by GemResponse
+// 110, 2) and QuickDirectCompose 25, which raises the slot's gem the same way.
 using System;
 
 partial class BagItem
@@ -54,7 +57,10 @@ partial class Game
     // ITEM_STATE.IS_SUITEQUALITY; the rows of suitecost.txt: rune level n costs n Iron Ore.
     const byte StateSuiteQuality = 1;
     const int RuneLimit = 2;
-    const int GemAttach = 1;
+    // eGemOption: 1 attach, 2 take out, 3 open a slot (a weapon's slots are all open: refused), 4 raise a bag gem, 5 a slot's.
+    const int GemAttach = 1, GemUnAttach = 2, GemBagUpgrade = 4, GemSlotUpgrade = 5;
+    const byte s2c_gem = 110;
+    const byte GemQuickPrice = 2;
     const byte GenreGem = 26;
     // The rows of the client's enhanceinfo.txt: a weapon's star n costs n Iron Ore and 20 * n bound
     // money and always succeeds, up to its nEnhanceLimit (meleeweapon.txt), 10; its slotNum opens 2
@@ -76,7 +82,9 @@ partial class Game
         lock (mWorld.Lock)
         {
             BagItem equip = mRole.FindItem(equipId);
-            if (equip == null || !equip.Kind.Equip)
+            if (mode == ModeMounting && (param & 0xF) == GemBagUpgrade)
+                done = RaiseBagGem(equip);
+            else if (equip == null || !equip.Kind.Equip)
                 done = false;
             else if (mode == ModeEnhance)
                 done = StarUp(equip);
@@ -88,11 +96,15 @@ partial class Game
                 done = Refine(equip, mRole.FindItem(ex1), param >> 4, param & 0xF);
             else if (mode == ModeMounting && (param & 0xF) == GemAttach)
                 done = AttachGem(equip, (param >> 4) - 1, mRole.FindItem(ex1));
+            else if (mode == ModeMounting && (param & 0xF) == GemUnAttach)
+                done = TakeGemOut(equip, (param >> 4) - 1);
+            else if (mode == ModeMounting && (param & 0xF) == GemSlotUpgrade)
+                done = RaiseSlotGem(equip, (param >> 4) - 1, 0);
             else
                 done = false;
-            if (done)
+            if (done && equip.Kind.Equip)
                 SendItem(equip, 0);
-            else
+            else if (!done)
                 Console.WriteLine("[game] '{0}' can't develop item {1} (mode {2})", mRole.Name, equipId, mode);
             Send(new PacketWriter(s2c_enhance_result).Byte(mode).Byte((byte)(done ? 1 : 0)));
         }
@@ -235,6 +247,91 @@ partial class Game
             return false;
         equip.Gems[slot] = gem.Kind;
         return TakeItem(gem.Id, 1);
+    }
+
+    /// <summary>Option 2: the slot's gem goes back to the bag.</summary>
+    bool TakeGemOut(BagItem equip, int slot)
+    {
+        if (slot < 0 || slot >= WeaponGemSlots || equip.Gems[slot] == null)
+            return false;
+        ItemKind g = equip.Gems[slot];
+        equip.Gems[slot] = null;
+        GiveItem(g.Genre, g.Detail, g.Particular, g.Level, 1);
+        return true;
+    }
+
+    /// <summary>The gem of the next level, null past the last of gem.txt.</summary>
+    static ItemKind NextGem(ItemKind g)
+    {
+        return g == null || g.Genre != GenreGem ? null : Kinds.Find(x => x.Genre == GenreGem && x.Particular == g.Particular && x.Level == g.Level + 1);
+    }
+
+    /// <summary>Option 4: GemsPerLevel gems of the bag gem's kind (itself among them) make one of the next level.</summary>
+    bool RaiseBagGem(BagItem gem)
+    {
+        ItemKind next = gem == null || gem.Room != RoomBag ? null : NextGem(gem.Kind);
+        if (next == null || CountInBag(gem.Kind) < GemsPerLevel)
+            return false;
+        TakeFromBag(gem.Kind, GemsPerLevel);
+        GiveItem(next.Genre, next.Detail, next.Particular, next.Level, 1);
+        Console.WriteLine("[game] '{0}' raises a bag gem to level {1}", mRole.Name, next.Level);
+        return true;
+    }
+
+    /// <summary>Option 5 and QuickDirectCompose: the slot's gem and GemsPerLevel - 1 of its kind from the bag make it one of the
+    /// next level; refused when the client would buy any (missing > 0), as the chamber's gems are not sold here.</summary>
+    bool RaiseSlotGem(BagItem equip, int slot, int missing)
+    {
+        ItemKind g = slot < 0 || slot >= WeaponGemSlots ? null : equip.Gems[slot], next = NextGem(g);
+        if (next == null || missing > 0 || CountInBag(g) < GemsPerLevel - 1)
+            return false;
+        TakeFromBag(g, GemsPerLevel - 1);
+        equip.Gems[slot] = next;
+        Console.WriteLine("[game] '{0}' raises the gem of item {1}'s slot {2} to level {3}", mRole.Name, equip.Id, slot + 1, next.Level);
+        return true;
+    }
+
+    BagItem WornAt(int equipPos)
+    {
+        return mRole.Items.Find(i => i.Room == RoomEquip && i.X == equipPos && i.Kind.Equip);
+    }
+
+    /// <summary>QuickUpgradePrice 26 (equipment place, slot from 0): the price of one gem of the slot's kind (GemResponse 110, 2:
+    /// genre, detail, particular, price).</summary>
+    [Protocol(26)]
+    void QuickUpgradePrice(PacketReader p)
+    {
+        int equipPos = p.Int(), slot = p.Int();
+        lock (mWorld.Lock)
+        {
+            BagItem equip = WornAt(equipPos);
+            ItemKind g = equip == null || slot < 0 || slot >= WeaponGemSlots ? null : equip.Gems[slot];
+            if (g == null)
+            {
+                Console.WriteLine("[game] '{0}' asks a gem price of place {1} slot {2}: no gem", mRole.Name, equipPos, slot);
+                return;
+            }
+            Send(PacketWriter.Sized(s2c_gem, new PacketWriter(GemQuickPrice).Int(g.Genre).Int(g.Detail).Int(g.Particular).Int(g.Price)));
+        }
+    }
+
+    /// <summary>QuickDirectCompose 25 (equipment place, slot from 0, gems missing, price): the slot's gem raised (RaiseSlotGem),
+    /// answered by the piece's sync and 160 as mode 19 (done or refused).</summary>
+    [Protocol(25)]
+    void QuickDirectCompose(PacketReader p)
+    {
+        int equipPos = p.Int(), slot = p.Int(), missing = p.Int();
+        p.Int();
+        lock (mWorld.Lock)
+        {
+            BagItem equip = WornAt(equipPos);
+            bool done = equip != null && RaiseSlotGem(equip, slot, missing);
+            if (done)
+                SendItem(equip, 0);
+            else
+                Console.WriteLine("[game] '{0}' quick-composes the gem of place {1} slot {2}: refused", mRole.Name, equipPos, slot);
+            Send(new PacketWriter(s2c_enhance_result).Byte(ModeMounting).Byte((byte)(done ? 1 : 0)));
+        }
     }
 
     int CountInBag(ItemKind kind)
