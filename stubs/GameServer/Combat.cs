@@ -70,7 +70,7 @@ partial class Game
     const int BiteDamage = 40;
     const byte s2c_playerexp = 95;
     // The monster's level is 1: attrib_level_*.txt's BASE_AWARD_EXP of level 1; a level n needs 100·n² exp (EXP_UPGRADE).
-    const int MonsterExp = 60;
+    const int MonsterExp = 20;
     // A monster stands two scene units east of the role; ids of monsters start here.
     const int MonsterOffset = 2 * 128;
     const uint FirstMonsterId = 0x40000000;
@@ -212,15 +212,17 @@ partial class Game
     /// <summary>The kill's exp: the levels it reaches (PLAYER_LEVELUP 129 each, the new whole life 80), then PLAYER_EXP_SYNC 95 (exp, change, bonus percent).</summary>
     void AwardExp(int exp)
     {
-        mRole.Exp += exp;
+        long left = mRole.Exp + exp;
         int level = mRole.Level;
-        while (mRole.Exp >= 100L * level * level)
-            mRole.Exp -= 100L * level * level++;
+        while (left >= 100L * level * level)
+            left -= 100L * level * level++;
         if (level > mRole.Level)
         {
             LevelTo(level);
             Send(NormalSync(mRole.Id, mRole.X, mRole.Y, mRole.Camp, mRole.Life, mRole.MaxLife));
         }
+        // A level-up starts the exp at 0 (the client's Player.LevelUp); what is left over is synced.
+        mRole.Exp = left;
         Console.WriteLine("[game] '{0}' gets {1} exp: {2}", mRole.Name, exp, mRole.Exp);
         Send(new PacketWriter(s2c_playerexp).Long(mRole.Exp).Int(exp).Int(0));
     }

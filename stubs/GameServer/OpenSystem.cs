@@ -41,6 +41,7 @@ partial class Game
             while (mRole.Level < level)
             {
                 mRole.Level++;
+                mRole.Exp = 0;
                 Send(new PacketWriter(s2c_playerlevelup));
             }
             Console.WriteLine("[game] '{0}' is level {1}", mRole.Name, mRole.Level);

@@ -6,11 +6,28 @@ namespace Game.Tests
     // buttons, the monster beside the role, its hits, the role's death and revive.
     public class CombatJobTests
     {
-        // The skill buttons of the main screen's fight state, with the role rested to its whole life
-        // and the nearest enemy (the stand-in's monster, 100 life) once it stands there.
-        static Npc Fight()
+        // Sword Wave put in a quick-bar slot in the skill window, as a player does (the server adds
+        // skills with no slot).
+        internal static void SwordWaveInSlot(int slot)
+        {
+            if (FightSkillShortCut.Instance.GetSkillIdBySlot(slot) == 2)
+                return;
+            BootedClient.Do("click UISkill");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("position/list2/grid/temp(Clone)/name") != null, 5));
+            BootedClient.Do("click ps_" + slot);
+            BootedClient.Do("click select_2");
+            Assert.Equal(2, FightSkillShortCut.Instance.GetSkillIdBySlot(slot));
+            BootedClient.Do("click closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UISkill"), 2));
+        }
+
+        // The skill buttons of the main screen's fight state, with Sword Wave in slot 2, the role
+        // rested to its whole life and the nearest enemy (the stand-in's monster, 100 life) once it
+        // stands there.
+        internal static Npc Fight(int slot = 2)
         {
             BootedClient.InWorld("fighter", "Fighter");
+            SwordWaveInSlot(slot);
             Npc me = Player.me.GetNpc(), wolf = null;
             Assert.True(BootedClient.RunUntil(() => (wolf = Player.me.FindNearestEnemy()) != null && wolf.currentLife == wolf.currentLifeMax
                 && me.currentLife == me.currentLifeMax, 10));
@@ -19,7 +36,7 @@ namespace Game.Tests
             return wolf;
         }
 
-        static void LeaveFight()
+        internal static void LeaveFight()
         {
             BootedClient.Do("click fight");
             Assert.False(UIMain.Instance.mSkillBtnParent.activeSelf);
@@ -63,6 +80,7 @@ namespace Game.Tests
         public void AutoFightWindowTicksTheSkillThatAutoFightCasts()
         {
             BootedClient.InWorld("fighter", "Fighter");
+            SwordWaveInSlot(2);
             BootedClient.Do("click UIAutoFight");
             Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIAutoFight") && BootedClient.Find("autoSkill_1") != null, 5));
             UIToggle sword = BootedClient.Find("autoSkill_1/toggle").GetComponent<UIToggle>();
@@ -106,13 +124,16 @@ namespace Game.Tests
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UISkill"), 2));
         }
 
-        // Strikes on the monster until it has bitten the role to death: UIRevivePanel opens; a revive
-        // on the spot closes it and the role stands with its whole life.
+        // Strikes on the monster, with auto potions off, until it has bitten the role to death:
+        // UIRevivePanel opens; a revive on the spot closes it and the role stands with its whole life.
         [Fact]
         public void RoleDiesAndRevives()
         {
             Fight();
             Npc me = Player.me.GetNpc();
+            bool drinks = AutoMedicine.GetAutoMedicine();
+            if (drinks)
+                AutoMedicine.SetAutoMedicine();
             for (int i = 0; i < 4 && !BootedClient.IsOpen("UIRevivePanel"); ++i)
             {
                 BootedClient.Do("click skill_1");
@@ -122,6 +143,8 @@ namespace Game.Tests
             Assert.True(me.IsDead());
             BootedClient.Do("click situBtn");
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIRevivePanel") && !me.IsDead() && me.currentLife == me.currentLifeMax, 5));
+            if (drinks)
+                AutoMedicine.SetAutoMedicine();
             LeaveFight();
         }
     }

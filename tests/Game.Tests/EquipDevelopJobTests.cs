@@ -31,7 +31,7 @@ namespace Game.Tests
 
         // The ids of the role's items of that name on the stand-in (the client may still hold an
         // earlier role's).
-        static System.Collections.Generic.List<uint> ItemIds(string name)
+        internal static System.Collections.Generic.List<uint> ItemIds(string name)
         {
             var ids = new System.Collections.Generic.List<uint>();
             object role = Game().GetType().GetProperty("Role").GetValue(Game());
@@ -46,7 +46,7 @@ namespace Game.Tests
 
         // The sword worn (equipped from its bag tip if it isn't), its tip opened from the equipment
         // cell, and the develop button pressed: the window opens on that button's tab.
-        static Item OpenDevelop(string button, string panel)
+        internal static Item OpenDevelop(string button, string panel)
         {
             BootedClient.InWorld();
             BootedClient.Do("click UIMyRole");
