@@ -675,7 +675,8 @@ public class ActivityMgr
     #region Button clicks and red dots
 
     /// <summary>
-    /// What an activity's button does: go to the npc of a position link, open a window, use the
+    /// What an activity's button does: go to the npc of a position link, open a window (with the data
+    /// its own opener gives it, as UIActivityTreasure's), use the
     /// item of an index "g,d,p,l", or enter the activity's map; the window uiName closes after a
     /// jump.
     /// </summary>
@@ -688,7 +689,7 @@ public class ActivityMgr
                 UIManager.Instance.CloseUI(uiName, true);
                 break;
             case eActBtnClickEventType.openUI:
-                UIManager.Instance.OpenUI(param, null, uiName);
+                UIManager.Instance.OpenUI(param, param == "UIGuessGame" ? new UIGuessGameData() : null, uiName);
                 break;
             case eActBtnClickEventType.useItem:
                 {

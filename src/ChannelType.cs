@@ -13,6 +13,9 @@ public enum ChannelType
     Private,
     ChatRoom,
     Say,
+    /// <summary>The league's and the camp's channels, which UIChat names.</summary>
+    ChannelTypeLeague,
+    ChannelTypeCamp,
     /// <summary>
     /// The server's recruit channel arrives as ChatManager.channelsResourceNum.
     /// </summary>

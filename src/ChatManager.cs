@@ -2434,6 +2434,7 @@ public class ChatManager
             {
                 listData = new System.Collections.Generic.List<int>();
                 mChatCostData[channel] = listData;
+                level = 49;
             }
 
             listData.Add(MakeChatCostData(level, cost));

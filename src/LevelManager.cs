@@ -131,7 +131,6 @@ public static class LevelManager
                 // This must be set first because LoadMap reads its resource name, possibly after
                 // an exit cutscene ends.
                 loadMapInfo = mapInfo;
-                playerNewWorld = true;
 
                 // Takes the old id, since currentMapId is replaced just after; the load itself may
                 // be delayed until the exit animation finishes.

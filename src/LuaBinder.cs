@@ -152,6 +152,9 @@ public static class LuaBinder
             case "MapManagerWrap":
                 MapManagerWrap.Register(L);
                 break;
+            case "Networking_RemoteProcedureCallWrap":
+                Networking_RemoteProcedureCallWrap.Register(L);
+                break;
             case "NewbieGuideContentWrap":
                 NewbieGuideContentWrap.Register(L);
                 break;
@@ -184,9 +187,6 @@ public static class LuaBinder
                 break;
             case "OnlinerewardsWrap":
                 OnlinerewardsWrap.Register(L);
-                break;
-            case "RemoteProcedureCallWrap":
-                RemoteProcedureCallWrap.Register(L);
                 break;
             case "PetsProxyWrap":
                 PetsProxyWrap.Register(L);

@@ -25,15 +25,6 @@ public class PetsProxy
 	
 	public static void s2cGetAllInfo(object obj)
 	{
-		LuaTable pets = (LuaTable)((LuaTable)obj)["Pets"];
-		if (pets != null)
-		{
-			foreach (object key in pets.Keys)
-			{
-				Player.me.mPets.SetDicAllPetData(buildPet((LuaTable)pets[key]));
-			}
-		}
-		Messenger.Broadcast("Key_GetPetBattleQueue");
 	}
 	
 	/// <summary>
@@ -363,17 +354,6 @@ public class PetsProxy
 
 	public static void s2cRecall(object petID, object result)
 	{
-		if (int.Parse(result.ToString()) != 0)
-		{
-			ShowResult(int.Parse(result.ToString()));
-			return;
-		}
-		PetItem pet = Player.me.mPets.GetPetItemData(int.Parse(petID.ToString()));
-		if (pet != null)
-		{
-			pet.summoned = false;
-		}
-		Messenger.Broadcast("Key_PetSetSommon");
 	}
 
 	/// <summary>

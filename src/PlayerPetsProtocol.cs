@@ -40,7 +40,6 @@ public partial class PlayerPets
         {
             Player.me.mPets.SetBattleQueue(protocol.arBattleQueue[i]);
         }
-        Messenger.Broadcast("Key_GetPetBattleQueue");
     }
 
     void ProtocolS2CPetItem(byte[] packet, int startIndex)
@@ -50,7 +49,6 @@ public partial class PlayerPets
         PetItem newPet = new PetItem();
         newPet.InitItemFromSync(petProto);
         SetDicAllPetData(newPet);
-        Messenger<PetItem>.Broadcast("Key_GetOnePetInfo", newPet);
     }
 
     void ProtocolS2CDel(byte[] packet, int startIndex)

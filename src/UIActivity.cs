@@ -23,7 +23,7 @@ public class UIActivity : UIBase
                 }
             }
         }
-        UIActivityData data = (info.mUIData ?? (info.mUIData = new UIActivityData())) as UIActivityData;
+        UIActivityData data = info.mUIData as UIActivityData;
         if (data != null)
         {
             mBaseWindow.Init(data.mWhichOpen);

@@ -1169,9 +1169,16 @@ if (mCurrChannelType == ChannelType.ChatRoom)
 		case ChannelType.Private:
 			channelName = StringsMgr.GetString("K_CHANNEL_Private");
 			break;
+		case ChannelType.ChannelTypeLeague:
+			channelName = StringsMgr.GetString("KD_STR_TONG");
+			break;
 		case ChannelType.ChatRoom:
-			// The anchor tab name is literal text rather than looked up through StringsMgr.
+			// The anchor and camp tab names are literal text rather than looked up through
+			// StringsMgr.
 			channelName = "主播";
+			break;
+		case ChannelType.ChannelTypeCamp:
+			channelName = "陣營";
 			break;
 		case ChannelType.Recruit:
 			channelName = StringsMgr.GetString("K_CHANNEL_RECRUIT");

@@ -38,7 +38,6 @@ public class UIGuessGame : UIBase
     public override void OpenWindow(UIFont font, UIInfo info)
     {
         base.OpenWindow(font, info);
-        info.mUIData = info.mUIData ?? new UIGuessGameData();
         Messenger.AddListener("Key_GameGuessInfo", Refresh);
         Messenger.AddListener("Key_GameGuessBoxAward", RefreshBoxRewards);
         Messenger<int, int>.AddListener("Key_GameGuessAnswer", OnAnswerQuestion);

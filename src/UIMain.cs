@@ -106,7 +106,20 @@ public class UIMain : UIBase
         }
         else if (obj != null && mFunctionsBtn != null && obj.transform.parent == mFunctionsBtn.transform)
         {
-            UIManager.Instance.OpenUI(obj.name);    // a function button is named after its window
+            UIManager.Instance.OpenUI(obj.name, FunctionData(obj.name));    // a function button is named after its window
+        }
+    }
+
+    /// <summary>The data that the client's own openers of a function button's window give it.</summary>
+    static UIData FunctionData(string window)
+    {
+        switch (window)
+        {
+            case "UIActivity": return new UIActivityData();
+            case "UIMyRole": return new UIMyRoleData();
+            case "UIRelations": return new UIRelationsData();
+            case "UIWardrobe": return new UIWardrobeExData(eFunctionType.Cloths);
+            default: return null;
         }
     }
 

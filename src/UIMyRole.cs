@@ -31,7 +31,7 @@ public class UIMyRole : UIBase
 				// that case.
 				if (!Track())
 				{
-						mUIData = info.mUIData as UIMyRoleData ?? new UIMyRoleData();
+						mUIData = info.mUIData as UIMyRoleData;
 						if (mUIData != null)
 						{
 								mBaseWindow.Init(mUIData.mWhichOpen);

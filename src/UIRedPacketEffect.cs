@@ -32,12 +32,12 @@ public class UIRedPacketEffect : UIBase {
     }
 
     /// <summary>
-    /// Shows a result that came before the window opened; if no result is shown within 5 real
-    /// seconds, the window closes. Real time is used so a paused time scale does not stall it.
+    /// Peeks without consuming; if no result is shown within 5 real seconds, the window closes.
+    /// Real time is used so a paused time scale does not stall it.
     /// </summary>
     IEnumerator Start()
     {
-        if (Singleton<RedPacketMgr>.Instance.GetPacketGotData(false) != null) HandleData();
+        Singleton<RedPacketMgr>.Instance.GetPacketGotData(false);
         float time = Time.realtimeSinceStartup;
         while (!mDisplayState && Time.realtimeSinceStartup - time < 5f)
         {

@@ -38,7 +38,6 @@ public class UIRelations : UIBase
         
 
         UIRelationsData datda = null;
-        info.mUIData = info.mUIData ?? new UIRelationsData();    // from the main screen: the data ShowPage opens it with
 
         if (info.mUIData != null)
         {

@@ -133,8 +133,6 @@ public class UIWardrobeEx : UIBase
         UIWardrobeExData tempData = info.mUIData as UIWardrobeExData;
         if (tempData != null)
             mBaseWindow.Init(tempData.mOpenType, false);
-        if (mBaseWindow.curOpen == eFunctionType.None)    // an opener's function that is no tab here opens the first tab
-            mBaseWindow.Init(mBaseWindow.mTypeInfos[0].mType);
 
         LoadEffect();
         for (int i = 0; i < leftTabs.Length; i++)
@@ -1581,7 +1579,6 @@ public class UIWardrobeEx : UIBase
         _mBodyMesh.SetQuality(SkinQuality.Bone4);
         _mBodyMesh.CopyMeshFrom(Player.me.GetNpc().GetActor().GetAvatarMesh());
         int job = (int)Player.me.GetNpc().job;
-        Player.me.GetNpc().checkDefaultMeshInfo();    // the parts not synced yet get their default names, as SetAllRoleMesh gives them
         string weaponRes = Player.me.GetNpc().mMeshInfo[ePlayerActorEquipPart.Weapon];
         _mBodyMesh.SetMesh((int)ePlayerActorEquipPart.Weapon, ActorDefine.GetPlayerEquipmentBundleName((ePlayerDefId)job, 1, ePlayerActorEquipPart.Weapon, weaponRes), weaponRes);
         _mBodyMesh.SetMesh((int)ePlayerActorEquipPart.Body, ActorDefine.GetPlayerEquipmentBundleName((ePlayerDefId)job, 1, ePlayerActorEquipPart.Body, data.szResMale), data.szResMale);

@@ -889,22 +889,6 @@ namespace Networking
                 // Message ids not listed fall to default and are ignored.
                 switch ((S2CTeamMsgId)proto.btMsgID)
                 {
-                    case S2CTeamMsgId.enumTEAM_SYNC_INFO:
-                        {
-                            // The team's members and captain: the client follows the captain it names.
-                            S2C_TEAM_INFO teamInfo = Protocol.Parse<S2C_TEAM_INFO>(packet, startIndex);
-                            try
-                            {
-                                Teammate captain = TeamMgr.Instance.GetCaptain();
-                                if (captain != null && captain.mPlayerId != (uint)teamInfo.nCaptain)
-                                    TeamMgr.Instance.ChangeCaptain((uint)teamInfo.nCaptain);
-                            }
-                            finally
-                            {
-                                Protocol.EndParse(teamInfo);
-                            }
-                        }
-                        break;
                     case S2CTeamMsgId.enumTEAM_SYNC_SELF_INFO:
                         {
                             S2C_TEAM_SELF_INFO syncInfo = Protocol.Parse<S2C_TEAM_SELF_INFO>(packet, startIndex);
@@ -1184,9 +1168,8 @@ namespace Networking
 			}
 		}
 
-		// A batch of item switches (sorting the bag or the depot) has ended: the bag and the depot are redrawn.
 		private void AddDepos(byte[] packet, int startIndex)
-		{ Messenger<ITEM_ROOM, ITEM_ROOM>.Broadcast("UpdateItemRoom", ITEM_ROOM.MAINBAG, ITEM_ROOM.REPOSITORY); }
+		{ }
 
         /// <summary>
         /// 服务器切换

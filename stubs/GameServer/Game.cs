@@ -1,9 +1,9 @@
 // Stands in for the game server, which is not rebuilt: takes the role in with the gateway's token
 // and syncs the world, the player's npc and the player, then the end of the log-in. Layouts follow
 // the client's LogicLogin and KC2SSYNC_END (what it sends) and tagLoginResult, WORLD_SYNC,
-// NPC_SYNC, CURPLAYER_SYNC, KC2SSYNC_END and PLAYER_LOGINEND (what it reads). These are fixed-size
-// protocols: the client's protocol_size table (id, size with the id byte) must hold the rows
-//   65 2, 67 1, 68 83, 73 15, 78 136, 166 2 (and 81 9, Map.cs).
+// NPC_SYNC, PLAYER_FEATURE_SYNC, CURPLAYER_SYNC, KC2SSYNC_END and PLAYER_LOGINEND (what it reads). These
+// are fixed-size protocols: the client's protocol_size table (id, size with the id byte) must hold the rows
+//   65 2, 67 1, 68 83, 73 15, 78 136, 166 2, 171 40 (and 81 9, Map.cs).
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -30,6 +30,9 @@ partial class Game
     const byte s2c_synccurplayer = 68;
     const byte s2c_syncworld = 73;
     const byte s2c_syncnpc = 78;
+    const byte s2c_playerfeaturesync = 171;
+    // The res ids of a role's own armor and weapon (rows of the client's resnameid).
+    const ushort BaseArmorRes = 1, BaseWeaponRes = 1;
     const byte s2c_playerloginend = 166;
 
     // The login result the client takes as a failed reconnect (it goes back to the server list).
@@ -150,6 +153,11 @@ partial class Game
             // max, name (32), owner, run speed, doing, direction, camp, current camp, allied camp,
             // move area, gold type, pet id, title (32), title genre, detail and level.
             mConnection.Send(NpcSync(r));
+            // PLAYER_FEATURE_SYNC: npc id, hair, hair colour, the res ids of the 11 parts (helm, armor,
+            // weapon, ...; the client's resnameid names them), the colour schemes: the role's own look.
+            mConnection.Send(new PacketWriter(s2c_playerfeaturesync).UInt(r.Id).Byte(0).UInt(0)
+                .UShort(0).UShort(BaseArmorRes).UShort(BaseWeaponRes).UShort(0).UShort(0).UShort(0).UShort(0).UShort(0).UShort(0).UShort(0).UShort(0)
+                .UInt(0).UInt(0));
 
             // CURPLAYER_SYNC: id, sex, strength, dexterity, vitality, energy, server, server group,
             // guid (40), remaining potential, exp (8), remaining skill points, bag and depot extensions,

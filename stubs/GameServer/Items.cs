@@ -3,8 +3,8 @@
 // x, y), ItemSwitchs and DealWithStackItems (a count, then that many switches) and
 // PLAYER_SELL_ITEM_SYNC (id, count) and RoomSize (room, count) write them. The answers are
 // SwitchItemResult 126 (success, pick and drop cells), UseItemResult 141 (result, cooldown type),
-// RoomSizeRest 127 (room, rows opened), the item syncs of Bag.cs and s2c_switchitem_end 142 (no
-// body) once a batch of switches is done.
+// RoomSizeRest 127 (room, rows opened; again for each room a batch of switches sorted), the item
+// syncs of Bag.cs and s2c_switchitem_end 142 (no body) once a batch of switches is done.
 using System;
 
 partial class Game
@@ -57,13 +57,22 @@ partial class Game
         Switch(p.Byte(), p.Byte(), p.Byte(), p.Byte(), p.Byte(), p.Byte(), true);
     }
 
-    /// <summary>Sorting: the client moved the items itself, the server follows, then ends the batch.</summary>
+    /// <summary>Sorting: the client moved the items itself, the server follows, then ends the batch;
+    /// each room sorted is told its size again (RoomSizeRest), which redraws it.</summary>
     [Protocol(35)]
     void ItemSwitchs(PacketReader p)
     {
         int n = p.Byte();
+        var rooms = new System.Collections.Generic.SortedSet<byte>();
         for (int k = 0; k < n; k++)
-            Switch(p.Byte(), p.Byte(), p.Byte(), p.Byte(), p.Byte(), p.Byte(), false);
+        {
+            byte room = p.Byte();
+            rooms.Add(room);
+            Switch(room, p.Byte(), p.Byte(), p.Byte(), p.Byte(), p.Byte(), false);
+        }
+        foreach (byte room in rooms)
+            if (room == RoomBag || room == RoomDepot)
+                Send(new PacketWriter(s2c_roomresize).Int(room).Int(room == RoomBag ? mRole.BagExtend : mRole.DepotExtend));
         Send(new PacketWriter(s2c_switchitem_end));
     }
 

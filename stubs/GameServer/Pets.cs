@@ -1,12 +1,14 @@
 // Stands in for the game server's pets (not rebuilt): a new role is given two pets (templates 1 and 2
 // of the client's FightPetSetting, the first in the battle queue), synced at log-in on
 // s2c_synplayer_extend (230) with wProtocol 7 (emPLAYER_S2C_PET): the base (sync type 0: auto summon,
-// AI mode, the three battle slots) and each pet (sync type 1, PET_PROTOCOL_DATA). The script PetCmd
+// AI mode, the three battle slots) and each pet (sync type 1, PET_PROTOCOL_DATA), then the battle
+// queue again through PetsProxy.s2cGetBattleQueue (slots, auto summon). The script PetCmd
 // Summon/Recall (pet id) answers through the server script call PetsProxy.s2cSummon/s2cRecall (pet id,
-// result: 0 or the client's PetErrorType) and syncs the pet again. SetPotency (pet id, the four
+// result: 0 or the client's PetErrorType), syncs the pet again and sends it as PetsProxy.s2cGetPet (a
+// table of the fields PetsProxy.buildPet reads). SetPotency (pet id, the four
 // potencies wanted) spends the pet's free potency points (PetMaxPotency in all; a potency never goes
 // down) and answers PetsProxy.s2cSetPotency (pet id, result); GetPet (pet id) is answered with the
-// pet's sync. DeletePet (pet id) and DeletePets ("id,id,") delete pets outside the battle queue: each
+// pet's sync and PetsProxy.s2cGetPet. DeletePet (pet id) and DeletePets ("id,id,") delete pets outside the battle queue: each
 // goes with the sync PET_PROTOCOL_DEL (sync type 2, pet id) and PetsProxy.s2cDeletePet (pet id,
 // result, 0); a pet in the queue is refused (Error_SlotError 4).
 using System;
@@ -33,6 +35,8 @@ partial class Game
     const byte PetSyncBase = 0, PetSyncData = 1, PetSyncDel = 2;
     const int PetErrorSlot = 4, PetErrorSummoned = 7, PetErrorNotSummon = 8, PetErrorInvalidPetID = 10, PetErrorInternal = 1;
     const int PetMaxPotency = 10, PetBasePotency = 10;
+    // The names of the templates (the client's FightPetSetting), which the server gives its pets.
+    static readonly string[] PetNames = { "白狐", "青蛇" };
 
     [Script("PetCmd")]
     void PetCmd(object[] args)
@@ -75,6 +79,31 @@ partial class Game
         if (sync != null)
             SendVariable(sync);
         SendScript("PetsProxy.s2c" + call, id, result);
+        if (result == 0)
+            SendPet(id);
+    }
+
+    /// <summary>PetsProxy.s2cGetPet: the pet as a script table (the fields PetsProxy.buildPet reads).</summary>
+    void SendPet(int id)
+    {
+        Dictionary<string, object> table;
+        lock (mWorld.Lock)
+        {
+            if (!mRole.Pets.TryGetValue(id, out Role.Pet pet))
+                return;
+            table = new Dictionary<string, object>
+            {
+                { "id", pet.Id }, { "summoned", pet.Summoned ? 1 : 0 }, { "templateId", pet.Template }, { "series", 1 }, { "fightPower", 100 },
+                { "normalSkill", 0 }, { "raceSkill", 0 }, { "extraSkillNum", 0 }, { "extraSkills", new List<int>() },
+                { "name", PetNames[pet.Template - 1] }, { "level", pet.Level }, { "exp", 0 }, { "maxExp", 100 }, { "life", pet.Life },
+                { "growLimit", 1000 }, { "growUpperLimit", 1200 }, { "growLowerLimit", 1100 },
+                { "aptitudes", Enumerable.Repeat(15, 6).ToList() }, { "aptitudesUL", Enumerable.Repeat(20, 6).ToList() },
+                { "potency", pet.Potency.ToList() }, { "finalPotency", pet.Potency.Select(p => PetBasePotency + p).ToList() },
+                { "dead", 0 }, { "reviveTime", 0 }, { "maxPotency", PetMaxPotency }, { "itemLimits", new Dictionary<int, int>() },
+                { "exchangeForbiddenTime", 0 },
+            };
+        }
+        SendScript("PetsProxy.s2cGetPet", table);
     }
 
     void PetPotency(string call, object[] args)
@@ -103,6 +132,8 @@ partial class Game
             SendVariable(sync);
         if (call == "SetPotency")
             SendScript("PetsProxy.s2cSetPotency", id, result);
+        else
+            SendPet(id);
     }
 
     void DeletePet(int id)
@@ -138,6 +169,7 @@ partial class Game
         }
         foreach (PacketWriter packet in packets)
             SendVariable(packet);
+        SendScript("PetsProxy.s2cGetBattleQueue", mRole.PetBattleQueue.ToList(), 0);
     }
 
     /// <summary>PET_PROTOCOL_DATA: the scalars, then 8 extra skills, 6 aptitudes and their limits, 4 potencies and their finals, 20 item limits.</summary>

@@ -5,7 +5,8 @@
 // to each role in the world (a world packet) or in the sender's family (a family packet) as
 // RedPacketMgr.Instance.S2CNewRedPacket. OpenRedPacket (key) gives the role the next share and answers
 // RedPacketMgr.Instance.S2CRedPacketGot(error, money, currency): error 1 when the role opened it
-// already, 2 when every share is taken, 3 when there is no such packet.
+// already, 2 when every share is taken, 3 when there is no such packet; the answer comes a second after
+// the request, when the window that the client opens to show it (UIRedPacketEffect) is open.
 using System;
 using System.Collections.Generic;
 
@@ -26,7 +27,7 @@ partial class World
 partial class Game
 {
     const int RedPacketCurrency = 3, RedPacketMinCount = 2, RedPacketMaxCount = 20, RedPacketMinMoney = 20, RedPacketMaxMoney = 1000;
-    const int RedPacketOpenedAlready = 1, RedPacketEmpty = 2, RedPacketMissing = 3;
+    const int RedPacketOpenedAlready = 1, RedPacketEmpty = 2, RedPacketMissing = 3, RedPacketAnswerMs = 1000;
 
     [Script("RedPacketCmd")]
     void RedPacketCmd(object[] args)
@@ -72,7 +73,8 @@ partial class Game
                         p.Got.Add(share);
                         ChangeMoney(share);
                     }
-                    SendScript("RedPacketMgr.Instance.S2CRedPacketGot", error, share, RedPacketCurrency);
+                    // The client opens the window that shows the share as it asks: the answer comes once it is open.
+                    System.Threading.Tasks.Task.Delay(RedPacketAnswerMs).ContinueWith(_ => SendScript("RedPacketMgr.Instance.S2CRedPacketGot", error, share, RedPacketCurrency));
                     Console.WriteLine("[game] '{0}' opens red packet {1}: {2}", mRole.Name, args[1], error == 0 ? share.ToString() : "error " + error);
                     break;
                 case "ApplyRedPacketList":

@@ -218,11 +218,12 @@ partial class Game
             joiner.SendTeam(TeamMsg(TeamTarget).Bytes(TargetInfo(team)));
     }
 
-    /// <summary>All the members (the one leaving too) see who left; the rest get the team's members and captain.</summary>
+    /// <summary>All the members (the one leaving too) see who left; when the captain left, the rest see the next member made captain.</summary>
     void Leave(Team team, Role member)
     {
         Console.WriteLine("[game] '{0}' leaves team {1}", member.Name, team.Id);
         ToTeam(team, TeamMsg(TeamMemberLeft).UInt(member.Id));
+        bool captain = team.Captain == member;
         team.Members.Remove(member);
         member.Team = null;
         if (team.Members.Count == 0)
@@ -230,10 +231,8 @@ partial class Game
             mWorld.Teams.Remove(team);
             return;
         }
-        PacketWriter info = TeamMsg(TeamSyncInfo).UInt(team.Captain.Id);
-        for (int i = 0; i < Team.MaxMembers; i++)
-            info.UInt(i < team.Members.Count ? team.Members[i].Id : 0);
-        ToTeam(team, info.UInt(team.Id));
+        if (captain)
+            MakeCaptain(team, team.Members[0].Id);
     }
 
     void ToTeam(Team team, PacketWriter packet)

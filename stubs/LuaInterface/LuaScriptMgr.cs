@@ -150,8 +150,9 @@ return wrap, newclass, E, setmetatable({}, { __mode = 'v' }), function(m) return
 
         static int ToStr(IntPtr L) { LuaDLL.S(L).PushString(Convert.ToString(GetLuaObject(L, 1))); return 1; }
 
-        // An unknown global: the wrap LuaBinder has for that name, else a public type of that name
-        // (or UnityEngine.name), whose members are then reached by reflection.
+        // An unknown global: the wrap LuaBinder has for that name, else the wraps of a namespace of
+        // that name, else a public type of that name (or UnityEngine.name), whose members are then
+        // reached by reflection.
         static int BindGlobal(IntPtr L)
         {
             Lua s = LuaDLL.S(L);
@@ -161,6 +162,11 @@ return wrap, newclass, E, setmetatable({}, { __mode = 'v' }), function(m) return
             s.PushGlobalTable();
             s.PushString(name);
             if (s.RawGet(-2) != LuaType.Nil || !typesTried.Add(name)) return 0;
+            // A namespace of the program's (Networking): the wraps of its types, which register under
+            // their dotted names (Networking_RemoteProcedureCallWrap: Networking.RemoteProcedureCall).
+            if (binder != null)
+                foreach (Type t in binder.Method.DeclaringType.Assembly.GetTypes())
+                    if (t.Namespace == name && t.IsPublic) Bind(L, WrapName(t));
             foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
             {
                 Type t = a.GetType(name) ?? a.GetType("UnityEngine." + name);

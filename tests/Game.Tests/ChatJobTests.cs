@@ -14,16 +14,26 @@ namespace Game.Tests
             return BootedClient.Find("chat/moveArea/chatPanel/offset").GetComponentsInChildren<UILabel>().Any(l => l.text.Contains(text));
         }
 
-        // Each client's world line shows in the other's world list with its sender's name; the
-        // family channel refuses a role under its speaking level (chatcost): its send key shows the
-        // level, and nothing is sent.
+        // A channel's first speaking level is 49 (ChatManager.LoadChatCostData): the family channel
+        // refuses a new role, its send key shows the level, and nothing is sent. Raised to 49 (the
+        // stand-in's console), each client's world line shows in the other's world list with its
+        // sender's name.
         [Fact]
         public void WorldLineIsSeenBySecondClient()
         {
             BootedClient.InWorld("chatter", "Chatter");
-            using (var second = new SecondPlayer("chatpal"))
+            BootedClient.Do("click channelBtn_3");
+            Assert.Equal("49級可用", BootedClient.Find("sendBtn/label").GetComponent<UILabel>().text);
+            BootedClient.Do("type chatInput family line");
+            BootedClient.Do("click sendBtn");
+            BootedClient.RunUntil(() => false, 1);
+            Assert.Empty(ChatManager.instance.GetChat(ChannelType.Family));
+            BootedClient.Find("chatInput").GetComponent<UIInput>().value = "";
+            AtSpeakingLevel(() =>
             {
+                using var second = new SecondPlayer("chatpal");
                 second.EnterWorld("chatpal", "ChatPal");
+                Assert.True(Server("level ChatPal 49"));
                 BootedClient.Do("click channelBtn_0");
                 BootedClient.Do("type chatInput hello from main");
                 BootedClient.Do("click sendBtn");
@@ -34,16 +44,30 @@ namespace Game.Tests
                 Assert.True(second.WaitFor("hello from main", 10), second.Output);
                 Assert.True(BootedClient.RunUntil(() => Listed("hi from pal"), 5));
                 Assert.Contains(ChatManager.instance.GetChat(ChannelType.World), c => c.mTarget == "ChatPal" && c.mChatContent == "hi from pal");
-            }
+            });
+        }
 
-            BootedClient.Do("click channelBtn_3");
-            Assert.Equal("10級可用", BootedClient.Find("sendBtn/label").GetComponent<UILabel>().text);
-            BootedClient.Do("type chatInput family line");
-            BootedClient.Do("click sendBtn");
-            BootedClient.RunUntil(() => false, 1);
-            Assert.Empty(ChatManager.instance.GetChat(ChannelType.Family));
-            BootedClient.Find("chatInput").GetComponent<UIInput>().value = "";
-            BootedClient.Do("click channelBtn_0");
+        static bool Server(string line)
+        {
+            return (bool)System.Reflection.Assembly.Load("GameServer").GetType("Program")
+                .GetMethod("Command", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, new object[] { line });
+        }
+
+        // The role speaks raised to 49 on the stand-in's console; then it logs out to the login
+        // screen, so that the tests after it enter with a new role at level 1.
+        static void AtSpeakingLevel(System.Action speak)
+        {
+            Assert.True(Server("level " + Player.me.GetNpc().name + " 49"));
+            Assert.True(BootedClient.RunUntil(() => Player.me.GetLevel() >= 49, 10));
+            try { speak(); }
+            finally
+            {
+                BootedClient.Do("click UISetting");
+                BootedClient.RunUntil(() => BootedClient.IsOpen("UISetting"), 5);
+                foreach (string line in new[] { "click accountBtn", "click changeSeverBtn", "click okBtn" })
+                    BootedClient.Do(line);
+                Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UILogin") && BootedClient.Find("btnEnterGame") != null, 15));
+            }
         }
 
         // A private line goes to the role named and comes back to its sender as its own line to
@@ -52,17 +76,20 @@ namespace Game.Tests
         public void PrivateLineReachesItsRoleAndComesBack()
         {
             BootedClient.InWorld("whisperer", "Whisperer");
-            using (var second = new SecondPlayer("listener"))
+            AtSpeakingLevel(() =>
             {
-                second.EnterWorld("listener", "Listener");
-                UIManager.Instance.SendChat(ChannelType.Private, "Listener", "just for you");
-                Assert.True(BootedClient.RunUntil(() => ChatManager.instance.GetPrivateChatOriginalData("Listener").Any(
-                    c => c.mChatType == ChatManager.ChatType.SelfToOne && c.mChatContent == "just for you"), 5));
-            }
+                using (var second = new SecondPlayer("listener"))
+                {
+                    second.EnterWorld("listener", "Listener");
+                    UIManager.Instance.SendChat(ChannelType.Private, "Listener", "just for you");
+                    Assert.True(BootedClient.RunUntil(() => ChatManager.instance.GetPrivateChatOriginalData("Listener").Any(
+                        c => c.mChatType == ChatManager.ChatType.SelfToOne && c.mChatContent == "just for you"), 5));
+                }
 
-            UIManager.Instance.SendChat(ChannelType.Private, "NoSuchRole", "anyone there");
-            Assert.True(BootedClient.RunUntil(() => ChatManager.instance.GetChat(ChannelType.Systerm).Any(c => c.mChatContent == "NoSuchRole 不在線上"), 5));
-            Assert.Empty(ChatManager.instance.GetPrivateChatOriginalData("NoSuchRole"));
+                UIManager.Instance.SendChat(ChannelType.Private, "NoSuchRole", "anyone there");
+                Assert.True(BootedClient.RunUntil(() => ChatManager.instance.GetChat(ChannelType.Systerm).Any(c => c.mChatContent == "NoSuchRole 不在線上"), 5));
+                Assert.Empty(ChatManager.instance.GetPrivateChatOriginalData("NoSuchRole"));
+            });
         }
 
         // Held down and let go, the voice key of the chat's IM input records to the selected
@@ -72,14 +99,17 @@ namespace Game.Tests
         public void VoiceMessageGoesToTheChannelRoom()
         {
             BootedClient.InWorld("speaker", "Speaker");
-            BootedClient.Do("click channelBtn_1");
-            BootedClient.Do("click chatMode");
-            BootedClient.Do("press imSendBtn");
-            BootedClient.RunUntil(() => false, 1);
-            BootedClient.Do("release imSendBtn");
-            Assert.True(BootedClient.RunUntil(() => ChatManager.instance.GetChat(ChannelType.Screen).Any(c => c.mIsIM), 3));
-            BootedClient.Do("click chatMode");
-            BootedClient.Do("click channelBtn_0");
+            AtSpeakingLevel(() =>
+            {
+                BootedClient.Do("click channelBtn_1");
+                BootedClient.Do("click chatMode");
+                BootedClient.Do("press imSendBtn");
+                BootedClient.RunUntil(() => false, 1);
+                BootedClient.Do("release imSendBtn");
+                Assert.True(BootedClient.RunUntil(() => ChatManager.instance.GetChat(ChannelType.Screen).Any(c => c.mIsIM), 3));
+                BootedClient.Do("click chatMode");
+                BootedClient.Do("click channelBtn_0");
+            });
         }
     }
 }

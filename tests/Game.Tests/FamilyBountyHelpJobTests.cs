@@ -29,7 +29,7 @@ namespace Game.Tests
             using var second = new SecondPlayer("helpmate");
             second.EnterWorld("helpmate", "Seeker30");
             // The family channel's speaking level (its opening tips close the windows open then).
-            Assembly.Load("GameServer").GetType("Program").GetMethod("Command", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { "level Seeker30 10" });
+            Assembly.Load("GameServer").GetType("Program").GetMethod("Command", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { "level Seeker30 49" });
             Assert.True(second.WaitFor("UISystemOpentips opened", 10), second.Output);
             JoinFamilyOf(second, "互助堂");
 

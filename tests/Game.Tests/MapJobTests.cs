@@ -42,7 +42,7 @@ namespace Game.Tests
     
         // The Gate stands on the map's trap: walking there, the stand-in moves the role through it
         // (WORLD_SYNC, then its place), the client loads map 1102 as a new world and stands at
-        // (10, 10); the transmit window takes it back. A place on a map not in maplist has no route and is refused.
+        // (10, 10); the transmit window takes it back to its landing place (20, 20). A place on a map not in maplist has no route and is refused.
         [Fact]
         public void C_TrapLeadsToTheSecondMap()
         {
@@ -53,10 +53,7 @@ namespace Game.Tests
             BootedClient.Do("click UIWorldMap");
             Assert.True(BootedClient.RunUntil(() => BootedClient.Find("npcItem_1004_0") != null, 5));
             BootedClient.Do("click npcItem_1004_0");
-            Assert.True(BootedClient.RunUntil(() => LevelManager.currentMapId == 1102 && !LevelManager.playerNewWorld, 20));
-            Vector3 pos = Player.me.GetNpc().GetPosition();
-            Assert.Equal(10f, pos.x, 1);
-            Assert.Equal(10f, pos.z, 1);
+            Assert.True(BootedClient.RunUntil(() => LevelManager.currentMapId == 1102 && Placed(10, 10), 20));
             Assert.Equal("Guard", MapManager.Instance.GetNpcPos(1102, 1003).name);
             if (BootedClient.IsOpen("UIWorldMap")) BootedClient.Do("click UIWorldMap/btnClose");
 
@@ -64,8 +61,16 @@ namespace Game.Tests
             BootedClient.Do("click UITransmit");
             Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UITransmit/options/item_1") != null, 5));
             BootedClient.Do("click UITransmit/options/item_1");
-            Assert.True(BootedClient.RunUntil(() => LevelManager.currentMapId == 1101 && !LevelManager.playerNewWorld, 20));
+            Assert.True(BootedClient.RunUntil(() => LevelManager.currentMapId == 1101 && Placed(20, 20), 20));
             if (BootedClient.IsOpen("UITransmit")) BootedClient.Do("click UITransmit/btnClose");
+        }
+
+        // The map's scene has loaded, the client's script made it a new world (Map.lua) and the
+        // first sync there placed the role.
+        static bool Placed(float x, float z)
+        {
+            Vector3 pos = Player.me.GetNpc().GetPosition();
+            return !LevelManager.isLoadingMap && !LevelManager.playerNewWorld && Mathf.Abs(pos.x - x) < 0.1f && Mathf.Abs(pos.z - z) < 0.1f;
         }
     }
 }

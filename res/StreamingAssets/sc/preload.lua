@@ -14,6 +14,7 @@ function GetLoadScript()
 		"lua/FightSkill",
 		"lua/GoldSilverTower",
 		"lua/GuessGame",
+		"lua/Map",
 		"lua/NewbieGuide",
 		"lua/RandAward",
 		"lua/RedPacket",

@@ -3,21 +3,21 @@
 FamilyBoiteLua = {}
 
 function FamilyBoiteLua.GetBaseInfo()
-	RemoteProcedureCall.CallServerScriptT("FamilyBoiteCmd", { "GetBaseInfo" })
+	Networking.RemoteProcedureCall.CallServerScriptT("FamilyBoiteCmd", { "GetBaseInfo" })
 end
 
 function FamilyBoiteLua.DoDrink()
-	RemoteProcedureCall.CallServerScriptT("FamilyBoiteCmd", { "DoDrink" })
+	Networking.RemoteProcedureCall.CallServerScriptT("FamilyBoiteCmd", { "DoDrink" })
 end
 
 function FamilyBoiteLua.GetCurQuestion()
-	RemoteProcedureCall.CallServerScriptT("FamilyBoiteCmd", { "GetCurQuestion" })
+	Networking.RemoteProcedureCall.CallServerScriptT("FamilyBoiteCmd", { "GetCurQuestion" })
 end
 
 function FamilyBoiteLua.GuessQuestion(answer)
-	RemoteProcedureCall.CallServerScriptT("FamilyBoiteCmd", { "GuessQuestion", answer })
+	Networking.RemoteProcedureCall.CallServerScriptT("FamilyBoiteCmd", { "GuessQuestion", answer })
 end
 
 function FamilyBoiteLua.DoDice()
-	RemoteProcedureCall.CallServerScriptT("FamilyBoiteCmd", { "DoDice" })
+	Networking.RemoteProcedureCall.CallServerScriptT("FamilyBoiteCmd", { "DoDice" })
 end

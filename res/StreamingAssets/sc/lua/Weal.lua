@@ -32,7 +32,7 @@ function uiWeal.Init(param)
 end
 
 function uiWeal.OpenWindow()
-	RemoteProcedureCall.CallServerScriptT("WealCmd", { "ApplyWealList" })
+	Networking.RemoteProcedureCall.CallServerScriptT("WealCmd", { "ApplyWealList" })
 	uiWeal.Refresh()
 end
 
@@ -67,7 +67,7 @@ function uiWeal.OnClickEvent(obj)
 	if obj.name == "getBtn" then
 		local w = uiWeal.Current()
 		if w and w[8] > 0 then
-			RemoteProcedureCall.CallServerScriptT("WealCmd", { "ApplyReward", w[1] })
+			Networking.RemoteProcedureCall.CallServerScriptT("WealCmd", { "ApplyReward", w[1] })
 		else
 			UIManager.Instance:PushScreenTip("今日已領取")
 		end

@@ -3,9 +3,9 @@ using Networking;
 
 /// <summary>
 /// Lua binding for the static Networking.RemoteProcedureCall: the client's scripts send a server
-/// script call as RemoteProcedureCall.CallServerScriptT(method, { values... }).
+/// script call as Networking.RemoteProcedureCall.CallServerScriptT(method, { values... }).
 /// </summary>
-public class RemoteProcedureCallWrap
+public class Networking_RemoteProcedureCallWrap
 {
 	public static void Register(System.IntPtr L)
 	{
@@ -13,7 +13,7 @@ public class RemoteProcedureCallWrap
 		{
 			new LuaMethod("CallServerScriptT", CallServerScriptT),
 		};
-		LuaScriptMgr.RegisterLib(L, "RemoteProcedureCall", typeof(RemoteProcedureCall), regs, new LuaField[0], null);
+		LuaScriptMgr.RegisterLib(L, "Networking.RemoteProcedureCall", typeof(RemoteProcedureCall), regs, new LuaField[0], null);
 	}
 
 	[MonoPInvokeCallback(typeof(LuaCSFunction))]
