@@ -53,8 +53,8 @@ namespace Game.Tests
                 .GetMethod("Command", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, new object[] { line });
         }
 
-        // The role speaks raised to 49 on the stand-in's console; then it logs out to the login
-        // screen, so that the tests after it enter with a new role at level 1.
+        // The role speaks raised to 49 on the stand-in's console; then it logs out and the account
+        // enters with a new role (of another class), at level 1 for the tests after it.
         static void AtSpeakingLevel(System.Action speak)
         {
             Assert.True(Server("level " + Player.me.GetNpc().name + " 49"));
@@ -67,8 +67,21 @@ namespace Game.Tests
                 foreach (string line in new[] { "click accountBtn", "click changeSeverBtn", "click okBtn" })
                     BootedClient.Do(line);
                 Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UILogin") && BootedClient.Find("btnEnterGame") != null, 15));
+                BootedClient.Do("click btnEnterGame");
+                // A class that the account has no role of yet.
+                string slot = null;
+                Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIChooseRoleEx")
+                    && (slot = System.Array.Find(new[] { "new_1", "new_2", "new_3", "new_4", "new_5" }, n => GameObject.Find(n) != null)) != null, 15));
+                BootedClient.Do("click " + slot);
+                BootedClient.RunUntil(() => false, 5);
+                BootedClient.Do("type nameInput Talker" + ++talkers);
+                BootedClient.Do("click create");
+                Assert.True(BootedClient.RunUntil(() => StateManager.Instance.CurrentStateName == "InGameState", 15));
+                BootedClient.RunUntil(() => false, 1);
             }
         }
+
+        static int talkers;
 
         // A private line goes to the role named and comes back to its sender as its own line to
         // that role; one to a role that is not online comes back as a system line instead.
