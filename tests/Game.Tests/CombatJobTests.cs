@@ -13,12 +13,12 @@ namespace Game.Tests
             if (FightSkillShortCut.Instance.GetSkillIdBySlot(slot) == 2)
                 return;
             BootedClient.Do("click UISkill");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("position/list2/grid/temp(Clone)/name") != null, 5));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("position/list2/grid/temp(Clone)/name") != null));
             BootedClient.Do("click ps_" + slot);
             BootedClient.Do("click select_2");
             Assert.Equal(2, FightSkillShortCut.Instance.GetSkillIdBySlot(slot));
             BootedClient.Do("click closeBtn");
-            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UISkill"), 2));
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UISkill")));
         }
 
         // The skill buttons of the main screen's fight state, with Sword Wave in slot 2, the role
@@ -146,7 +146,7 @@ namespace Game.Tests
             Assert.True(BootedClient.IsOpen("UIRevivePanel"));
             Assert.True(me.IsDead());
             BootedClient.Do("click situBtn");
-            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIRevivePanel") && !me.IsDead() && me.currentLife == me.currentLifeMax, 5));
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIRevivePanel") && !me.IsDead() && me.currentLife == me.currentLifeMax));
             if (drinks)
                 AutoMedicine.SetAutoMedicine();
             LeaveFight();
