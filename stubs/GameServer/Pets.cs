@@ -88,7 +88,7 @@ partial class Game
             SendPet(id);
     }
 
-    /// <summary>PetsProxy.s2cGetPet: the pet as a script table (the fields PetsProxy.buildPet reads).</summary>
+    /// <summary>PetsProxy.s2cGetPet: the pet as a script table.</summary>
     void SendPet(int id)
     {
         Dictionary<string, object> table;
@@ -96,19 +96,25 @@ partial class Game
         {
             if (!mRole.Pets.TryGetValue(id, out Role.Pet pet))
                 return;
-            table = new Dictionary<string, object>
-            {
-                { "id", pet.Id }, { "summoned", pet.Summoned ? 1 : 0 }, { "templateId", pet.Template }, { "series", 1 }, { "fightPower", 100 },
-                { "normalSkill", 0 }, { "raceSkill", 0 }, { "extraSkillNum", 0 }, { "extraSkills", new List<int>() },
-                { "name", PetNames[pet.Template - 1] }, { "level", pet.Level }, { "exp", 0 }, { "maxExp", 100 }, { "life", pet.Life },
-                { "growLimit", 1000 }, { "growUpperLimit", 1200 }, { "growLowerLimit", 1100 },
-                { "aptitudes", Enumerable.Repeat(15, 6).ToList() }, { "aptitudesUL", Enumerable.Repeat(20, 6).ToList() },
-                { "potency", pet.Potency.ToList() }, { "finalPotency", pet.Potency.Select(p => PetBasePotency + p).ToList() },
-                { "dead", 0 }, { "reviveTime", 0 }, { "maxPotency", PetMaxPotency }, { "itemLimits", new Dictionary<int, int>() },
-                { "exchangeForbiddenTime", 0 },
-            };
+            table = PetTable(pet);
         }
         SendScript("PetsProxy.s2cGetPet", table);
+    }
+
+    /// <summary>A pet as a script table: the fields PetsProxy.buildPet reads, with the values of its sync (PetData).</summary>
+    static Dictionary<string, object> PetTable(Role.Pet pet)
+    {
+        return new Dictionary<string, object>
+        {
+            { "id", pet.Id }, { "summoned", pet.Summoned ? 1 : 0 }, { "templateId", pet.Template }, { "series", 1 }, { "fightPower", PetFightPower },
+            { "normalSkill", 0 }, { "raceSkill", 0 }, { "extraSkillNum", 0 }, { "extraSkills", new List<int>() },
+            { "name", PetNames[pet.Template - 1] }, { "level", pet.Level }, { "exp", 0 }, { "maxExp", PetNeedExp[pet.Level] }, { "life", pet.Life },
+            { "growLimit", (PetGrowLower + PetGrowUpper) / 2 }, { "growUpperLimit", PetGrowUpper }, { "growLowerLimit", PetGrowLower },
+            { "aptitudes", Enumerable.Repeat((PetAptitudeLower + PetAptitudeUpper) / 2, 6).ToList() }, { "aptitudesUL", Enumerable.Repeat(PetAptitudeUpper, 6).ToList() },
+            { "potency", pet.Potency.ToList() }, { "finalPotency", pet.Potency.Select(p => PetBasePotency + p).ToList() },
+            { "dead", 0 }, { "reviveTime", 0 }, { "maxPotency", PetMaxPotency }, { "itemLimits", new Dictionary<int, int>() },
+            { "exchangeForbiddenTime", 0 },
+        };
     }
 
     void PetPotency(string call, object[] args)

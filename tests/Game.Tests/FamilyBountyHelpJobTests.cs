@@ -36,12 +36,12 @@ namespace Game.Tests
             // The second role asks help with its potion task (2 Small Potions).
             foreach (string line in new[] { "click type_1_FamilyActivity", "wait 20", "click activity/scroll/grid/Item_0/go" })
                 second.Do(line);
-            Assert.True(Shows(second, "UIFamilyBounty/tasks/table/2", "收集藥水"));
+            Assert.True(second.Shows("UIFamilyBounty/tasks/table/2", "收集藥水"));
             second.Do("click UIFamilyBounty/tasks/table/2/seek");
             // Its own request's link is refused to it (the tap lands on the line: the player's "click ... at ...").
             foreach (string line in new[] { "wait 20", "click channelBtn_3", "wait 10", "click dragObject at offset/item/offset/content" })
                 second.Do(line);
-            Assert.True(Shows(second, "ScreenTips", "無法幫助自己"));
+            Assert.True(second.Shows("ScreenTips", "無法幫助自己"));
             BootedClient.Do("click channelBtn_3");
             UILabel request = null;
             Assert.True(BootedClient.RunUntil(() => (request = BootedClient.Find("chat/moveArea/chatPanel/offset").GetComponentsInChildren<UILabel>().FirstOrDefault(l => l.text.Contains("OnFamilySeekHelp"))) != null), second.Output);
@@ -58,7 +58,7 @@ namespace Game.Tests
             BootedClient.Do("click UIFamilyBountySeekHelp/tasks/table/0/help");
             Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemNumInBag(potion) == potions - 2 && Label("UIFamilyBountySeekHelp/payCount") == "2"));
             Assert.Null(BootedClient.Find("UIFamilyBountySeekHelp/tasks/table/0"));
-            Assert.True(Shows(second, "UIFamilyBounty/tasks/table/2/process", "2/2"));
+            Assert.True(second.Shows("UIFamilyBounty/tasks/table/2/process", "2/2"));
 
             BootedClient.Do("click UIFamilyBountySeekHelp/CloseBtn");
 
