@@ -102,7 +102,7 @@ namespace Game.Tests
                 SignIn(account);
             Expect(() => IsOpen("UIChooseRoleEx") && GameObject.Find("new_2") != null && RoleShown(), "role screen");
             Do("click new_2");
-            Expect(RoleShown, "the class's entrance");
+            Expect(Entrance, "the class's entrance");
             Do("type nameInput " + role);
             Do("click create");
             Expect(() => StateManager.Instance.CurrentStateName == "InGameState" && !SceneLoading.Instance.rootObject.activeSelf, "the world");
@@ -111,11 +111,23 @@ namespace Game.Tests
 
         static int entries;
 
-        /// <summary>The role screen takes taps: no class's entrance animation is playing.</summary>
+        /// <summary>The role screen takes taps: a role or class chosen (its first choice made) and no class's entrance animation playing.</summary>
         public static bool RoleShown()
         {
             object screen = UIManager.Instance.GetUIByName("UIChooseRoleEx");
-            return screen != null && (bool)screen.GetType().GetField("_mRoleAnimationOver", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(screen);
+            return screen != null && (bool)Private(screen, "_mRoleAnimationOver") && (int)Private(screen, "_mCurSelectJob") > 0;
+        }
+
+        /// <summary>After a tap on a class: its entrance has played (150 frames, as the walk-through waits) and the screen takes taps again.</summary>
+        public static bool Entrance()
+        {
+            Frames(150);
+            return RunUntil(RoleShown);
+        }
+
+        static object Private(object on, string field)
+        {
+            return on.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(on);
         }
 
         /// <summary>From the world: log out with the settings window and enter again with the same role.</summary>
@@ -128,7 +140,7 @@ namespace Game.Tests
             Do("click okBtn");
             Expect(() => IsOpen("UILogin") && Find("btnEnterGame") != null, "login screen");
             Do("click btnEnterGame");
-            Expect(() => IsOpen("UIChooseRoleEx") && GameObject.Find("enter") != null, "role screen");
+            Expect(() => IsOpen("UIChooseRoleEx") && GameObject.Find("enter") != null && RoleShown(), "role screen");
             Do("click enter");
             Expect(() => StateManager.Instance.CurrentStateName == "InGameState" && !SceneLoading.Instance.rootObject.activeSelf, "the world");
             Frames(30);

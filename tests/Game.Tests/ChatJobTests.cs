@@ -47,7 +47,7 @@ namespace Game.Tests
             });
         }
 
-        static bool Server(string line)
+        internal static bool Server(string line)
         {
             return (bool)System.Reflection.Assembly.Load("GameServer").GetType("Program")
                 .GetMethod("Command", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, new object[] { line });
@@ -55,7 +55,7 @@ namespace Game.Tests
 
         // The role speaks raised to 49 on the stand-in's console; then it logs out and the account
         // enters with a new role (of another class), at level 1 for the tests after it.
-        static void AtSpeakingLevel(System.Action speak)
+        internal static void AtSpeakingLevel(System.Action speak)
         {
             Assert.True(Server("level " + Player.me.GetNpc().name + " 49"));
             Assert.True(BootedClient.RunUntil(() => Player.me.GetLevel() >= 49));
@@ -73,7 +73,7 @@ namespace Game.Tests
                 Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIChooseRoleEx")
                     && (slot = System.Array.Find(new[] { "new_1", "new_2", "new_3", "new_4", "new_5" }, n => GameObject.Find(n) != null)) != null && BootedClient.RoleShown()));
                 BootedClient.Do("click " + slot);
-                BootedClient.RunUntil(BootedClient.RoleShown);
+                BootedClient.Entrance();
                 BootedClient.Do("type nameInput Talker" + ++talkers);
                 BootedClient.Do("click create");
                 Assert.True(BootedClient.RunUntil(() => StateManager.Instance.CurrentStateName == "InGameState"));

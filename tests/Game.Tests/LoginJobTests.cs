@@ -37,10 +37,10 @@ namespace Game.Tests
         public void NewRoleIsCreatedAndEntersTheWorld()
         {
             if (Start()) SignIn("maker");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIChooseRoleEx") && GameObject.Find("new_2") != null));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIChooseRoleEx") && GameObject.Find("new_2") != null && BootedClient.RoleShown()));
 
             BootedClient.Do("click new_2");
-            BootedClient.RunUntil(BootedClient.RoleShown);
+            BootedClient.Entrance();
             BootedClient.Do("type nameInput Hero3");
             BootedClient.Do("click create");
 
@@ -73,7 +73,7 @@ namespace Game.Tests
         {
             if (StateManager.Instance == null || StateManager.Instance.CurrentStateName != "LoginState") PlayerLogsOutToTheLoginScreen();
             BootedClient.Do("click btnEnterGame");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIChooseRoleEx") && GameObject.Find("enter") != null));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIChooseRoleEx") && GameObject.Find("enter") != null && BootedClient.RoleShown()));
             BootedClient.Do("click enter");
 
             Assert.True(BootedClient.RunUntil(() => StateManager.Instance.CurrentStateName == "InGameState"));

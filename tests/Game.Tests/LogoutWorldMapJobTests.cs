@@ -28,9 +28,9 @@ namespace Game.Tests
                 Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UILogin") && BootedClient.Find("btnEnterGame") != null));
                 BootedClient.Frames(90);   // the world's npcs would be checked every 2 s
                 BootedClient.Do("click btnEnterGame");
-                Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIChooseRoleEx") && GameObject.Find("new_3") != null));
+                Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIChooseRoleEx") && GameObject.Find("new_3") != null && BootedClient.RoleShown()));
                 BootedClient.Do("click new_3");
-                BootedClient.RunUntil(BootedClient.RoleShown);
+                BootedClient.Entrance();
                 BootedClient.Do("type nameInput Leaver54");
                 BootedClient.Do("click create");
                 Assert.True(BootedClient.RunUntil(() => StateManager.Instance.CurrentStateName == "InGameState"));

@@ -47,10 +47,10 @@ namespace Game.Tests
         {
             BootedClient.InWorld();
             EnterServer("server_02");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIChooseRoleEx") && GameObject.Find("new_2") != null));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIChooseRoleEx") && GameObject.Find("new_2") != null && BootedClient.RoleShown()));
             Assert.Equal(0, ChooseRoleState.characterListData.count);
             BootedClient.Do("click new_2");
-            BootedClient.RunUntil(BootedClient.RoleShown);
+            BootedClient.Entrance();
             BootedClient.Do("type nameInput Vera6");
             BootedClient.Do("click create");
             Assert.True(BootedClient.RunUntil(() => StateManager.Instance.CurrentStateName == "InGameState"));
@@ -65,7 +65,7 @@ namespace Game.Tests
         // On the role screen of an account with roles: enter the world with the chosen one.
         static void EnterRole()
         {
-            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIChooseRoleEx") && GameObject.Find("enter") != null));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIChooseRoleEx") && GameObject.Find("enter") != null && BootedClient.RoleShown()));
             BootedClient.Do("click enter");
             Assert.True(BootedClient.RunUntil(() => StateManager.Instance.CurrentStateName == "InGameState"));
             BootedClient.Frames(30);
