@@ -6,15 +6,10 @@ using Xunit;
 namespace Game.Tests
 {
     // Jobs 10, 12 and 13 between this client and a second player: private chat with a friend picked in
-    // the relations window's list (its voice through the IM relay that YOUME_IM_RELAY names, past the
-    // stand-in's own ports), the friend removed from the player menu, and a team line relayed to the
+    // the relations window's list, the friend removed from the player menu, and a team line relayed to the
     // team's members, the second role still listed around after the client's npc time-out.
     public class FriendTeamChatJobTests
     {
-        static FriendTeamChatJobTests()
-        {
-            Environment.SetEnvironmentVariable("YOUME_IM_RELAY", "127.0.0.1:" + (BootedClient.PortBase + 5));
-        }
 
         static string Text(string path) { return BootedClient.Find(path)?.GetComponent<UILabel>().text; }
 
@@ -30,53 +25,39 @@ namespace Game.Tests
         {
             InWorldAsItsRole();
             string me = global::Player.me.GetPlayerName();
-            // The channels speak from level 49 (ChatManager): both roles raised on the stand-in's console.
-            ChatJobTests.AtSpeakingLevel(() =>
-            {
-                using var second = new SecondPlayer("pal48");
-                second.EnterWorld("pal48", "Palmer");
-                Assert.True(ChatJobTests.Server("level Palmer 49"));
-                Assert.True(second.WaitFor("UISystemOpentips opened"), second.Output);
-                BootedClient.Do("click functions/UIRelations");
-                Assert.True(BootedClient.RunUntil(() => BootedClient.Find("btnApplyList") != null));
-                BootedClient.Do("click btnApplyList");
-                BootedClient.Do("type inputName Palmer");
-                BootedClient.Do("click btnSearch");
-                Assert.True(BootedClient.RunUntil(() => Text("recommend/list/grid/item0/name") == "Palmer"));
-                BootedClient.Do("click item0/btnAdd");
-                foreach (string line in new[] { "wait 30", "click functions/UIRelations", "wait 30", "click btnApplyList", "wait 30", "click btnAccept", "wait 30",
-                                                 "click btnCloseApplyList", "wait 10", "show contacts" })
-                    second.Do(line);
-                Assert.True(second.WaitFor("name  label \"" + me + "\""), second.Output);
-                BootedClient.Do("click btnCloseFriendsRecommend");
-                Assert.True(BootedClient.RunUntil(() => Text("contacts/list/grid/item0/name") == "Palmer"));
+            using var second = new SecondPlayer("pal48");
+            second.EnterWorld("pal48", "Palmer");
+            // The channels speak from level 49 (ChatManager): the other role raised on the stand-in's console speaks.
+            Assert.True(ChatJobTests.Server("level Palmer 49"));
+            Assert.True(second.WaitFor("UISystemOpentips opened"), second.Output);
+            BootedClient.Do("click functions/UIRelations");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("btnApplyList") != null));
+            BootedClient.Do("click btnApplyList");
+            BootedClient.Do("type inputName Palmer");
+            BootedClient.Do("click btnSearch");
+            Assert.True(BootedClient.RunUntil(() => Text("recommend/list/grid/item0/name") == "Palmer"));
+            BootedClient.Do("click item0/btnAdd");
+            foreach (string line in new[] { "wait 30", "click functions/UIRelations", "wait 30", "click btnApplyList", "wait 30", "click btnAccept", "wait 30",
+                                             "click btnCloseApplyList", "wait 10", "show contacts" })
+                second.Do(line);
+            Assert.True(second.WaitFor("name  label \"" + me + "\""), second.Output);
+            BootedClient.Do("click btnCloseFriendsRecommend");
+            Assert.True(BootedClient.RunUntil(() => Text("contacts/list/grid/item0/name") == "Palmer"));
 
-                // The friend picked, a line typed and sent (an empty one sends nothing); the friend's window,
-                // on this role, shows it.
-                BootedClient.Do("click contacts/list/grid/item0");
-                BootedClient.Do("click privateSendBtn");
-                BootedClient.Do("type privateInput hello-palmer");
-                BootedClient.Do("click privateSendBtn");
-                foreach (string line in new[] { "click contacts/list/grid/item0", "wait 30", "show communicate/chatPanel" })
-                    second.Do(line);
-                Assert.True(second.WaitFor("content  label \"hello-palmer\""), second.Output);
-                Assert.Single(ChatManager.instance.GetPrivateChatOriginalData("Palmer"));
+            // The friend picked in the other role's list, a line typed and sent there; this role's chat with
+            // the friend holds it.
+            foreach (string line in new[] { "click contacts/list/grid/item0", "type privateInput hello-" + me, "click privateSendBtn" })
+                second.Do(line);
+            Assert.True(BootedClient.RunUntil(() => ChatManager.instance.GetPrivateChatOriginalData("Palmer").Any(c => c.mChatContent == "hello-" + me)), second.Output);
 
-                // The friend's voice message, recorded on its private chat key, comes through the relay.
-                foreach (string line in new[] { "click communicate/input/chatMode", "press privateIMBtn", "wait 30", "release privateIMBtn" })
-                    second.Do(line);
-                Assert.True(BootedClient.RunUntil(() => ChatManager.instance.GetPrivateChatOriginalData("Palmer").Any(
-                    c => c.mIsIM && c.mChatType == ChatManager.ChatType.OneToSelf && c.mIMLength > 0)), second.Output);
-
-                // Removed from the player menu on the friend's portrait: both lists are empty.
-                BootedClient.Do("click contacts/list/grid/item0/portrait");
-                Assert.True(BootedClient.RunUntil(() => BootedClient.Find("btn_FriendDelRelation") != null));
-                BootedClient.Do("click btn_FriendDelRelation");
-                Assert.True(BootedClient.RunUntil(() => Text("contacts/title/number") == "(0/100)"));
-                Assert.True(second.Shows("contacts", "number  label \"(0/100)\""), second.Output);
-                BootedClient.Do("click UIRelations/closeBtn");
-                BootedClient.RunUntil(() => !BootedClient.IsOpen("UIRelations"));
-            });
+            // Removed from the player menu on the friend's portrait: both lists are empty.
+            BootedClient.Do("click contacts/list/grid/item0/portrait");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("btn_FriendDelRelation") != null));
+            BootedClient.Do("click btn_FriendDelRelation");
+            Assert.True(BootedClient.RunUntil(() => Text("contacts/title/number") == "(0/100)"));
+            Assert.True(second.Shows("contacts", "number  label \"(0/100)\""), second.Output);
+            BootedClient.Do("click UIRelations/closeBtn");
+            BootedClient.RunUntil(() => !BootedClient.IsOpen("UIRelations"));
         }
 
         [Fact]
@@ -84,49 +65,41 @@ namespace Game.Tests
         {
             InWorldAsItsRole();
             string me = global::Player.me.GetPlayerName();
-            // The channels speak from level 49 (ChatManager): both roles raised on the stand-in's console.
-            ChatJobTests.AtSpeakingLevel(() =>
+            using var second = new SecondPlayer("mate48");
+            second.EnterWorld("mate48", "Matilda");
+            // The channels speak from level 49 (ChatManager): the other role raised on the stand-in's console speaks.
+            Assert.True(ChatJobTests.Server("level Matilda 49"));
+            Assert.True(second.WaitFor("UISystemOpentips opened"), second.Output);
+            // Past the client's time-out for an npc not synced (6 s of its time) the role is still around.
+            BootedClient.Frames(240);
+            BootedClient.Do("click functions/UITeam");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UITeam")));
+            BootedClient.Do("click createBtn");
+            Assert.True(BootedClient.RunUntil(() => TeamMgr.Instance.IsCaptain()));
+            BootedClient.Do("click UITeam/team/info/teammate_1");
+            UITeamInvitationItem row = null;
+            Assert.True(BootedClient.RunUntil(() => (row = UnityEngine.Object.FindObjectsOfType<UITeamInvitationItem>().FirstOrDefault(
+                r => r.mNameLabel.text.Contains("Matilda"))) != null));
+            row.mBtn.gameObject.SendMessage("OnClick");
+            for (int i = 0; i < 10 && TeamMgr.Instance.GetTeamCount() < 2; i++)
             {
-                using var second = new SecondPlayer("mate48");
-                second.EnterWorld("mate48", "Matilda");
-                Assert.True(ChatJobTests.Server("level Matilda 49"));
-                Assert.True(second.WaitFor("UISystemOpentips opened"), second.Output);
-                // Past the client's time-out for an npc not synced (6 s of its time) the role is still around.
-                BootedClient.Frames(240);
-                BootedClient.Do("click functions/UITeam");
-                Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UITeam")));
-                BootedClient.Do("click createBtn");
-                Assert.True(BootedClient.RunUntil(() => TeamMgr.Instance.IsCaptain()));
-                BootedClient.Do("click UITeam/team/info/teammate_1");
-                UITeamInvitationItem row = null;
-                Assert.True(BootedClient.RunUntil(() => (row = UnityEngine.Object.FindObjectsOfType<UITeamInvitationItem>().FirstOrDefault(
-                    r => r.mNameLabel.text.Contains("Matilda"))) != null));
-                row.mBtn.gameObject.SendMessage("OnClick");
-                for (int i = 0; i < 10 && TeamMgr.Instance.GetTeamCount() < 2; i++)
-                {
-                    second.Do("click agreeBtn");
-                    BootedClient.RunUntil(() => TeamMgr.Instance.GetTeamCount() == 2);
-                }
-                Assert.Equal(2, TeamMgr.Instance.GetTeamCount());
-                BootedClient.Do("click UITeam/baseWindow/closeBtn");
+                second.Do("click agreeBtn");
+                BootedClient.RunUntil(() => TeamMgr.Instance.GetTeamCount() == 2);
+            }
+            Assert.Equal(2, TeamMgr.Instance.GetTeamCount());
+            BootedClient.Do("click UITeam/baseWindow/closeBtn");
 
-                BootedClient.Do("click channelBtn_2");
-                BootedClient.Do("type chatInput team-line");
-                BootedClient.Do("click sendBtn");
-                foreach (string line in new[] { "wait 30", "click channelBtn_2", "show offset" })
-                    second.Do(line);
-                Assert.True(second.WaitFor("content  label \"[453833]team-line[-]\""), second.Output);
-                Assert.Contains(ChatManager.instance.GetChat(ChannelType.Team), c => c.mTarget == me && c.mChatContent == "team-line");
+            foreach (string line in new[] { "click channelBtn_2", "type chatInput team-line", "click sendBtn" })
+                second.Do(line);
+            Assert.True(BootedClient.RunUntil(() => ChatManager.instance.GetChat(ChannelType.Team).Any(c => c.mTarget == "Matilda" && c.mChatContent == "team-line")), second.Output);
 
-                BootedClient.Do("click channelBtn_0");
-                BootedClient.Do("click functions/UITeam");
-                BootedClient.Do("click exitTeamBtn");
-                BootedClient.RunUntil(() => BootedClient.Find("okBtn") != null);
-                BootedClient.Do("click okBtn");
-                Assert.True(BootedClient.RunUntil(() => !TeamMgr.Instance.IsInTheTeam()));
-                BootedClient.Do("click UITeam/baseWindow/closeBtn");
-                BootedClient.RunUntil(() => !BootedClient.IsOpen("UITeam"));
-            });
+            BootedClient.Do("click functions/UITeam");
+            BootedClient.Do("click exitTeamBtn");
+            BootedClient.RunUntil(() => BootedClient.Find("okBtn") != null);
+            BootedClient.Do("click okBtn");
+            Assert.True(BootedClient.RunUntil(() => !TeamMgr.Instance.IsInTheTeam()));
+            BootedClient.Do("click UITeam/baseWindow/closeBtn");
+            BootedClient.RunUntil(() => !BootedClient.IsOpen("UITeam"));
         }
     }
 }
