@@ -28,8 +28,11 @@ namespace Game.Tests
                 Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UILogin") && BootedClient.Find("btnEnterGame") != null));
                 BootedClient.Frames(90);   // the world's npcs would be checked every 2 s
                 BootedClient.Do("click btnEnterGame");
-                Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIChooseRoleEx") && GameObject.Find("new_3") != null && BootedClient.RoleShown()));
-                BootedClient.Do("click new_3");
+                // A class that the account has no role of yet.
+                string slot = null;
+                Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIChooseRoleEx")
+                    && (slot = System.Array.Find(new[] { "new_1", "new_2", "new_3", "new_4", "new_5" }, n => GameObject.Find(n) != null)) != null && BootedClient.RoleShown()));
+                BootedClient.Do("click " + slot);
                 BootedClient.Entrance();
                 BootedClient.Do("type nameInput Leaver54");
                 BootedClient.Do("click create");
