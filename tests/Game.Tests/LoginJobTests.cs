@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -104,8 +105,10 @@ namespace Game.Tests
     {
         public IEnumerable<ITestCollection> OrderTestCollections(IEnumerable<ITestCollection> testCollections)
         {
-            // ChatTests sets a main player of its own in place of the client's, so it comes last.
-            return testCollections.OrderBy(c => c.DisplayName.Contains("BootTests") ? 0 : c.DisplayName.Contains("LoginJobTests") ? 1 : c.DisplayName.EndsWith(".ChatTests") ? 3 : 2).ThenBy(c => c.DisplayName);
+            // ChatTests sets a main player of its own in place of the client's, so it comes last; before it,
+            // the jobs that raise roles to the channels' level or go on with a new role of the account.
+            return testCollections.OrderBy(c => c.DisplayName.Contains("BootTests") ? 0 : c.DisplayName.Contains("LoginJobTests") ? 1 : c.DisplayName.EndsWith(".ChatTests") ? 4
+                : Array.Exists(new[] { ".ChatJobTests", ".FriendTeamChatJobTests", ".LogoutWorldMapJobTests" }, c.DisplayName.EndsWith) ? 3 : 2).ThenBy(c => c.DisplayName);
         }
     }
 }
