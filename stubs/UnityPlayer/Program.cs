@@ -4,7 +4,8 @@
 //   click <path or name>   sends OnClick to the object, as NGUI's camera does on a tap
 //   click <path> at <path> the tap lands where the second object is (UICamera.lastWorldPosition)
 //   <path>#<n>             (in any line) the n-th of several objects at that path
-//   press / release <path> sends OnPress(true) / OnPress(false), a key held down and let go
+//   press / release <path> sends OnPress(true) / OnPress(false), a key held down and let go (the
+//                          touch on the key: UICamera.lastWorldPosition)
 //   type <path> <text>     sets the text of the UIInput there (or the value of a slider)
 //   show <window>          prints the labels, sprites and values of what is shown in a window
 //   wait <frames>          lets frames pass before the next line
@@ -176,6 +177,7 @@ static class Program
             case "press":
             case "release":
                 GameObject held = Find(parts.Length > 1 ? parts[1] : "");
+                if (held != null) UICamera.lastWorldPosition = held.transform.position;
                 if (held != null) held.SendMessage("OnPress", parts[0] == "press", SendMessageOptions.DontRequireReceiver);
                 break;
             case "type":

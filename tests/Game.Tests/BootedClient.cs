@@ -133,15 +133,36 @@ namespace Game.Tests
         /// <summary>From the world: log out with the settings window and enter again with the same role.</summary>
         public static void EnterAgain()
         {
+            LogOut();
+            Do("click btnEnterGame");
+            Expect(() => IsOpen("UIChooseRoleEx") && GameObject.Find("enter") != null && RoleShown(), "role screen");
+            Do("click enter");
+            Expect(() => StateManager.Instance.CurrentStateName == "InGameState" && !SceneLoading.Instance.rootObject.activeSelf, "the world");
+            Frames(30);
+        }
+
+        /// <summary>From the world: log out with the settings window, to the login screen.</summary>
+        public static void LogOut()
+        {
             Do("click UISetting");
             Expect(() => IsOpen("UISetting"), "settings");
             Do("click accountBtn");
             Do("click changeSeverBtn");
             Do("click okBtn");
             Expect(() => IsOpen("UILogin") && Find("btnEnterGame") != null, "login screen");
+        }
+
+        /// <summary>From the login screen: enter with a new role of a class that the account has no role of yet.</summary>
+        public static void EnterWithNewRole(string role)
+        {
             Do("click btnEnterGame");
-            Expect(() => IsOpen("UIChooseRoleEx") && GameObject.Find("enter") != null && RoleShown(), "role screen");
-            Do("click enter");
+            string slot = null;
+            Expect(() => IsOpen("UIChooseRoleEx")
+                && (slot = Array.Find(new[] { "new_1", "new_2", "new_3", "new_4", "new_5" }, n => GameObject.Find(n) != null)) != null && RoleShown(), "role screen");
+            Do("click " + slot);
+            Expect(Entrance, "the class's entrance");
+            Do("type nameInput " + role);
+            Do("click create");
             Expect(() => StateManager.Instance.CurrentStateName == "InGameState" && !SceneLoading.Instance.rootObject.activeSelf, "the world");
             Frames(30);
         }

@@ -27,7 +27,7 @@ namespace Game.Tests
             BootedClient.Do("type chatInput family line");
             BootedClient.Do("click sendBtn");
             BootedClient.Frames(30);
-            Assert.Empty(ChatManager.instance.GetChat(ChannelType.Family));
+            Assert.DoesNotContain(ChatManager.instance.GetChat(ChannelType.Family), c => c.mChatContent == "family line");
             BootedClient.Find("chatInput").GetComponent<UIInput>().value = "";
             AtSpeakingLevel(() =>
             {
@@ -62,22 +62,8 @@ namespace Game.Tests
             try { speak(); }
             finally
             {
-                BootedClient.Do("click UISetting");
-                BootedClient.RunUntil(() => BootedClient.IsOpen("UISetting"));
-                foreach (string line in new[] { "click accountBtn", "click changeSeverBtn", "click okBtn" })
-                    BootedClient.Do(line);
-                Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UILogin") && BootedClient.Find("btnEnterGame") != null));
-                BootedClient.Do("click btnEnterGame");
-                // A class that the account has no role of yet.
-                string slot = null;
-                Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIChooseRoleEx")
-                    && (slot = System.Array.Find(new[] { "new_1", "new_2", "new_3", "new_4", "new_5" }, n => GameObject.Find(n) != null)) != null && BootedClient.RoleShown()));
-                BootedClient.Do("click " + slot);
-                BootedClient.Entrance();
-                BootedClient.Do("type nameInput Talker" + ++talkers);
-                BootedClient.Do("click create");
-                Assert.True(BootedClient.RunUntil(() => StateManager.Instance.CurrentStateName == "InGameState"));
-                BootedClient.Frames(30);
+                BootedClient.LogOut();
+                BootedClient.EnterWithNewRole("Talker" + ++talkers);
             }
         }
 

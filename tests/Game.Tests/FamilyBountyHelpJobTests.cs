@@ -71,9 +71,9 @@ namespace Game.Tests
             BootedClient.Do("click otherBtn");
             BootedClient.Do("click OperateBtn_RedPacket");
             Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIRedPacket")));
-            BootedClient.Do("click tab_0");
+            BootedClient.Do("click UIRedPacket/tab_0");
             Assert.True(BootedClient.RunUntil(() => Label("UIRedPacket/list/grid/packet_0/name") == null));
-            BootedClient.Do("click tab_1");
+            BootedClient.Do("click UIRedPacket/tab_1");
             Assert.True(BootedClient.RunUntil(() => Label("UIRedPacket/list/grid/packet_0/name") == "Seeker30"));
             Assert.Contains("同舟共濟", Label("UIRedPacket/list/grid/packet_0/content"));
             int money = Player.me.GetMyECNum(eCurrencyType.EC_TYPE_JINBI);

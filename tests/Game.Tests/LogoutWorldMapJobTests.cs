@@ -20,24 +20,9 @@ namespace Game.Tests
             Application.logMessageReceived += log;
             try
             {
-                BootedClient.Do("click UISetting");
-                Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UISetting")));
-                BootedClient.Do("click accountBtn");
-                BootedClient.Do("click changeSeverBtn");
-                BootedClient.Do("click okBtn");
-                Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UILogin") && BootedClient.Find("btnEnterGame") != null));
+                BootedClient.LogOut();
                 BootedClient.Frames(90);   // the world's npcs would be checked every 2 s
-                BootedClient.Do("click btnEnterGame");
-                // A class that the account has no role of yet.
-                string slot = null;
-                Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIChooseRoleEx")
-                    && (slot = System.Array.Find(new[] { "new_1", "new_2", "new_3", "new_4", "new_5" }, n => GameObject.Find(n) != null)) != null && BootedClient.RoleShown()));
-                BootedClient.Do("click " + slot);
-                BootedClient.Entrance();
-                BootedClient.Do("type nameInput Leaver54");
-                BootedClient.Do("click create");
-                Assert.True(BootedClient.RunUntil(() => StateManager.Instance.CurrentStateName == "InGameState"));
-                BootedClient.Frames(30);
+                BootedClient.EnterWithNewRole("Leaver54");
             }
             finally
             {
