@@ -141,6 +141,12 @@ namespace Game.Tests
             Frames(30);
         }
 
+        /// <summary>A line typed on the stand-in's console (it runs in this process).</summary>
+        public static bool Server(string line)
+        {
+            return (bool)Assembly.Load("GameServer").GetType("Program").GetMethod("Command", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { line });
+        }
+
         /// <summary>From the world: log out with the settings window, to the login screen.</summary>
         public static void LogOut()
         {

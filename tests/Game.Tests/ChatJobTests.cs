@@ -33,7 +33,7 @@ namespace Game.Tests
             {
                 using var second = new SecondPlayer("chatpal");
                 second.EnterWorld("chatpal", "ChatPal");
-                Assert.True(Server("level ChatPal 49"));
+                second.AtSpeakingLevel("ChatPal");
                 BootedClient.Do("click channelBtn_0");
                 BootedClient.Do("type chatInput hello from main");
                 BootedClient.Do("click sendBtn");
@@ -47,17 +47,11 @@ namespace Game.Tests
             });
         }
 
-        internal static bool Server(string line)
-        {
-            return (bool)System.Reflection.Assembly.Load("GameServer").GetType("Program")
-                .GetMethod("Command", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, new object[] { line });
-        }
-
         // The role speaks raised to 49 on the stand-in's console; then it logs out and the account
         // enters with a new role (of another class), at level 1 for the tests after it.
         internal static void AtSpeakingLevel(System.Action speak)
         {
-            Assert.True(Server("level " + Player.me.GetNpc().name + " 49"));
+            Assert.True(BootedClient.Server("level " + Player.me.GetNpc().name + " 49"));
             Assert.True(BootedClient.RunUntil(() => Player.me.GetLevel() >= 49));
             try { speak(); }
             finally

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using FendeDex;
 using UnityEngine;
 using Xunit;
@@ -28,9 +27,7 @@ namespace Game.Tests
             BootedClient.HavePotions(2);
             using var second = new SecondPlayer("helpmate");
             second.EnterWorld("helpmate", "Seeker30");
-            // The family channel's speaking level (its opening tips close the windows open then).
-            Assembly.Load("GameServer").GetType("Program").GetMethod("Command", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { "level Seeker30 49" });
-            Assert.True(second.WaitFor("UISystemOpentips opened"), second.Output);
+            second.AtSpeakingLevel("Seeker30");
             JoinFamilyOf(second, "互助堂");
 
             // The second role asks help with its potion task (2 Small Potions).

@@ -27,9 +27,7 @@ namespace Game.Tests
             string me = global::Player.me.GetPlayerName();
             using var second = new SecondPlayer("pal48");
             second.EnterWorld("pal48", "Palmer");
-            // The channels speak from level 49 (ChatManager): the other role raised on the stand-in's console speaks.
-            Assert.True(ChatJobTests.Server("level Palmer 49"));
-            Assert.True(second.WaitFor("UISystemOpentips opened"), second.Output);
+            second.AtSpeakingLevel("Palmer");
             BootedClient.Do("click functions/UIRelations");
             Assert.True(BootedClient.RunUntil(() => BootedClient.Find("btnApplyList") != null));
             BootedClient.Do("click btnApplyList");
@@ -67,9 +65,7 @@ namespace Game.Tests
             string me = global::Player.me.GetPlayerName();
             using var second = new SecondPlayer("mate48");
             second.EnterWorld("mate48", "Matilda");
-            // The channels speak from level 49 (ChatManager): the other role raised on the stand-in's console speaks.
-            Assert.True(ChatJobTests.Server("level Matilda 49"));
-            Assert.True(second.WaitFor("UISystemOpentips opened"), second.Output);
+            second.AtSpeakingLevel("Matilda");
             // Past the client's time-out for an npc not synced (6 s of its time) the role is still around.
             BootedClient.Frames(240);
             BootedClient.Do("click functions/UITeam");

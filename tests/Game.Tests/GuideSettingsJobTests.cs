@@ -1,4 +1,3 @@
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -9,12 +8,6 @@ namespace Game.Tests
     // a personal toggle, saved on closing and read back as a start reads them.
     public class GuideSettingsJobTests
     {
-        static bool Server(string line)
-        {
-            MethodInfo command = Assembly.Load("GameServer").GetType("Program").GetMethod("Command", BindingFlags.NonPublic | BindingFlags.Static);
-            return (bool)command.Invoke(null, new object[] { line });
-        }
-
         [Fact]
         public void WindowUnlockedByLevel()
         {
@@ -23,7 +16,7 @@ namespace Game.Tests
             BootedClient.Do("click UIHelp");
             BootedClient.Frames(15);
             Assert.False(BootedClient.IsOpen("UIHelp"));
-            Assert.True(Server("level " + Player.me.GetNpc().name + " 2"));
+            Assert.True(BootedClient.Server("level " + Player.me.GetNpc().name + " 2"));
             // The tips show the system's name in their centre, then fly to its button and close.
             Assert.True(BootedClient.RunUntil(() => GameObject.Find("UISystemOpentips/center/table/name")?.GetComponent<UILabel>().text == "幫助"));
             Assert.True(OpenSystemManager.Instance.IsOpened("UIHelp"));

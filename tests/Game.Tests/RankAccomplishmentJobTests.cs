@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -10,12 +9,6 @@ namespace Game.Tests
     // UIAccomplishment by its text protocol, whose player panel leads to the achievements.
     public class RankAccomplishmentJobTests
     {
-        static bool Server(string line)
-        {
-            MethodInfo command = Assembly.Load("GameServer").GetType("Program").GetMethod("Command", BindingFlags.NonPublic | BindingFlags.Static);
-            return (bool)command.Invoke(null, new object[] { line });
-        }
-
         // The rows come highest fight power first; the role's own row is among them, its place is
         // "my rank" and its power is the one the stand-in sent at the entry (100 a level at least).
         [Fact]
@@ -49,7 +42,7 @@ namespace Game.Tests
         {
             BootedClient.InWorld("ranker", "Ranker");
             string me = Player.me.GetNpc().name;
-            Assert.True(Server("script " + me + " UIManager.Instance.OpenUITextProto UIAccomplishment title"));
+            Assert.True(BootedClient.Server("script " + me + " UIManager.Instance.OpenUITextProto UIAccomplishment title"));
             Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIAccomplishment") && BootedClient.Find("UIAccomplishment/info") != null && BootedClient.Find("UIAccomplishment/info").activeInHierarchy));
             string finished = Player.me.GetLevel() >= 10 ? "2/2" : "1/2";
             Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIAccomplishment/info/mAccomplishmentLabelItem/mAccomplishmentLabel").GetComponent<UILabel>().text == finished));
@@ -59,7 +52,7 @@ namespace Game.Tests
             BootedClient.Do("click UIAchieve/closeBtn");
             BootedClient.Do("click UIAccomplishment/closeBtn");
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIAchieve") && !BootedClient.IsOpen("UIAccomplishment")));
-            Assert.True(Server("script " + me + " UIManager.Instance.OpenUI UIAccomplishment"));
+            Assert.True(BootedClient.Server("script " + me + " UIManager.Instance.OpenUI UIAccomplishment"));
             BootedClient.RunUntil(() => false, 1);
             Assert.False(BootedClient.IsOpen("UIAccomplishment"));
         }

@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Reflection;
 using Xunit;
 
 namespace Game.Tests
@@ -166,8 +165,7 @@ namespace Game.Tests
         public void LittleDemonIsGotAndRenewed()
         {
             BootedClient.InWorld();
-            MethodInfo command = Assembly.Load("GameServer").GetType("Program").GetMethod("Command", BindingFlags.NonPublic | BindingFlags.Static);
-            Assert.True((bool)command.Invoke(null, new object[] { "demon " + Player.me.GetPlayerName() + " 1" }));
+            Assert.True(BootedClient.Server("demon " + Player.me.GetPlayerName() + " 1"));
             Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIDemonGot") && BootedClient.Find("UIDemonGot/title/label") != null));
             Assert.Equal("小惡魔", BootedClient.Find("UIDemonGot/title/label").GetComponent<UILabel>().text);
             BootedClient.Do("click UIDemonGot/OKButton");

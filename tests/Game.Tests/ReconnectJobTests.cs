@@ -1,4 +1,3 @@
-using System.Reflection;
 using Networking;
 using UnityEngine;
 using Xunit;
@@ -10,13 +9,6 @@ namespace Game.Tests
     // makes a role there. Each test ends in the world on the first server.
     public class ReconnectJobTests
     {
-        // A line typed on the stand-in's console (it runs in this process).
-        static bool Server(string line)
-        {
-            MethodInfo command = Assembly.Load("GameServer").GetType("Program").GetMethod("Command", BindingFlags.NonPublic | BindingFlags.Static);
-            return (bool)command.Invoke(null, new object[] { line });
-        }
-
         // The connect tips show the client's "connecting" text while it reconnects, and the role is
         // back in the world. It enters afresh first, so that the player is the role the server synced.
         [Fact]
@@ -26,7 +18,7 @@ namespace Game.Tests
             EnterServer("server_01");
             EnterRole();
             string role = Player.me.GetNpc().name;
-            Assert.True(Server("drop " + role));
+            Assert.True(BootedClient.Server("drop " + role));
 
             Assert.True(BootedClient.RunUntil(() => GameClient.Instance.bReconnect));
             GameObject tip = BootedClient.Find("ConnectTips/tip");

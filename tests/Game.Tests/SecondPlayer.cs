@@ -126,6 +126,14 @@ namespace Game.Tests
             Step("SceneLoading:ChangeLoadingBg");   // the map loaded: the loading screen hidden
         }
 
+        /// <summary>The role raised to the chat channels' first speaking level (49, ChatManager) on the stand-in's
+        /// console; the tips of the systems it opens close the windows open then.</summary>
+        public void AtSpeakingLevel(string role)
+        {
+            if (!BootedClient.Server("level " + role + " 49") || !WaitFor("UISystemOpentips opened"))
+                throw new Exception("second player: not raised to 49\n" + Output);
+        }
+
         int mSteps;
 
         // Waits for a line printed after the last step's.

@@ -1,4 +1,3 @@
-using System.Reflection;
 using Xunit;
 
 namespace Game.Tests
@@ -17,8 +16,7 @@ namespace Game.Tests
             ItemIndex potion = ItemIndex.CreateNew(17, 1, 1, 1);
             int potions = ItemManager.instance.GetItemNumInBag(potion);
             Assert.Equal(AchiveState.e_NoGet, AchieveManager.Instance.GetAchievementState(2));
-            MethodInfo command = Assembly.Load("GameServer").GetType("Program").GetMethod("Command", BindingFlags.NonPublic | BindingFlags.Static);
-            Assert.True((bool)command.Invoke(null, new object[] { "level " + Player.me.GetNpc().name + " 10" }));
+            Assert.True(BootedClient.Server("level " + Player.me.GetNpc().name + " 10"));
             Assert.True(BootedClient.RunUntil(() => AchieveManager.Instance.GetAchievementState(2) == AchiveState.e_CanGet && Player.me.curBattlePoint == power + 100 * (10 - level)));
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UISystemOpentips")));
             BootedClient.Do("click functions/UIAchieve");
