@@ -16,7 +16,7 @@ namespace Game.Tests
 
         // The stand-in (it runs in this process) gives or takes the role's items, as its other
         // requests do.
-        static object Game()
+        internal static object Game()
         {
             Type program = Assembly.Load("GameServer").GetType("Program");
             object world = program.GetField("sServers", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);

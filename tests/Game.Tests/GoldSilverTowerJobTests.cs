@@ -21,11 +21,14 @@ namespace Game.Tests
             Assert.Equal("免費", BootedClient.Find("UIGoldAndSilverTower/prizeDrawBtn_0/cost").GetComponent<UILabel>().text);
             var window = layer.GetComponentInParent<UIGoldAndSilverTower>();
             FieldInfo spinning = typeof(UIGoldAndSilverTower).GetField("mIsPlayAnim", BindingFlags.NonPublic | BindingFlags.Instance);
+            object role = EquipDevelopJobTests.Game().GetType().GetProperty("Role").GetValue(EquipDevelopJobTests.Game());
             for (int draw = 0; draw < 15 && Player.me.GetTaskValue(GoldAndSilverTowerMgr.GroupId, GoldAndSilverTowerMgr.LayerTaskId) < 2; draw++)
             {
                 BootedClient.Do("click UIGoldAndSilverTower/prizeDrawBtn_0");
                 Assert.True(BootedClient.RunUntil(() => !(bool)spinning.GetValue(window)));
-                BootedClient.RunUntil(() => Player.me.GetTaskValue(GoldAndSilverTowerMgr.GroupId, GoldAndSilverTowerMgr.LayerTaskId) >= 2, 1);
+                // The prize taken on the stand-in (it runs in this process), and its floor back here.
+                Assert.True(BootedClient.RunUntil(() => (int)role.GetType().GetField("GoldPrize").GetValue(role) == 0
+                    && Player.me.GetTaskValue(GoldAndSilverTowerMgr.GroupId, GoldAndSilverTowerMgr.LayerTaskId) == (int)role.GetType().GetField("GoldFloor").GetValue(role)));
                 Assert.NotEqual("免費", BootedClient.Find("UIGoldAndSilverTower/prizeDrawBtn_0/cost").GetComponent<UILabel>().text);
             }
             Assert.True(BootedClient.RunUntil(() => layer.text == "2"));
