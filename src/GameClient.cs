@@ -71,10 +71,12 @@ public class GameClient : MonoBehaviour
         {
             mGameManagers.FixedUpdate();
             // the world's npcs (while the player has its npc in the world: none from a log-out to
-            // the next entry) and the local player's own automation (auto path, auto fight) step
+            // the next entry), the local player's own automation (auto path, auto fight) and its
+            // item cooldowns step
             if (Player.me.GetNpc() != null)
                 NpcSet.instance.FixedUpdate();
             Player.me.FixedUpdate();
+            PlayerItem.FixedUpdate();
         }
         Singleton<TimeListener>.Instance.FixedUpdate();
     }

@@ -35,7 +35,9 @@ namespace Game.Tests
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIMyRole")));
         }
 
-        // Use on the potion's tip: the stand-in takes one, and the bag cell's count goes down.
+        // Use on the potion's tip: the stand-in takes one, and the bag cell's count goes down. Its
+        // cooldown (cdtype.txt, 3 seconds) keeps Use off on the tip until it is over, then a second
+        // one is used.
         [Fact]
         public void PotionIsUsed()
         {
@@ -45,7 +47,17 @@ namespace Game.Tests
             BootedClient.Do("click useBtn");
 
             Assert.True(BootedClient.RunUntil(() => potion.count == before - 1));
+            var used = System.Diagnostics.Stopwatch.StartNew();
             Assert.Equal((before - 1).ToString(), BootedClient.Find("bag_" + potion.id + "/num").GetComponent<UILabel>().text);
+            BootedClient.Do("click bag_" + potion.id);
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("propTips/view/content/validity").GetComponent<UILabel>().text.Contains("冷卻時間剩餘")));
+            Assert.False(BootedClient.Find("propTips/useBtn").GetComponent<UIButton>().isEnabled);
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("propTips/useBtn").GetComponent<UIButton>().isEnabled));
+            Assert.Equal("", BootedClient.Find("propTips/view/content/validity").GetComponent<UILabel>().text);
+            // the stand-in counts its 3 seconds on the clock, and the test's frames run faster
+            BootedClient.RunUntil(() => used.Elapsed.TotalSeconds > 3);
+            BootedClient.Do("click useBtn");
+            Assert.True(BootedClient.RunUntil(() => potion.count == before - 2));
             CloseBag();
         }
 

@@ -33,7 +33,8 @@ namespace Game.Tests
         }
 
         // A gem set in the worn sword's slot: a tap on the slot opens the gem's tip with its name, and
-        // its take-out button sends the gem back to the bag; the bag gem's tip opens afterwards.
+        // its take-out button sends the gem back to the bag; the bag gem's tip opens afterwards, with
+        // the part it is set in (gem.txt's arySlotEquipPos 1, the weapon).
         [Fact]
         public void GemTipShowsTheSlotsGemAndTakesItOut()
         {
@@ -62,6 +63,7 @@ namespace Game.Tests
             BootedClient.Do("click bag_" + ItemManager.instance.GetItemByIndex(gem).id);
             Assert.True(BootedClient.RunUntil(() => BootedClient.Find("gemTips/view/content/onlyOne") != null));
             Assert.Equal("普通寶石，可重複鑲嵌", BootedClient.Find("gemTips/view/content/onlyOne").GetComponent<UILabel>().text);
+            Assert.Equal("[f7d475]鑲嵌位置[-] 武器", BootedClient.Find("gemTips/view/content/slotPos").GetComponent<UILabel>().text);
             BootedClient.Do("click closeBtn");
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIMyRole")));
         }
