@@ -16,6 +16,7 @@ function GetLoadScript()
 		"lua/GuessGame",
 		"lua/Map",
 		"lua/NewbieGuide",
+		"lua/Npc",
 		"lua/RandAward",
 		"lua/RedPacket",
 		"lua/Relation",
