@@ -3,8 +3,9 @@ using Xunit;
 namespace Game.Tests
 {
     // Jobs 19 and 20 in the world against the game server stand-in: the role's pet is summoned and
-    // recalled; summoning it twice is refused. From the pet window, potency points are added to the pet;
-    // confirming with none chosen is refused. From the wing window, the wing is fed a Small Potion
+    // recalled; summoning it twice is refused. From the pet window, potency points are added to the pet
+    // and raise its named damage on the detail page; confirming with none chosen is refused. From the
+    // wing window, the wing is fed a Small Potion
     // through the client's script WAndGW for its table's exp (a level when the exp reaches the level's).
     // From the meridian window a book is raised a level for its items. The change of
     // job completes its three stages for money, then changes the job. The god equipment's stone opens the
@@ -35,6 +36,13 @@ namespace Game.Tests
             BootedClient.Do("click functions/UIPets");
             Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIPets")));
             Assert.NotNull(BootedClient.Find("leftItem/scroll/grid/petItem_1"));
+            // The detail page names each attribute; damage comes from the npc's level data (script Npc)
+            // and the strength potency.
+            BootedClient.Do("click mainPage/btns/detailBtn");
+            Assert.Equal("傷害", BootedClient.Find("mainPage/detail/table/attr_0/title").GetComponent<UILabel>().text);
+            int damage = int.Parse(BootedClient.Find("mainPage/detail/table/attr_0/value").GetComponent<UILabel>().text);
+            Assert.True(damage > 0);
+            BootedClient.Do("click mainPage/btns/descBtn");
             BootedClient.Do("click petAddPoint");
             Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIPetAddPoint")));
             BootedClient.Do("click UIPetAddPoint/right/btnConfirm");
@@ -44,6 +52,9 @@ namespace Game.Tests
             BootedClient.Do("click UIPetAddPoint/right/btnConfirm");
             Assert.True(BootedClient.RunUntil(() => Player.me.mPets.GetPetItemData(1).potencyList[0] > before));
             BootedClient.Do("click UIPetAddPoint/closeBtn");
+            BootedClient.Do("click mainPage/btns/detailBtn");
+            // The pet window takes the pet anew as the stand-in answers the add's GetPet.
+            Assert.True(BootedClient.RunUntil(() => int.Parse(BootedClient.Find("mainPage/detail/table/attr_0/value").GetComponent<UILabel>().text) > damage));
             BootedClient.Do("click UIPets/closeBtn");
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIPets") && !BootedClient.IsOpen("UIPetAddPoint")));
         }
