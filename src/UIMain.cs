@@ -55,6 +55,7 @@ public class UIMain : UIBase
         UIManager.Instance.mUIMain = this;
         Messenger.AddListener("Key_OnSyncCurPlayer", ShowPlayerHead);
         Messenger.AddListener("Key_PlayerLevelUp", ShowPlayerHead);
+        Messenger.AddListener("ChangeUIPlayerInfo", ShowPlayerHead);
         Messenger.AddListener("PlayerLoginEnd", InitChatSet);
     }
 
@@ -75,6 +76,7 @@ public class UIMain : UIBase
         if (UIManager.Instance.mUIMain == this) UIManager.Instance.mUIMain = null;
         Messenger.RemoveListener("Key_OnSyncCurPlayer", ShowPlayerHead);
         Messenger.RemoveListener("Key_PlayerLevelUp", ShowPlayerHead);
+        Messenger.RemoveListener("ChangeUIPlayerInfo", ShowPlayerHead);
         Messenger.RemoveListener("PlayerLoginEnd", InitChatSet);
         if (mChat != null) mChat.DeInit();
     }

@@ -71,7 +71,7 @@ namespace Game.Tests
 
         // UIMyRole opens on its info tab; its rename button opens UIRename: with no token (銀錢) the
         // stand-in refuses; with two bought in the mall, a name another role has is refused with the
-        // code's tip, a free one renames the role (a token each) and the tab shows it.
+        // code's tip, a free one renames the role (a token each) and the tab and the main screen's head show it.
         [Fact]
         public void Rename()
         {
@@ -109,6 +109,7 @@ namespace Game.Tests
                 else
                     Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIMyRole/info/mNameLabelItem/mNameLabel").GetComponent<UILabel>().text == name));
                 Assert.Equal(name == Other.Role ? before : name, Player.me.GetNpc().name);
+                Assert.Equal(Player.me.GetNpc().name, BootedClient.Find("head/name").GetComponent<UILabel>().text);
             }
             BootedClient.Do("click UIMyRole/closeBtn");
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIMyRole")));
