@@ -285,8 +285,8 @@ public class UIPropItem : MonoBehaviour
     }
 
     /// <summary>
-    /// Shows the tips of the item: by id for an item of the player's, else the item itself,
-    /// offering to buy it when m_tipsIsCanBuy.
+    /// Shows the tips of the item: by id for an item of the player's, else the item itself (one
+    /// of no one's, or another role's, as its profile shows it), offering to buy it when m_tipsIsCanBuy.
     /// </summary>
     public void OnClick()
     {
@@ -294,7 +294,7 @@ public class UIPropItem : MonoBehaviour
         {
             return;
         }
-        if (_item.id != 0)
+        if (_item.id != 0 && ItemManager.instance.GetItemByID(_item.id) != null)
         {
             UIManager.Instance.ShowTips(_item.id);
         }

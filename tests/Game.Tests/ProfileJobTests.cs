@@ -30,8 +30,8 @@ namespace Game.Tests
         // The second role wears its Iron Sword; its profile opens from the player menu: the recommend
         // list's portrait opens the menu (GP_QUERY_INTERACTION_INFO 90 → 249), its Profile button
         // UIProfile, which shows the profile as it arrives whole (its name and level, not on this
-        // server's flag misread, the sword in its slot) and, on the companion tab, the role's pet in
-        // battle; a name no role has gets the code's NO_DATA tip.
+        // server's flag misread, the sword in its slot, its tip on a tap) and, on the companion tab, the
+        // role's pet in battle; a name no role has gets the code's NO_DATA tip.
         [Fact]
         public void AnotherRolesProfile()
         {
@@ -58,6 +58,9 @@ namespace Game.Tests
             Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIProfile/intro/name")?.GetComponent<UILabel>().text == Other.Role + "  1級"));
             Assert.False(Tip("該玩家不線上"));
             Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIProfile/intro/equips/equipment_" + sword) != null));
+            BootedClient.Do("click equipment_" + sword);
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UITips/selectEquipTips/icon/name")?.GetComponent<UILabel>().text.Contains("Iron Sword") == true));
+            BootedClient.Do("click UITips/itemInfoTips");
             BootedClient.Do("click type_1_Pet");
             Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIProfile/pet/middle/name")?.GetComponent<UILabel>().text.Contains("白狐") == true));
             Assert.NotNull(BootedClient.Find("UIProfile/pet/left/petItem_1"));
