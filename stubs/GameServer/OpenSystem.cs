@@ -3,7 +3,8 @@
 // those of group 4407 (task id the guide's id), both synced with PLAYER_TASKVALUE_SYNC 164 when the
 // role enters the world and when they change. The console's `level ROLE N` raises a role to level N,
 // one PLAYER_LEVELUP 129 for each level, as exp from kills or task awards would; the achievements' progress
-// and the fight power, which the level counts, follow as updates.
+// and the fight power, which the level counts, follow as updates, and the role's friends in the world get
+// its new level (Relations.cs).
 using System;
 using System.Collections.Generic;
 
@@ -47,6 +48,7 @@ partial class Game
             }
             Console.WriteLine("[game] '{0}' is level {1}", mRole.Name, mRole.Level);
             SyncOpenSystems();
+            SyncToFriends();
             SendAchieves("update", Achievements.Keys);
             SyncFightPower();
         }

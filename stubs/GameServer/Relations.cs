@@ -8,7 +8,8 @@
 // its fields. At entry the role gets its lists: START_SYNCRELATION 2, SYNCRELATION 1 a type (type,
 // role, count, then each KRelationInfo: name (32), faction, level (2), title, online, kin name
 // (32)), RELATIONLISTLOADED 5, then the friend requests not yet answered; its friends in the world
-// are told it came, and later that it went (NOTIFYONLINE 7).
+// are told it came, and later that it went (NOTIFYONLINE 7); on a level-up they get it anew (SYNCRELATION,
+// NOTIFYRELATION 8).
 using System;
 using System.Collections.Generic;
 
@@ -170,6 +171,19 @@ partial class Game
                 SendRelation(FriendAsk(asker));
         }
         NotifyFriends(1);
+    }
+
+    /// <summary>The role's friends in the world get it anew (its level), as a relation made is sent.</summary>
+    void SyncToFriends()
+    {
+        foreach (Role friend in mRole.RelationList(Friend))
+        {
+            Game game = mWorld.FindOnline(friend.Name);
+            if (game == null)
+                continue;
+            game.SendRelation(RelationSync(Friend, new List<Role> { mRole }));
+            game.SendRelation(new PacketWriter(RelNotify).Byte(Friend).Byte(0).FixedString(mRole.Name, 32));
+        }
     }
 
     /// <summary>

@@ -59,7 +59,8 @@ namespace Game.Tests
         }
 
         // A search for a name no role has gets the client's tip; the other role found and asked accepts, and
-        // both friend lists show each other; deleting the friend takes it off the other's list too.
+        // both friend lists show each other; the friend raised on the stand-in's console shows its new level;
+        // deleting the friend takes it off the other's list too.
         [Fact]
         public void FriendRequestIsAccepted()
         {
@@ -83,6 +84,9 @@ namespace Game.Tests
 
             BootedClient.Do("click btnCloseFriendsRecommend");
             Assert.True(BootedClient.RunUntil(() => Text("friends/contacts/list/grid/item0/name") == Other.Role));
+            mOther.AtSpeakingLevel(Other.Role);
+            Assert.True(BootedClient.RunUntil(() => Text("friends/contacts/list/grid/item0/level") == "49"));
+            mOther.Do("click functions/UIRelations");   // the tips of the systems opened closed its window
             Relations.RelationsManager.Instance.DelRelation(Other.Role, Relations.KEPLAYERRELATION_TYPE.emKPLAYERRELATION_TYPE_BINDFRIEND);
             BootedClient.RunUntil(() => Relations.RelationsManager.Instance.IsStranger(Other.Role));
             Assert.True(mOther.Shows("contacts", "number  label \"(0/100)\""), mOther.Output);
