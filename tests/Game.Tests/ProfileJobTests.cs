@@ -30,8 +30,8 @@ namespace Game.Tests
         // The second role wears its Iron Sword; its profile opens from the player menu: the recommend
         // list's portrait opens the menu (GP_QUERY_INTERACTION_INFO 90 → 249), its Profile button
         // UIProfile, which shows the profile as it arrives whole (its name and level, not on this
-        // server's flag misread, the sword in its slot) and, on the companion tab, the role's pet in
-        // battle; a name no role has gets the code's NO_DATA tip.
+        // server's flag misread, the sword in its slot, its tip on a tap) and, on the companion tab, the
+        // role's pet in battle; a name no role has gets the code's NO_DATA tip.
         [Fact]
         public void AnotherRolesProfile()
         {
@@ -58,6 +58,9 @@ namespace Game.Tests
             Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIProfile/intro/name")?.GetComponent<UILabel>().text == Other.Role + "  1級"));
             Assert.False(Tip("該玩家不線上"));
             Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIProfile/intro/equips/equipment_" + sword) != null));
+            BootedClient.Do("click equipment_" + sword);
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UITips/selectEquipTips/icon/name")?.GetComponent<UILabel>().text.Contains("Iron Sword") == true));
+            BootedClient.Do("click UITips/itemInfoTips");
             BootedClient.Do("click type_1_Pet");
             Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIProfile/pet/middle/name")?.GetComponent<UILabel>().text.Contains("白狐") == true));
             Assert.NotNull(BootedClient.Find("UIProfile/pet/left/petItem_1"));
@@ -71,7 +74,7 @@ namespace Game.Tests
 
         // UIMyRole opens on its info tab; its rename button opens UIRename: with no token (銀錢) the
         // stand-in refuses; with two bought in the mall, a name another role has is refused with the
-        // code's tip, a free one renames the role (a token each) and the tab shows it.
+        // code's tip, a free one renames the role (a token each) and the tab and the main screen's head show it.
         [Fact]
         public void Rename()
         {
@@ -109,6 +112,7 @@ namespace Game.Tests
                 else
                     Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIMyRole/info/mNameLabelItem/mNameLabel").GetComponent<UILabel>().text == name));
                 Assert.Equal(name == Other.Role ? before : name, Player.me.GetNpc().name);
+                Assert.Equal(Player.me.GetNpc().name, BootedClient.Find("head/name").GetComponent<UILabel>().text);
             }
             BootedClient.Do("click UIMyRole/closeBtn");
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIMyRole")));
