@@ -327,7 +327,7 @@ public static class AutoTask
     /// state actually changed. Unpausing applies any queued task, then restarts with resume set so
     /// the same-task check does not skip it.
     /// </summary>
-    public static bool PauseTask(bool pause)
+    public static bool PauseTask(bool pause = true)
     {
         if (MapManager.Instance.IsDngMap(LevelManager.currentMapId))
             return false;

@@ -58,7 +58,7 @@ public enum NPC_DOING
     do_flydown,
 
     do_dodge,      //闪避
-    do_lie,        // lying down (the client and the server's own agreement: after do_dodge)
+    do_lie,        // lying down
 	/// <summary>
 	/// do_num counts the states above it, so keep it last.
 	/// </summary>

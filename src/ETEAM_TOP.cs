@@ -1,6 +1,5 @@
 /// <summary>
-/// Activity ids of the team target table (nActId) that windows ask a team for
-/// (README: agreed numbers).
+/// Activity ids of the team target table (nActId) that windows ask a team for.
 /// </summary>
 public enum ETEAM_TOP
 {

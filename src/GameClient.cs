@@ -81,8 +81,8 @@ public class GameClient : MonoBehaviour
 
     /// <summary>
     /// Runs once the update is over: the game systems start, then the network agent that hands
-    /// them their packets, and the server list is pointed at its host. InitOver tells the update
-    /// state that it may go on.
+    /// them their packets (the rename's answer to ChangeRoleNameHandler), and the server list is
+    /// pointed at its host. InitOver tells the update state that it may go on.
     /// </summary>
     public void InitSystem()
     {
@@ -90,7 +90,11 @@ public class GameClient : MonoBehaviour
         mGameManagers = new GameManagers();
         InitOver = mGameManagers.Init();
         if (KgNetAgent.Instance == null)
+        {
             gameObject.AddComponent<KgNetAgent>();
+            KgNetAgent.Instance.GameServerProtocolHandler.AddHandler(S2CProto.s2c_changerolename_result,
+                ChangeRoleNameHandler.OnChangeRoleName);
+        }
     }
 
     public void InitServerLstPath()

@@ -568,7 +568,7 @@ public class Player
                 {
                     UseSkill(activeSkillID);
                     activeSkillID = 0;
-                    AutoTask.PauseTask(true);
+                    AutoTask.PauseTask();
                     return true;
                 }
                 else
@@ -587,7 +587,7 @@ public class Player
             if (pSkill != null)
             {
                 UseSkill(activeSkillID);
-                AutoTask.PauseTask(true);
+                AutoTask.PauseTask();
                 activeSkillID = 0;
                 return true;
             }
@@ -946,7 +946,7 @@ public class Player
         if (selectPos.HasValue || !pSkill.IsRunToTarget())
         {
             UseSkill(skillID);
-            AutoTask.PauseTask(true);
+            AutoTask.PauseTask();
         }
         else if (!IsNormalSkill(activeSkillID))
         {

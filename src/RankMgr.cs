@@ -1,5 +1,5 @@
 /// <summary>
-/// The rank lists that windows open by their id in rank_menu.txt (README: agreed numbers).
+/// The rank lists that windows open by their id in rank_menu.txt.
 /// </summary>
 public class RankMgr
 {

@@ -1,8 +1,6 @@
 /// <summary>
-/// Task ids of the recharge activities that the server keeps: the daily recharge's group (the
-/// recharge activities' group 4421), today's recharged amount and the state of each of today's
-/// eleven tiers in it, and, in each fund's own task group, the fund bought and its last day
-/// reached. The numbers are the client's and the server stand-in's agreement (README).
+/// Task ids of the daily recharge (its group, today's amount, each tier's state) and of a fund's
+/// own group (bought, last day reached).
 /// </summary>
 public enum RechargeTask
 {

@@ -1332,8 +1332,8 @@ public class TaskManager : IManager
         if (item != null && item.index == itemIndexTask)
         {
             itemIndexTask.Clear();
-            UIManager.Instance.CloseAllUI(false);
-            AutoTask.PauseTask(true);
+            UIManager.Instance.CloseAllUI();
+            AutoTask.PauseTask();
             AutoTask.PauseTask(true);
         }
     }

@@ -1946,7 +1946,7 @@ public static class UIHelper
         if ((operateVal & 1) > 0)
         {
             //关闭多个UI
-           UIManager.Instance.CloseAllUI(false);
+           UIManager.Instance.CloseAllUI();
             UIMain uiMain = UIManager.Instance.mUIMain;
             if (uiMain && !uiMain.mChat.Hide)
             { 

@@ -967,7 +967,7 @@ public class UIManager
     }
 
     //关闭所有UI
-    public void CloseAllUI(bool clearUIDate)
+    public void CloseAllUI(bool clearUIDate = false)
     {
         var it = mUIInfos.GetEnumerator();
         List<string> delList = new List<string>();

@@ -1,6 +1,5 @@
 /// <summary>
-/// Which treasure-hunt records the maze's "ApplyContents" call asks the server script for: the
-/// whole server's or this activity's (README: agreed numbers).
+/// The maze's records that "ApplyContents" asks for: the whole server's or this activity's.
 /// </summary>
 public enum e_ActMiGongXunBaoContents
 {

@@ -1,6 +1,5 @@
 /// <summary>
-/// Task ids of the maze's task group (4458) beside those of ActMiGongXunBaoMgr: the one that
-/// changes when a new world record comes (README: agreed numbers).
+/// Task ids of the maze's task group (4458) beside ActMiGongXunBaoMgr's: a new world record.
 /// </summary>
 public enum e_MiGongXunBaoType
 {

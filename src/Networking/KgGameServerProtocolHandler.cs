@@ -159,7 +159,6 @@ namespace Networking
     		AddHandler(S2CProto.s2c_notifyplayerexchange, OnSwitchServerMsg);
 		    AddHandler(S2CProto.s2c_itemdurabilitychange, OnItemChangeDurability);            
             AddHandler(S2CProto.s2c_playerprofile, OnPlayerProfile);
-            AddHandler(S2CProto.s2c_changerolename_result, ChangeRoleNameHandler.OnChangeRoleName);
             AddHandler(S2CProto.s2c_queryinteractioninfo, OnQueryPlayerInteractInfo);
             AddHandler(S2CProto.s2c_auction, AuctionManager.Instance.OnAuction);
             AddHandler(S2CProto.s2c_adventure, AdventureManager.Instance.ProtocolProcess);
