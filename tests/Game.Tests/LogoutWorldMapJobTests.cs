@@ -34,19 +34,15 @@ namespace Game.Tests
 
         // A tap at the map's centre (scene (32, 32) of map 1101's 64 units) walks the new role (the
         // one A made, level 1) there; the family land (level 2) is refused, map 1102 (level 1) is
-        // teleported to, and the transmit window (the map alone) takes the role back.
+        // teleported to; at level 2 the family land is, its world map shows its picture and a tap walks
+        // there too, and the transmit window (the map alone) takes the role back.
         [Fact]
         public void B_MapTapWalksAndCityTeleports()
         {
             BootedClient.InWorld("leaver", "Leaver");
             Assert.Equal(1, Player.me.GetLevel());
             Assert.True(BootedClient.RunUntil(() => ResourceManager<TextAsset, GridMapMgr>.GetInstance().GetCurrGridMap() != null, 5));
-            BootedClient.Do("click UIWorldMap");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIWorldMap/map/view/offset/mapTex") != null && BootedClient.Find("npcItem_1001_0") != null));
-            BootedClient.Do("click UIWorldMap/map/view/offset/mapTex at UIWorldMap/map/view/offset/marks");
-            Assert.True(BootedClient.RunUntil(() => !AutoPath.isAutoPath));
-            Vector3 pos = Player.me.GetNpc().GetPosition();
-            Assert.InRange(Vector3.Distance(new Vector3(pos.x, 0, pos.z), new Vector3(32, 0, 32)), 0, 2.5f);
+            TapTheWorldMapsCentre(1101);
 
             BootedClient.Do("click type_1_ReallyWorldMap");
             Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIWorldMap/world/cities/city(Clone)#3") != null));
@@ -57,10 +53,33 @@ namespace Game.Tests
             BootedClient.Do("click cities/city(Clone)#2");
             Assert.True(BootedClient.RunUntil(() => LevelManager.currentMapId == 1102 && !LevelManager.playerNewWorld));
 
+            Assert.True(BootedClient.Server("level " + Player.me.GetNpc().name + " 2"));
+            BootedClient.Do("click UIWorldMap");
+            BootedClient.Do("click type_1_ReallyWorldMap");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIWorldMap/world/cities/city(Clone)#3") != null));
+            BootedClient.Do("click cities/city(Clone)#3");
+            Assert.True(BootedClient.RunUntil(() => LevelManager.currentMapId == 3001 && !LevelManager.playerNewWorld));
+            TapTheWorldMapsCentre(3001);
+            BootedClient.Do("click UIWorldMap/btnClose");
+
             BootedClient.Do("click UITransmit");
             Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UITransmit/options/item_1") != null));
             BootedClient.Do("click UITransmit/options/item_1");
             Assert.True(BootedClient.RunUntil(() => LevelManager.currentMapId == 1101 && !LevelManager.playerNewWorld));
+        }
+
+        // The world map shows the map's picture (minimap/<MiniMapRes>_w), and a tap at its centre walks the role there.
+        static void TapTheWorldMapsCentre(int map)
+        {
+            Assert.True(BootedClient.RunUntil(() => ResourceManager<TextAsset, GridMapMgr>.GetInstance().GetCurrGridMap() != null, 5));
+            BootedClient.Do("click UIWorldMap");
+            GameObject mapTex = null;
+            Assert.True(BootedClient.RunUntil(() => (mapTex = BootedClient.Find("UIWorldMap/map/view/offset/mapTex")) != null
+                && mapTex.GetComponent<UITexture>().mainTexture?.name == map + "_w"));
+            BootedClient.Do("click UIWorldMap/map/view/offset/mapTex at UIWorldMap/map/view/offset/marks");
+            Assert.True(BootedClient.RunUntil(() => !AutoPath.isAutoPath));
+            Vector3 pos = Player.me.GetNpc().GetPosition();
+            Assert.InRange(Vector3.Distance(new Vector3(pos.x, 0, pos.z), new Vector3(32, 0, 32)), 0, 2.5f);
         }
     }
 }
