@@ -218,11 +218,13 @@ partial class Game
             joiner.SendTeam(TeamMsg(TeamTarget).Bytes(TargetInfo(team)));
     }
 
-    /// <summary>All the members (the one leaving too) see who left; when the captain left, the rest see the next member made captain.</summary>
+    /// <summary>All the members (the one leaving too) see who left; when the captain left, the rest first see the next
+    /// member made captain (the client takes its first member for the captain, so the leaving one must still be first).</summary>
     void Leave(Team team, Role member)
     {
         Console.WriteLine("[game] '{0}' leaves team {1}", member.Name, team.Id);
-        ToTeam(team, TeamMsg(TeamMemberLeft).UInt(member.Id));
+        PacketWriter left = TeamMsg(TeamMemberLeft).UInt(member.Id);
+        mWorld.FindOnline(member.Name)?.SendTeam(left);
         bool captain = team.Captain == member;
         team.Members.Remove(member);
         member.Team = null;
@@ -233,6 +235,7 @@ partial class Game
         }
         if (captain)
             MakeCaptain(team, team.Members[0].Id);
+        ToTeam(team, left);
     }
 
     void ToTeam(Team team, PacketWriter packet)

@@ -7,7 +7,8 @@ namespace Game.Tests
     // The team job against the stand-in's teams: the team window opens from the main screen's
     // button, a team is made there (a second create, while the answer to the first is on its way,
     // is refused by the server's rule and told in the message box), and a second role in its own
-    // process, invited from the window's list of players around, accepts in its invite box.
+    // process, invited from the window's list of players around, accepts in its invite box and leads
+    // once the captain leaves.
     public class TeamJobTests
     {
         [Fact]
@@ -51,7 +52,11 @@ namespace Game.Tests
             Assert.Contains("Mate29", Window().mTeammates[1].mTitleInfoLabel.text);
             Assert.True(second.Shows("taskTeam", "[00ffff]" + GameClient.Instance.mainPlayerNpc.name + "[-]"));
 
+            // The captain leaves: the other role, made captain before it reads the leaving, is told only that it leads.
             LeaveAndClose();
+            Assert.True(second.Shows("ScreenTips", "你成為了隊長"));
+            Assert.True(second.Shows("ScreenTips", GameClient.Instance.mainPlayerNpc.name + "離開了隊伍"));
+            Assert.DoesNotContain("你不再是隊長", second.Output);
         }
 
         // An earlier test may have put a player of its own in the client's PlayerManager: the role
