@@ -5,7 +5,9 @@ namespace Game.Tests
 {
     // The task jobs against the game server stand-in: a role is given the Elder's errand (task 1,
     // two talks), the talk at its NPC accepts it, and the finished task is handed in for its pay
-    // and the next task (task 2).
+    // and the next task (task 2). They run in the order of their names: after the hand-in the
+    // list's first task can be the photo task (task 3, an openfun link), which opens no dialog.
+    [TestCaseOrderer("Game.Tests.ByName", "Game.Tests")]
     public class TaskJobTests
     {
         // The first task of the role, as the main screen's task panel lists it.
@@ -50,6 +52,14 @@ namespace Game.Tests
             Assert.Equal(NpcPosLink.ParseLink(auto.linkInfo.szInfo).npcTempId, Player.me.lastDialogNpc.tempID);
             BootedClient.Do("click item_2");
             Assert.True(BootedClient.RunUntil(DialogClosed));
+            // The client's first dialog leaves AutoTask on (UIDialog.UpdateDialogInfo stops it only
+            // over an earlier dialog's rows): it talks to the NPC again, and that talk is left too.
+            if (AutoTask.autoTask)
+            {
+                Assert.True(BootedClient.RunUntil(() => !DialogClosed() && BootedClient.Find("item_2") != null));
+                BootedClient.Do("click item_2");
+                Assert.True(BootedClient.RunUntil(DialogClosed));
+            }
             BootedClient.RunUntil(() => false, 1);
             Assert.Equal(step, TaskManager.Instance.GetTask(task.taskId).curStep);
 
