@@ -54,6 +54,11 @@ namespace Game.Tests
             Assert.True(BootedClient.RunUntil(() => LevelManager.currentMapId == 1102 && !LevelManager.playerNewWorld));
 
             Assert.True(BootedClient.Server("level " + Player.me.GetNpc().name + " 2"));
+            // The level opens the help system, whose tips and then the level's guide close every window
+            // as they start (OpenSysTipsManager.Update, UINewbieGuide): both start before the world map opens.
+            Assert.True(BootedClient.RunUntil(() => OpenSystemManager.Instance.IsOpened("UIHelp")));
+            Assert.True(BootedClient.RunUntil(() => !OpenSysTipsManager.Instance.IsAnimationPlaying && !BootedClient.IsOpen("UISystemOpentips")));
+            Assert.True(BootedClient.RunUntil(() => GameObject.Find("UINewbieGuide/Content/text")?.GetComponent<UILabel>().text == "點擊這裡，看看變強的途徑"));
             BootedClient.Do("click UIWorldMap");
             BootedClient.Do("click type_1_ReallyWorldMap");
             Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIWorldMap/world/cities/city(Clone)#3") != null));
