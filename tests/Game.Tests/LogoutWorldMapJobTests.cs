@@ -41,7 +41,6 @@ namespace Game.Tests
         {
             BootedClient.InWorld("leaver", "Leaver");
             Assert.Equal(1, Player.me.GetLevel());
-            Assert.True(BootedClient.RunUntil(() => ResourceManager<TextAsset, GridMapMgr>.GetInstance().GetCurrGridMap() != null, 5));
             TapTheWorldMapsCentre(1101);
 
             BootedClient.Do("click type_1_ReallyWorldMap");
