@@ -171,6 +171,7 @@ partial class Game
         SyncBag();
         SyncWardrobeCardsTitle();
         SyncPets();
+        SyncPetFlags();
         SyncWing();
         SyncGodRide();
         SyncWeaponSoul();

@@ -1,0 +1,120 @@
+// Stands in for the game server's pet weapons and flags (not rebuilt): the script PetFlagCmd, which
+// PlayerPets sends. A pet's weapon level and its flags belong to its name group (the client's
+// FightPetSetting Namegroup: the template's number here) and sync as task values of group 4453
+// (PetsSetting.PetFlag_TaskGroupId; task id (name group - 1) * 6 + slot, slot 1 the weapon's level,
+// slots 2 to 6 the flag ids of flag types 1 to 5), on PLAYER_TASKVALUE_SYNC 164, at log-in and on
+// each change. UpgradeWeapon (pet id) takes the next level's LevelUpCost (the client's Petweapon) and
+// raises the level, answered by PetsProxy.PetWeaponUpgradeS2c (pet id). ActivateFlag (pet id, slot,
+// bag item id) puts on an empty slot the flag of that type whose CostItem the item is (one of it is
+// taken); DeactivateFlag (pet id, slot) takes it off and gives its item back; UpgradeFlag (pet id,
+// slot) takes NeedValue - 1 more of the flag's item and puts on its LevelUpTo; CompoundFlag (bag item
+// id, 0 all or 1 one) makes NeedValue flag items into one item of the LevelUpTo flag (the client's
+// PetFlag). These answer PetsProxy.ActivateFlag_C2, DeactivateFlag_C2, UpgradeFlag_C2 and
+// CompoundFlag_C2 (result: 0 done, 1 refused); a refused weapon upgrade gets no answer.
+using System;
+using System.Collections.Generic;
+
+partial class Role
+{
+    /// <summary>The task values of group 4453 (weapon levels and flag ids), by task id.</summary>
+    public readonly Dictionary<int, int> PetFlagTasks = new Dictionary<int, int>();
+}
+
+partial class Game
+{
+    const uint PetFlagTaskGroup = 4453u << 16;
+    const int PetFlagSlots = 6, PetFlagRefused = 1;
+
+    // The client's PetFlag rows: id, flag type, the particular of its item (CostItem 17,64,n,1), NeedValue, LevelUpTo.
+    static readonly (int Id, int Type, ushort Item, int Need, int UpTo)[] PetFlagRows = { (1, 1, 1, 2, 2), (2, 1, 2, 0, 0) };
+
+    // The client's Petweapon rows, alike for each name group: the LevelUpCost of levels 1 and 2 (17,64,3,1).
+    static readonly int[] PetWeaponCost = { 0, 1, 5 };
+    static ItemKind PetWeaponItem { get { return FindKind(17, 64, 3, 1); } }
+
+    static ItemKind PetFlagItem(ushort particular) { return FindKind(17, 64, particular, 1); }
+
+    [Script("PetFlagCmd")]
+    void PetFlagCmd(object[] args)
+    {
+        string call = args[0] as string;
+        int result = PetFlagRefused;
+        var synced = new List<int>();
+        lock (mWorld.Lock)
+        {
+            int pet = Convert.ToInt32(args[1]);
+            int group = mRole.Pets.TryGetValue(pet, out Role.Pet p) ? p.Template : 0;
+            int slot = args.Length > 2 ? Convert.ToInt32(args[2]) : 0, task = (group - 1) * PetFlagSlots + slot;
+            mRole.PetFlagTasks.TryGetValue(task, out int flagId);
+            var flag = Array.Find(PetFlagRows, f => f.Id == flagId);
+            if (call == "CompoundFlag")
+                result = CompoundFlag((uint)pet, Convert.ToInt32(args[2]) == 0, synced);
+            else if (group == 0 || call != "UpgradeWeapon" && (slot < 2 || slot > PetFlagSlots))
+                result = PetFlagRefused;
+            else if (call == "UpgradeWeapon")
+            {
+                task = (group - 1) * PetFlagSlots + 1;
+                mRole.PetFlagTasks.TryGetValue(task, out int level);
+                if (level + 1 < PetWeaponCost.Length && CountInBag(PetWeaponItem) >= PetWeaponCost[level + 1])
+                {
+                    TakeFromBag(PetWeaponItem, PetWeaponCost[level + 1]);
+                    result = SetPetFlagTask(task, level + 1, synced);
+                }
+            }
+            else if (call == "ActivateFlag")
+            {
+                BagItem item = mRole.FindItem(Convert.ToUInt32(args[3]));
+                var put = Array.Find(PetFlagRows, f => item != null && PetFlagItem(f.Item) == item.Kind && f.Type == slot - 1);
+                if (flagId == 0 && put.Id != 0 && TakeItem(item.Id, 1))
+                    result = SetPetFlagTask(task, put.Id, synced);
+            }
+            else if (call == "DeactivateFlag" && flag.Id != 0 && GiveItem(17, 64, flag.Item, 1, 1))
+                result = SetPetFlagTask(task, 0, synced);
+            else if (call == "UpgradeFlag" && flag.Need > 0 && CountInBag(PetFlagItem(flag.Item)) >= flag.Need - 1)
+            {
+                TakeFromBag(PetFlagItem(flag.Item), flag.Need - 1);
+                result = SetPetFlagTask(task, flag.UpTo, synced);
+            }
+        }
+        Console.WriteLine("[game] PetFlagCmd {0} of '{1}': {2}", call, mRole.Name, result == 0 ? "done" : "refused");
+        foreach (int task in synced)
+            Send(new PacketWriter(s2c_syncplayertaskvalue).UInt(PetFlagTaskGroup | (uint)task).Int(mRole.PetFlagTasks[task]));
+        if (call == "UpgradeWeapon")
+        {
+            if (result == 0)
+                SendScript("PetsProxy.PetWeaponUpgradeS2c", Convert.ToInt32(args[1]));
+        }
+        else
+            SendScript("PetsProxy." + call + "_C2", result);
+    }
+
+    int SetPetFlagTask(int task, int value, List<int> synced)
+    {
+        mRole.PetFlagTasks[task] = value;
+        synced.Add(task);
+        return 0;
+    }
+
+    /// <summary>NeedValue flag items of the bag item's kind made into one of the LevelUpTo flag's item (as many times as the bag allows, or once).</summary>
+    int CompoundFlag(uint itemId, bool all, List<int> synced)
+    {
+        BagItem item = mRole.FindItem(itemId);
+        var flag = Array.Find(PetFlagRows, f => item != null && PetFlagItem(f.Item) == item.Kind);
+        var to = Array.Find(PetFlagRows, f => f.Id == flag.UpTo);
+        int times = flag.Need > 0 && to.Id != 0 ? CountInBag(PetFlagItem(flag.Item)) / flag.Need : 0;
+        if (times == 0)
+            return PetFlagRefused;
+        times = all ? times : 1;
+        TakeFromBag(PetFlagItem(flag.Item), times * flag.Need);
+        GiveItem(17, 64, to.Item, 1, times);
+        return 0;
+    }
+
+    /// <summary>The weapon levels and flags of the role's pets (task values of group 4453), at log-in.</summary>
+    void SyncPetFlags()
+    {
+        lock (mWorld.Lock)
+            foreach (var task in mRole.PetFlagTasks)
+                Send(new PacketWriter(s2c_syncplayertaskvalue).UInt(PetFlagTaskGroup | (uint)task.Key).Int(task.Value));
+    }
+}
