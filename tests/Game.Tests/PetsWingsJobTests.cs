@@ -4,7 +4,9 @@ namespace Game.Tests
 {
     // Jobs 19 and 20 in the world against the game server stand-in: the role's pet is summoned and
     // recalled; summoning it twice is refused. From the pet window, potency points are added to the pet
-    // and raise its named damage on the detail page; confirming with none chosen is refused. From the
+    // and raise its named damage on the detail page; confirming with none chosen is refused. On the pet
+    // equipment tab the pet's weapon rises a level for its stone (the next, short of stones, is refused by
+    // the client), and a flag is put on, raised and taken off. From the
     // wing window, the wing is fed a Small Potion
     // through the client's script WAndGW for its table's exp (a level when the exp reaches the level's).
     // From the meridian window a book is raised a level for its items. The change of
@@ -57,6 +59,42 @@ namespace Game.Tests
             Assert.True(BootedClient.RunUntil(() => int.Parse(BootedClient.Find("mainPage/detail/table/attr_0/value").GetComponent<UILabel>().text) > damage));
             BootedClient.Do("click UIPets/closeBtn");
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIPets") && !BootedClient.IsOpen("UIPetAddPoint")));
+        }
+
+        [Fact]
+        public void EquipPetWeaponAndFlag()
+        {
+            BootedClient.InWorld("petequip", "Bearer");
+            Assert.True(BootedClient.RunUntil(() => Player.me.mPets.GetPetItemData(1) != null));
+            PetItem pet = Player.me.mPets.GetPetItemData(1);
+            ItemIndex stone = ItemIndex.CreateNew(17, 64, 3, 1), flag = ItemIndex.CreateNew(17, 64, 1, 1);
+            int level = pet.PetWeaponLv, stones = ItemManager.instance.GetItemNumInBag(stone);
+            BootedClient.Do("click functions/UIPets");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIPets")));
+            UnityEngine.Transform tab = null;
+            foreach (UnityEngine.Transform t in BootedClient.Find("UIPets/base/tabs").transform)
+                tab = t.name.EndsWith("_PetEquip") ? t : tab;
+            BootedClient.Do("click base/tabs/" + tab.name);
+            // The weapon rises a level for the Petweapon row's stone (the task value of group 4453).
+            BootedClient.Do("click equipPage/CenterItem");
+            BootedClient.Do("click weaponPage/upgradeBtn");
+            Assert.True(BootedClient.RunUntil(() => pet.PetWeaponLv == level + 1 && ItemManager.instance.GetItemNumInBag(stone) == stones - 1));
+            // The next level costs more stones than the bag holds: the client shows the stone's tips and sends nothing.
+            BootedClient.Do("click weaponPage/upgradeBtn");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UITips/petFlagItemTip") != null && UIScreenTipsShows("[00ff00]Pet Weapon Stone[-]不足，前往相應介面獲得")));
+            BootedClient.Do("click UITips/itemInfoTips");
+            BootedClient.Do("click weaponPage/closeBtn");
+            // A flag is put on from the bag, raised for one more of its item, and taken off (its raised item back in the bag).
+            BootedClient.Do("click equipPage/flags/FlagItem_0");
+            BootedClient.Do("click euipBtn_1_" + ItemManager.instance.GetItemByIndex(flag).id);
+            Assert.True(BootedClient.RunUntil(() => pet.mFlagList[0] == 1));
+            BootedClient.Do("click flagPage/bottom/btns/DoAdvance");
+            Assert.True(BootedClient.RunUntil(() => pet.mFlagList[0] == 2));
+            BootedClient.Do("click flagPage/bottom/btns/btnUnEquip");
+            Assert.True(BootedClient.RunUntil(() => pet.mFlagList[0] == 0 && ItemManager.instance.GetItemNumInBag(ItemIndex.CreateNew(17, 64, 2, 1)) == 1));
+            Assert.Equal(level + 1, pet.PetWeaponLv);
+            BootedClient.Do("click UIPets/closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIPets")));
         }
 
         [Fact]
