@@ -38,65 +38,61 @@ partial class Game
     void PetFlagCmd(object[] args)
     {
         string call = args[0] as string;
-        int result = PetFlagRefused;
-        var synced = new List<int>();
+        if (Array.IndexOf(new[] { "UpgradeWeapon", "ActivateFlag", "DeactivateFlag", "UpgradeFlag", "CompoundFlag" }, call) < 0)
+        {
+            Console.WriteLine("[game] script PetFlagCmd {0} from '{1}' not handled", call, mRole.Name);
+            return;
+        }
+        int result = PetFlagRefused, task = 0, value = 0;
         lock (mWorld.Lock)
         {
-            int pet = Convert.ToInt32(args[1]);
-            int group = mRole.Pets.TryGetValue(pet, out Role.Pet p) ? p.Template : 0;
-            int slot = args.Length > 2 ? Convert.ToInt32(args[2]) : 0, task = (group - 1) * PetFlagSlots + slot;
-            mRole.PetFlagTasks.TryGetValue(task, out int flagId);
-            var flag = Array.Find(PetFlagRows, f => f.Id == flagId);
+            int group = mRole.Pets.TryGetValue(Convert.ToInt32(args[1]), out Role.Pet pet) ? pet.Template : 0;
+            int slot = call == "UpgradeWeapon" ? 1 : Convert.ToInt32(args[2]);
+            task = (group - 1) * PetFlagSlots + slot;
+            mRole.PetFlagTasks.TryGetValue(task, out int now);
+            var flag = Array.Find(PetFlagRows, f => f.Id == now);
             if (call == "CompoundFlag")
-                result = CompoundFlag((uint)pet, Convert.ToInt32(args[2]) == 0, synced);
-            else if (group == 0 || call != "UpgradeWeapon" && (slot < 2 || slot > PetFlagSlots))
+                result = CompoundFlag(Convert.ToUInt32(args[1]), Convert.ToInt32(args[2]) == 0);
+            else if (group == 0 || slot > PetFlagSlots || slot < (call == "UpgradeWeapon" ? 1 : 2))
                 result = PetFlagRefused;
-            else if (call == "UpgradeWeapon")
+            else if (call == "UpgradeWeapon" && now + 1 < PetWeaponCost.Length && CountInBag(PetWeaponItem) >= PetWeaponCost[now + 1])
             {
-                task = (group - 1) * PetFlagSlots + 1;
-                mRole.PetFlagTasks.TryGetValue(task, out int level);
-                if (level + 1 < PetWeaponCost.Length && CountInBag(PetWeaponItem) >= PetWeaponCost[level + 1])
-                {
-                    TakeFromBag(PetWeaponItem, PetWeaponCost[level + 1]);
-                    result = SetPetFlagTask(task, level + 1, synced);
-                }
+                TakeFromBag(PetWeaponItem, PetWeaponCost[now + 1]);
+                value = now + 1;
+                result = 0;
             }
-            else if (call == "ActivateFlag")
+            else if (call == "ActivateFlag" && now == 0)
             {
                 BagItem item = mRole.FindItem(Convert.ToUInt32(args[3]));
                 var put = Array.Find(PetFlagRows, f => item != null && PetFlagItem(f.Item) == item.Kind && f.Type == slot - 1);
-                if (flagId == 0 && put.Id != 0 && TakeItem(item.Id, 1))
-                    result = SetPetFlagTask(task, put.Id, synced);
+                if (put.Id != 0 && TakeItem(item.Id, 1))
+                {
+                    value = put.Id;
+                    result = 0;
+                }
             }
             else if (call == "DeactivateFlag" && flag.Id != 0 && GiveItem(17, 64, flag.Item, 1, 1))
-                result = SetPetFlagTask(task, 0, synced);
+                result = 0;
             else if (call == "UpgradeFlag" && flag.Need > 0 && CountInBag(PetFlagItem(flag.Item)) >= flag.Need - 1)
             {
                 TakeFromBag(PetFlagItem(flag.Item), flag.Need - 1);
-                result = SetPetFlagTask(task, flag.UpTo, synced);
+                value = flag.UpTo;
+                result = 0;
             }
+            if (result == 0 && call != "CompoundFlag")
+                mRole.PetFlagTasks[task] = value;
         }
         Console.WriteLine("[game] PetFlagCmd {0} of '{1}': {2}", call, mRole.Name, result == 0 ? "done" : "refused");
-        foreach (int task in synced)
-            Send(new PacketWriter(s2c_syncplayertaskvalue).UInt(PetFlagTaskGroup | (uint)task).Int(mRole.PetFlagTasks[task]));
-        if (call == "UpgradeWeapon")
-        {
-            if (result == 0)
-                SendScript("PetsProxy.PetWeaponUpgradeS2c", Convert.ToInt32(args[1]));
-        }
-        else
+        if (result == 0 && call != "CompoundFlag")
+            Send(new PacketWriter(s2c_syncplayertaskvalue).UInt(PetFlagTaskGroup | (uint)task).Int(value));
+        if (call != "UpgradeWeapon")
             SendScript("PetsProxy." + call + "_C2", result);
-    }
-
-    int SetPetFlagTask(int task, int value, List<int> synced)
-    {
-        mRole.PetFlagTasks[task] = value;
-        synced.Add(task);
-        return 0;
+        else if (result == 0)
+            SendScript("PetsProxy.PetWeaponUpgradeS2c", Convert.ToInt32(args[1]));
     }
 
     /// <summary>NeedValue flag items of the bag item's kind made into one of the LevelUpTo flag's item (as many times as the bag allows, or once).</summary>
-    int CompoundFlag(uint itemId, bool all, List<int> synced)
+    int CompoundFlag(uint itemId, bool all)
     {
         BagItem item = mRole.FindItem(itemId);
         var flag = Array.Find(PetFlagRows, f => item != null && PetFlagItem(f.Item) == item.Kind);
