@@ -17,7 +17,7 @@ using System.Linq;
 
 partial class Role
 {
-    public class Pet
+    public partial class Pet
     {
         public int Id, Template = 1, Level = 1, Life = Game.PetBasicLife;
         public bool Summoned;
@@ -58,6 +58,8 @@ partial class Game
                 DeletePet(int.Parse(pet));
             return;
         }
+        if (PetPageCmd(call, args))
+            return;
         if (call != "Summon" && call != "Recall")
         {
             Console.WriteLine("[game] script PetCmd {0} from '{1}' not handled", call, mRole.Name);
@@ -107,12 +109,12 @@ partial class Game
         return new Dictionary<string, object>
         {
             { "id", pet.Id }, { "summoned", pet.Summoned ? 1 : 0 }, { "templateId", pet.Template }, { "series", 1 }, { "fightPower", PetFightPower },
-            { "normalSkill", 0 }, { "raceSkill", 0 }, { "extraSkillNum", 0 }, { "extraSkills", new List<int>() },
+            { "normalSkill", 0 }, { "raceSkill", 0 }, { "extraSkillNum", pet.Skills.Count(s => s > 0) }, { "extraSkills", pet.Skills.ToList() },
             { "name", PetNames[pet.Template - 1] }, { "level", pet.Level }, { "exp", 0 }, { "maxExp", PetNeedExp[pet.Level] }, { "life", pet.Life },
             { "growLimit", (PetGrowLower + PetGrowUpper) / 2 }, { "growUpperLimit", PetGrowUpper }, { "growLowerLimit", PetGrowLower },
-            { "aptitudes", Enumerable.Repeat((PetAptitudeLower + PetAptitudeUpper) / 2, 6).ToList() }, { "aptitudesUL", Enumerable.Repeat(PetAptitudeUpper, 6).ToList() },
+            { "aptitudes", pet.Aptitudes.ToList() }, { "aptitudesUL", pet.AptitudesUL.ToList() },
             { "potency", pet.Potency.ToList() }, { "finalPotency", pet.Potency.Select(p => PetBasePotency + p).ToList() },
-            { "dead", 0 }, { "reviveTime", 0 }, { "maxPotency", PetMaxPotency }, { "itemLimits", new Dictionary<int, int>() },
+            { "dead", 0 }, { "reviveTime", 0 }, { "maxPotency", PetMaxPotency }, { "itemLimits", new Dictionary<int, int>(pet.ItemLimits) },
             { "exchangeForbiddenTime", 0 },
         };
     }
@@ -188,7 +190,7 @@ partial class Game
     // GrowUpperLimit, Aptitude1LL..Aptitude6UL (a pet's grow and aptitudes are the middle of their range).
     public const int PetBasicLife = 100;
     static readonly int[] PetNeedExp = { 0, 100, 200 };
-    const int PetFightPower = 100, PetGrowLower = 1000, PetGrowUpper = 1200, PetAptitudeLower = 10, PetAptitudeUpper = 20;
+    public const int PetFightPower = 100, PetGrowLower = 1000, PetGrowUpper = 1200, PetAptitudeLower = 10, PetAptitudeUpper = 20;
 
     /// <summary>PET_PROTOCOL_DATA: the scalars, then 8 extra skills, 6 aptitudes and their limits, 4 potencies and their finals, 20 item limits.</summary>
     static PacketWriter PetData(Role.Pet pet)
@@ -198,14 +200,16 @@ partial class Game
             .Byte((byte)(pet.Summoned ? 1 : 0)).UShort((PetGrowLower + PetGrowUpper) / 2).UShort(PetGrowUpper).UShort(PetGrowLower)
             .Int(PetFightPower).Int(0).Int(0).Byte(0).UShort(PetMaxPotency).Int(0).Int(0);
         for (int i = 0; i < 8; i++)
-            w.Int(0);
+            w.Int(i < pet.Skills.Length ? pet.Skills[i] : 0);
         for (int i = 0; i < 12; i++)
-            w.UShort((ushort)(i < 6 ? (PetAptitudeLower + PetAptitudeUpper) / 2 : PetAptitudeUpper));
+            w.UShort((ushort)(i < 6 ? pet.Aptitudes[i] : pet.AptitudesUL[i - 6]));
         foreach (int potency in pet.Potency)
             w.UShort((ushort)potency);
         foreach (int potency in pet.Potency)
             w.UShort((ushort)(PetBasePotency + potency));
-        for (int i = 0; i < 40; i++)
+        foreach (KeyValuePair<int, int> limit in pet.ItemLimits)
+            w.Int(limit.Key).Int(limit.Value);
+        for (int i = pet.ItemLimits.Count * 2; i < 40; i++)
             w.Int(0);
         return w;
     }
