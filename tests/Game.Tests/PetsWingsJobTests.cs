@@ -11,6 +11,7 @@ namespace Game.Tests
     // job completes its three stages for money, then changes the job. The god equipment's stone opens the
     // god equipment window from its tips, on the level its task value gives; one level up for three
     // stones, then the next, short of them and bought with gold the role lacks, is refused.
+    // The pet window's other pages are run as PetPages says.
     public class PetsWingsJobTests
     {
         [Fact]
@@ -55,8 +56,72 @@ namespace Game.Tests
             BootedClient.Do("click mainPage/btns/detailBtn");
             // The pet window takes the pet anew as the stand-in answers the add's GetPet.
             Assert.True(BootedClient.RunUntil(() => int.Parse(BootedClient.Find("mainPage/detail/table/attr_0/value").GetComponent<UILabel>().text) > damage));
+            PetPages();
             BootedClient.Do("click UIPets/closeBtn");
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIPets") && !BootedClient.IsOpen("UIPetAddPoint")));
+        }
+
+        // The pet window's other pages, from its tabs: a refresh spends Iron Ore for new aptitude limits
+        // (the snake's, costing more than the bag holds, is refused); the snake put in the battle queue
+        // and taken out, the second slot refused below VIP 1; an Aptitude Pill raises an aptitude; the
+        // handbook shows a pet the role lacks; a skill is learned from its book and locked, a skill
+        // without its book refused.
+        static void PetPages()
+        {
+            ItemIndex ore = ItemIndex.CreateNew(22, 1, 1, 1), pill = ItemIndex.CreateNew(17, 963, 3, 1);
+            int ores = ItemManager.instance.GetItemNumInBag(ore), pills = ItemManager.instance.GetItemNumInBag(pill);
+            ChoosePet(1);
+            BootedClient.Do("click type_1_Handbook");
+            BootedClient.Do("click continueRefreshBtn");
+            Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemNumInBag(ore) == ores - 1));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("refreshPage/left/aptitudes/attr_1/next").GetComponent<UILabel>().text == Player.me.mPets.GetPetItemData(1).aptitudesULList[1].ToString()));
+            ChoosePet(2);
+            BootedClient.Do("click continueRefreshBtn");
+            Assert.True(BootedClient.RunUntil(() => UIScreenTipsShows("[9b5c25]Iron Ore[-]不足，前往相應介面獲得")));
+            Assert.Equal(ores - 1, ItemManager.instance.GetItemNumInBag(ore));
+            BootedClient.Do("click type_2_PetCamp");
+            BootedClient.Do("click campSlot_0");
+            Assert.True(BootedClient.RunUntil(() => Player.me.mPets.GetListBattleQueue()[0] == 2));
+            BootedClient.Do("click campSlot_0");
+            Assert.True(BootedClient.RunUntil(() => Player.me.mPets.GetListBattleQueue()[0] == -1));
+            BootedClient.Do("click campSlot_1");
+            Assert.True(BootedClient.RunUntil(() => UIScreenTipsShows("VIP1開放")));
+            BootedClient.Do("click type_3_PetAptitudes");
+            BootedClient.Do("click Select_2");
+            // The row's toggle tells the page once it has started (a frame after the page shows).
+            var chosen = typeof(UIPetAptitudePanel).GetField("selctIndex", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+            Assert.True(BootedClient.RunUntil(() => (int)chosen.GetValue(BootedClient.Find("aptitudePage").GetComponent<UIPetAptitudePanel>()) == 2));
+            BootedClient.Do("click AddApitude");
+            Assert.True(BootedClient.RunUntil(() => Player.me.mPets.GetPetItemData(2).aptitudesList[2] == 17 && ItemManager.instance.GetItemNumInBag(pill) == pills - 1));
+            Assert.Equal("17/20", BootedClient.Find("aptitudePage/rows/Select_2/progress").GetComponent<UILabel>().text);
+            BootedClient.Do("click type_0_MainInfo");
+            BootedClient.Do("click NoActivePet_3");
+            Assert.Equal("[00a0ff]金狐[-]", BootedClient.Find("handbookPage/name").GetComponent<UILabel>().text);
+            ChoosePet(1);
+            BootedClient.Do("click learnSkillBtn");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("learnSkill/middle/name").GetComponent<UILabel>().text == "Claw"));
+            BootedClient.Do("click learnBtn");
+            Assert.True(BootedClient.RunUntil(() => Player.me.mPets.GetPetItemData(1).extraSkillsList.Contains(96301)));
+            BootedClient.Do("click learnSkill/left/scroll/grid/skillItem_96302");
+            BootedClient.Do("click learnBtn");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("propTips/icon/name") != null && BootedClient.Find("propTips/icon/name").GetComponent<UILabel>().text == "[00ff00]Roar Book[-]"));
+            BootedClient.Do("click rightSkillItem_96301_1");
+            BootedClient.Do("click LockBtn");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("learnSkill/right/lockNum").GetComponent<UILabel>().text == "1/2"));
+            BootedClient.Do("click closeLearnSkill");
+            BootedClient.Do("click type_2_PetCamp");
+            BootedClient.Do("click campSlot_0");
+            Assert.True(BootedClient.RunUntil(() => Player.me.mPets.GetListBattleQueue()[0] == 1));
+        }
+
+        // The window refuses a switch of pets within 0.6 seconds of the last (m_isClickPetItemBtn).
+        static void ChoosePet(int id)
+        {
+            object window = UIManager.Instance.GetUIByName("UIPets");
+            var switching = typeof(UIPets).GetField("m_isClickPetItemBtn", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+            Assert.True(BootedClient.RunUntil(() => !(bool)switching.GetValue(window)));
+            BootedClient.Do("click petItem_" + id);
+            Assert.Equal(id, UIPets.selectPetId);
         }
 
         [Fact]
