@@ -110,6 +110,7 @@ partial class Game
         new ItemKind { Genre = 17, Detail = 963, Particular = 1, Level = 1, Name = "Claw Book", StackMax = 99 },
         new ItemKind { Genre = 17, Detail = 963, Particular = 2, Level = 1, Name = "Roar Book", StackMax = 99, Made = true },
         new ItemKind { Genre = 17, Detail = 963, Particular = 3, Level = 1, Name = "Aptitude Pill", StackMax = 99 },
+        new ItemKind { Genre = 17, Detail = 963, Particular = 4, Level = 1, Name = "Refresh Stone", StackMax = 99 },
     };
 
     public static ItemKind FindKind(byte genre, ushort detail, ushort particular, byte level)

@@ -42,12 +42,12 @@ partial class Game
         PetErrorInvalidSkillID = 21, PetErrorInvalidItem = 22, PetErrorParam = 23, PetErrorMaxAptitude = 24, PetErrorNoUnlockedSkills = 29, PetErrorItemLimit = 30;
     static readonly Random sPetRandom = new Random();
     // The client's tables: FightPetSetting's SkillGridOpen and, by template, SophisticationCost of
-    // Sophisticationitem (Iron Ore); FightPetDefine's SkillLockItem (Iron Ore) and SkillLockItemCost;
+    // Sophisticationitem (Refresh Stone); FightPetDefine's SkillLockItem (Refresh Stone) and SkillLockItemCost;
     // PetItemCountInfo's type-0 item (Aptitude Pill: count group 1, Value 2) and PetItemCount's
     // CountValue of group 1; PetSkillSet's skills and their LearnItem (the books).
     public const int PetSkillGrids = 2;
     static readonly int[] PetSophisticationCost = { 1, 10 };
-    static readonly int[] PetIronOre = { 22, 1, 1, 1 }, PetAptitudePill = { 17, 963, 3, 1 };
+    static readonly int[] PetRefreshStone = { 17, 963, 4, 1 }, PetAptitudePill = { 17, 963, 3, 1 };
     static readonly int[] PetSkillLockCost = { 1, 2 };
     const int PetAptitudePillGroup = 1, PetAptitudePillValue = 2, PetAptitudePillUses = 10;
     static readonly Dictionary<int, int[]> PetSkillBooks = new Dictionary<int, int[]> { { 96301, new[] { 17, 963, 1, 1 } }, { 96302, new[] { 17, 963, 2, 1 } } };
@@ -145,7 +145,7 @@ partial class Game
                 result = PetErrorInvalidPetID;
             else if (call == "Sophistication")
             {
-                if (!TakeKind(PetIronOre, PetSophisticationCost[pet.Template - 1]))
+                if (!TakeKind(PetRefreshStone, PetSophisticationCost[pet.Template - 1]))
                     result = PetErrorNoEnoughItem;
                 else
                     pet.Drawn = Enumerable.Range(0, 6).Select(i => sPetRandom.Next(PetAptitudeLower, PetAptitudeUpper + 1)).ToArray();
@@ -214,7 +214,7 @@ partial class Game
                     result = PetErrorParam;
                 else if (pet.SkillLocks[slot] == locking)
                     result = locking ? PetErrorAlreadyLocked : PetErrorNotLocked;
-                else if (locking && (locks >= PetSkillLockCost.Length || !TakeKind(PetIronOre, PetSkillLockCost[locks])))
+                else if (locking && (locks >= PetSkillLockCost.Length || !TakeKind(PetRefreshStone, PetSkillLockCost[locks])))
                     result = PetErrorNoEnoughItem;
                 else
                     pet.SkillLocks[slot] = locking;

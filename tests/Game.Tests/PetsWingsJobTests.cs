@@ -61,14 +61,14 @@ namespace Game.Tests
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIPets") && !BootedClient.IsOpen("UIPetAddPoint")));
         }
 
-        // The pet window's other pages, from its tabs: a refresh spends Iron Ore for new aptitude limits
-        // (the snake's, costing more than the bag holds, is refused); the snake put in the battle queue
+        // The pet window's other pages, from its tabs: a refresh spends a Refresh Stone for new aptitude
+        // limits (the snake's, costing more than the bag holds, is refused); the snake put in the battle queue
         // and taken out, the second slot refused below VIP 1; an Aptitude Pill raises an aptitude; the
         // handbook shows a pet the role lacks; a skill is learned from its book and locked, a skill
         // without its book refused.
         static void PetPages()
         {
-            ItemIndex ore = ItemIndex.CreateNew(22, 1, 1, 1), pill = ItemIndex.CreateNew(17, 963, 3, 1);
+            ItemIndex ore = ItemIndex.CreateNew(17, 963, 4, 1), pill = ItemIndex.CreateNew(17, 963, 3, 1);
             int ores = ItemManager.instance.GetItemNumInBag(ore), pills = ItemManager.instance.GetItemNumInBag(pill);
             ChoosePet(1);
             BootedClient.Do("click type_1_Handbook");
@@ -77,7 +77,7 @@ namespace Game.Tests
             Assert.True(BootedClient.RunUntil(() => BootedClient.Find("refreshPage/left/aptitudes/attr_1/next").GetComponent<UILabel>().text == Player.me.mPets.GetPetItemData(1).aptitudesULList[1].ToString()));
             ChoosePet(2);
             BootedClient.Do("click continueRefreshBtn");
-            Assert.True(BootedClient.RunUntil(() => UIScreenTipsShows("[9b5c25]Iron Ore[-]不足，前往相應介面獲得")));
+            Assert.True(BootedClient.RunUntil(() => UIScreenTipsShows("[00ff00]Refresh Stone[-]不足，前往相應介面獲得")));
             Assert.Equal(ores - 1, ItemManager.instance.GetItemNumInBag(ore));
             BootedClient.Do("click type_2_PetCamp");
             BootedClient.Do("click campSlot_0");
