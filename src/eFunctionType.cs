@@ -150,7 +150,6 @@ public enum eFunctionType
     eFunctionGodRide,
     eFunctionType_Family_KangDi,
     eFunctionType_GodEquipBreak,
-    eFunctionType_GodEquipment_Mask,
     eFunctionType_God_Equipment,
     eFunctionType_HomeWorldBossGlbInfo,
     eFunctionType_HomeWorldBossInfo,
@@ -205,4 +204,6 @@ public enum eFunctionType
     Weapon = eFunctionWeapon,
     // The wing window's wardrobe tab (UIWingSystemBase), which UIWingExBase names eFunctionWing.
     Wing = eFunctionWing,
+    // The god equipment window's mask tab (UIGodEquipmentSystem), which UIWingExBase names eFunctionGodEquipment.
+    eFunctionType_GodEquipment_Mask = eFunctionGodEquipment,
 }

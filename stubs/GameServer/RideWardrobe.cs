@@ -1,17 +1,19 @@
 // Stands in for the game server's check of a skin's activation (not rebuilt): the wardrobe tabs of
-// the god ride and wing windows (UIWingExBase: eFunctionGodRide, eFunctionWing) activate a piece of
-// wardrobe type 2 (emWARDROBE_HORSE) or 4 (emWARDROBE_BACK) with the wardrobe request of
-// Wardrobe.cs, which asks MayActivate first. Such a skin's condition is the role's level (the
-// client's wbhorse and wbback rows, ReqActive1Type 1 and ReqActive1Value: 201 白馬 and 401 青羽
-// level 1, 202 黑馬 and 402 赤羽 level 99); a piece below its level is refused.
+// the god ride, wing and god equipment windows (UIWingExBase: eFunctionGodRide, eFunctionWing,
+// eFunctionGodEquipment) activate a piece of wardrobe type 2 (emWARDROBE_HORSE), 4 (emWARDROBE_BACK)
+// or 5 (emWARDROBE_MASK) with the wardrobe request of Wardrobe.cs, which asks MayActivate first. Such
+// a skin's condition is the role's level (the client's wbhorse, wbback and wbmask rows, ReqActive1Type
+// 1 and ReqActive1Value: 201 白馬, 401 青羽 and 501 青面 level 1, 202 黑馬, 402 赤羽 and 502 鬼面
+// level 99); a piece below its level is refused.
 using System.Collections.Generic;
 
 partial class Game
 {
-    const byte WardrobeHorse = 2, WardrobeBack = 4;
+    const byte WardrobeHorse = 2, WardrobeBack = 4, WardrobeMask = 5;
     static readonly Dictionary<(byte, uint), int> SkinLevels = new Dictionary<(byte, uint), int>
     {
         [(WardrobeHorse, 201)] = 1, [(WardrobeHorse, 202)] = 99, [(WardrobeBack, 401)] = 1, [(WardrobeBack, 402)] = 99,
+        [(WardrobeMask, 501)] = 1, [(WardrobeMask, 502)] = 99,
     };
 
     /// <summary>Whether the role meets the activation condition of the wardrobe piece.</summary>

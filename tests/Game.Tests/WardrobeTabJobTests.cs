@@ -5,7 +5,8 @@ namespace Game.Tests
     // Job 20's god ride wardrobe tab (UIWingExBase, eFunctionGodRide) in the world against the game
     // server stand-in: the joystick's opening shows the mount skins of wbhorse; 黑馬, below its level,
     // is refused by the stand-in; 白馬 is activated and worn (and taken off again). The wing window's
-    // wardrobe tab (eFunctionWing, through UIWingSystemBase) wears the wing skin 青羽 the same way.
+    // wardrobe tab (eFunctionWing, through UIWingSystemBase) wears the wing skin 青羽 the same way, and
+    // the god equipment window's mask tab (eFunctionGodEquipment) the mask 青面 (鬼面 refused).
     public class WardrobeTabJobTests
     {
         [Fact]
@@ -44,6 +45,26 @@ namespace Game.Tests
             Assert.True(BootedClient.RunUntil(() => wings.mCurEquipItem == null));
             BootedClient.Do("click UIWingSystem/closeBtn");
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIWingSystem")));
+        }
+
+        [Fact]
+        public void WearMask()
+        {
+            BootedClient.InWorld("ridewardrobe", "Groom");
+            WearClothes();
+            // Without data the god equipment window opens on its mask tab.
+            UIManager.Instance.OpenUI("UIGodEquipmentSystem");
+            const string grid = "UIGodEquipmentSystem/basePage/itemPage/scroll/grid/";
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find(grid + "btnItem_502") != null));
+            WardrobeBase masks = Player.me.mWardrobe.GetWardrobe((byte)KE_WardrobeType.emWARDROBE_MASK);
+            BootedClient.Do("click " + grid + "btnItem_502");
+            BootedClient.Do("click UIGodEquipmentSystem/basePage/middle/DoAct");
+            BootedClient.RunUntil(() => false, 1);
+            Assert.Null(masks.GetItem(502));
+            BootedClient.Do("click " + grid + "btnItem_501");
+            Wear("UIGodEquipmentSystem", masks, 501);
+            BootedClient.Do("click UIGodEquipmentSystem/closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIGodEquipmentSystem")));
         }
 
         // The tab's activation tips take the camera of the clothes worn: a role wears clothes.
