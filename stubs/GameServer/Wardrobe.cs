@@ -1,9 +1,9 @@
 // Stands in for the game server's wardrobe (not rebuilt): PlayerExtend (17) carries the client's
 // player requests, wProtocol 12 (emPLAYER_C2S_WARDROBE) the wardrobe's, as WARDROBE_PROTOCOL_*:
-// sync type, wardrobe type, piece id, then the colours of an activation or a dye. Each is kept in the
-// role and answered on s2c_synplayer_extend (230, variable length: size without the id byte, then
-// wProtocol 4, emPLAYER_S2C_WARDROBE) with the same layout, and synced at log-in. protocol_size
-// row: 230 0.
+// sync type, wardrobe type, piece id, then the colours of an activation or a dye (a renewal: the
+// time-out of SkinTime.cs). Each is kept in the role and answered on s2c_synplayer_extend (230,
+// variable length: size without the id byte, then wProtocol 4, emPLAYER_S2C_WARDROBE) with the same
+// layout, and synced at log-in. protocol_size row: 230 0.
 using System;
 using System.Collections.Generic;
 
@@ -46,11 +46,16 @@ partial class Game
         {
             bool owned = role.WardrobePieces.ContainsKey(key);
             if (syn == WardrobeActivate && !owned && MayActivate(type, id))
+            {
                 role.WardrobePieces[key] = (p.UInt(), p.UInt());
+                StartSkinTime(key);
+            }
             else if (syn == WardrobeEquip && owned)
                 role.WardrobeWorn[type] = id;
             else if (syn == WardrobeUnequip && owned && role.WardrobeWorn.TryGetValue(type, out uint worn) && worn == id)
                 role.WardrobeWorn.Remove(type);
+            else if (syn == WardrobeTimeout && owned && RenewSkin(key))
+                reply = SkinTimeout(key);
             else if (syn == WardrobeColor && owned)
             {
                 role.WardrobePieces[key] = (p.UInt(), p.UInt());
@@ -64,6 +69,8 @@ partial class Game
         }
         Console.WriteLine("[game] wardrobe {0}: piece {1} (type {2}) of '{3}'", syn, id, type, role.Name);
         SendVariable(reply);
+        if (syn == WardrobeActivate && SkinTimeout(key) is PacketWriter timeout)
+            SendVariable(timeout);
     }
 
     /// <summary>
@@ -76,7 +83,10 @@ partial class Game
         lock (mWorld.Lock)
         {
             foreach (var piece in mRole.WardrobePieces)
-                packets.Add(PlayerExtendReply(PlayerS2CWardrobe).Byte(0).Byte(piece.Key.Item1).UInt(piece.Key.Item2).Byte(0).Byte(1).Byte(0).UInt(0).UInt(piece.Value.Item1).UInt(piece.Value.Item2));
+            {
+                mRole.WardrobeTimeouts.TryGetValue(piece.Key, out uint timeout);
+                packets.Add(PlayerExtendReply(PlayerS2CWardrobe).Byte(0).Byte(piece.Key.Item1).UInt(piece.Key.Item2).Byte(0).Byte(1).Byte(0).UInt(timeout).UInt(piece.Value.Item1).UInt(piece.Value.Item2));
+            }
             foreach (var worn in mRole.WardrobeWorn)
                 packets.Add(PlayerExtendReply(PlayerS2CWardrobe).Byte(WardrobeEquip).Byte(worn.Key).UInt(worn.Value));
             foreach (var card in mRole.Cards)

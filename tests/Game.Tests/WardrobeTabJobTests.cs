@@ -6,7 +6,8 @@ namespace Game.Tests
     // server stand-in: the joystick's opening shows the mount skins of wbhorse; 黑馬, below its level,
     // is refused by the stand-in; 白馬 is activated and worn (and taken off again). The wing window's
     // wardrobe tab (eFunctionWing, through UIWingSystemBase) wears the wing skin 青羽 the same way, and
-    // the god equipment window's mask tab (eFunctionGodEquipment) the mask 青面 (鬼面 refused).
+    // the god equipment window's mask tab (eFunctionGodEquipment) the mask 青面 (鬼面 refused), and the
+    // god weapon window's (eFunctionWeapon) the weapon skin 青鋒劍, whose 7 days are renewed.
     public class WardrobeTabJobTests
     {
         [Fact]
@@ -65,6 +66,31 @@ namespace Game.Tests
             Wear("UIGodEquipmentSystem", masks, 501);
             BootedClient.Do("click UIGodEquipmentSystem/closeBtn");
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIGodEquipmentSystem")));
+        }
+
+        [Fact]
+        public void RenewWeaponSkin()
+        {
+            BootedClient.InWorld("ridewardrobe", "Groom");
+            WearClothes();
+            UIManager.Instance.OpenUI("UIGodWeaponSystem", new UIWingSystemBaseData(eFunctionType.Weapon));
+            const string grid = "UIGodWeaponSystem/basePage/itemPage/scroll/grid/";
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find(grid + "btnItem_302") != null));
+            WardrobeBase weapons = Player.me.mWardrobe.GetWardrobe((byte)KE_WardrobeType.emWARDROBE_WEAPON);
+            BootedClient.Do("click " + grid + "btnItem_302");
+            BootedClient.Do("click UIGodWeaponSystem/basePage/middle/DoAct");
+            BootedClient.RunUntil(() => false, 1);
+            Assert.Null(weapons.GetItem(302));
+            BootedClient.Do("click " + grid + "btnItem_301");
+            Wear("UIGodWeaponSystem", weapons, 301);
+            // 青鋒劍 lasts 7 days; its renewal takes an Iron Ore for 7 more.
+            Assert.True(BootedClient.RunUntil(() => weapons.GetItem(301).timeOut > 0));
+            long timeOut = weapons.GetItem(301).timeOut;
+            BootedClient.Do("click UIGodWeaponSystem/basePage/middle/DoTime");
+            BootedClient.Do("click UIGodWeaponSystem/basePage/timeTip/okBtn");
+            Assert.True(BootedClient.RunUntil(() => weapons.GetItem(301).timeOut == timeOut + 7 * 86400));
+            BootedClient.Do("click UIGodWeaponSystem/closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIGodWeaponSystem")));
         }
 
         // The tab's activation tips take the camera of the clothes worn: a role wears clothes.
