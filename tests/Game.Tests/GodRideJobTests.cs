@@ -4,8 +4,9 @@ namespace Game.Tests
 {
     // Job 20's god ride in the world against the game server stand-in: the Mount Stone's tips open the
     // god ride window (UIGodRideSystem, its class UIGodeRideSystem) on its level page, at the level of
-    // its task value; one level up through the client's script WAndGW for three stones, then the next,
-    // short of them, is refused by the page, which shows the stone's tips. The god weapon window's
+    // its task value; one level up through the client's script WAndGW for three stones (the first brings
+    // its mount skin, shown in UIFastEquip), then the next, short of them, is refused by the page, which
+    // shows the stone's tips. The god weapon window's
     // wardrobe tab (UIWingExBase) opens the weapon soul window from its soul button, where a Weapon
     // Soul is used to raise the soul a level.
     public class GodRideJobTests
@@ -24,6 +25,10 @@ namespace Game.Tests
             BootedClient.Do("click UIGodRideSystem/page/upgrade/ButtonUpgrade");
             Assert.True(BootedClient.RunUntil(() => Singleton<GodRideManager>.Instance.GetGodRideLvl() == level + 1));
             Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIGodRideSystem/page/name").GetComponent<UILabel>().text == "踏雲"));
+            // The first level brings the mount skin 白馬 (godride's Wardrobe), activated and shown in UIFastEquip.
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIFastEquip") && Player.me.mWardrobe.GetWardrobe((byte)KE_WardrobeType.emWARDROBE_HORSE).GetItem(201) != null));
+            BootedClient.Do("click UIFastEquip/CancelButton");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIFastEquip")));
             Assert.Equal("[FF0000]2/3[-]", BootedClient.Find("UIGodRideSystem/page/cost/count").GetComponent<UILabel>().text);
             BootedClient.Do("click UIGodRideSystem/page/upgrade/ButtonUpgrade");
             Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UITips/propTips/view/content/detail")?.GetComponent<UILabel>().text.Contains("Feeds the god ride.") == true));

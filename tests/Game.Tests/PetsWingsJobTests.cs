@@ -10,7 +10,8 @@ namespace Game.Tests
     // From the meridian window a book is raised a level for its items. The change of
     // job completes its three stages for money, then changes the job. The god equipment's stone opens the
     // god equipment window from its tips, on the level its task value gives; one level up for three
-    // stones, then the next, short of them and bought with gold the role lacks, is refused.
+    // stones (the first brings its mask, shown in UIFastEquip), then the next, short of them and bought
+    // with gold the role lacks, is refused.
     public class PetsWingsJobTests
     {
         [Fact]
@@ -142,6 +143,10 @@ namespace Game.Tests
             BootedClient.Do("click UIGodEquipmentSystem/page/upgrade/ButtonUpgrade");
             Assert.True(BootedClient.RunUntil(() => Singleton<GodEquipmentManager>.Instance.GetGodEquipmentLvl() == level + 1));
             Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIGodEquipmentSystem/page/name").GetComponent<UILabel>().text == "玄甲"));
+            // The first level brings the mask 青面 (godrobot's Wardrobe), worn and shown in UIFastEquip.
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIFastEquip") && Player.me.mWardrobe.GetWardrobe((byte)KE_WardrobeType.emWARDROBE_MASK).mCurEquipItem?.id == 501));
+            BootedClient.Do("click UIFastEquip/OKButton");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIFastEquip")));
             // Two stones are left, short of the next level's three: bought with the gold coins the role lacks.
             BootedClient.Do("click UIGodEquipmentSystem/page/upgrade/CheckBox");
             BootedClient.Do("click UIGodEquipmentSystem/page/upgrade/ButtonUpgrade");

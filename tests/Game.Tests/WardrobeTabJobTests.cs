@@ -7,7 +7,8 @@ namespace Game.Tests
     // is refused by the stand-in; 白馬 is activated and worn (and taken off again). The wing window's
     // wardrobe tab (eFunctionWing, through UIWingSystemBase) wears the wing skin 青羽 the same way, and
     // the god equipment window's mask tab (eFunctionGodEquipment) the mask 青面 (鬼面 refused), and the
-    // god weapon window's (eFunctionWeapon) the weapon skin 青鋒劍, whose 7 days are renewed.
+    // god weapon window's (eFunctionWeapon) the weapon skin 青鋒劍, whose 7 days are renewed. The wing's
+    // first level, whose model changes the look, offers its piece 青羽 (the window's fastEquip), worn.
     public class WardrobeTabJobTests
     {
         [Fact]
@@ -91,6 +92,29 @@ namespace Game.Tests
             Assert.True(BootedClient.RunUntil(() => weapons.GetItem(301).timeOut == timeOut + 7 * 86400));
             BootedClient.Do("click UIGodWeaponSystem/closeBtn");
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIGodWeaponSystem")));
+        }
+
+        [Fact]
+        public void WearOfferedWing()
+        {
+            BootedClient.InWorld("ridewardrobe", "Groom");
+            BootedClient.HavePotions(2);
+            UIManager.Instance.OpenUI("UIWingSystem", new UIWingSystemBaseData(eFunctionType.BackWing));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIWingSystem")));
+            WardrobeBase wings = Player.me.mWardrobe.GetWardrobe((byte)KE_WardrobeType.emWARDROBE_BACK);
+            // The wing's first level changes the look (its Model): its wardrobe piece 青羽 is offered.
+            while (WingManager.Instance.GetLevel() == 0)
+            {
+                Assert.Null(BootedClient.Find("UIWingSystem/fastEquip/OKButton"));
+                int exp = WingManager.Instance.GetExp();
+                BootedClient.Do("click UIWingSystem/page/upgrade/ButtonUpgrade");
+                Assert.True(BootedClient.RunUntil(() => WingManager.Instance.GetExp() != exp));
+            }
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIWingSystem/fastEquip/OKButton") != null && wings.GetItem(401) != null));
+            BootedClient.Do("click UIWingSystem/fastEquip/OKButton");
+            Assert.True(BootedClient.RunUntil(() => wings.mCurEquipItem != null && wings.mCurEquipItem.id == 401));
+            BootedClient.Do("click UIWingSystem/closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIWingSystem")));
         }
 
         // The tab's activation tips take the camera of the clothes worn: a role wears clothes.
