@@ -106,6 +106,7 @@ partial class Game
         new ItemKind { Genre = 17, Detail = 35, Particular = 1, Level = 1, Name = "God Equipment Stone", StackMax = 99 },
         new ItemKind { Genre = 17, Detail = 36, Particular = 1, Level = 1, Name = "Mount Stone", StackMax = 99 },
         new ItemKind { Genre = 17, Detail = 38, Particular = 1, Level = 1, Name = "Weapon Soul", StackMax = 99 },
+        new ItemKind { Genre = 1, Detail = 30, Particular = 1, Level = 1, Name = "Saddle", Price = 50 },
         new ItemKind { Genre = 18, Detail = 207, Particular = 1, Level = 1, Name = "Rename Token", Price = 50, StackMax = 99, Made = true },
     };
 

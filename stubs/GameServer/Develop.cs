@@ -6,7 +6,7 @@
 // ITEM_ENHANCE_RESULT_SYNC 160 (mode, 1 done or 0 refused) answers each request. Mode 20 adds the
 // next rune level, synced as ITEM_STATE_SYNC 244 after the item's sync. Mode 11 (the piece taken
 // off, then the worn one as the second id) hands the star, rune and gems on to the worn piece; mode 18
-// refines (Refine.cs). The break-up
+// refines (Refine.cs), mode 21 feeds the god ride's equipment (RideEquip.cs). The break-up
 // request 126 (length, count, the ids) breaks bag equipment into what it was made of (the
 // enhanceinfo row of its star, mCycleMaterials: star + 1 Iron Ore) and its gems, answered with
 // ITEM_S2C_BREAKUP_RESULT_SYNC 191 (1 done, 0 when any piece could not be broken).
@@ -76,8 +76,13 @@ partial class Game
         byte mode = p.Byte();
         uint equipId = p.UInt(), ex1 = p.UInt();
         p.UInt();
-        p.Byte(); p.Byte();
-        byte param = p.Byte();
+        p.Byte();
+        byte count = p.Byte(), param = p.Byte();
+        if (mode == ModeRide)
+        {
+            EnhanceRideEquip(param, p, count);
+            return;
+        }
         bool done;
         lock (mWorld.Lock)
         {

@@ -50,10 +50,12 @@ partial class Game
         return raised;
     }
 
-    /// <summary>The role's god ride level (task value 2113/33), at log-in.</summary>
+    /// <summary>The role's god ride level (task value 2113/33) and its equipment's (RideEquip.cs), at log-in.</summary>
     void SyncGodRide()
     {
         if (mRole.GodRideLevel > 0)
             Send(new PacketWriter(s2c_syncplayertaskvalue).UInt(GodRideLevelTask).Int(mRole.GodRideLevel));
+        foreach (int pos in mRole.RideEquip.Keys)
+            SyncRideEquip(pos);
     }
 }

@@ -1,9 +1,9 @@
 // Stands in for the game server's skins of limited time (not rebuilt): a skin whose row gives a
-// TimeOut (days) and a TimeExpendStuff (the client's wbweapon row 301 青鋒劍: 7 days, 1 Iron Ore) is
-// activated for that many days; the renewal (wardrobe request 5, emWARDROBE_SYNC_TIMEOUT, of the
+// TimeOut (days) and a TimeExpendStuff (the client's wbweapon row 301 青鋒劍: 7 days, 1 Small Potion)
+// is activated for that many days; the renewal (wardrobe request 5, emWARDROBE_SYNC_TIMEOUT, of the
 // tab's ContinueTimeTip) takes the item and adds the days to the later of now and the time-out. The
-// time-out is sent as WARDROBE_PROTOCOL_TIMEOUT (time-out type 0, the absolute time in seconds) after
-// the activation, after each renewal and at log-in; a renewal without the item is refused.
+// time-out is sent as WARDROBE_PROTOCOL_TIMEOUT (time-out type 0, the absolute time in seconds)
+// after the activation, after each renewal and at log-in; a renewal without the item is refused.
 using System;
 using System.Collections.Generic;
 
@@ -18,7 +18,7 @@ partial class Game
     const byte WardrobeWeapon = 3, WardrobeTimeout = 5;
     static readonly Dictionary<(byte, uint), (int Days, string Item, int Count)> SkinTimes = new Dictionary<(byte, uint), (int, string, int)>
     {
-        [(WardrobeWeapon, 301)] = (7, "Iron Ore", 1),
+        [(WardrobeWeapon, 301)] = (7, "Small Potion", 1),
     };
 
     /// <summary>A piece of limited time just activated: its time-out, days from now.</summary>

@@ -6,9 +6,9 @@ namespace Game.Tests
     // god ride window (UIGodRideSystem, its class UIGodeRideSystem) on its level page, at the level of
     // its task value; one level up through the client's script WAndGW for three stones (the first brings
     // its mount skin, shown in UIFastEquip), then the next, short of them, is refused by the page, which
-    // shows the stone's tips. The god weapon window's
-    // wardrobe tab (UIWingExBase) opens the weapon soul window from its soul button, where a Weapon
-    // Soul is used to raise the soul a level.
+    // shows the stone's tips. Its equipment tab feeds the saddle slot a Saddle for a level. The god
+    // weapon window's wardrobe tab (UIWingExBase) opens the weapon soul window from its soul button,
+    // where a Weapon Soul is used to raise the soul a level.
     public class GodRideJobTests
     {
         [Fact]
@@ -38,6 +38,28 @@ namespace Game.Tests
             BootedClient.Do("click UIGodRideSystem/closeBtn");
             BootedClient.Do("click UIMyRole/closeBtn");
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIGodRideSystem") && !BootedClient.IsOpen("UIMyRole")));
+        }
+
+        [Fact]
+        public void FeedRideEquipment()
+        {
+            BootedClient.InWorld("godride", "Rider");
+            UIManager.Instance.OpenUI("UIGodRideSystem", new UIGodRideSystemData(eFunctionType.WingGodEquipGod));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIGodRideSystem/equipPage/equip/gotoRecycleBtn") != null));
+            int level = Singleton<GodRideManager>.Instance.GetRideEquipLvl(KE_EQUIP_POSITION.EQUIP_RIDE_CUSHION);
+            // The saddle slot is fed the new role's Saddle, chosen by its quality (Green) on the recycle panel.
+            BootedClient.Do("click UIGodRideSystem/equipPage/equip/gotoRecycleBtn");
+            Assert.NotNull(BootedClient.Find("UIGodRideSystem/equipPage/materials/grid").GetComponentInChildren<UIGodRideMaterialItem>());
+            BootedClient.Do("click UIGodRideSystem/equipPage/recycle/doRecycleBtn");
+            Assert.True(BootedClient.RunUntil(() => Singleton<GodRideManager>.Instance.GetRideEquipLvl(KE_EQUIP_POSITION.EQUIP_RIDE_CUSHION) == level + 1));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIGodRideSystem/equipPage/exp/level").GetComponent<UILabel>().text == (level + 1) + "級"));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIGodRideSystem/equipPage/materials/grid").GetComponentInChildren<UIGodRideMaterialItem>() == null));
+            // Without a piece left the feed sends nothing.
+            BootedClient.Do("click UIGodRideSystem/equipPage/recycle/doRecycleBtn");
+            BootedClient.Frames(30);
+            Assert.Equal(level + 1, Singleton<GodRideManager>.Instance.GetRideEquipLvl(KE_EQUIP_POSITION.EQUIP_RIDE_CUSHION));
+            BootedClient.Do("click UIGodRideSystem/closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIGodRideSystem")));
         }
 
         [Fact]

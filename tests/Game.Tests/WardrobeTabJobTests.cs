@@ -84,7 +84,8 @@ namespace Game.Tests
             Assert.Null(weapons.GetItem(302));
             BootedClient.Do("click " + grid + "btnItem_301");
             Wear("UIGodWeaponSystem", weapons, 301);
-            // 青鋒劍 lasts 7 days; its renewal takes an Iron Ore for 7 more.
+            // 青鋒劍 lasts 7 days; its renewal takes a Small Potion for 7 more.
+            BootedClient.HavePotions(1);
             Assert.True(BootedClient.RunUntil(() => weapons.GetItem(301).timeOut > 0));
             long timeOut = weapons.GetItem(301).timeOut;
             BootedClient.Do("click UIGodWeaponSystem/basePage/middle/DoTime");
