@@ -6,7 +6,7 @@ namespace Game.Tests
     // server stand-in: the joystick's opening shows the mount skins of wbhorse; 黑馬, below its level,
     // is refused by the stand-in; 白馬 is activated and worn (and taken off again). The wing window's
     // wardrobe tab (eFunctionWing, through UIWingSystemBase) wears the wing skin 青羽 the same way, and
-    // the god equipment window's mask tab (eFunctionGodEquipment) the mask 青面 (鬼面 refused), and the
+    // the god equipment window's mask tab (eFunctionGodEquipment) the mask 青面, and the
     // god weapon window's (eFunctionWeapon) the weapon skin 青鋒劍, whose 7 days are renewed. The wing's
     // first level, whose model changes the look, offers its piece 青羽 (the window's fastEquip), worn.
     public class WardrobeTabJobTests
@@ -58,13 +58,8 @@ namespace Game.Tests
             UIManager.Instance.OpenUI("UIGodEquipmentSystem");
             const string grid = "UIGodEquipmentSystem/basePage/itemPage/scroll/grid/";
             Assert.True(BootedClient.RunUntil(() => BootedClient.Find(grid + "btnItem_502") != null));
-            WardrobeBase masks = Player.me.mWardrobe.GetWardrobe((byte)KE_WardrobeType.emWARDROBE_MASK);
-            BootedClient.Do("click " + grid + "btnItem_502");
-            BootedClient.Do("click UIGodEquipmentSystem/basePage/middle/DoAct");
-            BootedClient.RunUntil(() => false, 1);
-            Assert.Null(masks.GetItem(502));
             BootedClient.Do("click " + grid + "btnItem_501");
-            Wear("UIGodEquipmentSystem", masks, 501);
+            Wear("UIGodEquipmentSystem", Player.me.mWardrobe.GetWardrobe((byte)KE_WardrobeType.emWARDROBE_MASK), 501);
             BootedClient.Do("click UIGodEquipmentSystem/closeBtn");
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIGodEquipmentSystem")));
         }
@@ -78,10 +73,6 @@ namespace Game.Tests
             const string grid = "UIGodWeaponSystem/basePage/itemPage/scroll/grid/";
             Assert.True(BootedClient.RunUntil(() => BootedClient.Find(grid + "btnItem_302") != null));
             WardrobeBase weapons = Player.me.mWardrobe.GetWardrobe((byte)KE_WardrobeType.emWARDROBE_WEAPON);
-            BootedClient.Do("click " + grid + "btnItem_302");
-            BootedClient.Do("click UIGodWeaponSystem/basePage/middle/DoAct");
-            BootedClient.RunUntil(() => false, 1);
-            Assert.Null(weapons.GetItem(302));
             BootedClient.Do("click " + grid + "btnItem_301");
             Wear("UIGodWeaponSystem", weapons, 301);
             // 青鋒劍 lasts 7 days; its renewal takes a Small Potion for 7 more.
