@@ -1,7 +1,7 @@
 // Stands in for the game server, which is not rebuilt: the player menu's query, the profile and
 // the rename. The query (GP_QUERY_INTERACTION_INFO 90, a name (32)) is answered with
 // s2c_queryinteractioninfo 249 (name (32), family name (32), player id, team id, level, family
-// id, camp, faction, ability title). PlayerProfile 12 (sub 1, name (32)) is answered with
+// id, camp, faction, ability title), the team and family from the role's own. PlayerProfile 12 (sub 1, name (32)) is answered with
 // s2c_playerprofile 232 (row "232 0"): size (2), sub-protocol (2), then for a role this server
 // doesn't know sub 1 with the info code NO_DATA (1), else sub 2 (PLAYER_PROFILE_ALL): on this
 // server (1), name (32), level, faction, vip level, ability title level, family (32), the card
@@ -26,8 +26,9 @@ partial class Game
         Role other = mWorld.FindRole(p.FixedString(32));
         if (other == null)
             return;
-        Send(new PacketWriter(249).FixedString(other.Name, 32).FixedString("", 32).Int((int)other.Id).Int(0)
-            .Int(other.Level).UInt(0).Byte(other.Camp).Byte(other.Faction).Byte(0));
+        lock (mWorld.Lock)
+            Send(new PacketWriter(249).FixedString(other.Name, 32).FixedString(other.Family?.Name ?? "", 32).Int((int)other.Id)
+                .Int((int)(other.Team?.Id ?? 0)).Int(other.Level).UInt(other.Family?.Id ?? 0).Byte(other.Camp).Byte(other.Faction).Byte(0));
     }
 
     [Protocol(12)]

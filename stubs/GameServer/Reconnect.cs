@@ -6,6 +6,7 @@
 //   mail ROLE MONEY TEXT...   a system mail to the role with that money attached (Mail.cs).
 //   level ROLE LEVEL      raises the role to that level (OpenSystem.cs).
 //   demon ROLE ID         gives the role the little demon ID (LittleDemon.cs).
+//   enemy ROLE KILLER     KILLER killed ROLE: it becomes an enemy of ROLE (Presents.cs).
 using System;
 using System.Threading;
 
@@ -56,10 +57,18 @@ static partial class Program
             Console.WriteLine("[server] '{0}' is not in the world, or no little demon {1}", words[1], demon);
             return false;
         }
+        if (words.Length == 3 && words[0] == "enemy")
+        {
+            for (World w = sServers; w != null; w = w.Next)
+                if (w.Killed(words[1], words[2]))
+                    return true;
+            Console.WriteLine("[server] '{0}' is not in the world, or no role '{1}'", words[1], words[2]);
+            return false;
+        }
         double seconds = 0;
         if (words.Length < 2 || words[0] != "drop" || (words.Length > 2 && !double.TryParse(words[2], out seconds)))
         {
-            if (words.Length > 0) Console.WriteLine("[server] commands: drop ROLE [SECONDS], script ROLE FUNCTION VALUE..., mail ROLE MONEY TEXT..., level ROLE LEVEL, demon ROLE ID");
+            if (words.Length > 0) Console.WriteLine("[server] commands: drop ROLE [SECONDS], script ROLE FUNCTION VALUE..., mail ROLE MONEY TEXT..., level ROLE LEVEL, demon ROLE ID, enemy ROLE KILLER");
             return false;
         }
         for (World w = sServers; w != null; w = w.Next)

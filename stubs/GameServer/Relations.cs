@@ -124,6 +124,9 @@ partial class Game
                     SendRelation(list);
                     break;
                 }
+                case RelSendPresent:
+                    SendPresent(p);
+                    break;
                 default:
                     Console.WriteLine("[game] relation request {0} from '{1}' not handled", kind, mRole.Name);
                     break;
@@ -199,7 +202,7 @@ partial class Game
             {
                 Game game = mWorld.FindOnline(friend.Name);
                 if (game != null)
-                    game.SendRelation(new PacketWriter(RelOnline).Byte(Friend).Byte(0).Byte(online).Int(0).FixedString(mRole.Name, 32));
+                    game.SendRelation(new PacketWriter(RelOnline).Byte(Friend).Byte(0).Byte(online).Int(mRole.FavorWith(friend)).FixedString(mRole.Name, 32));
             }
     }
 }

@@ -181,6 +181,9 @@ partial class Game
         if (type == JoinInvite)
         {
             Console.WriteLine("[game] '{0}' invites '{1}' to its team", r.Name, other.mRole.Name);
+            // An invite from the player menu by a role in no team makes it the captain of a new one.
+            if (r.Team == null && other.mRole.Team == null)
+                SendTeam(TeamMsg(TeamCreated).UInt(mWorld.NewTeam(r).Id));
             if (r.Team != null && other.mRole.Team == null && r.Team.Members.Count < Team.MaxMembers)
                 other.SendTeam(TeamMsg(TeamInviteAdd).UInt(r.Id).FixedString(r.Name, 32).Byte(r.Faction).UShort(r.Level).Byte(0).Byte(0).Byte(0));
         }
