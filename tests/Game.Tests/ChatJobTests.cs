@@ -9,6 +9,12 @@ namespace Game.Tests
     // back to its sender, and a voice message goes through the IM service to the channel's room.
     public class ChatJobTests
     {
+        static string Label(string path)
+        {
+            GameObject go = BootedClient.Find(path);
+            return go == null ? null : go.GetComponent<UILabel>().text;
+        }
+
         static bool Listed(string text)
         {
             return BootedClient.Find("chat/moveArea/chatPanel/offset").GetComponentsInChildren<UILabel>().Any(l => l.text.Contains(text));
@@ -44,6 +50,31 @@ namespace Game.Tests
                 Assert.True(second.WaitFor("hello from main"), second.Output);
                 Assert.True(BootedClient.RunUntil(() => Listed("hi from pal")));
                 Assert.Contains(ChatManager.instance.GetChat(ChannelType.World), c => c.mTarget == "ChatPal" && c.mChatContent == "hi from pal");
+
+                // Blocked from the player menu (the friend recommend list's), the role gets no private
+                // line (the client's tip); the friends page's black list lists it, and its key unblocks.
+                BootedClient.Do("click functions/UIRelations");
+                Assert.True(BootedClient.RunUntil(() => BootedClient.Find("friends/btnApplyList") != null));
+                BootedClient.Do("click btnApplyList");
+                BootedClient.Do("type inputName ChatPal");
+                BootedClient.Do("click btnSearch");
+                Assert.True(BootedClient.RunUntil(() => Label("recommend/list/grid/item0/name") == "ChatPal"));
+                BootedClient.Do("click recommend/list/grid/item0/portrait");
+                Assert.True(BootedClient.RunUntil(() => BootedClient.Find("btn_AddBlockList") != null));
+                BootedClient.Do("click btn_AddBlockList");
+                BootedClient.Do("click okBtn");
+                Assert.True(BootedClient.RunUntil(() => Relations.KRelationList.Instance.HasRelation(Relations.KEPLAYERRELATION_TYPE.emKPLAYERRELATION_TYPE_BLACKLIST, "ChatPal")));
+                UIManager.Instance.SendChat(ChannelType.Private, "ChatPal", "blocked line");
+                Assert.True(BootedClient.RunUntil(() => BootedClient.Find("ScreenTips").GetComponentsInChildren<UILabel>().Any(l => l.text == "對方在你的黑名單中")));
+                BootedClient.Do("click btnCloseFriendsRecommend");
+                BootedClient.Do("click contacts/tab");
+                BootedClient.Do("click relationTab/3");
+                Assert.True(BootedClient.RunUntil(() => Label("contacts/list/grid/item0/name") == "ChatPal"));
+                BootedClient.Do("click contacts/list/grid/item0");
+                Assert.True(BootedClient.RunUntil(() => Label("blockList/list/grid/item0/name") == "ChatPal"));
+                BootedClient.Do("click blockList/list/grid/item0/btnDelete");
+                Assert.True(BootedClient.RunUntil(() => !Relations.KRelationList.Instance.HasRelation(Relations.KEPLAYERRELATION_TYPE.emKPLAYERRELATION_TYPE_BLACKLIST, "ChatPal")));
+                BootedClient.Do("click UIRelations/closeBtn");
             });
         }
 

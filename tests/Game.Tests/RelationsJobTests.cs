@@ -86,6 +86,27 @@ namespace Game.Tests
             Assert.True(BootedClient.RunUntil(() => Text("friends/contacts/list/grid/item0/name") == Other.Role));
             mOther.AtSpeakingLevel(Other.Role);
             Assert.True(BootedClient.RunUntil(() => Text("friends/contacts/list/grid/item0/level") == "49"));
+
+            // The player menu on the friend gives a present: sent before one is chosen, the client's
+            // tip; the Small Potion given leaves the bag, counts against the day's limit and raises the
+            // favour, which the friend reads with a system line.
+            BootedClient.Do("click contacts/list/grid/item0/portrait");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("btn_FriendPresent") != null));
+            BootedClient.Do("click btn_FriendPresent");
+            Assert.True(BootedClient.RunUntil(() => Text("main/present/limit") == "0/0"));
+            BootedClient.Do("click present/btnSend");
+            Assert.True(BootedClient.RunUntil(() => Array.Exists(BootedClient.Find("ScreenTips").GetComponentsInChildren<UILabel>(), l => l.text == "請選擇贈送的禮物")));
+            BootedClient.Do("click presents/grid/item0/0");
+            BootedClient.Do("click present/btnSend");
+            Assert.True(BootedClient.RunUntil(() => Text("main/present/limit") == "1/5"));
+            Assert.True(BootedClient.RunUntil(() => Relations.RelationsManager.Instance.GetFavor(Other.Role) == 10));
+            Assert.Equal("4", Text("presents/grid/item0/0/prop/num"));
+            mOther.Do("click channelBtn_4");
+            Assert.True(mOther.Shows("chat/moveArea/chatPanel/offset", me + "送給你Small Potion，好感+10"), mOther.Output);
+            BootedClient.Do("click present/btnClose");
+            // The window opens on the page it last showed (UIRelationsData.StartState): the next
+            // tests open it on the friends page, as the client does after a start.
+            UIRelationsData.StartState = UIRelationsData.RelationState.None;
             mOther.Do("click functions/UIRelations");   // the tips of the systems opened closed its window
             Relations.RelationsManager.Instance.DelRelation(Other.Role, Relations.KEPLAYERRELATION_TYPE.emKPLAYERRELATION_TYPE_BINDFRIEND);
             BootedClient.RunUntil(() => Relations.RelationsManager.Instance.IsStranger(Other.Role));

@@ -57,6 +57,17 @@ namespace Game.Tests
             Assert.True(second.Shows("ScreenTips", "你成為了隊長"));
             Assert.True(second.Shows("ScreenTips", GameClient.Instance.mainPlayerNpc.name + "離開了隊伍"));
             Assert.DoesNotContain("你不再是隊長", second.Output);
+
+            // Captain alone, the second role invites this one from its player menu (on the friend
+            // recommend list's row); this client's invite box joins its team.
+            foreach (string line in new[] { "click functions/UIRelations", "wait 30", "click btnApplyList", "wait 30", "type inputName " + GameClient.Instance.mainPlayerNpc.name,
+                                             "click btnSearch", "wait 30", "click recommend/list/grid/item0/portrait", "wait 20", "click btn_InviteTeam" })
+                second.Do(line);
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("teamInviteBox/agreeBtn") != null));
+            BootedClient.Do("click teamInviteBox/agreeBtn");
+            Assert.True(BootedClient.RunUntil(() => TeamMgr.Instance.GetTeamCount() == 2 && !TeamMgr.Instance.IsCaptain()));
+            OpenTeamWindow();
+            LeaveAndClose();
         }
 
         // An earlier test may have put a player of its own in the client's PlayerManager: the role
