@@ -149,7 +149,7 @@ partial class Game
                     mWorld.Families.Remove(f);
                     Console.WriteLine("[game] '{0}' dissolves family '{1}'", mRole.Name, f.Name);
                     break;
-                case "InvitePlayer": case "ShowInvite": case "ReplyInvite": FamilyInviteCmd(args); break;
+                case "InvitePlayer": case "ShowInvite": case "ReplyInvite": case "ExpelMember": FamilyInviteCmd(args); break;
                 default: FamilyTerritoryCmd(args); break;
             }
             SyncFamilyIds();

@@ -3,7 +3,8 @@
 // that role and told to it (FamilyProxy.NotifyFamilyInvite: family id, name, inviter); ShowInvite
 // lists the role's invitations (FamilyProxy.ShowInvite: each id, family name, inviter, leader, the
 // leader's ability title, members, level), and ReplyInvite(family id, agree) answers one: agreed, the
-// role joins that family while it has room and the role has none.
+// role joins that family while it has room and the role has none. ExpelMember(member id), the
+// player menu's 開除成員 on a member of the family's list, is the leader's: the member leaves.
 using System;
 using System.Collections.Generic;
 
@@ -48,6 +49,21 @@ partial class Game
                     JoinFamily(this, invite.Family);
                     Console.WriteLine("[game] '{0}' joins family '{1}'", mRole.Name, invite.Family.Name);
                 }
+                break;
+            case "ExpelMember":
+                int member = Convert.ToInt32(args[1]);
+                Role expelled = null;
+                if (f != null && f.Captain == mRole.FamilyMemberId && member != f.Captain && f.Members.TryGetValue(member, out expelled))
+                {
+                    f.Members.Remove(member);
+                    expelled.Family = null;
+                    expelled.FamilyMemberId = 0;
+                    Game g = mWorld.FindOnline(expelled.Name);
+                    g?.SendVariable(new PacketWriter(s2c_family).UShort(0).Byte(1).Int(0).UInt(0));
+                    g?.SendScript("FamilyProxy.QuitFamily");
+                    FamilyChanged(f);
+                }
+                Console.WriteLine("[game] '{0}' expels member {1}: {2}", mRole.Name, member, expelled != null ? "done" : "refused");
                 break;
         }
     }
