@@ -51,6 +51,15 @@ namespace Game.Tests
                 Assert.True(BootedClient.RunUntil(() => Listed("hi from pal")));
                 Assert.Contains(ChatManager.instance.GetChat(ChannelType.World), c => c.mTarget == "ChatPal" && c.mChatContent == "hi from pal");
 
+                // The operation panel's RoleInfo key puts the role's card into the input as a link; its
+                // PetDetail tab lists the role's pets, to link one the same way.
+                BootedClient.Do("click otherBtn");
+                BootedClient.Do("click OperateBtn_RoleInfo");
+                Assert.Equal("[" + Player.me.GetNpc().name + "]", BootedClient.Find("chatInput").GetComponent<UIInput>().value);
+                BootedClient.Do("click OperateBtn_PetDetail");
+                Assert.True(BootedClient.RunUntil(() => BootedClient.Find("operation/scrollArea/scroll/props/petItem_1_1") != null));
+                BootedClient.Find("chatInput").GetComponent<UIInput>().value = "";
+
                 // Blocked from the player menu (the friend recommend list's), the role gets no private
                 // line (the client's tip); the friends page's black list lists it, and its key unblocks.
                 BootedClient.Do("click functions/UIRelations");

@@ -112,8 +112,21 @@ namespace Game.Tests
             BootedClient.RunUntil(() => Relations.RelationsManager.Instance.IsStranger(Other.Role));
             Assert.True(mOther.Shows("contacts", "number  label \"(0/100)\""), mOther.Output);
             mOther.Do("click UIRelations/closeBtn");
+
+            // The other role, made this one's enemy on the stand-in's console (it killed this one), is
+            // listed on the friends page's 仇人 tab; its track closes the window and tells where it is.
             BootedClient.Do("click UIRelations/closeBtn");
             BootedClient.RunUntil(() => !BootedClient.IsOpen("UIRelations"));
+            Assert.True(BootedClient.Server("enemy " + me + " " + Other.Role));
+            OpenRelations();
+            BootedClient.Do("click contacts/tab");
+            BootedClient.Do("click relationTab/4");
+            Assert.True(BootedClient.RunUntil(() => Text("friends/contacts/list/grid/item0/name") == Other.Role));
+            BootedClient.Do("click contacts/list/grid/item0");
+            Assert.True(BootedClient.RunUntil(() => Text("communicate/track/number") == "追蹤次數：10/10"));
+            BootedClient.Do("click communicate/track");
+            Assert.True(BootedClient.RunUntil(() => ChatManager.instance.GetChat(ChannelType.Systerm).Exists(c => c.mChatContent.StartsWith("仇人" + Other.Role + "在地圖"))));
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIRelations")));
         }
     }
 }
