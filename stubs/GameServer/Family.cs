@@ -125,6 +125,7 @@ partial class Game
                     mRole.FamilyMemberId = 0;
                     SendVariable(new PacketWriter(s2c_family).UShort(0).Byte(1).Int(0).UInt(0));
                     SendScript("FamilyProxy.QuitFamily");
+                    FamilyLog(f, mRole.Name + "離開了家族");
                     if (f.Members.Count == 0)
                         mWorld.Families.Remove(f);
                     else
@@ -149,7 +150,7 @@ partial class Game
                     mWorld.Families.Remove(f);
                     Console.WriteLine("[game] '{0}' dissolves family '{1}'", mRole.Name, f.Name);
                     break;
-                default: FamilyTerritoryCmd(args); break;
+                default: if (!FamilyInviteCmd(args)) FamilyTerritoryCmd(args); break;
             }
             SyncFamilyIds();
         }
@@ -170,6 +171,7 @@ partial class Game
         game.mRole.FamilyMemberId = f.NextMemberId++;
         f.Members[game.mRole.FamilyMemberId] = game.mRole;
         game.SendVariable(new PacketWriter(s2c_family).UShort(0).Byte(1).Int(game.mRole.FamilyMemberId).UInt(f.Id));
+        FamilyLog(f, game.mRole.Name + "加入了家族");
         FamilyChanged(f);
     }
 

@@ -59,7 +59,26 @@ namespace Game.Tests
                 second.Do(line);
             Assert.True(BootedClient.RunUntil(() => FamilyManager.Instance.SelfFamily.GetMemberIdLst().Count == 1 && Label("family/main/pages/members/scroll/grid/Item_1/name") == null));
 
-            FamilyManager.Instance.QuitFamily();
+            // The leader invites it back (the player menu's FamilyInvite calls this); asked twice, the stand-in
+            // refuses; the second role's list page lists the invitation and it accepts it.
+            FamilyManager.Instance.InvitePlayer("Kinsman14");
+            FamilyManager.Instance.InvitePlayer("Kinsman14");
+            Assert.True(BootedClient.RunUntil(() => Array.Exists(UnityEngine.Object.FindObjectsOfType<UILabel>(), l => l.text.Contains("已經邀請過該玩家"))));
+            foreach (string line in new[] { "click UIFamily/baseWindow/closeBtn", "wait 10", "click functions/UIFamily", "wait 30", "click family/list/invited" })
+                second.Do(line);
+            Assert.True(second.Shows("family/list/invitedList/scroll/grid/Item_0", "name  label \"試煉堂\""));
+            second.Do("click family/list/invitedList/scroll/grid/Item_0/accept");
+            Assert.True(BootedClient.RunUntil(() => FamilyManager.Instance.SelfFamily.GetMemberIdLst().Count == 2));
+
+            // The family's history tells what the stand-in did for it; another family is listed.
+            BootedClient.Do("click family/main/showHistory");
+            Assert.True(BootedClient.RunUntil(() => Label("family/main/history/label")?.Contains("Kinsman14離開了家族") == true));
+            BootedClient.Do("click family/main/history/closeHistory");
+            BootedClient.Do("click family/main/otherFamilys");
+            Assert.True(BootedClient.RunUntil(() => Enumerable.Range(0, 3).Any(i => Label("family/main/otherFamilyList/scroll/grid/Item_" + i + "/name") == "天下會")));
+            BootedClient.Do("click family/main/otherFamilyList/close");
+
+            FamilyManager.Instance.DissolveFamily();
             Assert.True(BootedClient.RunUntil(() => !FamilyHelper.HaveFamily()));
             BootedClient.Do("click UIFamily/baseWindow/closeBtn");
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIFamily")));

@@ -38,6 +38,25 @@ namespace Game.Tests
 
             BootedClient.Do("click family/main/pages/tabs/3");
             Assert.True(BootedClient.RunUntil(() => Label("family/main/pages/squads/group_1/have/leader") == "Squaddie30" && Label("family/main/pages/squads/group_3/closed/label") == "大廳2級開放"));
+
+            // The squad leader invites the leader (the one member in no squad) from his squad's invite page; the
+            // leader is asked (FamilyProxy.NotifyGroupInvite, through UIMsgBoxTips) and answers yes as its box
+            // does. In the edit mode the squad leader sends him out again.
+            foreach (string line in new[] { "click family/main/pages/tabs/3", "wait 30", "click family/main/pages/squads/group_1/invite", "wait 20" })
+                second.Do(line);
+            Assert.True(second.Shows("family/main/pages/squads/invitePage/scroll/grid/Item_0", "name  label \"" + Player.me.GetPlayerName() + "\""));
+            second.Do("click family/main/pages/squads/invitePage/scroll/grid/Item_0/invite");
+            FamilyMember squadLeader = FamilyManager.Instance.SelfFamily.GetMember(FamilyManager.Instance.SelfFamily.GroupLeaders[0]);
+            // The answer counts once the invitation has reached the stand-in: it is given until it does.
+            Assert.True(BootedClient.RunUntil(() =>
+            {
+                FamilyManager.Instance.ReplyGroupInvite(squadLeader.Id, 1);
+                return BootedClient.RunUntil(() => FamilyManager.Instance.SelfMember.GroupIdx == 1, 2);
+            }));
+            foreach (string line in new[] { "wait 30", "click family/main/pages/squads/group_1/EditGroupMember", "wait 10", "click expel_" + FamilyManager.Instance.SelfMember.Id, "wait 10", "click okBtn" })
+                second.Do(line);
+            Assert.True(BootedClient.RunUntil(() => FamilyManager.Instance.SelfMember.GroupIdx == 0));
+
             BootedClient.Do("click family/main/pages/tabs/2");
             BootedClient.Do("click " + page + "squad_1/" + BootedClient.Find(page + "squad_1").transform.GetChild(3).name);
             BootedClient.Do("click okBtn");

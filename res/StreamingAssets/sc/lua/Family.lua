@@ -7,7 +7,7 @@ Family = {}
 local figures = { "族長", "副族長", "長老", "組長", "成員", "訪客" }
 -- The rights (FamilyRights, then FamilyRight's from 16) each position below the leader holds; the leader
 -- holds every right but those of being named (20 captain, 21 vice captain, 22 squad leader).
-local rights = { [2] = { 1, 2, 3, 7, 8, 9, 10, 11, 13 }, [3] = { 1, 2, 11, 13, 21 }, [4] = { 1, 11, 13, 21 }, [5] = { 11, 13, 21, 22 } }
+local rights = { [2] = { 1, 2, 3, 7, 8, 9, 10, 11, 13 }, [3] = { 1, 2, 11, 13, 21 }, [4] = { 1, 3, 11, 13, 21 }, [5] = { 1, 11, 13, 21, 22 } }
 local version
 
 function Family.GetCreateCost()
