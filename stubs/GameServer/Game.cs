@@ -194,6 +194,7 @@ partial class Game
         SyncFightPower();
         SyncGoldSilverTower();
         SyncHomeBoss();
+        SyncSmallBoss();
         mConnection.Send(new PacketWriter(s2c_syncplayerend));
     }
 

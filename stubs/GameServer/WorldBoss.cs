@@ -31,6 +31,7 @@ partial class Game
             mRole.MonsterKills++;
             HongMengKilled();
             HomeBossKilled();
+            SmallBossKilled();
             foreach (var b in WorldBosses)
                 if (b.Map == mRole.MapId && mRole.Level >= b.Level && BossLives(b.Index))
                 {
@@ -62,7 +63,7 @@ partial class Game
                 SendScript("WorldBossProxy.s2cGetRedTipsState", new List<object> { Array.Exists(WorldBosses, b => mRole.Level >= b.Level && BossLives(b.Index)) ? 1.0 : 0.0 });
             else if (cmd.Contains("HomeBoss"))
                 HomeBossCmd(args);
-            else
+            else if (!SmallBossCmd(args))
                 Console.WriteLine("[game] WorldBossCmd {0} from '{1}' not handled", string.Join(", ", args), mRole.Name);
         }
     }

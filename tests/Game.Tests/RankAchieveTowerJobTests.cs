@@ -117,7 +117,9 @@ namespace Game.Tests
         // The world boss (job 23): UIWorldBoss lists the bosses of WorldBoss.txt with the stand-in's
         // states (WorldBossCmd GetBossState; the level-90 one lives, as no role here can kill it), shows
         // the one chosen, and goes to one: the window closes
-        // and the auto path heads for the boss's place (stopped here again).
+        // and the auto path heads for the boss's place (stopped here again). The personal boss and a small
+        // boss are entered from their tabs (a small boss above the role's level is refused); the transmit
+        // window brings the role back.
         [Fact]
         public void WorldBossIsListedAndGoneTo()
         {
@@ -132,6 +134,38 @@ namespace Game.Tests
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIWorldBoss")));
             Assert.True(AutoPath.gotoPos != null && AutoPath.gotoPos.mapId == 1101 && AutoPath.gotoPos.posX == 10 && AutoPath.gotoPos.posY == 45);
             PlayerManager.Instance.OnClickStopMainPlayerAI();
+
+            // The personal boss's tab: its entries today, entered for its cost (SingleWorldBossCmd ApplyIn) on map 1102.
+            int entries = Player.me.GetTaskValue(3193, 100);
+            BootedClient.Do("click functions/UIWorldBoss");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIWorldBoss")));
+            BootedClient.Do("click type_2_" + eFunctionType.SingleWorldBoss);
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIWorldBoss/single/limit/count/num")?.GetComponent<UILabel>().text == (2 - entries) + "/2"));
+            BootedClient.Do("click UIWorldBoss/single/enterWar");
+            Assert.True(BootedClient.RunUntil(() => LevelManager.currentMapId == 1102 && !LevelManager.playerNewWorld && Player.me.GetTaskValue(3193, 100) == entries + 1));
+
+            // The small bosses' tab: the level-90 one is refused to this role; the level-1 one is entered.
+            entries = Player.me.GetTaskValue(3119, 12);
+            BootedClient.Do("click functions/UIWorldBoss");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIWorldBoss")));
+            BootedClient.Do("click type_3_" + eFunctionType.eFT_WorldBossSmall);
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIWorldBoss/smallboss/bosses/grid/BossItem_1") != null));
+            BootedClient.Do("click TabItem_90/toggle");
+            BootedClient.Do("click UIWorldBoss/smallboss/enterWar");
+            Assert.True(BootedClient.RunUntil(() => System.Array.Exists(UnityEngine.Object.FindObjectsOfType<UILabel>(), l => l.text.Contains("等級不足，無法進入"))));
+            BootedClient.Do("click functions/UIWorldBoss");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIWorldBoss")));
+            BootedClient.Do("click type_3_" + eFunctionType.eFT_WorldBossSmall);
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIWorldBoss/smallboss/dayCount/num")?.GetComponent<UILabel>().text == (3 - entries) + "/3"
+                && BootedClient.Find("UIWorldBoss/smallboss/title/level").GetComponent<UILabel>().text == "1"));
+            BootedClient.Do("click UIWorldBoss/smallboss/enterWar");
+            Assert.True(BootedClient.RunUntil(() => Player.me.GetTaskValue(3119, 12) == entries + 1 && !LevelManager.playerNewWorld));
+            PlayerManager.Instance.OnClickStopMainPlayerAI();
+            BootedClient.Do("click UITransmit");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UITransmit/options/item_1") != null));
+            BootedClient.Do("click UITransmit/options/item_1");
+            Assert.True(BootedClient.RunUntil(() => LevelManager.currentMapId == 1101 && !LevelManager.playerNewWorld));
+            if (BootedClient.IsOpen("UITransmit")) BootedClient.Do("click UITransmit/btnClose");
         }
 
         // XuanWuTai (job 23): entered from the activity list (activity 4's go), the stand-in starts
