@@ -9,6 +9,10 @@
 // role's round has them: task value (4459, 10 + box) set to 1 and the box's award, box n n Small Potions,
 // answered with S2CGetBoxAward (box, 0; -1 opened already; -2 too few right; -4 the bag full). "ShowRankList" is answered
 // with S2CGetRankList, the roles that began in rank order, each {name, right answers, seconds taken}.
+// "RecoverWrong": once the round is over, its wrong answers' award (100 each) for 10 of the role's money each (the
+// game info's nExpCanRecover, nExpRecoverCurrencyType 3, nExpRecoverCurrency), once: task value (4459, 3) and the
+// round's nRecoverWrong (the time); the game info follows. A round has no time limit here, so none misses a question:
+// "RecoverMiss" is refused with a system line.
 using System;
 using System.Collections.Generic;
 
@@ -23,12 +27,12 @@ partial class Role
     public DateTime GuessDay;
     public int GuessAnswered, GuessRight, GuessTime;
     public readonly HashSet<int> GuessBoxes = new HashSet<int>();
-    public long GuessBegin;
+    public long GuessBegin, GuessRecovered;
 }
 
 partial class Game
 {
-    const int GuessGroup = 4459, GuessMoneyTask = 1, GuessMoney = 100;
+    const int GuessGroup = 4459, GuessMoneyTask = 1, GuessMoney = 100, GuessRecoverTask = 3, GuessRecoverCost = 10;
     static readonly int[] GuessRightOption = { 3, 2, 3 }, GuessBoxRight = { 1, 3 };
 
     [Script("GuessGameCmd")]
@@ -40,12 +44,24 @@ partial class Game
             switch (args[0] as string)
             {
                 case "ShowGameInfo":
-                    var info = new Dictionary<string, object> { { "nState", 2.0 }, { "nBeginTime", (double)Unix(DateTime.Today) },
-                        { "nEndTime", (double)Unix(DateTime.Today.AddDays(1)) }, { "nRank", (double)GuessRank() },
-                        { "nExpCanRecover", 0.0 }, { "nExpRecoverCurrencyType", 0.0 }, { "nExpRecoverCurrency", 0.0 } };
-                    if (begun)
-                        info["tbPlayerRoundData"] = GuessRound();
-                    SendScript("GuessGameManager.Instance.S2CGameGuessInfo", info);
+                    GuessGameInfo(begun);
+                    break;
+                case "RecoverWrong":
+                    // The wrong answers' award, once a round is over, for GuessRecoverCost of the role's money each.
+                    int wrong = mRole.GuessAnswered - mRole.GuessRight;
+                    if (!begun || mRole.GuessAnswered < GuessRightOption.Length || wrong == 0 || mRole.GuessRecovered > 0 || !ChangeMoney(-wrong * GuessRecoverCost))
+                    {
+                        SystemNotice("無法補回");
+                        break;
+                    }
+                    ChangeMoney(wrong * GuessMoney);
+                    mRole.GuessRecovered = Unix(DateTime.Now);
+                    SendTaskValue(GuessGroup, GuessRecoverTask, wrong * GuessMoney);
+                    GuessGameInfo(begun);
+                    break;
+                case "RecoverMiss":
+                    // A round has no time limit here: no question is missed, so there is nothing to recover.
+                    SystemNotice("沒有未答的題目");
                     break;
                 case "BeginGuess":
                     if (!begun)
@@ -54,6 +70,7 @@ partial class Game
                         mRole.GuessAnswered = mRole.GuessRight = mRole.GuessTime = 0;
                         mRole.GuessBegin = Unix(DateTime.Now);
                         mRole.GuessBoxes.Clear();
+                        mRole.GuessRecovered = 0;
                         mWorld.GuessRight[mRole.Name] = 0;
                         mWorld.GuessTime[mRole.Name] = 0;
                     }
@@ -102,6 +119,18 @@ partial class Game
         }
     }
 
+    /// <summary>The game's state, the role's round once begun, and what its wrong answers' award costs to recover (currency 3, 金幣).</summary>
+    void GuessGameInfo(bool begun)
+    {
+        int wrong = begun && mRole.GuessAnswered == GuessRightOption.Length ? mRole.GuessAnswered - mRole.GuessRight : 0;
+        var info = new Dictionary<string, object> { { "nState", 2.0 }, { "nBeginTime", (double)Unix(DateTime.Today) },
+            { "nEndTime", (double)Unix(DateTime.Today.AddDays(1)) }, { "nRank", (double)GuessRank() },
+            { "nExpCanRecover", (double)(wrong * GuessMoney) }, { "nExpRecoverCurrencyType", 3.0 }, { "nExpRecoverCurrency", (double)(wrong * GuessRecoverCost) } };
+        if (begun)
+            info["tbPlayerRoundData"] = GuessRound();
+        SendScript("GuessGameManager.Instance.S2CGameGuessInfo", info);
+    }
+
     static long Unix(DateTime time) { return new DateTimeOffset(time).ToUnixTimeSeconds(); }
 
     // 0 (not ranked) until the role begins.
@@ -121,6 +150,6 @@ partial class Game
         for (int i = 1; i <= GuessRightOption.Length; i++)
             questions.Add((double)i);
         return new Dictionary<string, object> { { "tbQuestions", questions }, { "nCorrectCount", (double)mRole.GuessRight },
-            { "nBeginTime", (double)mRole.GuessBegin }, { "nTimeTaken", (double)mRole.GuessTime }, { "nIndex", (double)mRole.GuessAnswered } };
+            { "nBeginTime", (double)mRole.GuessBegin }, { "nTimeTaken", (double)mRole.GuessTime }, { "nIndex", (double)mRole.GuessAnswered }, { "nRecoverWrong", (double)mRole.GuessRecovered } };
     }
 }

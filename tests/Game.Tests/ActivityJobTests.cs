@@ -243,7 +243,8 @@ namespace Game.Tests
         // The guess game's activity opens UIGuessGame on the stand-in's info: the round begun, a guess
         // is answered (the right option marked, the right count and the money got raised); a second
         // choice before the next question is ignored by the window. The box of one right answer is
-        // opened (its potion, then greyed), and the rank lists the role with its right answer.
+        // opened (its potion, then greyed), and the rank lists the role with its right answer. Help is asked on
+        // the world channel; a wrong answer's award is recovered for its cost; a missed question's is refused.
         [Fact]
         public void GuessGameAnswersAGuess()
         {
@@ -265,6 +266,24 @@ namespace Game.Tests
             Assert.True(BootedClient.RunUntil(() => guess.GetBoxRewardState(0) == -1 && ItemManager.instance.GetItemNumInBag(ItemIndex.CreateNew(17, 1, 1, 1)) == potions + 1));
             BootedClient.Do("click UIGuessGame/rankBtn");
             Assert.True(BootedClient.RunUntil(() => guess.RankList.Exists(r => r.PlayerName == Player.me.GetPlayerName() && r.RightAnswerCount == 1 && r.Rank == guess.MyRank)));
+
+            // A call for help on the world channel shows the question with its options; the second question is
+            // answered wrong and the third right; the wrong answer's award is recovered for its cost, once.
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIGuessGame/answer/opened/question")?.GetComponent<UILabel>().text != "一年有幾個季節？"));
+            BootedClient.Do("click UIGuessGame/answer/opened/seekHelpBtn");
+            BootedClient.Do("click UIGuessGame/answer/opened/seekHelp/helpBtn_3");
+            Assert.True(BootedClient.RunUntil(() => ChatManager.instance.GetChat(ChannelType.World)?.Exists(m => m.mChatContent != null && m.mChatContent.Contains("求助答題")) == true));
+            string second = BootedClient.Find("UIGuessGame/answer/opened/question").GetComponent<UILabel>().text;
+            BootedClient.Do("click UIGuessGame/answer/opened/choiceBtn_0");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIGuessGame/answer/opened/question")?.GetComponent<UILabel>().text != second));
+            BootedClient.Do("click UIGuessGame/answer/opened/choiceBtn_2");
+            Assert.True(BootedClient.RunUntil(() => guess.GuessGameState == GuessGameManager.eGuessGameState.Closed && BootedClient.Find("UIGuessGame/answer/closed/retrieve/retrieveErrorBtn") != null));
+            int money = Player.me.GetMyECNum(guess.GetBackErrorNeedCurrency);
+            BootedClient.Do("click UIGuessGame/answer/closed/retrieve/retrieveErrorBtn");
+            BootedClient.Do("click okBtn");
+            Assert.True(BootedClient.RunUntil(() => guess.HasGotErrorAwardBack && Player.me.GetMyECNum(guess.GetBackErrorNeedCurrency) == money + 90));
+            BootedClient.Do("click UIGuessGame/answer/closed/retrieve/retrieveMissBtn");
+            Assert.True(BootedClient.RunUntil(() => ChatManager.instance.GetChat(ChannelType.Systerm)?.Exists(m => m.mChatContent != null && m.mChatContent.Contains("沒有未答的題目")) == true));
             BootedClient.Do("click UIGuessGame/closeBtn");
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIGuessGame") && BootedClient.IsOpen("UIActivity")));
             BootedClient.Do("click UIActivity/closeBtn");
