@@ -181,6 +181,8 @@ public enum eFunctionType
     eFT_LifeSkill_Formal,
     eFunctionType_LifeSkill_Forge,
     eFunctionType_LifeSkill_Weaving,
+    // The activity window's week tab (UIActivity.mActWeek, UIActivityWeek), which no caller names.
+    ActivityWeek,
 
     Count,
     Max,

@@ -15,7 +15,8 @@
 // CompetitiveRound, CompetitiveData {FamilyId, Family}}}; ShowActivityInfo → FamilyProxy.ShowActivityInfo
 // (war is declared from 00:00, the battle at 23:59, every day); CompeteCity (the leader, a small block, one
 // city a family, three families a city) → FamilyProxy.ShowCompeteCityResult(city, 1), a refusal a system
-// line. The tab opens by the time frame "Openfamilybattle", sent at the entry (TimeFrameProxy.OnReceive).
+// line. The tab opens by the time frame "Openfamilybattle", sent at the entry (TimeFrameProxy.OnReceive), with the time frames
+// the activity window's week tab shows (nShow 1: the level cap of 60 on the server's day 3, the cross-server boss on day 5).
 using System;
 using System.Collections.Generic;
 
@@ -152,8 +153,19 @@ partial class Game
             { "szClassName", "Openfamilybattle" }, { "szDesc", "" }, { "nShow", 0 }, { "nPriority", 0 },
         };
         int start = (int)new DateTimeOffset(mWorld.Started).ToUnixTimeSeconds();
-        SendScript("TimeFrameProxy.OnReceive", new Dictionary<int, object> { { 1, battle } }, 1, start);
+        SendScript("TimeFrameProxy.OnReceive", new Dictionary<int, object> { { 1, battle }, { 2, WeekFrame(2, "等級上限開放至60級", 3, "OpenLevel60") },
+            { 3, WeekFrame(3, "跨服首領開放", 5, "OpenCrossBoss") } }, 1, start);
         SendScript("TimeFrameProxy.OnReceive", new Dictionary<int, object>(), -1, start);
+    }
+
+    /// <summary>A time frame the activity window's week tab shows (nShow 1): it opens on that day of the server (from 1) at 10:00.</summary>
+    static Dictionary<string, object> WeekFrame(int id, string name, int day, string className)
+    {
+        return new Dictionary<string, object>
+        {
+            { "nId", id }, { "szName", name }, { "szTexName", "" }, { "nTimeFrame", day }, { "nTimeFrameTime", 1000 },
+            { "szClassName", className }, { "szDesc", name }, { "nShow", 1 }, { "nPriority", 0 },
+        };
     }
 
     /// <summary>The role leaves its family's party (it goes off the family map).</summary>

@@ -286,6 +286,11 @@ namespace Game.Tests
             Assert.True(BootedClient.RunUntil(() => ChatManager.instance.GetChat(ChannelType.Systerm)?.Exists(m => m.mChatContent != null && m.mChatContent.Contains("沒有未答的題目")) == true));
             BootedClient.Do("click UIGuessGame/closeBtn");
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIGuessGame") && BootedClient.IsOpen("UIActivity")));
+
+            // The week tab: the days of weekcalendar.txt and the stand-in's time frames still to come.
+            BootedClient.Do("click type_1_" + eFunctionType.ActivityWeek);
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIActivity/week/days/day_6/name")?.GetComponent<UILabel>().text == "[ffffff]周日[-]"));
+            Assert.Contains(UnityEngine.Object.FindObjectsOfType<UILabel>(), l => l.text == "等級上限開放至60級");
             BootedClient.Do("click UIActivity/closeBtn");
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIActivity")));
         }
