@@ -153,9 +153,11 @@ public enum eFunctionType
     eFunctionType_God_Equipment,
     eFunctionType_HomeWorldBossGlbInfo,
     eFunctionType_HomeWorldBossInfo,
-    eFunctionType_PersonalBossInfo,
-    eFunctionType_SmallWorldBossInfo,
-    eFunctionType_WeddingRing,
+    // The personal and the small world boss's tables (WorldBossSetting) are those of their tabs (WorldBossSingleItem,
+    // WorldBossSmallItem name them so); the members after them keep their values.
+    eFunctionType_PersonalBossInfo = SingleWorldBoss,
+    eFunctionType_SmallWorldBossInfo = eFT_WorldBossSmall,
+    eFunctionType_WeddingRing = eFunctionType_HomeWorldBossInfo + 3,
     eFunctionType_WorldBossInfo,
     eFunctionWeapon,
     eFunctionWing,
@@ -178,6 +180,8 @@ public enum eFunctionType
     eFT_LifeSkill_Formal,
     eFunctionType_LifeSkill_Forge,
     eFunctionType_LifeSkill_Weaving,
+    // The activity window's week tab (UIActivity.mActWeek, UIActivityWeek), which no caller names.
+    ActivityWeek,
 
     Count,
     Max,

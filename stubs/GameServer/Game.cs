@@ -195,6 +195,7 @@ partial class Game
         SyncFightPower();
         SyncGoldSilverTower();
         SyncHomeBoss();
+        SyncSmallBoss();
         mConnection.Send(new PacketWriter(s2c_syncplayerend));
     }
 
