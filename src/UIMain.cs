@@ -91,6 +91,7 @@ public class UIMain : UIBase
     void Update()
     {
         if (UIScreenTips.Instance) UIScreenTips.Instance.OnUpdate();
+        if (UIExpTips.Instance) UIExpTips.Instance.OnUpdate();
         if (mChat != null) mChat.OnUpdate();
         if (mFreeVipId != 0 && mFreeVipTime != null)
         {

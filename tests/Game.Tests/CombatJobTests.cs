@@ -43,7 +43,8 @@ namespace Game.Tests
         }
 
         // Sword Wave (slot 2) hits the monster for 80; pressed again while it cools down it is
-        // refused; Strike (slot 1) takes the 20 left and the monster dies.
+        // refused; Strike (slot 1) takes the 20 left and the monster dies, and its exp shows in
+        // the main screen's exp tip.
         [Fact]
         public void MonsterIsKilledWithASkill()
         {
@@ -57,6 +58,7 @@ namespace Game.Tests
             Assert.Equal(20, wolf.currentLife);
             BootedClient.Do("click skill_1");
             Assert.True(BootedClient.RunUntil(() => NpcSet.instance.GetNpc(id) == null || NpcSet.instance.GetNpc(id).IsDead()));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("expTips/root/tip/text")?.GetComponent<UILabel>().text == "經驗 +20"));
             LeaveFight();
         }
 

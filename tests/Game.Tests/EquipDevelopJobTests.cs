@@ -231,6 +231,35 @@ namespace Game.Tests
             Server("TakeItem", blade, 1);
         }
 
+        // A new Iron Sword's bag tip: 分解 (under More) asks in the item prompt what it gives back
+        // (its star's Iron Ore); cancelled, the sword stays; confirmed, the stand-in breaks it up
+        // as the batch window's break-up does, into one Iron Ore.
+        [Fact]
+        public void WeaponIsBrokenUpFromItsTip()
+        {
+            BootedClient.InWorld();
+            Server("GiveItem", (byte)1, (ushort)1, (ushort)1, (byte)1, 1);
+            uint sword = 0;
+            Assert.True(BootedClient.RunUntil(() => (sword = ItemIds("Iron Sword").Max()) != 0 && ItemManager.instance.GetItemByID(sword) != null));
+            int ore = ItemManager.instance.GetItemNumInBag(Ore);
+            BootedClient.Do("click UIMyRole");
+            for (int i = 0; i < 2; ++i)
+            {
+                Assert.True(BootedClient.RunUntil(() => BootedClient.Find("bag_" + sword) != null));
+                BootedClient.Do("click bag_" + sword);
+                BootedClient.RunUntil(() => BootedClient.Find("moreBtn") != null);
+                BootedClient.Do("click moreBtn");
+                Assert.True(BootedClient.RunUntil(() => BootedClient.Find("recycleBtn") != null));
+                BootedClient.Do("click recycleBtn");
+                Assert.True(BootedClient.RunUntil(() => BootedClient.Find("ItemTipBox/box/grid/item/name") != null));
+                Assert.Equal("[9b5c25]Iron Ore[-]", BootedClient.Find("ItemTipBox/box/grid/item/name").GetComponent<UILabel>().text);
+                BootedClient.Do(i == 0 ? "click ItemTipBox/box/cancelBtn" : "click ItemTipBox/box/okBtn");
+            }
+            Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemByID(sword) == null));
+            Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemNumInBag(Ore) == ore + 1));
+            Close();
+        }
+
         // The stand-in's bound money (Currency.BindMoney) changed by delta.
         static void BindMoney(int delta)
         {
