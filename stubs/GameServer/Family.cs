@@ -149,6 +149,7 @@ partial class Game
                     mWorld.Families.Remove(f);
                     Console.WriteLine("[game] '{0}' dissolves family '{1}'", mRole.Name, f.Name);
                     break;
+                case "SendFamilyMail": SendFamilyMail(args); break;
                 default: FamilyTerritoryCmd(args); break;
             }
             SyncFamilyIds();

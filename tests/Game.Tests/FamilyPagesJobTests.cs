@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using FendeDex;
 using UnityEngine;
 using Xunit;
@@ -35,6 +36,18 @@ namespace Game.Tests
 
             BootedClient.Do("click family/main/pages/members/fire");
             Assert.True(BootedClient.RunUntil(() => Label("family/main/pages/members/scroll/grid/Item_1/position") == "成員"));
+
+            // The family mail to every member: refused with no text, then in the member's mail box.
+            BootedClient.Do("click family/main/pages/members/email");
+            BootedClient.Do("click family/main/pages/members/mail/scroll/grid/Item_0");
+            BootedClient.Do("click family/main/pages/members/mail/send");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("ScreenTips").GetComponentsInChildren<UILabel>().Any(l => l.text == "請輸入喇叭內容")));
+            BootedClient.Do("type family/main/pages/members/mail/input 明晚八點集合");
+            BootedClient.Do("click family/main/pages/members/mail/send");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("family/main/pages/members/mail") == null));
+            foreach (string line in new[] { "click UIFamily/baseWindow/closeBtn", "wait 10", "click UIRelations", "wait 30", "click type_1_Relation_Mail" })
+                second.Do(line);
+            Assert.True(second.Shows("UI/UIRelations/mail/box", "明晚八點集合"));
             LeaveFamily();
         }
 

@@ -46,3 +46,15 @@ end
 function Family.GetBonusDesc()
 	return "族長從家族資金中撥出分紅，本週貢獻達到要求的成員各領一份"
 end
+
+-- The family mail (UIFamilyEmail): it costs 100 銀幣 (eCurrencyType 4), as the stand-in takes it.
+Family.SendFamilyMailyMoneyType = 4
+Family.SendFamilyMailMoneyCost = 100
+
+function Family.GetSendMailMoneySprite()
+	return "yinbi"
+end
+
+function Family.GetSendMailCost()
+	return Family.SendFamilyMailMoneyCost
+end
