@@ -41,6 +41,8 @@ class TaskDef
     public ushort ReplyNpc;
     public int Money;
     public int Next;
+    /// <summary>The item kind a GiveItem step takes (genre, detail, particular, level), handed in through the client's item choice (TaskGift.cs).</summary>
+    public int[] Gift;
 }
 
 partial class Role
@@ -80,9 +82,10 @@ partial class Game
     public static readonly List<TaskDef> TaskDefs = new List<TaskDef>
     {
         new TaskDef { Id = 1, Steps = new[] { ((ushort)1001, "I will take the letter"), ((ushort)1002, "Here is the Elder's letter") }, ReplyNpc = 1001, Money = 100, Next = 2 },
-        new TaskDef { Id = 2, Steps = new[] { ((ushort)1002, "I will ask about the ore"), ((ushort)1001, "Has the ore come?") }, ReplyNpc = 1002, Money = 200 },
+        new TaskDef { Id = 2, Steps = new[] { ((ushort)1002, "I will ask about the ore"), ((ushort)1001, "Has the ore come?") }, ReplyNpc = 1002, Money = 200, Next = GiftTask },
         // The photo (Photo.cs): its one step is done by the client's task value, and it is handed in at once.
         new TaskDef { Id = PhotoTask, Steps = new[] { ((ushort)0, "") }, Money = 100 },
+        new TaskDef { Id = GiftTask, Steps = new[] { ((ushort)1002, "Here is the Iron Ore") }, ReplyNpc = 1002, Money = 300, Gift = new[] { 22, 1, 1, 1 } },
     };
 
     // The options of the dialog last sent: the task each answers (0 for leaving).
@@ -219,6 +222,11 @@ partial class Game
             mDialogTasks.Clear();
             if (id == 0 || !mRole.Tasks.TryGetValue(id, out int step) || step <= 0)
                 return;
+            if (FindTask(id).Gift != null)
+            {
+                AskGift(id);
+                return;
+            }
             mRole.Tasks[id] = step < FindTask(id).Steps.Length ? step + 1 : -1;
             Console.WriteLine("[game] '{0}' does step {1} of task {2}", mRole.Name, step, id);
             SyncTask(id, false);

@@ -112,5 +112,39 @@ namespace Game.Tests
             BootedClient.Do("click item_2");
             Assert.True(BootedClient.RunUntil(DialogClosed));
         }
+
+        // A task whose target is GiveItem (task 62, Iron for the Smith, which task 2's hand-in
+        // gives; the stand-in gives it here): its option at the Smith opens the main screen's item
+        // choice (UIPropSel) with the bag's Iron Ore; closed, nothing is given and the task stays;
+        // the ore ticked (its mark starts off) and confirmed, one ore goes and the task waits to be
+        // handed in.
+        [Fact]
+        public void HandInTheIronOfAGiveItemTask()
+        {
+            BootedClient.InWorld("tasker", "Tasker");
+            object game = EquipDevelopJobTests.Game();
+            object role = game.GetType().GetProperty("Role").GetValue(game);
+            var tasks = (System.Collections.Generic.Dictionary<int, int>)role.GetType().GetField("Tasks").GetValue(role);
+            if (TaskManager.Instance.GetTask(62) == null)
+            {
+                tasks[62] = 1;
+                game.GetType().GetMethod("SyncTask", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(game, new object[] { 62, true });
+            }
+            Assert.True(BootedClient.RunUntil(() => TaskManager.Instance.GetTask(62) != null));
+            ItemIndex ore = ItemIndex.CreateNew(22, 1, 1, 1);
+            int count = ItemManager.instance.GetItemNumInBag(ore);
+            for (int i = 0; i < 2; ++i)
+            {
+                GoAndTalk(TaskManager.Instance.GetTask(62));
+                BootedClient.Do("click item_1");
+                Assert.True(BootedClient.RunUntil(() => BootedClient.Find("propSel/okBtn") != null));
+                if (i == 1)
+                    BootedClient.Do("click propSel/grid/" + BootedClient.Find("propSel/grid").transform.GetChild(0).name);
+                BootedClient.Do(i == 0 ? "click propSel/closeBtn" : "click propSel/okBtn");
+                Assert.True(BootedClient.RunUntil(() => BootedClient.Find("propSel") == null));
+            }
+            Assert.True(BootedClient.RunUntil(() => TaskManager.Instance.GetTask(62).curStep == -1));
+            Assert.Equal(count - 1, ItemManager.instance.GetItemNumInBag(ore));
+        }
     }
 }
