@@ -16,6 +16,11 @@ namespace Game.Tests
             BootedClient.Do("click UIHelp");
             BootedClient.Frames(15);
             Assert.False(BootedClient.IsOpen("UIHelp"));
+            // The main screen's next system target (the help's): its details offer no award yet.
+            BootedClient.Do("click systemOpen/detailBtn");
+            Assert.Equal("等級達到2級開啟", BootedClient.Find("systemOpen/details/condition").GetComponent<UILabel>().text);
+            Assert.Null(BootedClient.Find("systemOpen/details/completeBtn"));
+            BootedClient.Do("click systemOpen/details/closeBtn");
             Assert.True(BootedClient.Server("level " + Player.me.GetNpc().name + " 2"));
             // The tips show the system's name in their centre, then fly to its button and close.
             Assert.True(BootedClient.RunUntil(() => GameObject.Find("UISystemOpentips/center/table/name")?.GetComponent<UILabel>().text == "幫助"));
@@ -34,6 +39,13 @@ namespace Game.Tests
             // The level's guide starts from the main screen with the chat hidden; it comes back.
             UIManager.Instance.mUIMain.mChat.Hide = false;
             BootedClient.Frames(30);
+            // The target reached, its award (100 銀幣) is taken from the details, once.
+            int money = Player.me.GetMyECNum(eCurrencyType.EC_TYPE_YINBI);
+            BootedClient.Do("click systemOpen/detailBtn");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("systemOpen/details/completeBtn") != null));
+            BootedClient.Do("click systemOpen/details/completeBtn");
+            Assert.True(BootedClient.RunUntil(() => Player.me.GetTaskValue(4403, 62) == 1));
+            Assert.True(BootedClient.RunUntil(() => Player.me.GetMyECNum(eCurrencyType.EC_TYPE_YINBI) == money + 100));
         }
 
         [Fact]

@@ -136,7 +136,8 @@ namespace Game.Tests
             for (int i = 0; i < 2; ++i)
             {
                 GoAndTalk(TaskManager.Instance.GetTask(62));
-                BootedClient.Do("click item_1");
+                // The Smith's options also hold task 2's while the role has it.
+                BootedClient.Do("click " + System.Linq.Enumerable.First(new[] { "item_1", "item_2" }, n => BootedClient.Find(n + "/label").GetComponent<UILabel>().text == "Here is the Iron Ore"));
                 Assert.True(BootedClient.RunUntil(() => BootedClient.Find("propSel/okBtn") != null));
                 if (i == 1)
                     BootedClient.Do("click propSel/grid/" + BootedClient.Find("propSel/grid").transform.GetChild(0).name);
