@@ -150,6 +150,7 @@ partial class Game
                     mWorld.Families.Remove(f);
                     Console.WriteLine("[game] '{0}' dissolves family '{1}'", mRole.Name, f.Name);
                     break;
+                case "SendFamilyMail": SendFamilyMail(args); break;
                 default: if (!FamilyInviteCmd(args)) FamilyTerritoryCmd(args); break;
             }
             SyncFamilyIds();
