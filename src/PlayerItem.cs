@@ -1027,6 +1027,7 @@ public class PlayerItem
                 // that single room.
                 Messenger<ITEM_ROOM, ITEM_ROOM>.Broadcast("UpdateItemRoom", itemPos.room, itemPos.room);
             }
+            Messenger<uint>.Broadcast("Key_DurabilityChange", item.id);
         }
     }
 

@@ -52,10 +52,12 @@ public class UIEquipDevelop : UIBase
 		mEquipUIs[eFunctionType.EquipRefinement] = mEquipRefinement;
 		mEquipUIs[eFunctionType.EquipSlot] = mEquipSlot;
         mEquipUIs[eFunctionType.EquipRune] = mEquipRune;
+        mEquipUIs[eFunctionType.EquipDurability] = mEquipDurability;
 		mEquipRefreshMethods[eFunctionType.EquipUpStar] = mEquipUpStar.RefreshUpStarInfo;
 		mEquipRefreshMethods[eFunctionType.EquipRefinement] = mEquipRefinement.RefreshRefinementInfo;
 		mEquipRefreshMethods[eFunctionType.EquipSlot] = mEquipSlot.RefreshSlotInfo;
         mEquipRefreshMethods[eFunctionType.EquipRune] = mEquipRune.RefreshRuneInfo;
+        mEquipRefreshMethods[eFunctionType.EquipDurability] = mEquipDurability.RefreshDetailRepairInfo;
 		// Data saved by OnNotifyUIClosedByTrack when another UI covered this one. It restores the
 		// same tab and slot.
 		object[] paramArr = UIManager.Instance.PopUITrackCustomData("UIEquipDevelop");

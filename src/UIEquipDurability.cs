@@ -1,8 +1,9 @@
 using System.Collections.Generic;
+using UnityEngine;
 
 /// <summary>
 /// The durability page of UIEquipDevelop: the selected worn piece's durability and what repairing
-/// it costs (red when the player lacks it).
+/// it costs (red when the player lacks it); its repair button asks the server to repair it.
 /// </summary>
 public class UIEquipDurability : UIEquipDevelopEquipBase
 {
@@ -36,6 +37,14 @@ public class UIEquipDurability : UIEquipDevelopEquipBase
             cost += ItemManager.HasEnoughNum(costs[i]) ? one : string.Format("[ff0000]{0}[-]", one);
         }
         mCostLabel.text = cost;
+    }
+
+    public void OnClickEvent(GameObject obj)
+    {
+        if (obj.name.Equals("repairBtn") && mEquipDevelop.CurSelectItem)
+        {
+            ProtocolFuns.ItemRepair(mEquipDevelop.CurSelectItem.ItemId, emKEREPAIRTYPE.emREPAIR_COMMON);
+        }
     }
 
     /// <summary>

@@ -107,6 +107,7 @@ partial class Game
         new ItemKind { Genre = 17, Detail = 36, Particular = 1, Level = 1, Name = "Mount Stone", StackMax = 99 },
         new ItemKind { Genre = 17, Detail = 38, Particular = 1, Level = 1, Name = "Weapon Soul", StackMax = 99 },
         new ItemKind { Genre = 18, Detail = 207, Particular = 1, Level = 1, Name = "Rename Token", Price = 50, StackMax = 99, Made = true },
+        new ItemKind { Genre = 17, Detail = 65, Particular = 1, Level = 1, Name = "Repair Kit", Price = 10, StackMax = 99 },
     };
 
     public static ItemKind FindKind(byte genre, ushort detail, ushort particular, byte level)
@@ -166,6 +167,7 @@ partial class Game
         Send(new PacketWriter(s2c_syncitem).UInt(i.Id).Byte(k.Genre).UShort(k.Detail).UShort(k.Particular).Byte(k.Level)
             .UShort(i.Count).Byte(way).Byte(i.Room).Byte(i.X).Byte(i.Y).Develop(i));
         SendItemState(i);
+        SendDurability(i);
     }
 
     void SendMoney(Currency c, int value)

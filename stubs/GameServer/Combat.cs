@@ -185,6 +185,7 @@ partial class Game
             long damage = Math.Min(skill.Damage, m.Life);
             m.Life -= damage;
             m.LastHit = DateTime.UtcNow;
+            WearWeapon();
             Console.WriteLine("[game] '{0}' hits monster {1} with skill {2} for {3}, {4} life left", mRole.Name, m.Id, skillId, damage, m.Life);
             Send(new PacketWriter(s2c_npcflychar).UInt(m.Id).Byte(HitNormal).Int((int)damage).UInt(mRole.Id));
             if (m.Life <= 0)

@@ -231,6 +231,49 @@ namespace Game.Tests
             Server("TakeItem", blade, 1);
         }
 
+        // A Repair Kit used with no equipment worn opens nothing (the client's screen tip); with the
+        // sword worn and worn down by two hits, it opens the durability tab, and its repair button has
+        // the stand-in restore the durability for 10 bound money.
+        [Fact]
+        public void RepairKitRestoresTheWornSwordsDurability()
+        {
+            BootedClient.InWorld();
+            BootedClient.Do("click UIMyRole");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIMyRole") && BootedClient.Find("bagCells") != null));
+            uint sword = ItemIds("Iron Sword")[0], kit = ItemIds("Repair Kit")[0];
+            if (PlayerItem.GetItemPos(sword).room == ITEM_ROOM.EQUIP)
+            {
+                BootedClient.Do("click equipment_" + sword);
+                BootedClient.RunUntil(() => BootedClient.Find("unEquipBtn") != null);
+                BootedClient.Do("click unEquipBtn");
+                Assert.True(BootedClient.RunUntil(() => BootedClient.Find("bag_" + sword) != null));
+            }
+            BootedClient.Do("click bag_" + kit);
+            BootedClient.RunUntil(() => BootedClient.Find("useBtn") != null);
+            BootedClient.Do("click useBtn");
+            Assert.False(BootedClient.RunUntil(() => BootedClient.IsOpen("UIEquipDevelop"), 1));
+
+            Wear(sword);
+            object game = Game();
+            MethodInfo wear = game.GetType().GetMethod("WearWeapon", BindingFlags.NonPublic | BindingFlags.Instance);
+            wear.Invoke(game, null);
+            wear.Invoke(game, null);
+            Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemByID(sword).curDur == 98));
+            int money = Player.me.mTaskValue.GetTaskValueEx((uint)GameDefine.TASKVALUE_BINDMONEY);
+            BootedClient.Do("click bag_" + kit);
+            BootedClient.RunUntil(() => BootedClient.Find("useBtn") != null);
+            BootedClient.Do("click useBtn");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIEquipDevelop") && BootedClient.Find("UIEquipDevelop/durability/dur") != null));
+            UILabel dur = BootedClient.Find("UIEquipDevelop/durability/dur").GetComponent<UILabel>();
+            Assert.Equal("98/100", dur.text);
+            BootedClient.Do("click repairBtn");
+            Assert.True(BootedClient.RunUntil(() => dur.text == "100/100"));
+            Assert.True(BootedClient.RunUntil(() => Player.me.mTaskValue.GetTaskValueEx((uint)GameDefine.TASKVALUE_BINDMONEY) == money - 10));
+            BootedClient.Do("click UIEquipDevelop/closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIEquipDevelop")));
+            Close();
+        }
+
         // The stand-in's bound money (Currency.BindMoney) changed by delta.
         static void BindMoney(int delta)
         {
