@@ -275,6 +275,10 @@ public class InteractBtnManager
                 return "開除成員";
             case eInteractBtnType.DelFromEnemyList:
                 return "解除仇人";
+            case eInteractBtnType.eIBT_Publicity:
+                return "宣    傳";
+            case eInteractBtnType.eIBT_Talk:
+                return "聊    天";
         }
 
         return string.Empty;
@@ -463,6 +467,8 @@ public class InteractBtnManager
             case eInteractBtnType.Channel_Clan:
             case eInteractBtnType.Channel_Bang:
             case eInteractBtnType.Channel_World:
+            case eInteractBtnType.eIBT_Publicity:
+            case eInteractBtnType.eIBT_Talk:
                 { 
                     // Channel buttons forward the whole argument array; SendChat expects (content,
                     // link info).
@@ -525,6 +531,7 @@ public class InteractBtnManager
         switch (doChat)
         { 
             case eInteractBtnType.Channel_Near:
+            case eInteractBtnType.eIBT_Talk:
                 return ChannelType.Screen;
             case eInteractBtnType.Channel_Clan:
                 return ChannelType.Family;

@@ -39,9 +39,9 @@ public class UIEquipTipsInteractBtn : UIInteractBase
     {
         if (CurItem != null)
         {
-            // Button objects are named "<prefix>_<enum name>". Any other name makes the split
-            // index or Enum.Parse throw.
-            string[] tab = obj.name.Split('_');
+            // Button objects are named "<prefix>_<enum name>", and the enum name holds an
+            // underscore itself. Any other name makes the split index or Enum.Parse throw.
+            string[] tab = obj.name.Split(new[] { '_' }, 2);
             eInteractBtnType btnType = (eInteractBtnType)Enum.Parse(typeof(eInteractBtnType), tab[1]);
             string strShareText = string.Format("[{0}]", CurItem.info.szName);
             ChatInputLinkInfo chatLink = new ChatInputLinkInfo();

@@ -81,6 +81,63 @@ namespace Game.Tests
             CloseBag();
         }
 
+        // The Iron Sword's tip (from its bag or its equipment cell) and its share panel, tapped again
+        // while the level's tips and guide close the windows as they start.
+        static void Share()
+        {
+            BootedClient.InWorld();
+            Assert.True(BootedClient.RunUntil(() =>
+            {
+                if (BootedClient.Find("btn_eIBT_Publicity") != null)
+                    return true;
+                Item sword = ItemManager.instance.GetItemByIndex(Sword) ?? ItemManager.instance.GetItemByID(PlayerItem.GetRoom(ITEM_ROOM.EQUIP).GetCell((int)KE_EQUIP_POSITION.equippos_weapon, 0));
+                if (BootedClient.Find("bagCells") == null)
+                    BootedClient.Do("click UIMyRole");
+                else if (BootedClient.Find("shareBtn") == null)
+                    BootedClient.Do((PlayerItem.GetItemPos(sword.id).room == ITEM_ROOM.EQUIP ? "click equipment_" : "click bag_") + sword.id);
+                else if (BootedClient.Find("selectEquipTips/share") == null)
+                    BootedClient.Do("click shareBtn");
+                return false;
+            }));
+            BootedClient.Do("click btn_eIBT_Publicity");
+        }
+
+        static bool Tip(string text)
+        {
+            return BootedClient.RunUntil(() => BootedClient.Find("ScreenTips").GetComponentsInChildren<UILabel>().Any(l => l.text == text));
+        }
+
+        // The sword's tip: its detail shows the base attribute's range; its share sends its link to
+        // the world channel, refused below the channel's speaking level (49); at 49 the line shows
+        // the link, and a tap on it opens the sword's tip.
+        [Fact]
+        public void EquipTipShowsItsDetailAndSharesItsLink()
+        {
+            Share();
+            BootedClient.Do("click viewBtn");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("selectEquipTips/detailInfo/range") != null));
+            Assert.Equal("[d5feff]屬性範圍[-]\n10~12", BootedClient.Find("selectEquipTips/detailInfo/range").GetComponent<UILabel>().text);
+            if (Player.me.GetLevel() < 49)
+                Assert.True(Tip("49級才能在此頻道發言"));
+            CloseBag();
+            ChatJobTests.AtSpeakingLevel(() =>
+            {
+                Share();
+                Assert.True(Tip("道具資訊已發送到世界頻道"));
+                BootedClient.Do("click itemInfoTips");
+                Assert.True(BootedClient.RunUntil(() => BootedClient.Find("selectEquipTips") == null));
+                CloseBag();
+                BootedClient.Do("click channelBtn_0");
+                UILabel line = null;
+                Assert.True(BootedClient.RunUntil(() => (line = BootedClient.Find("chat/moveArea/chatPanel/offset").GetComponentsInChildren<UILabel>().FirstOrDefault(l => l.text.Contains("[Iron Sword]"))) != null));
+                BootedClient.Frames(10);
+                UICamera.lastWorldPosition = line.transform.position;
+                BootedClient.Do("click dragObject");
+                Assert.True(BootedClient.RunUntil(() => BootedClient.Find("selectEquipTips") != null && UIManager.mTips.mSelectEquipTips.CurItem?.info.szName == "Iron Sword"));
+                BootedClient.Do("click itemInfoTips");
+            });
+        }
+
         // Sell on the ore's tip, all of the stack, confirmed: the stack goes and the bound money
         // grows by its price.
         [Fact]
