@@ -141,7 +141,7 @@ namespace Game.Tests
 
         // The gem tab's synthesis, fast panel: with one gem taken off the three it counts, the client
         // refuses (a screen tip, no question); with three, the message box's OK sends DirectCompose 24
-        // and the stand-in makes a level-2 Red Gem of three level-1 ones.
+        // and the stand-in makes a level-2 Red Gem of three level-1 ones; then another gem is chosen.
         [Fact]
         public void GemsAreComposedIntoAHigherGem()
         {
@@ -165,6 +165,12 @@ namespace Game.Tests
             Assert.True(BootedClient.RunUntil(() => BootedClient.Find("MsgBox/box/okBtn") != null));
             BootedClient.Do("click MsgBox/box/okBtn");
             Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemNumInBag(red2) == have2 + 1 && ItemManager.instance.GetItemNumInBag(red1) == have1 - 3));
+            // The gem choice: the pop-up lists the gems shown (gemShowData.txt), and the one chosen
+            // (the level-1 Red Gem, one of itself) becomes the fast panel's target.
+            BootedClient.Do("click fastPanel/chooseGem");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("synthesis/chooseTip/grid/0") != null));
+            BootedClient.Do("click synthesis/chooseTip/grid/0");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("synthesis/chooseTip") == null && BootedClient.Find("fastPanel/total").GetComponent<UILabel>().text.EndsWith("/1")));
             BootedClient.Do("click synthesis/close");
             BootedClient.Do("click UIEquipDevelop/closeBtn");
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIEquipDevelop")));
