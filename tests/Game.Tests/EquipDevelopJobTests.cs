@@ -84,7 +84,8 @@ namespace Game.Tests
         }
 
         // With less ore than the next star needs (shown in red), the client sends nothing; given the ore,
-        // the stand-in raises the star, takes the ore, and the tip lights the new star.
+        // the stand-in raises the star, takes the ore, the star awards count the sword, and the tip
+        // lights the new star.
         [Fact]
         public void WeaponIsStarredUp()
         {
@@ -105,6 +106,11 @@ namespace Game.Tests
             BootedClient.Do("click upstarBtn");
             Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemByID(sword.id).enhance == star));
             Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemNumInBag(Ore) == 0));
+            // The star awards (exenchant_enhance.txt) count the worn pieces of each star.
+            BootedClient.Do("click upstarAwardBtn");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIAwardMagicTips") && BootedClient.Find("UIAwardMagicTips/award/view/grid").GetComponentsInChildren<UILabel>().Any(l => l.text.Contains("全身1/8件裝備達到1階1星：護甲 +20"))));
+            BootedClient.Do("click UIAwardMagicTips/closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIAwardMagicTips")));
 
             GameObject tip = WeaponTip(sword.id);
             Assert.Equal("icon_star1", tip.transform.Find("stars/star_" + (star - 1)).GetComponent<UISprite>().spriteName);
