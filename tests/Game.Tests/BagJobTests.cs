@@ -138,6 +138,18 @@ namespace Game.Tests
             });
         }
 
+        // A card chip (class cardchip) opens the card tip: its card (cards.txt 1) and whether it is
+        // activated.
+        [Fact]
+        public void CardChipShowsItsCardTip()
+        {
+            OpenBagAndTap(ItemIndex.CreateNew(17, 66, 1, 1));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("cardTips/view/content/detail") != null));
+            Assert.StartsWith("對應圖鑒：[ffffff]劍客[-]", BootedClient.Find("cardTips/view/content/detail").GetComponent<UILabel>().text);
+            BootedClient.Do("click itemInfoTips");
+            CloseBag();
+        }
+
         // Sell on the ore's tip, all of the stack, confirmed: the stack goes and the bound money
         // grows by its price.
         [Fact]
