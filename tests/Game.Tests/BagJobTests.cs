@@ -139,13 +139,18 @@ namespace Game.Tests
         }
 
         // A card chip (class cardchip) opens the card tip: its card (cards.txt 1) and whether it is
-        // activated.
+        // activated; a soul egg (class ghostegg) the soul's tip: its soul's (ghostegg.txt 1) use limit.
         [Fact]
-        public void CardChipShowsItsCardTip()
+        public void CardChipAndSoulEggShowTheirTips()
         {
             OpenBagAndTap(ItemIndex.CreateNew(17, 66, 1, 1));
             Assert.True(BootedClient.RunUntil(() => BootedClient.Find("cardTips/view/content/detail") != null));
             Assert.StartsWith("對應圖鑒：[ffffff]劍客[-]", BootedClient.Find("cardTips/view/content/detail").GetComponent<UILabel>().text);
+            BootedClient.Do("click itemInfoTips");
+            CloseBag();
+            OpenBagAndTap(ItemIndex.CreateNew(17, 67, 1, 1));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("ghostEggTip/view/content/lvl") != null));
+            Assert.Equal("使用上限：0/5", BootedClient.Find("ghostEggTip/view/content/lvl").GetComponent<UILabel>().text);
             BootedClient.Do("click itemInfoTips");
             CloseBag();
         }
