@@ -110,6 +110,7 @@ partial class Game
         new ItemKind { Genre = 17, Detail = 65, Particular = 1, Level = 1, Name = "Repair Kit", Price = 10, StackMax = 99 },
         new ItemKind { Genre = 17, Detail = 66, Particular = 1, Level = 1, Name = "Swordsman Card Chip", Price = 5, StackMax = 99 },
         new ItemKind { Genre = 17, Detail = 67, Particular = 1, Level = 1, Name = "Soul Egg", Price = 5, StackMax = 99 },
+        new ItemKind { Genre = 17, Detail = 68, Particular = 1, Level = 1, Name = "Map Piece", Price = 5, StackMax = 99 },
     };
 
     public static ItemKind FindKind(byte genre, ushort detail, ushort particular, byte level)

@@ -155,6 +155,27 @@ namespace Game.Tests
             CloseBag();
         }
 
+        // Three Map Pieces (class treasuremappatch, groupitemdata.txt row 1) are combined on their
+        // tip into a Treasure Map by the stand-in; with fewer the client sends nothing.
+        [Fact]
+        public void MapPiecesAreCombined()
+        {
+            ItemIndex piece = ItemIndex.CreateNew(17, 68, 1, 1), map = ItemIndex.CreateNew(17, 7, 1, 1);
+            OpenBagAndTap(piece);
+            int pieces = ItemManager.instance.GetItemNumInBag(piece), maps = ItemManager.instance.GetItemNumInBag(map);
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("groupTips/groupItem") != null));
+            BootedClient.Do("click groupTips/groupItem");
+            Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemNumInBag(piece) == pieces - 3 && ItemManager.instance.GetItemNumInBag(map) == maps + 1));
+            CloseBag();
+            if (pieces - 3 < 3)
+            {
+                OpenBagAndTap(piece);
+                BootedClient.Do("click groupTips/groupItem");
+                Assert.False(BootedClient.RunUntil(() => ItemManager.instance.GetItemNumInBag(map) != maps + 1, 1));
+                CloseBag();
+            }
+        }
+
         // Sell on the ore's tip, all of the stack, confirmed: the stack goes and the bound money
         // grows by its price.
         [Fact]
