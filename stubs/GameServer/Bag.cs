@@ -115,6 +115,10 @@ partial class Game
         new ItemKind { Genre = 17, Detail = 963, Particular = 2, Level = 1, Name = "Roar Book", StackMax = 99, Made = true },
         new ItemKind { Genre = 17, Detail = 963, Particular = 3, Level = 1, Name = "Aptitude Pill", StackMax = 99 },
         new ItemKind { Genre = 17, Detail = 963, Particular = 4, Level = 1, Name = "Refresh Stone", StackMax = 99 },
+        new ItemKind { Genre = 17, Detail = 65, Particular = 1, Level = 1, Name = "Repair Kit", Price = 10, StackMax = 99 },
+        new ItemKind { Genre = 17, Detail = 66, Particular = 1, Level = 1, Name = "Swordsman Card Chip", Price = 5, StackMax = 99 },
+        new ItemKind { Genre = 17, Detail = 67, Particular = 1, Level = 1, Name = "Soul Egg", Price = 5, StackMax = 99 },
+        new ItemKind { Genre = 17, Detail = 68, Particular = 1, Level = 1, Name = "Map Piece", Price = 5, StackMax = 99 },
     };
 
     public static ItemKind FindKind(byte genre, ushort detail, ushort particular, byte level)
@@ -174,6 +178,7 @@ partial class Game
         Send(new PacketWriter(s2c_syncitem).UInt(i.Id).Byte(k.Genre).UShort(k.Detail).UShort(k.Particular).Byte(k.Level)
             .UShort(i.Count).Byte(way).Byte(i.Room).Byte(i.X).Byte(i.Y).Develop(i));
         SendItemState(i);
+        SendDurability(i);
     }
 
     void SendMoney(Currency c, int value)

@@ -84,7 +84,8 @@ namespace Game.Tests
         }
 
         // With less ore than the next star needs (shown in red), the client sends nothing; given the ore,
-        // the stand-in raises the star, takes the ore, and the tip lights the new star.
+        // the stand-in raises the star, takes the ore, the star awards count the sword, and the tip
+        // lights the new star.
         [Fact]
         public void WeaponIsStarredUp()
         {
@@ -105,6 +106,11 @@ namespace Game.Tests
             BootedClient.Do("click upstarBtn");
             Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemByID(sword.id).enhance == star));
             Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemNumInBag(Ore) == 0));
+            // The star awards (exenchant_enhance.txt) count the worn pieces of each star.
+            BootedClient.Do("click upstarAwardBtn");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIAwardMagicTips") && BootedClient.Find("UIAwardMagicTips/award/view/grid").GetComponentsInChildren<UILabel>().Any(l => l.text.Contains("全身1/8件裝備達到1階1星：護甲 +20"))));
+            BootedClient.Do("click UIAwardMagicTips/closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIAwardMagicTips")));
 
             GameObject tip = WeaponTip(sword.id);
             Assert.Equal("icon_star1", tip.transform.Find("stars/star_" + (star - 1)).GetComponent<UISprite>().spriteName);
@@ -141,7 +147,7 @@ namespace Game.Tests
 
         // The gem tab's synthesis, fast panel: with one gem taken off the three it counts, the client
         // refuses (a screen tip, no question); with three, the message box's OK sends DirectCompose 24
-        // and the stand-in makes a level-2 Red Gem of three level-1 ones.
+        // and the stand-in makes a level-2 Red Gem of three level-1 ones; then another gem is chosen.
         [Fact]
         public void GemsAreComposedIntoAHigherGem()
         {
@@ -165,6 +171,12 @@ namespace Game.Tests
             Assert.True(BootedClient.RunUntil(() => BootedClient.Find("MsgBox/box/okBtn") != null));
             BootedClient.Do("click MsgBox/box/okBtn");
             Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemNumInBag(red2) == have2 + 1 && ItemManager.instance.GetItemNumInBag(red1) == have1 - 3));
+            // The gem choice: the pop-up lists the gems shown (gemShowData.txt), and the one chosen
+            // (the level-1 Red Gem, one of itself) becomes the fast panel's target.
+            BootedClient.Do("click fastPanel/chooseGem");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("synthesis/chooseTip/grid/0") != null));
+            BootedClient.Do("click synthesis/chooseTip/grid/0");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("synthesis/chooseTip") == null && BootedClient.Find("fastPanel/total").GetComponent<UILabel>().text.EndsWith("/1")));
             BootedClient.Do("click synthesis/close");
             BootedClient.Do("click UIEquipDevelop/closeBtn");
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIEquipDevelop")));
@@ -257,6 +269,49 @@ namespace Game.Tests
             }
             Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemByID(sword) == null));
             Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemNumInBag(Ore) == ore + 1));
+            Close();
+        }
+
+        // A Repair Kit used with no equipment worn opens nothing (the client's screen tip); with the
+        // sword worn and worn down by two hits, it opens the durability tab, and its repair button has
+        // the stand-in restore the durability for 10 bound money.
+        [Fact]
+        public void RepairKitRestoresTheWornSwordsDurability()
+        {
+            BootedClient.InWorld();
+            BootedClient.Do("click UIMyRole");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIMyRole") && BootedClient.Find("bagCells") != null));
+            uint sword = ItemIds("Iron Sword")[0], kit = ItemIds("Repair Kit")[0];
+            if (PlayerItem.GetItemPos(sword).room == ITEM_ROOM.EQUIP)
+            {
+                BootedClient.Do("click equipment_" + sword);
+                BootedClient.RunUntil(() => BootedClient.Find("unEquipBtn") != null);
+                BootedClient.Do("click unEquipBtn");
+                Assert.True(BootedClient.RunUntil(() => BootedClient.Find("bag_" + sword) != null));
+            }
+            BootedClient.Do("click bag_" + kit);
+            BootedClient.RunUntil(() => BootedClient.Find("useBtn") != null);
+            BootedClient.Do("click useBtn");
+            Assert.False(BootedClient.RunUntil(() => BootedClient.IsOpen("UIEquipDevelop"), 1));
+
+            Wear(sword);
+            object game = Game();
+            MethodInfo wear = game.GetType().GetMethod("WearWeapon", BindingFlags.NonPublic | BindingFlags.Instance);
+            wear.Invoke(game, null);
+            wear.Invoke(game, null);
+            Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemByID(sword).curDur == 98));
+            int money = Player.me.mTaskValue.GetTaskValueEx((uint)GameDefine.TASKVALUE_BINDMONEY);
+            BootedClient.Do("click bag_" + kit);
+            BootedClient.RunUntil(() => BootedClient.Find("useBtn") != null);
+            BootedClient.Do("click useBtn");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIEquipDevelop") && BootedClient.Find("UIEquipDevelop/durability/dur") != null));
+            UILabel dur = BootedClient.Find("UIEquipDevelop/durability/dur").GetComponent<UILabel>();
+            Assert.Equal("98/100", dur.text);
+            BootedClient.Do("click repairBtn");
+            Assert.True(BootedClient.RunUntil(() => dur.text == "100/100"));
+            Assert.True(BootedClient.RunUntil(() => Player.me.mTaskValue.GetTaskValueEx((uint)GameDefine.TASKVALUE_BINDMONEY) == money - 10));
+            BootedClient.Do("click UIEquipDevelop/closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIEquipDevelop")));
             Close();
         }
 
