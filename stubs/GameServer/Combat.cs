@@ -94,7 +94,7 @@ partial class Game
             if (mRole.Life <= 0)
                 mRole.Life = mRole.MaxLife;
             foreach (SkillKind s in Skills)
-                Send(new PacketWriter(s2c_fightskill).UShort(4 + 20).UShort(AddSkill).Int(s.Id).Int(1).Int(0).UInt(s.Slot).UInt(0));
+                Send(new PacketWriter(s2c_fightskill).UShort(4 + 20).UShort(AddSkill).Int(s.Id).Int(SkillLevel(s.Id)).Int(0).UInt(s.Slot).UInt(0));
             if (mRole.Monster == null || mRole.Monster.Life <= 0)
                 mRole.Monster = new Monster { Id = sNextMonster++, Life = MonsterLife, X = mRole.X + MonsterOffset, Y = mRole.Y };
             SyncMonster(mRole.Monster);

@@ -165,7 +165,7 @@ partial class Game
             // make points.
             mConnection.Send(new PacketWriter(s2c_synccurplayer)
                 .UInt(r.Id).Byte(r.Gender).UShort(0).UShort(0).UShort(0).UShort(0).Int(mWorld.ServerId).Byte(0)
-                .FixedString(string.Format("{0}-{1}", mWorld.ServerId, r.Id), 40).UShort(0).Long(r.Exp).UShort(0)
+                .FixedString(string.Format("{0}-{1}", mWorld.ServerId, r.Id), 40).UShort(0).Long(r.Exp).UShort((ushort)SkillPointsLeft())
                 .Int(r.BagExtend).Int(r.DepotExtend).UInt(0));
         }
         SyncBag();

@@ -51,6 +51,7 @@ partial class Game
             SyncToFriends();
             SendAchieves("update", Achievements.Keys);
             SyncFightPower();
+            SendSkillPoints();
         }
     }
 

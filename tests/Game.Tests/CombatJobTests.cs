@@ -13,7 +13,7 @@ namespace Game.Tests
             if (FightSkillShortCut.Instance.GetSkillIdBySlot(slot) == 2)
                 return;
             BootedClient.Do("click UISkill");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("position/list2/grid/temp(Clone)/name") != null));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("position/list1/grid/temp(Clone)/name") != null));
             BootedClient.Do("click ps_" + slot);
             BootedClient.Do("click select_2");
             Assert.Equal(2, FightSkillShortCut.Instance.GetSkillIdBySlot(slot));
@@ -111,8 +111,8 @@ namespace Game.Tests
         {
             BootedClient.InWorld("fighter", "Fighter");
             BootedClient.Do("click UISkill");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("position/list2/grid/temp(Clone)/name") != null));
-            Assert.Equal("Sword Wave", BootedClient.Find("position/list2/grid/temp(Clone)/name").GetComponent<UILabel>().text);
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("position/list1/grid/temp(Clone)/name") != null));
+            Assert.Equal("Sword Wave", BootedClient.Find("position/list1/grid/temp(Clone)/name").GetComponent<UILabel>().text);
             BootedClient.Do("click ps_3");
             BootedClient.Do("click select_2");
             Assert.Equal(2, FightSkillShortCut.Instance.GetSkillIdBySlot(3));
@@ -120,6 +120,40 @@ namespace Game.Tests
             BootedClient.Do("click ps_2");
             BootedClient.Do("click select_2");
             Assert.Equal(2, FightSkillShortCut.Instance.GetSkillIdBySlot(2));
+            BootedClient.Do("click closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UISkill")));
+        }
+
+        // The skill window's point page: a point a level, spent on Sword Wave (the faction table's
+        // route skill) a level at a time; one more with no point left (or at its max level) is
+        // refused by the stand-in, and the reset gives the points back.
+        [Fact]
+        public void SkillPointsRaiseASkillAndReset()
+        {
+            BootedClient.InWorld("fighter", "Fighter");
+            BootedClient.Do("click UISkill");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("point/active/grid/skl_2") != null));
+            NpcSkill skills = Player.me.GetNpc().skillList;
+            BootedClient.Do("click btnReset");
+            Assert.True(BootedClient.RunUntil(() => skills.GetSkillLevel(2) == 1 && Player.me.GetRemainSkillPoint() == Player.me.GetLevel()));
+            BootedClient.Do("click skl_2");
+            BootedClient.Do("click btnUp");
+            Assert.True(BootedClient.RunUntil(() => skills.GetSkillLevel(2) == 2));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("point/active/grid/skl_2/lv").GetComponent<UILabel>().text == "2/3"));
+            while (Player.me.GetRemainSkillPoint() > 0 && skills.GetSkillLevel(2) < 3)
+            {
+                int level = skills.GetSkillLevel(2);
+                BootedClient.Do("click btnUp");
+                Assert.True(BootedClient.RunUntil(() => skills.GetSkillLevel(2) == level + 1));
+            }
+            int spent = skills.GetSkillLevel(2), left = Player.me.GetRemainSkillPoint();
+            Assert.Null(BootedClient.Find("point/active/grid/skl_2/up"));
+            BootedClient.Do("click btnUp");
+            BootedClient.Frames(30);
+            Assert.Equal(spent, skills.GetSkillLevel(2));
+            Assert.Equal(left, Player.me.GetRemainSkillPoint());
+            BootedClient.Do("click btnReset");
+            Assert.True(BootedClient.RunUntil(() => skills.GetSkillLevel(2) == 1 && Player.me.GetRemainSkillPoint() == Player.me.GetLevel()));
             BootedClient.Do("click closeBtn");
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UISkill")));
         }
