@@ -170,6 +170,7 @@ partial class Game
         }
         SyncBag();
         SyncWardrobeCardsTitle();
+        SyncHudTitle();
         SyncPets();
         SyncWing();
         SyncGodRide();
