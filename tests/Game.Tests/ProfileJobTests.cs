@@ -117,5 +117,30 @@ namespace Game.Tests
             BootedClient.Do("click UIMyRole/closeBtn");
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIMyRole")));
         }
+
+        // The info tab's buttons: the energy tip (EngergyTip table) opens and closes; the HUD-title
+        // button leaves UIMyRole for UIHUDTitle (the title worn), whose close goes back to UIMyRole;
+        // the ability-title button opens UIABTitle.
+        [Fact]
+        public void RoleInfoButtons()
+        {
+            BootedClient.InWorld();
+            BootedClient.Do("click UIMyRole");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIMyRole/info/energyBtn") != null));
+            BootedClient.Do("click energyBtn");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIMyRole/info/mEnergyTip/title")?.GetComponent<UILabel>().text == "體力"));
+            BootedClient.Do("click mEnergyTip/bg");
+            Assert.Null(BootedClient.Find("UIMyRole/info/mEnergyTip"));
+            BootedClient.Do("click btnHudTitle");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIHUDTitle") && !BootedClient.IsOpen("UIMyRole") && BootedClient.Find("UIHUDTitle/current/name") != null));
+            Assert.Equal(Player.me.mTitle.GetCurTitleData().sTitleLevelAttr.szTitleName, BootedClient.Find("UIHUDTitle/current/name").GetComponent<UILabel>().text);
+            BootedClient.Do("click UIHUDTitle/closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIHUDTitle") && BootedClient.Find("UIMyRole/info/btnAbTitle") != null));
+            BootedClient.Do("click btnAbTitle");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIABTitle")));
+            BootedClient.Do("click UIABTitle/closeBtn");
+            BootedClient.Do("click UIMyRole/closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIMyRole") && !BootedClient.IsOpen("UIABTitle")));
+        }
     }
 }
