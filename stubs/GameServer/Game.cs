@@ -96,6 +96,7 @@ partial class Game
                 SyncPosition();
                 SeeOthers();
                 SyncFight();
+                SyncRoleRefine();
                 SyncTasks();
             }
             else if (protocol == C2S_REQUEST_QUIT)

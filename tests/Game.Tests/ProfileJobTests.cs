@@ -142,5 +142,43 @@ namespace Game.Tests
             BootedClient.Do("click UIMyRole/closeBtn");
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIMyRole") && !BootedClient.IsOpen("UIABTitle")));
         }
+
+        // UIMyRole's refine tab: the quench stones raise the quench level, which unlocks the slot's
+        // skill; craft hearts unlock and raise it, and with too few the code's tip shows and nothing
+        // is sent.
+        [Fact]
+        public void RoleRefine()
+        {
+            BootedClient.InWorld("refiner", "Refiner");
+            NpcSkill skills = Player.me.GetNpc().skillList;
+            BootedClient.Do("click UIMyRole");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("type_3_TYPE_97") != null));
+            BootedClient.Do("click type_3_TYPE_97");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIMyRole/refine/quench/quenchUpgradeBtn") != null));
+            // The two upgrade buttons share a half-second cooldown (real time): each click waits it out.
+            float sent = 0;
+            System.Action<string> upgrade = button =>
+            {
+                Assert.True(BootedClient.RunUntil(() => UnityEngine.Time.realtimeSinceStartup - sent > 0.6f));
+                sent = UnityEngine.Time.realtimeSinceStartup;
+                BootedClient.Do("click " + button);
+            };
+            upgrade("quenchUpgradeBtn");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIMyRole/refine/left/quenchLvl").GetComponent<UILabel>().text == "淬體 1級"));
+            Assert.Equal("20", BootedClient.Find("UIMyRole/refine/left/quenchMoney/num").GetComponent<UILabel>().text);
+            BootedClient.Do("click skillItem_0");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIMyRole/refine/skill/skillUpgradeBtn") != null));
+            for (int level = 1; level <= 2; level++)
+            {
+                upgrade("skillUpgradeBtn");
+                Assert.True(BootedClient.RunUntil(() => skills.GetSkillLevel(691) == level));
+            }
+            Assert.Equal(5, Player.me.GetMyECNum(eCurrencyType.EC_TYPE_JiangXin));
+            upgrade("skillUpgradeBtn");
+            Assert.True(BootedClient.RunUntil(() => Tip("匠心不足")));
+            Assert.Equal(2, skills.GetSkillLevel(691));
+            BootedClient.Do("click UIMyRole/closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIMyRole")));
+        }
     }
 }
