@@ -1,7 +1,7 @@
 // Stands in for the game server, which is not rebuilt: the exchange, the players' market (module 2
 // of the mall, MallProtoHeader 174 / s2c_mall 216; ExchangeClientProtocol: 1 publish, 2 revoke,
-// 3 buy, 7 query the commodities, 8 the role's own stalls, 11 what publishing an item takes, 12 open
-// one more stall). A
+// 3 buy, 7 query the commodities, 8 the role's own stalls, 10 the role's trades, 11 what publishing an item takes,
+// 12 open one more stall). A
 // role puts an item of its bag on sale at a unit price within the range around the kind's price
 // (the item leaves the bag); another role buys it: the buyer pays, gets the item, and the seller is
 // paid the price less the tax (at once when in the world, else in its money). A revoke gives an
@@ -23,6 +23,8 @@ class ExchangeLot
 partial class World
 {
     public readonly List<ExchangeLot> ExchangeLots = new List<ExchangeLot>();
+    /// <summary>The trades made, each a commodity as it was bought (its count the count bought) with its buyer and tax.</summary>
+    public readonly List<(ExchangeLot Lot, Role Buyer, int Tax)> ExchangeTrades = new List<(ExchangeLot, Role, int)>();
 }
 
 partial class Role
@@ -34,7 +36,7 @@ partial class Role
 partial class Game
 {
     const byte ExchangeModule = 2;
-    const byte ExchangePublish = 1, ExchangeRevoke = 2, ExchangeBuy = 3, ExchangeQuery = 7, ExchangeSelf = 8, ExchangePublishInfo = 11, ExchangeOpenBox = 12;
+    const byte ExchangePublish = 1, ExchangeRevoke = 2, ExchangeBuy = 3, ExchangeQuery = 7, ExchangeSelf = 8, ExchangePublishInfo = 11, ExchangeOpenBox = 12, ExchangeTransactions = 10;
     const int ExchangeOk = 0, ExchangeRefused = 1;
     // eExchangeBuyType of the query: the equipment tab, a category of the table.
     const int BuyTypeEquipment = 3, BuyTypeCustom = 4;
@@ -140,7 +142,8 @@ partial class Game
                     lot.Count -= count;
                     if (lot.Count == 0)
                         mWorld.ExchangeLots.Remove(lot);
-                    int pay = lot.Price * count - (int)(lot.Price * count * ExchangeTax);
+                    int tax = (int)(lot.Price * count * ExchangeTax), pay = lot.Price * count - tax;
+                    mWorld.ExchangeTrades.Add((new ExchangeLot { Seller = lot.Seller, Kind = lot.Kind, Count = count, Price = lot.Price }, mRole, tax));
                     Game seller = mWorld.FindOnline(lot.Seller.Name);
                     if (seller != null)
                         seller.ChangeMoney(pay);
@@ -175,6 +178,16 @@ partial class Game
                 foreach (ExchangeLot lot in mWorld.ExchangeLots.FindAll(l => l.Seller == mRole))
                     answer.Msg(2, CommodityMessage(lot));
                 SendMall(ExchangeModule, message, answer.Int(3, Stalls).Int(4, ExchangeMaxStalls).Int(5, ExchangeBoxCost).Int(6, ExchangeCurrency));
+                break;
+            }
+            case ExchangeTransactions:
+            {
+                // Transaction: id 1, status 2, review time left 3, seller or not 4, seller 5, buyer 6, tax 7, its currency 8, the commodity 9.
+                var answer = new PbWriter().Int(1, ExchangeOk);
+                foreach (var t in mWorld.ExchangeTrades.FindAll(t => t.Lot.Seller == mRole || t.Buyer == mRole))
+                    answer.Msg(2, new PbWriter().Int(1, t.Lot.Id).Int(2, 0).Int(3, 0).Int(4, t.Lot.Seller == mRole ? 1 : 0).Str(5, t.Lot.Seller.Name)
+                        .Str(6, t.Buyer.Name).Int(7, t.Tax).Int(8, ExchangeCurrency).Msg(9, CommodityMessage(t.Lot)));
+                SendMall(ExchangeModule, message, answer);
                 break;
             }
             case ExchangeOpenBox:

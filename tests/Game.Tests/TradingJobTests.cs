@@ -106,6 +106,11 @@ namespace Game.Tests
                 buyer.Do(line);
             Assert.True(BootedClient.RunUntil(() => Player.me.GetMyECNum(eCurrencyType.EC_TYPE_JINBI) == money + price - price / 10), buyer.Output);
             Assert.Equal(count - 1, ItemManager.instance.GetItemNumInBag(kind));
+            // The sell page's record (QuerySelfTransactions 10): the trade, its seller, buyer and tax.
+            BootedClient.Do("click exchange/sell/recordBtn");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("exchange/sell/record/scroll/text")?.GetComponent<UILabel>().text.Contains(Player.me.GetNpc().name + " -> Buyer34  交易稅:") == true));
+            Assert.EndsWith((price / 10).ToString(), BootedClient.Find("exchange/sell/record/scroll/text").GetComponent<UILabel>().text);
+            BootedClient.Do("click exchange/sell/record/closeBtn");
             CloseTrading();
         }
 
