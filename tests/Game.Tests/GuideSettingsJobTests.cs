@@ -65,5 +65,26 @@ namespace Game.Tests
             BootedClient.Do("click UISetting/Close");
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UISetting")));
         }
+
+        // The settings' account page (UIAccountInfoSet): with no store payments (the sign-in
+        // module's stand-in) the official account opens UIBindAccount; binding goes to the module,
+        // which leaves the role where it is.
+        [Fact]
+        public void AccountPageOpensBindAccount()
+        {
+            BootedClient.InWorld("settings", "Tuner");
+            BootedClient.Do("click UISetting");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UISetting/panel_1/accountBtn") != null));
+            BootedClient.Do("click accountBtn");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("panel_1/account/btns/officialAccount") != null));
+            BootedClient.Do("click officialAccount");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIBindAccount") && BootedClient.Find("UIBindAccount/ios/bindBtn") != null));
+            BootedClient.Do("click UIBindAccount/ios/bindBtn");
+            Assert.Equal("InGameState", StateManager.Instance.CurrentStateName);
+            BootedClient.Do("click UIBindAccount/closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIBindAccount")));
+            BootedClient.Do("click UISetting/Close");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UISetting")));
+        }
     }
 }
