@@ -114,6 +114,31 @@ namespace Game.Tests
             CloseTrading();
         }
 
+        // The buy page's search tab (type 0 of exchangecategorydes): a name's first letters list the
+        // kinds traded; a kind chosen is queried (7) and kept in the history; a name no kind has
+        // shows the empty page.
+        [Fact]
+        public void ExchangeSearchFindsAKindByName()
+        {
+            BootedClient.InWorld();
+            BootedClient.Do("click UITrading");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UITrading")));
+            BootedClient.Do("click type_1_Exchange");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("exchange/buy/types/type_0") != null));
+            BootedClient.Do("click type_0");
+            BootedClient.Do("type normalSearch/input Ir");
+            BootedClient.Do("click normalSearch/searchBtn");
+            Assert.Equal("[9b5c25]Iron Ore[-]", BootedClient.Find("normalSearch/result/scroll/grid/item/name").GetComponent<UILabel>().text);
+            BootedClient.Do("click normalSearch/result/scroll/grid/item");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("exchange/buy/commonList") != null && BootedClient.Find("exchange/buy/normalSearch") == null));
+            Assert.Equal("Iron Ore", ExchangeMgr.Instance.HistorySearchList[ExchangeMgr.Instance.HistorySearchList.Count - 1].Name);
+            BootedClient.Do("click type_0");
+            BootedClient.Do("type normalSearch/input Zz");
+            BootedClient.Do("click normalSearch/searchBtn");
+            Assert.NotNull(BootedClient.Find("exchange/buy/none"));
+            CloseTrading();
+        }
+
         // A tradable item of the sell page's list (the Iron Ore or the Small Potion the role was given).
         static Item ExchangeItem()
         {
