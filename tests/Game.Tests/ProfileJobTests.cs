@@ -86,8 +86,8 @@ namespace Game.Tests
             BootedClient.Do("click changeName");
             Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIRename")));
             Assert.Equal("[ff0000]0[-][000000]/1[-]", BootedClient.Find("UIRename/count").GetComponent<UILabel>().text);
-            BootedClient.Do("type nameInput " + before + "R");
-            BootedClient.Do("click okBtn");
+            BootedClient.Do("type UIRename/nameInput " + before + "R");
+            BootedClient.Do("click UIRename/okBtn");
             Assert.True(BootedClient.RunUntil(() => Tip("銀錢不足")));
             BootedClient.Do("click UIMyRole/closeBtn");
             BootedClient.Do("click functions/UIIBShop");
@@ -105,8 +105,8 @@ namespace Game.Tests
             {
                 BootedClient.Do("click changeName");
                 Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIRename")));
-                BootedClient.Do("type nameInput " + name);
-                BootedClient.Do("click okBtn");
+                BootedClient.Do("type UIRename/nameInput " + name);
+                BootedClient.Do("click UIRename/okBtn");
                 if (name == Other.Role)
                     Assert.True(BootedClient.RunUntil(() => Tip(StringsMgr.GetString("G_STR_PLAYERNAME_EXIST"))));
                 else

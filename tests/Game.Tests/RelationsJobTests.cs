@@ -94,13 +94,14 @@ namespace Game.Tests
             Assert.True(BootedClient.RunUntil(() => BootedClient.Find("btn_FriendPresent") != null));
             BootedClient.Do("click btn_FriendPresent");
             Assert.True(BootedClient.RunUntil(() => Text("main/present/limit") == "0/0"));
+            int potions = ItemManager.instance.GetItemNumInBag(ItemIndex.CreateNew(17, 1, 1, 1));
             BootedClient.Do("click present/btnSend");
             Assert.True(BootedClient.RunUntil(() => Array.Exists(BootedClient.Find("ScreenTips").GetComponentsInChildren<UILabel>(), l => l.text == "請選擇贈送的禮物")));
             BootedClient.Do("click presents/grid/item0/0");
             BootedClient.Do("click present/btnSend");
             Assert.True(BootedClient.RunUntil(() => Text("main/present/limit") == "1/5"));
             Assert.True(BootedClient.RunUntil(() => Relations.RelationsManager.Instance.GetFavor(Other.Role) == 10));
-            Assert.Equal("4", Text("presents/grid/item0/0/prop/num"));
+            Assert.Equal((potions - 1).ToString(), Text("presents/grid/item0/0/prop/num"));
             mOther.Do("click channelBtn_4");
             Assert.True(mOther.Shows("chat/moveArea/chatPanel/offset", me + "送給你Small Potion，好感+10"), mOther.Output);
             BootedClient.Do("click present/btnClose");

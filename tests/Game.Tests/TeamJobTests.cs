@@ -88,7 +88,10 @@ namespace Game.Tests
             Assert.True(BootedClient.RunUntil(() => !TeamMgr.Instance.AutoAcceptApply));
 
             second.Do("click functions/UITeam");
-            second.Do("click search/teamView/teams/team/applyBtn");
+            // The search lists the stand-in's teams oldest first (earlier tests' teams stay): this one is the last.
+            object world = System.Reflection.Assembly.Load("GameServer").GetType("Program").GetField("sServers", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+            int teams = ((System.Collections.IList)world.GetType().GetField("Teams").GetValue(world)).Count;
+            second.Do("click search/teamView/teams/team/applyBtn#" + teams);
             Assert.True(BootedClient.RunUntil(() => TeamMgr.Instance.ValidApplyInfo.Count == 1));
             Assert.Equal(1, TeamMgr.Instance.GetTeamCount());
             BootedClient.Do("click type_1_TeamApply");

@@ -13,6 +13,9 @@ namespace Game.Tests
         public void AchievementIsClaimedAfterItsLevelIsReached()
         {
             BootedClient.InWorld();
+            // A role of its own: the shared one may have been raised by an earlier test.
+            BootedClient.LogOut();
+            BootedClient.EnterWithNewRole("Climber");
             int level = Player.me.GetLevel(), power = Player.me.curBattlePoint;
             ItemIndex potion = ItemIndex.CreateNew(17, 1, 1, 1);
             int potions = ItemManager.instance.GetItemNumInBag(potion);
