@@ -147,6 +147,16 @@ namespace Game.Tests
             return (bool)Assembly.Load("GameServer").GetType("Program").GetMethod("Command", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { line });
         }
 
+        /// <summary>The transmit window's first place: the role back on the start map (1101).</summary>
+        public static void BackToTheStartMap()
+        {
+            Do("click UITransmit");
+            Xunit.Assert.True(RunUntil(() => Find("UITransmit/options/item_1") != null));
+            Do("click UITransmit/options/item_1");
+            Xunit.Assert.True(RunUntil(() => LevelManager.currentMapId == 1101 && !LevelManager.playerNewWorld));
+            if (IsOpen("UITransmit")) Do("click UITransmit/btnClose");
+        }
+
         /// <summary>From the world: log out with the settings window, to the login screen.</summary>
         public static void LogOut()
         {

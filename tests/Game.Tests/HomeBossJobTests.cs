@@ -44,11 +44,7 @@ namespace Game.Tests
             BootedClient.Do("click homeWorldBoss/dropList/grid/0001_0");
             Assert.True(BootedClient.RunUntil(() => !BootedClient.Find("homeWorldBoss").transform.Find("dropList").gameObject.activeSelf));
             PlayerManager.Instance.OnClickStopMainPlayerAI();
-            BootedClient.Do("click UITransmit");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UITransmit/options/item_1") != null));
-            BootedClient.Do("click UITransmit/options/item_1");
-            Assert.True(BootedClient.RunUntil(() => LevelManager.currentMapId == 1101 && !LevelManager.playerNewWorld));
-            if (BootedClient.IsOpen("UITransmit")) BootedClient.Do("click UITransmit/btnClose");
+            BootedClient.BackToTheStartMap();
         }
     }
 }

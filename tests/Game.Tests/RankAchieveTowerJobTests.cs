@@ -161,11 +161,7 @@ namespace Game.Tests
             BootedClient.Do("click UIWorldBoss/smallboss/enterWar");
             Assert.True(BootedClient.RunUntil(() => Player.me.GetTaskValue(3119, 12) == entries + 1 && !LevelManager.playerNewWorld));
             PlayerManager.Instance.OnClickStopMainPlayerAI();
-            BootedClient.Do("click UITransmit");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UITransmit/options/item_1") != null));
-            BootedClient.Do("click UITransmit/options/item_1");
-            Assert.True(BootedClient.RunUntil(() => LevelManager.currentMapId == 1101 && !LevelManager.playerNewWorld));
-            if (BootedClient.IsOpen("UITransmit")) BootedClient.Do("click UITransmit/btnClose");
+            BootedClient.BackToTheStartMap();
         }
 
         // XuanWuTai (job 23): entered from the activity list (activity 4's go), the stand-in starts
@@ -225,11 +221,7 @@ namespace Game.Tests
             Assert.Contains(rows, r => r.placeName.text == "新手村" && r.labelUILabel.text == "下次刷新：" && r.numberUILabel.text == "08:00");
             BootedClient.Do("click UIHongmengAmulet/scroll/grid/item(Clone)/hongmeng_1102_1");
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIHongmengAmulet") && LevelManager.currentMapId == 1102 && !LevelManager.playerNewWorld));
-            BootedClient.Do("click UITransmit");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UITransmit/options/item_1") != null));
-            BootedClient.Do("click UITransmit/options/item_1");
-            Assert.True(BootedClient.RunUntil(() => LevelManager.currentMapId == 1101 && !LevelManager.playerNewWorld));
-            if (BootedClient.IsOpen("UITransmit")) BootedClient.Do("click UITransmit/btnClose");
+            BootedClient.BackToTheStartMap();
         }
     }
 }
