@@ -12,10 +12,8 @@ namespace Game.Tests
         [Fact]
         public void AchievementIsClaimedAfterItsLevelIsReached()
         {
-            BootedClient.InWorld();
-            // A role of its own: the shared one may have been raised by an earlier test.
-            BootedClient.LogOut();
-            BootedClient.EnterWithNewRole("Climber");
+            // A role of its own (an account of its own): the shared one may have been raised by an earlier test.
+            BootedClient.InWorld("climber", "Climber");
             int level = Player.me.GetLevel(), power = Player.me.curBattlePoint;
             ItemIndex potion = ItemIndex.CreateNew(17, 1, 1, 1);
             int potions = ItemManager.instance.GetItemNumInBag(potion);
