@@ -145,6 +145,21 @@ namespace Game.Tests
             BootedClient.Do("click MsgBox/box/cancelBtn");
             BootedClient.Do("click UIVip/closeBtn");
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIVip")));
+
+            // UIBuyVip from the personal boss's addCount: the next tier (VIP 8, 3 a day); its BuyBtn goes to the recharge.
+            BootedClient.Do("click functions/UIWorldBoss");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIWorldBoss")));
+            BootedClient.Do("click type_2_" + eFunctionType.SingleWorldBoss);
+            BootedClient.Do("click UIWorldBoss/single/addCount");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIBuyVip")));
+            Assert.Equal("VIP8級", BootedClient.Find("UIBuyVip/next/vip/label").GetComponent<UILabel>().text);
+            Assert.Equal("每天可購買3次", BootedClient.Find("UIBuyVip/next/count/label").GetComponent<UILabel>().text);
+            BootedClient.Do("click UIBuyVip/BuyBtn");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIRecharge") && !BootedClient.IsOpen("UIBuyVip")));
+            BootedClient.Do("click UIRecharge/closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIRecharge")));
+            BootedClient.Do("click UIWorldBoss/closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIWorldBoss")));
         }
 
         // The recharge weals in UIWeal (issue 41): the daily recharge's free tier is claimed, its 60
