@@ -62,7 +62,7 @@ namespace Game.Tests
         // (and not "not found"), within Patience.
         bool Shown(string path)
         {
-            string name = path.Substring(path.LastIndexOf('/') + 1);
+            string name = path.Substring(path.LastIndexOf('/') + 1).Split('#')[0];
             var clock = Stopwatch.StartNew();
             do
             {

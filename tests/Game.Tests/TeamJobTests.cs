@@ -70,6 +70,45 @@ namespace Game.Tests
             LeaveAndClose();
         }
 
+        // A second role asks to join from the search list's applyBtn: with auto accept off, the
+        // captain's apply page lists it, and Agree makes it a member.
+        [Fact]
+        public void CaptainAgreesToAnApplication()
+        {
+            InWorldAsItsRole();
+            using var second = new SecondPlayer("asker");
+            second.EnterWorld("asker", "Asker62");
+            OpenTeamWindow();
+            BootedClient.Do("click createBtn");
+            Assert.True(BootedClient.RunUntil(() => TeamMgr.Instance.IsCaptain()));
+            bool auto = TeamMgr.Instance.AutoAcceptApply;
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("team/info/autoAcceptToggle") != null));
+            if (auto)
+                BootedClient.Do("click autoAcceptToggle");
+            Assert.True(BootedClient.RunUntil(() => !TeamMgr.Instance.AutoAcceptApply));
+
+            // The search lists every team of the stand-in (earlier tests' teams stay): the asker picks
+            // this captain's row by its name, the template's row first, then its copies (named "").
+            string captain = "隊伍: [-][29356D]" + GameClient.Instance.mainPlayerNpc.name + "[-]";
+            second.Do("click functions/UITeam");
+            Assert.True(second.Shows("search/teamView/teams", captain));
+            string shown = second.Output;
+            shown = shown.Substring(0, shown.LastIndexOf(captain));
+            int row = shown.Substring(shown.LastIndexOf("> show search/teamView/teams")).Split("隊伍: [-][29356D]").Length - 1;
+            second.Do(row == 0 ? "click search/teamView/teams/team/applyBtn" : "click search/teamView/teams//applyBtn#" + row);
+            Assert.True(BootedClient.RunUntil(() => TeamMgr.Instance.ValidApplyInfo.Count == 1));
+            Assert.Equal(1, TeamMgr.Instance.GetTeamCount());
+            BootedClient.Do("click type_1_TeamApply");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("team/apply/grid/applyItem/agreeBtn") != null));
+            Assert.Contains("Asker62", BootedClient.Find("team/apply/grid/applyItem/name").GetComponent<UILabel>().text);
+            BootedClient.Do("click agreeBtn");
+            Assert.True(BootedClient.RunUntil(() => TeamMgr.Instance.GetTeamCount() == 2));
+
+            BootedClient.Do("click type_0_TeamInfo");
+            if (auto)
+                BootedClient.Do("click autoAcceptToggle");
+            LeaveAndClose();
+        }
 
         // An earlier test may have put a player of its own in the client's PlayerManager: the role
         // then logs out to the login screen and enters again, which makes it the client's own again.
