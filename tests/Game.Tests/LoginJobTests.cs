@@ -106,9 +106,10 @@ namespace Game.Tests
         public IEnumerable<ITestCollection> OrderTestCollections(IEnumerable<ITestCollection> testCollections)
         {
             // ChatTests sets a main player of its own in place of the client's, so it comes last; before it,
-            // the jobs that raise roles to the channels' level or go on with a new role of the account.
+            // the jobs that raise roles to the channels' level or go on with a new role of the account, and
+            // last of them the level-up, which needs a role below level 10.
             return testCollections.OrderBy(c => c.DisplayName.Contains("BootTests") ? 0 : c.DisplayName.Contains("LoginJobTests") ? 1 : c.DisplayName.EndsWith(".ChatTests") ? 4
-                : Array.Exists(new[] { ".ChatJobTests", ".FriendTeamChatJobTests", ".LogoutWorldMapJobTests" }, c.DisplayName.EndsWith) ? 3 : 2).ThenBy(c => c.DisplayName);
+                : Array.Exists(new[] { ".ChatJobTests", ".FriendTeamChatJobTests", ".LogoutWorldMapJobTests", ".WorldLevelUpJobTests" }, c.DisplayName.EndsWith) ? 3 : 2).ThenBy(c => c.DisplayName);
         }
     }
 }

@@ -5,9 +5,9 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // Jobs 6 and 7: nothing throws from a log-out to the next entry (a new role of the account); the
-    // world map's picture takes a tap and walks the role there, its city tab teleports to a map of
-    // the role's level and refuses one above it.
+    // Jobs 6 and 7: nothing throws from a log-out to the next entry (a new role of the account on
+    // the second server); the world map's picture takes a tap and walks the role there, its city tab
+    // teleports to a map of the role's level and refuses one above it.
     [TestCaseOrderer("Game.Tests.ByName", "Game.Tests")]
     public class LogoutWorldMapJobTests
     {
@@ -22,6 +22,13 @@ namespace Game.Tests
             {
                 BootedClient.LogOut();
                 BootedClient.Frames(90);   // the world's npcs would be checked every 2 s
+                // The account's roles on the first server may fill the role screen (the chat tests make
+                // new ones): the next entry is on the second server.
+                BootedClient.Do("click btnSelectServer");
+                Assert.True(BootedClient.RunUntil(() => BootedClient.Find("serverGroupId_1") != null));
+                BootedClient.Do("click serverGroupId_1");
+                Assert.True(BootedClient.RunUntil(() => BootedClient.Find("server_02") != null));
+                BootedClient.Do("click server_02");
                 BootedClient.EnterWithNewRole("Leaver54");
             }
             finally

@@ -5,14 +5,13 @@ namespace Game.Tests
     // A level-up in the world (jobs 23 and 26): the stand-in's console raises the role to level 12
     // and sends what the level counts as updates: the achievements' progress, so that the level-10
     // achievement is claimed from UIAchieve, and the fight power, which the help window shows past
-    // level 10. It raises the shared role, so its class sorts after the other jobs' (the
-    // collections run by name).
+    // level 10. It raises the shared role, so its class comes last of the jobs' (LoginFirst), after
+    // the log-out test's new role.
     public class WorldLevelUpJobTests
     {
         [Fact]
         public void AchievementIsClaimedAfterItsLevelIsReached()
         {
-            // A role of its own (an account of its own): the shared one may have been raised by an earlier test.
             BootedClient.InWorld("climber", "Climber");
             int level = Player.me.GetLevel(), power = Player.me.curBattlePoint;
             ItemIndex potion = ItemIndex.CreateNew(17, 1, 1, 1);
