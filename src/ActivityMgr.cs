@@ -20,6 +20,11 @@ public class ActivityMgr
     /// The task group in which a value 1 at an activity id marks the activity as seen.
     /// </summary>
     public static int TaskGroupId = 3156;
+    /// <summary>
+    /// The task group of the activeness awards' states (1 to take, 2 taken) at the award ids; the
+    /// seen marks' group holds activity ids, which run from 1 as the award ids do.
+    /// </summary>
+    public static int ValueAwardGroupId = 3158;
     public static int ActTreasureGroupId = 4456;
     public static int ActTreasureWealType = 6;
     public static int ActTreasureClientIndex = 1;
@@ -499,7 +504,7 @@ public class ActivityMgr
 
     public int GetTaskGroupId()
     {
-        return TaskGroupId;
+        return ValueAwardGroupId;
     }
 
     public int GetSpicyTaskId()
@@ -824,6 +829,7 @@ public class ActivityMgr
             reward.CanGetReward = !reward.HasGotReward && progress >= reward.NeedNum;
         }
         Messenger.Broadcast("Key_ActTreasureRefreshData", MessengerMode.DONT_REQUIRE_LISTENER);
+        Messenger.Broadcast(MessengerKeyDefine.Key_RefreshActTreasureTips, MessengerMode.DONT_REQUIRE_LISTENER);
     }
 
     #endregion

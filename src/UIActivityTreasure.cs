@@ -47,6 +47,7 @@ public class UIActivityTreasure : MonoBehaviour
         Messenger<int, int>.AddListener("Key_TaskValueChange", new Callback<int, int>(this.OnTaskValueChange));
         // Requests the data. The lists are built later, when the refresh broadcast arrives.
         ActivityMgr.Instance.GetActTreasureData();
+        this.mActEndTime = UIHelper.GetActEndTime(ActivityMgr.ActTreasureWealType, ActivityMgr.ActTreasureClientIndex);
         this.mTexContext = UIHelper.LoadTex("textures/publictex/dasongmibao", "dasongmibao", this.TitleTex);
     }
 

@@ -27,6 +27,8 @@ partial class Game
     [Script("ActivityManagerCmd")]
     void ActivityManagerCmd(object[] args)
     {
+        if (ActivitySweep(args))
+            return;
         if (args.Length == 1 && "ApplyServerActList".Equals(args[0]))
             SendScript("ActivityMgr.Instance.OnGetServerActList", string.Join(",", RunningActivities));
         else if (args.Length == 3 && "EnterMap".Equals(args[1]) && Convert.ToInt32(args[0]) == XuanWuTaiActivity)

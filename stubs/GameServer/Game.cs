@@ -198,6 +198,7 @@ partial class Game
         SyncGoldSilverTower();
         SyncHomeBoss();
         SyncSmallBoss();
+        SyncActivityTimes();
         mConnection.Send(new PacketWriter(s2c_syncplayerend));
     }
 

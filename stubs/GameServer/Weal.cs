@@ -5,7 +5,8 @@
 // is the golden egg's (type 8, client index 1: GoldenEggMgr's), whose eggs GoldenEgg.cs answers; 3 the
 // maze treasure hunt's (type 7, index 1: ActMiGongXunBaoMgr's; ActMiGong.cs); 4 and 5 the recharge weals
 // (WealRecharge.cs); 35 the gold and silver tower's (type 3, index 7, award id 1: GoldAndSilverTowerMgr's;
-// GoldSilverTower.cs).
+// GoldSilverTower.cs); 6 the treasure hunt's (type 6, index 1: the activity window's treasure tab;
+// ActTreasure.cs).
 using System;
 using System.Collections.Generic;
 
@@ -28,7 +29,10 @@ partial class Game
                 if (mRole.WealSignDay == DateTime.Today)
                     Console.WriteLine("[game] '{0}' has had its sign-in weal today", mRole.Name);
                 else if (GiveItem(17, 1, 1, 1, 2))
+                {
                     mRole.WealSignDay = DateTime.Today;
+                    TreasureDone(1, 1);
+                }
             }
         }
         else if (WealRecharge(args) && !"ApplyWealList".Equals(args[0]))
@@ -51,6 +55,7 @@ partial class Game
         var weals = new List<object> { signIn, goldenEgg, maze };
         weals.AddRange(RechargeWeals(day));
         weals.Add(goldSilverTower);
+        weals.Add(new List<object> { 6.0, 6.0, 1.0, "大宋秘寶", day, 0.0, day + 7 * 86400, 0.0 });
         SendScript("WealManager.OnWealData", weals);
     }
 }

@@ -240,6 +240,42 @@ namespace Game.Tests
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIActivity")));
         }
 
+        // The trial (activity 12) is swept for its cost, a Small Potion a time: its times are done and
+        // its activeness fills the award bar, whose award is taken once (a second take is refused); an
+        // activity seen before does not make an award takeable. The sweep's keys reach the treasure tab
+        // (there for the stand-in's weal of type 6), whose reward is taken once (its button then off).
+        [Fact]
+        public void TrialIsSweptForItsAwards()
+        {
+            BootedClient.InWorld();
+            BootedClient.HavePotions(2);
+            ItemIndex potion = ItemIndex.CreateNew(17, 1, 1, 1), great = ItemIndex.CreateNew(17, 1, 2, 1);
+            int potions = ItemManager.instance.GetItemNumInBag(potion), greats = ItemManager.instance.GetItemNumInBag(great);
+            BootedClient.Do("click functions/UIActivity");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("list/grid/actInfo_12/sweep")?.activeSelf == true));
+            BootedClient.Do("click list/grid/actInfo_1");
+            Assert.True(BootedClient.RunUntil(() => Player.me.GetTaskValue(ActivityMgr.TaskGroupId, 1) == 1 && BootedClient.Find("info/progress/showValueAward_1") != null));
+            BootedClient.Do("click list/grid/actInfo_12/sweep");
+            Assert.Equal("2", BootedClient.Find("info/sweepTips/sweepAll/num1").GetComponent<UILabel>().text);
+            BootedClient.Do("click info/sweepTips/sweepAll");
+            Assert.True(BootedClient.RunUntil(() => ActivityMgr.Instance.GetCurrentActValue() == 10 && ItemManager.instance.GetItemNumInBag(potion) == potions - 2));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("info/progress/getValueAward_1") != null));
+            BootedClient.Do("click info/progress/getValueAward_1");
+            Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemNumInBag(great) == greats + 1 && BootedClient.Find("getValueAward_1/got")?.activeSelf == true));
+            BootedClient.Do("click info/progress/getValueAward_1");
+            Assert.True(BootedClient.RunUntil(() => ChatManager.instance.GetChat(ChannelType.Systerm)?.Exists(m => m.mChatContent == "該獎勵不可領取") == true));
+            Assert.Equal(greats + 1, ItemManager.instance.GetItemNumInBag(great));
+
+            BootedClient.Do("click type_2_" + eFunctionType.Treasure);
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("treasure/types/grid/typeItem_2/done")?.activeSelf == true && ActivityMgr.Instance.ActTreasureProgress >= 10));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("treasure/time").GetComponent<UILabel>().text.StartsWith("[232323]剩餘時間:")));
+            BootedClient.Do("click treasure/rewards/view/grid/rewardItem_1/getBtn");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("rewardItem_1/getBtn/label")?.GetComponent<UILabel>().text == "已領取"));
+            Assert.False(BootedClient.Find("rewardItem_1/getBtn").GetComponent<UIButton>().isEnabled);
+            BootedClient.Do("click UIActivity/closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIActivity")));
+        }
+
         // The guess game's activity opens UIGuessGame on the stand-in's info: the round begun, a guess
         // is answered (the right option marked, the right count and the money got raised); a second
         // choice before the next question is ignored by the window. The box of one right answer is
