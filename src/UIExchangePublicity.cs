@@ -13,7 +13,7 @@ public class UIExchangePublicity : UIExchangeSelBase {
 	public UIExchangeSubBase mSpecialSearch;
 	
 	private List<int> mCustomType;
-	private Mall.eExchangeBuyType mDefalutSelType = Mall.eExchangeBuyType.Equipment;
+	private Mall.eExchangeBuyType mDefalutSelType = Mall.eExchangeBuyType.Pet;
 	
 	private UIExchangeBuyTypeItemBase mCurSelItem;
 	private UIExchangeSubBase[] mAllSubUI;

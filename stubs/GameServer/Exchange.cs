@@ -6,12 +6,12 @@
 // (the item leaves the bag); another role buys it: the buyer pays, gets the item, and the seller is
 // paid the price less the tax (at once when in the world, else in its money). A revoke gives an
 // unsold commodity back. The kinds traded and their categories are those of the client's
-// exchangecommodities.txt; everything is paid in money (eCurrencyType 3).
+// exchangecommodities.txt; everything is paid in money (eCurrencyType 3). Pets and the publicity: ExchangePublicity.cs.
 using System;
 using System.Collections.Generic;
 
 /// <summary>A commodity on sale: its seller, the item's kind and count, the unit price.</summary>
-class ExchangeLot
+partial class ExchangeLot
 {
     static int sNext;
     public int Id = ++sNext;
@@ -69,6 +69,9 @@ partial class Game
     /// <summary>A Commodity message: the item as a VIEWITEMINFO (id, genre, detail, particular, level, count).</summary>
     PbWriter CommodityMessage(ExchangeLot lot)
     {
+        if (lot.Pet != null)
+            return new PbWriter().Int(1, lot.Id).Int(2, lot.Pet.Template).Int(3, lot.Price).Int(4, ExchangeCurrency).Int(5, LotStatus(lot)).Int(6, 0).Int(7, 0)
+                .Int(8, LotTimeLeft(lot)).Int(9, ExchangePetType).Bytes(10, PetView(lot.Pet)).Int(11, 1).Str(12, lot.Seller.Name).Int(13, lot.Seller.Faction).Int(14, 0).Int(15, lot.Seller.Level);
         byte[] view = new PacketWriter((byte)0).UInt((uint)lot.Id).Byte(lot.Kind.Genre).UShort(lot.Kind.Detail)
             .UShort(lot.Kind.Particular).Byte(lot.Kind.Level).UShort((ushort)lot.Count).ToArray();
         return new PbWriter().Int(1, lot.Id).Int(2, ServerType(lot.Kind)).Int(3, lot.Price).Int(4, ExchangeCurrency)
@@ -84,6 +87,11 @@ partial class Game
             {
                 // Id 1 (the bag item), type 2. The answer: the reference price and its range, tax, stalls free, time, fee, the same kind on sale.
                 var body = new PbMessage(raw);
+                if (body.Int(2) == ExchangePetType)
+                {
+                    ExchangePetInfo(body.Int(1));
+                    return;
+                }
                 BagItem item = mRole.FindItem((uint)body.Int(1));
                 if (item == null || !Traded(item.Kind, out _))
                     return;
@@ -102,6 +110,11 @@ partial class Game
                 var body = new PbMessage(raw);
                 BagItem item = mRole.FindItem((uint)body.Int(1));
                 int price = body.Int(3), count = body.Int(4);
+                if (body.Int(2) == ExchangePetType)
+                {
+                    ExchangePublishPet(body.Int(1), price, count);
+                    return;
+                }
                 int reference = item == null ? 0 : Math.Max(1, item.Kind.Price);
                 bool ok = item != null && Traded(item.Kind, out _) && item.Room == RoomBag && count > 0 && count <= item.Count
                     && price >= Math.Max(1, (int)(reference * (1 - ExchangeLower))) && price <= (int)(reference * (1 + ExchangeUpper))
@@ -118,7 +131,9 @@ partial class Game
             case ExchangeRevoke:
             {
                 ExchangeLot lot = mWorld.ExchangeLots.Find(l => l.Id == new PbMessage(raw).Int(1) && l.Seller == mRole);
-                bool ok = lot != null && GiveItem(lot.Kind.Genre, lot.Kind.Detail, lot.Kind.Particular, lot.Kind.Level, lot.Count);
+                if (lot?.Pet != null)
+                    GivePet(lot.Pet);
+                bool ok = lot != null && (lot.Pet != null || GiveItem(lot.Kind.Genre, lot.Kind.Detail, lot.Kind.Particular, lot.Kind.Level, lot.Count));
                 if (ok)
                     mWorld.ExchangeLots.Remove(lot);
                 Console.WriteLine("[game] '{0}' takes commodity {1} off the exchange: {2}", mRole.Name, lot?.Id, ok ? "back in the bag" : "refused");
@@ -131,8 +146,10 @@ partial class Game
                 var body = new PbMessage(raw);
                 int count = body.Int(2);
                 ExchangeLot lot = mWorld.ExchangeLots.Find(l => l.Id == body.Int(1));
-                bool ok = lot != null && lot.Seller != mRole && count > 0 && count <= lot.Count && ChangeMoney(-lot.Price * count);
-                if (ok && !GiveItem(lot.Kind.Genre, lot.Kind.Detail, lot.Kind.Particular, lot.Kind.Level, count))
+                bool ok = lot != null && lot.Seller != mRole && LotStatus(lot) == CommodityValid && count > 0 && count <= lot.Count && ChangeMoney(-lot.Price * count);
+                if (ok && lot.Pet != null)
+                    GivePet(lot.Pet);
+                else if (ok && !GiveItem(lot.Kind.Genre, lot.Kind.Detail, lot.Kind.Particular, lot.Kind.Level, count))
                 {
                     ChangeMoney(lot.Price * count);
                     ok = false;
@@ -143,7 +160,7 @@ partial class Game
                     if (lot.Count == 0)
                         mWorld.ExchangeLots.Remove(lot);
                     int tax = (int)(lot.Price * count * ExchangeTax), pay = lot.Price * count - tax;
-                    mWorld.ExchangeTrades.Add((new ExchangeLot { Seller = lot.Seller, Kind = lot.Kind, Count = count, Price = lot.Price }, mRole, tax));
+                    mWorld.ExchangeTrades.Add((new ExchangeLot { Seller = lot.Seller, Kind = lot.Kind, Pet = lot.Pet, Count = count, Price = lot.Price }, mRole, tax));
                     Game seller = mWorld.FindOnline(lot.Seller.Name);
                     if (seller != null)
                         seller.ChangeMoney(pay);
@@ -156,14 +173,19 @@ partial class Game
             }
             case ExchangeQuery:
             {
-                // Category 1, sub category 2, status 3, kind 4, option 5, sort 6 (1 lower price first, 2 upper), page 7.
+                // Category 1, sub category 2, status 3, kind 4, option 5, sort 6 (1 lower price first, 2 upper; then 16 less
+                // time left first, 32 more), page 7, the options 8 (a pet's: QueryCommodityOptionsPet).
                 var body = new PbMessage(raw);
                 int category = body.Int(1), sub = body.Int(2), status = body.Int(3), sort = body.Int(6), page = Math.Max(1, body.Int(7));
                 long kind = body.Long(4);
-                var list = mWorld.ExchangeLots.FindAll(l => status == CommodityValid && Traded(l.Kind, out int c)
-                    && (category == BuyTypeCustom ? c == sub : category == BuyTypeEquipment && l.Kind.Equip)
-                    && (kind == 0 || ServerType(l.Kind) == kind));
-                list.Sort((a, b) => sort == 2 ? b.Price - a.Price : a.Price - b.Price);
+                var list = mWorld.ExchangeLots.FindAll(l => LotStatus(l) == status && (category == BuyTypePet ? PetMatches(l, kind, body.Msg(8))
+                    : l.Kind != null && Traded(l.Kind, out int c) && (category == BuyTypeCustom ? c == sub : category == BuyTypeEquipment && l.Kind.Equip)
+                    && (kind == 0 || ServerType(l.Kind) == kind)));
+                list.Sort((a, b) =>
+                {
+                    int byPrice = (sort & 2) != 0 ? b.Price - a.Price : (sort & 1) != 0 ? a.Price - b.Price : 0;
+                    return byPrice != 0 ? byPrice : (sort & 32) != 0 ? LotTimeLeft(b) - LotTimeLeft(a) : LotTimeLeft(a) - LotTimeLeft(b);
+                });
                 int maxPage = Math.Max(1, (list.Count + ExchangePageSize - 1) / ExchangePageSize);
                 var answer = new PbWriter().Int(1, ExchangeOk).Int(2, category).Int(3, sub).Int(4, status).Int(5, kind).Int(6, body.Int(5))
                     .Int(7, sort).Int(8, page).Int(9, maxPage);

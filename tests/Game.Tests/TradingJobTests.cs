@@ -139,6 +139,44 @@ namespace Game.Tests
             CloseTrading();
         }
 
+        // The publicity page (UIExchangePublicity): a second role puts its pet (not in its battle queue) on
+        // sale, where it is first in its publicity; the page's pet tab opens the special search, whose
+        // series the pet has not finds nothing, and whose own series lists the pet with its time left.
+        [Fact]
+        public void ExchangePublicityListsASecondRolesPetBySpecialSearch()
+        {
+            BootedClient.InWorld();
+            using var seller = new SecondPlayer("publicity");
+            seller.EnterWorld("publicity69", "Publicist69");
+            foreach (string line in new[] { "click functions/UITrading", "wait 10", "click type_1_Exchange", "click page_sell", "click petBtn",
+                                             "click petItem_2", "click sellTips/content/unitPrice/addBtn", "click submitBtn" })
+                seller.Do(line);
+            Assert.True(seller.Shows("UITrading/exchange/sell/stalls/grid", "exchange_status_1"), seller.Output);
+            BootedClient.Do("click UITrading");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UITrading")));
+            BootedClient.Do("click type_1_Exchange");
+            BootedClient.Do("click page_publicity");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("publicity/specialSearch/conditions/condition_7") != null));
+            Search("item_02");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("exchange/publicity/list/noItem") != null));
+            BootedClient.Do("click type_2");
+            BootedClient.Do("click condition_9/btn");
+            BootedClient.Do("click selTips/view/grid/item_00");
+            Search("item_01");
+            Assert.True(BootedClient.RunUntil(() => ExchangeMgr.Instance.CurQueryCommoditiesData.mCommodities.Exists(c => c.Seller == "Publicist69"
+                && c.CommodityStatus == Mall.eCommodityStatus.Public && c.PetItem.petName == "青蛇")));
+            Assert.StartsWith("[00ff00]0:5", BootedClient.Find("exchange/publicity/list/display/view/grid/lot_0/reviewTime").GetComponent<UILabel>().text);
+            CloseTrading();
+        }
+
+        // The special search's series (condition 7) chosen from its picker, and the search.
+        static void Search(string series)
+        {
+            BootedClient.Do("click condition_7/btn");
+            BootedClient.Do("click selTips/view/grid/" + series);
+            BootedClient.Do("click specialSearch/searchBtn");
+        }
+
         // A tradable item of the sell page's list (the Iron Ore or the Small Potion the role was given).
         static Item ExchangeItem()
         {
