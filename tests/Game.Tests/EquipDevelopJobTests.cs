@@ -119,6 +119,14 @@ namespace Game.Tests
             Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIAwardMagicTips") && BootedClient.Find("UIAwardMagicTips/award/view/grid").GetComponentsInChildren<UILabel>().Any(l => l.text.Contains("全身1/8件裝備達到1階1星：護甲 +20"))));
             BootedClient.Do("click UIAwardMagicTips/closeBtn");
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIAwardMagicTips")));
+            // The star effects: the role's model shown, an effect chosen names the stars it takes.
+            BootedClient.Do("click upstarEffectBtn");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIAwardMagicTips/effect/grid/effect_1") != null));
+            Assert.NotNull(BootedClient.Find("UIAwardMagicTips/effect/model").GetComponent<UITexture>().mainTexture);
+            BootedClient.Do("click effect_1");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIAwardMagicTips/effect/awardBg/award")?.GetComponent<UILabel>().text.EndsWith("/8件裝備達到1階5星") == true));
+            BootedClient.Do("click UIAwardMagicTips/closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIAwardMagicTips")));
 
             GameObject tip = WeaponTip(sword.id);
             Assert.Equal("icon_star1", tip.transform.Find("stars/star_" + (star - 1)).GetComponent<UISprite>().spriteName);
