@@ -146,7 +146,7 @@ namespace Game.Tests
             BootedClient.Do("click UIVip/closeBtn");
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIVip")));
 
-            // UIBuyVip from the personal boss's addCount: the next tier (VIP 8, 3 a day); its BuyBtn goes to the recharge.
+            // UIBuyVip from the personal boss's addCount: the next tier (VIP 8, 3 a day); its BuyBtn goes to the recharge, which comes back to it when closed.
             BootedClient.Do("click functions/UIWorldBoss");
             Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIWorldBoss")));
             BootedClient.Do("click type_2_" + eFunctionType.SingleWorldBoss);
@@ -157,7 +157,9 @@ namespace Game.Tests
             BootedClient.Do("click UIBuyVip/BuyBtn");
             Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIRecharge") && !BootedClient.IsOpen("UIBuyVip")));
             BootedClient.Do("click UIRecharge/closeBtn");
-            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIRecharge")));
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIRecharge") && BootedClient.IsOpen("UIBuyVip")));
+            BootedClient.Do("click UIBuyVip/closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIBuyVip")));
             BootedClient.Do("click UIWorldBoss/closeBtn");
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIWorldBoss")));
         }
