@@ -186,6 +186,7 @@ partial class Game
         SendMail(new PacketWriter(MailLoadOk).Byte(0));
         SyncVip();
         SyncOpenSystems();
+        SyncMaterial();
         SyncFamily();
         SyncTimeFrames();
         SyncAchieves();

@@ -40,6 +40,34 @@ namespace Game.Tests
             BootedClient.Do("click UIVip/closeBtn");
             BootedClient.Do("click UIActivity/closeBtn");
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIVip") && !BootedClient.IsOpen("UIActivity")));
+
+            // The material dungeon's entries start used up: its row's addTimeBtn opens UIBuyTimes (VIP 0: one a day for
+            // 20 金幣); the stand-in takes the money and adds the entry, which its go uses; the next purchase is past the
+            // VIP's tiers, and BuyBtn goes to the recharge.
+            int money = Player.me.GetMyECNum(eCurrencyType.EC_TYPE_JINBI);
+            Func<bool> canBuy = () => BootedClient.Find("list/grid/actInfo_7001/addTimeBtn")?.activeInHierarchy == true;
+            BootedClient.Do("click functions/UIActivity");
+            Assert.True(BootedClient.RunUntil(canBuy));
+            BootedClient.Do("click list/grid/actInfo_7001/addTimeBtn");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIBuyTimes")));
+            Assert.Equal("(今天还可购买1次)[-]", BootedClient.Find("UIBuyTimes/title/times").GetComponent<UILabel>().text);
+            BootedClient.Do("click UIBuyTimes/BuyBtn");
+            Assert.True(BootedClient.RunUntil(() => UIMaterialInfo.Instance.GetEnterCount(1) == 1 && !canBuy()));
+            Assert.Equal(money - 20, Player.me.GetMyECNum(eCurrencyType.EC_TYPE_JINBI));
+            BootedClient.Do("click list/grid/actInfo_7001");
+            BootedClient.Do("click info/detail/go");
+            Assert.True(BootedClient.RunUntil(() => LevelManager.currentMapId == 1102 && UIMaterialInfo.Instance.GetEnterCount(1) == 0));
+            BootedClient.Do("click functions/UIActivity");
+            Assert.True(BootedClient.RunUntil(canBuy));
+            BootedClient.Do("click list/grid/actInfo_7001/addTimeBtn");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIBuyTimes")));
+            Assert.Equal("儲值", BootedClient.Find("UIBuyTimes/BuyBtn/label").GetComponent<UILabel>().text);
+            BootedClient.Do("click UIBuyTimes/BuyBtn");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIRecharge") && !BootedClient.IsOpen("UIBuyTimes")));
+            BootedClient.Do("click UIRecharge/closeBtn");
+            BootedClient.Do("click UIActivity/closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIRecharge") && !BootedClient.IsOpen("UIActivity")));
+            BootedClient.BackToTheStartMap();
         }
 
         // The draw gives an award of the box's pool, taken into the bag for one box; a second draw the
