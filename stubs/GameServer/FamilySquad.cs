@@ -108,7 +108,8 @@ partial class Game
                 Console.WriteLine("[game] '{0}' {1} squad {2} of family '{3}' ({4})", mRole.Name, args[0], own, f.Name, name ?? "member " + who);
                 break;
             default:
-                Console.WriteLine("[game] FamilyCmd {0} from '{1}' not handled", args[0], mRole.Name);
+                if (!FamilyTransmitCmd(args))
+                    Console.WriteLine("[game] FamilyCmd {0} from '{1}' not handled", args[0], mRole.Name);
                 break;
         }
     }

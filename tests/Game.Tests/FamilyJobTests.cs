@@ -70,6 +70,18 @@ namespace Game.Tests
             second.Do("click family/list/invitedList/scroll/grid/Item_0/accept");
             Assert.True(BootedClient.RunUntil(() => FamilyManager.Instance.SelfFamily.GetMemberIdLst().Count == 2));
 
+            // Raised 5 levels above the leader, the member is asked for a transmit (the player menu's 請求傳功
+            // calls this); it agrees on its count-down box and the leader gains the stand-in's exp.
+            FamilyMember kin = FamilyManager.Instance.SelfFamily.GetMemberIdLst().Select(FamilyManager.Instance.SelfFamily.GetMember).First(m => m.Name == "Kinsman14");
+            int level = Player.me.GetLevel();
+            long exp = Player.me.GetExp();
+            // The systems that its level opens close the boxes open then (UISystemOpentips).
+            Assert.True(BootedClient.Server("level Kinsman14 " + (level + 5)) && second.WaitFor("UISystemOpentips opened"));
+            FamilyManager.Instance.CallRequestTrans(level + 5, kin.PlayerId);
+            Assert.True(second.Shows("MsgBox", "向你傳功，是否接受？"));
+            second.Do("click okBtn");
+            Assert.True(BootedClient.RunUntil(() => Player.me.GetExp() == exp + 50 * level));
+
             // The family's history tells what the stand-in did for it; another family is listed.
             BootedClient.Do("click family/main/showHistory");
             Assert.True(BootedClient.RunUntil(() => Label("family/main/history/label")?.Contains("Kinsman14離開了家族") == true));

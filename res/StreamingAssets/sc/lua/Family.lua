@@ -58,3 +58,6 @@ end
 function Family.GetSendMailCost()
 	return Family.SendFamilyMailMoneyCost
 end
+
+-- The answer to the transmit question (FamilyMsg_TransmitPowToMe) goes back through FamilyTransmitPower.
+FamilyTransmitPower.Instance:RegisterEvent()
