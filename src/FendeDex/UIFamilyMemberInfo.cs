@@ -95,6 +95,7 @@ namespace FendeDex
                 _mHelpObj.name = string.Format("Help_{0}", index);
             }
             UpdateABTitle(member.ABTitleLevel);
+            _mTransmitButton.gameObject.SetActive(CheckMemberCanTransmit(member));
         }
 
 
