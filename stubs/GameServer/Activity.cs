@@ -33,8 +33,6 @@ partial class Game
             SendScript("ActivityMgr.Instance.OnGetServerActList", string.Join(",", RunningActivities));
         else if (args.Length == 3 && "EnterMap".Equals(args[1]) && Convert.ToInt32(args[0]) == XuanWuTaiActivity)
             XuanWuTaiStart();
-        else if (args.Length == 3 && "EnterMap".Equals(args[1]) && Convert.ToInt32(args[0]) == MaterialActivity)
-            MaterialEnter((ushort)Convert.ToInt32(args[2]));
         else if (args.Length == 3 && "EnterMap".Equals(args[1]))
             ChangeWorld((ushort)Convert.ToInt32(args[2]), Role.BornX, Role.BornY);
         else if (args.Length == 3 && "Experience".Equals(args[1]))

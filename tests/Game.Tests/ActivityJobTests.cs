@@ -42,8 +42,8 @@ namespace Game.Tests
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIVip") && !BootedClient.IsOpen("UIActivity")));
 
             // The material dungeon's entries start used up: its row's addTimeBtn opens UIBuyTimes (VIP 0: one a day for
-            // 20 金幣); the stand-in takes the money and adds the entry, which its go uses; the next purchase is past the
-            // VIP's tiers, and BuyBtn goes to the recharge.
+            // 20 金幣); the stand-in takes the money and adds the entry; the next purchase is past the VIP's tiers, and
+            // BuyBtn goes to the recharge.
             int money = Player.me.GetMyECNum(eCurrencyType.EC_TYPE_JINBI);
             Func<bool> canBuy = () => BootedClient.Find("list/grid/actInfo_7001/addTimeBtn")?.activeInHierarchy == true;
             BootedClient.Do("click functions/UIActivity");
@@ -54,9 +54,32 @@ namespace Game.Tests
             BootedClient.Do("click UIBuyTimes/BuyBtn");
             Assert.True(BootedClient.RunUntil(() => UIMaterialInfo.Instance.GetEnterCount(1) == 1 && !canBuy()));
             Assert.Equal(money - 20, Player.me.GetMyECNum(eCurrencyType.EC_TYPE_JINBI));
+            // Its go opens UIMaterial: the type's row opens its dungeons; enter takes the entry and the role in, the stand-in
+            // clears it (2 Small Potions, rated SSS) and opens the settlement, whose closing leaves; a sweep with no entry
+            // left is refused by the code.
+            ItemIndex potion = ItemIndex.CreateNew(17, 1, 1, 1);
+            int potions = ItemManager.instance.GetItemNumInBag(potion);
             BootedClient.Do("click list/grid/actInfo_7001");
             BootedClient.Do("click info/detail/go");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIMaterial")));
+            BootedClient.Do("click types/fbItem_1");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("levels/grid/fbItem_1") != null));
+            BootedClient.Do("click levels/grid/fbItem_1");
+            BootedClient.Do("click btns/enterBtn");
             Assert.True(BootedClient.RunUntil(() => LevelManager.currentMapId == 1102 && UIMaterialInfo.Instance.GetEnterCount(1) == 0));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UISettlement") && UIMaterialInfo.Instance.GetRewardLevel(1) == 1));
+            Assert.Equal("js_pj01", BootedClient.Find("material/info/icon").GetComponent<UISprite>().spriteName);
+            Assert.Equal(potions + 2, ItemManager.instance.GetItemNumInBag(potion));
+            BootedClient.Do("click material/CloseBtn");
+            Assert.True(BootedClient.RunUntil(() => LevelManager.currentMapId != 1102 && !LevelManager.playerNewWorld));
+            BootedClient.GoToActivity(7001);
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIMaterial")));
+            BootedClient.Do("click types/fbItem_1");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("btns/sweepBtn") != null));
+            BootedClient.Do("click btns/sweepBtn");
+            Assert.True(BootedClient.RunUntil(() => TipShown("您今天的次數不足，不能掃蕩副本")));
+            BootedClient.Do("click UIMaterial/closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIMaterial")));
             BootedClient.Do("click functions/UIActivity");
             Assert.True(BootedClient.RunUntil(canBuy));
             BootedClient.Do("click list/grid/actInfo_7001/addTimeBtn");
