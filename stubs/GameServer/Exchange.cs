@@ -6,7 +6,7 @@
 // (the item leaves the bag); another role buys it: the buyer pays, gets the item, and the seller is
 // paid the price less the tax (at once when in the world, else in its money). A revoke gives an
 // unsold commodity back. The kinds traded and their categories are those of the client's
-// exchangecommodities.txt; everything is paid in money (eCurrencyType 3). Pets and the publicity: ExchangePublicity.cs.
+// exchangecommodities.txt; everything is paid in money (eCurrencyType 3). Pets and the publicity: ExchangePublicity.cs; favourites (4, 5): ExchangeFavourite.cs.
 using System;
 using System.Collections.Generic;
 
@@ -70,12 +70,12 @@ partial class Game
     PbWriter CommodityMessage(ExchangeLot lot)
     {
         if (lot.Pet != null)
-            return new PbWriter().Int(1, lot.Id).Int(2, lot.Pet.Template).Int(3, lot.Price).Int(4, ExchangeCurrency).Int(5, LotStatus(lot)).Int(6, 0).Int(7, 0)
+            return new PbWriter().Int(1, lot.Id).Int(2, lot.Pet.Template).Int(3, lot.Price).Int(4, ExchangeCurrency).Int(5, LotStatus(lot)).Int(6, lot.FavouredBy.Contains(mRole) ? 1 : 0).Int(7, lot.FavouredBy.Count)
                 .Int(8, LotTimeLeft(lot)).Int(9, ExchangePetType).Bytes(10, PetView(lot.Pet)).Int(11, 1).Str(12, lot.Seller.Name).Int(13, lot.Seller.Faction).Int(14, 0).Int(15, lot.Seller.Level);
         byte[] view = new PacketWriter((byte)0).UInt((uint)lot.Id).Byte(lot.Kind.Genre).UShort(lot.Kind.Detail)
             .UShort(lot.Kind.Particular).Byte(lot.Kind.Level).UShort((ushort)lot.Count).ToArray();
         return new PbWriter().Int(1, lot.Id).Int(2, ServerType(lot.Kind)).Int(3, lot.Price).Int(4, ExchangeCurrency)
-            .Int(5, CommodityValid).Int(6, 0).Int(7, 0).Int(8, ExchangeValidSeconds).Int(9, 0).Bytes(10, view[1..]).Int(11, 0)
+            .Int(5, CommodityValid).Int(6, lot.FavouredBy.Contains(mRole) ? 1 : 0).Int(7, lot.FavouredBy.Count).Int(8, ExchangeValidSeconds).Int(9, 0).Bytes(10, view[1..]).Int(11, 0)
             .Str(12, lot.Seller.Name).Int(13, lot.Seller.Faction).Int(14, 0).Int(15, lot.Seller.Level);
     }
 
@@ -178,7 +178,7 @@ partial class Game
                 var body = new PbMessage(raw);
                 int category = body.Int(1), sub = body.Int(2), status = body.Int(3), sort = body.Int(6), page = Math.Max(1, body.Int(7));
                 long kind = body.Long(4);
-                var list = mWorld.ExchangeLots.FindAll(l => LotStatus(l) == status && (category == BuyTypePet ? PetMatches(l, kind, body.Msg(8))
+                var list = mWorld.ExchangeLots.FindAll(l => LotStatus(l) == status && (category == BuyTypeAttention ? l.FavouredBy.Contains(mRole) : category == BuyTypePet ? PetMatches(l, kind, body.Msg(8))
                     : l.Kind != null && Traded(l.Kind, out int c) && (category == BuyTypeCustom ? c == sub : category == BuyTypeEquipment && l.Kind.Equip)
                     && (kind == 0 || ServerType(l.Kind) == kind)));
                 list.Sort((a, b) =>
@@ -223,6 +223,10 @@ partial class Game
                 SendMall(ExchangeModule, message, new PbWriter());
                 break;
             }
+            case ExchangeFavourite:
+            case ExchangeUnfavourite:
+                ExchangeFavouriteOperation(message, raw);
+                break;
             default:
                 Console.WriteLine("[game] exchange message {0} not handled", message);
                 break;

@@ -65,8 +65,8 @@ namespace Game.Tests
 
         // Exchange (module 2): an item of the bag put on sale leaves the bag and fills a stall (its
         // unit price can't be pushed past the range); a revoke gives it back; put on sale again at one
-        // above its reference price, a second role in its own process buys it from its category's
-        // tab, and the seller is paid the price less the tenth of tax.
+        // above its reference price, a second role in its own process favourites it on its category's
+        // tab and buys it from its favourites, and the seller is paid the price less the tenth of tax.
         [Fact]
         public void ExchangeSaleIsBoughtBySecondRoleAndRevokeGivesBack()
         {
@@ -101,10 +101,15 @@ namespace Game.Tests
             Publish(ExchangeItem(), () => price = int.Parse(BootedClient.Find("sellTips/content/unitPrice/num").GetComponent<UILabel>().text));
             Assert.True(BootedClient.RunUntil(() => ExchangeMgr.Instance.CurStallData.mCommodites.Count == 1));
             int category = kind.nGenre == 22 ? 11 : 12;
+            // The buyer favourites it (4) and buys it from its 關注 tab (type 1: the role's favourites, 7), where it is then no more.
             foreach (string line in new[] { "click functions/UITrading", "wait 10", "click type_1_Exchange", "wait 10", "click type_" + category, "wait 20",
-                                             "click buyBtn", "wait 10", "show UITrading/exchange/buyTips/content/cost", "click okBtn" })
+                                             "click commonList/display/view/grid/lot_0/attention", "click type_1" })
+                buyer.Do(line);
+            Assert.True(buyer.Shows("UITrading/exchange/buy/commonList/display/view/grid/lot_0/attention", "取消關注"), buyer.Output);
+            foreach (string line in new[] { "click buyBtn", "wait 10", "show UITrading/exchange/buyTips/content/cost", "click okBtn" })
                 buyer.Do(line);
             Assert.True(BootedClient.RunUntil(() => Player.me.GetMyECNum(eCurrencyType.EC_TYPE_JINBI) == money + price - price / 10), buyer.Output);
+            Assert.True(buyer.Shows("UITrading/exchange/buy/commonList/noItem", "你暫時沒有關注任何物品"), buyer.Output);
             Assert.Equal(count - 1, ItemManager.instance.GetItemNumInBag(kind));
             // The sell page's record (QuerySelfTransactions 10): the trade, its seller, buyer and tax.
             BootedClient.Do("click exchange/sell/recordBtn");
