@@ -12,6 +12,9 @@
 // (OpenUITextProto2 {nType 1, nRewardLevel, tbRewards {{6 (an item), genre, detail, particular, level, count}}}).
 // ApplyLeave (UISettlement closing) takes the role back to where it entered from. ApplySweepGame (dungeon id), for a
 // dungeon rated SSS, clears it at once for an entry: its award. The dungeons are the stand-in's copy of material.txt.
+// In the experience dungeon (type 4, UIMaterialInfo.Type.emExperience) the role kills its MaterialMonsters (fewer, in
+// proportion, while its power is below RecommendBP), each worth a monster's exp, given; its settlement is UISettlement's
+// MaterialSettlementRes panel (OpenUITextProto2 {nType 2, nMaterialType 3 (emMaterialType.Material_Exp), nKillCount, nScore the exp}).
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
@@ -26,12 +29,16 @@ partial class Role
 
 partial class Game
 {
-    const int MaterialGroup = 4425, MaterialMap = 1102, SettlementMaterial = 1;
+    const int MaterialGroup = 4425, MaterialMap = 1102, SettlementMaterial = 1, SettlementMaterialRes = 2, MaterialMonsters = 4;
     // The stand-in's copy of materialtype.txt: type, its enter and buy task ids, then its tiers' VIP level and price.
     static readonly Dictionary<int, (int Enter, int Buy, (int Vip, int Cost)[] Tiers)> MaterialTypes =
-        new Dictionary<int, (int, int, (int, int)[])> { { 1, (101, 102, new[] { (0, 20), (1, 40), (2, 60) }) } };
+        new Dictionary<int, (int, int, (int, int)[])> { { 1, (101, 102, new[] { (0, 20), (1, 40), (2, 60) }) },
+        { 4, (107, 108, new[] { (0, 20), (1, 40), (2, 60) }) } };
+    // A dungeon type whose settlement is the kills and score: its emMaterialType.
+    static readonly Dictionary<int, int> MaterialResTypes = new Dictionary<int, int> { { 4, 3 } };
     // id, type, NeedLevel, RecommendBP, then the award: genre, detail, particular, level, count.
-    static readonly int[][] MaterialDungeons = { new[] { 1, 1, 1, 100, 17, 1, 1, 1, 2 }, new[] { 2, 1, 30, 3000, 17, 1, 2, 1, 1 } };
+    static readonly int[][] MaterialDungeons = { new[] { 1, 1, 1, 100, 17, 1, 1, 1, 2 }, new[] { 2, 1, 30, 3000, 17, 1, 2, 1, 1 },
+        new[] { 3, 4, 1, 100, 17, 1, 1, 1, 1 } };
 
     void SyncMaterial()
     {
@@ -123,7 +130,14 @@ partial class Game
         GiveItem((byte)dungeon[4], (ushort)dungeon[5], (ushort)dungeon[6], (byte)dungeon[7], dungeon[8]);
         SyncMaterial();
         Console.WriteLine("[game] '{0}' clears material dungeon {1}: rating {2}", mRole.Name, dungeon[0], rating);
-        if (mRole.MaterialFrom != null)
+        if (mRole.MaterialFrom != null && MaterialResTypes.TryGetValue(dungeon[1], out int resType))
+        {
+            int kills = MaterialMonsters * Math.Min(100 * mRole.Level, dungeon[3]) / dungeon[3];
+            AwardExp(kills * MonsterExp);
+            SendScript("UIManager.Instance.OpenUITextProto2", "UISettlement", new Dictionary<string, object> { { "nType", SettlementMaterialRes },
+                { "nMaterialType", resType }, { "nKillCount", kills }, { "nScore", kills * MonsterExp } });
+        }
+        else if (mRole.MaterialFrom != null)
             SendScript("UIManager.Instance.OpenUITextProto2", "UISettlement", new Dictionary<string, object> { { "nType", SettlementMaterial },
                 { "nRewardLevel", rating }, { "tbRewards", new List<object> { new List<object> { RewardItem, dungeon[4], dungeon[5], dungeon[6], dungeon[7], dungeon[8] } } } });
     }

@@ -72,6 +72,24 @@ namespace Game.Tests
             Assert.Equal(potions + 2, ItemManager.instance.GetItemNumInBag(potion));
             BootedClient.Do("click material/CloseBtn");
             Assert.True(BootedClient.RunUntil(() => LevelManager.currentMapId != 1102 && !LevelManager.playerNewWorld));
+            // The experience dungeon (type 4): its enter button buys the entry first; its settlement is the kills (4 at
+            // full power) and the exp given.
+            BootedClient.GoToActivity(7001);
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIMaterial")));
+            BootedClient.Do("click types/fbItem_4");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("levels/grid/fbItem_3") != null));
+            BootedClient.Do("click btns/enterBtn");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIBuyTimes")));
+            BootedClient.Do("click UIBuyTimes/BuyBtn");
+            Assert.True(BootedClient.RunUntil(() => UIMaterialInfo.Instance.GetEnterCount(4) == 1));
+            long exp = Player.me.GetExp();
+            BootedClient.Do("click btns/enterBtn");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UISettlement") && BootedClient.Find("materialRes")?.activeInHierarchy == true));
+            Assert.Equal("4", BootedClient.Find("materialRes/kills/value").GetComponent<UILabel>().text);
+            Assert.Equal("80", BootedClient.Find("materialRes/score/value").GetComponent<UILabel>().text);
+            Assert.Equal(exp + 80, Player.me.GetExp());
+            BootedClient.Do("click materialRes/CloseBtn");
+            Assert.True(BootedClient.RunUntil(() => LevelManager.currentMapId != 1102 && !LevelManager.playerNewWorld));
             BootedClient.GoToActivity(7001);
             Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIMaterial")));
             BootedClient.Do("click types/fbItem_1");
