@@ -1,3 +1,4 @@
+using System.Linq;
 using Xunit;
 
 namespace Game.Tests
@@ -58,7 +59,8 @@ namespace Game.Tests
             Assert.Equal(20, wolf.currentLife);
             BootedClient.Do("click skill_1");
             Assert.True(BootedClient.RunUntil(() => NpcSet.instance.GetNpc(id) == null || NpcSet.instance.GetNpc(id).IsDead()));
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("expTips/root/tip/text")?.GetComponent<UILabel>().text == "經驗 +20"));
+            // The tips take their pool's items in turn (UIExpTips): an earlier exp tip leaves this one on a clone of "tip".
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("expTips/root")?.GetComponentsInChildren<UILabel>().Any(l => l.text == "經驗 +20") == true));
             LeaveFight();
         }
 
