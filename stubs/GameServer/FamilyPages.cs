@@ -48,7 +48,7 @@ partial class World
 
 partial class Game
 {
-    const int FamilyShopZone = 5, FamilyShop = 2, FamilyBank = 1;
+    const int FamilyShopZone = 3, FamilyShop = 2, FamilyBank = 1;
     // BankBonus.txt's bank level 1: the bonus shares (percent of the family's money) and the weekly contributions they may ask.
     static readonly int[] BonusPercents = { 0, 5, 10 }, BonusNeeds = { 0, 10, 50 };
     const int FigureCaptain = 1, FigureViceCaptain = 2, FigureMember = 5, MaxViceCaptains = 2;
@@ -270,7 +270,7 @@ partial class Game
         SendScript("FamilyProxy.OnShowCultivateInfo", skills);
     }
 
-    /// <summary>A ware of the family shop (zone 5, warelist.txt's condition 2) is sold to a member of a family whose shop is built.</summary>
+    /// <summary>A ware of the family shop (zone 3, warelist.txt's condition 2) is sold to a member of a family whose shop is built.</summary>
     bool FamilyShopOpen(Ware w)
     {
         return w.Zone != FamilyShopZone || (mRole.Family != null && Estate(mRole.Family).Levels[FamilyShop] >= 1);

@@ -3,6 +3,8 @@
 // and its ware ids, each "-"-joined in the same order) is answered by the server's script call
 // UIManager.Instance.InitQuickBuy with the item and the price of each ware, "-"-joined: a mall
 // ware's (Shop.cs), or a market commodity's for shop type 8 (Mall.cs). The buy itself is the mall's.
+// A ware's shop type is its zone (warelist.txt), whose money UIQuickBuy shows: the Iron Ore's wares sit in
+// the zones whose money is their currency (5 銀幣, 1 元寶), so a page shows what its buy takes.
 using System;
 
 partial class Game

@@ -107,13 +107,15 @@ namespace Game.Tests
             Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemByID(sword.id).enhance == star));
             Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemNumInBag(Ore) == 0));
             // Short of ore again, the ore's search tip offers the quick buy: the stand-in prices the
-            // ore's wares (the mall's 10 first) and sells one.
+            // ore's wares (the 銀幣 shop's 5 first, shown against the role's 銀幣) and sells one for them.
             BootedClient.Do("click upstarBtn");
             Assert.True(BootedClient.RunUntil(() => BootedClient.Find("KJShop,UIIBShop") != null));
+            int silver = Player.me.GetMyECNum(eCurrencyType.EC_TYPE_YINBI);
             BootedClient.Do("click KJShop,UIIBShop");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("quickBuy/cost")?.GetComponent<UILabel>().text.Contains("]10[") == true));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("quickBuy/cost")?.GetComponent<UILabel>().text.Contains("]5[") == true));
+            Assert.Contains("]" + silver + "[", BootedClient.Find("quickBuy/have").GetComponent<UILabel>().text);
             BootedClient.Do("click quickBuy/btn_ok");
-            Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemNumInBag(Ore) == 1));
+            Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemNumInBag(Ore) == 1 && Player.me.GetMyECNum(eCurrencyType.EC_TYPE_YINBI) == silver - 5));
             // The star awards (exenchant_enhance.txt) count the worn pieces of each star.
             BootedClient.Do("click upstarAwardBtn");
             Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIAwardMagicTips") && BootedClient.Find("UIAwardMagicTips/award/view/grid").GetComponentsInChildren<UILabel>().Any(l => l.text.Contains("全身1/8件裝備達到1階1星：護甲 +20"))));

@@ -109,7 +109,7 @@ namespace Game.Tests
         }
     
 
-        // The point shop, UITrading's MyRolePointShop tab: zone 3's wares come from the stand-in;
+        // The point shop, UITrading's MyRolePointShop tab: zone 5's wares come from the stand-in;
         // the Small Potion (15 銀幣) bought costs its price in 銀幣 and lands in the bag.
         [Fact]
         public void PointShopWareIsBought()
