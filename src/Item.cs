@@ -64,23 +64,19 @@ public class Item
         maxDur = BitConverter.ToUInt16(data, p); p += 2;
         battlePoint = BitConverter.ToInt32(data, p); p += 4;
         randMaAtt = ReadRandAtts(data, ref p, randCount);
-        gemData = new EquipGemData[LINK_GEM_COUNT];
+        // The row, its stars' growth and its slots with the link's gems, as the bag's item is read.
+        VIEWITEMINFO view = new VIEWITEMINFO() { byGenre = (byte)index.nGenre, wDetail = (ushort)index.nDetailType, wParticular = (ushort)index.nParticular, byLevel = (byte)index.nLevel, byEnhance = (byte)enhance, aGems = new ItemIndex[LINK_GEM_COUNT] };
         for (int i = 0; i < LINK_GEM_COUNT; i++)
         {
-            ItemIndex gemIndex = ReadIndex(data, ref p);
-            gemData[i] = new EquipGemData();
-            gemData[i].mGemSlotState = gemIndex.IsEmpty() ? EquipGemSlotState.Close : EquipGemSlotState.Open;
-            if (!gemIndex.IsEmpty())
-            {
-                gemData[i].mGem = CreateItem(gemIndex);
-            }
+            view.aGems[i] = ReadIndex(data, ref p);
         }
-        Item row = CreateItem(index);
+        Item row = CreateItem(view);
         if (row != null)
         {
             info = row.info;
             baseAtt = row.baseAtt;
             enhanceAtt = row.enhanceAtt;
+            gemData = row.gemData;
             baseBattlePoint = row.baseBattlePoint;
         }
     }

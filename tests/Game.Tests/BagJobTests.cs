@@ -102,6 +102,12 @@ namespace Game.Tests
             BootedClient.Do("click btn_eIBT_Publicity");
         }
 
+        // The weapon tip's base attribute (with its stars' growth) and its gem slots, as shown.
+        static string Shown()
+        {
+            return string.Join("|", BootedClient.Find("selectEquipTips/view/content").GetComponentsInChildren<UILabel>().Where(l => l.name == "des" || l.transform.parent.name == "base").Select(l => l.text));
+        }
+
         static bool Tip(string text)
         {
             return BootedClient.RunUntil(() => BootedClient.Find("ScreenTips").GetComponentsInChildren<UILabel>().Any(l => l.text == text));
@@ -123,6 +129,7 @@ namespace Game.Tests
             ChatJobTests.AtSpeakingLevel(() =>
             {
                 Share();
+                string owners = Shown();
                 Assert.True(Tip("道具資訊已發送到世界頻道"));
                 BootedClient.Do("click itemInfoTips");
                 Assert.True(BootedClient.RunUntil(() => BootedClient.Find("selectEquipTips") == null));
@@ -134,6 +141,7 @@ namespace Game.Tests
                 UICamera.lastWorldPosition = line.transform.position;
                 BootedClient.Do("click dragObject");
                 Assert.True(BootedClient.RunUntil(() => BootedClient.Find("selectEquipTips") != null && UIManager.mTips.mSelectEquipTips.CurItem?.info.szName == "Iron Sword"));
+                Assert.Equal(owners, Shown());
                 BootedClient.Do("click itemInfoTips");
             });
         }
