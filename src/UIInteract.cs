@@ -91,7 +91,7 @@ public class UIInteract : UIInteractBase
     {
         if (mCurSelPlayerInfo != null)
         {
-            string[] names = obj.name.Split('_');
+            string[] names = obj.name.Split(new[] { '_' }, 2);
             eInteractBtnType btnType = (eInteractBtnType)Enum.Parse(typeof(eInteractBtnType), names[1]);
             // The param type must match what DoBtnEvent casts data[0] to for this button.
             object param = null;

@@ -68,6 +68,21 @@ namespace Game.Tests
             Assert.True(BootedClient.RunUntil(() => TeamMgr.Instance.GetTeamCount() == 2 && !TeamMgr.Instance.IsCaptain()));
             OpenTeamWindow();
             LeaveAndClose();
+
+            // In no team again, this role asks to join the second's from its player menu (申請入隊,
+            // btn_Rotetion_Invite); the captain's auto accept takes it in.
+            BootedClient.Do("click functions/UIRelations");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("btnApplyList") != null));
+            foreach (string line in new[] { "click btnApplyList", "type inputName Mate29", "click btnSearch" })
+                BootedClient.Do(line);
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("recommend/list/grid/item0/name")?.GetComponent<UILabel>().text == "Mate29"));
+            BootedClient.Do("click recommend/list/grid/item0/portrait");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("btn_Rotetion_Invite") != null));
+            BootedClient.Do("click btn_Rotetion_Invite");
+            Assert.True(BootedClient.RunUntil(() => TeamMgr.Instance.GetTeamCount() == 2 && !TeamMgr.Instance.IsCaptain()));
+            BootedClient.Do("click UIRelations/closeBtn");
+            OpenTeamWindow();
+            LeaveAndClose();
         }
 
         // A second role asks to join from the search list's applyBtn: with auto accept off, the
