@@ -60,6 +60,24 @@ namespace Game.Tests
                 Assert.True(BootedClient.RunUntil(() => BootedClient.Find("operation/scrollArea/scroll/props/petItem_1_1") != null));
                 BootedClient.Find("chatInput").GetComponent<UIInput>().value = "";
 
+                // A worn garment is listed in the Wardrobe tab (marked worn, the Bag tab's rows gone); its
+                // link reaches the second player, whose tap opens the garment's tips (its 4th content: the
+                // list's template, the two lines above, the link's).
+                WardrobeBase clothes = Player.me.mWardrobe.GetWardrobe((byte)KE_WardrobeType.emWARDROBE_CLOTHES);
+                Player.me.mWardrobe.ApplyActivation((byte)KE_WardrobeType.emWARDROBE_CLOTHES, 101);
+                Player.me.mWardrobe.ApplyEquip((byte)KE_WardrobeType.emWARDROBE_CLOTHES, 101);
+                Assert.True(BootedClient.RunUntil(() => clothes.mCurEquipItem != null));
+                BootedClient.Do("click OperateBtn_Bag");
+                BootedClient.Do("click OperateBtn_Wardrobe");
+                Assert.NotNull(BootedClient.Find("props/wardrobeItem_101_0/equiped"));
+                Assert.DoesNotContain(BootedClient.Find("operation/scrollArea/scroll/props").GetComponentsInChildren<UIPropItem>(), p => p.name.StartsWith("chatOperateItem"));
+                BootedClient.Do("click wardrobeItem_101_0");
+                Assert.True(BootedClient.RunUntil(() => UIManager.Instance.mUIMain.mChat.CanSend(ChannelType.World)));
+                BootedClient.Do("click sendBtn");
+                Assert.True(second.Shows("offset", "[url=OnWardrobeClick,101,0][9b5c25][青衫]"), second.Output);
+                second.Do("click chatPanel/dragObject at offset/item/offset/content#4");
+                Assert.True(second.Shows("UIWardrobeTip/name", "name  label \"[9b5c25]青衫[-]\""), second.Output);
+
                 // Blocked from the player menu (the friend recommend list's), the role gets no private
                 // line (the client's tip); the friends page's black list lists it, and its key unblocks.
                 BootedClient.Do("click functions/UIRelations");
