@@ -26,7 +26,8 @@ partial class Game
     const int PetFlagSlots = 6, PetFlagRefused = 1;
 
     // The client's PetFlag rows: id, flag type, the particular of its item (CostItem 17,64,n,1), NeedValue, LevelUpTo.
-    static readonly (int Id, int Type, ushort Item, int Need, int UpTo)[] PetFlagRows = { (1, 1, 1, 2, 2), (2, 1, 2, 0, 0) };
+    static readonly (int Id, int Type, ushort Item, int Need, int UpTo)[] PetFlagRows = { (1, 1, 1, 2, 2), (2, 1, 2, 0, 0),
+        (3, 2, 4, 2, 4), (4, 2, 5, 0, 0), (5, 3, 6, 2, 6), (6, 3, 7, 0, 0), (7, 4, 8, 2, 8), (8, 4, 9, 0, 0), (9, 5, 10, 2, 10), (10, 5, 11, 0, 0) };
 
     // The client's Petweapon rows, alike for each name group: the LevelUpCost of levels 1 and 2 (17,64,3,1).
     static readonly int[] PetWeaponCost = { 0, 1, 5 };

@@ -7,8 +7,8 @@
 //   s2cRemovePetFromBattleQueue (result, slot), then the queue.
 // - Sophistication (pet id): spends the template's SophisticationCost of its Sophisticationitem (the
 //   client's FightPetSetting) and draws six new aptitude limits in the template's ranges (AptitudeNLL
-//   to AptitudeNUL), which the pet keeps only on SaveSophistication (pet id), its aptitudes then
-//   within them; both answer (pet id, the pet as a table with the limits drawn, result).
+//   to AptitudeNUL), which the pet keeps, as the client takes them, its aptitudes then within them;
+//   SaveSophistication (pet id) confirms the draw; both answer (pet id, the pet as a table, result).
 // - UseItem (pet id, the item's genre, detail, particular, level, aptitude 1..6): an item of
 //   PetItemCountInfo's type 0 raises that aptitude by its Value up to the pet's limit, one of its count
 //   group's CountValue uses (PetItemCount); answered with s2cUseItem (pet id, the pet, result).
@@ -28,7 +28,7 @@ partial class Role
     {
         public readonly int[] Aptitudes = Enumerable.Repeat((Game.PetAptitudeLower + Game.PetAptitudeUpper) / 2, 6).ToArray();
         public readonly int[] AptitudesUL = Enumerable.Repeat(Game.PetAptitudeUpper, 6).ToArray();
-        /// <summary>The aptitude limits a sophistication drew, kept only on save (null when none waits).</summary>
+        /// <summary>The aptitude limits the last sophistication drew (the pet's own), until saved (null when none waits).</summary>
         public int[] Drawn;
         public readonly int[] Skills = new int[Game.PetSkillGrids];
         public readonly bool[] SkillLocks = new bool[Game.PetSkillGrids];
@@ -148,19 +148,19 @@ partial class Game
                 if (!TakeKind(PetRefreshStone, PetSophisticationCost[pet.Template - 1]))
                     result = PetErrorNoEnoughItem;
                 else
+                {
                     pet.Drawn = Enumerable.Range(0, 6).Select(i => sPetRandom.Next(PetAptitudeLower, PetAptitudeUpper + 1)).ToArray();
+                    pet.Drawn.CopyTo(pet.AptitudesUL, 0);
+                    for (int i = 0; i < 6; i++)
+                        pet.Aptitudes[i] = Math.Min(pet.Aptitudes[i], pet.AptitudesUL[i]);
+                }
             }
             else if (call == "SaveSophistication")
             {
                 if (pet.Drawn == null)
                     result = PetErrorParam;
                 else
-                {
-                    pet.Drawn.CopyTo(pet.AptitudesUL, 0);
-                    for (int i = 0; i < 6; i++)
-                        pet.Aptitudes[i] = Math.Min(pet.Aptitudes[i], pet.AptitudesUL[i]);
                     pet.Drawn = null;
-                }
             }
             else
             {
@@ -186,13 +186,11 @@ partial class Game
             if (pet != null)
             {
                 table = PetTable(pet);
-                if (call == "Sophistication" && pet.Drawn != null)
-                    table["aptitudesUL"] = pet.Drawn.ToList();
                 sync = PetData(pet);
             }
         }
         Console.WriteLine("[game] PetCmd {0} pet {1} of '{2}': result {3}", call, id, mRole.Name, result);
-        if (sync != null && call != "Sophistication")
+        if (sync != null)
             SendVariable(sync);
         SendScript("PetsProxy.s2c" + call, id, table ?? new Dictionary<string, object>(), result);
     }

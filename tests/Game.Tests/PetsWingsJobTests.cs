@@ -78,6 +78,7 @@ namespace Game.Tests
             BootedClient.Do("click continueRefreshBtn");
             Assert.True(BootedClient.RunUntil(() => ItemManager.instance.GetItemNumInBag(ore) == ores - 1));
             Assert.True(BootedClient.RunUntil(() => BootedClient.Find("refreshPage/left/aptitudes/attr_1/next").GetComponent<UILabel>().text == Player.me.mPets.GetPetItemData(1).aptitudesULList[1].ToString()));
+            ushort[] drawn = Player.me.mPets.GetPetItemData(1).aptitudesULList.ToArray();
             ChoosePet(2);
             BootedClient.Do("click continueRefreshBtn");
             Assert.True(BootedClient.RunUntil(() => UIScreenTipsShows("[00ff00]Refresh Stone[-]不足，前往相應介面獲得")));
@@ -105,6 +106,8 @@ namespace Game.Tests
             Assert.True(BootedClient.RunUntil(() => BootedClient.Find("learnSkill/middle/name").GetComponent<UILabel>().text == "Claw"));
             BootedClient.Do("click learnBtn");
             Assert.True(BootedClient.RunUntil(() => Player.me.mPets.GetPetItemData(1).extraSkillsList.Contains(96301)));
+            // The refresh's draw is the pet's limits: the server's sync of the pet after the learning keeps them.
+            Assert.Equal(drawn, Player.me.mPets.GetPetItemData(1).aptitudesULList.ToArray());
             BootedClient.Do("click learnSkill/left/scroll/grid/skillItem_96302");
             BootedClient.Do("click learnBtn");
             Assert.True(BootedClient.RunUntil(() => BootedClient.Find("propTips/icon/name") != null && BootedClient.Find("propTips/icon/name").GetComponent<UILabel>().text == "[00ff00]Roar Book[-]"));
