@@ -211,7 +211,7 @@ public class UIMain : UIBase
 
     public void UpdateTaskProgress()
     {
-        if (mTaskProgress != null) mTaskProgress.SetProgress(TaskManager.Instance.GetCurMainTaskProgress());
+        if (mTaskProgress != null) mTaskProgress.SetProgress(TaskManager.Instance.GetCurMainTaskProgress() / 100f);
     }
 
     public void UpdateTaskTack()

@@ -9,8 +9,8 @@
 // role's round has them: task value (4459, 10 + box) set to 1 and the box's award, box n n Small Potions,
 // answered with S2CGetBoxAward (box, 0; -1 opened already; -2 too few right; -4 the bag full). "ShowRankList" is answered
 // with S2CGetRankList, the roles that began in rank order, each {name, right answers, seconds taken}.
-// "RecoverWrong": once the round is over, its wrong answers' award (100 each) for 10 of the role's money each (the
-// game info's nExpCanRecover, nExpRecoverCurrencyType 3, nExpRecoverCurrency), once: task value (4459, 3) and the
+// "RecoverWrong": once the round is over, its wrong answers' exp (10 each, AwardExp) for 10 金幣 (the role's money) each
+// (the game info's nExpCanRecover, nExpRecoverCurrencyType 3, nExpRecoverCurrency), once: task value (4459, 3) and the
 // round's nRecoverWrong (the time); the game info follows. A round has no time limit here, so none misses a question:
 // "RecoverMiss" is refused with a system line.
 using System;
@@ -32,7 +32,7 @@ partial class Role
 
 partial class Game
 {
-    const int GuessGroup = 4459, GuessMoneyTask = 1, GuessMoney = 100, GuessRecoverTask = 3, GuessRecoverCost = 10;
+    const int GuessGroup = 4459, GuessMoneyTask = 1, GuessMoney = 100, GuessRecoverTask = 3, GuessRecoverCost = 10, GuessRecoverExp = 10;
     static readonly int[] GuessRightOption = { 3, 2, 3 }, GuessBoxRight = { 1, 3 };
 
     [Script("GuessGameCmd")]
@@ -47,16 +47,16 @@ partial class Game
                     GuessGameInfo(begun);
                     break;
                 case "RecoverWrong":
-                    // The wrong answers' award, once a round is over, for GuessRecoverCost of the role's money each.
+                    // The wrong answers' exp, once a round is over, for GuessRecoverCost of the role's money (金幣) each.
                     int wrong = mRole.GuessAnswered - mRole.GuessRight;
                     if (!begun || mRole.GuessAnswered < GuessRightOption.Length || wrong == 0 || mRole.GuessRecovered > 0 || !ChangeMoney(-wrong * GuessRecoverCost))
                     {
                         SystemNotice("無法補回");
                         break;
                     }
-                    ChangeMoney(wrong * GuessMoney);
+                    AwardExp(wrong * GuessRecoverExp);
                     mRole.GuessRecovered = Unix(DateTime.Now);
-                    SendTaskValue(GuessGroup, GuessRecoverTask, wrong * GuessMoney);
+                    SendTaskValue(GuessGroup, GuessRecoverTask, wrong * GuessRecoverExp);
                     GuessGameInfo(begun);
                     break;
                 case "RecoverMiss":
@@ -119,13 +119,13 @@ partial class Game
         }
     }
 
-    /// <summary>The game's state, the role's round once begun, and what its wrong answers' award costs to recover (currency 3, 金幣).</summary>
+    /// <summary>The game's state, the role's round once begun, and what its wrong answers' exp costs to recover (currency 3, 金幣).</summary>
     void GuessGameInfo(bool begun)
     {
         int wrong = begun && mRole.GuessAnswered == GuessRightOption.Length ? mRole.GuessAnswered - mRole.GuessRight : 0;
         var info = new Dictionary<string, object> { { "nState", 2.0 }, { "nBeginTime", (double)Unix(DateTime.Today) },
             { "nEndTime", (double)Unix(DateTime.Today.AddDays(1)) }, { "nRank", (double)GuessRank() },
-            { "nExpCanRecover", (double)(wrong * GuessMoney) }, { "nExpRecoverCurrencyType", 3.0 }, { "nExpRecoverCurrency", (double)(wrong * GuessRecoverCost) } };
+            { "nExpCanRecover", (double)(wrong * GuessRecoverExp) }, { "nExpRecoverCurrencyType", 3.0 }, { "nExpRecoverCurrency", (double)(wrong * GuessRecoverCost) } };
         if (begun)
             info["tbPlayerRoundData"] = GuessRound();
         SendScript("GuessGameManager.Instance.S2CGameGuessInfo", info);

@@ -221,7 +221,7 @@ static class Program
         foreach (Component c in t.GetComponents<Component>())
         {
             if (c is UILabel label) what.Append("  label \"" + label.text + "\"");
-            else if (c is UISprite sprite) what.Append("  sprite " + sprite.spriteName);
+            else if (c is UISprite sprite) what.Append("  sprite " + sprite.spriteName + (sprite.fillAmount < 1f ? " fill " + sprite.fillAmount.ToString("0.00") : ""));
             else if (c is UITexture tex) what.Append("  texture " + (tex.mainTexture != null ? tex.mainTexture.name : "-"));
             else if (c is UIInput input) what.Append("  input \"" + input.value + "\"");
             else if (c is UIToggle toggle) what.Append("  toggle " + toggle.value);

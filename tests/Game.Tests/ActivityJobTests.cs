@@ -349,7 +349,7 @@ namespace Game.Tests
         // is answered (the right option marked, the right count and the money got raised); a second
         // choice before the next question is ignored by the window. The box of one right answer is
         // opened (its potion, then greyed), and the rank lists the role with its right answer. Help is asked on
-        // the world channel; a wrong answer's award is recovered for its cost; a missed question's is refused.
+        // the world channel; a wrong answer's exp is recovered for its cost; a missed question's is refused.
         [Fact]
         public void GuessGameAnswersAGuess()
         {
@@ -373,7 +373,7 @@ namespace Game.Tests
             Assert.True(BootedClient.RunUntil(() => guess.RankList.Exists(r => r.PlayerName == Player.me.GetPlayerName() && r.RightAnswerCount == 1 && r.Rank == guess.MyRank)));
 
             // A call for help on the world channel shows the question with its options; the second question is
-            // answered wrong and the third right; the wrong answer's award is recovered for its cost, once.
+            // answered wrong and the third right; the wrong answer's exp is recovered for its cost, once.
             Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIGuessGame/answer/opened/question")?.GetComponent<UILabel>().text != "一年有幾個季節？"));
             BootedClient.Do("click UIGuessGame/answer/opened/seekHelpBtn");
             BootedClient.Do("click UIGuessGame/answer/opened/seekHelp/helpBtn_3");
@@ -384,9 +384,12 @@ namespace Game.Tests
             BootedClient.Do("click UIGuessGame/answer/opened/choiceBtn_2");
             Assert.True(BootedClient.RunUntil(() => guess.GuessGameState == GuessGameManager.eGuessGameState.Closed && BootedClient.Find("UIGuessGame/answer/closed/retrieve/retrieveErrorBtn") != null));
             int money = Player.me.GetMyECNum(guess.GetBackErrorNeedCurrency);
+            long exp = Player.me.GetExp();
             BootedClient.Do("click UIGuessGame/answer/closed/retrieve/retrieveErrorBtn");
             BootedClient.Do("click okBtn");
-            Assert.True(BootedClient.RunUntil(() => guess.HasGotErrorAwardBack && Player.me.GetMyECNum(guess.GetBackErrorNeedCurrency) == money + 90));
+            // It costs 10 金幣 and gives back the wrong answer's 10 exp.
+            Assert.True(BootedClient.RunUntil(() => guess.HasGotErrorAwardBack && Player.me.GetMyECNum(guess.GetBackErrorNeedCurrency) == money - 10
+                && Player.me.GetExp() == exp + 10));
             BootedClient.Do("click UIGuessGame/answer/closed/retrieve/retrieveMissBtn");
             Assert.True(BootedClient.RunUntil(() => ChatManager.instance.GetChat(ChannelType.Systerm)?.Exists(m => m.mChatContent != null && m.mChatContent.Contains("沒有未答的題目")) == true));
             BootedClient.Do("click UIGuessGame/closeBtn");
