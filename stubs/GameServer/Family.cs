@@ -151,6 +151,7 @@ partial class Game
                     Console.WriteLine("[game] '{0}' dissolves family '{1}'", mRole.Name, f.Name);
                     break;
                 case "SendFamilyMail": SendFamilyMail(args); break;
+                case "AcceptSummon": AcceptSummon(args); break;
                 default: if (!FamilyInviteCmd(args)) FamilyTerritoryCmd(args); break;
             }
             SyncFamilyIds();

@@ -4,7 +4,7 @@
 // role enters the world and when they change. The console's `level ROLE N` raises a role to level N,
 // one PLAYER_LEVELUP 129 for each level, as exp from kills or task awards would; the achievements' progress
 // and the fight power, which the level counts, follow as updates, and the role's friends in the world get
-// its new level (Relations.cs).
+// its new level (Relations.cs), its family's members in the world the family's new data (Family.cs).
 using System;
 using System.Collections.Generic;
 
@@ -49,6 +49,8 @@ partial class Game
             Console.WriteLine("[game] '{0}' is level {1}", mRole.Name, mRole.Level);
             SyncOpenSystems();
             SyncToFriends();
+            if (mRole.Family != null)
+                FamilyChanged(mRole.Family);
             SendAchieves("update", Achievements.Keys);
             SyncFightPower();
             SendSkillPoints();

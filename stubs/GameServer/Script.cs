@@ -128,13 +128,17 @@ partial class World
 {
     /// <summary>
     /// A script call of the server's own, typed on its console: "script ROLE FUNCTION VALUE...", each
-    /// value a whole number or a word, sent to that role if it is in this server's world.
+    /// value a whole number or a word, sent to that role if it is in this server's world (a family
+    /// summon, FamilyProxy.SummonMembers, is noted on its summoner: FamilySummon.cs).
     /// </summary>
     public bool ScriptCall(string[] words)
     {
         Game game = FindOnline(words[1]);
         if (game == null) return false;
-        game.SendScript(words[2], Array.ConvertAll(words[3..], w => int.TryParse(w, out int n) ? n : (object)w));
+        object[] values = Array.ConvertAll(words[3..], w => int.TryParse(w, out int n) ? n : (object)w);
+        game.SendScript(words[2], values);
+        if (words[2] == "FamilyProxy.SummonMembers")
+            NoteSummon(values);
         return true;
     }
 }

@@ -149,12 +149,12 @@ namespace UnityEngine
         public Component[] GetComponents(Type type) { var l = new List<Component>(); foreach (Component c in components) if (type.IsInstanceOfType(c) && !c.destroyed) l.Add(c); return l.ToArray(); }
         public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
         public T GetComponentInChildren<T>(bool includeInactive) { return (T)(object)GetComponentInChildren(typeof(T), includeInactive); }
+        // As in Unity: the object itself is searched whether it is active or not; its children only while active, unless includeInactive.
         public Component GetComponentInChildren(Type type, bool includeInactive)
         {
-            if (!includeInactive && !activeInHierarchy) return null;
             Component c = GetComponent(type);
             if (c != null) return c;
-            foreach (Transform ch in tf.children) { c = ch.gameObject.GetComponentInChildren(type, includeInactive); if (c != null) return c; }
+            foreach (Transform ch in tf.children) { if (!includeInactive && !ch.gameObject.activeInHierarchy) continue; c = ch.gameObject.GetComponentInChildren(type, includeInactive); if (c != null) return c; }
             return null;
         }
         public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }

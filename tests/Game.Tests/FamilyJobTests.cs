@@ -77,6 +77,8 @@ namespace Game.Tests
             long exp = Player.me.GetExp();
             // The systems that its level opens close the boxes open then (UISystemOpentips).
             Assert.True(BootedClient.Server("level Kinsman14 " + (level + 5)) && second.WaitFor("UISystemOpentips opened"));
+            // The leader's member page shows its new level.
+            Assert.True(BootedClient.RunUntil(() => Label("family/main/pages/members/scroll/grid/Item_1/level") == (level + 5).ToString()));
             FamilyManager.Instance.CallRequestTrans(level + 5, kin.PlayerId);
             Assert.True(second.Shows("MsgBox", "向你傳功，是否接受？"));
             second.Do("click okBtn");
@@ -89,6 +91,18 @@ namespace Game.Tests
             BootedClient.Do("click family/main/otherFamilys");
             Assert.True(BootedClient.RunUntil(() => Enumerable.Range(0, 3).Any(i => Label("family/main/otherFamilyList/scroll/grid/Item_" + i + "/name") == "天下會")));
             BootedClient.Do("click family/main/otherFamilyList/close");
+
+            // The member's summon (the stand-in's console sends it) to its map, 1101, asks through the box; its OK
+            // takes the leader there from 1102.
+            BootedClient.Do("click UITransmit");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UITransmit/options/item_2") != null));
+            BootedClient.Do("click UITransmit/options/item_2");
+            Assert.True(BootedClient.RunUntil(() => LevelManager.currentMapId == 1102 && !LevelManager.playerNewWorld));
+            if (BootedClient.IsOpen("UITransmit")) BootedClient.Do("click UITransmit/btnClose");
+            Assert.True(BootedClient.Server("script " + Player.me.GetPlayerName() + " FamilyProxy.SummonMembers " + kin.PlayerId + " 1101"));
+            Assert.True(BootedClient.RunUntil(() => Label("MsgBoxTips/box/title") == "家族召喚"));
+            BootedClient.Do("click MsgBoxTips/box/okBtn");
+            Assert.True(BootedClient.RunUntil(() => LevelManager.currentMapId == 1101 && !LevelManager.playerNewWorld));
 
             FamilyManager.Instance.DissolveFamily();
             Assert.True(BootedClient.RunUntil(() => !FamilyHelper.HaveFamily()));

@@ -41,8 +41,10 @@ namespace Game.Tests
 
             // The squad leader invites the leader (the one member in no squad) from his squad's invite page; the
             // leader is asked (FamilyProxy.NotifyGroupInvite, through UIMsgBoxTips) and answers yes as its box
-            // does. In the edit mode the squad leader sends him out again.
-            foreach (string line in new[] { "click family/main/pages/tabs/3", "wait 30", "click family/main/pages/squads/group_1/invite", "wait 20" })
+            // does. In the edit mode the squad leader sends him out again. The invite page opens a second time too
+            // (its rows are filled while it is still hidden).
+            foreach (string line in new[] { "click family/main/pages/tabs/3", "wait 30", "click family/main/pages/squads/group_1/invite", "wait 20",
+                "click family/main/pages/squads/invitePage/close", "wait 10", "click family/main/pages/squads/group_1/invite", "wait 20" })
                 second.Do(line);
             Assert.True(second.Shows("family/main/pages/squads/invitePage/scroll/grid/Item_0", "name  label \"" + Player.me.GetPlayerName() + "\""));
             second.Do("click family/main/pages/squads/invitePage/scroll/grid/Item_0/invite");
