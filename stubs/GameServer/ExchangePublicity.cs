@@ -17,6 +17,20 @@ partial class ExchangeLot
     public DateTime OnSale;
 }
 
+partial class World
+{
+    /// <summary>The console's `sale ROLE`: the role's commodities in their publicity go on sale, as when their hour is over.</summary>
+    public bool EndPublicity(string name)
+    {
+        Role seller = FindRole(name);
+        if (seller == null) return false;
+        lock (Lock)
+            foreach (ExchangeLot lot in ExchangeLots.FindAll(l => l.Seller == seller && l.OnSale > DateTime.UtcNow))
+                lot.OnSale = DateTime.UtcNow;
+        return true;
+    }
+}
+
 partial class Game
 {
     const int BuyTypePet = 2, CommodityPublic = 1, ExchangePetType = 1;

@@ -7,6 +7,7 @@
 //   level ROLE LEVEL      raises the role to that level (OpenSystem.cs).
 //   demon ROLE ID         gives the role the little demon ID (LittleDemon.cs).
 //   enemy ROLE KILLER     KILLER killed ROLE: it becomes an enemy of ROLE (Presents.cs).
+//   sale ROLE             the role's commodities in their publicity go on sale (ExchangePublicity.cs).
 using System;
 using System.Threading;
 
@@ -65,10 +66,18 @@ static partial class Program
             Console.WriteLine("[server] '{0}' is not in the world, or no role '{1}'", words[1], words[2]);
             return false;
         }
+        if (words.Length == 2 && words[0] == "sale")
+        {
+            for (World w = sServers; w != null; w = w.Next)
+                if (w.EndPublicity(words[1]))
+                    return true;
+            Console.WriteLine("[server] no role '{0}'", words[1]);
+            return false;
+        }
         double seconds = 0;
         if (words.Length < 2 || words[0] != "drop" || (words.Length > 2 && !double.TryParse(words[2], out seconds)))
         {
-            if (words.Length > 0) Console.WriteLine("[server] commands: drop ROLE [SECONDS], script ROLE FUNCTION VALUE..., mail ROLE MONEY TEXT..., level ROLE LEVEL, demon ROLE ID, enemy ROLE KILLER");
+            if (words.Length > 0) Console.WriteLine("[server] commands: drop ROLE [SECONDS], script ROLE FUNCTION VALUE..., mail ROLE MONEY TEXT..., level ROLE LEVEL, demon ROLE ID, enemy ROLE KILLER, sale ROLE");
             return false;
         }
         for (World w = sServers; w != null; w = w.Next)
