@@ -78,6 +78,34 @@ namespace Game.Tests
                 second.Do("click chatPanel/dragObject at offset/item/offset/content#4");
                 Assert.True(second.Shows("UIWardrobeTip/name", "name  label \"[9b5c25]青衫[-]\""), second.Output);
 
+                // A pet on sale past its publicity (the console's sale) is valuable: the Stall tab lists it, and its link
+                // (the commodity's id, currency, price) opens the second player's trading window on the exchange.
+                second.Do("click UIWardrobeTip/closeBtn");
+                BootedClient.Do("click UITrading");
+                Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UITrading")));
+                foreach (string line in new[] { "click type_1_Exchange", "click page_sell", "click petBtn" })
+                    BootedClient.Do(line);
+                Assert.True(BootedClient.RunUntil(() => BootedClient.Find("petItem_2") != null));
+                BootedClient.Do("click petItem_2");
+                Assert.True(BootedClient.RunUntil(() => BootedClient.Find("sellTips/content/submitBtn") != null));
+                BootedClient.Do("click sellTips/content/unitPrice/addBtn");
+                BootedClient.Do("click submitBtn");
+                Assert.True(BootedClient.RunUntil(() => ExchangeMgr.Instance.CurStallData?.mCommodites.Count > 0));
+                Assert.True(BootedClient.Server("sale " + Player.me.GetNpc().name));
+                BootedClient.Do("click page_buy");
+                BootedClient.Do("click page_sell");
+                Assert.True(BootedClient.RunUntil(() => ExchangeMgr.Instance.CurStallData.mCommodites[0].CommodityStatus == Mall.eCommodityStatus.Valid));
+                Mall.CommodityItem pet = ExchangeMgr.Instance.CurStallData.mCommodites[0];
+                BootedClient.Do("click closeBtn");
+                BootedClient.Do("click OperateBtn_Stall");
+                Assert.True(BootedClient.RunUntil(() => BootedClient.Find("props/stall_" + pet.CommodityId) != null));
+                BootedClient.Do("click stall_" + pet.CommodityId);
+                Assert.True(BootedClient.RunUntil(() => UIManager.Instance.mUIMain.mChat.CanSend(ChannelType.World)));
+                BootedClient.Do("click sendBtn");
+                Assert.True(second.Shows("offset", $"[url=OnStallClick,{pet.CommodityId},3,{pet.Currency}][00ff00][青蛇]"), second.Output);
+                second.Do("click chatPanel/dragObject at offset/item/offset/content#5");
+                Assert.True(second.Shows("UI/UITrading/exchange", "page_buy"), second.Output);
+
                 // Blocked from the player menu (the friend recommend list's), the role gets no private
                 // line (the client's tip); the friends page's black list lists it, and its key unblocks.
                 BootedClient.Do("click functions/UIRelations");
