@@ -78,6 +78,22 @@ partial class Game
 
     public void Serve()
     {
+        // The role leaves the world however the connection ends (a quit, the line closed, a request that
+        // failed), so that no one sends to its closed connection.
+        try { Answer(); }
+        finally
+        {
+            if (mRole != null)
+            {
+                mWorld.Leave(this);
+                NotifyFriends(0);
+                Console.WriteLine("[game] '{0}' left the world", mRole.Name);
+            }
+        }
+    }
+
+    void Answer()
+    {
         byte[] packet;
         while ((packet = mConnection.Receive()) != null)
         {
@@ -108,12 +124,6 @@ partial class Game
                 handler.Invoke(this, new object[] { p });
             else
                 Console.WriteLine("[game] protocol {0} ({1} bytes) from '{2}' not handled", protocol, packet.Length, mRole.Name);
-        }
-        if (mRole != null)
-        {
-            mWorld.Leave(this);
-            NotifyFriends(0);
-            Console.WriteLine("[game] '{0}' left the world", mRole.Name);
         }
     }
 

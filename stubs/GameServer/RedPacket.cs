@@ -5,8 +5,9 @@
 // to each role in the world (a world packet) or in the sender's family (a family packet) as
 // RedPacketMgr.Instance.S2CNewRedPacket. OpenRedPacket (key) gives the role the next share and answers
 // RedPacketMgr.Instance.S2CRedPacketGot(error, money, currency): error 1 when the role opened it
-// already, 2 when every share is taken, 3 when there is no such packet; the answer comes a second after
-// the request, when the window that the client opens to show it (UIRedPacketEffect) is open.
+// already, 2 when every share is taken, 3 when there is no such packet; the answer comes 300 ms after
+// the request, when the window that the client opens to show it (UIRedPacketEffect) is open and still
+// waits for it (5 s of the client's time, which passes faster than the clock in a test's client).
 using System;
 using System.Collections.Generic;
 
@@ -27,7 +28,7 @@ partial class World
 partial class Game
 {
     const int RedPacketCurrency = 3, RedPacketMinCount = 2, RedPacketMaxCount = 20, RedPacketMinMoney = 20, RedPacketMaxMoney = 1000;
-    const int RedPacketOpenedAlready = 1, RedPacketEmpty = 2, RedPacketMissing = 3, RedPacketAnswerMs = 1000;
+    const int RedPacketOpenedAlready = 1, RedPacketEmpty = 2, RedPacketMissing = 3, RedPacketAnswerMs = 300;
 
     [Script("RedPacketCmd")]
     void RedPacketCmd(object[] args)

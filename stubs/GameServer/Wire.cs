@@ -156,7 +156,11 @@ class Connection : IDisposable
         lock (mSendLock)
         {
             Cipher(body, ref mSendKey);
-            Write(body);
+            // A connection that has closed takes nothing more: its own reader ends it and its role leaves the
+            // world, so a packet sent to it on another role's thread does not end that role's connection.
+            try { Write(body); }
+            catch (IOException) { }
+            catch (ObjectDisposedException) { }
         }
     }
 
@@ -239,7 +243,7 @@ static class Listener
         }
         catch (Exception e)
         {
-            Console.WriteLine("[{0}] {1}", name, e.Message);
+            Console.WriteLine("[{0}] {1}", name, e.InnerException ?? e);
         }
         finally
         {

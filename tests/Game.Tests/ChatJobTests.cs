@@ -28,6 +28,7 @@ namespace Game.Tests
         public void WorldLineIsSeenBySecondClient()
         {
             BootedClient.InWorld("chatter", "Chatter");
+            ChatShown();
             BootedClient.Do("click channelBtn_3");
             Assert.Equal("49級可用", BootedClient.Find("sendBtn/label").GetComponent<UILabel>().text);
             BootedClient.Do("type chatInput family line");
@@ -40,6 +41,7 @@ namespace Game.Tests
                 using var second = new SecondPlayer("chatpal");
                 second.EnterWorld("chatpal", "ChatPal");
                 second.AtSpeakingLevel("ChatPal");
+                ChatShown();
                 BootedClient.Do("click channelBtn_0");
                 BootedClient.Do("type chatInput hello from main");
                 BootedClient.Do("click sendBtn");
@@ -149,6 +151,18 @@ namespace Game.Tests
 
         static int talkers;
 
+        // The chat as a player finds it once the system tips of a raise have played out: the level's guide
+        // (guide 1, at level 2) hides it as it starts (UINewbieGuide closes every window and the chat), and
+        // a tap on the quick chat shows it again.
+        static void ChatShown()
+        {
+            UIChat chat = UIManager.Instance.mUIMain.mChat;
+            Assert.True(BootedClient.RunUntil(() => !OpenSysTipsManager.Instance.IsAnimationPlaying && (chat.Hide || chat.transform.localPosition.x == 0)));
+            if (chat.Hide)
+                BootedClient.Do("click quickChat");
+            Assert.True(BootedClient.RunUntil(() => !chat.Hide && chat.transform.localPosition.x == 0));
+        }
+
         // A private line goes to the role named and comes back to its sender as its own line to
         // that role; one to a role that is not online comes back as a system line instead.
         [Fact]
@@ -180,6 +194,7 @@ namespace Game.Tests
             BootedClient.InWorld("speaker", "Speaker");
             AtSpeakingLevel(() =>
             {
+                ChatShown();
                 BootedClient.Do("click channelBtn_1");
                 BootedClient.Do("click chatMode");
                 BootedClient.Do("press imSendBtn");
