@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -20,14 +22,16 @@ namespace Game.Tests
             BootedClient.Do("click 03戰力");
             BootedClient.RunUntil(() => BootedClient.Find("01戰力榜") != null);
             BootedClient.Do("click 01戰力榜");
-            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIRank/myRank/title").GetComponent<UILabel>().text == "我的戰力"));
-            var rows = BootedClient.Find("UIRank/list/grid").GetComponentsInChildren<UIRankListItem>().Where(r => r.gameObject.activeSelf).OrderBy(r => r.gameObject.name).ToList();
+            // The list is the stand-in's answer, in once the role's own row shows a power (a level's list has levels).
+            List<UIRankListItem> rows = null;
+            Func<UIRankListItem, bool> mine = r => r.fields[1].contentItem.mDes.text == Player.me.GetPlayerName();
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIRank/myRank/title").GetComponent<UILabel>().text == "我的戰力"
+                && (rows = BootedClient.Find("UIRank/list/grid").GetComponentsInChildren<UIRankListItem>().Where(r => r.gameObject.activeSelf).OrderBy(r => r.gameObject.name).ToList())
+                    .Exists(r => mine(r) && int.TryParse(r.fields[3].contentItem.mDes.text, out int power) && power >= 100 * Player.me.GetLevel())));
             var powers = rows.Select(r => int.Parse(r.fields[3].contentItem.mDes.text)).ToList();
             Assert.Equal(powers.OrderByDescending(p => p), powers);
-            int mine = rows.FindIndex(r => r.fields[1].contentItem.mDes.text == Player.me.GetPlayerName());
-            Assert.True(mine >= 0);
-            Assert.Equal((mine + 1).ToString(), BootedClient.Find("UIRank/myRank/rank").GetComponent<UILabel>().text);
-            Assert.True(powers[mine] >= 100 * Player.me.GetLevel() && Player.me.curBattlePoint >= 100);
+            Assert.Equal((rows.FindIndex(r => mine(r)) + 1).ToString(), BootedClient.Find("UIRank/myRank/rank").GetComponent<UILabel>().text);
+            Assert.True(Player.me.curBattlePoint >= 100);
             Assert.Equal("戰力", BootedClient.Find("UIRank/title").GetComponentsInChildren<UILabel>()[3].text);
             BootedClient.Do("click UIRank/closeBtn");
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIRank")));
