@@ -24,13 +24,13 @@ namespace Game.Tests
             BootedClient.Do("click 01戰力榜");
             // The list is the stand-in's answer, in once the role's own row shows a power (a level's list has levels).
             List<UIRankListItem> rows = null;
-            Func<UIRankListItem, bool> mine = r => r.fields[1].contentItem.mDes.text == Player.me.GetPlayerName();
+            Predicate<UIRankListItem> mine = r => r.fields[1].contentItem.mDes.text == Player.me.GetPlayerName();
             Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIRank/myRank/title").GetComponent<UILabel>().text == "我的戰力"
                 && (rows = BootedClient.Find("UIRank/list/grid").GetComponentsInChildren<UIRankListItem>().Where(r => r.gameObject.activeSelf).OrderBy(r => r.gameObject.name).ToList())
                     .Exists(r => mine(r) && int.TryParse(r.fields[3].contentItem.mDes.text, out int power) && power >= 100 * Player.me.GetLevel())));
             var powers = rows.Select(r => int.Parse(r.fields[3].contentItem.mDes.text)).ToList();
             Assert.Equal(powers.OrderByDescending(p => p), powers);
-            Assert.Equal((rows.FindIndex(r => mine(r)) + 1).ToString(), BootedClient.Find("UIRank/myRank/rank").GetComponent<UILabel>().text);
+            Assert.Equal((rows.FindIndex(mine) + 1).ToString(), BootedClient.Find("UIRank/myRank/rank").GetComponent<UILabel>().text);
             Assert.True(Player.me.curBattlePoint >= 100);
             Assert.Equal("戰力", BootedClient.Find("UIRank/title").GetComponentsInChildren<UILabel>()[3].text);
             BootedClient.Do("click UIRank/closeBtn");
