@@ -91,9 +91,8 @@ public class AchieveAttrItem : MonoBehaviour
 			mItems[0].gameObject.SetActive(false);
 		}
         AchieveSetting.AchieveItemData rewardEx = AchieveSetting.GetAchieveRewardEX(achieveData.awardId);
-        // If mItems[1] is set but there is no extra reward, the slot keeps whatever it showed
-        // before.
-        if (mItems[1] != null && rewardEx != null )
+        // If mItems[1] is set but there is no extra reward, the slot is hidden.
+        if (mItems[1] != null)
         {
             if (rewardEx != null)
             {
