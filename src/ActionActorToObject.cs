@@ -21,7 +21,7 @@ public class ActionActorToObjectNode : ActionNodeGeneric<ActionActorToObjectNode
                 // the actor away from the parent.
                 nav.enabled = (parent == null);
             }
-            actor.GetActor().transform.parent = parent.transform;
+            actor.GetActor().transform.parent = parent != null ? parent.transform : null;
             // Snaps the actor onto the parent's origin and orientation.
             actor.GetActor().transform.localPosition = Vector3.zero;
             actor.GetActor().transform.localRotation = Quaternion.identity;
