@@ -22,12 +22,13 @@ public class ActionNodeBeginAction : ActionNodeGeneric<ActionNodeBeginAction,Act
     {
         // Stored as a reference to the list's GameObject. Load finds the ActionList component on
         // it again.
-        loader.SaveObjectRef(actionToBegin.gameObject);
+        loader.SaveObjectRef(actionToBegin == null ? null : actionToBegin.gameObject);
     }
 
     public override void Load(ActionLoader loader)
     {
-        actionToBegin = loader.LoadObjectRef().GetComponent<ActionList>();
+        var obj = loader.LoadObjectRef();
+        actionToBegin = obj == null ? null : obj.GetComponent<ActionList>();
     }
 }
 public class ActionBeginAction : ActionMonoGeneric<ActionNodeBeginAction, ActionBeginAction>
