@@ -35,8 +35,7 @@ public class ActionNodeMoveActor : ActionNodeGeneric<ActionNodeMoveActor, Action
     #region IActionImpl
     public override void Load(ActionLoader loader)
     {
-        // Throws if the loaded reference is null, because GetComponent is called on it directly.
-        cutSceneActor = loader.LoadObjectRef().GetComponent<CutSceneActor>();
+        cutSceneActor = loader.LoadActorRef();
         movePos = loader.LoadTransform();
     }
 
