@@ -32,8 +32,9 @@ public class ActionSetCurrCameraNode : ActionNodeGeneric<ActionSetCurrCameraNode
 
     public override void Load(ActionLoader loader)
     {
-        // Throws if the saved reference is null, because GetComponent is called on it directly.
-        cam = loader.LoadObjectRef().GetComponent<Camera>();
+        // A null saved reference loads as a null cam.
+        var camObj = loader.LoadObjectRef();
+        cam = camObj == null ? null : camObj.GetComponent<Camera>();
     }
 
     public override void Save(ActionLoader loader)
