@@ -64,8 +64,7 @@ public class ActionNodeWrapActor : ActionNodeGeneric<ActionNodeWrapActor, Action
 
     public override void Load(ActionLoader loader)
     {
-        // Throws if the saved reference is null.
-        cutSceneActor = loader.LoadObjectRef().GetComponent<CutSceneActor>();
+        cutSceneActor = loader.LoadActorRef();
         pos = loader.LoadTransform();
     }
 
