@@ -498,6 +498,7 @@ public class TimeFrameProxy
         int nRes = -1;
 
         string szPrefix = "OpenLevel";
+        if (mDicTimeFrameClass != null)
         foreach (KeyValuePair<string, TIMEFRAME_CLASS> valuePair in mDicTimeFrameClass)
         {
             if (valuePair.Key.StartsWith(szPrefix))
