@@ -2308,6 +2308,12 @@ public class Actor : MonoBehaviour
                 }
 
                 _mMesh.hideRender = hide;
+                if (_mWingMesh != null)
+                    _mWingMesh.hideRender = hide;
+                if (_mMountMesh != null)
+                    _mMountMesh.hideRender = hide;
+                if (_mMaskMesh != null)
+                    _mMaskMesh.hideRender = hide;
                 FadeIn();
             }
         }
@@ -2326,6 +2332,12 @@ public class Actor : MonoBehaviour
         {
             _mMesh.hideRender = true;
         }
+        if (_mWingMesh != null)
+            _mWingMesh.hideRender = true;
+        if (_mMountMesh != null)
+            _mMountMesh.hideRender = true;
+        if (_mMaskMesh != null)
+            _mMaskMesh.hideRender = true;
 
         fadeOutCo = null;
         inFading = false;
