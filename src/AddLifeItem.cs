@@ -102,10 +102,10 @@ public class AddLifeItem : MonoBehaviour {
     }
     public void SetBtnState(bool active)
     {
-        if (!active)
+        if (!active && mBtn.mExtObj != null)
         {
-            // A disabled button always hides its hint object; this line assumes mExtObj is set,
-            // unlike RefreshInfo.
+            // A disabled button always hides its hint object; like RefreshInfo, this skips a
+            // missing mExtObj.
             mBtn.mExtObj.SetActive(false);
         }
         UIHelper.SetButtonState(mBtn.GetComponent<UIButton>(), mBtn.mIcon, active);
