@@ -29,7 +29,7 @@ public class AutoPath
     public static MapPos gotoPos = null;
     /// <summary>
     /// Target saved while a ride is being mounted; when non-null, pathing is deferred until the
-    /// ride-success message arrives.
+    /// ride-success message arrives or the ride timer ends.
     /// </summary>
     public static MapPos afterRideGotoPos = null;
     /// <summary>
@@ -215,6 +215,10 @@ public class AutoPath
     {
         isRiding = false;
         Singleton<TimeListener>.Instance.RemoveListener(rideTimer);
+        if (afterRideGotoPos != null)
+        {
+            _GotoPos(afterRideGotoPos, callBack);
+        }
     }
 
     /// <summary>
@@ -505,19 +509,13 @@ public class AutoPath
                 List<CheFuData> ldataTmp = MapManager.Instance.GetCheFuData(camp);
                 foreach (CheFuData data in ldataTmp)
                 {
-                    cheFuTempId = data.nTemplateId;
-                    pos = new MapPos();
-                    pos.mapId = data.mapId;
-                    pos.posX = data.posX;
-                    pos.posY = data.posY;
                     Dictionary<int, List<MapNpcPosInfo>> dicNpcPos = MapManager.Instance.GetNpcPoss(data.nTemplateId);
                     foreach (KeyValuePair<int, List<MapNpcPosInfo>> kv in dicNpcPos)
                     {
                         foreach (MapNpcPosInfo info in kv.Value)
                         {
-                            // Every placement is converted with the current map's coordinates,
-                            // even when the placement is on another map.
-                            Vector3 realPos = GameUtils.ServerToUnityPosition(LevelManager.currentMapId, (int)info.posX, (int)info.posY);
+                            // Every placement is converted with the coordinates of its own map.
+                            Vector3 realPos = GameUtils.ServerToUnityPosition(kv.Key, (int)info.posX, (int)info.posY);
 
                             MapPos tempPos = new MapPos();
                             tempPos.mapId = kv.Key;
@@ -533,14 +531,19 @@ public class AutoPath
                                     lstMapRouteTmp2[lstMapRouteTmp2.Count - 1].type = MapPosType.emCheFu;
                                     lstMapRoute = lstMapRouteTmp2;
                                     distance = distanceTmp2;
+                                    cheFuTempId = data.nTemplateId;
+                                    pos = new MapPos();
+                                    pos.mapId = data.mapId;
+                                    pos.posX = data.posX;
+                                    pos.posY = data.posY;
                                 }
 
                             }
                         }
                     }
                 }
-                // pos and cheFuTempId belong to the last driver in the list, not to the nearest
-                // one, and the coach callback reads the last route point's map.
+                // pos and cheFuTempId belong to the nearest reachable driver, and the coach
+                // callback reads the last route point's map.
                 if (cheFuTempId > 0)
                 {
                     lstMapRoute.Add(pos);
@@ -592,13 +595,14 @@ public class AutoPath
             toPos.posX = 0;
             toPos.posY = 0;
             CalcMapPath(allTransInfoFrom, toPos, out lstMapRoute, out distance);
-            // A strictly cheaper map replaces only the first entry, so maps tied with the previous
-            // minimum stay in the list.
+            // A strictly cheaper map replaces the whole list, so only maps tied at the minimum
+            // stay in it.
             if (distance < minDis)
             {
                 if (lstTmpMaps.Count > 0)
                 {
-                    lstTmpMaps[0] = mapTmpId;
+                    lstTmpMaps.Clear();
+                    lstTmpMaps.Add(mapTmpId);
                 }
                 else
                 {
@@ -787,6 +791,11 @@ public class AutoPath
             {
                 AutoPathCallBack tmp = callBackTmp;
                 callBackTmp = null;
+                if (tmp != null && tmp.callback != null)
+                {
+                    tmp.callback(tmp.objParamCache);
+                    return;
+                }
                 if (tmp != null && tmp.callback1 != null)
                 {
                     tmp.callback1(tmp.objParamCache, tmp.objParamCacheTwo);
