@@ -262,6 +262,7 @@ public static class AutoTask
 		if ( mCoroutineLateAutoTask != null )
 		{
 			GameClient.Instance.StopCoroutine( mCoroutineLateAutoTask );
+			autoTaskInfoNext = AutoTaskInfo.Empty;
 		}
 		mCoroutineLateAutoTask = null;
 	}
