@@ -81,7 +81,7 @@ public class AvatarMesh : MonoBehaviour
 
         public CmdType type;
         public string name;
-        public Vector3 vec;
+        public Vector4 vec;
         public float value;
         public Texture tex;
         public Color color;
@@ -94,7 +94,7 @@ public class AvatarMesh : MonoBehaviour
         {
             type = CmdType.Type_None;
             name = null;
-            vec = Vector3.zero;
+            vec = Vector4.zero;
             value = 0.0f;
             tex = null;
             color = Color.black;
@@ -593,7 +593,7 @@ public class AvatarMesh : MonoBehaviour
 
         HideRenders();
 
-        HideParticles(false);
+        HideParticles(_hideRender);
 
         SetAllColor();
         GameObjectTools.SetLayerRecursively(_mSkeleton, _mMeshLayer);
@@ -1190,7 +1190,7 @@ public class AvatarMesh : MonoBehaviour
 
         HideRenders();
 
-        HideParticles(false);
+        HideParticles(_hideRender);
 
         GameObjectTools.SetLayerRecursively(gameObject, _mMeshLayer);
     }
