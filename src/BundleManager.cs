@@ -361,9 +361,7 @@ public class BundleManager
                                 }
 
                                 hasLoadCache = true;
-                                // Unload(false) frees the bundle's compressed data but keeps
-                                // objects already loaded, so the instantiated model survives.
-                                www.assetBundle.Unload(false);
+                                // The bundle stays loaded and goes into the cache with the prefab.
 
                                 PrefabManager.PrefabData cacheData = new PrefabManager.PrefabData();
                                 cacheData.prefab = tObj;
@@ -372,7 +370,8 @@ public class BundleManager
                                 break;
                             }
                         }
-                        www.assetBundle.Unload(false);
+                        if (!hasLoadCache)
+                            www.assetBundle.Unload(false);
                     }
                 }
                 else
@@ -457,12 +456,10 @@ public class BundleManager
                             Debug.LogException(e);
                         }
                         hasLoadCache = true;
-                        www.assetBundle.Unload(false);
                         PrefabManager.PrefabData cacheData = new PrefabManager.PrefabData();
                         cacheData.prefab = tObj;
                         cacheData.bundle = www.assetBundle;
                         PrefabManager.AddToCache(resPath, cacheData);
-                        www.assetBundle.Unload(false);
                     }
                 }
                 else
