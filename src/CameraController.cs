@@ -311,9 +311,9 @@ public class CameraController : MonoBehaviour
 			return;
 		}
 
-		// Follow is skipped while yaw is still easing toward a larger target, so it does not fight
+		// Follow is skipped while yaw is still easing toward its target, so it does not fight
 		// user rotation.
-		if (theta_ - thetaTarget_ > 0.01f)
+		if (Mathf.Abs(theta_ - thetaTarget_) > 0.01f)
 		{
 			return;
 		}
