@@ -212,8 +212,8 @@ namespace Card
                 // Every slot today has passed, so the next refresh is the earliest slot tomorrow.
                 // For example, at 79200 seconds (22:00) with an earliest slot of 32400 (09:00),
                 // the wait is 32400 + 86400 - 79200 = 39600 seconds. A slot at exactly 00:00 has
-                // the value 0, which fails the check, so it leaves NextRefreshTime at 0.
-                if (NextRefreshTime == 0 && mindValue > 0)
+                // the value 0 and is scheduled too; only an empty list leaves NextRefreshTime at 0.
+                if (NextRefreshTime == 0 && mindValue < totalSecond)
                 {
                     NextRefreshTime = mindValue + totalSecond - now2 + (int)ServerTime.GetCurTime();
                 }
