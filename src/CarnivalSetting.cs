@@ -171,9 +171,9 @@ public class CarnivalSetting
         string[] vStr = str.Split(new char[] { ',' });
         if (vStr.Length == 3)
         {
-            result.x = System.Convert.ToSingle(vStr[0]);
-            result.y = System.Convert.ToSingle(vStr[1]);
-            result.z = System.Convert.ToSingle(vStr[2]);
+            result.x = System.Convert.ToSingle(vStr[0], System.Globalization.CultureInfo.InvariantCulture);
+            result.y = System.Convert.ToSingle(vStr[1], System.Globalization.CultureInfo.InvariantCulture);
+            result.z = System.Convert.ToSingle(vStr[2], System.Globalization.CultureInfo.InvariantCulture);
         }
         return result;
     }
