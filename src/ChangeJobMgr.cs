@@ -265,7 +265,7 @@ public class ChangeJobMgr : Singleton<ChangeJobMgr>
             // Remove the bonuses of the tier recorded in mCurChangeJobLevel first; swapping the
             // order would strip the new tier's bonuses instead of the old ones.
             var changeJobData = GetChangeJobData(Player.me.GetFactionId(), mCurChangeJobLevel);
-            if (changeJobData != null)
+            if (changeJobData != null && changeJobData.Attribs != null)
             {
                 for (int i = 0; i < changeJobData.Attribs.Length; ++i)
                 {
@@ -274,7 +274,7 @@ public class ChangeJobMgr : Singleton<ChangeJobMgr>
             }
             mCurChangeJobLevel = level;
             changeJobData = GetChangeJobData(Player.me.GetFactionId(), mCurChangeJobLevel);
-            if (changeJobData != null)
+            if (changeJobData != null && changeJobData.Attribs != null)
             {
                 for (int i = 0; i < changeJobData.Attribs.Length; ++i)
                 {
