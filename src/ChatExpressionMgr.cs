@@ -75,7 +75,7 @@ public class ChatExpressionMgr : Singleton<ChatExpressionMgr>
     public ChatExpressionData GetExpressionData(int emoticonId, int expressionId)
     {
         ChatEmoticonData emoticonData = null;
-        if (mEmoticonDatas.TryGetValue(emoticonId, out emoticonData))
+        if (mEmoticonDatas.TryGetValue(emoticonId, out emoticonData) && emoticonData.mExpressionDatas != null)
         {
             // An emoticon loaded only from the name table has a null list here.
             for (int i = 0; i < emoticonData.mExpressionDatas.Count; i++)
