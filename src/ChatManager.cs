@@ -171,6 +171,9 @@ public class ChatManager
 
             //聊天内容
             byte[] content = Encoding.UTF8.GetBytes(mChatContent);
+            int contentLen = Math.Min(content.Length, 255);
+            while (contentLen > 0 && contentLen < content.Length && (content[contentLen] & 0xC0) == 0x80) --contentLen;
+            Array.Resize(ref content, contentLen);
             datas.Add((byte)content.Length);
             datas.AddRange(content);
 
@@ -1734,7 +1737,10 @@ public class ChatManager
 
                     PetsSetting.PetsData petData = PetsSetting.GetDicPetBaseDataById(petId);
 
-                    text = string.Format("{0}[url=OnPetClick,{1},{2}]{3}[{4}][-][/url]", text, petIdx, petId, ItemManager.GetColorStr(petData.qlt), petData.petName);
+                    if (petData != null)
+                    {
+                        text = string.Format("{0}[url=OnPetClick,{1},{2}]{3}[{4}][-][/url]", text, petIdx, petId, ItemManager.GetColorStr(petData.qlt), petData.petName);
+                    }
                 }
                 else if(hrefType[i] == eChatLinkType.exchangesell)
                 {
