@@ -153,7 +153,8 @@ public class ContinousRechargeSetting:Singleton<ContinousRechargeSetting>
     public void LoadSurpriseInfo(byte[] bytes)
     {
         TabFileEx tab = new TabFileEx(bytes);
-        // This table is not cleared, so loading it twice throws on the first repeated key.
+        // This table is cleared first, so loading it again replaces the previous rows.
+        mSurpriseRechargeList.Clear();
         int nHeigth = tab.GetHeight();
         for (int i = 2; i <= nHeigth; i++)
         {
