@@ -154,16 +154,16 @@ public class CooldownRecord : Cooldown
     {
         base.Resume();
 
-        // Both key callbacks must be set or this throws; with no saved value, the time is now,
-        // which ends the timer.
-        string endTimeData = PlayerPrefs.GetString(onGetRecordEndTimeKey(), DateTime.Now.ToString());
+        // Key callbacks are used when set, else the overridable key methods; with no saved
+        // value, the time is now, which ends the timer.
+        string endTimeData = PlayerPrefs.GetString(onGetRecordEndTimeKey != null ? onGetRecordEndTimeKey() : GetRecordEndTimeKey(), DateTime.Now.ToString());
         DateTime endTimeTmp = DateTime.Parse(endTimeData);
         // Uses wall-clock time, so changing the device clock moves the end.
         double leftTime = (endTimeTmp - DateTime.Now).TotalSeconds;
         
         if (leftTime > 0)
         {
-            float cdTime = PlayerPrefs.GetFloat(onGetRecordTimeKey(), 0);
+            float cdTime = PlayerPrefs.GetFloat(onGetRecordTimeKey != null ? onGetRecordTimeKey() : GetRecordTimeKey(), 0);
             if (cdTime > 0)
             {
                 return SetCDTime((float)leftTime, cdTime);
