@@ -26,9 +26,9 @@ public class CutSceneActor : MonoBehaviour
 
 	public void RemoveModels()
 	{
-		foreach(Transform t in this.transform)
+		for(int i = this.transform.childCount - 1; i >= 0; i--)
 		{
-			DestroyImmediate(t.gameObject);
+			DestroyImmediate(this.transform.GetChild(i).gameObject);
 		}
 	}
 
@@ -97,11 +97,10 @@ public class CutSceneActor : MonoBehaviour
 		if( _mActor != null )
 		{
 			_mActor.HideModel(false, false);
+			_mActor.SetMoveRate(1f);
+			// CutScene keys its actor dictionary by this new name.
+			gameObject.name = _mActor.name;
 		}
-
-		_mActor.SetMoveRate(1f);
-		// CutScene keys its actor dictionary by this new name.
-		gameObject.name = _mActor.name;
 	}
 
 	public void Release()
