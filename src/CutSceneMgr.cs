@@ -106,11 +106,12 @@ public class CutSceneMgr : ResourceManager<GameObject, CutSceneMgr>
             vfxDesc.loop = false;
             visualEffect.VfxDescription = vfxDesc;
         }
-        while (!visualEffect.IsLoaded)
+        while (visualEffect != null && !visualEffect.IsLoaded)
         {
             yield return null;
         }
-        visualEffect.PlayAt(Vector3.zero, Quaternion.identity);
+        if (visualEffect != null)
+            visualEffect.PlayAt(Vector3.zero, Quaternion.identity);
 
         yield return new WaitForSeconds(delayTime);
 
@@ -133,6 +134,7 @@ public class CutSceneMgr : ResourceManager<GameObject, CutSceneMgr>
         if(gObj == null)
         {
             Debug.LogError("obj == null");
+            This._mCurrAb = This._mCurrName = string.Empty;
             // On a failed load, the end callback fires so callers are not left waiting.
             if(This._onContextEnd!=null)
             {
@@ -195,6 +197,7 @@ public class CutSceneMgr : ResourceManager<GameObject, CutSceneMgr>
     {
         if(_mCurrCutScene == null)
         {
+            _mCurrAb = _mCurrName = string.Empty;
             if(_onContextEnd != null)
             {
                 _onContextEnd();
