@@ -8,7 +8,7 @@ public class CycleSklGuider : SkillGuider
 		ResPath = "SkillGuider/cycle";
 		base.Init(data);
 		// Must run after base.Init, which loads ResPath and sets mResTrans and mMeshSize.
-		mResTrans.localScale = new Vector3(GameUtils.ServerToUnityPosition(data.param0) * mMeshSize.x, 1, GameUtils.ServerToUnityPosition(data.param0) / mMeshSize.y);
+		mResTrans.localScale = new Vector3(GameUtils.ServerToUnityPosition(data.param0) / mMeshSize.x, 1, GameUtils.ServerToUnityPosition(data.param0) / mMeshSize.y);
 		mResTrans.localPosition = Vector3.zero;
 	}
 
