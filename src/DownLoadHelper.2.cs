@@ -190,7 +190,7 @@ public class EffectLoad
         }
         else
         {
-            this.GetLocalResource(scriptObject, path, name, callback, customData, true, action);
+            this.GetLocalResource(scriptObject, path, name, callback, customData, bInstantiate, action);
         }
     }
 
