@@ -116,11 +116,17 @@ public class DownloadHelper
             m_CurFileSize = m_DownloadInfos[m_CurCounter].fileSize;
             m_WWW = new UnityEngine.WWW(m_DownloadInfos[m_CurCounter].url);
             yield return m_WWW;
+            if (!string.IsNullOrEmpty(m_WWW.error))
+            {
+                Debug.LogError(m_WWW.error);
+                m_Stop = true;
+                break;
+            }
             try
             {
                 FileUtilEx.CheckTargetPath(m_DownloadInfos[m_CurCounter].savePath);
                 m_FileStream = new System.IO.FileStream(m_DownloadInfos[m_CurCounter].savePath, System.IO.FileMode.Create);
-                // A failed request is still written (possibly empty); only exceptions here stop
+                // Only a request without error is written; exceptions here stop
                 // the batch.
                 m_FileStream.Write(m_WWW.bytes, 0, m_WWW.bytesDownloaded);
                 m_FileStream.Close();
