@@ -419,13 +419,13 @@ public class DropItem : MonoBehaviour
 
 	void OnDestroy()
 	{
-		if (vanishInst != null && !vanishInst.IsPlaying)
+		if (vanishInst != null)
 		{
             vanishInst.Stop();
 		}
         vanishInst = null;
 
-        if (flyInst != null && !flyInst.IsPlaying)
+        if (flyInst != null)
         {
             flyInst.Stop();
         }
