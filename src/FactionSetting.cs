@@ -86,7 +86,7 @@ public class FactionSetting
             // listed.
             mAttributes[fid].aryRoute = new Route[KD_FACTION_MAX_ROUTE+1];
 
-            foreach(System.Security.SecurityElement route in faction.Children)
+            foreach(System.Security.SecurityElement route in faction.Children ?? new System.Collections.ArrayList())
             {
                 int rid = System.Convert.ToInt32(route.Attributes["id"]);
                 if (rid > KD_FACTION_MAX_ROUTE)
