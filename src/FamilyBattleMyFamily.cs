@@ -316,9 +316,8 @@ public class FamilyBattleMyFamily : MonoBehaviour
 
     public void OnDefendBtnClick()
     {
-        // Shown only when mMyCityMapData is non-null; SetBtnState may also show it without map
-        // data, and then this call throws.
-        FamilyManager.Instance.EnterFamilyBattleCity(mMyCityMapData.mID);
+        // Without map data the button was shown for the city from the proxy, so that city is used.
+        FamilyManager.Instance.EnterFamilyBattleCity(mMyCityMapData != null ? mMyCityMapData.mID : FamilyProxy.GetMyFamilyBattleCityInfo().mCityID);
         MyFamilyUI.Close();
     }
 
