@@ -57,7 +57,12 @@ public class FamilyBattleProgressTip : MonoBehaviour
                 // The hidden item is created once and used as the clone template for each reward.
                 tempItem = UIPropItemMgr.Instance.GetPropItem(UIManager.Instance.mUIMain, mRewardGrid.transform, Vector3.zero,"0");
             }
-            tempItem.gameObject.SetActive(false);
+            // Earlier reward children are hidden, the template with them; those named again below are
+            // shown again.
+            for (int i = 0; i < mRewardGrid.transform.childCount; i++)
+            {
+                mRewardGrid.transform.GetChild(i).gameObject.SetActive(false);
+            }
 
             if (rShowInfo.rewardList.Count <= 0)
             {
@@ -69,7 +74,6 @@ public class FamilyBattleProgressTip : MonoBehaviour
             }
             for (int index = 0; index < rShowInfo.rewardList.Count; index++)
             {
-                // Earlier reward children are not cleared here before new ones are added.
                 GameObject rTemp = mRewardGrid.AddChildFromTemplate(tempItem.gameObject, index.ToString());
                 UIPropItem rItem = rTemp.GetComponent<UIPropItem>();
 
