@@ -341,9 +341,8 @@ namespace FendeDex
             this._mCurrentSortOrder = 0;
             this.CachedAllMemberData();
             this._mEmailBtn.isEnabled = FamilyHelper.CheckSelfMemberRight((int) FamilyRights.SendEmail);
-            // The old selection minus one is restored. Selections of 0 or 1 are not restored and
-            // become -1.
-            this.OnClickMember((this._curSelectMemberIdx > 0) ? (this._curSelectMemberIdx - 1) : -1, false);
+            // The old selection index is restored as it was.
+            this.OnClickMember(this._curSelectMemberIdx, false);
             if (FamilyHelper.CheckSelfMemberRight((int) FamilyRights.DissolveFamily))
             {
                 this._mExitBtnItem.mDes.text = StringsMgr.GetString("C_STR_CLAN_DISSLOVECLANTITLE");
@@ -443,8 +442,8 @@ namespace FendeDex
                 }
                 this._mAllMemberDatas.Sort(comparer);
                 yield return new WaitForFixedUpdate();
-                // The scroll position uses the same off-by-one as the selection restore in
-                // OpenPage. The selection index itself is not remapped after sorting, so it may
+                // The scroll position is set one row above the selection index. The selection
+                // index itself is not remapped after sorting, so it may
                 // now point at a different member.
                 base.InitScrollContent(this._mAllMemberDatas.Count, this._curSelectMemberIdx - 1);
                 this.SetSortBtnType(sortType);
