@@ -56,7 +56,7 @@ public static class GameObjectUtil
         RenderTexture.active = rt;
 
         //第一个参数要截取的矩形，范围在0至width-1 , 0至height-1.
-        if (mScreenTex == null)
+        if (mScreenTex == null || mScreenTex.width != (int)rect.width || mScreenTex.height != (int)rect.height)
         {
             mScreenTex = new Texture2D((int)rect.width, (int)rect.height, TextureFormat.RGB24, false);
         }
