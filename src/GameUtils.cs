@@ -704,7 +704,7 @@ public class HttpPost : HttpRequest
         }
 
         // The sender object's truth test is Unity's alive check. A null rev_data is pushed on
-        // failure, and the sender then never calls back.
+        // failure, and the sender then calls back with null.
         if (dataSender)
         {
             dataSender.PushData(rev_data);
@@ -807,6 +807,7 @@ public class AsynDataSender : UnityEngine.MonoBehaviour
 {
     static UnityEngine.GameObject goAsynDataSender;
     object data;
+    bool hasData;
 
     Action<object> cb;
     public static AsynDataSender Create(Action<object> cb)
@@ -828,11 +829,12 @@ public class AsynDataSender : UnityEngine.MonoBehaviour
     public void PushData(object data)
     {
         this.data = data;
+        hasData = true;
     }
 
     private void FixedUpdate()
     {
-        if (data != null)
+        if (hasData)
         {
             // Destroy takes effect at the end of the frame, so the callback still runs once.
             UnityEngine.Object.Destroy(this);
