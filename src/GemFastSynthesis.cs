@@ -84,6 +84,7 @@ public class GemFastSynthesis : MonoBehaviour
 
         GetAllGemsFromRoom(rItem, mGemInBag, ITEM_ROOM.MAINBAG);
         GetAllGemFromEquip(rItem, mGemInEquip, ITEM_ROOM.EQUIP);
+        mMarketGems.AddRange(GetAllGemFromShop(rItem));
         CalculateNeedGemCountInBag();
         // Called with false, every market gem starts at a need of 0. Real purchase counts come
         // after the price list response.
@@ -367,7 +368,7 @@ public class GemFastSynthesis : MonoBehaviour
 						{
 							// Search for the smallest purchase count that reaches the target. j
 							// starts at 0, so a target that is already met buys nothing.
-							for (int j = 0; j < DailyLimit; j++)
+							for (int j = 0; j <= DailyLimit; j++)
 							{
 								int p = (int)Mathf.Pow(UIGemSynthesis.NextGemNeedGemCount, (mMarketGems[market_index].mItem.info.nLevel - 1)) * j;
 								if (mCurCalGemCount + p >= mNeedGemTotalCount)
@@ -439,7 +440,8 @@ public class GemFastSynthesis : MonoBehaviour
 				}
 				mNeedMarketGemCounts[i].mNeedCount -= surplus_count;
 				mCurCalGemCount -= surplus_count * (int)Mathf.Pow(UIGemSynthesis.NextGemNeedGemCount, (mMarketGems[i].mItem.info.nLevel - 1)); ;
-				mCurBuyShopGemCost -= surplus_count * mMarketGems[i].mCommdityData.Price;
+				if (mMarketGems[i].mCommdityData != null)
+					mCurBuyShopGemCost -= surplus_count * mMarketGems[i].mCommdityData.Price;
 				surplus_count = 0;
 			}
 		}
@@ -609,10 +611,14 @@ public class GemFastSynthesis : MonoBehaviour
                     for (int i = 0; i < temp.gemData.Length; i++)
                     {
 
-                        ItemIndex itemindex = ItemIndex.CreateNew(temp.index.nGenre, temp.index.nDetailType, temp.index.nParticular, temp.index.nLevel + 1);
-                        if (temp.gemData[i] != null && temp.gemData[i].mGem != null && temp.gemData[i].mGem.info.nLevel < ConstDefineMgr.Instance.mGemMaxLevel && Player.me.GetLevel() >= ItemSetting.GetGemUpgradeLvlLimit(itemindex))
+                        if (temp.gemData[i] != null && temp.gemData[i].mGem != null && temp.gemData[i].mGem.info.nLevel < ConstDefineMgr.Instance.mGemMaxLevel)
                         {
-                            return temp.gemData[i].mGem;
+                            Item gem = temp.gemData[i].mGem;
+                            ItemIndex itemindex = ItemIndex.CreateNew(gem.index.nGenre, gem.index.nDetailType, gem.index.nParticular, gem.index.nLevel + 1);
+                            if (Player.me.GetLevel() >= ItemSetting.GetGemUpgradeLvlLimit(itemindex))
+                            {
+                                return gem;
+                            }
                         }
                     }
                 }
@@ -674,9 +680,9 @@ public class GemFastSynthesis : MonoBehaviour
     }
 
     /// <summary>
-    /// bagOrShop set to false means a shop gem. Entries are matched by gem level, and the caller's
-    /// object replaces the cached one. The return value is the number of level-1 units one gem of
-    /// that level is worth.
+    /// bagOrShop set to false means a shop gem. Shop entries are matched by gem level, bag entries
+    /// by their stack, and the caller's object replaces the cached one. The return value is the
+    /// number of level-1 units one gem of that level is worth.
     /// </summary>
     private float ChangeGemCount(bool bagOrShop, object rItem, bool addOrDecrease)
     {
@@ -707,7 +713,7 @@ public class GemFastSynthesis : MonoBehaviour
         else
         {
             ItemAndCount rSelfItem = rItem as ItemAndCount;
-            int mGemItemIndexInList = mNeedSelfGemCounts.FindIndex(gem => gem.mItem.info.nLevel == rSelfItem.mItem.info.nLevel);
+            int mGemItemIndexInList = mNeedSelfGemCounts.FindIndex(gem => gem.mItem == rSelfItem.mItem);
             if (mGemItemIndexInList == -1)
             {
                 mNeedSelfGemCounts.Add(rSelfItem);
