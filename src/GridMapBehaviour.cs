@@ -100,7 +100,7 @@ public class GridMapBehaviour : MonoBehaviour
 
 		if (Event.current.type == EventType.MouseDown || Event.current.type == EventType.MouseDrag)
 		{
-			if (Event.current.button == 0)
+			if (Event.current.button == 0 && validMouse)
 			{
 				for (int i = -brushSize; i != brushSize + 1; ++i)
 				{
@@ -134,13 +134,13 @@ public class GridMapBehaviour : MonoBehaviour
 	public void DrawMap(GridMapBehaviour map)
 	{
 		// GL.Begin and GL.End are paired in finally, so an exception still closes the quad batch.
-		GL.Begin(GL.QUADS);
 		GL.PushMatrix();
 		try
 		{
 			matDraw.SetPass(0);
 			GL.LoadProjectionMatrix(Camera.current.projectionMatrix);
 			GL.modelview = Camera.current.worldToCameraMatrix;
+			GL.Begin(GL.QUADS);
 
 			Vector3 off_w = new Vector3(0.5f, 0.0f, 0.0f);
 			Vector3 off_h = new Vector3(0.0f, 0.0f, 0.5f);
@@ -191,8 +191,8 @@ public class GridMapBehaviour : MonoBehaviour
 		}
 		finally
 		{
-			GL.PopMatrix();
 			GL.End();
+			GL.PopMatrix();
 		}
 	}
 }
