@@ -440,14 +440,17 @@ public class GridMap
 							walkableCells[i] = g;
 						}
 					}
-					// Never set false, so every row is prefilled from walkableCells (layer
-					// Notwalkable) and then overwritten by parsed runs.
+					// Never set false, so every row is prefilled with new Notwalkable cells and
+					// then overwritten by parsed runs.
 					bool someLineWalkable = true;
 					for (lineCounter = 0; lineCounter != height; ++lineCounter)
 					{
 						if (someLineWalkable)
 						{
-							cells.AddRange(walkableCells);
+							for (int i = 0; i != width; ++i)
+							{
+								cells.Add(new GridData { avgHeight = 0.0f, layer = (int)eGridLayer.Notwalkable });
+							}
 						}
 						else //all layer is Notwalkable
 						{
@@ -487,7 +490,7 @@ public class GridMap
 										{
 											if (someLineWalkable)
 											{
-												cells[lineCounter * width + j + startW] = gd;
+												cells[lineCounter * width + j + startW] = new GridData { layer = layer, avgHeight = avgHeight };
 											}
 											else
 											{
@@ -520,12 +523,12 @@ public class GridMap
 
 	public void MergeOptimze()
 	{
-		// Halves both axes by averaging 2x2 blocks; with odd width or height the j, i loops never
-		// hit width or height and do not end.
+		// Halves both axes by averaging 2x2 blocks; with odd width or height the last column or
+		// row is dropped.
 		List<GridData> newState = new List<GridData>(cells.Count / 4);
-		for (int i = 0; i != height; i = i + 2)
+		for (int i = 0; i + 1 < height; i = i + 2)
 		{
-			for (int j = 0; j != width; j = j + 2)
+			for (int j = 0; j + 1 < width; j = j + 2)
 			{
 				GridData newGrid = new GridData();
 				newGrid.avgHeight = 0;
