@@ -509,6 +509,7 @@ public class GuessGameManager : Singleton<GuessGameManager>
         mAnswerCount = questionIndex;
         mMyRank = nRank;
         mActState = (state == 0) ? eGuessGameState.Closed : eGuessGameState.Opened;
+        mQuestionIdList.Clear();
         SetQuestionData(guessdata);
         // Options are converted back to 0-based indices for the UI.
         Messenger<int, int>.Broadcast("Key_GameGuessAnswer", selIndex - 1, rightIndex - 1);
