@@ -91,6 +91,7 @@ public class ItemManager
                 if (item > 0)
                 {
                     var it = GetItemByID(item);
+                    if (it == null) continue;
                     int acount = 0;
                     dict.TryGetValue(it.index, out acount);
                     acount += it.count;
