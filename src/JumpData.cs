@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 public class JumpSetting
 {
@@ -35,10 +36,10 @@ public class JumpSetting
         maxJumpCount = Convert.ToInt32(value);
 
         value = iniFile.GetString("Main", "JumpCommonCoolDown", "0.5");
-        jumpCommonCoolDown = (float)Convert.ToDouble(value);
+        jumpCommonCoolDown = (float)Convert.ToDouble(value, CultureInfo.InvariantCulture);
 
         value = iniFile.GetString("Main", "JumpTimeScale", "1");
-        jumpTimeScale = (float)Convert.ToDouble(value);
+        jumpTimeScale = (float)Convert.ToDouble(value, CultureInfo.InvariantCulture);
 
         for (int i = 0; i < maxJumpCount; ++i)
         {
@@ -56,15 +57,15 @@ public class JumpSetting
 
             JumpData jumpData = new JumpData();
             jumpData.isFullScreen = Convert.ToInt32(strFullScreen) > 0;
-            jumpData.speed = (float)Convert.ToDouble(strSpeed);
-            jumpData.maxJumpDistance = (float)Convert.ToDouble(strMaxJumpDist);
-            jumpData.maxJumpHeight = (float)Convert.ToDouble(strMaxJumpHeight);
-            jumpData.heightInc = (float)Convert.ToDouble(strHeightInc);
-            jumpData.fallSpeedScale = (float)Convert.ToDouble(strFallSpeedScale);
+            jumpData.speed = (float)Convert.ToDouble(strSpeed, CultureInfo.InvariantCulture);
+            jumpData.maxJumpDistance = (float)Convert.ToDouble(strMaxJumpDist, CultureInfo.InvariantCulture);
+            jumpData.maxJumpHeight = (float)Convert.ToDouble(strMaxJumpHeight, CultureInfo.InvariantCulture);
+            jumpData.heightInc = (float)Convert.ToDouble(strHeightInc, CultureInfo.InvariantCulture);
+            jumpData.fallSpeedScale = (float)Convert.ToDouble(strFallSpeedScale, CultureInfo.InvariantCulture);
             jumpData.effect = ConvertEffect(strEffect);
-            float x = (float)Convert.ToDouble(targetPosX);
+            float x = (float)Convert.ToDouble(targetPosX, CultureInfo.InvariantCulture);
             // TargetPosY from the file is used as the world Z coordinate; Y is always 0.
-            float z = (float)Convert.ToDouble(targetPosY);
+            float z = (float)Convert.ToDouble(targetPosY, CultureInfo.InvariantCulture);
             jumpData.targetPos = new Vector3(x, 0, z);
 
             // Add throws if LoadData runs twice without clearing dicJumpDatas.
