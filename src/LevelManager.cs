@@ -229,8 +229,8 @@ public static class LevelManager
 
         // Both maps must be of the same kind, either both dynamic or both not, and both must
         // define a same-map animation for reuse.
-        bool bSameResInDngORNDng = !IsInDynMap(mapId, dynMapId) == IsCurInDynMap();
-        if(bSameResInDngORNDng && loadMapInfo != null && loadMapInfo.resName.Equals(curMapInfo.resName) && curMapInfo.sameMapAniId > 0 && mapInfo.sameMapAniId > 0)
+        bool bSameResInDngORNDng = IsInDynMap(mapId, dynMapId) == IsCurInDynMap();
+        if(bSameResInDngORNDng && loadMapInfo != null && mapInfo.resName.Equals(curMapInfo.resName) && curMapInfo.sameMapAniId > 0 && mapInfo.sameMapAniId > 0)
         {
             return true;
         }
@@ -329,7 +329,8 @@ public static class LevelManager
             LoadMapCutSceneTrigger();
             LoadSceneLight();
             // Requires loadMapInfo; loading through the name-only overload leaves it as it was.
-            ActorPlaneShadow.SetShadowDirection(loadMapInfo.shadowDirection);
+            if (loadMapInfo != null)
+                ActorPlaneShadow.SetShadowDirection(loadMapInfo.shadowDirection);
             GameMessage<MSG_LevelLoaded>.Call(new MSG_LevelLoaded(){ isDungeonMap = MapManager.Instance.IsDngMap(currentMapId) });
             System.GC.Collect();
         }
@@ -350,7 +351,7 @@ public static class LevelManager
         // immediately.
         DelayInvoke.StartRun(0f, () =>
         {
-            if (loadMapInfo.lightPath != null)
+            if (loadMapInfo != null && loadMapInfo.lightPath != null)
             {
                 SimpleGeneralResMgr lightResMgr = (SimpleGeneralResMgr)ResourceManager<UObject, SimpleGeneralResMgr>.GetInstance();
                 lightResMgr.Load(loadMapInfo.lightPath.ToLower(), loadMapInfo.lightPath.Replace("SceneLight/", "").ToLower(), OnSceneLightLoaded, null);
