@@ -41,8 +41,8 @@ public class cDownloadInfo
     }
     
     /// <summary>
-    /// Tables, tasks and maps never reach the asset load below, so only these three types need an
-    /// asset type.
+    /// Tables, tasks and maps can reach the asset load below through an already loaded bundle, so
+    /// they load as a plain object.
     /// </summary>
     private System.Type systemType
     {
@@ -57,7 +57,7 @@ public class cDownloadInfo
                 case eResourceType.t_texture:
                     return typeof(Texture2D);
                 default:
-                    return System.Type.EmptyTypes[0];
+                    return typeof(UnityEngine.Object);
             }
         }
     }
@@ -474,7 +474,7 @@ public class LocalResMgr
         string str = string.Empty;
         foreach (KeyValuePair<string, LocalResInfo> pair in m_dictLocalResource)
         {
-            str += "-"+pair.Key + " : " + pair.Value.mAssetBundle.GetInstanceID().ToString() + " count:" + pair.Value.mRefCount.Count.ToString() + " #";
+            str += "-"+pair.Key + " : " + (pair.Value.mAssetBundle != null ? pair.Value.mAssetBundle.GetInstanceID().ToString() : "null") + " count:" + pair.Value.mRefCount.Count.ToString() + " #";
             if (pair.Value.mRefrenceObject != null)
             {
                 str += pair.Value.mRefrenceObject.Count.ToString() + " [";
@@ -531,6 +531,7 @@ public class LocalResMgr
                 {
                     // The bundle is already in memory, so this request skips the download and only
                     // loads the named asset.
+                    resInfo.AddRefCount(scriptObject);
                     cDownloadInfo info = new cDownloadInfo(scriptObject, path, name, callback, type, order, customData,bInstantiate,false);
                     info.m_ab = resInfo.mAssetBundle;
                     m_dictDownload[(int) order].Add(info);
@@ -671,9 +672,12 @@ public class LocalResMgr
             resInfo.mAssetBundle = loaded.m_Www.assetBundle;
             // The requests still queued for the same path are synced now, before this one is
             // released.
-            for (int ix = 0; ix < loadingList.Count; ++ix)
+            foreach (List<cDownloadInfo> queue in m_dictDownload.Values)
             {
-                loadingList[ix].SyncAsset(loaded);
+                for (int ix = 0; ix < queue.Count; ++ix)
+                {
+                    queue[ix].SyncAsset(loaded);
+                }
             }
         }
 
@@ -721,7 +725,7 @@ public class LocalResMgr
                 }
                 if (loaded.m_bHasScriptObj && !loaded.m_scriptObj.Equals(null) && resInfo.mAssetBundle != null)
                 {
-                    RunCallBackResourceReady(loaded.m_strpath, loaded.m_strPerfabName, loaded.m_Callback, loaded.m_curRequest.asset, loaded.m_customData, loaded.m_bIns);
+                    RunCallBackResourceReady(loaded.m_strpath, loaded.m_strPerfabName, loaded.m_Callback, resInfo.assetRequestDic[loaded.m_strPerfabName], loaded.m_customData, loaded.m_bIns);
                 }
                 break;
         }
@@ -761,6 +765,10 @@ public class LocalResMgr
 
                         if (info.m_Www != null && !string.IsNullOrEmpty(info.m_Www.error))
                         {
+                            if (resInfo.mAssetBundle == null)
+                            {
+                                m_dictLocalResource.Remove(info.m_strpath);
+                            }
                             info.Release(true);
                             continue;
                         }
