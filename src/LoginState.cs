@@ -53,7 +53,7 @@ public class LoginState : GameState
                 {
                     num += 1f;
                 }
-                else
+                else if (!this._mLoadingLevel.allowSceneActivation)
                 {
                     this.curProgress = 1f;
                     this._mLoadingLevel.allowSceneActivation = true;
