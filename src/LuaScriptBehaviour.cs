@@ -54,7 +54,7 @@ public class LuaScriptBehaviour:MonoBehaviour {
         fileName=fileName.Substring(index+1);
         fileName = fileName.Replace(".txt", "");
 
-        if (mDicSettingData.ContainsKey(fileName))
+        if (mDicSettingData != null && mDicSettingData.ContainsKey(fileName))
         {
             return mDicSettingData[fileName];
         }
@@ -117,7 +117,7 @@ public class LuaScriptBehaviour:MonoBehaviour {
         LuaScriptMgr.Instance.CallFunction("Init");
         finished = true;  
         // Throws if StartLoad was given a null dictionary. After this the setting cache is null,
-        // so CacheAndGetSettingData would throw.
+        // so CacheAndGetSettingData returns null.
         mDicData.Clear();
         mDicSettingData.Clear();
         mDicData = null;
