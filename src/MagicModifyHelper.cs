@@ -95,8 +95,8 @@ public class MagicModifyHelper
         {
             NpcAttribGroupState s = npc.arrStates[(int)startState];
 
-            // Clearing is skipped while GetRestTime() is above zero.
-            if (s.GetRestTime() > 0) return;
+            // Clearing is skipped when GetRestTime() is zero or below.
+            if (s.GetRestTime() <= 0) return;
             // Range(0, 100) on ints excludes 100, so value[0] is a percent chance. For example, 30
             // clears on rolls 0 to 29, which is 30 in 100. Any value of 100 or more always clears,
             // and 0 or less never does. On the end pass value[0] is negated, so the roll can never
@@ -665,7 +665,7 @@ public class MagicModifyHelper
     {
         // A negative value[2] applies the resist to every damage slot from 0 up to damage_wood. A
         // value from 0 to 8 targets a single slot, and anything above 8 is ignored.
-        if (magic.value[2] < 0)
+        if (mIsEndProcess ? magic.value[2] > 0 : magic.value[2] < 0)
         {
             for (var i = 0; i <= (int)DAMAGE_TYPE.damage_wood; i++)
             {
