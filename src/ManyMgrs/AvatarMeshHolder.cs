@@ -13,6 +13,7 @@ namespace ManyMgrs
     {
         private Dictionary<AssetIndex, AvatarMeshHolder> _poolMesh = new Dictionary<AssetIndex, AvatarMeshHolder>();
         private Dictionary<AssetIndex, List<AvatarMesh>> _assetLoadList;
+        private Dictionary<AssetIndex, List<AvatarMesh.MeshLoadArg>> _assetLoadArgs = new Dictionary<AssetIndex, List<AvatarMesh.MeshLoadArg>>();
 
         protected override void OnInitManager(out ResManagerInitDesc desc)
         {
@@ -40,9 +41,10 @@ namespace ManyMgrs
                     List<AvatarMesh> list = new List<AvatarMesh>();
                     list.Add(mesh);
                     _assetLoadList.Add(index, list);
+                    _assetLoadArgs[index] = new List<AvatarMesh.MeshLoadArg> { arg };
 
-                    // Only the first requester's arg goes to the load callback, so every waiting
-                    // mesh is initialised with that same part and game object.
+                    // Each waiting mesh keeps its own arg, so it is initialised with its own part
+                    // and game object.
                     Load(abName, resName, OnSkinMeshLoaded, arg, queue);
                 }
                 else
@@ -52,6 +54,7 @@ namespace ManyMgrs
                     // A load for this index is already running, so the mesh just joins the queue
                     // instead of starting a second load.
                     list.Add(mesh);
+                    _assetLoadArgs[index].Add(arg);
                 }
             }
         }
@@ -63,6 +66,9 @@ namespace ManyMgrs
                 Debug.LogErrorFormat("Load SfxCollection prefab object failed. AssetBundleName = {0}, AssetName = {1}",
                                      abName,
                                      resName);
+                AssetIndex failedIndex = new AssetIndex { AssetBundleName = abName, AssetName = resName };
+                _assetLoadList.Remove(failedIndex);
+                _assetLoadArgs.Remove(failedIndex);
                 return;
             }
             AvatarMesh.MeshLoadArg loadArg = arg as AvatarMesh.MeshLoadArg;
@@ -86,15 +92,17 @@ namespace ManyMgrs
             // is removed so later requests hit the cache.
             if (_assetLoadList.ContainsKey(index))
             {
+                List<AvatarMesh.MeshLoadArg> args = _assetLoadArgs[index];
                 for (int i = 0; i < _assetLoadList[index].Count; i++)
                 {
                     AvatarMesh mesh = _assetLoadList[index][i];
                     if (mesh != null)
                     {
-                        mesh.OnSkinMeshInit(newholder, loadArg, abName, resName);
+                        mesh.OnSkinMeshInit(newholder, args[i], abName, resName);
                     }
                 }
                 _assetLoadList.Remove(index);
+                _assetLoadArgs.Remove(index);
             }
         }
 
