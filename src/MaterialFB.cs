@@ -63,9 +63,9 @@ public class MaterialFB : MonoBehaviour
 					{
 						break;
 					}
-
-					i++;
 				}
+
+				i++;
 			}
 
             // Step back to the last unlocked level. For needLevels 10/20/30 and player level 25,
@@ -298,6 +298,8 @@ public class MaterialFB : MonoBehaviour
 		for(int i=0; i < nTotal; ++i)//前 nTotal 个物品，设置它们的信息
 		{
 			UIPropItem item = awardGrid.transform.GetChild(i).GetComponent<UIPropItem>();
+
+			item.gameObject.SetActive(true);
 
 			ItemIndex index = new ItemIndex();
 
