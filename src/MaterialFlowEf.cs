@@ -113,7 +113,10 @@ public class MaterialFlowEf : MonoBehaviour
     void OnDestroy()
     {
         // Restores the renderers before the loaded reference is discarded.
-        SetBind(false);
+        if (_mWeapon != null)
+        {
+            SetBind(false);
+        }
 
         if (_mMatRef != null)
         {
