@@ -68,11 +68,11 @@ namespace Networking
                 {
                     HandleSelectError();
                 }
-                for(int i = 0;i < _writeList.Count;i++)
+                for(int i = 0;_socket != null && i < _writeList.Count;i++)
                 {
                     HandleSelectWrite();
                 }
-                for (int i = 0; i < _readList.Count; i++)
+                for (int i = 0; _socket != null && i < _readList.Count; i++)
                 {
                     HandleSelectRead();
                     ParsePacket();
@@ -263,6 +263,7 @@ namespace Networking
             {
                 UnityEngine.Debug.LogError("Socket select write failed.");
                 Close();
+                OnDisconnected(new DisconnectedEventArgs());
             }
         }
 
@@ -280,6 +281,7 @@ namespace Networking
         {
             UnityEngine.Debug.LogError("Socket selected an error.");
             Close();
+            OnDisconnected(new DisconnectedEventArgs());
         }
 
         private void EndConnect(IAsyncResult ar)
