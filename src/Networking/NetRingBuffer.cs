@@ -54,10 +54,19 @@ namespace Networking
                 while (available > 0)
                 {
                     var blockReadSize = Math.Min(Capacity - _head, available);
-                    Send(socket, _innerBuffer, _head, blockReadSize);
-                    _head = ((_head + blockReadSize) == Capacity) ? 0 : _head + blockReadSize;
-                    ContentLength -= blockReadSize;
-                    available -= blockReadSize;
+                    var sent = Send(socket, _innerBuffer, _head, blockReadSize);
+                    if (sent <= 0)
+                    {
+                        return false;
+                    }
+                    _head = ((_head + sent) == Capacity) ? 0 : _head + sent;
+                    ContentLength -= sent;
+                    available -= sent;
+                    if (sent < blockReadSize)
+                    {
+                        // The socket took what it could; the rest waits for the next select.
+                        break;
+                    }
                 }
 
                 return true;
