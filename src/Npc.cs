@@ -320,14 +320,14 @@ public class Npc : IPoolObjectInterface
 		get{ return _currentLife;} 
 		set
 		{
-            // 同步血量变化情况
-            Messenger<Npc>.Broadcast("Key_NPCBloodChange", this);
-            // The broadcast goes out before the new value is stored, so listeners see the old
-            // life.
             _currentLife=value;
 			// 验证数据，不允许血量为负数
 			if (_currentLife < 0)
 				_currentLife = 0;
+            // 同步血量变化情况
+            // The broadcast goes out after the new value is stored, so listeners see the new
+            // life.
+            Messenger<Npc>.Broadcast("Key_NPCBloodChange", this);
 		} 
 	}
 
@@ -1829,6 +1829,11 @@ public class Npc : IPoolObjectInterface
         }
     }
 
+    private static bool CrossesInterval(float from, float to, float interval)
+    {
+        return interval > 0f && Mathf.CeilToInt(to / interval) > Mathf.CeilToInt(from / interval);
+    }
+
     public void DoMoveAndAttack()
     {
         if (!this.CheckCanMove())
@@ -1841,6 +1846,7 @@ public class Npc : IPoolObjectInterface
         }
 
         SetDoing(NPC_DOING.do_moveattack);
+        currentMeleeTime = 0f;
         if(mActor)
         {
             mActor.AddOrRetrieveAIController().OrderMoveSkill();
@@ -1865,10 +1871,10 @@ public class Npc : IPoolObjectInterface
 		int interval = skill.GetFlySkillCastInterval();
         float intervalStart = GameUtils.ServerToUnityTime(interval);
 
-        // Fires when elapsed milliseconds are an exact multiple of the interval. With float frame
-        // time this lines up only by chance, and a sub-millisecond interval would cause a divide
-        // by zero.
-        if (interval>0 &&(int)(currentMeleeTime*1000) % (int)(intervalStart*1000) == 0)
+        // Fires when the elapsed time crosses a multiple of the interval during this tick.
+        float prevMeleeTime = currentMeleeTime;
+        currentMeleeTime += Time.deltaTime;
+        if (interval>0 && CrossesInterval(prevMeleeTime, currentMeleeTime, intervalStart))
         {
             int flySkillId = skill.GetFlySkillId();
             int eventSkillLevel = skill.GetEventSkillLevel();
@@ -1908,8 +1914,8 @@ public class Npc : IPoolObjectInterface
 
             if (!this.IsMainPlayer())
             {
-                // This passes destFlyPosX twice, as x and as y.
-                this.MoveTo(new Vector3(this.destFlyPosX, this.destFlyPosX));
+                // Keeps the current height and moves to the stored fly destination.
+                this.MoveTo(new Vector3(this.destFlyPosX, this.GetPosition().y, this.destFlyPosY));
             }
         }
     }
@@ -1963,7 +1969,7 @@ public class Npc : IPoolObjectInterface
 
             if (!this.IsMainPlayer())
             {
-                this.MoveTo(new Vector3(this.destPosX, this.destPosY));
+                this.MoveTo(new Vector3(this.destPosX, this.GetPosition().y, this.destPosY));
             }
         }
         
@@ -2090,9 +2096,8 @@ public class Npc : IPoolObjectInterface
 			int fireInterval = skill.GetFlySkillCastInterval();			
 			float fireIntervalStart = GameUtils.ServerToUnityTime(fireInterval);
 			
-			// Same exact-multiple check as OnMoveAndAttack, so missile ticks depend on frame
-			// timing lining up.
-			if (fireInterval > 0 && (int)(currentMeleeTime * 1000f) % (int)(fireIntervalStart * 1000f) == 0)
+			// Same interval-crossing check as OnMoveAndAttack, over the time this tick adds.
+			if (fireInterval > 0 && CrossesInterval(currentMeleeTime, currentMeleeTime + Time.deltaTime, fireIntervalStart))
 	        {
 				int flySkillId = skill.GetFlySkillId();
 				
@@ -2196,9 +2201,11 @@ public class Npc : IPoolObjectInterface
 
         ClearProcessAI();
 
-        // GetActor() is assumed non-null here, even though the checks above allow for a null
-        // actor.
-        this.mFrames.SetFrame(DodgeSetting.GetTotalTime(0, GetActor().GetDodgeH()));
+        // The frame length comes from the actor, so it is set only when one exists.
+        if (GetActor() != null)
+        {
+            this.mFrames.SetFrame(DodgeSetting.GetTotalTime(0, GetActor().GetDodgeH()));
+        }
     }
 
     /// <summary>
@@ -3047,9 +3054,8 @@ public class Npc : IPoolObjectInterface
             mFrames.SetFrame(totalFrame);
             reachFrameHitScale = ctrlData.framePercentHit;
             reachFrameIdleScale = ctrlData.framePercentIdle;
-            // skillTemplate is assumed non-null here even though the null check above treats it as
-            // optional.
-            if (skillTemplate.IsNormalAttack())
+            // skillTemplate may be null here, as the null check above allows.
+            if (skillTemplate != null && skillTemplate.IsNormalAttack())
             {
                 actionName = "Attack";
             }
@@ -3057,7 +3063,7 @@ public class Npc : IPoolObjectInterface
 
         // Normal attacks go to do_attack and others to do_skill. Both are ticked by
         // OnSkill_Frames, but only do_skill blocks a second main-player cast.
-        if (skillTemplate.IsNormalAttack())
+        if (skillTemplate != null && skillTemplate.IsNormalAttack())
         {
             SetDoing(NPC_DOING.do_attack);
         }
@@ -4568,9 +4574,11 @@ public class Npc : IPoolObjectInterface
 				int nSkillId = (this.nChangeSelf & 0xffff);
 				int nLev = ((this.nChangeSelf>>16) & 0xffff);
 
-				// nChangeSelf is not cleared on this path, so DomainChangeself runs again on every
-				// FixedUpdate while the value stays set, resetting life to its maximum each time.
-				DomainChangeself(nSkillId, nLev);
+				// Applied once; nChangeSelf stays set while the form holds (UISklBtn reads it).
+				if (!isInDomainChangeState)
+				{
+					DomainChangeself(nSkillId, nLev);
+				}
 			}
         }
         return true;
