@@ -131,16 +131,17 @@ public class NpcProtocol
 
         npc.SetServerDir(GameUtils.ServerToUnityDirection(info.byDir));
 
-        // The title is refreshed before SetCurrentCamp, so at this point npc.currentCamp still
-        // holds the old camp.
-        if (info.byCamp != npc.currentCamp)
+        // The title is refreshed after SetCurrentCamp, so at that point npc.currentCamp already
+        // holds the new camp.
+        bool campChanged = info.byCamp != npc.currentCamp;
+        npc.SetCurrentCamp(info.byCamp);
+        if (campChanged)
         {
             if (ActorTitleShowMgr.Instance != null)
             {
                 ActorTitleShowMgr.Instance.RefreshActorTitle(npc);
             }
         }
-        npc.SetCurrentCamp(info.byCamp);
         npc.SetAlliance(info.AlliedCamp);
 
         npc.fightState = (NpcFightState)info.byFightState;
