@@ -86,9 +86,9 @@ public class NpcSet
     private int mHideFrameInterval = 5;
     private int mUpdateDistanceInterval = 20;
     // 玩家周围NPC距离列表；距离Key==NPC id
-    private readonly SortedDictionary<uint, uint> mDictNpcDistance = new SortedDictionary<uint, uint>();
+    private readonly SortedDictionary<ulong, uint> mDictNpcDistance = new SortedDictionary<ulong, uint>();
     // 玩家周围NPC id到距离Key的索引
-    private readonly Dictionary<uint, uint> mID2DistanceKey = new Dictionary<uint, uint>();
+    private readonly Dictionary<uint, ulong> mID2DistanceKey = new Dictionary<uint, ulong>();
     private readonly Dictionary<uint, Npc> mDictNpcs = new Dictionary<uint, Npc>();
     // 请求NPC数据列表
     private readonly Dictionary<uint, float> mDictRequestNpc = new Dictionary<uint, float>();
@@ -166,12 +166,16 @@ public class NpcSet
                         {
                             npc.Deinit();
                             CSPool<Npc>.GetInstance().Despawn(npc);
-                            mDictNpcs.Remove(npc.id);
+                            if (mDictNpcs.GetValue(npc.id) == npc)
+                            {
+                                mDictNpcs.Remove(npc.id);
+                            }
                             mCurLoad.RemoveAt(i);
                         }
                     }
                     else
                     {
+                        CSPool<Npc>.GetInstance().Despawn(npc);
                         mCurLoad.RemoveAt(i);
                     }
                 }
@@ -261,7 +265,7 @@ public class NpcSet
             float fMinDistance = mMaxCheckDialogNpcDistance;
             Npc minDistanceNpc = null;
             mCurDisplayMonsterCount = mDisplayPlayerCount = mActorCount = 0;           
-            foreach (KeyValuePair<uint, uint> kp in mDictNpcDistance)
+            foreach (KeyValuePair<ulong, uint> kp in mDictNpcDistance)
             {
                 //kp.Value npcid
                 Npc npc = GetNpc(kp.Value);
@@ -368,11 +372,10 @@ public class NpcSet
         // Squared horizontal distance truncated to an integer; height is ignored, so NPCs on
         // different floors at the same x,z rank equally.
         uint distance = (uint)((pos.x - mainPlayerPosition.x) * (pos.x - mainPlayerPosition.x) + (pos.z - mainPlayerPosition.z) * (pos.z - mainPlayerPosition.z));
-        // Packs squared ground distance into the high 16 bits and the id into the low 16, so the
-        // sorted map iterates nearest first and equal distances stay distinct. An id above 65535
-        // bleeds into the distance bits, and a squared distance above 65535 shifts out of the top.
-        // Example: distance 9, id 7 gives key 589831.
-        uint key = (distance << 16) | (dwNpcId);
+        // Packs squared ground distance into the high 32 bits and the id into the low 32, so the
+        // sorted map iterates nearest first and equal distances stay distinct.
+        // Example: distance 9, id 7 gives key 38654705671.
+        ulong key = ((ulong)distance << 32) | (ulong)dwNpcId;
         mDictNpcDistance[key] = dwNpcId;
         mID2DistanceKey[dwNpcId] = key;
     }
@@ -466,12 +469,15 @@ public class NpcSet
             NotifyNpc(false, npc);
             // Despawn comes after Deinit and the notification, so listeners still see a live
             // object.
-            CSPool<Npc>.GetInstance().Despawn(npc);
+            if (!mCurLoad.Contains(npc))
+            {
+                CSPool<Npc>.GetInstance().Despawn(npc);
+            }
 
             /* 删除NPC对象 */
             mDictNpcs.Remove(id);
 
-            uint distanceKey = 0;
+            ulong distanceKey = 0;
             if (mID2DistanceKey.TryGetValue(id, out distanceKey))
             {
                 mID2DistanceKey.Remove(id);
@@ -661,6 +667,11 @@ public class NpcSet
             if (nLevel == 0)
             {
                 return temp;
+            }
+
+            if (temp == null)
+            {
+                return null;
             }
 
             NpcTemplate leveltemp;
