@@ -802,6 +802,12 @@ public class ObjManager
         if (dicObjs.ContainsKey(id))
             return dicObjs[id];
 
+        if (!dicObjDatas.ContainsKey(dataId))
+        {
+            Debug.LogError("ObjDataId not found: " + dataId);
+            return null;
+        }
+
         Obj obj = AddData(id, dataId, dir, posX, posZ, ref info);
 
         dicObjs.Add(id, obj);
