@@ -814,10 +814,15 @@ public class NpcSkill
             if (fightSkill != null)
             {
                 GameDataDef.UISkillData sklData = new GameDataDef.UISkillData();
+                sklData.sklId = sklId;
+                sklData.sklName = fightSkill.GetFightSkillName();
+                sklData.staticDesc = fightSkill.GetStaticDes();
+                sklData.icon = fightSkill.GetSkillIcon();
                 sklData.reqLevel = fightSkill.GetSkillReqLevel();
                 sklData.maxLevel = fightSkill.GetSkillMaxLevel();
                 sklData.baseLevel = mNpc.skillList.GetBaseLevel(sklId);
                 sklData.curLevel = mNpc.skillList.GetSkillLevel(sklId);
+                sklData.clientSklType = fightSkill.GetClientSklType();
                 retList.Add(sklData);
             }
         }
