@@ -58,12 +58,16 @@ public static class PickUpCmds
             DropAt dropAt = param as DropAt;
 
             // The command is marked done even when the drop record was removed meanwhile; the
-            // instantiated object is then left unmanaged.
+            // instantiated object is then destroyed.
             dropAt.SetDone();
 
             PickupManager.DropDesc desc = PickupManager.GetInstance().GetDropDesc(dropAt._serverId);
             if (desc == null)
             {
+                if (drop != null)
+                {
+                    Object.Destroy(drop);
+                }
                 return;
             }
             desc.loadedObj = drop;
