@@ -47,7 +47,7 @@ public class PlayScreenVfxEffect : MonoBehaviour
             GameObject morecobj = (GameObject)vfxPool[strAbName].cloneObj;
             morecobj.SetActive(false);
             morecobj.SetActive(true);
-            if (autoDispose) ResetTime(strAbName);
+            if (autoDispose) ResetTime(strAbName); else vfxPool[strAbName].time = float.MaxValue;
         }
     }
     /// <summary>
@@ -95,7 +95,7 @@ public class PlayScreenVfxEffect : MonoBehaviour
             }
             // arg must be the boxed autoDispose passed to Load, because the cast throws otherwise.
             bool autoDispose = (bool)arg;
-            if (autoDispose) ResetTime(abName);
+            if (autoDispose) ResetTime(abName); else vfxPool[abName].time = float.MaxValue;
             clone.name = "gifteffect";
         }
     }
