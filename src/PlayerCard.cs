@@ -42,8 +42,8 @@ using System.Collections.Generic;
         }
 
         /// <summary>
-        /// Overwrites any stored card with the same id without removing its old attributes first,
-        /// so a repeated data sync for one card applies its bonuses twice.
+        /// Overwrites any stored card with the same id after removing its old attributes first,
+        /// so a repeated data sync for one card does not apply its bonuses twice.
         /// </summary>
         private void AddCardInfo(CARD_PROTOCOL_DATA data)
         {
@@ -53,6 +53,12 @@ using System.Collections.Generic;
                 CardId = (int)data.dwId,
                 Level = data.byLevel,
             };
+            PlayerCardData oldData;
+            if (mCardData.TryGetValue(cardData.CardId, out oldData))
+            {
+                RemoveAttrib(oldData);
+                RemoveSolderAttrib(oldData);
+            }
             mCardData[cardData.CardId] = cardData;
 
             ApplyAttrib(cardData);
@@ -62,7 +68,7 @@ using System.Collections.Generic;
         }
 
         /// <summary>
-        /// Activation always starts at level 0 and, like AddCardInfo, does not remove bonuses from
+        /// Activation always starts at level 0 and, unlike AddCardInfo, does not remove bonuses from
         /// an existing entry.
         /// </summary>
         private void ActiveCard(CARD_PROTOCOL_ACTIVATION data)
