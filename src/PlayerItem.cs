@@ -643,7 +643,7 @@ public class PlayerItem
     {
         Messenger<ENHANCE_MODE, int>.Broadcast("Key_EquipDevelop", (ENHANCE_MODE)result.byMode, result.byResult);
         Debug.Log(string.Format("S2CEnhanceResult({0})", result.byResult));
-        if (result.byMode == (byte)ENHANCE_MODE.emENHANCE_MODE_REFINE)
+        if (result.byMode == (byte)ENHANCE_MODE.emENHANCE_MODE_SUCCINCT)
         {
             // The tracked material id is cleared after any refine reply, success or not, so a
             // later reply cannot act on a stale id.
@@ -655,7 +655,7 @@ public class PlayerItem
                     UIEquipDevelop equipDevelop = UIManager.Instance.GetUIByName("UIEquipDevelop") as UIEquipDevelop;
                     // When the refine window is open on the refine tab, that window handles the
                     // consumed material. Otherwise the material is flagged for removal here.
-                    if (equipDevelop == null || equipDevelop.GetComponent<UIBaseWindow>().curOpen != eFunctionType.EQUIP_REFINED)
+                    if (equipDevelop == null || equipDevelop.GetComponent<UIBaseWindow>().curOpen != eFunctionType.EquipRefinement)
                     {
                         Item item = ItemManager.instance.GetItemByID(CurRefineMaterailId);
                         if (item != null)
