@@ -203,9 +203,13 @@ public class PlayerTitle
             UnApplyTitleEffect(data);
         }
 
-        // Removes the whole genre/detail list, including entries at other levels, but only this
-        // level's effect is removed.
-        mDicTitleFullData.Remove(index);
+        // Removes only this level's entry; the genre/detail list goes once it is empty.
+        var list = mDicTitleFullData[index];
+        list.Remove(data);
+        if (list.Count == 0)
+        {
+            mDicTitleFullData.Remove(index);
+        }
         return true;
     }
     public bool AddTitle(byte byGenre, byte byDetail, byte byLevel, uint dwParam, 
@@ -388,11 +392,12 @@ public class PlayerTitle
                 break;
             }
         }
-        // The key tested here is the genre alone, not genre << 8 | detail. The list was already
+        // The key tested here is genre << 8 | detail. The list was already
         // changed in place above.
-        if (mDicTitleFullData.ContainsKey((UInt16)titleData.sTitleCoreData.byTitleGenre))
+        UInt16 key = (UInt16)((titleData.sTitleCoreData.byTitleGenre << 8) | titleData.sTitleCoreData.byTitleDetailType);
+        if (lst != null && mDicTitleFullData.ContainsKey(key))
         {
-            mDicTitleFullData[(UInt16)titleData.sTitleCoreData.byTitleGenre] = lst;
+            mDicTitleFullData[key] = lst;
         }
     }
 
