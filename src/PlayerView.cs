@@ -292,6 +292,8 @@ public class PlayerView : MonoBehaviour
 	{
 		base.StopAllCoroutines();
 		this.UnRegisterFlyEvts();
+		GameMessage<MSG_SkillReqCamShake>.msgHandlers -= new GameMessage<MSG_SkillReqCamShake>.OnGameMessageHandler(this.OnReqCamShake);
+		GameMessage<MSG_LevelLoad>.msgHandlers -= new GameMessage<MSG_LevelLoad>.OnGameMessageHandler(this.OnSceneLoaded);
 	}
 
 	private void AttachCameraEffects()
