@@ -34,6 +34,7 @@ public class ProposeSelectMenu : MonoBehaviour
             {
                 // Existing children are reused in order before any new one is created.
                 tempitem = itemGrid.transform.GetChild(childIdx++).GetComponent<UIMainGeneralItem>();
+                tempitem.gameObject.name = mFriendList[i];
             }
             else
             {
