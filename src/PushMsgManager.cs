@@ -100,6 +100,11 @@ public class PushMsgManager : IManager
 
         var queueData = mMsgQueue.Peek();
         PushMsgData pushMsgData;
+        if (!TryGetData(queueData.id, out pushMsgData))
+        {
+            mMsgQueue.Dequeue();
+            return;
+        }
 
         //如果ui已经打开，就等下一帧
         if (TryGetData(queueData.id, out pushMsgData) && !UIManager.Instance.IsOpen(pushMsgData.openUI))
