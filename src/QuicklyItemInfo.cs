@@ -30,7 +30,7 @@ public class QuicklyItemInfo : UICooldown
     /// </summary>
     void OnSyncItemCount(uint itemId, ushort num)
     {
-        if (_mCurItemId == itemId)
+        if (_mQuicklyItem != null && _mCurItemId == itemId)
         {
             mItemInfo.mDes.text = ItemManager.instance.GetItemNumInBag(_mQuicklyItem.itemIndex).ToString();
         }
