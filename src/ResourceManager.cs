@@ -289,10 +289,9 @@ public class ResourceManager<T, ManagerT> : MonoBehaviour where T : UnityEngine.
                                 // exception in one callback does not stop the others.
                                 for (int i = 0; i < req_list.Count; ++i)
                                 {
+                                    var next_req_node = req_node.Next;
                                     try
                                     {
-                                        var next_req_node = req_node.Next;
-
                                         if (req_node.Value.ArgState)
                                         {
                                             OnResourceLoadedFromAB(req_node.Value.mAssetBundleName, req_node.Value.mAssetName, res);
@@ -302,14 +301,16 @@ public class ResourceManager<T, ManagerT> : MonoBehaviour where T : UnityEngine.
                                         {
                                             AssetBundleManager.GetInstance().Release(req_node.Value.mAssetBundleHash);
                                         }
-
-                                        CSPool<AssetRequestData>.GetInstance().Despawn(req_node.Value);
-                                        req_node = next_req_node;
                                     }
                                     catch (Exception e)
                                     {
                                         Debug.LogError(e.ToString());
                                     }
+                                    finally
+                                    {
+                                        CSPool<AssetRequestData>.GetInstance().Despawn(req_node.Value);
+                                    }
+                                    req_node = next_req_node;
                                 }
                             }
                             else if (abRef.loadState == AssetBundleManager.eAssetLoadState.WaitUnload && !abRef.mAllAsset.ContainsKey(rReq.mAssetHash))
