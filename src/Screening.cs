@@ -41,6 +41,7 @@ public class Screening
         else if(m_nNum == m_nMaxNum)
         {
             UIManager.Instance.OpenUI("UIScreening",null,"");
+            return;
         }
         // Only stages up to the current stage m_nid may be entered; the server gets a 1-based id.
         if (id > m_nid) { return; }
