@@ -117,7 +117,30 @@ public class ServerLstMgr
 
 	public bool enableDisplayServer(ServerInfo info)
 	{
-		return string.Compare(GameData.Instance.mVersion, info.verInfo) >= 0;
+		return ServerLstMgr.CompareVersion(GameData.Instance.mVersion, info.verInfo) >= 0;
+	}
+
+	private static int CompareVersion(string a, string b)
+	{
+		if (a == null || b == null)
+		{
+			return string.Compare(a, b);
+		}
+		string[] pa = a.Split('.');
+		string[] pb = b.Split('.');
+		for (int i = 0; i < Math.Max(pa.Length, pb.Length); i++)
+		{
+			string sa = (i < pa.Length) ? pa[i] : "0";
+			string sb = (i < pb.Length) ? pb[i] : "0";
+			int na;
+			int nb;
+			int c = (int.TryParse(sa, out na) && int.TryParse(sb, out nb)) ? na.CompareTo(nb) : string.Compare(sa, sb);
+			if (c != 0)
+			{
+				return c;
+			}
+		}
+		return 0;
 	}
 
 	public void WriteLastLoginInfo()
@@ -274,7 +297,7 @@ public class ServerLstMgr
 				}
 			}
 		}
-		if (!this.mServerInfoLst.ContainsKey(this.mServerLstIdx))
+		if (!this.mServerInfoLst.ContainsKey(this.mServerLstIdx) && list2.Count > 0)
 		{
 			int index = UnityEngine.Random.Range(0, list2.Count);
 			this.mServerLstIdx = list2[index];
