@@ -77,7 +77,7 @@ internal class SignGesture
 					}
 					else
 					{
-						float num = Mathf.Acos(Vector3.Dot(lhs, this.m_PrevDir)) * 180f / 3.14159274f;
+						float num = Mathf.Acos(Mathf.Clamp(Vector3.Dot(lhs, this.m_PrevDir), -1f, 1f)) * 180f / 3.14159274f;
 						// Within 20 degrees, the move continues the current line; a larger change
 						// marks a turn, judged when the next straight segment starts.
 						if (Mathf.Abs(num) <= 20f)
@@ -89,7 +89,7 @@ internal class SignGesture
 								this.m_LineIdx %= 2;
 								this.m_LineDir[this.m_LineIdx] = lhs;
 								Vector3 vector = this.m_LineDir[this.m_LineIdx];
-								float num2 = Mathf.Acos(Vector3.Dot(vector, lhs2)) * 180f / 3.14159274f;
+								float num2 = Mathf.Acos(Mathf.Clamp(Vector3.Dot(vector, lhs2), -1f, 1f)) * 180f / 3.14159274f;
 								float z = Vector3.Cross(vector, lhs2).z;
 								// A turn outside tolerance ends the attempt until release; one
 								// that turns the other way is not counted.
