@@ -178,6 +178,8 @@ public class StateManager : MonoBehaviour {
 
             Debug.LogError("Change State Error."+name+" with: "+e.Message);
         }
+
+        mChangeState = true;
     }
 
     int mPopAllStateCount = -1;
@@ -193,6 +195,8 @@ public class StateManager : MonoBehaviour {
         state = CurrentState;
         if (state != null)
             state.OnResume();
+
+        mChangeState = true;
     }
     
     public void PopToState(string name)
