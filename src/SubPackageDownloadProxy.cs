@@ -228,9 +228,17 @@ public class SubPackageDownloadProxy : MonoBehaviour
             Debug.LogError(mErrorQueue.Dequeue());
         }
 
-        if (mDownloadedQueue.Count > 0)
+        DownloadInfo doneInfo = null;
+        lock (mDownloadedQueue)
         {
-            DownloadOver(mDownloadedQueue.Dequeue(), true);
+            if (mDownloadedQueue.Count > 0)
+            {
+                doneInfo = mDownloadedQueue.Dequeue();
+            }
+        }
+        if (doneInfo != null)
+        {
+            DownloadOver(doneInfo, true);
         }
 
         if (mDownloadFailedQueue.Count > 0)
@@ -485,7 +493,8 @@ public class SubPackageDownloadProxy : MonoBehaviour
                     ClearDownloadData();
                     break;
                 case eDownloadState.Over:
-                    mDownloadedQueue.Enqueue(mCurDownloadInfo);
+                    lock (mDownloadedQueue)
+                        mDownloadedQueue.Enqueue(mCurDownloadInfo);
                     mTotalDownloadBytes += mCurFileDownloadBytes;
                     // The lock keeps GetSubpackagePathAndVerify from reading mCurDownloadInfo
                     // while it changes.
@@ -537,17 +546,26 @@ public class SubPackageDownloadProxy : MonoBehaviour
 
         if (mDownloadResponse != null)
         {
-            bytesLength = mDownloadStream.Read(mDownloadBytesArr, 0, mUnitSpeed);
+            try
+            {
+                bytesLength = mDownloadStream.Read(mDownloadBytesArr, 0, mUnitSpeed);
 
-            if (bytesLength > 0)
-            {
-                mFileWriteStream.Write(mDownloadBytesArr, 0, bytesLength);
-                state = eDownloadState.Succ;
+                if (bytesLength > 0)
+                {
+                    mFileWriteStream.Write(mDownloadBytesArr, 0, bytesLength);
+                    state = eDownloadState.Succ;
+                }
+                else
+                {
+                    mFileWriteStream.Close();
+                    state = IsSameFile(mCurDownloadInfo.FilePath, mCurDownloadInfo.Package == null ? null : mCurDownloadInfo.Package.MD5) ? eDownloadState.Over : eDownloadState.Failed;
+                }
             }
-            else
+            catch (Exception e)
             {
-                mFileWriteStream.Close();
-                state = IsSameFile(mCurDownloadInfo.FilePath, mCurDownloadInfo.Package == null ? null : mCurDownloadInfo.Package.MD5) ? eDownloadState.Over : eDownloadState.Failed;
+                mErrorQueue.Enqueue(string.Format("{0}\n{1}", e.ToString(), mCurDownloadInfo.Url));
+                bytesLength = 0;
+                state = eDownloadState.Failed;
             }
             mCurFileDownloadBytes += bytesLength;
         }
