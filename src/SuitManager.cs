@@ -431,9 +431,8 @@ public class SuitManager : Singleton<SuitManager>
                 }
                 if (sameNum >= count)
                 {
-                    // Setting lvl to maxItem.RuneLevel ends the loop at once, because maxLvl is
-                    // never above it.
-                    lvl = maxItem.RuneLevel;
+                    // Setting lvl to maxLvl ends the loop at once.
+                    lvl = maxLvl;
                 }
                 else
                 {
