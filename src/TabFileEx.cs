@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 
+using System.Globalization;
 using System.Text;
 using UnityEngine;
 
@@ -122,8 +123,8 @@ public class TabFileEx
         // 读取文件的行数
         for (int i = 0; i < m_Buffer.Length; i++)
         {
-            // A CRLF pair counts as one line end. A final line without a trailing newline is not
-            // counted, so its data is never indexed.
+            // A CRLF pair counts as one line end. A final line without a trailing newline is
+            // counted after the loop.
             if (Is_NewLine(m_Buffer[i]))
             {
                 if (i + 1 < m_Buffer.Length && m_Buffer[i] == 0x0d && m_Buffer[i + 1] == 0x0a)
@@ -132,6 +133,10 @@ public class TabFileEx
                 }
                 nHeight++;
             }
+        }
+        if (m_Buffer.Length > 0 && !Is_NewLine(m_Buffer[m_Buffer.Length - 1]))
+        {
+            nHeight++;
         }
 
         this.m_nWidth = nWidth;
@@ -182,6 +187,11 @@ public class TabFileEx
                 }
             }
 
+            while (nPos < m_Buffer.Length && !Is_NewLine(m_Buffer[nPos]))
+            {
+                nPos++;
+            }
+
             // 处理最后一个字符
             if (nPos >= m_Buffer.Length)
             {
@@ -226,6 +236,10 @@ public class TabFileEx
                 if (val == 0x0a || val == 0x0d)
                 {
                     string str = ReadLine(m_Buffer, m_Offset, nPos - m_Offset - 1);
+                    if (val == 0x0d && nPos < length && m_Buffer[nPos] == 0x0a)
+                    {
+                        nPos++;
+                    }
                     m_Offset = nPos;
                     return str;
                 }
@@ -339,7 +353,7 @@ public class TabFileEx
                 if (str.Length > 0)
                 {
                     // Unlike GetInteger, these parse without TryParse and throw on malformed text.
-                    // Float parsing uses the current culture.
+                    // Float parsing uses the invariant culture.
                     return long.Parse(str);
                 }
                 return nDefault;
@@ -361,7 +375,7 @@ public class TabFileEx
                 string str = Encoding.UTF8.GetString(m_Buffer, offset.nOffset, offset.nLength);
                 if (str.Length > 0)
                 {
-                    return float.Parse(str);
+                    return float.Parse(str, CultureInfo.InvariantCulture);
                 }
                 return nDefault;
             }
