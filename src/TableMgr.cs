@@ -74,9 +74,8 @@ public class TableMgr : MonoBehaviour
     /// <summary>
     /// These tables are parsed on the background thread, in this order. A name must match a case in
     /// LoadTableData exactly, or end in ".json" to go to LoadJsonData. Otherwise the table is
-    /// parsed and counted but handed to no system. Every name here is also expected to exist in the
-    /// loaded assets, because MulitThreadParseCgf indexes the collected lists by position up to
-    /// mTables.Length.
+    /// parsed and counted but handed to no system. A name missing from the loaded assets is
+    /// skipped but still counted.
     /// </summary>
     private string[] mTables = new string[]
     {
@@ -584,7 +583,7 @@ public class TableMgr : MonoBehaviour
     /// </summary>
     void MulitThreadParseCgf()
     {
-        for (int i = 0; i < mTables.Length; i++)
+        for (int i = 0; i < mTextNames.Count; i++)
         {
             ResourceReadyCallback( mTextNames[i], mTextNames[i], mTextBytes[i], string.Empty);
         }
@@ -612,6 +611,10 @@ public class TableMgr : MonoBehaviour
                 mTextNames.Add(asset.name);
                 mTextBytes.Add(asset.bytes);
             }
+            else
+            {
+                mCount -= 1;
+            }
         }
 
         Thread thread = new Thread(MulitThreadParseCgf);
@@ -620,7 +623,7 @@ public class TableMgr : MonoBehaviour
         thread.IsBackground = true;
         thread.Start();
 
-        // Waits until the background thread has taken one off mCount for every entry in mTables.
+        // Waits until one has been taken off mCount for every entry in mTables.
         // At that point only the main-thread tables and the other steps remain. For example, with
         // m_maxCount 323, the loop exits once mCount reaches 23 (23 - 2 = 21).
         while (mCount - mMainThreadLoadTables.Length > m_otherCfgCount)
