@@ -189,8 +189,6 @@ public class TalkWithNpc4MissionTeam : TaskTarget
     }
     public override void Register()
     {
-        // mNpcTemplateId is not set in Init, so this uses the field's value as it stands.
-        task.AddNpcMenu(mNpcTemplateId, Player.me.GetCampMap(szMapArea));
         bool bInvalid = true;
         // The first entry whose nIndex equals mNpcIndex wins, so a duplicate index later in the
         // list is never used.
@@ -203,6 +201,9 @@ public class TalkWithNpc4MissionTeam : TaskTarget
                 break;
             }
         }
+        // The NPC menu is added for the template id of the chosen position.
+        mNpcTemplateId = mCurNpcPos.nNpcTempId;
+        task.AddNpcMenu(mNpcTemplateId, Player.me.GetCampMap(szMapArea));
         // When no entry matches, mCurNpcPos keeps its earlier value, or all zeros, and GetDesc
         // shows those.
         if (bInvalid)
