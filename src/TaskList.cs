@@ -118,6 +118,16 @@ public class UITaskList : UIBase
             m_TaskItemDict.Remove(taskId);
             if (taskItem != null)
             {
+                if (taskItem == mCurrentSelectItem)
+                {
+                    mCurrentSelectItem.SelectThis(false);
+                    mCurrentSelectItem = null;
+                    foreach (var other in m_TaskItemDict.Values)
+                    {
+                        ShowTaskInfo(other);
+                        break;
+                    }
+                }
                 m_TaskItemStack.Push(taskItem);
                 taskItem.gameObject.SetActive(false);
             }
