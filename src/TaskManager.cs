@@ -460,7 +460,8 @@ public class TaskManager : IManager
                 }
             }
 
-            task.LoadData(param);
+            if (task != null)
+                task.LoadData(param);
         }
         else
         {
@@ -604,7 +605,16 @@ public class TaskManager : IManager
 
         if (lstTrackTask.Count >= MAX_TRACK_TASK)
             return false;
-        Player.me.SetTaskValue(2062, lstTrackTask.Count + 1, taskId);
+        int nSlot = lstTrackTask.Count + 1;
+        for (int nPos = 1; nPos <= MAX_TRACK_TASK; ++nPos)
+        {
+            if (Player.me.mTaskValue.GetTaskValue(2062, nPos) == 0)
+            {
+                nSlot = nPos;
+                break;
+            }
+        }
+        Player.me.SetTaskValue(2062, nSlot, taskId);
         lstTrackTask.Add(taskId);
 
         return true;
