@@ -54,6 +54,8 @@ public class TaskSectionSetting
                 foreach (var Parms1 in award1.Split(';'))
                 {
                     int index = Parms1.LastIndexOf(',');
+                    if (index < 0)
+                        continue;
                     string award = Parms1.Substring(0, index);
                     string num = Parms1.Substring(index + 1);
 
