@@ -65,6 +65,7 @@ public class UITaskTarget : UIBase
         {
             UITaskTargetData data = info.mUIData as UITaskTargetData;
             mCurSectionID = data.mCurSectionID;
+            UpdateView();
             currentidx = data.currentidx;
             TaskSectionSetting.Section section = TaskSectionSetting.Get(mCurSectionID);
             mUITaskTargetShow.Show(mCurSectionID, section.minfo[currentidx], currentidx);
