@@ -371,10 +371,10 @@ public class TaskTargetModelProxy
         {
             return;
         }
-        // If the same asset bundle as the last load is asked for, the texture already on the slot
-        // is reused and only the slot is shown again. Only the bundle name is compared, not
-        // resPicName.
-        if (resAbPicName == tempresAbPicName)
+        // If the same asset bundle and picture as the last load are asked for, the texture already
+        // on the slot is reused and only the slot is shown again. Both resAbPicName and resPicName
+        // are compared.
+        if (resAbPicName == tempresAbPicName && resPicName == tempresPicName)
         {
             backGroundTex.gameObject.SetActive(true);
             return;
