@@ -195,9 +195,9 @@ public class TeamFollowBattle
         if (searchedPlayerId == Player.me.nId)
             return;
 
-        if (searchedPlayerId == captain.mPlayerId)
+        if (searchedPlayerId == captain.mPlayerId && IsFollowBattle())
         {
-            DoFollowing(IsFollowBattle());
+            DoFollowing(true);
         }
     }
 
