@@ -133,8 +133,8 @@ public class TitleAttrItem : MonoBehaviour
                 DynamicAtlasMgr.Instance.SetUISprite(titleImage, item.szTitleImage, null);
                 // A title image hides both side icons and the text name, even if they were set
                 // just above.
-                leftIcon.gameObject.SetActive(false);
-                rightIcon.gameObject.SetActive(false);
+                if (leftIcon != null) leftIcon.gameObject.SetActive(false);
+                if (rightIcon != null) rightIcon.gameObject.SetActive(false);
                 m_titleName.gameObject.SetActive(false);
 
             }
