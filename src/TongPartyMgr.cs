@@ -38,8 +38,8 @@ public class TongPartyMgr
     #region AutoPath
     public void GetMapInfo(int desMapId, int posX, int posY)
     {
-        int mapID = LevelManager.currentMapId;
-        // The position is converted for the current map, not for desMapId, which is never used.
+        int mapID = desMapId;
+        // The position is converted for the destination map desMapId.
         Vector3 _pos = GameUtils.ServerToUnityPosition(mapID, posX, posY);
 
         MapPos _mpos = new MapPos();
