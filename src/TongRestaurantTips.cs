@@ -101,6 +101,12 @@ public class TongRestaurantTips : MonoBehaviour
         PlayAnim(false);
     }
 
+    private void OnDestroy()
+    {
+        TongPartyMgr.Instance.OnShowPartyRight -= showRightTipInfo;
+        TongPartyMgr.Instance.OnShowRandomInfo -= ShowRandomInfo;
+    }
+
     /// <summary>
     /// Each refresh re-adds the named timers, and the name is the key, so a refresh restarts rather
     /// than stacks them.
