@@ -479,7 +479,7 @@ public class UIActivityInfo : MonoBehaviour {
                 go.SetActive(true);
             }
         }
-        infoGrid.Reposition();
+        rightGrid.Reposition();
         NGUITools.FindInParents<UIScrollView>(rightGrid.gameObject).ResetPosition();
     }
     #endregion
