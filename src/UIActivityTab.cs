@@ -26,14 +26,14 @@ public class UIActivityTab : MonoBehaviour
     }
 
     /// <summary>
-    /// This tab's dot is set by whichever contained event broadcast last, not by all of its events
-    /// taken together.
+    /// This tab's dot is recomputed from all of its events taken together whenever a contained event
+    /// broadcasts.
     /// </summary>
     private void SetRedNoticeShow(int rActivityID, bool rShowOrHide)
     {
         if (ActivityMgr.Instance.TabContainActivityID(mTabID, rActivityID))
         {
-            RedNoticeGO.SetActive(rShowOrHide);
+            RedNoticeGO.SetActive(ActivityMgr.Instance.CheckTabCanShowNotice(mTabID));
         }
     }
 }
