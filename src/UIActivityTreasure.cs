@@ -353,6 +353,7 @@ public class UIActivityTreasure : MonoBehaviour
         for (int i = 0; i < count; i++)
         {
             UIPropItem component = rewardItem.mExtObj.transform.GetChild(i).GetComponent<UIPropItem>();
+            component.gameObject.SetActive(true);
             component.Init(actTreasureRewardData.Rewards[i], 2u, 0, true);
             component.FastSetClickDefault(this.RewardView.transform.parent.gameObject);
         }
