@@ -195,6 +195,10 @@ public class UIAddModelWithEffect : MonoBehaviour
             if (gameObject.activeInHierarchy)
             {
                 StartCoroutine(LoadModelEffect());
+                if (!string.IsNullOrEmpty(mCurDisplayData.PlayAnimTrigger))
+                {
+                    StartCoroutine(PlayAnim());
+                }
             }
         }
     }
@@ -212,11 +216,12 @@ public class UIAddModelWithEffect : MonoBehaviour
 
     private void ReleaseEffect()
     {
-        // This stops the pending animation coroutine as well as the effect load. mWaitPlayAnim is
-        // not reset here.
+        // This stops the pending animation coroutine as well as the effect load, so both flags are
+        // reset here.
         StopAllCoroutines();
 
         mWaitLoadModelEffect = false;
+        mWaitPlayAnim = false;
         if (mModelEffect != null)
         {
             mModelEffect.Stop();
