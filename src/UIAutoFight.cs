@@ -438,7 +438,7 @@ public class UIAutoFight : UIBase
                     }
                     tempitem.gameObject.SetActive(true);
                 }
-                else if(!Player.me.GetNpc().skillList.HasLearnSkill(skillidlist[skillid]))
+                else
                 {
                     tempitem.gameObject.SetActive(false);
                     toggle.value = false;
