@@ -73,8 +73,8 @@ public class UIBabelRight : MonoBehaviour
             trans = subDownGrid.GetChild(i);
 
             // Entries need five comma fields; the fifth is the count, read only after a length of
-            // 4 is checked.
-            if (rArray.Length >= 4)
+            // 5 is checked.
+            if (rArray.Length >= 5)
             {
 
                 ItemIndex index = ItemIndex.CreateNew(int.Parse(rArray[0]), int.Parse(rArray[1]), int.Parse(rArray[2]), int.Parse(rArray[3]));
