@@ -74,10 +74,13 @@ public class UIBaseWindow : MonoBehaviour
 
     public virtual void SetTypeBtns(bool needRefresh = true)
     {
-        // From here mTypeInfos holds only the opened types, and mAllWindowInfo holds the list as
-        // it was on entry. A second call filters the already filtered list, so a type dropped here
-        // is not brought back by a later call.
-        mAllWindowInfo = mTypeInfos;
+        // From here mTypeInfos holds only the opened types, and mAllWindowInfo holds the full list
+        // from the first call or the last refresh. Each call filters that full list again, so a type
+        // unlocked later is brought back.
+        if (mAllWindowInfo == null || needRefresh)
+        {
+            mAllWindowInfo = mTypeInfos;
+        }
         mTypeInfos = new List<UIBaseWindowInfo>();
         for (int i = 0; i < mAllWindowInfo.Count; i++)
         {
@@ -86,9 +89,9 @@ public class UIBaseWindow : MonoBehaviour
                 mTypeInfos.Add(mAllWindowInfo[i]);
             }
         }
-        // A full rebuild of the buttons happens on the first call or when needRefresh is set.
-        // Otherwise only the selection state below is refreshed.
-        if (!mIsInit || needRefresh)
+        // A full rebuild of the buttons happens on the first call, when needRefresh is set, or when
+        // the tab count changed. Otherwise only the selection state below is refreshed.
+        if (!mIsInit || needRefresh || mTypeBtns.Count != mTypeInfos.Count)
         {
             // Buttons are re-added in index order by InitBtns. mTypeBtns[i] must keep matching
             // mTypeInfos[i], because the selection loop and SetFuncTipsState rely on that.
@@ -119,10 +122,10 @@ public class UIBaseWindow : MonoBehaviour
                     mLineSpr.gameObject.SetActive(false);
                 }
             }
-            if (mLinePendant)
+            if (mLinePendant && mLineSpr)
             {
                 // The pendant hangs 5 units above the line's bottom end. A height of 552 puts it
-                // at y = -547. This reads mLineSpr even when mLineSpr is unset.
+                // at y = -547. Without mLineSpr the pendant is left where it is.
                 mLinePendant.transform.localPosition = Vector3.down * (mLineSpr.height - 5);
             }
             mIsInit = true;
@@ -465,6 +468,8 @@ public class UIBaseWindow : MonoBehaviour
                 if (ui == null)
                 {
                     GameObject.Destroy(TaiZi);
+                    TaiZi = null;
+                    return;
                 }
             }
         }
