@@ -27,6 +27,7 @@ public class UIBattleRecordRank : UIBase {
     public UIDragScrollView rewardPage;
     
     UIBattleRecordRankData mUIData;
+    EVERankInfo mRankInfo;
     
 
 	/// <summary>
@@ -55,6 +56,7 @@ public class UIBattleRecordRank : UIBase {
     {
         // A winner id of 0 or less hides both result badges; camp 1 winning swaps which side shows
         // which sprite.
+        mRankInfo = info;
         ShowBattleState(info.nSuccessCampId);
         leftBattlePoint.text = info.campOneRecord.ToString();
         rightBattlePoint.text = info.campTwoRecord.ToString();
@@ -243,8 +245,8 @@ public class UIBattleRecordRank : UIBase {
             
             item.killLab.text = info[i].killNum.ToString();
 
-            // This reads mUIData, which is set only when the window opened with data.
-            if (info[i].strName.Equals(mUIData.mInfo.myRealName))
+            // This reads the ranking info last passed to Init.
+            if (info[i].strName.Equals(mRankInfo.myRealName))
             {
                 item.isMeFlag.SetActive(true);
                 if (left)
