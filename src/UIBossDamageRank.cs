@@ -34,6 +34,7 @@ public class UIBossDamageRank : MonoBehaviour
 	List<BossDamageRankData> mRankDatas = new List<BossDamageRankData>();
 	int mRankItemCount = 0;
 	bool mNeedResetPosition = true;
+	bool mGoPending = false;
 
 	ItemIndex YiTianIndex = new ItemIndex{nGenre = 1, nDetailType = 15, nParticular = 1, nLevel = 1};
 
@@ -315,7 +316,7 @@ public class UIBossDamageRank : MonoBehaviour
 	bool CheckGo()
 	{
 		// Needs at least one rival row besides the own row at index 0.
-		if (mRankDatas.Count < 2) return false;
+		if (mRankItemCount < 2) return false;
 		Player npc = PlayerManager.Instance.GetPlayer((int)mRankDatas[1].AttackPlayerId);
 		if (npc == null)
 		{
@@ -328,6 +329,7 @@ public class UIBossDamageRank : MonoBehaviour
 			UIManager.Instance.PushScreenTip(string.Format(StringsMgr.GetString("MSG_BOSSDAMAGERANK_SELF")));
 			return false;
 		}
+		mGoPending = true;
 		return true;
 	}
 
@@ -337,7 +339,8 @@ public class UIBossDamageRank : MonoBehaviour
 	/// </summary>
 	void HereWeGo()
 	{
-		if (mRankDatas.Count < 2) return;
+		mGoPending = false;
+		if (mRankItemCount < 2) return;
 		Player npc = PlayerManager.Instance.GetPlayer((int)mRankDatas[1].AttackPlayerId);
 		if (npc == null || npc.GetNpc() == null || Player.me.GetNpc() == null) return;
 		if (npc == Player.me || (npc.GetNpc().teamId > 0 && npc.GetNpc().teamId == Player.me.GetNpc().teamId)) return;
@@ -348,6 +351,9 @@ public class UIBossDamageRank : MonoBehaviour
 
 	void OnFightModeTypeChange()
 	{
+		if (!mGoPending) return;
+		mGoPending = false;
+		if (Player.me.GetNpc() == null || Player.me.GetNpc().fightModeType != FightModeType.Butcher) return;
 		string mapType = LevelManager.loadMapInfo.mapType;
 		if (mapType == "tongmission") return;
 		if (mapType == "smallworldboss") HereWeGo();
