@@ -27,9 +27,9 @@ public class UIBuff : MonoBehaviour
 	public void OnFixedUpdate()
 	{
 		if (Player.me.GetNpc() == null) return;
+		int barIndex = 0;
 		if (TeamMgr.Instance.IsInTheTeam())
 		{
-			int barIndex = 0;
 			for (int i = 0; i < 5; ++i)
 			{
 				if (i < TeamMgr.Instance.Teammates.Count)
@@ -51,6 +51,12 @@ public class UIBuff : MonoBehaviour
 					}
 				}
 			}
+		}
+
+		// Bars not given to a teammate this time are emptied.
+		for (int j = barIndex + 1; j < mCurDisplayBuffIcons.Length; ++j)
+		{
+			UpdateBuffIcon(null, j);
 		}
 
 		UpdateBuffIcon(Player.me.GetNpc(), 0);
@@ -299,15 +305,14 @@ public class UIBuff : MonoBehaviour
 		if (TeamMgr.Instance.IsInTheTeam())
 		{
 			int barIndex = 0;
-			for (int i = 0; i < TeamMgr.Instance.Teammates.Count; ++i)
+			for (int i = 0; i < 5 && i < TeamMgr.Instance.Teammates.Count; ++i)
 			{
-				if ((long)TeamMgr.Instance.Teammates[i].mPlayerId != Player.me.nId) barIndex++;
-				if (barIndex == index)
-				{
-					int npcId = PlayerManager.Instance.SearchInPlayerID((int)TeamMgr.Instance.Teammates[i].mPlayerId);
-					if (npcId <= 0) break;
-					return NpcSet.instance.GetNpc((uint)npcId);
-				}
+				if ((long)TeamMgr.Instance.Teammates[i].mPlayerId == Player.me.nId) continue;
+				int npcId = PlayerManager.Instance.SearchInPlayerID((int)TeamMgr.Instance.Teammates[i].mPlayerId);
+				if (npcId <= 0) continue;
+				Npc npc = NpcSet.instance.GetNpc((uint)npcId);
+				if (npc == null) continue;
+				if (++barIndex == index) return npc;
 			}
 		}
 		return null;
