@@ -33,6 +33,7 @@ public class UICardInfo : MonoBehaviour
 
     private List<CommonMaterialData> mMaterails;
     private GameObject mStarEffectObj;
+    private bool mStarEffectOrderApplied;
 
     public GameObject attTabTip;
     public GameObject solderTabTip;
@@ -151,11 +152,13 @@ public class UICardInfo : MonoBehaviour
         // sprite.
         int modNum = cardLv % 5;
 
+        bool soundPlayed = false;
         for (int idx = 0; idx < mStars.Length; ++idx)
         {
             // Plays the upgrade sound when a star that is currently empty is about to be lit.
-            if (mStars[idx].spriteName == "icon_star0" && idx <= modNum)
+            if (!soundPlayed && cardLv > 0 && mStars[idx].spriteName == "icon_star0" && (modNum == 0 || idx < modNum))
             {
+                soundPlayed = true;
                 ResourceManager<AudioClip, SoundEffectMgr>.GetInstance().PlayUIAudio(4008);//升级播放今日已开启音效 
             }
             if (modNum == 0)
@@ -228,17 +231,17 @@ public class UICardInfo : MonoBehaviour
         {
             mStarEffectObj.transform.parent = bindObj.transform;
             mStarEffectObj.transform.localPosition = Vector3.zero;
-            for (int i = 0; i < mStarEffectObj.transform.childCount; i++)
+            for (int i = 0; !mStarEffectOrderApplied && i < mStarEffectObj.transform.childCount; i++)
             {
                 ParticleSystem par = mStarEffectObj.transform.GetChild(i).GetComponent<ParticleSystem>();
                 if (par)
                 {
                     UICard uiCard = UIManager.Instance.GetUIByName("UICard") as UICard;
-                    // Adds to the particle's existing sorting order each time the effect is bound.
-                    // Repeated upgrades therefore keep raising it.
+                    // Adds to the particle's existing sorting order the first time the effect is bound.
                     par.GetComponent<Renderer>().sortingOrder += uiCard.GetInfo().mUIDetailInfo.mStartOrder + 5;
                 }
             }
+            mStarEffectOrderApplied = true;
             UIBase.resetUIParticleSize(mStarEffectObj.transform, 1f);
             mStarEffectObj.SetActive(false);
         }
