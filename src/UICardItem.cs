@@ -46,7 +46,7 @@ public class UICardItem : MonoBehaviour
     {
         // Only changes in the card set task group can affect the tip, so other task changes are
         // ignored.
-        if (groupId == CardMgr.CardSolderTaskGroup && mStateTips != null)
+        if (groupId == CardMgr.CardSolderTaskGroup && mStateTips != null && CurCardSetData != null)
         {
             mStateTips.SetActive(GetTipsState());
         }
