@@ -192,6 +192,10 @@ public class UICardSolder : MonoBehaviour
         for (int i = 0; i < data.CardNeedIds.Length; ++i)
         {
             CardInfoSetData setData = CardMgr.Instance.GetCardSetData(data.CardNeedIds[i]);
+            if (setData == null)
+            {
+                continue;
+            }
             PlayerCardData cardData = Player.me.mCard.GetCardData(data.CardNeedIds[i]);
 
             GameObject item1 = NGUITools.AddChild(cardGrid.gameObject,m_heroTemplate);
