@@ -85,6 +85,7 @@ public class UICarnivalStepItem : MonoBehaviour
         {
             HasNoGot.gameObject.SetActive(false);
             CompleteEffect.gameObject.SetActive(false);
+            getRewardButton.gameObject.SetActive(false);
         }
         else
         {
