@@ -100,7 +100,7 @@ public class UICarnivalTaskItem : MonoBehaviour
         {
             UIPropItem item = null;
             // Prop items are pooled: new ones are added only when this task has more rewards than
-            // any earlier one; extra items from a longer earlier list are left as they are.
+            // any earlier one; extra items from a longer earlier list are hidden below.
             if (i > propItems_.Count - 1)
             {
                 item = UIPropItemMgr.Instance.GetPropItem(uibase, itemGrid.transform, Vector3.zero, "reward", "NGUI", false);
@@ -109,12 +109,17 @@ public class UICarnivalTaskItem : MonoBehaviour
             else
             {
                 item = propItems_[i];
+                item.gameObject.SetActive(true);
             }
             Item propItem = ItemSetting.CreateItem(config.rewards[i].itemIndex);
             propItem.count = (ushort)(config.rewards[i].count);
             propItem.IsTrak = false;
             item.Init(propItem, 1, 2, null);
             item.FastSetClickDefault(null);
+        }
+        for (int i = config.rewards.Count; i < propItems_.Count; ++i)
+        {
+            propItems_[i].gameObject.SetActive(false);
         }
         // The grid is repositioned after all items are set so new children get laid out.
         itemGrid.Reposition();
