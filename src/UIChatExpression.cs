@@ -42,7 +42,7 @@ public class UIChatExpression : MonoBehaviour
     void OnEmoticonBtnCallBack(UIButton btn, int index)
     {
         int emoticonId = mEmoticons[index];
-        btn.normalSprite = "shaixuan1";
+        btn.normalSprite = "shaixuan2";
         btn.name = string.Format("emoticonId_{0}", emoticonId);
         btn.transform.GetChild(0).GetComponent<UILabel>().text = ChatExpressionMgr.Instance.GetEmoticonName(emoticonId);
         // Keyed by emoticon id so SelEmoticon can swap sprites on the old and new button.
