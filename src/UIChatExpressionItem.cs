@@ -46,6 +46,7 @@ public class UIChatExpressionItem : MonoBehaviour
 
     void SetExpression()
     {
+        StopAllCoroutines();
         if (mExpressionSpr && CurExpressionData != null)
         {
             if (CurExpressionData.mExpNum > 1)
