@@ -72,6 +72,11 @@ public class UIChatOperation : MonoBehaviour {
         {
             UIPropItemMgr.Instance.Release(UIManager.Instance.mUIMain, items[j]);
         }
+        if (mCurType == eChatOperateType.Bag || mCurType == eChatOperateType.Wardrobe
+            || mCurType == eChatOperateType.Stall || mCurType == eChatOperateType.PetDetail)
+        {
+            mCurType = eChatOperateType.None;
+        }
 
         Messenger.RemoveListener("NewHistoryInput", newChatMsg);
         Messenger.RemoveListener("Key_ExchangeQuerySelfCommodities", RefreshExchangeData);

@@ -163,6 +163,25 @@ namespace Game.Tests
             Assert.True(BootedClient.RunUntil(() => !chat.Hide && chat.transform.localPosition.x == 0));
         }
 
+        // The operation panel opens on its Bag tab, the bag's items to link; closed and opened
+        // again, it lists them again.
+        [Fact]
+        public void OperationPanelListsTheBagWhenOpenedAgain()
+        {
+            BootedClient.InWorld("chatbag", "ChatBag");
+            ChatShown();
+            UIChatOperation operation = UIManager.Instance.mUIMain.mChat.mOperation;
+            System.Func<bool> listed = () => operation.mPropGrid.GetComponentsInChildren<UIPropItem>().Any(p => p.name.StartsWith("chatOperateItem"));
+            BootedClient.Do("click otherBtn");
+            Assert.True(BootedClient.RunUntil(listed));
+            BootedClient.Frames(30);
+            BootedClient.Do("click otherBtn");
+            Assert.True(BootedClient.RunUntil(() => !operation.gameObject.activeSelf));
+            BootedClient.Do("click otherBtn");
+            Assert.True(BootedClient.RunUntil(listed));
+            BootedClient.Do("click otherBtn");
+        }
+
         // A private line goes to the role named and comes back to its sender as its own line to
         // that role; one to a role that is not online comes back as a system line instead.
         [Fact]
