@@ -498,7 +498,7 @@ public class UIChooseRoleEx : UIBase {
 				index = item.faction - 1;
 				// A faction outside 1 to 5, or a second role of the same class, is only logged.
 				// One model per class is enough.
-				if(mAllActors[index] == null && index >= 0) {
+				if(index >= 0 && index < mAllActors.Length && mAllActors[index] == null) {
                     actor = NpcResManager.instance.CreateLoginPlayerActor((ePlayerDefId)item.faction, new Vector3(309.79f, 60.9f, 733.7f), Vector3.one * 4, 0, null);
 					actor.HideModel(false);
                     mesh = actor.GetAvatarMesh();
@@ -507,9 +507,9 @@ public class UIChooseRoleEx : UIBase {
 				    
 				    mAllActors[index] = actor;
 				} else {
-					if (index < 0)
+					if (index < 0 || index >= mAllActors.Length)
 						Debug.LogError(string.Format("Role Faction[{0}] Error!", item.faction));
-					if (mAllActors[index] != null)
+					else if (mAllActors[index] != null)
 						Debug.LogError(string.Format("Duplicate RoleData!-{0}", item.faction));
 				}
 			}
