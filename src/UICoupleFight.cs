@@ -81,7 +81,7 @@ public class UICoupleFight : UIBase
         item.mExtObj.GetComponent<UIToggle>().Set(false);
 
         //按等级为玩家选中副本
-        int defaultIndex = index;
+        int defaultIndex = 0;
         // The last dungeon whose needLevel is strictly below the player's level is chosen. With
         // needs of 10, 20 and 30 at level 25, index 1 is picked.
         for(int i =0;i<mDataList.Count;i++)
@@ -205,6 +205,7 @@ public class UICoupleFight : UIBase
         for (int i = 0; i < childCount; ++i)
         {
             UIPropItem pi = awardGrid.transform.GetChild(i).GetComponent<UIPropItem>();
+            pi.gameObject.SetActive(true);
             ItemIndex index = new ItemIndex();
             index.nGenre = lstRewards[i].lstParams[0];
             index.nDetailType = lstRewards[i].lstParams[1];
