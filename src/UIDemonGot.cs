@@ -49,8 +49,9 @@ public class UIDemonGot : UIBase
     {
         base.CloseWindow();
         ResetModle();
-        // mData is read without a null check, so it must have been set by OpenWindow before the
-        // window closes.
+        // A window opened without demon data has nothing more to do on close.
+        if (mData == null)
+            return;
         LittleDemonManager.LittleDemonData tData = LittleDemonManager.Instance.GetData(mData.demonId);
         if (tData == null)
             return;
