@@ -290,6 +290,7 @@ public class UIDialog : UITalkBase
         {
             if (!gameObject.activeSelf)
                 gameObject.SetActive(true);
+            mBtnWidget.enabled = true;
             mTweenPosition.from = mTweenPosition.transform.localPosition;
             mTweenPosition.to = Vector3.zero;
         }
