@@ -95,6 +95,7 @@ public class UIEquipBatchProcess : UIBase
             else
             {
                 this.AutoDecomposeLabel.text = string.Format("Vip{0}自動分解", ConstDefineMgr.Instance.EquipAutoDecomposeVip);
+                this.mIgnoreToggleEvent = 0;
             }
             this.Refresh();
         }
