@@ -189,7 +189,11 @@ public class UIEquipDevelop : UIBase
             return;
         }
 
-        // Assumes an item is selected. A missing item ends without saving anything.
+        // No selection or a missing item ends without saving anything.
+        if (!mEquipDevelopSelectItem)
+        {
+            return;
+        }
         Item item = ItemManager.instance.GetItemByID(mEquipDevelopSelectItem.ItemId);
         if (item == null)
         {
