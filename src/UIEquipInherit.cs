@@ -308,7 +308,7 @@ public class UIEquipInherit : UIEquipDevelopEquipBase
             {
                 mToItem.SetItem(mToItem.CurItem);
             }
-            else mToItem.SetItem(ItemManager.instance.GetItemByID(mCurEquipDevelopItem.ItemId));
+            else mToItem.SetItem(ItemManager.instance.GetItemByID(mEquipDevelop.CurSelectItem.ItemId));
         }
 
         if (mFromItem.CurItem != null && mToItem.CurItem != null)
