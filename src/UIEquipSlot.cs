@@ -212,12 +212,12 @@ public class UIEquipSlot : UIEquipDevelopEquipBase
     {
         SetSelectItemVisible();
 
-        Item item = ItemManager.instance.GetItemByID(mEquipDevelop.CurSelectItem.ItemId);
-        mCurEquip.Init(item, 0, 1, null);
-        // This cast assumes the selected item is equipment. Its info must be BASICPROP_EQUIPMENT.
-        int openMaxSlotCount = (item.info as ItemSetting.BASICPROP_EQUIPMENT).slotNum.nMax;
         if (mEquipDevelop.CurSelectItem)
         {
+            Item item = ItemManager.instance.GetItemByID(mEquipDevelop.CurSelectItem.ItemId);
+            mCurEquip.Init(item, 0, 1, null);
+            // This cast assumes the selected item is equipment. Its info must be BASICPROP_EQUIPMENT.
+            int openMaxSlotCount = (item.info as ItemSetting.BASICPROP_EQUIPMENT).slotNum.nMax;
             UIEquipSlotItem tempSlot = null;
             if (item.gemData != null)
             {
@@ -1069,7 +1069,7 @@ public class UIEquipSlot : UIEquipDevelopEquipBase
             }
             else
             {
-                if (UIGemTips.GemCanUpgradeAllLimit(CurNeedUpgradeItem, slotIndex>0))//钻石种类限制
+                if (UIGemTips.GemCanUpgradeAllLimit(gemItem, slotIndex >= 0))//钻石种类限制
                 {
                     ProUpLevelBtn(CurNeedUpgradeItem, slotIndex);
                 }
