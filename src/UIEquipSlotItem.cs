@@ -49,6 +49,7 @@ public class UIEquipSlotItem : MonoBehaviour
                     break;
                 case EquipGemSlotState.Open:
                     {
+                        mIcon.transform.parent.gameObject.SetActive(true);
                         mIcon.gameObject.SetActive(true);
 						mBackground.spriteName = "xq_10";
 						if (CurSlotData.mGem == null)
@@ -82,6 +83,7 @@ public class UIEquipSlotItem : MonoBehaviour
                     break;
                 case EquipGemSlotState.Lock:
                     {
+                        mIcon.transform.parent.gameObject.SetActive(true);
                         mIcon.gameObject.SetActive(true);
                         mIcon.atlas = UIManager.ms_uicommon_atlas;
 						mBackground.color = Color.gray;
