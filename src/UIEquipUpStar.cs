@@ -131,8 +131,8 @@ public class UIEquipUpStar : UIEquipDevelopEquipBase
 		}
 		star--;
 		
-		// The tier is worked out again here from the current item, so the name matches the item at
-		// the time the effect arrives.
+		// The tier is worked out again here from the current item, so an effect that arrives for
+		// another tier is replaced.
 		obj.SetActive(true);
 		obj.transform.parent = transform;
 		obj.transform.localPosition = Vector3.zero;
@@ -149,8 +149,11 @@ public class UIEquipUpStar : UIEquipDevelopEquipBase
 			}
 		}
 		
-		obj.name = string.Format("ef_{0}", star);
 		mCurStarLvlEffect = obj;
+		if (!obj.name.Equals(string.Format("ef_{0}", star)))
+		{
+			SetEquipEffect();
+		}
 	}
 
 	/// <summary>
@@ -213,6 +216,7 @@ public class UIEquipUpStar : UIEquipDevelopEquipBase
             }
             else if (abName.EndsWith(effectABName))
             {
+                (obj as GameObject).name = string.Format("ef_{0}", System.Array.IndexOf(effectNames, resName));
                 uiEquipDevelopUpStar.SetEquipEffect(obj as GameObject);
             }
         }
