@@ -41,11 +41,15 @@ public class UIFamilyActivityItem : ScrollerViewItem
     }
 
     /// <summary>
-    /// UpdateShow registers a tip listener on every call but the listener is only removed on
-    /// disable, so reuse of an item registers it again.
+    /// UpdateShow removes the listener of the previous data before registering a tip listener,
+    /// and the listener is also removed on disable.
     /// </summary>
     public void UpdateShow(FamilyActivityData data)
     {
+        if (_mData != null)
+        {
+            UnRegMsg();
+        }
         _mData = data;
 
         actNameLab.text = data.actName;
