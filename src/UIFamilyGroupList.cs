@@ -130,10 +130,14 @@ public class UIFamilyGroupList : UIFamilyPageInfo
     {
         if (FamilyHelper.CheckSelfMemberRight(FamilyRight.GROUP_FIREALL))
         {
-            // Takes the members of the caller's own squad and sends one expel request per member.
+            // Takes the members of the caller's own squad and sends one expel request per member other than the caller.
             var members = FamilyManager.Instance.SelfFamily.GetGroupMembers(FamilyManager.Instance.SelfMember.GroupIdx);
             for (int i = 0, iMax = members.Count; i < iMax; i++)
             {
+                if (members[i] != null && members[i].Id == FamilyManager.Instance.SelfMember.Id)
+                {
+                    continue;
+                }
                 ExpelGroupMember(members[i]);
             }
         }
