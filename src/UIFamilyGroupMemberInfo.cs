@@ -39,7 +39,7 @@ public class UIFamilyGroupMemberInfo : ScrollerViewItem
             // The button name carries the member id so a click handler can tell which member to
             // expel.
             this.expelBtn.name = string.Format("expel_{0}", memberData.Id);
-            expelBtn.SetActive(isInEdition);
+            ShowExpelBtn(isInEdition);
         }
     }
 
