@@ -104,9 +104,10 @@ public class UIFamilyParty:UIBase
         Messenger.RemoveListener("Key_UIFamilyDice", Dice);
         Messenger<ParamChangeFam>.RemoveListener("Key_ParamChange",ParamChangeFam);
         // Every listener added in RegisterEvents is removed here so a destroyed screen gets no
-        // further callbacks; the answer and reminder timers are not removed here.
+        // further callbacks; the answer timer and the shared event and reminder timer are removed too.
         UIManager.Instance.RemoveMessageBoxListener(MsgCallBack, RestPotent);
         Singleton<TimeListener>.Instance.RemoveListener(mTime);
+        Singleton<TimeListener>.Instance.RemoveListener(AnswerTime);
         Messenger<int>.RemoveListener("Key_UIFamilyActiveRemind", ShowActiveRemind);
     }
     void RegisterEvents()
@@ -138,9 +139,9 @@ public class UIFamilyParty:UIBase
     void OnUpdateTimer(float f)
     {
         string strLeftTime = string.Format(UIHelper.ChangeTimeSencond((long)f));
-        // Tests the field set in ShowFamilyParty, not the ticking value f, so the dice button is
-        // enabled on every tick only if the event started with under 300 seconds left.
-        if(nLeftTime<300)
+        // Tests the ticking value f, so the dice button is enabled once fewer than 300 seconds
+        // are left.
+        if(f<300)
         {
             mDiceBtn.isEnabled = true; ;
         }
