@@ -112,9 +112,9 @@ public class UIFlyToTarget : MonoBehaviour
         if (!string.IsNullOrEmpty(uiTag))
         {
             var gos = GameObject.FindGameObjectsWithTag(uiTag);
-            // When a tag is given, a non-null uiName selects among the tagged objects; if no name
+            // When a tag is given, a non-empty uiName selects among the tagged objects; if no name
             // matches, flyTo stays null and the object never flies.
-            if (uiName != null)
+            if (!string.IsNullOrEmpty(uiName))
             {
                 for (int i = 0; i != gos.Length; ++i)
                 {
@@ -148,7 +148,7 @@ public class UIFlyToTarget : MonoBehaviour
         // the UI camera, so the flight starts where the object appears on screen.
         Vector4 p1_clip = sceneCam.projectionMatrix * sceneCam.worldToCameraMatrix * new Vector4(transform.position.x, transform.position.y, transform.position.z, 1);
         Vector3 p1_ndc = new Vector3(p1_clip.x, p1_clip.y, p1_clip.z) / p1_clip.w;
-        startpos = uiCam.cameraToWorldMatrix * uiCam.projectionMatrix.inverse * p1_ndc;
+        startpos = uiCam.cameraToWorldMatrix * uiCam.projectionMatrix.inverse * new Vector4(p1_ndc.x, p1_ndc.y, p1_ndc.z, 1);
         // The start point is pushed back by the full clip depth, so the scale lerp begins small.
         startpos.z -= (uiCam.farClipPlane - uiCam.nearClipPlane);
         
