@@ -48,6 +48,12 @@ public class UIFriendsRecommendItem : ScrollerViewItem
             {                                        // we need hide it if it is null
                 labels[i].transform.parent.gameObject.SetActive(false);
             }
+            reason.text = string.Empty;
+            noneTitleTip.SetActive(false);
+            if (sexSprite != null)
+            {
+                sexSprite.spriteName = string.Empty;
+            }
         }
         
     }
