@@ -149,7 +149,7 @@ public class UIGemSynthesis : MonoBehaviour {
         // Looks for a gem with the same index as the current one, not the same id, so the
         // selection survives when that stack is used up but another stack of it remains.
         int index = mAllGems.FindIndex(item => {
-            return item.index == mCurGem.index;
+            return mCurGem != null && item.index == mCurGem.index;
         });
         // Falls back to the first gem when the current kind is gone.
         if (index == -1) {

@@ -201,6 +201,34 @@ namespace Game.Tests
             Close();
         }
 
+        // The normal synthesis panel opened with no gem in the bag says so; a gem given then (as a
+        // drop or a mail gives one) becomes its current gem. The bag's gems are given back after.
+        [Fact]
+        public void GemGivenToAnEmptySynthesisIsTaken()
+        {
+            BootedClient.InWorld();
+            var taken = new System.Collections.Generic.List<Tuple<uint, int, int>>();
+            foreach (string name in new[] { "Red Gem", "Red Gem (level 2)" })
+                foreach (uint id in ItemIds(name))
+                    if (PlayerItem.GetItemPos(id).room == ITEM_ROOM.MAINBAG)
+                        taken.Add(Tuple.Create(id, (int)ItemManager.instance.GetItemByID(id).count, ItemManager.instance.GetItemByID(id).index.nLevel));
+            foreach (var gem in taken)
+                Server("TakeItem", gem.Item1, gem.Item2);
+            Assert.True(BootedClient.RunUntil(() => taken.All(g => ItemManager.instance.GetItemByID(g.Item1) == null)));
+            OpenDevelop("equipStuddedBtn", "slot");
+            BootedClient.Do("click synthesisBtn");
+            UILabel noGem = null;
+            Assert.True(BootedClient.RunUntil(() => (noGem = BootedClient.Find("synthesis/noGem")?.GetComponent<UILabel>()) != null && noGem.text == "沒有可合成的寶石"));
+            Server("GiveItem", (byte)26, (ushort)1, (ushort)1, (byte)1, 1);
+            Assert.True(BootedClient.RunUntil(() => noGem.text == ""));
+            foreach (var gem in taken)
+                Server("GiveItem", (byte)26, (ushort)1, (ushort)1, (byte)gem.Item3, gem.Item2);
+            BootedClient.Do("click synthesis/close");
+            BootedClient.Do("click UIEquipDevelop/closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIEquipDevelop")));
+            Close();
+        }
+
         static void Wear(uint id)
         {
             BootedClient.Do("click bag_" + id);
