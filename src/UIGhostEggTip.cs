@@ -45,6 +45,7 @@ public class UIGhostEggTip : UIPropTipsBase
         if (temp == null)
         {
             Debug.LogError("Pls check your GhostEgg.txt!");
+            return;
         }
 
         //属性说明
