@@ -229,7 +229,7 @@ public class UIGodEquipmentOpen : UIBase
 	private void RefreshCountInfo()
 	{
 		// Today's allowance comes from the player's VIP level; remaining is allowance minus used.
-		int vipBuyNum = VipManager.Instance.GetVipBuyNum(VipManager.Instance.GetMaxVipLevel(), Player.me.curVipLevel);
+		int vipBuyNum = VipManager.Instance.GetVipBuyNum(16, Player.me.curVipLevel);
 		int usedTrainCount = UIGodEquipmentOpen.GetUsedTrainCount();
 		this.TodayTrainCountLabel.text = string.Format("今日可培養次數:{0}/{1}", vipBuyNum - usedTrainCount, vipBuyNum);
 		int addCountVip = this.GetAddCountVip();
