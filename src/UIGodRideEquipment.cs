@@ -748,7 +748,7 @@ public class UIGodRideEquipment : MonoBehaviour
         int surPlusExp = curExp;
         while (totalSelRecyleValue > 0)
         {
-            nextEquipData = NextEquipData;
+            nextEquipData = Singleton<GodRideManager>.Instance.GetRideEquipData(mRideEquipPoses[mCurSelIndex], Singleton<GodRideManager>.Instance.GetRideEquipLvl(mRideEquipPoses[mCurSelIndex]) + mNextLvlOffset);
             if (nextEquipData == null || nextEquipData.NeedRideLevel > rideLvl) break;
 
             int needExp = nextEquipData.Exp - surPlusExp;
