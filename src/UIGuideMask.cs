@@ -184,6 +184,7 @@ public class UIGuideMask : MonoBehaviour
 				this.rtTex = null;
 			}
 			this.mTweenScale.enabled = false;
+			base.StopAllCoroutines();
 			this.mAnimCount = 0;
 		}
 	}
