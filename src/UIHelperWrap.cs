@@ -1222,8 +1222,8 @@ public class UIHelperWrap
 		LuaScriptMgr.CheckArgsCount(L, 3);
 		UILabel a1 = (UILabel)LuaScriptMgr.GetUnityObject(L, 1, typeof(UILabel));
 		// Lua cannot hold a reference to a C# float, so the in/out value comes in as argument 2
-		// and is unboxed here. Argument 2 must already arrive as a boxed float.
-		float o = (float)LuaScriptMgr.GetNetObject(L, 2, typeof(float));
+		// and is read here. Argument 2 is an ordinary Lua number narrowed to float.
+		float o = (float)LuaScriptMgr.GetNumber(L, 2);
 		float a2 = (float)LuaScriptMgr.GetNumber(L, 3);
 		// The method may change o through ref; pushing o afterwards is the only way the script
 		// sees that change, so the single return value is the updated offset.
