@@ -104,7 +104,7 @@ public class UIHongMengTwo :UIBase
     {
         // A null broadcast comes from LuaTableDataHand when the server sent no table; the previous
         // display is kept.
-        if (arg1 == null) return;
+        if (arg1 == null || arg1.items == null) return;
         ShowDownTime(arg1.cd);
         hongmengAmuletTwoData = arg1;
         // Grid children are reused by index and new ones are cloned only when index i has no
