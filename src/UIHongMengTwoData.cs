@@ -155,7 +155,7 @@ public class UIHongMengTwoData:UIData
                 data.level = (int) (double) param[12];
             }
         }
-        if (isShowMessage)
+        if (isShowMessage && param != null)
         {
             Messenger<HongmengAmuletTwoData>.Broadcast(HongmengTwoDataMeaasge, data);
         }
