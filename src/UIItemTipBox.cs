@@ -66,6 +66,7 @@ public class UIItemTipBox : MonoBehaviour
     public UILabel mCancelBtnStr;//取消按钮文字
 
     private List<ItmTipInfo> msgBoxInfoList = new List<ItmTipInfo>();
+    private ItmTipInfo mShowInfo;
 
     public string contentCallback;
 
@@ -129,6 +130,7 @@ public class UIItemTipBox : MonoBehaviour
         mOkBtnStr.text = showInfo.okBtnStr;
         mCancelBtnStr.text = showInfo.cancelBtnStr;
         contentCallback = showInfo.contentCallback;
+        mShowInfo = showInfo;
 
         // A material list hides the number label. Otherwise one item slot is shown along with its
         // number.
@@ -148,8 +150,8 @@ public class UIItemTipBox : MonoBehaviour
 
     void OnItemCallBack(UIPropItem item, int index)
     {
-        // Slot contents are read from the first queued entry.
-        ItmTipInfo info = msgBoxInfoList[0];
+        // Slot contents are read from the displayed entry.
+        ItmTipInfo info = mShowInfo;
 
         if (info.mItems != null)
         {
@@ -188,7 +190,7 @@ public class UIItemTipBox : MonoBehaviour
         }
         else if (name[0] == "ItemClick" && msgBoxInfoList.Count > 0)
         {
-            UIManager.Instance.ShowTips(Item.CreateItem(msgBoxInfoList[0].mItem));
+            UIManager.Instance.ShowTips(Item.CreateItem(mShowInfo.mItem));
         }
     }
 
