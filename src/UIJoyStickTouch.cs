@@ -184,6 +184,14 @@ public class UIJoyStickTouch : MonoBehaviour
                 // resumes scaling, and lifting the last finger ends the gesture.
                 touchState = TouchState.WAIT_FOR_SECOND_TOUCH;
                 touchPosition[0] = UICamera.currentTouch.pos;
+                for (int i = 0; i < UICamera.activeTouches.Count; ++i)
+                {
+                    if (UICamera.activeTouches[i] != UICamera.currentTouch)
+                    {
+                        touchPosition[0] = UICamera.activeTouches[i].pos;
+                        break;
+                    }
+                }
                 touchPosition[1] = Vector2.zero;
                 break;
             case TouchState.WAIT_FOR_SECOND_TOUCH:
