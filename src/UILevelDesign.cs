@@ -188,10 +188,10 @@ public class UILevelDesign : UIBase
     public override void CloseWindow()
     {
         base.CloseWindow();
-        Camera cameraEngine = PlayerView.GetLocal().GetCamController().GetCam();
+        CameraController cc = PlayerView.GetLocal().GetCamController();
 
-        UnityStandardAssets.ImageEffects.DepthOfFieldDeprecated depthField =
-            cameraEngine.gameObject.GetComponent<UnityStandardAssets.ImageEffects.DepthOfFieldDeprecated>();
+        UnityStandardAssets.ImageEffects.DepthOfFieldDeprecated depthField = cc != null ?
+            cc.GetCam().gameObject.GetComponent<UnityStandardAssets.ImageEffects.DepthOfFieldDeprecated>() : null;
 
         if (depthField != null)
         {
