@@ -216,7 +216,8 @@ public class LifeSkillItem: MonoBehaviour
         // Always builds 16 tier buttons, named btnJobLv_1 to btnJobLv_16.
         JobLv(16);
         int skillLv = Player.me.GetLevel();
-        skillLv_1 = Player.me.GetLevel();
+        PlayerLifeSkill.LifeSkillData skill_data;
+        skillLv_1 = Player.me.GetLifeSkill().GetSkillData(lifeSkill.id, out skill_data) ? skill_data.skillLevel : 0;
 
         // Skills with belong 4 have no tiers. Num is forced to 0 and the job and tier selectors
         // are hidden.
@@ -643,7 +644,7 @@ public class LifeSkillItem: MonoBehaviour
         if (!isHigh)
         {
             mCurrentSelectItemSave = item;
-
+            mHighID = -1;
         }
         ShowRecipeInfo(item.id, isHigh);
     }
@@ -1181,7 +1182,7 @@ public class LifeSkillItem: MonoBehaviour
         int curSkill = skiNum / 10;    //现在级别
         int OldSkill = sk / 10;        //原级别
         // Stores the new level so the next produce result compares against it. Init seeds this
-        // with the player level.
+        // with the life skill's level.
         skillLv_1 = skiNum;
 
         //升级状态Tip
