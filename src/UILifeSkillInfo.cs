@@ -670,10 +670,11 @@ public class UILifeSkillInfo : MonoBehaviour
         //取消其他选中字符串
         if (mCurSelRecipeItem)
         {
-            if (mCurSelRecipeItem.ParentKindItem != kindItem)
+            var firstItem = kindItem.GetFirstRecipeItem();
+            if (mCurSelRecipeItem.ParentKindItem != kindItem && firstItem)
             {
                 mCurSelRecipeItem.ParentKindItem.Select(false);
-                OnRecipeItemClick(kindItem.GetFirstRecipeItem());
+                OnRecipeItemClick(firstItem);
             }
         }
         else
