@@ -39,8 +39,11 @@ public class UIMailRecentContactItem : UIContactItem
                 this.lblABTitle.gameObject.SetActive(true);
             }
             this.lblLevel.text = contactData.Level.ToString();
-            // Unlike the lines just above, lblABTitle is used here without a null check.
-            this.lblABTitle.UpdateABTitle(contactData.AbTitle);
+            // As in the lines just above, lblABTitle is used here only when assigned.
+            if (this.lblABTitle != null)
+            {
+                this.lblABTitle.UpdateABTitle(contactData.AbTitle);
+            }
             UIHelper.SetJobHeadSprite(this.spPortrait, contactData.Faction);
             UIHelper.SetJobSmallIcon(this.spFaction, contactData.Faction);
             this.mUIMailBox.SetActive(false);
