@@ -137,7 +137,7 @@ public class UIMailSendView : MonoBehaviour
 
     void OnToggleMail(int relationId)
     {
-        goNoSelect.SetActive(true);
+        goNoSelect.SetActive(false);
         Set(relationId);
     }
 
