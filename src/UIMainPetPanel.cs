@@ -258,10 +258,11 @@ public class UIMainPetPanel : MonoBehaviour {
         }
 
         // The pet id is reread here because the selection may have changed since Awake; petItem
-        // itself is not reloaded.
+        // is reloaded for it.
         nDefaultShow = showId;
 
         mSelectPetId = UIPets.selectPetId;
+        petItem = Player.me.mPets.GetPetItemData(mSelectPetId);
         ShowAddAptitudeBtnTip();
         mDetailPanel.SetActive(showId == 1);
         mOverViewPanel.SetActive(showId == 0);
@@ -456,9 +457,10 @@ public class UIMainPetPanel : MonoBehaviour {
                 }
                 else
                 {
-                    // Rows past the prepared list are cloned from the first row; odd rows get a
-                    // background so rows alternate.
-                    GameObject newItem = UIBase.Instantiate(AttrLabList[0].gameObject, attrLabGrid.transform, i + "");
+                    // Rows past the prepared list are cloned from the first row once and reused
+                    // later; odd rows get a background so rows alternate.
+                    Transform existing = attrLabGrid.transform.Find(i + "");
+                    GameObject newItem = existing != null ? existing.gameObject : UIBase.Instantiate(AttrLabList[0].gameObject, attrLabGrid.transform, i + "");
                     PetAttrItem labItem = newItem.GetComponent<PetAttrItem>();
                     labItem.labLeftTitle.text = strDesc[i];
                     labItem.labMiddleValue.text = nSelfValue[i].ToString();
