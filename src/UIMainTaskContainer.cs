@@ -145,6 +145,8 @@ public class UIMainTaskContainer : UIBase
             item.gameObject.SetActive(true);
 
             item.InitTask(taskId, isNewTask);
+            //是否在本地图上显示任务指引
+            item.gameObject.SetActive(MapManager.Instance.IsShowTaskTrace(taskId, LevelManager.currentMapId));
         }
         else
         {
