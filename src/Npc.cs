@@ -3324,11 +3324,12 @@ public class Npc : IPoolObjectInterface
 
     public void SetCurrentCamp(int camp)
     {
-        if (currentCamp != camp && ActorTitleShowMgr.Instance != null)
+        bool changed = currentCamp != camp;
+        currentCamp = camp;
+        if (changed && ActorTitleShowMgr.Instance != null)
         {
             ActorTitleShowMgr.Instance.RefreshActorTitle(this);
         }
-        currentCamp = camp;
     }
 
     public void SetAlliance(int alliCamp)
