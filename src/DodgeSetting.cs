@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -32,11 +33,11 @@ public class DodgeSetting
         {
             string section = string.Format("Dodge{0:D2}", i);
             DodgeData dodgeData = new DodgeData();
-            dodgeData.speed = (float)Convert.ToDouble(iniFile.GetString(section, "Speed", "20"));
-            dodgeData.maxDodgeDistance = (float)Convert.ToDouble(iniFile.GetString(section, "MaxDodgeDistance", "10"));
-            dodgeData.maxDodgeHeight = (float)Convert.ToDouble(iniFile.GetString(section, "MaxDodgeHeight", "1"));
-            dodgeData.heightInc = (float)Convert.ToDouble(iniFile.GetString(section, "HeightInc", "0.5"));
-            dodgeData.fallSpeedScale = (float)Convert.ToDouble(iniFile.GetString(section, "FallSpeedScale", "1"));
+            dodgeData.speed = (float)Convert.ToDouble(iniFile.GetString(section, "Speed", "20"), CultureInfo.InvariantCulture);
+            dodgeData.maxDodgeDistance = (float)Convert.ToDouble(iniFile.GetString(section, "MaxDodgeDistance", "10"), CultureInfo.InvariantCulture);
+            dodgeData.maxDodgeHeight = (float)Convert.ToDouble(iniFile.GetString(section, "MaxDodgeHeight", "1"), CultureInfo.InvariantCulture);
+            dodgeData.heightInc = (float)Convert.ToDouble(iniFile.GetString(section, "HeightInc", "0.5"), CultureInfo.InvariantCulture);
+            dodgeData.fallSpeedScale = (float)Convert.ToDouble(iniFile.GetString(section, "FallSpeedScale", "1"), CultureInfo.InvariantCulture);
             dodgeData.isFullScreen = Convert.ToInt32(iniFile.GetString(section, "IsFullScreen", "0")) > 0;
             dodgeData.effect = Convert.ToInt32(iniFile.GetString(section, "Effect", "0"));
             dicDodgeDatas[i] = dodgeData;
