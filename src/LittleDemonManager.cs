@@ -132,7 +132,7 @@ public class LittleDemonManager : IManager
 			}
 			littleDemonData.modelName = tabFileEx.GetString(i, "ModelName", "");
 			// Required on every row as two ';'-separated triples, e.g. "0,1.5,-3;10,180,0". A
-			// missing or short value throws. float.Parse follows the current culture.
+			// missing or short value throws. The decimal point is always '.'.
 			string @string = tabFileEx.GetString(i, "CameraParams", null);
 			string[] array2 = @string.Split(new char[]
 			{
@@ -146,8 +146,8 @@ public class LittleDemonManager : IManager
 			{
 				','
 			});
-			littleDemonData.cameraPos = new Vector3(float.Parse(array3[0]), float.Parse(array3[1]), float.Parse(array3[2]));
-			littleDemonData.cameraRot = new Vector3(float.Parse(array4[0]), float.Parse(array4[1]), float.Parse(array4[2]));
+			littleDemonData.cameraPos = new Vector3(float.Parse(array3[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(array3[1], System.Globalization.CultureInfo.InvariantCulture), float.Parse(array3[2], System.Globalization.CultureInfo.InvariantCulture));
+			littleDemonData.cameraRot = new Vector3(float.Parse(array4[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(array4[1], System.Globalization.CultureInfo.InvariantCulture), float.Parse(array4[2], System.Globalization.CultureInfo.InvariantCulture));
 			string string2 = tabFileEx.GetString(i, "CameraParamsGot", null);
 			string[] array5 = string2.Split(new char[]
 			{
@@ -161,8 +161,8 @@ public class LittleDemonManager : IManager
 			{
 				','
 			});
-			littleDemonData.cameraPosGot = new Vector3(float.Parse(array6[0]), float.Parse(array6[1]), float.Parse(array6[2]));
-			littleDemonData.cameraRotGot = new Vector3(float.Parse(array7[0]), float.Parse(array7[1]), float.Parse(array7[2]));
+			littleDemonData.cameraPosGot = new Vector3(float.Parse(array6[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(array6[1], System.Globalization.CultureInfo.InvariantCulture), float.Parse(array6[2], System.Globalization.CultureInfo.InvariantCulture));
+			littleDemonData.cameraRotGot = new Vector3(float.Parse(array7[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(array7[1], System.Globalization.CultureInfo.InvariantCulture), float.Parse(array7[2], System.Globalization.CultureInfo.InvariantCulture));
 			// A duplicate ID throws here and stops loading the remaining rows.
 			this.mDicLittleDemonDatas.Add(@integer, littleDemonData);
 		}

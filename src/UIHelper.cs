@@ -371,14 +371,14 @@ public static class UIHelper
     //"1,-1"==>vector2
     public static Vector2 String2Vector2(string val)
     {
-        // Exactly two parts are required. Any other count, null or "", gives zero. float.Parse
-        // follows the current culture's decimal separator.
+        // Exactly two parts are required. Any other count, null or "", gives zero. The decimal
+        // point is always '.', whatever the device's culture.
         if (string.IsNullOrEmpty(val))
             return Vector2.zero;
         string[] tmp = val.Split(',');
         if (tmp.Length != 2)
             return Vector2.zero;
-        return new Vector2(float.Parse(tmp[0]), float.Parse(tmp[1]));
+        return new Vector2(float.Parse(tmp[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(tmp[1], System.Globalization.CultureInfo.InvariantCulture));
     }
 
     //"1,-1,1"==>vector3
@@ -390,7 +390,7 @@ public static class UIHelper
         string[] tmp = val.Split(',');
         if (tmp.Length < 3)
             return Vector3.zero;
-        return new Vector3(float.Parse(tmp[0]), float.Parse(tmp[1]), float.Parse(tmp[2]));
+        return new Vector3(float.Parse(tmp[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(tmp[1], System.Globalization.CultureInfo.InvariantCulture), float.Parse(tmp[2], System.Globalization.CultureInfo.InvariantCulture));
     }
 
     public static string GetOwnCostNumShowString(int ownNum, int costNum)
