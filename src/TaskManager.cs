@@ -1397,7 +1397,7 @@ public class TaskManager : IManager
             {
                 TaskModelEventData data = new TaskModelEventData();
                 data.AnimEvent = animEvents[j];
-                data.DurationTime = Convert.ToSingle(durationTimes[j]);
+                data.DurationTime = Convert.ToSingle(durationTimes[j], System.Globalization.CultureInfo.InvariantCulture);
                 string[] effs = effDatas[j].Split(',');
                 if (effs.Length < 2)
                 {
