@@ -72,6 +72,7 @@ public class UIPetFlagItemTips : UIPropTipsBase
         if (temp == null)
         {
             Debug.LogError("Pls check your Flag.txt!");
+            return;
         }
 
         //属性信息
@@ -132,6 +133,7 @@ public class UIPetFlagItemTips : UIPropTipsBase
         if (temp == null)
         {
             Debug.LogError("Pls check your Flag.txt!");
+            return;
         }
 
         //属性信息
