@@ -109,9 +109,12 @@ public class UIBaseWindowEx : UIBaseWindow
 
     public override void SetTypeBtns(bool needRefresh = true)
     {
-        // Each call filters the current mTypeInfos, so an entry dropped as locked is not rebuilt
-        // from mAllWindowInfo on a later call.
-        mAllWindowInfo = mTypeInfos;
+        // Each call filters the full list of the first call or the last refresh again, so an entry
+        // dropped as locked comes back once it is unlocked.
+        if (mAllWindowInfo == null || needRefresh)
+        {
+            mAllWindowInfo = mTypeInfos;
+        }
         mTypeInfos = new List<UIBaseWindowInfo>();
         for (int i = 0; i < mAllWindowInfo.Count; i++)
         {
@@ -121,9 +124,9 @@ public class UIBaseWindowEx : UIBaseWindow
             }
         }
 
-        // Button objects are rebuilt only on the first call or when asked; otherwise only their
-        // selected look is updated. mTypeBtns must then still match mTypeInfos one for one.
-        if (!mIsInit || needRefresh)
+        // Button objects are rebuilt on the first call, when asked or when the tab count changed;
+        // otherwise only their selected look is updated, and mTypeBtns still matches mTypeInfos.
+        if (!mIsInit || needRefresh || mTypeBtns.Count != mTypeInfos.Count)
         {
             mTypeBtns.Clear();
             if (mTypeInfos.Count > 0)
