@@ -77,7 +77,7 @@ public class UIChatExpression : MonoBehaviour
             mBtns[mCurSelEmoticon].normalSprite = "shaixuan1";
         }
         mCurExpressionData = ChatExpressionMgr.Instance.GetExpressionDatas(mCurSelEmoticon);
-        UIHelper.InitItem<UIChatExpressionItem>(mExpressionGrid.transform, mItem, mCurExpressionData.Count, OnExpressionCallBack);
+        UIHelper.InitItem<UIChatExpressionItem>(mExpressionGrid.transform, mItem, mCurExpressionData == null ? 0 : mCurExpressionData.Count, OnExpressionCallBack);
         mExpressionGrid.Reposition();
         // Reset the scroll so a shorter list is not left scrolled past its end.
         mView.ResetPosition();
