@@ -29,7 +29,7 @@ public class CamFieldViewOfTalk : Singleton<CamFieldViewOfTalk>
 			if (string.IsNullOrEmpty(item[0]))
 				continue;
 			int templateId = int.Parse(item[0]);
-			float field = float.Parse(item[1]);
+			float field = float.Parse(item[1], System.Globalization.CultureInfo.InvariantCulture);
 			Vector3 vec = Utils.VectorParse(item[2]);
 			Vector3 npcRotate = Utils.VectorParse(item[3]);
 			CamFieldViewOfTalk.CameraData cameraData = new CamFieldViewOfTalk.CameraData(field, vec, npcRotate);

@@ -280,7 +280,7 @@ internal class ConstDefineMgr
 					this.mnewactivityopen = int.Parse(lines[i][2]);
 					break;
 				case "redPacketTipsDisplayTime":
-					this.mRedPacketTipsDisplayTime = float.Parse(lines[i][2]);
+					this.mRedPacketTipsDisplayTime = float.Parse(lines[i][2], System.Globalization.CultureInfo.InvariantCulture);
 					break;
 				case "AnchorPopLvlLimit":
 					this.mAnchorPopLvlLimit = int.Parse(lines[i][2]);
@@ -295,7 +295,7 @@ internal class ConstDefineMgr
 					this.MaxGodEquipActiveValue = int.Parse(lines[i][2]);
 					break;
 				case "RedPacketSendIntervalTime":
-					this.RedPacketSendIntervalTime = float.Parse(lines[i][2]);
+					this.RedPacketSendIntervalTime = float.Parse(lines[i][2], System.Globalization.CultureInfo.InvariantCulture);
 					break;
 				case "MarryAwardPreview":
 					this.MarryAwardPreview = this.InitCommonMaterialData(lines[i][2]);
@@ -392,8 +392,8 @@ internal class ConstDefineMgr
 		};
 		string[] array = val.Split(separator);
 		Vector2 zero = Vector2.zero;
-		zero.x = float.Parse(array[0]);
-		zero.y = float.Parse(array[1]);
+		zero.x = float.Parse(array[0], System.Globalization.CultureInfo.InvariantCulture);
+		zero.y = float.Parse(array[1], System.Globalization.CultureInfo.InvariantCulture);
 		return zero;
 	}
 
@@ -405,9 +405,9 @@ internal class ConstDefineMgr
 		};
 		string[] array = val.Split(separator);
 		Vector3 zero = Vector3.zero;
-		zero.x = float.Parse(array[0]);
-		zero.y = float.Parse(array[1]);
-		zero.z = float.Parse(array[2]);
+		zero.x = float.Parse(array[0], System.Globalization.CultureInfo.InvariantCulture);
+		zero.y = float.Parse(array[1], System.Globalization.CultureInfo.InvariantCulture);
+		zero.z = float.Parse(array[2], System.Globalization.CultureInfo.InvariantCulture);
 		return zero;
 	}
 }

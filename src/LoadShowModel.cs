@@ -161,15 +161,15 @@ public class LoadShowModel : MonoBehaviour
 
         string[] firstArray = offset.Split(';');
         var firstoffset = firstArray[0].Split(',');
-        mesh.transform.position = new Vector3(float.Parse(firstoffset[0]), float.Parse(firstoffset[1]), float.Parse(firstoffset[2]));
+        mesh.transform.position = new Vector3(float.Parse(firstoffset[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(firstoffset[1], System.Globalization.CultureInfo.InvariantCulture), float.Parse(firstoffset[2], System.Globalization.CultureInfo.InvariantCulture));
 
         var firstScale = scale.Split(';');
         var firstValue = firstScale[0].Split(',');
-        mesh.transform.localScale = new Vector3(float.Parse(firstValue[0]), float.Parse(firstValue[1]), float.Parse(firstValue[2]));
+        mesh.transform.localScale = new Vector3(float.Parse(firstValue[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(firstValue[1], System.Globalization.CultureInfo.InvariantCulture), float.Parse(firstValue[2], System.Globalization.CultureInfo.InvariantCulture));
 
         var firstRotate = rotate.Split(';');
         var firstvalue = firstRotate[0].Split(',');
-        mesh.transform.localRotation = Quaternion.Euler(new Vector3(float.Parse(firstvalue[0]), float.Parse(firstvalue[1]), float.Parse(firstvalue[2])));
+        mesh.transform.localRotation = Quaternion.Euler(new Vector3(float.Parse(firstvalue[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(firstvalue[1], System.Globalization.CultureInfo.InvariantCulture), float.Parse(firstvalue[2], System.Globalization.CultureInfo.InvariantCulture)));
 
 
         // 加载第二个模型
@@ -184,13 +184,13 @@ public class LoadShowModel : MonoBehaviour
             mesh_2.SetLayer(Layers.UIMesh);
 
             var secondoffset = firstArray[1].Split(',');
-            mesh_2.transform.position = new Vector3(float.Parse(secondoffset[0]), float.Parse(secondoffset[1]), float.Parse(secondoffset[2]));
+            mesh_2.transform.position = new Vector3(float.Parse(secondoffset[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(secondoffset[1], System.Globalization.CultureInfo.InvariantCulture), float.Parse(secondoffset[2], System.Globalization.CultureInfo.InvariantCulture));
 
             var secondValue = firstScale[1].Split(',');
-            mesh_2.transform.localScale = new Vector3(float.Parse(secondValue[0]), float.Parse(secondValue[1]), float.Parse(secondValue[2]));
+            mesh_2.transform.localScale = new Vector3(float.Parse(secondValue[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(secondValue[1], System.Globalization.CultureInfo.InvariantCulture), float.Parse(secondValue[2], System.Globalization.CultureInfo.InvariantCulture));
 
             var secondvalue = firstRotate[1].Split(',');
-            mesh_2.transform.localRotation = Quaternion.Euler(new Vector3(float.Parse(secondvalue[0]), float.Parse(secondvalue[1]), float.Parse(secondvalue[2])));
+            mesh_2.transform.localRotation = Quaternion.Euler(new Vector3(float.Parse(secondvalue[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(secondvalue[1], System.Globalization.CultureInfo.InvariantCulture), float.Parse(secondvalue[2], System.Globalization.CultureInfo.InvariantCulture)));
         }
 
         // 特效

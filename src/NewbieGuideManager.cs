@@ -1285,7 +1285,7 @@ public class NewbieGuideManager
                         content.mCanCanel = (int.Parse(array[index++]) == 0) ? true : false;
                         content.mTriggerType = (NGTriggerType)int.Parse(array[index++]);
                         content.mTriggerParams = array[index++];
-                        content.mDelay = float.Parse(array[index++]);
+                        content.mDelay = float.Parse(array[index++], System.Globalization.CultureInfo.InvariantCulture);
                         content.mCircleAnchor = (UIAnchor.Side)int.Parse(array[index++]);
                         // The box column holds "type,flip" with an optional third field for the
                         // circle type. When the third field is absent the circle type defaults to
@@ -1308,9 +1308,9 @@ public class NewbieGuideManager
                         content.mCircleOrder = int.Parse(zPars[1]);
                         content.mCirclePath = array[index++];
                         string[] pPars = array[index++].Split(',');
-                        content.mCirclePos = new Vector2(float.Parse(pPars[0]), float.Parse(pPars[1]));
+                        content.mCirclePos = new Vector2(float.Parse(pPars[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(pPars[1], System.Globalization.CultureInfo.InvariantCulture));
                         string[] sPars = array[index++].Split(',');
-                        content.mCircleScale = new Vector2(float.Parse(sPars[0]), float.Parse(sPars[1]));
+                        content.mCircleScale = new Vector2(float.Parse(sPars[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(sPars[1], System.Globalization.CultureInfo.InvariantCulture));
                         content.mPressType = (NGPressType)int.Parse(array[index++]);
                         content.mReceiver = array[index++];
                         content.mBtnName = array[index++];
@@ -1323,7 +1323,7 @@ public class NewbieGuideManager
                         guide.mGuideContent.Add(content);
                         // This column is read after the step has been added. If it fails to parse,
                         // the step stays attached with mQTETime left at its default.
-                        content.mQTETime = float.Parse(array[index++]);
+                        content.mQTETime = float.Parse(array[index++], System.Globalization.CultureInfo.InvariantCulture);
                     }
                 }
 

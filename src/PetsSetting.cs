@@ -1369,7 +1369,7 @@ public class PetsSetting
                 }
                 string[] apArray = apStr.Split(',');
                 mDef.strMagic = apArray[0];
-                mDef.nNum = float.Parse(apArray[1]);
+                mDef.nNum = float.Parse(apArray[1], System.Globalization.CultureInfo.InvariantCulture);
                 apDef.mAptitudeMagicList.Add(mDef);
             }
             // listAptitudeDefine is never cleared, so a second StartLoad appends another six
@@ -1408,7 +1408,7 @@ public class PetsSetting
                 }
                 string[] apArray = apStr.Split(',');
                 mDef.strMagic = apArray[0];
-                mDef.nNum = float.Parse(apArray[1]);
+                mDef.nNum = float.Parse(apArray[1], System.Globalization.CultureInfo.InvariantCulture);
 
                 string[] itemIndex = tableFile.GetString(j, "Item", "").Split(',');
 

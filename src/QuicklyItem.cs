@@ -18,6 +18,6 @@ public class QuicklyItem : TabItemBase
         this.itemIndex.nDetailType = int.Parse(strData[index++]);
         this.itemIndex.nParticular = int.Parse(strData[index++]);
         this.itemIndex.nLevel = int.Parse(strData[index++]);
-        this.commomCD = float.Parse(strData[index++]);
+        this.commomCD = float.Parse(strData[index++], System.Globalization.CultureInfo.InvariantCulture);
     }
 }

@@ -29,8 +29,8 @@ public class UIHongMengTwoData:UIData
             string[] poss = tff.GetString(i, "CoordinatesAngle", "").Split(new char[] { ';' } );
             string[] pos = poss[0].Split(new char[] { ',' });
             string[] rot = poss[1].Split(new char[] { ',' });
-            localData.m_cameraPos = new Vector3(float.Parse(pos[0]), float.Parse(pos[1]), float.Parse(pos[2]));
-            localData.m_cameraRot = new Vector3(float.Parse(rot[0]), float.Parse(rot[1]), float.Parse(rot[2]));
+            localData.m_cameraPos = new Vector3(float.Parse(pos[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(pos[1], System.Globalization.CultureInfo.InvariantCulture), float.Parse(pos[2], System.Globalization.CultureInfo.InvariantCulture));
+            localData.m_cameraRot = new Vector3(float.Parse(rot[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(rot[1], System.Globalization.CultureInfo.InvariantCulture), float.Parse(rot[2], System.Globalization.CultureInfo.InvariantCulture));
             localData.m_cameraFieldOfView = tff.GetFloat(i, "CameraFieldOfView", 0f);
             localData.level = tff.GetInteger(i, "Level", 0);
             localData.type = tff.GetInteger(i, "Type", 0);

@@ -213,7 +213,7 @@ public class UIPlayerInfo : MonoBehaviour
                     // missing part throws an index error, and a bad number throws a parse error.
                     string[] nameoffset = titleLevelAttr.m_effectName.Split(';');
                     string[] offset = nameoffset[1].Split(',');
-                    Vector3 offsetVec = new Vector3(float.Parse(offset[0]), float.Parse(offset[1]), float.Parse(offset[2]));
+                    Vector3 offsetVec = new Vector3(float.Parse(offset[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(offset[1], System.Globalization.CultureInfo.InvariantCulture), float.Parse(offset[2], System.Globalization.CultureInfo.InvariantCulture));
                     // Loaded from effects/ui/, using the name part of the string.
                     string path = "effects/ui/" + nameoffset[0];
                     effect.InitEffect(path, nameoffset[0], 1.0f, offsetVec, true, -1, Layers.NGUI);

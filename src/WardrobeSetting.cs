@@ -1053,11 +1053,11 @@ public class WardrobeSetting
             if (camEffect.Length == 6)
             {
                 stData.camField = byte.Parse(camEffect[0]);
-                stData.bloomVal = float.Parse(camEffect[1]);
+                stData.bloomVal = float.Parse(camEffect[1], System.Globalization.CultureInfo.InvariantCulture);
                 stData.sunColor = UIHelper.HexColorToColor(camEffect[2]);
                 stData.sunThreshold = UIHelper.HexColorToColor(camEffect[3]);
-                stData.sunShaftBlurRadius = float.Parse(camEffect[4]);
-                stData.sunShaftIntensity = float.Parse(camEffect[5]);
+                stData.sunShaftBlurRadius = float.Parse(camEffect[4], System.Globalization.CultureInfo.InvariantCulture);
+                stData.sunShaftIntensity = float.Parse(camEffect[5], System.Globalization.CultureInfo.InvariantCulture);
             }
 
             // Saturation and brightness default to 1 when the column is empty.

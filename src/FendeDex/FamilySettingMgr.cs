@@ -188,7 +188,7 @@ namespace FendeDex
                 city.mSpriteName = tabFile.GetString(i, "SpriteName");
                 city.mCityTypeSpriteName = tabFile.GetString(i, "CityTypeSpriteName");
                 string[] pos = tabFile.GetString(i, "SpritePosition", "0,0,0").Split(',');
-                city.mSpritePosition = new Vector3(float.Parse(pos[0]), float.Parse(pos[1]), pos.Length > 2 ? float.Parse(pos[2]) : 0f);
+                city.mSpritePosition = new Vector3(float.Parse(pos[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(pos[1], System.Globalization.CultureInfo.InvariantCulture), pos.Length > 2 ? float.Parse(pos[2], System.Globalization.CultureInfo.InvariantCulture) : 0f);
                 city.mAttackCost = tabFile.GetInteger(i, "AttackCost");
                 AddIds(city.mAttackCityIDs, tabFile.GetString(i, "AttackCityIDs", ""));
                 AddIds(city.mDefendCityIDs, tabFile.GetString(i, "DefendCityIDs", ""));
