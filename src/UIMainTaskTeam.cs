@@ -196,9 +196,9 @@ public class UIMainTaskTeam : MonoBehaviour
             int i = 0;
             if (int.TryParse(strs[1], out i))
             {
-                // An index past the real member count is an empty slot; only the captain can open
+                // An index past the other members' count is an empty slot; only the captain can open
                 // the team window from it.
-                if (i >= TeamMgr.Instance.Teammates.Count)
+                if (i >= TeamMgr.Instance.Teammates.Count - 1)
                 {
                     if (TeamMgr.Instance.IsCaptain())
                     {
