@@ -779,6 +779,11 @@ public class UIManager
 
         if (hasNotReleased)
         {
+            if (mUIInfos.ContainsKey(szName))
+            {
+                mUIInfos[szName].mUIOpenState = eUIState.Closed;
+                mUIInfos[szName].mUI = null;
+            }
             ResourceManager<UnityEngine.Object, SimpleGeneralResMgr>.GetInstance().Release(path, szName, obj);
             return;
         }
@@ -846,7 +851,7 @@ public class UIManager
             if (LuaScriptMgr.Instance.useLua)
             {
                 string luaClassName = LuaScriptMgr.Instance.CallFunction<String>("GetUILuaAgentClass", ui.gameObject.name);
-                if (!string.IsNullOrEmpty(luaClassName))
+                if (!string.IsNullOrEmpty(luaClassName) && ui.gameObject.GetComponent<UILuaAgent>() == null)
                 {
                     UILuaAgentBase.awakeClassName = luaClassName;
                     ui.gameObject.AddComponent<UILuaAgent>();
