@@ -18,6 +18,7 @@ public class UIMoreFun : UIBase
     private GameObject effect_;
 
     private Texture2D mChange;
+    private Texture2D mEraseSrc;
     private Texture2D mMask2D;
     private Vector2 offset;
 
@@ -164,7 +165,12 @@ public class UIMoreFun : UIBase
     private void ReleaseResource()
     {
         if (config_ == null) return;
-        ResourceManager<Texture, ManyMgrs.TextureManager>.GetInstance().Release(config_.eraseAbName, config_.eraseResName, erase.mainTexture);
+        ResourceManager<Texture, ManyMgrs.TextureManager>.GetInstance().Release(config_.eraseAbName, config_.eraseResName, mChange != null ? mEraseSrc : erase.mainTexture);
+        if (mChange != null)
+        {
+            UnityEngine.Object.Destroy(mChange);
+            mChange = null;
+        }
         ResourceManager<Texture, ManyMgrs.TextureManager>.GetInstance().Release(config_.textureAbName, config_.textureResName, texture.mainTexture);
     }
 
@@ -176,6 +182,7 @@ public class UIMoreFun : UIBase
         mMask2D = mMask.mainTexture as Texture2D;
 
         Texture2D rTex = (erase.mainTexture as Texture2D);
+        mEraseSrc = rTex;
         mChange = new Texture2D(erase.width, erase.height, rTex.format, false);
 
         Color[] arr = rTex.GetPixels();
