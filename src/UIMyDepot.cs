@@ -543,11 +543,9 @@ public class UIMyDepot : MonoBehaviour
             }
             if (lis.Count != 0)
             {
-                // Clears the packed slots after the last match, up to the usable count. The "- 5"
-                // leaves the final row of placeholders, assuming that row is 5 wide. It only holds
-                // when the shown extra row is present, meaning at least one bag row is still
-                // locked.
-                while (lieShu < depotMaxCount - 5)
+                // Clears the packed slots after the last match, up to the usable count, which
+                // leaves any final row of placeholders untouched.
+                while (lieShu < itemRoom.maxWidth * (itemRoom.maxHeight - mingiens))
                 {
                     UIPropItem temp = mDepotGrid.transform.GetChild(lieShu++).GetComponent<UIPropItem>();
                     temp.ResetUI();
@@ -781,9 +779,11 @@ public class UIMyDepot : MonoBehaviour
         {
             for (int i = 0; i < lis.Count; i++)
             {
-                // This compares whole ItemIndex values with ==, so the -1 wildcards that
-                // CanShowInBag honours are not applied here.
-                if (item.index == lis[i])
+                // Compares field by field, honouring the -1 wildcards as CanShowInBag does.
+                if (match(item.index.nGenre, lis[i].nGenre)
+                    && match(item.index.nDetailType, lis[i].nDetailType)
+                    && match(item.index.nParticular, lis[i].nParticular)
+                    && match(item.index.nLevel, lis[i].nLevel))
                 {
                     return 1;
                 }
