@@ -194,14 +194,14 @@ public class UIPetAddPoint : UIBase
     int leftNum = -1;
 
     /// <summary>
-    /// Recurses once per point handed out. If every row has hit the 60% cap, leftNum stays above
-    /// zero and the recursion never ends.
+    /// Recurses once per pass that hands out points; once every row has hit the 60% cap the
+    /// allocation stops.
     /// </summary>
     void ShowDefault()
     {
-        if (leftNum > 0)
+        Dictionary<int, float> lerpDic = GetlerpDic();
+        if (leftNum > 0 && lerpDic.Count > 0)
         {
-            Dictionary<int, float> lerpDic = GetlerpDic();
             GetPotencyIndex(lerpDic);
             ShowDefault();
         }
@@ -212,8 +212,8 @@ public class UIPetAddPoint : UIBase
     }
 
     /// <summary>
-    /// For each attribute, the shortfall of its current plus added points against its configured
-    /// share of maxPotency.
+    /// For each attribute below the 60% cap, the shortfall of its current plus added points
+    /// against its configured share of maxPotency.
     /// </summary>
     private Dictionary<int, float> GetlerpDic()
     {
@@ -225,19 +225,22 @@ public class UIPetAddPoint : UIBase
             // far leave 8.
             float temp1 = (float)petSetting.PotencyAllot[i] / (float)totleAllot * petItem.maxPotency;
             int propItemNum = petItem.potencyList[i] + PointItems[i].useNum;
-            lerpDic.Add(i, temp1 - propItemNum);
+            if (PointItems[i].getTargetPotency() < petItem.maxPotency * 0.6f)
+            {
+                lerpDic.Add(i, temp1 - propItemNum);
+            }
         }
         return lerpDic;
     }
 
     private void GetPotencyIndex(Dictionary<int, float> lerpDic)
     {
-        // Sorted in descending order, so index 0 is the largest shortfall; at least two attributes
-        // are required.
+        // Sorted in descending order, so index 0 is the largest shortfall; a single row below the
+        // cap leads alone.
         List<float> sortList = Global.PopSort(lerpDic.AsList(), false);
         // A single leader gets one point. When the top values tie, every tied row gets one, so
         // leftNum can drop by more than 1 in one pass.
-        if (sortList[0] != sortList[1])
+        if (sortList.Count < 2 || sortList[0] != sortList[1])
         {
             foreach (KeyValuePair<int, float> item in lerpDic)
             {
