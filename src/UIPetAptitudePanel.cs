@@ -338,9 +338,8 @@ public class UIPetAptitudePanel : MonoBehaviour
                 curLimitLevel = PetItem.itemLimit[temp[0].CountGroup];
             }
             PetsSetting.PetItemCount tempItemCount = PetsSetting.GetPetItemCountByGroupId(temp[0].CountGroup);
-            // Can go negative when maxCount is negative (unlimited); the AddLimit check then
-            // refuses further use.
-            leftAddLimtCount = tempItemCount.maxCount - curLimitLevel;
+            // A negative maxCount means unlimited uses, so the AddLimit check never refuses.
+            leftAddLimtCount = tempItemCount.maxCount < 0 ? int.MaxValue : tempItemCount.maxCount - curLimitLevel;
             if (tempItemCount.maxCount < 0)
             {
                 UseCount.text = "剩餘次數：無限";
