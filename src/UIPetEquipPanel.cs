@@ -546,9 +546,10 @@ public class UIPetEquipPanel : MonoBehaviour
         mModelCamera.transform.parent = mRoot.transform;
         mModelCamera.fieldOfView = 20;
         mModelCamera.cullingMask = LayerMasks.UIMesh | LayerMasks.Vfx;
-        // Clears depth only, so the texture keeps the background drawn under it instead of a solid
-        // colour.
-        mModelCamera.clearFlags = CameraClearFlags.Depth;
+        // Clears to a transparent colour each frame, so the UI behind the texture shows through
+        // instead of a solid colour.
+        mModelCamera.clearFlags = CameraClearFlags.SolidColor;
+        mModelCamera.backgroundColor = Color.clear;
 
         UIHelper.RenderToTexture(mModelCamera, mModelTex);
         
