@@ -247,8 +247,8 @@ public class UIPetFlagPage : MonoBehaviour
 		PetsSetting.PetFlag nextFlag = PetsSetting.GetPetFlagById(curFlag.nLevelUpTo);//下一级的属性id
 		if (nextFlag != null)
 		{
-			nextPetAttrLab.text = "上陣戰力：" + nextFlag.nPetFightPower;
-			nextMasterAttrLab.text = "護主戰力：" + nextFlag.nMasterFightPower;
+			nextPetBattlePoint.text = "上陣戰力：" + nextFlag.nPetFightPower;
+			nextMasterBattlePoint.text = "護主戰力：" + nextFlag.nMasterFightPower;
 
 			string sAttr = "";
 			List<MagicAttrib> mMajgicList = nextFlag.listPetMagic;
@@ -312,9 +312,9 @@ public class UIPetFlagPage : MonoBehaviour
 		curFlagItem.Init(curFlag.mCostItem, 1);
 		curFlagItem.FastSetClickDefault();
 
-		curPetAttrLab.text = "上陣戰力：" + curFlag.nPetFightPower.ToString();
+		curPetBattlePoint.text = "上陣戰力：" + curFlag.nPetFightPower.ToString();
 
-		curMasterAttrLab.text = "護主戰力：" + curFlag.nMasterFightPower.ToString();
+		curMasterBattlePoint.text = "護主戰力：" + curFlag.nMasterFightPower.ToString();
 
 		string sAttr = "";
 		List<MagicAttrib> mMajgicList = curFlag.listPetMagic;
