@@ -673,11 +673,11 @@ public class UIPetLearnSkill : MonoBehaviour
     bool CheckIsPlayAnimation()
     {
         int curLearnSkillNum = 0;
-        // Counts entries other than 0 in the previous skill list. CheckIsShowLearnSkillSureBox
-        // also skips -1, so the two counts can differ for the same list.
+        // Counts entries other than 0 and -1 in the previous skill list, as
+        // CheckIsShowLearnSkillSureBox does.
         for (int i = 0; i < m_oldPetSkillInfo.extraSkillsList.Count; i++)
         {
-            if (m_oldPetSkillInfo.extraSkillsList[i] != 0)
+            if (m_oldPetSkillInfo.extraSkillsList[i] != 0 && m_oldPetSkillInfo.extraSkillsList[i] != -1)
             {
                 curLearnSkillNum++;
             }
@@ -715,7 +715,7 @@ public class UIPetLearnSkill : MonoBehaviour
 			// Finds the first slot whose skill changed, with both the old and the new value set.
 			// That is a replacement rather than a fill of an empty slot. It returns the old skill
 			// id, and GetLastItem matches slot names against that id.
-			if(m_oldPetSkillInfo.extraSkillsList[i]!=petSkillInfo.extraSkillsList[i] && m_oldPetSkillInfo.extraSkillsList[i]!=0 && petSkillInfo.extraSkillsList[i]!=0)
+			if(m_oldPetSkillInfo.extraSkillsList[i]!=petSkillInfo.extraSkillsList[i] && m_oldPetSkillInfo.extraSkillsList[i]!=0 && m_oldPetSkillInfo.extraSkillsList[i]!=-1 && petSkillInfo.extraSkillsList[i]!=0)
 			{
 				return m_oldPetSkillInfo.extraSkillsList[i];
 			}
@@ -908,12 +908,11 @@ public class UIPetLearnSkill : MonoBehaviour
             {
                 curLightItem.mCanCombineObj.SetActive(false);
             }
-            // Never lights the same slot twice in a row. With a single candidate slot this loop
-            // never exits.
+            // Never lights the same slot twice in a row, unless there is only one candidate slot.
             do
             {
                 _id = UnityEngine.Random.Range(0, m_particleItemAra.Length);
-            } while (_id == m_lastItemID);
+            } while (_id == m_lastItemID && m_particleItemAra.Length > 1);
             m_particleItemAra[_id].mCanCombineObj.SetActive(true);
             curLightItem = m_particleItemAra[_id];
 
