@@ -360,10 +360,12 @@ public class UIPetTips : UIBase
                 }
                 else // 创建新的，设置
                 {
-                    // Extra rows are cloned from the first; their title is never set, and
+                    // Extra rows are cloned from the first once and reused on later calls, and
                     // alternate rows toggle the background for striping.
-                    GameObject petAttrItem = Instantiate(AttrLabList[0].gameObject, attrLabGrid.transform, i.ToString());
+                    Transform existingRow = attrLabGrid.transform.Find(i.ToString());
+                    GameObject petAttrItem = existingRow != null ? existingRow.gameObject : Instantiate(AttrLabList[0].gameObject, attrLabGrid.transform, i.ToString());
                     PetAttrItem attrObj = petAttrItem.GetComponent<PetAttrItem>();
+                    attrObj.labLeftTitle.text = attStrNames[i];
                     attrObj.labMiddleValue.text = growValues[i].ToString();
                     attrObj.labRightValue.text = string.Format("(+{0})", currentValues[i]);
 
