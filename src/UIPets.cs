@@ -745,6 +745,7 @@ public class UIPets : UIBase
         switch (baseWindow.curOpen)
         {
             case eFunctionType.MainInfo:
+                if (Player.me.mPets.GetPetItemData(petId) == null) break;
                 ShowPetModel(petId);
                 mPetMainPage.petItem = Player.me.mPets.GetPetItemData(selectPetId);
                 mPetMainPage.ShowPage(-1);
@@ -1072,7 +1073,7 @@ public class UIPets : UIBase
             if (items != null)
             {
                 string[] names = items.name.Split('_');
-                if (names.Length < 2) return;
+                if (names.Length < 2 || names[0] != "petItem") return;
                 selectPetId = int.Parse(names[1]);
                 if (curBtn != null)
                 {
