@@ -431,6 +431,7 @@ public class UIPhotoGraphic : UIBase
 			case ePhotoProcess.PreView:
                 // Captures the main camera at full screen size. UI is not included, so this is the
                 // bare scene image.
+                if (mSampleTexture.mainTexture) Destroy(mSampleTexture.mainTexture);
                 mSampleTexture.mainTexture = GameObjectUtil.CaptureCamera(Camera.main, new Rect(0f, 0f, (float)Screen.width, (float)Screen.height));
 				mPreviewObj.SetActive(true);
 				mNormalObj.SetActive(false);
