@@ -3,7 +3,7 @@ using System.Collections;
 
 /// <summary>
 /// Puzzle panel counting down from 2. At 1 the moving piece is hidden, at 0 the reward is shown,
-/// and closing completes task target mId.
+/// and closing once solved completes task target mId.
 /// </summary>
 public class UIPintu : UIBase
 {
@@ -35,8 +35,11 @@ public class UIPintu : UIBase
     public override void CloseWindow()
     {
         base.CloseWindow();
-        // Runs on every close, solved or not.
-        TaskManager.Instance.SetCompleteTarget(mId);
+        // Runs only when the puzzle has been solved.
+        if (count <= 0)
+        {
+            TaskManager.Instance.SetCompleteTarget(mId);
+        }
     }
     
 
@@ -60,6 +63,10 @@ public class UIPintu : UIBase
     {
         if (count == 2)
         {
+            fightTexture.gameObject.SetActive(true);
+            jy.gameObject.SetActive(false);
+            libao.enabled = false;
+            fightTexture.GetComponent<TweenPosition>().ResetToBeginning();
             fightTexture.GetComponent<TweenPosition>().enabled = true;
         }
         else if (count == 1)
