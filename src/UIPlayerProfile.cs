@@ -73,6 +73,7 @@ public class UIPlayerProfile : MonoBehaviour
     void OnDestroy()
     {
         releaseEffect();
+        releaseMesh();
     }
 
     void OnDisable()
@@ -135,6 +136,7 @@ public class UIPlayerProfile : MonoBehaviour
     public void ClosePage()
     {
         gameObject.SetActive(false);
+        releaseMesh();
         mIntroCard.gameObject.SetActive(false);
         mIntroEditor.gameObject.SetActive(false);
         UIBase ui = UIManager.Instance.GetUIByName("UIProfile");
@@ -241,13 +243,23 @@ public class UIPlayerProfile : MonoBehaviour
     {
         if (data != null)
         {
-            // A new mesh object is made on every refresh and only the latest is referenced here.
+            // A new mesh object is made on every refresh; the previous one is released first.
+            releaseMesh();
             GameObject meshContain = new GameObject("AvatarMesh");
             _playerMesh = meshContain.AddComponent<AvatarMesh>();
             _playerMesh.SetLayer(Layers.Npc);
             _playerMesh.updateWhenOffscreen = true;
         }
         return _playerMesh;
+    }
+
+    void releaseMesh()
+    {
+        if (_playerMesh)
+        {
+            Destroy(_playerMesh.gameObject);
+        }
+        _playerMesh = null;
     }
     #endregion
 
