@@ -31,6 +31,7 @@ public class UIProfilePetInfo : MonoBehaviour
 // 详细界面
 	public PetAttrItem[] AttrLabList;//左侧的属性标签集合
 	public UITable attrLabGrid;//左侧属性标签父控件
+	private List<GameObject> mCloneAttrRows = new List<GameObject>();
 
 // 概要界面
 	public UILabel labGrowRate;//成长率的值
@@ -82,9 +83,9 @@ public class UIProfilePetInfo : MonoBehaviour
 			leftItemList[a].mPropName.gameObject.SetActive(true);
 		}
 
-		// The first slot is always opened; with no pets it still has its prefab name, and
-		// ShowPage's name parse may then throw or pick an id that is not in the pet data.
-		ShowPage(leftItemList[0]);
+		// The first slot is opened only when at least one pet filled it.
+		if (i > 0)
+			ShowPage(leftItemList[0]);
 		xiuweiLab.bitmapFont = UIManager.Instance.mFightFont;
 	}
 
@@ -300,9 +301,17 @@ public class UIProfilePetInfo : MonoBehaviour
 				}
 				else
 				{
-					// Rows beyond the prefab list are cloned from the first row; they are not kept
-					// in AttrLabList, so every refresh of a long list adds more clones.
-					GameObject obj = UIBase.Instantiate(AttrLabList[0].gameObject, attrLabGrid.transform, i + "") as GameObject;
+					// Rows beyond the prefab list are cloned from the first row once and reused on
+					// later refreshes.
+					int cloneIndex = i - AttrLabList.Length;
+					GameObject obj;
+					if (cloneIndex < mCloneAttrRows.Count)
+						obj = mCloneAttrRows[cloneIndex];
+					else
+					{
+						obj = UIBase.Instantiate(AttrLabList[0].gameObject, attrLabGrid.transform, i + "") as GameObject;
+						mCloneAttrRows.Add(obj);
+					}
 					PetAttrItem attrItem = obj.GetComponent<PetAttrItem>();
                     attrItem.labLeftTitle.text = strs[i];
                     attrItem.labMiddleValue.text = valueList[i].ToString();
