@@ -16,6 +16,7 @@ namespace UIProfiles
         static Dictionary<uint, string> _mAllNames = new Dictionary<uint, string>();
         static uint _defaultProvinceCode = 0;
         static uint _defaultCityCode = 0;
+        static uint _defaultCityProvince = 0;
         static Dictionary<uint, uint[]> _citysInProvince = new Dictionary<uint, uint[]>();
         private static uint[] _provinceList;
         static int _startYear = -1;
@@ -149,12 +150,13 @@ namespace UIProfiles
 
         public static uint GetDefaultCityByProvince(uint provinceId)
         {
-            // The first result is cached for every province, so later calls with a different
-            // provinceId return the first province's default city.
-            if (_defaultCityCode == 0)
+            // Only the most recent province's result is cached; a different provinceId is fetched
+            // again.
+            if (_defaultCityCode == 0 || _defaultCityProvince != provinceId)
             {
                 _defaultCityCode =
                     LuaScriptMgr.Instance.CallTableFunction<uint>("UIProfile", "GetDefaultCityByProvince", provinceId);
+                _defaultCityProvince = provinceId;
             }
             return _defaultCityCode;
         }
