@@ -39,7 +39,7 @@ public class UIProgressTips : MonSingleton<UIProgressTips>
                 break;
             default:
                 {
-
+                    OnProgressOver = null;
                     ShowProgress(false);
                 }
                 break;
@@ -94,7 +94,7 @@ public class UIProgressTips : MonSingleton<UIProgressTips>
     {
         // Moves the end time so that rRemainTime seconds are left. The bar jumps to match on the
         // next frame.
-        m_FillTime = Time.time - m_TotalTime + rRemainTime;
+        m_FillTime = Time.time + rRemainTime;
     }
 
     void ProgressOver()
