@@ -152,13 +152,13 @@ public class UIPrompt : UIBase
                 {
                     break;
                 }
-                mShowCenterFont = true;
-                // Coroutines cannot start on an inactive object; the flag stays set, so later
-                // calls will not start one either until it is cleared.
-                if (!gameObject.activeSelf)
+                // Coroutines cannot start on an inactive object; the flag is left clear so a
+                // later call starts the loop, which then shows this claimed slot.
+                if (!gameObject.activeInHierarchy)
                 {
                     break;
                 }
+                mShowCenterFont = true;
                 StartCoroutine(ShowCenterFont());
                 return;
             }
@@ -391,7 +391,7 @@ public class UIPrompt : UIBase
         // chosen.
         if (objChild.name == "bg")
         {
-            if (msgInfo.mBtnInfo == null)
+            if (msgInfo.mBtnInfo == null || msgInfo.mBtnInfo.Count == 0)
             {
                 param = string.Empty;
             }
