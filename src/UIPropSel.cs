@@ -181,7 +181,7 @@ public class UIPropSel : MonoBehaviour
             }
             else
             {
-                item.mItem.IsTrak = false;
+                optionBox[i].transform.parent.GetComponent<UIPropItem>().mItem.IsTrak = false;
                 optionBox[i].SetActive(false);
             }
         }
