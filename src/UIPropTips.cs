@@ -136,7 +136,7 @@ public class UIPropTips : UIPropTipsBase
                     );
                 yield return null;
             }
-            mPropValidityDes.text = "";
+            if (ver == mVerificationCode) { mPropValidityDes.text = ""; }
         }
     }
 
