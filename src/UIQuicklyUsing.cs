@@ -102,6 +102,9 @@ public class UIQuicklyUsing : MonoBehaviour
                 }
                 break;
             case "showOne":
+                {
+                    ShowOne();
+                }
                 break;
             case "close":
                 {
@@ -286,9 +289,9 @@ public class UIQuicklyUsing : MonoBehaviour
             QuicklyItem itemData = TabItemMgr<QuicklyItem>.Get(id);
             if (itemData != null)
             {
-                // If none are in the bag itemData turns null and the next line throws.
+                // If none are in the bag itemData turns null and no item is made.
                 itemData = (ItemManager.instance.GetItemNumInBag(itemData.itemIndex) > 0 ? itemData : null);
-                Item item = ItemSetting.CreateItem(itemData.itemIndex);
+                Item item = itemData != null ? ItemSetting.CreateItem(itemData.itemIndex) : null;
                 if (item != null)
                 {
                     if (item.CurCDTime <= 0)
