@@ -225,8 +225,8 @@ public class UIRankMenuItem : MonoBehaviour
         uIRankMenuItem.menuParent = this;
         uIRankMenuItem.Set(mainMenu, setting);
         // Only top-level items are created through SetAsParent(true); an item that gains children
-        // is set to false here.
-        SetAsParent(asParent: false);
+        // is marked as a parent here.
+        SetAsParent(asParent: true);
         if (childs == null)
         {
             childs = new List<UIRankMenuItem>();
