@@ -27,11 +27,11 @@ public class UIRecipeItem : MonoBehaviour
     public void RefreshRecipeName(bool useHighRecipe = false)
     {
         var currecipe = CurRecipe;
-        // A missing high recipe leaves currecipe null. highID is nonzero for every listed recipe,
+        // A missing high recipe falls back to the base recipe. highID is nonzero for every listed recipe,
         // since SetItem filters on it.
         if (useHighRecipe && CurRecipe.highID > 0)
         {
-            currecipe = LifeSkillManager.Instance.GetRecipe(CurRecipe.highID);
+            currecipe = LifeSkillManager.Instance.GetRecipe(CurRecipe.highID) ?? CurRecipe;
         }
         int canMakeNum = 0;
         var stuffs = currecipe.stuffList;
