@@ -30,6 +30,12 @@ public class UIRelationPopup : MonoBehaviour
             var kv = UIRelationPopupAction.GetAction(actionType);
             _actions.Add(kv);
         }
+        foreach (var used in _mUsingItem)
+        {
+            used.gameObject.SetActive(false);
+            _mUnuseItem.Push(used);
+        }
+        _mUsingItem.Clear();
         UpdatePage();
         gameObject.SetActive(true);
     }
