@@ -169,8 +169,8 @@ public class UIFriendRecentContacts : MonoBehaviour
         }
     }
     /// <summary>
-    /// Sorts by the time of each contact's latest message, newest first; a contact with no messages
-    /// goes after one that has any, and two such contacts compare equal.
+    /// Keeps the pinned InitTarget first; the rest sort by the time of each contact's latest message,
+    /// newest first; a contact with no messages goes after one that has any, and two such contacts compare equal.
     /// </summary>
     void SortList()
     {
@@ -178,6 +178,13 @@ public class UIFriendRecentContacts : MonoBehaviour
         {
             var aName = _a.name;
             var bName = _b.name;
+            if (InitTarget != null && aName != bName)
+            {
+                if (aName == InitTarget.name)
+                    return -1;
+                if (bName == InitTarget.name)
+                    return 1;
+            }
 
             // Copied into a list to read the last element; this runs once per comparison, so the
             // cost grows with the list size times its log.
@@ -496,7 +503,7 @@ public class UIPresent : MonoBehaviour
     void RefreshPresents()
     {
         _presents = RelationsManager.Instance.GetPresentItemIndex();
-        presentSvex.Init(_presents.Count, true);
+        presentSvex.Init((_presents.Count + MaxPerPageCnt - 1) / MaxPerPageCnt, true);
     }
     private void OnRelationsChange(int type)
     {
@@ -527,11 +534,13 @@ public class UIPresent : MonoBehaviour
     /// <param name="_id"></param>
     private void RefreshGoodsCount(uint _id)
     {
-        // Stores the id from the event on the selected gift whatever item changed, then recounts
-        // the bag by the gift's ItemIndex, so the count is right even for unrelated items.
+        // Takes the bag item matching the selected gift's ItemIndex, then recounts
+        // the bag by that ItemIndex, so the count is right even for unrelated items.
         if (_selectedPresent != null)
         {
-            _selectedPresent.id = _id;
+            Item bagItem = ItemManager.instance.GetItemByIndex(_selectedPresent.index, ITEM_ROOM.MAINBAG);
+            if (bagItem != null)
+                _selectedPresent = bagItem;
             int curPropCnt = ItemManager.instance.GetItemNumInBag(_selectedPresent.index);
             // The bag count is cut to ushort; a count above 65535 would wrap.
             _selectedPresent.count = (ushort)curPropCnt;
