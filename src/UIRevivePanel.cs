@@ -147,7 +147,7 @@ public class UIRevivePanel : UIBase
         }
     }
    
-    public void OnClickEvent(GameObject objChild)
+    public override void OnClickEvent(GameObject objChild)
     {
         // A click once the player is alive only closes the panel; no revive is sent.
         if(!Player.me.GetNpc().IsDead())
