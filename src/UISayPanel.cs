@@ -7,6 +7,7 @@ public class UISayPanel : UITalkBase
 	public UIGrid mOptionTable;
     UIPlayTween mTweener;
     bool _mTalkerAudioPlayed = false;
+    bool _mCommunicationCounted = false;
 
     protected override void OnDisable()
     {
@@ -69,7 +70,11 @@ public class UISayPanel : UITalkBase
         PlayTalkerAudio(mOldNpcTemplateId);
         LoadSignObj(mOldNpcTemplateId);
 
-        Player.me.communication++;
+        if (!_mCommunicationCounted)
+        {
+            Player.me.communication++;
+            _mCommunicationCounted = true;
+        }
 	}
 
     private void PlayTalkerAudio(int npcTempId)
@@ -107,6 +112,11 @@ public class UISayPanel : UITalkBase
         {
             case "btnClose":
                 this.gameObject.SetActive(false);
+                if (_mCommunicationCounted)
+                {
+                    Player.me.communication--;
+                    _mCommunicationCounted = false;
+                }
                 break;
             case "item":
                 int index = 0;
@@ -121,8 +131,12 @@ public class UISayPanel : UITalkBase
         // Option names carry j starting at 1, so index 1 is the first answer, sent as 0.
         Player.me.AnswerQuestion(index - 1);
         this.gameObject.SetActive(false);
-        // Balances the increment made in Show; closing by btnClose skips this decrement.
-        Player.me.communication--;
+        // Balances the increment made in Show; closing by btnClose does the same.
+        if (_mCommunicationCounted)
+        {
+            Player.me.communication--;
+            _mCommunicationCounted = false;
+        }
     }
 
 }
