@@ -245,7 +245,7 @@ public class UISeriesLearn : MonoBehaviour
     private void SelMaterial(int index)
     {
         // Ignores out-of-range indexes, which covers selecting index 0 on an empty grid.
-        if(index >= MaterialGrid.transform.childCount)
+        if(index >= mMaterailList.Count)
             return;
 
         mMaterialSelIndex = index;
