@@ -48,8 +48,8 @@ public class UIServerLstEx : MonoBehaviour
 
     void Awake()
     {
-        // Awake sets mInit and nothing here clears it, so the scroll extension in Display is only
-        // built while mInit is false.
+        // Awake sets mInit and nothing here clears it; the scroll extension in Display is built
+        // once, whenever it does not yet exist.
         mInit = true;
     }
 
@@ -82,7 +82,7 @@ public class UIServerLstEx : MonoBehaviour
     /// </summary>
     public void Display()
     {
-        if (!mInit && !mExtension)
+        if (!mExtension)
         {
             mExtension = mServerGroupView.gameObject.AddComponent<ScrollViewExtension>();
             mExtension.grid = mServerGroupGrid;
