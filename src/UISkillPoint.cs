@@ -228,7 +228,7 @@ public class UISkillPoint : MonoBehaviour
                 // giving descending weight: weights 5 and 9 put the 9 first.
                 if (!skillWeight.ContainsKey(x))
                 {
-                    return -1;
+                    return skillWeight.ContainsKey(y) ? -1 : 0;
                 }
                 else if (!skillWeight.ContainsKey(y))
                 {
