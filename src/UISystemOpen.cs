@@ -280,7 +280,7 @@ public class UISystemOpen : MonoBehaviour
 
     private string GetTargetName(string str)
     {
-        return string.Format(str, Player.me.GetFactionId());
+        return str == null ? null : string.Format(str, Player.me.GetFactionId());
     }
 
     private void ReleaseModel()
