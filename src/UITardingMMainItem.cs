@@ -61,7 +61,7 @@ public class UITardingMMainItem : MonoBehaviour {
         {
             // These are one-shot callbacks. Collapsing hides the tween object afterwards, and
             // expanding relayouts the parent table.
-            EventDelegate.Add(ts.onFinished, () => ts.gameObject.SetActive(false), true);
+            EventDelegate.Add(ts.onFinished, () => { if (!toggle.value) ts.gameObject.SetActive(false); }, true);
         }
         else 
         {
