@@ -116,7 +116,7 @@ public class UITaskAward : UITalkBase
         UIManager.Instance.CloseUI("UITaskAward", true);
     }
 
-    public void OnClickEvent(GameObject objChild)
+    public override void OnClickEvent(GameObject objChild)
     {
         switch (objChild.name)
         {
