@@ -218,6 +218,7 @@ public class UITaskItem : MonoBehaviour
         // Content runs before the title, since the title's error path calls ResetTaskInfo, which
         // overrides the click name.
         m_CurTaskTarget = null;
+        m_CurTaskAllTargetsContent = string.Empty;
 
         this.RefreshTaskContent();
         this.RefreshTaskTitle();
