@@ -93,8 +93,8 @@ public class UITaskModelDisplay : UIBase
             case UIAnchor.Side.TopLeft:
                 {
                     const float zero = 0.0F;
-                    bottom = zero;
-                    top = zero;
+                    bottom = 1F;
+                    top = 1F;
                     right = zero;
                     left = zero;
                 }
