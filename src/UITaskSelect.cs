@@ -58,9 +58,9 @@ public class UITaskSelect : UIBase
         if (myData != null)
         {
             this.SetModel(myData);
+            // The first card is selected only when data arrived, as SelCard dereferences myData.
+            SelCard(0);
         }   
-        // Selects the first card even if no data arrived; SelCard then dereferences myData.
-        SelCard(0);
     }
 
     /// <summary>
