@@ -45,6 +45,10 @@ public class UITaskTips : MonoBehaviour
 
     void showScreenMsg(UIMainGeneralItem item, string msg)
     {
+        if (!this.gameObject.activeSelf)
+        {
+            this.gameObject.SetActive(true);
+        }
         if (!item.gameObject.activeSelf)
         {
             item.gameObject.SetActive(true);
@@ -64,7 +68,7 @@ public class UITaskTips : MonoBehaviour
 
     /// <summary>
     /// This hides the whole tips object, not only the item passed in. A later AddScreenMsg
-    /// re-enables only the item.
+    /// re-enables the tips object and the item.
     /// </summary>
     public void ScreenTipsRelease(GameObject obj)
     {
