@@ -1859,9 +1859,9 @@ public class UITips : UIBase
                 Item item = ItemManager.instance.GetItemByID(room.GetCell(i, j));
                 if (null != item)
                 {
-                    ItemSetting.BASICPROP_BASEDATA info = itemTemp.info;
-                    // Matching compares the moved item's own info with itself; only the stack
-                    // count of the cell item is checked.
+                    ItemSetting.BASICPROP_BASEDATA info = item.info;
+                    // Matching compares the cell item's info with the moved item's info, and the
+                    // cell item's stack count with the stack limit.
                     if (item.count != infoTemp.nStackMax
                         && info.nItemGenre == infoTemp.nItemGenre
                         && info.nDetailType == infoTemp.nDetailType
