@@ -256,9 +256,8 @@ public class UITradingBuyPage : MonoBehaviour
     {
         var tItem = TradingMarket.GetItem(rCommdityID);
 
-        // This multiplies the full item count by the price, not stacks by the price as the cost
-        // label does.
-        var needPrice = keyBoardInput.CurValue * rPrice;
+        // This multiplies the number of stacks by the price, as the cost label does.
+        var needPrice = count * rPrice;
         var currentMoney = Player.me.GetMyECNum((eCurrencyType)tItem.currencyType);
         if (needPrice > currentMoney)
         {
