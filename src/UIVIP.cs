@@ -292,6 +292,8 @@ public class UIVip : UIBase
         else
         {
             leftPrice.transform.parent.gameObject.SetActive(false);
+            rightPrice.mDes.text = info.mDiscountPrice.ToString();
+            rightPrice.mIcon.spriteName = UIHelper.GetEC_IconName((eCurrencyType)info.mDiscountPriceType);
         }
 
         ShowBtnState(vip);
