@@ -223,6 +223,7 @@ public class UIVictory : UIBase
         {
             UIPropItem seriGrid = mRewardGrid.transform.GetChild(i).GetComponent<UIPropItem>();
             
+            seriGrid.gameObject.SetActive(true);
             ItemIndex itemIndex = new ItemIndex();
             // Item rewards carry five parameters: genre, detail type, particular, level, count. A
             // shorter list throws here.
