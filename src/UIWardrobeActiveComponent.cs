@@ -23,6 +23,7 @@ public class UIWardrobeActiveComponent : UIBase
     float meshCameraField_;
 	CameraClearFlags meshCameraClearFlags_ = CameraClearFlags.Depth;
     bool meshCameraOrthographic_;
+    bool meshCameraSaved_;
 	TweenPosition tweenPosition_;
 	Transform modelRoot_;
 	List<GameObject> effect = new List<GameObject>();
@@ -166,6 +167,7 @@ public class UIWardrobeActiveComponent : UIBase
         meshCameraClearFlags_ = meshCamera.clearFlags;
         meshCameraField_ = meshCamera.fieldOfView;
         meshCameraOrthographic_ = meshCamera.orthographic;
+        meshCameraSaved_ = true;
         // Perspective is forced for the model view; the saved value is put back on reset.
         meshCamera.orthographic = false;
 
@@ -193,6 +195,11 @@ public class UIWardrobeActiveComponent : UIBase
 
 		// Skipped when there is no mesh camera; the saved fields are only valid after
 		// InitUIMeshCamera captured them.
+		if (!meshCameraSaved_)
+		{
+			return;
+		}
+		meshCameraSaved_ = false;
 		meshCamera.rect = meshCameraRect_;
 		meshCamera.gameObject.transform.position = meshCameraPosition_;
 		meshCamera.gameObject.transform.rotation = meshCameraRotation_;
