@@ -351,6 +351,9 @@ public class UIWardrobeTip : UIBase
 
     private void ResetCamera()
     {
+        // Nothing to restore unless ShowBodyMesh borrowed the camera and saved its state.
+        if (mRoot == null)
+            return;
         Camera cam = UIManager.Instance.meshcamera;
         // The camera is reparented to GameData rather than to whatever parent it had before.
         cam.transform.parent = GameData.Instance.transform;
