@@ -265,16 +265,8 @@ public abstract class UIWareShopBase : UIBase
             }
             if (settingData.ServerRefreshType != -1)
             {
-                // When the personal limit is used up (0), the server stock is taken instead of the
-                // minimum.
-                if (kuCun != 0)
-                {
-                    kuCun = Mathf.Min(kuCun, serverData.ServerLeftCount);                
-                }
-                else
-                {
-                    kuCun = serverData.ServerLeftCount;
-                }
+                // The server stock caps the count; a used-up personal limit (0) stays at 0.
+                kuCun = Mathf.Min(kuCun, serverData.ServerLeftCount);
 
                 isUnLimit = false;
             }
