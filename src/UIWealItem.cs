@@ -255,7 +255,7 @@ public class UIWealItem : UIBase
                     index++;
                 }
             }
-        } while (index < disruptedItemList.Length);
+        } while (index < disruptedItemList.Length && weakItems.Length > 0);
     }
 
     /// <summary>
