@@ -76,14 +76,11 @@ public class SoulItem: MonoBehaviour
 			MagicAttrib attrib ;
 			attrib.attribType     = info.MagicAttrList[i].attribType;
 			int[] values = new int[]{info.MagicAttrList[i].value[0], info.MagicAttrList[i].value[1],info.MagicAttrList[i].value[2]};
-			// At level 0, base values are shown greyed out. From level 1, all three values are
+			// At level 0, base values are shown greyed out. From level 1, only value[0] is
 			// scaled by the level. The manager scales only value[0].
 			if(level > 0)
 			{
-				for(int j = 0; j < values.Length; j++)
-				{
-					values[j] *= level;
-				}
+				values[0] *= level;
 			}
 			attrib.value = values;
 			string attrStr = UIHelper.GetMagicDesc(attrib);
