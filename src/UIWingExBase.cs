@@ -730,7 +730,7 @@ public class UIWingExBase : MonoBehaviour
         {
             CurSkillMagicLabel.text = desc;
             CurSkillMagicLabel.transform.GetChild(0).gameObject.SetActive(false);
-            NextSkillInfoObj.SetActive(false);
+            NextSkillInfoObj.SetActive(true);
             //获取下个星级技能
             var nextSKillData = WardrobeSetting.GetSKillDataByLevel(wardData.nMagicType, slot + 1, 1, true);
             if (nextSKillData == null)
