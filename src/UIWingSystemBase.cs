@@ -554,6 +554,7 @@ public class UIWingSystemBase : UIBase
         {
             ReleaseCamera(models_[i]);
         }
+        models_.Clear();
     }
 
     public void SetModelRotatable(bool isRotatable)
