@@ -263,6 +263,7 @@ public class UpdateManager : MonoBehaviour
         {
             m_LocalLevel = 0;
         }
+        m_NewPlayerLevel = m_LocalLevel;
         m_PlayerLevel = playerLevel;
         if (m_PlayerLevel < m_LocalLevel)
         {
@@ -713,6 +714,13 @@ public class UpdateManager : MonoBehaviour
                 WWW www = new WWW(appPath);
                 yield return www;
 
+                if (!string.IsNullOrEmpty(www.error) || www.assetBundle == null)
+                {
+                    Debug.LogError("UncompressDownloadFile failed : " + path);
+                    UpdateFinish(UpdateResult.UncompressDownLoadFail);
+                    yield break;
+                }
+
                 BundleWrapper wrap = www.assetBundle.mainAsset as BundleWrapper;
                 try
                 {
@@ -725,7 +733,9 @@ public class UpdateManager : MonoBehaviour
                 {
                     Debug.LogException(ex);
                     Debug.LogError("UncompressDownloadFile failed : " + path);
-                    UpdateFinish(UpdateResult.CleanCacheFail);
+                    www.assetBundle.Unload(false);
+                    UpdateFinish(UpdateResult.UncompressDownLoadFail);
+                    yield break;
                 }
                 if (www.assetBundle != null)
                 {
