@@ -187,7 +187,7 @@ public abstract class VisualEffect : IDisposable
             return;
         }
 
-        if (EffectObject != null)
+        if (disposing && EffectObject != null)
         {
             // Destroy flag passed as true when returning the object to the pool.
             GameObjectPool<VisualEffectPool>.GetInstance().Despawn(EffectObject, true);
