@@ -315,10 +315,11 @@ public sealed class VisualEffectManager : ResourceManager<GameObject, VisualEffe
         // Waiting to the end of the frame keeps the playing list unchanged during OnUpdate. The
         // group slot is freed only then.
         yield return new WaitForEndOfFrame();
+        bool counted = _mCurrPlaying.Contains(instance) && !_mStopPlay.Contains(instance);
         _mStopPlay.Add(instance);
         EffectGroup efGroup = GetOrAddEffectGroup(instance.EffectGroup);
         // Stops of effects that were never counted cannot push the count below zero.
-        if (efGroup.CurrentPlayCount > 0)
+        if (counted && efGroup.CurrentPlayCount > 0)
         {
             efGroup.CurrentPlayCount--;
         }
