@@ -415,13 +415,17 @@ public class WardrobeSetting
         }
 
         // Assumes the entries are in ascending nReqUnLockLevel order, and returns the last one
-        // whose unlock level is at or below lockLevel. With levels 1, 5 and 10, a lockLevel of 6
+        // whose unlock level is at or below lockLevel, or with getNext the first one above it. With levels 1, 5 and 10, a lockLevel of 6
         // gives the entry at 5. If even the first entry is above lockLevel, the first entry is
         // still returned.
         for (int i = 0; i < list.Count; i++) //找到一个大于当前阶级的配置
         {
             if (lockLevel < list[i].nReqUnLockLevel)
             {
+                if (getNext)
+                {
+                    return list[i];
+                }
                 int index = i - 1 < 0 ? 0 : i - 1;
                 return list[index];
             }
