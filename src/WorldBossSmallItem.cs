@@ -96,9 +96,9 @@ public class WorldBossSmallItem : WorldBossItemBase
 		
 		
 		
-		// Selects the last section whose level is below the player's level; if none is, jumpIndex
-		// stays at index, so every tab would be toggled on.
-		int jumpIndex=index;
+		// Selects the last section whose level is below the player's level; if none is, the first
+		// section is selected.
+		int jumpIndex=0;
 		for(int i=0; i<mSectionList.Count; i++)
 		{
 			if(mSectionList[i]<Player.me.GetLevel())
