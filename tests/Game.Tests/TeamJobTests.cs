@@ -125,6 +125,21 @@ namespace Game.Tests
             LeaveAndClose();
         }
 
+        // The captain alone taps the main screen's first empty slot: it opens the team window.
+        [Fact]
+        public void MainScreenEmptySlotOpensTheTeamWindow()
+        {
+            InWorldAsItsRole();
+            OpenTeamWindow();
+            BootedClient.Do("click createBtn");
+            Assert.True(BootedClient.RunUntil(() => TeamMgr.Instance.IsCaptain()));
+            BootedClient.Do("click UITeam/baseWindow/closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UITeam")));
+            BootedClient.Do("click taskTeam/team/teamates/teammate_0");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UITeam")));
+            LeaveAndClose();
+        }
+
         // An earlier test may have put a player of its own in the client's PlayerManager: the role
         // then logs out to the login screen and enters again, which makes it the client's own again.
         static void InWorldAsItsRole()
