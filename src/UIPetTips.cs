@@ -419,10 +419,11 @@ public class UIPetTips : UIBase
         mModelCam.transform.localPosition = new Vector3(0, 0, 1.48f);
         mModelCam.transform.localEulerAngles = new Vector3(0, -180, 0);
         mModelCam.fieldOfView = 20;
-        // Sees only the UIMesh and Vfx layers, and clears depth only, so the result can be
-        // composited into the UI texture.
+        // Sees only the UIMesh and Vfx layers, and clears to a transparent colour each frame, so
+        // the result can be composited into the UI texture.
         mModelCam.cullingMask = LayerMasks.UIMesh | LayerMasks.Vfx;
-        mModelCam.clearFlags = CameraClearFlags.Depth;
+        mModelCam.clearFlags = CameraClearFlags.SolidColor;
+        mModelCam.backgroundColor = Color.clear;
 
         Transform meshTrans = new GameObject(petId + "_" + petItem.petID).transform;
         meshTrans.parent = PetRoot.transform;
