@@ -270,8 +270,9 @@ public class UIPetHandbook : MonoBehaviour
         mModelCamera.transform.parent = mRoot.transform;
         mModelCamera.fieldOfView = 20;
         mModelCamera.cullingMask = LayerMasks.UIMesh | LayerMasks.Vfx;
-        // Depth-only clear lets the render texture keep the UI behind the model.
-        mModelCamera.clearFlags = CameraClearFlags.Depth;
+        // Clears to a transparent colour each frame, so the UI behind the texture shows through.
+        mModelCamera.clearFlags = CameraClearFlags.SolidColor;
+        mModelCamera.backgroundColor = Color.clear;
 
         UIHelper.RenderToTexture(mModelCamera, modelTex);
 
