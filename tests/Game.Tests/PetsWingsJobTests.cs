@@ -64,6 +64,29 @@ namespace Game.Tests
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIPets") && !BootedClient.IsOpen("UIPetAddPoint")));
         }
 
+        // With strength at its 60% cap, the recommended points go to the other rows.
+        [Fact]
+        public void RecommendPointsPastACappedRow()
+        {
+            BootedClient.InWorld("petcap", "Capped");
+            Assert.True(BootedClient.RunUntil(() => Player.me.mPets.GetPetItemData(1) != null));
+            BootedClient.Do("click functions/UIPets");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIPets")));
+            BootedClient.Do("click petAddPoint");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIPetAddPoint")));
+            BootedClient.Do("type UIPetAddPoint/right/points/point_0/slider 1");
+            BootedClient.Do("click UIPetAddPoint/right/btnConfirm");
+            // The window shows the answer: strength 16 (10 and the 6 of its cap), 4 points left.
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("point_0/final").GetComponent<UILabel>().text == "16"));
+            UILabel left = BootedClient.Find("UIPetAddPoint/right/left").GetComponent<UILabel>();
+            Assert.Equal("4", left.text);
+            BootedClient.Do("click UIPetAddPoint/right/btnDefault");
+            Assert.Equal("0", left.text);
+            BootedClient.Do("click UIPetAddPoint/closeBtn");
+            BootedClient.Do("click UIPets/closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIPets") && !BootedClient.IsOpen("UIPetAddPoint")));
+        }
+
         // The pet window's other pages, from its tabs: a refresh spends a Refresh Stone for new aptitude
         // limits (the snake's, costing more than the bag holds, is refused); the snake put in the battle queue
         // and taken out, the second slot refused below VIP 1; an Aptitude Pill raises an aptitude; the
