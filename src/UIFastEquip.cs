@@ -147,8 +147,9 @@ public class UIFastEquip : UIBase
         mModelCamera.transform.localRotation = Quaternion.Euler(data.m_activeModelCameraRot);
         mModelCamera.fieldOfView = (float)data.camField;
         mModelCamera.cullingMask = LayerMasks.UIMesh | LayerMasks.Vfx;
-        // Clearing only depth lets the model draw over the texture's existing background.
-        mModelCamera.clearFlags = CameraClearFlags.Depth;
+        // Clears to a transparent colour each frame, so the UI behind the texture shows through.
+        mModelCamera.clearFlags = CameraClearFlags.SolidColor;
+        mModelCamera.backgroundColor = Color.clear;
         UIHelper.RenderToTexture(mModelCamera, mModeltex);
     }
 
@@ -191,7 +192,8 @@ public class UIFastEquip : UIBase
         mModelCamera.transform.localRotation = Quaternion.Euler(data.m_activeModelCameraRot);
         mModelCamera.fieldOfView = (float)data.camField;
         mModelCamera.cullingMask = LayerMasks.UIMesh | LayerMasks.Vfx;
-        mModelCamera.clearFlags = CameraClearFlags.Depth;
+        mModelCamera.clearFlags = CameraClearFlags.SolidColor;
+        mModelCamera.backgroundColor = Color.clear;
         UIHelper.RenderToTexture(mModelCamera, mModeltex);
 
         // 换色相关
@@ -227,7 +229,8 @@ public class UIFastEquip : UIBase
         mModelCamera.transform.localRotation = Quaternion.Euler(data.m_activeModelCameraRot);
         mModelCamera.fieldOfView = (float)data.camField;
         mModelCamera.cullingMask = LayerMasks.UIMesh | LayerMasks.Vfx;
-        mModelCamera.clearFlags = CameraClearFlags.Depth;
+        mModelCamera.clearFlags = CameraClearFlags.SolidColor;
+        mModelCamera.backgroundColor = Color.clear;
         UIHelper.RenderToTexture(mModelCamera, mModeltex);
 
     }
@@ -300,7 +303,8 @@ public class UIFastEquip : UIBase
         mModelCamera.transform.localRotation = Quaternion.Euler(data.m_activeModelCameraRot);
         mModelCamera.fieldOfView = (float)data.camField;
         mModelCamera.cullingMask = LayerMasks.UIMesh | LayerMasks.Vfx;
-        mModelCamera.clearFlags = CameraClearFlags.Depth;
+        mModelCamera.clearFlags = CameraClearFlags.SolidColor;
+        mModelCamera.backgroundColor = Color.clear;
         UIHelper.RenderToTexture(mModelCamera, mModeltex);
     }
 
