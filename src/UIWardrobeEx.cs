@@ -1596,9 +1596,10 @@ public class UIWardrobeEx : UIBase
         mModelCamera.transform.localRotation = Quaternion.Euler(data.camRot);
         mModelCamera.fieldOfView = data.camField;
         mModelCamera.cullingMask = LayerMasks.UIMesh | LayerMasks.Vfx;
-        // Depth-only clear keeps the render texture background from the UI and draws just the
-        // model over it.
-        mModelCamera.clearFlags = CameraClearFlags.Depth;
+        // Clears to a transparent colour each frame, so the UI behind the texture shows through
+        // and just the model is drawn.
+        mModelCamera.clearFlags = CameraClearFlags.SolidColor;
+        mModelCamera.backgroundColor = Color.clear;
         UIHelper.RenderToTexture(mModelCamera, mModeltex);
 
         StartCoroutine(ChangeClothesColor(data));
@@ -1670,7 +1671,8 @@ public class UIWardrobeEx : UIBase
         mModelCamera.transform.localRotation = Quaternion.Euler(data.camRot);
         mModelCamera.fieldOfView = data.camField;
         mModelCamera.cullingMask = LayerMasks.UIMesh | LayerMasks.Vfx;
-        mModelCamera.clearFlags = CameraClearFlags.Depth;
+        mModelCamera.clearFlags = CameraClearFlags.SolidColor;
+        mModelCamera.backgroundColor = Color.clear;
         UIHelper.RenderToTexture(mModelCamera, mModeltex);
     }
 
