@@ -176,5 +176,26 @@ namespace Game.Tests
             Assert.Equal(new[] { "Calm", "Bold", "Tea", "Golf" }, Regex.Matches(shown, "des  label \"(\\w+)\"").Select(m => m.Groups[1].Value));
             OtherDoes("click UIProfile/closeBtn", "wait 10", "click UIRelations/closeBtn");
         }
+
+        // Each showing of a profile makes a holder for the role's model (AvatarMesh); closing the
+        // profile lets it go, so opening the own profile twice leaves none behind.
+        [Fact]
+        public void ReopenedProfileLeavesNoModelHolderBehind()
+        {
+            BootedClient.InWorld();
+            System.Func<int> holders = () => UnityEngine.Object.FindObjectsOfType<AvatarMesh>().Count(m => m.name == "AvatarMesh");
+            BootedClient.Do("click functions/UIRelations");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("btnInfo") != null));
+            for (int i = 0; i < 2; i++)
+            {
+                BootedClient.Do("click btnInfo");
+                Assert.True(BootedClient.RunUntil(() => holders() > 0));
+                BootedClient.Do("click UIProfile/closeBtn");
+                Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIProfile")));
+            }
+            BootedClient.Do("click UIRelations/closeBtn");
+            BootedClient.Frames(2);
+            Assert.Equal(0, holders());
+        }
     }
 }
