@@ -48,7 +48,7 @@ public class UITransmit : UIBase
 	/// Dispatches on the part of the clicked object's name before the first '_'; names with another
 	/// prefix are ignored.
 	/// </summary>
-	public void OnClickEvent(GameObject obj)
+	public override void OnClickEvent(GameObject obj)
 	{
 		string[] array = obj.name.Split(new char[]
 		{
