@@ -349,7 +349,7 @@ public class UISetting : UIBase {
         bool sceneGray = mToggle.value;
     }
 
-    public void OnClickEvent(GameObject obj)
+    public override void OnClickEvent(GameObject obj)
     {
         string[] strs = obj.name.Split('_');
         // Only the part of the object name before the first underscore picks the action.
