@@ -101,7 +101,7 @@ public class UIMain : UIBase
         }
     }
 
-    public void OnClickEvent(GameObject obj)
+    public override void OnClickEvent(GameObject obj)
     {
         if (obj != null && obj == mFunctionSwitchBtn && mSkillBtnParent != null)
         {
