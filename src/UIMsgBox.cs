@@ -102,7 +102,7 @@ public class UIMsgBox : UIBase {
         }
 
     }
-    void OnClickEvent(GameObject obj)
+    public override void OnClickEvent(GameObject obj)
     {
         // Only the part before the first underscore counts, so "okBtn_1" acts as the OK button.
         string[] strs = obj.name.Trim().Split('_');
