@@ -370,7 +370,7 @@ public class UIPrompt : UIBase
     /// Expects a box in the queue for any name other than "btnClose" or an "icon_" name; otherwise
     /// indexing the empty list throws.
     /// </summary>
-    void OnClickEvent(GameObject objChild)
+    public override void OnClickEvent(GameObject objChild)
     {
         string[] lst = objChild.name.Split('_');
         if(objChild.name == "btnClose")
