@@ -36,6 +36,20 @@ namespace Game.Tests
             CloseTrading();
         }
     
+        // A kind's tab chosen again before the tween that folds it has ended stays unfolded.
+        [Fact]
+        public void KindTabChosenAgainAtOnceStaysUnfolded()
+        {
+            BootedClient.InWorld();
+            BootedClient.Do("click UITrading");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("market/buy/goods/grid/page0/1001") != null));
+            BootedClient.Do("click major_2");
+            BootedClient.Do("click major_1");
+            BootedClient.Frames(60);
+            Assert.NotNull(BootedClient.Find("major_1/sub"));
+            CloseTrading();
+        }
+
         // The auction tab lists the lots of its first kind (auction_good 1, a Great Potion, base
         // 50, buy-now 200); a bid under the lot's price is refused and changes nothing; the
         // buy-out pays 200 and gives the potion.
