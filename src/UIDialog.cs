@@ -133,7 +133,7 @@ public class UIDialog : UITalkBase
     /// Buttons are told apart by the part of their GameObject name before the first '_'; option
     /// rows are named "item_N", where N is the index of the option's string in the data array.
     /// </summary>
-    public void OnClickEvent(GameObject objChild)
+    public override void OnClickEvent(GameObject objChild)
     {
         string[] datas = objChild.name.Split('_');
 
