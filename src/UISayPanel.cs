@@ -105,7 +105,7 @@ public class UISayPanel : UITalkBase
         }
     }
 
-    public void OnClickEvent(GameObject obj)
+    public override void OnClickEvent(GameObject obj)
     {
         string[] ss = obj.name.Split('_');
         switch (ss[0])
