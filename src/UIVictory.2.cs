@@ -254,6 +254,7 @@ public class UIVictoryHongMeng : UIBase
         {
             UIPropItem seriGrid = mRewardGrid.transform.GetChild(i).GetComponent<UIPropItem>();
 
+            seriGrid.gameObject.SetActive(true);
             ItemIndex itemIndex = new ItemIndex();
             itemIndex.nGenre = lstRewards[i].lstParams[0];
             itemIndex.nDetailType = lstRewards[i].lstParams[1];
