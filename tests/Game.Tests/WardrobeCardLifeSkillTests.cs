@@ -31,6 +31,21 @@ namespace Game.Tests
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIWardrobe")));
         }
 
+        // A mount's tips (as a chat link opens them) borrow no mesh camera: closing them leaves it as it was.
+        [Fact]
+        public void MountTipLeavesTheMeshCamera()
+        {
+            BootedClient.InWorld("wardrobe", "Tailor");
+            UnityEngine.Camera cam = UIManager.Instance.meshcamera;
+            float field = cam.fieldOfView;
+            WardrobeSetting.KWardrobeData horse = WardrobeSetting.GetData(KE_WardrobeType.emWARDROBE_HORSE, 201);
+            UIManager.Instance.OpenUI("UIWardrobeTip", new UIWardrobeTipData(horse, KE_WardrobeType.emWARDROBE_HORSE));
+            Assert.True(BootedClient.RunUntil(() => BootedClient.IsOpen("UIWardrobeTip")));
+            BootedClient.Do("click UIWardrobeTip/closeBtn");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIWardrobeTip")));
+            Assert.Equal(field, cam.fieldOfView);
+        }
+
         [Fact]
         public void LevelCard()
         {
