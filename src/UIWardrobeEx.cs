@@ -580,7 +580,7 @@ public class UIWardrobeEx : UIBase
         {
             CurSkillMagicLabel.text = curInfo;
             CurSkillMagicLabel.transform.GetChild(0).gameObject.SetActive(false);
-            NextSkillInfoObj.SetActive(false);
+            NextSkillInfoObj.SetActive(true);
             // Looks up the slot after the clicked one at level 1, not the next level of the same
             // skill; a null result is shown as the highest level reached.
             WardrobeSetting.KWardrobeskillShowData rData = WardrobeSetting.GetSKillDataByLevel(data.nMagicType, slot + 1, 1, true);
