@@ -1265,7 +1265,8 @@ public class UIWingExBase : MonoBehaviour
         mModelCamera.transform.localRotation = Quaternion.Euler(data.camRot);
         mModelCamera.fieldOfView = data.camField;
         mModelCamera.cullingMask = LayerMasks.UIMesh | LayerMasks.Vfx;
-        mModelCamera.clearFlags = CameraClearFlags.Depth;
+        mModelCamera.clearFlags = CameraClearFlags.SolidColor;
+        mModelCamera.backgroundColor = Color.clear;
 
         ///切换渲染到texture以及修改参数
         UIHelper.RenderToTexture(mModelCamera, mModeltex);
@@ -1325,7 +1326,8 @@ public class UIWingExBase : MonoBehaviour
         mModelCamera.transform.localRotation = Quaternion.Euler(data.camRot);
         mModelCamera.fieldOfView = data.camField;
         mModelCamera.cullingMask = LayerMasks.UIMesh | LayerMasks.Vfx;
-        mModelCamera.clearFlags = CameraClearFlags.Depth;
+        mModelCamera.clearFlags = CameraClearFlags.SolidColor;
+        mModelCamera.backgroundColor = Color.clear;
         ///切换渲染到texture以及修改参数
         UIHelper.RenderToTexture(mModelCamera, mModeltex);
     }
@@ -1414,7 +1416,8 @@ public class UIWingExBase : MonoBehaviour
         mModelCamera.transform.localRotation = Quaternion.Euler(data1.camRot);
         mModelCamera.fieldOfView = data1.camField;
         mModelCamera.cullingMask = LayerMasks.UIMesh | LayerMasks.Vfx;
-        mModelCamera.clearFlags = CameraClearFlags.Depth;
+        mModelCamera.clearFlags = CameraClearFlags.SolidColor;
+        mModelCamera.backgroundColor = Color.clear;
         UIHelper.RenderToTexture(mModelCamera, mModeltex);
     }
     #endregion
@@ -1473,7 +1476,8 @@ public class UIWingExBase : MonoBehaviour
         mModelCamera.transform.localRotation = Quaternion.Euler(data.camRot);
         mModelCamera.fieldOfView = data.camField;
         mModelCamera.cullingMask = LayerMasks.UIMesh | LayerMasks.Vfx;
-        mModelCamera.clearFlags = CameraClearFlags.Depth;
+        mModelCamera.clearFlags = CameraClearFlags.SolidColor;
+        mModelCamera.backgroundColor = Color.clear;
         ///切换渲染到texture以及修改参数
         UIHelper.RenderToTexture(mModelCamera, mModeltex);
     }
@@ -1530,7 +1534,8 @@ public class UIWingExBase : MonoBehaviour
         mModelCamera.transform.localRotation = Quaternion.Euler(data1.camRot);
         mModelCamera.fieldOfView = data1.camField;
         mModelCamera.cullingMask = LayerMasks.UIMesh | LayerMasks.Vfx;
-        mModelCamera.clearFlags = CameraClearFlags.Depth;
+        mModelCamera.clearFlags = CameraClearFlags.SolidColor;
+        mModelCamera.backgroundColor = Color.clear;
         UIHelper.RenderToTexture(mModelCamera, mModeltex);
     }
 
@@ -1590,7 +1595,8 @@ public class UIWingExBase : MonoBehaviour
         mModelCamera.transform.localRotation = Quaternion.Euler(data.camRot);
         mModelCamera.fieldOfView = data.camField;
         mModelCamera.cullingMask = LayerMasks.UIMesh | LayerMasks.Vfx;
-        mModelCamera.clearFlags = CameraClearFlags.Depth;
+        mModelCamera.clearFlags = CameraClearFlags.SolidColor;
+        mModelCamera.backgroundColor = Color.clear;
         UIHelper.RenderToTexture(mModelCamera, mModeltex);
     }
 
