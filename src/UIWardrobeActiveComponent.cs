@@ -60,7 +60,8 @@ public class UIWardrobeActiveComponent : UIBase
         mModelCam.fieldOfView = args.m_cfg.camField;
 
         mModelCam.cullingMask = LayerMasks.UIMesh | LayerMasks.Vfx;
-        mModelCam.clearFlags = CameraClearFlags.Depth;
+        mModelCam.clearFlags = CameraClearFlags.SolidColor;
+        mModelCam.backgroundColor = Color.clear;
         UIHelper.RenderToTexture(mModelCam, m_modelPos.GetComponent<UITexture>());
 
         ResourceManager<AudioClip, SoundEffectMgr>.GetInstance().PlayUIAudio(4009); 
