@@ -207,7 +207,7 @@ public class UIMainTaskTeam : MonoBehaviour
                     return;
                 }
                 mCurrSelectTeammate = i;
-                mTeamOption.Open(mCurrSelectTeammate);
+                mTeamOption.Open(mCurrSelectTeammate + 1);
             }
         }
         else if(strs[0].Equals("createTeam"))
