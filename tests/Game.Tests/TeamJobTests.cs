@@ -51,6 +51,9 @@ namespace Game.Tests
             Assert.True(BootedClient.RunUntil(() => TeamMgr.Instance.GetTeamCount() == 2));
             Assert.Contains("Mate29", Window().mTeammates[1].mTitleInfoLabel.text);
             Assert.True(second.Shows("taskTeam", "[00ffff]" + GameClient.Instance.mainPlayerNpc.name + "[-]"));
+            // The member taps the captain's slot on its main screen: the menu is the captain's.
+            second.Do("click taskTeam/team/teamates/teammate_0");
+            Assert.True(second.Shows("taskTeam", "申請隊長"));
 
             // The captain leaves: the other role, made captain before it reads the leaving, is told only that it leads.
             LeaveAndClose();
