@@ -2308,12 +2308,7 @@ public class Actor : MonoBehaviour
                 }
 
                 _mMesh.hideRender = hide;
-                if (_mWingMesh != null)
-                    _mWingMesh.hideRender = hide;
-                if (_mMountMesh != null)
-                    _mMountMesh.hideRender = hide;
-                if (_mMaskMesh != null)
-                    _mMaskMesh.hideRender = hide;
+                SetAttachmentsHidden(hide);
                 FadeIn();
             }
         }
@@ -2332,15 +2327,23 @@ public class Actor : MonoBehaviour
         {
             _mMesh.hideRender = true;
         }
-        if (_mWingMesh != null)
-            _mWingMesh.hideRender = true;
-        if (_mMountMesh != null)
-            _mMountMesh.hideRender = true;
-        if (_mMaskMesh != null)
-            _mMaskMesh.hideRender = true;
+        SetAttachmentsHidden(true);
 
         fadeOutCo = null;
         inFading = false;
+    }
+
+    /// <summary>
+    /// Sets the hidden render of the wing, mount and mask meshes that exist.
+    /// </summary>
+    private void SetAttachmentsHidden(bool hide)
+    {
+        if (_mWingMesh != null)
+            _mWingMesh.hideRender = hide;
+        if (_mMountMesh != null)
+            _mMountMesh.hideRender = hide;
+        if (_mMaskMesh != null)
+            _mMaskMesh.hideRender = hide;
     }
 
     /// <summary>
