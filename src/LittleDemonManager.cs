@@ -138,31 +138,15 @@ public class LittleDemonManager : IManager
 			{
 				';'
 			});
-			string[] array3 = array2[0].Split(new char[]
-			{
-				','
-			});
-			string[] array4 = array2[1].Split(new char[]
-			{
-				','
-			});
-			littleDemonData.cameraPos = new Vector3(float.Parse(array3[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(array3[1], System.Globalization.CultureInfo.InvariantCulture), float.Parse(array3[2], System.Globalization.CultureInfo.InvariantCulture));
-			littleDemonData.cameraRot = new Vector3(float.Parse(array4[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(array4[1], System.Globalization.CultureInfo.InvariantCulture), float.Parse(array4[2], System.Globalization.CultureInfo.InvariantCulture));
+			littleDemonData.cameraPos = ConstDefineMgr.Instance.ParseVector3(array2[0]);
+			littleDemonData.cameraRot = ConstDefineMgr.Instance.ParseVector3(array2[1]);
 			string string2 = tabFileEx.GetString(i, "CameraParamsGot", null);
 			string[] array5 = string2.Split(new char[]
 			{
 				';'
 			});
-			string[] array6 = array5[0].Split(new char[]
-			{
-				','
-			});
-			string[] array7 = array5[1].Split(new char[]
-			{
-				','
-			});
-			littleDemonData.cameraPosGot = new Vector3(float.Parse(array6[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(array6[1], System.Globalization.CultureInfo.InvariantCulture), float.Parse(array6[2], System.Globalization.CultureInfo.InvariantCulture));
-			littleDemonData.cameraRotGot = new Vector3(float.Parse(array7[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(array7[1], System.Globalization.CultureInfo.InvariantCulture), float.Parse(array7[2], System.Globalization.CultureInfo.InvariantCulture));
+			littleDemonData.cameraPosGot = ConstDefineMgr.Instance.ParseVector3(array5[0]);
+			littleDemonData.cameraRotGot = ConstDefineMgr.Instance.ParseVector3(array5[1]);
 			// A duplicate ID throws here and stops loading the remaining rows.
 			this.mDicLittleDemonDatas.Add(@integer, littleDemonData);
 		}

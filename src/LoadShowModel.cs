@@ -160,16 +160,13 @@ public class LoadShowModel : MonoBehaviour
         mesh.SetSkeletonPath(this.abName, this.resName, eAssetLoadQueue.Front);
 
         string[] firstArray = offset.Split(';');
-        var firstoffset = firstArray[0].Split(',');
-        mesh.transform.position = new Vector3(float.Parse(firstoffset[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(firstoffset[1], System.Globalization.CultureInfo.InvariantCulture), float.Parse(firstoffset[2], System.Globalization.CultureInfo.InvariantCulture));
+        mesh.transform.position = ConstDefineMgr.Instance.ParseVector3(firstArray[0]);
 
         var firstScale = scale.Split(';');
-        var firstValue = firstScale[0].Split(',');
-        mesh.transform.localScale = new Vector3(float.Parse(firstValue[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(firstValue[1], System.Globalization.CultureInfo.InvariantCulture), float.Parse(firstValue[2], System.Globalization.CultureInfo.InvariantCulture));
+        mesh.transform.localScale = ConstDefineMgr.Instance.ParseVector3(firstScale[0]);
 
         var firstRotate = rotate.Split(';');
-        var firstvalue = firstRotate[0].Split(',');
-        mesh.transform.localRotation = Quaternion.Euler(new Vector3(float.Parse(firstvalue[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(firstvalue[1], System.Globalization.CultureInfo.InvariantCulture), float.Parse(firstvalue[2], System.Globalization.CultureInfo.InvariantCulture)));
+        mesh.transform.localRotation = Quaternion.Euler(ConstDefineMgr.Instance.ParseVector3(firstRotate[0]));
 
 
         // 加载第二个模型
@@ -183,14 +180,11 @@ public class LoadShowModel : MonoBehaviour
             mesh_2.SetSkeletonPath(this.abName2, this.resName2, eAssetLoadQueue.Front);
             mesh_2.SetLayer(Layers.UIMesh);
 
-            var secondoffset = firstArray[1].Split(',');
-            mesh_2.transform.position = new Vector3(float.Parse(secondoffset[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(secondoffset[1], System.Globalization.CultureInfo.InvariantCulture), float.Parse(secondoffset[2], System.Globalization.CultureInfo.InvariantCulture));
+            mesh_2.transform.position = ConstDefineMgr.Instance.ParseVector3(firstArray[1]);
 
-            var secondValue = firstScale[1].Split(',');
-            mesh_2.transform.localScale = new Vector3(float.Parse(secondValue[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(secondValue[1], System.Globalization.CultureInfo.InvariantCulture), float.Parse(secondValue[2], System.Globalization.CultureInfo.InvariantCulture));
+            mesh_2.transform.localScale = ConstDefineMgr.Instance.ParseVector3(firstScale[1]);
 
-            var secondvalue = firstRotate[1].Split(',');
-            mesh_2.transform.localRotation = Quaternion.Euler(new Vector3(float.Parse(secondvalue[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(secondvalue[1], System.Globalization.CultureInfo.InvariantCulture), float.Parse(secondvalue[2], System.Globalization.CultureInfo.InvariantCulture)));
+            mesh_2.transform.localRotation = Quaternion.Euler(ConstDefineMgr.Instance.ParseVector3(firstRotate[1]));
         }
 
         // 特效

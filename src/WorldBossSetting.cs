@@ -474,10 +474,8 @@ public class WorldBossSetting:Singleton<WorldBossSetting>
         // prase camera data
         string CameraParams = tabFile.GetString(i, "CameraParams");
         string[] temp1 = CameraParams.Split(';');
-        string[] pos_data = temp1[0].Split(',');
-        string[] rot_data = temp1[1].Split(',');
-        item.m_cameraPos = new Vector3(float.Parse(pos_data[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(pos_data[1], System.Globalization.CultureInfo.InvariantCulture), float.Parse(pos_data[2], System.Globalization.CultureInfo.InvariantCulture));
-        item.m_cameraRot = new Vector3(float.Parse(rot_data[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(rot_data[1], System.Globalization.CultureInfo.InvariantCulture), float.Parse(rot_data[2], System.Globalization.CultureInfo.InvariantCulture));
+        item.m_cameraPos = ConstDefineMgr.Instance.ParseVector3(temp1[0]);
+        item.m_cameraRot = ConstDefineMgr.Instance.ParseVector3(temp1[1]);
 
         // noticeLvl
         item.noticeLvlRange.nMin = tabFile.GetInteger(i, "NoticeLevelLowLimit");
