@@ -226,7 +226,7 @@ public class StateManager : MonoBehaviour {
     bool mChangeState = false;
     /// <summary>
     /// Iterates from top to bottom. Foreach over the stack would throw if a state changed it, hence
-    /// the early return after ChangeState.
+    /// the early return after ChangeState, PushState or PopState.
     /// </summary>
     public void Update() {
 

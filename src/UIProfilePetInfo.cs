@@ -83,7 +83,7 @@ public class UIProfilePetInfo : MonoBehaviour
 			leftItemList[a].mPropName.gameObject.SetActive(true);
 		}
 
-		// The first slot is opened only when at least one pet filled it.
+		// The first slot is opened only when there is at least one pet.
 		if (i > 0)
 			ShowPage(leftItemList[0]);
 		xiuweiLab.bitmapFont = UIManager.Instance.mFightFont;

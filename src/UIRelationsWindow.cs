@@ -111,8 +111,7 @@ public class UIFriendRecentContacts : MonoBehaviour
         {
             RelationContactData relationData = null;
             // When the pinned contact also has chat history, the plain entry is replaced by one
-            // built from its last message; the Clear drops everything added so far, so this only
-            // keeps the pin first when it is the first key met.
+            // built from its last message; SortList keeps it first.
             if (InitTarget != null && InitTarget.name.Equals(info.Key))
             {
                  relationData = UIRelationsMain.ParseChatData(ChatManager.instance.GetLastPrivateChatData(info.Key));
