@@ -173,7 +173,7 @@ public class AutoPath
 
     /// <summary>
     /// Stops the current walk, then either mounts a ride, which defers the start to
-    /// RideSuccessAndStartPath, or starts walking at once.
+    /// RideSuccessAndStartPath or the ride timer's end, or starts walking at once.
     /// </summary>
     public static void RideBeforeStartPath(MapPos pos, AutoPathCallBack cb)
     {
@@ -190,7 +190,8 @@ public class AutoPath
     }
     /// <summary>
     /// Mounts only when a route exists and its cost is over 50, so short trips skip the mount. The
-    /// 3-second timer clears isRiding even if the mount never reports success.
+    /// 3-second timer clears isRiding even if the mount never reports success, and then starts any
+    /// deferred target.
     /// </summary>
     static void CheckAutoRideHorse(MapPos pos)
     {
@@ -599,15 +600,8 @@ public class AutoPath
             // stay in it.
             if (distance < minDis)
             {
-                if (lstTmpMaps.Count > 0)
-                {
-                    lstTmpMaps.Clear();
-                    lstTmpMaps.Add(mapTmpId);
-                }
-                else
-                {
-                    lstTmpMaps.Add(mapTmpId);
-                }
+                lstTmpMaps.Clear();
+                lstTmpMaps.Add(mapTmpId);
                 minDis = distance;
             }
             else if (distance == minDis)

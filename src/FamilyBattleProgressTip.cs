@@ -59,10 +59,7 @@ public class FamilyBattleProgressTip : MonoBehaviour
             }
             // Earlier reward children are hidden, the template with them; those named again below are
             // shown again.
-            for (int i = 0; i < mRewardGrid.transform.childCount; i++)
-            {
-                mRewardGrid.transform.GetChild(i).gameObject.SetActive(false);
-            }
+            mRewardGrid.ShowChildren(false);
 
             if (rShowInfo.rewardList.Count <= 0)
             {

@@ -665,7 +665,7 @@ public class LocalResMgr
     /// Finishes one completed request. The first completion sets the shared bundle, then the
     /// matching callback runs and the request's slots are freed.
     /// </summary>
-    void ProcessLoaded(LocalResInfo resInfo, cDownloadInfo loaded, List<cDownloadInfo> loadingList)
+    void ProcessLoaded(LocalResInfo resInfo, cDownloadInfo loaded)
     {
         if (resInfo.mAssetBundle == null)
         {
@@ -774,7 +774,7 @@ public class LocalResMgr
                         }
 
                         MyDebug.Log("process load 1 : " + info.m_strPerfabName);
-                        ProcessLoaded(resInfo, info, loadingList);
+                        ProcessLoaded(resInfo, info);
                         MyDebug.Log("process load 2 : " + info.m_strPerfabName);
 
                         continue;

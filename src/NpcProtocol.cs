@@ -131,17 +131,8 @@ public class NpcProtocol
 
         npc.SetServerDir(GameUtils.ServerToUnityDirection(info.byDir));
 
-        // The title is refreshed after SetCurrentCamp, so at that point npc.currentCamp already
-        // holds the new camp.
-        bool campChanged = info.byCamp != npc.currentCamp;
+        // SetCurrentCamp refreshes the title when the camp changes.
         npc.SetCurrentCamp(info.byCamp);
-        if (campChanged)
-        {
-            if (ActorTitleShowMgr.Instance != null)
-            {
-                ActorTitleShowMgr.Instance.RefreshActorTitle(npc);
-            }
-        }
         npc.SetAlliance(info.AlliedCamp);
 
         npc.fightState = (NpcFightState)info.byFightState;

@@ -107,7 +107,7 @@ public class PushMsgManager : IManager
         }
 
         //如果ui已经打开，就等下一帧
-        if (TryGetData(queueData.id, out pushMsgData) && !UIManager.Instance.IsOpen(pushMsgData.openUI))
+        if (!UIManager.Instance.IsOpen(pushMsgData.openUI))
         {
             OpenUI(pushMsgData.openUI, queueData.aryParams);
         }

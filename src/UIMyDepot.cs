@@ -775,22 +775,8 @@ public class UIMyDepot : MonoBehaviour
             return 0;
         }
         Item item = ItemManager.instance.GetItemByID(id);
-        if (item != null)
-        {
-            for (int i = 0; i < lis.Count; i++)
-            {
-                // Compares field by field, honouring the -1 wildcards as CanShowInBag does.
-                if (match(item.index.nGenre, lis[i].nGenre)
-                    && match(item.index.nDetailType, lis[i].nDetailType)
-                    && match(item.index.nParticular, lis[i].nParticular)
-                    && match(item.index.nLevel, lis[i].nLevel))
-                {
-                    return 1;
-                }
-            }
-        }
-
-        return -1;
+        // Honours the -1 wildcards of the filter entries.
+        return CanShowInBag(item, lis) ? 1 : -1;
     }
 
     void IsRoleDepot(bool isRoleDepot)

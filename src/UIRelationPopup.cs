@@ -30,12 +30,7 @@ public class UIRelationPopup : MonoBehaviour
             var kv = UIRelationPopupAction.GetAction(actionType);
             _actions.Add(kv);
         }
-        foreach (var used in _mUsingItem)
-        {
-            used.gameObject.SetActive(false);
-            _mUnuseItem.Push(used);
-        }
-        _mUsingItem.Clear();
+        ReleaseUsingItems();
         UpdatePage();
         gameObject.SetActive(true);
     }
@@ -119,13 +114,18 @@ public class UIRelationPopup : MonoBehaviour
     /// </summary>
     private void OnClosePage()
     {
+        ReleaseUsingItems();
+
+        gameObject.SetActive(false);
+    }
+
+    private void ReleaseUsingItems()
+    {
         foreach (var item in _mUsingItem)
         {
             item.gameObject.SetActive(false);
             _mUnuseItem.Push(item);
         }
         _mUsingItem.Clear();
-
-        gameObject.SetActive(false);
     }
 }

@@ -112,11 +112,7 @@ public class UISayPanel : UITalkBase
         {
             case "btnClose":
                 this.gameObject.SetActive(false);
-                if (_mCommunicationCounted)
-                {
-                    Player.me.communication--;
-                    _mCommunicationCounted = false;
-                }
+                ReleaseCommunication();
                 break;
             case "item":
                 int index = 0;
@@ -132,6 +128,11 @@ public class UISayPanel : UITalkBase
         Player.me.AnswerQuestion(index - 1);
         this.gameObject.SetActive(false);
         // Balances the increment made in Show; closing by btnClose does the same.
+        ReleaseCommunication();
+    }
+
+    void ReleaseCommunication()
+    {
         if (_mCommunicationCounted)
         {
             Player.me.communication--;

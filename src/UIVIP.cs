@@ -286,15 +286,13 @@ public class UIVip : UIBase
             leftPrice.transform.parent.gameObject.SetActive(true);
             leftPrice.mDes.text = info.mCurPrice.ToString();
             leftPrice.mIcon.spriteName = UIHelper.GetEC_IconName((eCurrencyType)info.mCurPriceType);
-            rightPrice.mDes.text = info.mDiscountPrice.ToString();
-            rightPrice.mIcon.spriteName = UIHelper.GetEC_IconName((eCurrencyType)info.mDiscountPriceType);
         }
         else
         {
             leftPrice.transform.parent.gameObject.SetActive(false);
-            rightPrice.mDes.text = info.mDiscountPrice.ToString();
-            rightPrice.mIcon.spriteName = UIHelper.GetEC_IconName((eCurrencyType)info.mDiscountPriceType);
         }
+        rightPrice.mDes.text = info.mDiscountPrice.ToString();
+        rightPrice.mIcon.spriteName = UIHelper.GetEC_IconName((eCurrencyType)info.mDiscountPriceType);
 
         ShowBtnState(vip);
     }
