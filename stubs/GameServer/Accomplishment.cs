@@ -1,4 +1,4 @@
-// The stand-in's fight power (job 24's fight-power rank; the game server's own attribute sums are not rebuilt):
+// The stand-in's fight power (for the fight-power rank; the game server's own attribute sums are not rebuilt):
 // a role's fight power is its max life (100 a level) and 100 a level of each piece it wears. It goes to the client
 // at the entry, after a level-up (OpenSystem.cs) and when a piece is put on or taken off (Items.cs) as s2c_notify 157 enumSNT_CURABILITY (9, Player.curBattlePoint), and /rank/lists/ lists the roles
 // by it for rank type 2 (the type whose own value UIRank shows from curBattlePoint).

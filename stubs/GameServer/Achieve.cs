@@ -1,4 +1,4 @@
-// Stands in for the game server's achievements (job 23; its server side is a script). The stand-in's own
+// Stands in for the game server's achievements (its server side is a script). The stand-in's own
 // copy of the client's achievement.txt and achieve_award.txt rows (agreed): achievement 1 "reach level 1"
 // and 2 "reach level 10", counted by the role's level, awarding 1 and 2 Small Potions. At the entry (and as
 // an "update" after a level-up, OpenSystem.cs) the role's progress goes to AchieveManager.Instance.S2CSC_Achievement as {msgType="list", tbAchieve={{nId,

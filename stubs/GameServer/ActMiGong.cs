@@ -1,4 +1,4 @@
-// Stands in for the game server's maze treasure hunt (job 23, UIMiGongXunBao; its server side is a
+// Stands in for the game server's maze treasure hunt (UIMiGongXunBao; its server side is a
 // script): the script call ActMiGongCmd ("ApplyInfo", version; "ApplyContents", type; "ApplyXunBao";
 // "ApplyXunBaoReward") is answered through ActivityMgr.Instance's OnActMiGongDataInfo (a free roll
 // every 5 rolls of the server, 3 a day at most; the cost {currency 0, 10}: gold; the 10 tiles' items;

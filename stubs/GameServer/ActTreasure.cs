@@ -1,4 +1,4 @@
-// Stands in for the game server's treasure hunt of the activity window's treasure tab (job 23; not
+// Stands in for the game server's treasure hunt of the activity window's treasure tab (not
 // rebuilt): its weal is weal 6 (type 6, client index 1; Weal.cs), and its own copy of the client's
 // dasongtask.txt: kind 1, the daily sign-in (once, 5 keys), kind 2, a sweep of the trial (twice, 5
 // keys a time; ActivitySweep.cs); reward 1 at 5 keys (2 Small Potions), reward 2 at 15 (5 Iron Ores).

@@ -1,5 +1,5 @@
-// Stands in for the game server's counted activities, their sweep and the activeness awards (job 23;
-// not rebuilt): its own copy of the client's activity.txt row 12 (試煉副本: two times a day, counted
+// Stands in for the game server's counted activities, their sweep and the activeness awards (not
+// rebuilt): its own copy of the client's activity.txt row 12 (試煉副本: two times a day, counted
 // as times left at task value (3157, 1); a sweep costs a Small Potion a time, else 50 money; 10
 // activeness once done) and of activityawards.txt (award 1 at 10 activeness: a Great Potion; award 2
 // at 20: an Iron Ore). An award's state goes to the client as task value (3158, award id): 1 to take,

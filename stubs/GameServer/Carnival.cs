@@ -1,4 +1,4 @@
-// Stands in for the game server's seven-day carnival (job 23; its server side is a script): its own
+// Stands in for the game server's seven-day carnival (its server side is a script): its own
 // copy of the client's carnivaltask.txt and carnivalreward.txt. The role's creation time goes to the
 // client as task value (group 2, task 2), each task's progress (the role's level, the tasks being of
 // type 1, level) as (4419, task), a taken task award as (4419, task + 400) and the taken step boxes

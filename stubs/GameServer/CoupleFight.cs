@@ -1,4 +1,4 @@
-// Stands in for the game server's couples' dungeon (job 22; its server side is a script, its fights are not rebuilt).
+// Stands in for the game server's couples' dungeon (its server side is a script, its fights are not rebuilt).
 // The script call CoupleFightCmd, which UICoupleFight and UISettlement's couple fight panel send:
 // ApplyEnter (dungeon id) takes a married role and its partner, both online, at the dungeon's level and with an
 // attempt left today (2 a day: the task value 2113/32 counts the attempts used, synced at the entry too), into the

@@ -1,5 +1,5 @@
 // Stands in for the game server, which is not rebuilt: the couple ring's one-click level and the
-// couple's transfer (job 22). CoupleRingCmd ("QuickUpGradeLevel", slot), UICoupleRing's
+// couple's transfer. CoupleRingCmd ("QuickUpGradeLevel", slot), UICoupleRing's
 // quickUpgradeBtn (一鍵培養), takes at once all the Love Knots that slot 1's next level still needs
 // (RingExpPerItem exp each) and raises it; with too few knots, or at the top level, it is refused
 // with a tip and no knot is taken. CoupleRingCmd ("Transfer2Couple"), UIMarry's TransferBtn, takes a

@@ -1,4 +1,4 @@
-// Stands in for the game server's draw records (job 23; the client's AdventureManager, protocol 175): each prize
+// Stands in for the game server's draw records (the client's AdventureManager, protocol 175): each prize
 // drawn in the gold and silver tower (GoldSilverTower.cs) and each kind drawn in the treasure hunting (RandAward.cs)
 // is kept as a line "<role> 抽到 <item>×<count>", newest first, the last 100 of each list. ADVENTURE_PROTO_CS_RECORDLIST
 // {nCmd, byPageNo} asks for a page of 10: nCmd 1 the treasure hunting's lines of all roles, 2 the gold and silver

@@ -1,7 +1,7 @@
 // Stands in for the game server, which is not rebuilt: the family mail. FamilyCmd SendFamilyMail
 // (text, FamilyMailType: 0 every member, 1 the managers, the leader and vice captains) costs the
 // sender 100 bound money (Family.SendFamilyMailMoneyCost in sc/lua/Family.lua) and delivers the text
-// to the chosen members' mail boxes as job 11's mails, the family's name for the caption; the sender
+// to the chosen members' mail boxes as ordinary mails, the family's name for the caption; the sender
 // is told FamilyProxy.SendFamilyMail, which closes the mail page.
 using System;
 using System.Collections.Generic;

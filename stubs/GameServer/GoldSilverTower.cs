@@ -1,4 +1,4 @@
-// Stands in for the game server's gold and silver tower (job 23; its server side is a script). The tower is weal 35
+// Stands in for the game server's gold and silver tower (its server side is a script). The tower is weal 35
 // (type 3, client index 7, award id 1: Weal.cs sends it), whose prizes are the stand-in's own copy of the client's
 // goldsilvertower.txt (award 1, day 1; floors 1-3 of three prizes, the third rare) and goldsilvertowercost.txt (one draw:
 // free once a day, its next free time at task value 4426/16, else 10 of currency 3, 金幣: the role's money; ten draws:

@@ -1,4 +1,4 @@
-// Stands in for the game server's golden egg (job 23; its server side is a script): the script call
+// Stands in for the game server's golden egg (its server side is a script): the script call
 // ZaDanCmd ("ApplyActInfo"; "ApplyZaDanLog"; "ApplyZaDan", type, egg: type 1 one egg, 2 every egg
 // left; "ApplyGetRewards", step) is answered through GoldenEggMgr.Instance's S2c* receivers. Three
 // eggs a role; each costs a Golden Hammer (17,8,1,1) and gives one of the preview items. The eggs are

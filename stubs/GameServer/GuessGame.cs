@@ -1,4 +1,4 @@
-// Stands in for the game server's guess game (job 23; its server side is a script): the script call
+// Stands in for the game server's guess game (its server side is a script): the script call
 // GuessGameCmd ("ShowGameInfo"; "BeginGuess"; "Guess", question number, option, both from 1) is
 // answered through GuessGameManager.Instance's S2CGameGuessInfo, S2CBeginGuess and S2CAnswer. The
 // game runs all day (state 2). A role's round is its own copy of guessgame_question.txt's questions

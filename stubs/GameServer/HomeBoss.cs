@@ -1,4 +1,4 @@
-// Stands in for the game server's home bosses, the boss lair's floors (job 23; the bosses' fights are not rebuilt: the
+// Stands in for the game server's home bosses, the boss lair's floors (the bosses' fights are not rebuilt: the
 // wolf of Combat.cs that stands near the role stands in). The stand-in keeps its own copy of the client's
 // homeworldboss.txt rows (1: level 1, floor 1; 2: level 90, floor 2; both on map 1101's neighbour 1102, agreed) and, per
 // boss, who killed it last; a killed boss is back after its TIME seconds (300, 600). A monster killed on a living home

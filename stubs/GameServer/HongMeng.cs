@@ -1,4 +1,4 @@
-// Stands in for the game server's HongMeng amulet monsters (job 23; their fights are not rebuilt). The world keeps how
+// Stands in for the game server's HongMeng amulet monsters (their fights are not rebuilt). The world keeps how
 // many are left on each line of the maps of the client's npcrefreshOne.txt (map 1102: line 1 three, line 2 two; map
 // 1101: none, agreed); a monster the role kills on such a map takes one from its first line with some left. The script
 // call HongMengCmd "ApplyNpcList" is answered with UIHongMengData.OnInit {1: {map: {line: left}}}; the window's go is

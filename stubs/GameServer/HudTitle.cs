@@ -1,4 +1,4 @@
-// Stands in for the game server's HUD titles (not rebuilt; jobs 21, 24). Every role holds the title
+// Stands in for the game server's HUD titles (not rebuilt). Every role holds the title
 // 初出茅廬 (the client's title_level.txt: genre 1, detail 1, level 1), worn from its creation. At entry it
 // gets it on s2c_playertitle_extend 206 (size, sub-protocol, genre, detail, level, param, end time (8),
 // status: S2C_ADD_TITLE 0, status 2 worn or 1 not), then, worn, S2C_SET_CURRENT 2 (the same and the

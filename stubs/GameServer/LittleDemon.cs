@@ -1,4 +1,4 @@
-// Stands in for the game server's little demon (job 23; a companion the server gives for a time). The console line
+// Stands in for the game server's little demon (a companion the server gives for a time). The console line
 // "demon ROLE ID" gives the role the little demon ID of the stand-in's copy of the client's littledemon.txt (1: for 5
 // seconds, renewed for 1440 minutes at 10 of currency 3, 金幣: the role's money, agreed): the server's push message 1 (pushmsg.txt: UIDemonGot,
 // the demon's id) through UIManager.Instance.PushMsg; when its time is out, push message 2 (UIDemonTimeOut: the demon's

@@ -1,4 +1,4 @@
-// Stands in for the game server's lock monster tower (job 23; its server side is a script, its fights not rebuilt).
+// Stands in for the game server's lock monster tower (its server side is a script, its fights not rebuilt).
 // The script call RepressionTowerCmd: "Challenge" clears the next wave of the stand-in's copy of the client's
 // lockmonstertowerroom.txt at once (waves 1-3, agreed; wave n awards n Small Potions); the wave reached today and the
 // best wave go back as task values 4438/2 and 4438/1, which UILockMonsterTower reads (LockMonsterTowerMgr). "GetLevelAward"

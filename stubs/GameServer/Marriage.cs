@@ -1,4 +1,4 @@
-// Stands in for the game server, which is not rebuilt: marriage (job 22), the script call
+// Stands in for the game server, which is not rebuilt: marriage, the script call
 // RelationCoupleCmd. ApplyPropose (offer id, name) takes the offer's token (propose.txt: 1 Small
 // Potion) from the proposer and opens UIPropose on the friend it names (the script call
 // UIManager.Instance.OpenUITextProto2 with nCoupleType, szTargetName, nId); ApplyAcceptPropose

@@ -1,4 +1,4 @@
-// Stands in for the game server's material dungeons (job 23; their floors are not rebuilt, and a role's entries
+// Stands in for the game server's material dungeons (their floors are not rebuilt, and a role's entries
 // start used up). The entries left and the entries bought of a dungeon type are the task values 4425/enter and
 // 4425/buy (UIMaterialInfo's ids: type 1, 神翼副本, 101 and 102), a dungeon's best rating the task value 4425/its id
 // (1 is SSS), synced at the entry. The script call RequestMaterialCmd:

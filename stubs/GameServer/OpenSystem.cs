@@ -1,4 +1,4 @@
-// The stand-in's system opening and newbie guides (jobs 26): the systems open to a role by its level
+// The stand-in's system opening and newbie guides: the systems open to a role by its level
 // are task values of group 4402 (task id the system's id, 1 when open), the guides a role has done
 // those of group 4407 (task id the guide's id), both synced with PLAYER_TASKVALUE_SYNC 164 when the
 // role enters the world and when they change. The console's `level ROLE N` raises a role to level N,

@@ -1,4 +1,4 @@
-// Stands in for the game server's side of the photo task (job 31; its task scripts are not rebuilt). A new role is
+// Stands in for the game server's side of the photo task (its task scripts are not rebuilt). A new role is
 // given task 3 (task_publish's "A Keepsake", Task.cs) beside the first: its one step is the client's RequireTaskValue
 // target, whose link ([openfun=1]) opens UIPhotoGraphic; closing it after a shot sets the task value 3730/1
 // (task_def.txt row 3730 1 1, CLIENT_FLAG 1), which the client sends with PLAYER_TASKVALUE_SYNC 5 (task id, value).

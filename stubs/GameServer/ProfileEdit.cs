@@ -1,5 +1,5 @@
 // Stands in for the game server, which is not rebuilt: the profile card a role fills in about
-// itself (job 31). The script call ProCmd ("EditInfo", field, value), which ProfileCardSetting sends
+// itself. The script call ProCmd ("EditInfo", field, value), which ProfileCardSetting sends
 // for each changed field, keeps the value on the role: "birDay" the birthday as "year-month-day"
 // (refused unless it is a date), "sex" (0 not told, 1, 2), "city" the city code (the province's
 // code plus the city's number), "title" the own title, "desc" the words. The profile reply

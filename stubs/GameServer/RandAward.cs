@@ -1,4 +1,4 @@
-// Stands in for the game server's treasure hunting (job 23; its server side is a script): the script
+// Stands in for the game server's treasure hunting (its server side is a script): the script
 // call RequestrandawardCmd ("ApplyAward", type) draws from its own copy of the client's
 // randawardname.txt (kinds 1-4, any job and level) and answers TreasureHuntingProxy.ApplyAward_S2c
 // (0 and the kinds drawn; -1 when the gold is short). The types are the Lua RandAward's: type 1 one

@@ -1,4 +1,4 @@
-// The stand-in's rank lists (job 24), fetched by RankSystem.ReqRank over HTTP: /rank/lists/?t=<RankType>&k=<guid>_<type>.
+// The stand-in's rank lists, fetched by RankSystem.ReqRank over HTTP: /rank/lists/?t=<RankType>&k=<guid>_<type>.
 // The answer is {"selfRank":n,"data":[row...]}; each row is [place, role id, value, "<escaped {n,v,job,l}>"], the
 // fourth element a JSON text that UIRank unescapes. Rank type 1 (rank_type.txt, agreed): the roles of the server by level,
 // highest first, then by the order they were made;

@@ -1,4 +1,4 @@
-// Stands in for the game server, which is not rebuilt: the right-hand proposal (job 22), the
+// Stands in for the game server, which is not rebuilt: the right-hand proposal, the
 // second path of UIProposeSelect (RighHandPropose): UIPropose lists the offers of CoupleType 2
 // (propose.txt row 2) and sends RelationCoupleCmd ("ApplyPropose", offer id, no name). No one is
 // asked: the role takes the offer's token (1 Small Potion), gets its awards (2 Small Potions) and

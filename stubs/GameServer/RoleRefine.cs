@@ -1,4 +1,4 @@
-// Stands in for the game server's role refine (not rebuilt; job 31). A new role has 30 quench stones
+// Stands in for the game server's role refine (not rebuilt). A new role has 30 quench stones
 // (淬炼石, task value 2025/12) and 20 craft hearts (匠心, 2025/13); its quench level and exp are task
 // value 3173/11 (level << 16 | exp), all synced at entry and when they change (164). The script call
 // RolefineCmd("UpQuenchExp") puts the stones the next level still needs (the client's quench.txt: 10

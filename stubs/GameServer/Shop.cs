@@ -50,9 +50,9 @@ partial class Game
         // The point shop (UITrading's MyRolePointShop tab, UIPointShop): zone 5, priced in 銀幣 (the quick buy's 雜貨商店).
         new Ware { Id = 3001, Zone = 5, Page = 1, Genre = 22, Detail = 1, Particular = 1, Level = 1, CurrencyType = EcBindMoney, Price = 5 },
         new Ware { Id = 3002, Zone = 5, Page = 1, Genre = 17, Detail = 1, Particular = 1, Level = 1, CurrencyType = EcBindMoney, Price = 15 },
-        // A second Iron Sword, to hand a starred one's development on (job 16's inherit).
+        // A second Iron Sword, to hand a starred one's development on (equipment development's inherit).
         new Ware { Id = 1004, Zone = 1, Page = 2, Genre = 1, Detail = 1, Particular = 1, Level = 1, CurrencyType = EcMoney, Price = 100 },
-        // The rename token (銀錢, job 31's UIRename).
+        // The rename token (銀錢, for UIRename).
         new Ware { Id = 1005, Zone = 1, Page = 2, Genre = 18, Detail = 207, Particular = 1, Level = 1, CurrencyType = EcMoney, Price = 10 },
         // The family shop (zone 3, the quick buy's 家族商店; FamilyPages.cs): a Small Potion in 銀幣 once the family's shop is built.
         new Ware { Id = 5001, Zone = 3, Page = 1, Genre = 17, Detail = 1, Particular = 1, Level = 1, CurrencyType = EcBindMoney, Price = 10 },

@@ -1,4 +1,4 @@
-// Stands in for the game server's fight skill points (not rebuilt; job 9). A role earns a point a level
+// Stands in for the game server's fight skill points (not rebuilt). A role earns a point a level
 // (the client's attrib_level_*.txt, FIGHT_SKILL_POINT 1 a level) and spends one on each level above
 // the first of its route's skills (the client's faction table, route 1: Sword Wave 2, up to skill.txt's
 // MaxLevel 3; ReqLevel 0: a skill is raised from a level at most the role's). On s2c_fightskill_extend 224

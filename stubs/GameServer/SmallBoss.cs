@@ -1,4 +1,4 @@
-// Stands in for the game server's personal boss and small world bosses (job 23; the boss fights are not rebuilt: the wolf
+// Stands in for the game server's personal boss and small world bosses (the boss fights are not rebuilt: the wolf
 // of Combat.cs stands in). The stand-in keeps its own copies of the client's singleworldboss.txt (1: level 1, COST 10 of
 // currency 3, 金幣) and smallworldboss.txt rows (1: level 1, back 300 s after its death; 2: level 90, 600 s), all on map
 // 1102 (agreed), and per small boss who killed it last. A monster killed on a living small boss's map by a role of its

@@ -1,4 +1,4 @@
-// Stands in for the game server's endless tower (job 23; its server side is a script, its fights not rebuilt).
+// Stands in for the game server's endless tower (its server side is a script, its fights not rebuilt).
 // The script call SkyTowerCmd ("Challenge") enters the next floor of the stand-in's own copy of the client's
 // roomsettings.txt (floors 1-3, agreed) and, with no fight here, clears it at once: the floor's award (floor n:
 // n Small Potions) lands in the bag and the floor reached goes back as task value (group 4436, task 1), which

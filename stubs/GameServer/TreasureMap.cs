@@ -1,4 +1,4 @@
-// Stands in for the game server's treasure maps (job 23; not rebuilt): a Treasure Map used from the
+// Stands in for the game server's treasure maps (not rebuilt): a Treasure Map used from the
 // bag is handed in, and what it leads to is drawn (result 0: 100 money; 1: 2 Small Potions) and
 // sent to the client's script receiver TaskProxy.TreasureMapResult (the map's item id, the result),
 // which opens UITreasureMap on that result.

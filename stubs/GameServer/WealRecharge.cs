@@ -1,4 +1,4 @@
-// Stands in for the game server's recharge weals (job 25, issue 41; its server side is a script): weal 4,
+// Stands in for the game server's recharge weals (its server side is a script): weal 4,
 // the daily recharge (type 2, client index 11: UIDayRecharge), and weal 5, the mount fund (type 2, index
 // 8: UIInvestFund), both shown in UIWeal. The day's tiers are task values of group 4421: today's
 // recharged amount at 500 (0: no recharge is ever paid) and tier n's state at 500 + n (0 not reached,

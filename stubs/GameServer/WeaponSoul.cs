@@ -1,4 +1,4 @@
-// Stands in for the game server's souls (job 20, not rebuilt): the Weapon Soul item (17,38,1,1) feeds
+// Stands in for the game server's souls (not rebuilt): the Weapon Soul item (17,38,1,1) feeds
 // soul 1, the client's ghostegg row (a weapon soul of WeaponSoulMaxLevel levels). Using the item
 // (UseItem 29, from the soul window's use button) raises the soul a level, synced as the task value
 // 3174/1 (GhostSoulManager.GhostSoulTaskGroup, the soul's id), and takes the item; at the top level

@@ -1,4 +1,4 @@
-// Stands in for the game server's world bosses (job 23; the boss fights are not rebuilt: the wolf of Combat.cs stands in).
+// Stands in for the game server's world bosses (the boss fights are not rebuilt: the wolf of Combat.cs stands in).
 // The stand-in keeps its own copy of the client's WorldBoss.txt rows (1: level 1, 2: level 90; both on map 1101, agreed)
 // and, per boss, who killed it last; a killed boss is back at its next refresh time (TIME: 12:00 and 20:00 for boss 1,
 // 12:00 for boss 2). A monster killed on a living boss's map by a role of the boss's level or above kills that boss.

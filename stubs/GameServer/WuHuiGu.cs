@@ -1,4 +1,4 @@
-// Stands in for the game server's WuHuiGu valley (job 23; its server side is a script, its fights not rebuilt).
+// Stands in for the game server's WuHuiGu valley (its server side is a script, its fights not rebuilt).
 // The script call WuiHuiGuCMD "GetScore" is answered with WuHuiGuProxy.GetScoreResponse {players beaten (no fights
 // between roles here: 0), monsters killed (counted in WorldBoss.cs as Combat.cs kills them), the role's place among the roles online by monsters
 // killed (0 with none), its team's place (0: no team score here), damage to the lord (0), the next lord's time (the next

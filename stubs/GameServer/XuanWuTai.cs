@@ -1,4 +1,4 @@
-// Stands in for the game server's XuanWuTai platform (job 23; its fights are not rebuilt). Entering the activity of
+// Stands in for the game server's XuanWuTai platform (its fights are not rebuilt). Entering the activity of
 // activity.txt row 4 (ActivityManagerCmd 4, "EnterMap": the platform stands in the starting town, so the role stays
 // on its map) starts it: XuanWuTaiMgr.Instance.S2CStart {the role's side (its team, at most 3, or the role alone), the
 // guardians' side} with each member {name, level, faction, ability title, fight power}, a countdown of CountDown seconds
