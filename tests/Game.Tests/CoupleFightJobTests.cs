@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // Job 22's couples' dungeon against the stand-in, with the partner in a second player:
+    // The couples' dungeon against the stand-in, with the partner in a second player:
     // UICoupleFight from the main screen lists couplefight.txt; entering (CoupleFightCmd ApplyEnter)
     // takes both into the dungeon, whose end opens UISettlement's couple fight panel on both sides;
     // leaving it (ApplyLeave) takes the role back.

@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // The draws' record pages (job 23): AdventureManager's page requests (protocol 175) answered by the stand-in.
+    // The draws' record pages: AdventureManager's page requests (protocol 175) answered by the stand-in.
     public class DrawRecordJobTests
     {
         // UITreasureHunting asks for its lists as it opens: after a draw (the day's free one, or an earlier test's) the

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // Jobs 10, 12 and 13 between this client and a second player: private chat with a friend picked in
+    // Chat, friends and team between this client and a second player: private chat with a friend picked in
     // the relations window's list, the friend removed from the player menu, and a team line relayed to the
     // team's members, the second role still listed around after the client's npc time-out.
     public class FriendTeamChatJobTests

@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // Job 20's god ride in the world against the game server stand-in: the Mount Stone's tips open the
+    // The god ride in the world against the game server stand-in: the Mount Stone's tips open the
     // god ride window (UIGodRideSystem, its class UIGodeRideSystem) on its level page, at the level of
     // its task value; one level up through the client's script WAndGW for three stones (the first brings
     // its mount skin, shown in UIFastEquip), then the next, short of them, is refused by the page, which

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // The gold and silver tower (job 23) as a player opens it from the main screen against the stand-in.
+    // The gold and silver tower as a player opens it from the main screen against the stand-in.
     public class GoldSilverTowerJobTests
     {
         // UIGoldAndSilverTower shows floor 1's prizes and the day's free draw; a draw spins, stops on the

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // Jobs 26 and 27 in the world against the game server stand-in: a window locked below its level
+    // The newbie guide, system opening and settings in the world against the game server stand-in: a window locked below its level
     // opens once the role reaches it, with the system's tips; the settings' tabs, a volume slider and
     // a personal toggle, saved on closing and read back as a start reads them.
     public class GuideSettingsJobTests

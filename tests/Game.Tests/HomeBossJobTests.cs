@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // The home boss (job 23): UIWorldBoss's home boss tab lists the floors of homeworldboss.txt and
+    // The home boss: UIWorldBoss's home boss tab lists the floors of homeworldboss.txt and
     // their bosses with the stand-in's states (WorldBossCmd GetHomeBossState); a floor above the
     // role's level shows no challenge mark; the challenge asks in UIHomeWBTips for the ticket or the
     // money, and ApplyInHomeBoss takes the role to the boss's map with a pass, whose countdown the

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // The kill's exp on the quick bar's every slot (job 9) and the gem's tip (jobs 15, 16), as a
+    // The kill's exp on the quick bar's every slot and the gem's tip, as a
     // player does them against the game server stand-in.
     public class KillAwardGemTipJobTests
     {

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // Jobs 6 and 7: nothing throws from a log-out to the next entry (a new role of the account on
+    // Log-out and the map: nothing throws from a log-out to the next entry (a new role of the account on
     // the second server); the world map's picture takes a tap and walks the role there, its city tab
     // teleports to a map of the role's level and refuses one above it.
     [TestCaseOrderer("Game.Tests.ByName", "Game.Tests")]

@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // Job 22 against the stand-in, with a second player in the world: a proposal to a friend
+    // Marriage against the stand-in, with a second player in the world: a proposal to a friend
     // (RelationCoupleCmd ApplyPropose), opened on the other side by the scripts (UIPropose) and
     // accepted; the couple state (the Lua Relations table) and the relation list say so.
     public class MarriageJobTests : IClassFixture<MarriageJobTests.Other>

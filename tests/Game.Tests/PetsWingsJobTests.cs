@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // Jobs 19 and 20 in the world against the game server stand-in: the role's pet is summoned and
+    // Pets and wings in the world against the game server stand-in: the role's pet is summoned and
     // recalled; summoning it twice is refused. From the pet window, potency points are added to the pet
     // and raise its named damage on the detail page; confirming with none chosen is refused. On the pet
     // equipment tab the pet's weapon rises a level for its stone (the next, short of stones, is refused by

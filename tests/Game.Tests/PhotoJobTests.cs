@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // Job 31's photo against the stand-in: the photo task a new role is given (task 3), whose
+    // The photo against the stand-in: the photo task a new role is given (task 3), whose
     // target's openfun link opens UIPhotoGraphic as OpenFuncLink opens it.
     public class PhotoJobTests
     {

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // Jobs 31 and 22 against the stand-in, with a second player in the world: the role's own profile
+    // The profile and marriage against the stand-in, with a second player in the world: the role's own profile
     // card edited in UIProfile's editor (ProCmd EditInfo), seen again on reopening and by the other
     // role; the couple's transfer from UIMarry (CoupleRingCmd Transfer2Couple); the right-hand
     // proposal and the ring's one-click level (CoupleRingCmd QuickUpGradeLevel).

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // Job 31 against the stand-in, with a second player in the world: another role's profile in
+    // The profile against the stand-in, with a second player in the world: another role's profile in
     // UIProfile (PlayerProfile 12 → 232, read past its size and sub-protocol as it is sent, with the
     // items the role wears; its companion page from PetCmd ViewOther → PetsProxy.s2cGetOtherAllInfo)
     // and a rename (ChangeNameInput → 190), which takes the token bought in the mall.

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // The fight-power rank (job 24) and the accomplishment window (job 23) against the stand-in:
+    // The fight-power rank and the accomplishment window against the stand-in:
     // UIRank's 戰力 menu lists the roles by the stand-in's fight power; the server opens
     // UIAccomplishment by its text protocol, whose player panel leads to the achievements.
     public class RankAccomplishmentJobTests

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // Ranks (job 24), achievements and a tower (job 23) as a player opens them from the main screen
+    // Ranks, achievements and a tower as a player opens them from the main screen
     // against the stand-in: UIRank on the level rank (rank_menu 2), which the stand-in's web side lists
     // from its roles; UIAchieve; UIEndlessTower.
     public class RankAchieveTowerJobTests
@@ -27,7 +27,7 @@ namespace Game.Tests
             BootedClient.Do("click UIRank/closeBtn");
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIRank")));
         }
-            // Achievements (job 23): UIAchieve lists the level achievements with the stand-in's progress;
+            // Achievements: UIAchieve lists the level achievements with the stand-in's progress;
         // the finished one (level 1) is claimed and its potion lands in the bag; the unfinished one
         // (level 10) shows its count, has no claim button, and the client sends no claim for it.
         [Fact]
@@ -48,7 +48,7 @@ namespace Game.Tests
             BootedClient.Do("click UIAchieve/closeBtn");
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIAchieve")));
         }
-            // The endless tower (job 23): UIEndlessTower shows the next floor; asking for the daily award
+            // The endless tower: UIEndlessTower shows the next floor; asking for the daily award
         // before any challenge is refused by the client with its tip; the challenge closes the window
         // and the stand-in's floor reached comes back as the task value the window reads; the daily
         // award of that floor is then claimed once (task value 3), and the close button closes.
@@ -72,7 +72,7 @@ namespace Game.Tests
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIEndlessTower")));
         }
 
-        // The lock monster tower (job 23): before wave 2 is reached its award can't be claimed (the
+        // The lock monster tower: before wave 2 is reached its award can't be claimed (the
         // button is off); two challenges reach it (task values 4438), and the claim gives its potions.
         [Fact]
         public void LockMonsterTowerAwardIsClaimedOnceReached()
@@ -101,7 +101,7 @@ namespace Game.Tests
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UILockMonsterTower")));
         }
 
-        // WuHuiGu (job 23): the panel asks for the role's score as it opens (WuiHuiGuCMD GetScore) and
+        // WuHuiGu: the panel asks for the role's score as it opens (WuiHuiGuCMD GetScore) and
         // shows the stand-in's answer with the lord's next time; leaving closes it.
         [Fact]
         public void WuHuiGuScoreIsShownAndLeft()
@@ -114,7 +114,7 @@ namespace Game.Tests
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIWuHuiGu")));
         }
 
-        // The world boss (job 23): UIWorldBoss lists the bosses of WorldBoss.txt with the stand-in's
+        // The world boss: UIWorldBoss lists the bosses of WorldBoss.txt with the stand-in's
         // states (WorldBossCmd GetBossState; the level-90 one lives, as no role here can kill it), shows
         // the one chosen, and goes to one: the window closes
         // and the auto path heads for the boss's place (stopped here again). The personal boss and a small
@@ -164,7 +164,7 @@ namespace Game.Tests
             BootedClient.BackToTheStartMap();
         }
 
-        // XuanWuTai (job 23): entered from the activity list (activity 4's go), the stand-in starts
+        // XuanWuTai: entered from the activity list (activity 4's go), the stand-in starts
         // it (XuanWuTaiMgr S2CStart: the role against floor 1's guardian, UIXuanWuTai on its start
         // page); after the countdown the floors are fought and the settlement shows the floors won
         // with the award, which lands in the bag.
@@ -188,7 +188,7 @@ namespace Game.Tests
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIXuanWuTai") && !BootedClient.IsOpen("UIActivity")));
         }
 
-        // The little demon (job 23): the server gives it (console "demon ROLE 1": push message 1,
+        // The little demon: the server gives it (console "demon ROLE 1": push message 1,
         // UIDemonGot); when its time is out, push message 2 opens UIDemonTimeOut with its renewal
         // cost, and renewing it (LittleDemonCmd ApplyReNewTime) costs 10 金幣 and gives it again.
         [Fact]
@@ -208,7 +208,7 @@ namespace Game.Tests
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIDemonGot")));
         }
 
-        // HongMeng (job 23): UIHongmengAmulet lists the stand-in's HongMeng monsters left by map and
+        // HongMeng: UIHongmengAmulet lists the stand-in's HongMeng monsters left by map and
         // line (HongMengCmd ApplyNpcList), a map with none by its next refresh time; a line's go takes
         // the role to its map (UseUnlimitedTrans); the transmit window brings it back.
         [Fact]

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // Job 6 beyond log-out: the stand-in drops the role's live connection and the client wins it back
+    // Beyond log-out: the stand-in drops the role's live connection and the client wins it back
     // as its code does; from the login screen the player switches to the list's second server and
     // makes a role there. Each test ends in the world on the first server.
     public class ReconnectJobTests

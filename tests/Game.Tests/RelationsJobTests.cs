@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // Jobs 11 and 12 between two roles: the client in this process and a second player, each
+    // Mail and friends between two roles: the client in this process and a second player, each
     // opening UIRelations from the main screen. Mail goes through the stand-in's mail boxes (91 →
     // 213), friends through its relations (172 → 210).
     public class RelationsJobTests : IClassFixture<RelationsJobTests.Other>

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // Job 28: script calls both ways. A server script call (s2c_scriptcall 211), packed as the game
+    // Script calls both ways. A server script call (s2c_scriptcall 211), packed as the game
     // server stand-in packs it, goes through the client's protocol dispatch to the scripts'
     // OnServerCall, which calls the C# receiver it names with its values; a window's
     // CallServerScript reaches the stand-in, which decodes its name and values.

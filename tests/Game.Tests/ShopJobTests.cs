@@ -164,7 +164,7 @@ namespace Game.Tests
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIWorldBoss")));
         }
 
-        // The recharge weals in UIWeal (issue 41): the daily recharge's free tier is claimed, its 60
+        // The recharge weals in UIWeal: the daily recharge's free tier is claimed, its 60
         // tier is refused by the client (no recharge is paid) and opens UIRecharge; the mount fund
         // is bought in 銀幣 and its first day's profit claimed, the second day's left 未達成.
         [Fact]

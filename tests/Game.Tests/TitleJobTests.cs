@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // Job 21's ability title in the world against the game server stand-in: the title window's upgrade
+    // The ability title in the world against the game server stand-in: the title window's upgrade
     // raises the title a level, and the stand-in's call ClientProxy.UpdateABTitle refreshes the open
     // window with the new level and its attributes (abilitymagic).
     public class TitleJobTests

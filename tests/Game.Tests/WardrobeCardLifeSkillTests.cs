@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // Jobs 21, 29 and 30 in the world against the game server stand-in: a garment of the wardrobe is
+    // The wardrobe, cards and life skills in the world against the game server stand-in: a garment of the wardrobe is
     // activated and worn; the card window opens without an exception, and a card is activated and
     // levelled up; a recipe is made, and refused without its materials.
     public class WardrobeCardLifeSkillTests

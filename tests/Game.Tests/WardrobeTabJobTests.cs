@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // Job 20's god ride wardrobe tab (UIWingExBase, eFunctionGodRide) in the world against the game
+    // The god ride wardrobe tab (UIWingExBase, eFunctionGodRide) in the world against the game
     // server stand-in: the joystick's opening shows the mount skins of wbhorse; 黑馬, below its level,
     // is refused by the stand-in; 白馬 is activated and worn (and taken off again). The wing window's
     // wardrobe tab (eFunctionWing, through UIWingSystemBase) wears the wing skin 青羽 the same way, and

@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // A level-up in the world (jobs 23 and 26): the stand-in's console raises the role to level 12
+    // A level-up in the world: the stand-in's console raises the role to level 12
     // and sends what the level counts as updates: the achievements' progress, so that the level-10
     // achievement is claimed from UIAchieve, and the fight power, which the help window shows past
     // level 10. It raises the shared role, so its class comes last of the jobs' (LoginFirst), after
