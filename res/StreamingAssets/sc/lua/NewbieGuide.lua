@@ -1,4 +1,4 @@
--- The newbie guide's script members that NewbieGuideManager and UINewbieGuide ask (job 26). The
+-- The newbie guide's script members that NewbieGuideManager and UINewbieGuide ask. The
 -- guides' own rows (newbieGuide.txt) carry everything they need, so the scripts add nothing: a guide
 -- that hands its check to the script may start, and no step gets a value, a wait or a circle place
 -- of the script's own. WaitUIEventOver is left out: a step without text is held while it gives any
