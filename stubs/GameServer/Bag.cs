@@ -225,7 +225,7 @@ partial class Game
                 }
             while (count > 0)
             {
-                int n = Math.Min(count, (int)kind.StackMax);
+                int n = Math.Min(count, kind.StackMax);
                 SendItem(Place(kind, (ushort)n, RoomBag), way);
                 count -= n;
             }

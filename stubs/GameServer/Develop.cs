@@ -353,7 +353,7 @@ partial class Game
     {
         foreach (BagItem i in mRole.Items.FindAll(i => i.Kind == kind && i.Room == RoomBag))
         {
-            int take = Math.Min(count, (int)i.Count);
+            int take = Math.Min(count, i.Count);
             if (take > 0)
                 TakeItem(i.Id, take);
             count -= take;

@@ -50,7 +50,7 @@ partial class Game
             if (records == null)
                 return;
             int pages = Math.Max(1, (records.Count + RecordsPerPage - 1) / RecordsPerPage);
-            page = (byte)Math.Clamp((int)page, 1, pages);
+            page = (byte)Math.Clamp(page, 1, pages);
             var lines = records.GetRange((page - 1) * RecordsPerPage, Math.Min(RecordsPerPage, records.Count - (page - 1) * RecordsPerPage));
             body.Byte(page).Byte((byte)pages).Byte((byte)lines.Count);
             foreach (string line in lines)

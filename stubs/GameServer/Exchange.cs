@@ -72,7 +72,7 @@ partial class Game
         if (lot.Pet != null)
             return new PbWriter().Int(1, lot.Id).Int(2, lot.Pet.Template).Int(3, lot.Price).Int(4, ExchangeCurrency).Int(5, LotStatus(lot)).Int(6, lot.FavouredBy.Contains(mRole) ? 1 : 0).Int(7, lot.FavouredBy.Count)
                 .Int(8, LotTimeLeft(lot)).Int(9, ExchangePetType).Bytes(10, PetView(lot.Pet)).Int(11, 1).Str(12, lot.Seller.Name).Int(13, lot.Seller.Faction).Int(14, 0).Int(15, lot.Seller.Level);
-        byte[] view = new PacketWriter((byte)0).UInt((uint)lot.Id).Byte(lot.Kind.Genre).UShort(lot.Kind.Detail)
+        byte[] view = new PacketWriter(0).UInt((uint)lot.Id).Byte(lot.Kind.Genre).UShort(lot.Kind.Detail)
             .UShort(lot.Kind.Particular).Byte(lot.Kind.Level).UShort((ushort)lot.Count).ToArray();
         return new PbWriter().Int(1, lot.Id).Int(2, ServerType(lot.Kind)).Int(3, lot.Price).Int(4, ExchangeCurrency)
             .Int(5, CommodityValid).Int(6, lot.FavouredBy.Contains(mRole) ? 1 : 0).Int(7, lot.FavouredBy.Count).Int(8, ExchangeValidSeconds).Int(9, 0).Bytes(10, view[1..]).Int(11, 0)

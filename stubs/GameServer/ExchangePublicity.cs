@@ -55,7 +55,7 @@ partial class Game
     {
         byte[] name = System.Text.Encoding.UTF8.GetBytes(PetNames[pet.Template - 1]);
         int[] skills = pet.Skills.Where(s => s > 0).ToArray();
-        PacketWriter w = new PacketWriter((byte)0).UInt((uint)pet.Template).UShort((ushort)pet.Level).Int(0).Int(pet.Life)
+        PacketWriter w = new PacketWriter(0).UInt((uint)pet.Template).UShort((ushort)pet.Level).Int(0).Int(pet.Life)
             .UShort((PetGrowLower + PetGrowUpper) / 2);
         foreach (int aptitude in pet.Aptitudes.Concat(pet.AptitudesUL).Concat(pet.Potency).Concat(pet.Potency.Select(p => PetBasePotency + p)))
             w.UShort((ushort)aptitude);

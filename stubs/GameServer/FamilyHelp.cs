@@ -124,7 +124,7 @@ partial class Game
         }
         for (int left = task.NeedCount, k = 0; left > 0; k++)
         {
-            int take = Math.Min(left, (int)stacks[k].Count);
+            int take = Math.Min(left, stacks[k].Count);
             TakeItem(stacks[k].Id, take);
             left -= take;
         }

@@ -63,7 +63,7 @@ partial class Game
             foreach (var b in HomeBosses)
                 if (arg == 0 || arg == b.Floor)
                     states[b.Index] = new Dictionary<string, object> { { "szKillerName", mWorld.HomeBossKiller[b.Index] ?? "" }, { "bLive", HomeBossLives(b.Index) },
-                        { "nReviveTime", HomeBossLives(b.Index) ? 0.0 : (double)new DateTimeOffset(mWorld.HomeBossBack[b.Index]).ToUnixTimeSeconds() } };
+                        { "nReviveTime", HomeBossLives(b.Index) ? 0.0 : new DateTimeOffset(mWorld.HomeBossBack[b.Index]).ToUnixTimeSeconds() } };
             SendScript("WorldBossProxy.s2cGetHomeBossState", states);
         }
         else if (cmd == "ApplyInHomeBoss" && Array.Exists(HomeBosses, b => b.Index == arg))

@@ -118,7 +118,7 @@ partial class Game
                 BagItem to = mRole.ItemAt(p.Byte(), p.Byte(), p.Byte());
                 if (from == null || to == null || from == to || from.Kind != to.Kind)
                     continue;
-                int moved = Math.Min((int)from.Count, to.Kind.StackMax - to.Count);
+                int moved = Math.Min(from.Count, to.Kind.StackMax - to.Count);
                 if (moved <= 0)
                     continue;
                 to.Count += (ushort)moved;
@@ -167,7 +167,7 @@ partial class Game
             }
             foreach (BagItem i in mRole.Items.FindAll(i => i.Kind == ore && i.Room == RoomBag))
             {
-                int take = Math.Min(fromOre, (int)i.Count);
+                int take = Math.Min(fromOre, i.Count);
                 if (take > 0) TakeItem(i.Id, take);
                 fromOre -= take;
             }

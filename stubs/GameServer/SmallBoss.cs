@@ -55,7 +55,7 @@ partial class Game
             var states = new Dictionary<double, object>();
             foreach (var b in SmallBosses)
                 states[b.Index] = new Dictionary<string, object> { { "szKillerName", mWorld.SmallBossKiller[b.Index] ?? "" }, { "bLive", SmallBossLives(b.Index) },
-                    { "nReviveTime", SmallBossLives(b.Index) ? 0.0 : (double)new DateTimeOffset(mWorld.SmallBossBack[b.Index]).ToUnixTimeSeconds() } };
+                    { "nReviveTime", SmallBossLives(b.Index) ? 0.0 : new DateTimeOffset(mWorld.SmallBossBack[b.Index]).ToUnixTimeSeconds() } };
             SendScript("WorldBossProxy.s2cGetSmallBossState", states);
             return true;
         }

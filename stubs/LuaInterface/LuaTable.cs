@@ -98,7 +98,7 @@ namespace LuaInterface
             Lua s = LuaDLL.S(L);
             int top = s.GetTop();
             PushSelf(L);
-            int n = (int)s.RawLen(-1);
+            int n = s.RawLen(-1);
             T[] a = new T[n];
             for (int i = 1; i <= n; i++)
             {

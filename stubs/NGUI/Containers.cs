@@ -49,7 +49,7 @@ public class UIWidgetContainer : MonoBehaviour
         if (found != null) go = found.gameObject;
         else
         {
-            go = (GameObject)Instantiate(template, transform);
+            go = Instantiate(template, transform);
             go.name = name;
             go.layer = gameObject.layer;
             if (bItemClickEvent) UIEventListener.Get(go).onClick += ClickToHolder;

@@ -189,7 +189,7 @@ namespace PathologicalGames
 
         internal Transform NewCopy()
         {
-            Transform copy = (Transform)UnityEngine.Object.Instantiate(prefab, owner.group);
+            Transform copy = UnityEngine.Object.Instantiate(prefab, owner.group);
             copy.name = prefab.name + (spawned.Count + despawned.Count + 1).ToString("000");
             return copy;
         }

@@ -290,7 +290,7 @@ namespace UnityEngine
         {
             c.Done = true;
             coroutines.Remove(c);
-            foreach (Coroutine w in coroutines.ToArray()) if (w.Wait == (object)c && !w.Done) Step(w);
+            foreach (Coroutine w in coroutines.ToArray()) if (w.Wait == c && !w.Done) Step(w);
         }
 
         internal static void StopCoroutines(MonoBehaviour owner, Predicate<Coroutine> which)
