@@ -80,8 +80,7 @@ partial class Game
                     Relate(proposer, Couple, mRole);
                     foreach (Role r in new[] { mRole, proposer })
                     {
-                        Game g = mWorld.FindOnline(r.Name);
-                        g?.GiveItem(17, 1, 1, 1, 2);
+                        mWorld.FindOnline(r.Name)?.GiveItem(17, 1, 1, 1, 2);
                         SetCouple(r, Engaged);
                     }
                     break;

@@ -65,8 +65,7 @@ namespace UnityEngine
             }
             foreach (Transform ch in src.transform.children)
             {
-                GameObject cd = CopyTree(ch.gameObject, map);
-                Transform ct = cd.transform;
+                Transform ct = CopyTree(ch.gameObject, map).transform;
                 ct.SetParent(dst.transform, false);
                 ct.localPosition = ch.localPosition; ct.localRotation = ch.localRotation; ct.localScale = ch.localScale;
             }
