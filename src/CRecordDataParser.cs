@@ -6,42 +6,42 @@ public class CRecordDataParser
 {
 	public static Dictionary<string, CPlayerLastLoginInfo> Parse(string str)
 	{
-		string[] array = str.Split('#');
+		string[] entries = str.Split('#');
 		Dictionary<string, CPlayerLastLoginInfo> dictionary = new Dictionary<string, CPlayerLastLoginInfo>();
-		for (int i = 0; i < array.Length; i++)
+		for (int i = 0; i < entries.Length; i++)
 		{
-			string[] array2 = array[i].Split(new char[]
+			string[] entryParts = entries[i].Split(new char[]
 			{
 				'$'
 			});
-			if (array2.Length == 2)
+			if (entryParts.Length == 2)
 			{
 				CPlayerLastLoginInfo cPlayerLastLoginInfo = new CPlayerLastLoginInfo();
-				string text = array2[0];
-				string[] array3 = text.Split(new char[]
+				string part = entryParts[0];
+				string[] fields = part.Split(new char[]
 				{
 					'_'
 				});
-				cPlayerLastLoginInfo.mStrAccount = array3[0];
-				cPlayerLastLoginInfo.mStrPsw = array3[1];
-				text = array2[1];
-				string[] array4 = text.Split(new char[]
+				cPlayerLastLoginInfo.mStrAccount = fields[0];
+				cPlayerLastLoginInfo.mStrPsw = fields[1];
+				part = entryParts[1];
+				string[] serverEntries = part.Split(new char[]
 				{
 					'&'
 				});
-				for (int j = 0; j < array4.Length; j++)
+				for (int j = 0; j < serverEntries.Length; j++)
 				{
-					text = array4[j];
-					array3 = text.Split(new char[]
+					part = serverEntries[j];
+					fields = part.Split(new char[]
 					{
 						'_'
 					});
 					CRecordServerItem cRecordServerItem = new CRecordServerItem();
-					cRecordServerItem.mSvrName = array3[0];
-					cRecordServerItem.mSvrId = int.Parse(array3[1]);
-					cRecordServerItem.mAccessSvr = array3[2];
-					cRecordServerItem.mRoleName = array3[3];
-					cRecordServerItem.mRoleLv = int.Parse(array3[4]);
+					cRecordServerItem.mSvrName = fields[0];
+					cRecordServerItem.mSvrId = int.Parse(fields[1]);
+					cRecordServerItem.mAccessSvr = fields[2];
+					cRecordServerItem.mRoleName = fields[3];
+					cRecordServerItem.mRoleLv = int.Parse(fields[4]);
 					cPlayerLastLoginInfo.mLocalSvrLst.Add(cRecordServerItem);
 				}
 				dictionary[cPlayerLastLoginInfo.mStrAccount] = cPlayerLastLoginInfo;
@@ -80,12 +80,12 @@ public class CRecordDataParser
 
 	public static string FormatRecordInfo(Dictionary<string, CPlayerLastLoginInfo> loginInfo)
 	{
-		string text = "";
-		foreach (string current in loginInfo.Keys)
+		string result = "";
+		foreach (string account in loginInfo.Keys)
 		{
-			string text2 = string.Format("{0}#", loginInfo[current].FormatString());
-			text = string.Format("{0}{1}", text, text2);
+			string entry = string.Format("{0}#", loginInfo[account].FormatString());
+			result = string.Format("{0}{1}", result, entry);
 		}
-		return text;
+		return result;
 	}
 }
