@@ -132,11 +132,10 @@ internal class ConstDefineMgr
 	{
 		for (int i = 1; i < lines.Count; i++)
 		{
-			string[] array = lines[i];
-			string text = array[1];
-			if (text != null)
+			string name = lines[i][1];
+			if (name != null)
 			{
-				switch (text)
+				switch (name)
 				{
 				case "pvpHp":
 					this.mPvpHp = int.Parse(lines[i][2]);
@@ -309,10 +308,10 @@ internal class ConstDefineMgr
 					{
 						','
 					};
-					string[] array2 = lines[i][2].Split(separator);
-					foreach (string a in array2)
+					string[] levels = lines[i][2].Split(separator);
+					foreach (string level in levels)
 					{
-						short key = short.Parse(a);
+						short key = short.Parse(level);
 						this.mNotShowLevelUpEffect[key] = true;
 					}
 					break;
@@ -328,41 +327,41 @@ internal class ConstDefineMgr
 		{
 			';'
 		};
-		string[] array = szReward.Split(separator);
+		string[] rewards = szReward.Split(separator);
 		List<CommonMaterialData> list = new List<CommonMaterialData>();
-		for (int i = 0; i < array.Length; i++)
+		for (int i = 0; i < rewards.Length; i++)
 		{
-			if (!string.IsNullOrEmpty(array[i]))
+			if (!string.IsNullOrEmpty(rewards[i]))
 			{
-				char[] separator2 = new char[]
+				char[] fieldSeparator = new char[]
 				{
 					','
 				};
-				string[] array2 = array[i].Split(separator2);
-				CommonMaterialData item = ItemSetting.ParseCommonMaterialData(array2);
+				string[] fields = rewards[i].Split(fieldSeparator);
+				CommonMaterialData item = ItemSetting.ParseCommonMaterialData(fields);
 				list.Add(item);
 			}
 		}
 		return list;
 	}
 
-	private void InitTitleLimit(int[] array, string str)
+	private void InitTitleLimit(int[] limits, string str)
 	{
 		char[] separator = new char[]
 		{
 			','
 		};
-		string[] array2 = str.Split(separator);
-		if (array2.Length != array.Length)
+		string[] values = str.Split(separator);
+		if (values.Length != limits.Length)
 		{
 			return;
 		}
-		for (int i = 0; i < array.Length; i++)
+		for (int i = 0; i < limits.Length; i++)
 		{
-			array[i] = int.Parse(array2[i]);
-			if (array[i] < 0)
+			limits[i] = int.Parse(values[i]);
+			if (limits[i] < 0)
 			{
-				array[i] = int.MaxValue;
+				limits[i] = int.MaxValue;
 			}
 		}
 	}
@@ -374,12 +373,12 @@ internal class ConstDefineMgr
 		{
 			'|'
 		};
-		string[] array = str.Split(separator);
-		for (int i = 0; i < array.Length; i++)
+		string[] offsets = str.Split(separator);
+		for (int i = 0; i < offsets.Length; i++)
 		{
-			if (!string.IsNullOrEmpty(array[i]))
+			if (!string.IsNullOrEmpty(offsets[i]))
 			{
-				this.mSklJoystickOffset[i] = this.ParseVector2(array[i]);
+				this.mSklJoystickOffset[i] = this.ParseVector2(offsets[i]);
 			}
 		}
 	}
@@ -390,11 +389,11 @@ internal class ConstDefineMgr
 		{
 			','
 		};
-		string[] array = val.Split(separator);
-		Vector2 zero = Vector2.zero;
-		zero.x = float.Parse(array[0], System.Globalization.CultureInfo.InvariantCulture);
-		zero.y = float.Parse(array[1], System.Globalization.CultureInfo.InvariantCulture);
-		return zero;
+		string[] parts = val.Split(separator);
+		Vector2 result = Vector2.zero;
+		result.x = float.Parse(parts[0], System.Globalization.CultureInfo.InvariantCulture);
+		result.y = float.Parse(parts[1], System.Globalization.CultureInfo.InvariantCulture);
+		return result;
 	}
 
 	public Vector3 ParseVector3(string val)
@@ -403,11 +402,11 @@ internal class ConstDefineMgr
 		{
 			','
 		};
-		string[] array = val.Split(separator);
-		Vector3 zero = Vector3.zero;
-		zero.x = float.Parse(array[0], System.Globalization.CultureInfo.InvariantCulture);
-		zero.y = float.Parse(array[1], System.Globalization.CultureInfo.InvariantCulture);
-		zero.z = float.Parse(array[2], System.Globalization.CultureInfo.InvariantCulture);
-		return zero;
+		string[] parts = val.Split(separator);
+		Vector3 result = Vector3.zero;
+		result.x = float.Parse(parts[0], System.Globalization.CultureInfo.InvariantCulture);
+		result.y = float.Parse(parts[1], System.Globalization.CultureInfo.InvariantCulture);
+		result.z = float.Parse(parts[2], System.Globalization.CultureInfo.InvariantCulture);
+		return result;
 	}
 }
