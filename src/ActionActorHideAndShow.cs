@@ -53,7 +53,6 @@ public class ActionActorHideAndShow : ActionMonoGeneric<ActionNodeActorHideAndSh
            str =  "顯示{0}";
         else
            str =  "隱藏{0}";
-        string str1 = string.Format(str, node.actor == null ? "未設置" : node.actor.name);
-        return str1;
+        return string.Format(str, node.actor == null ? "未設置" : node.actor.name);
     }
 }
