@@ -766,7 +766,7 @@ public class ActorTitleShowMgr : MonoBehaviour
 
 		// When currentLifeMax is 0 the float division gives NaN or infinity rather than an
 		// exception.
-		float bloodFill = (float)npc.currentLife / (float)npc.currentLifeMax;
+		float bloodFill = (float)npc.currentLife / npc.currentLifeMax;
 		// Only titles with a running hide timer (monsters) react; a drop from 0.8 to 0.6 re-shows
 		// the title, resets the timer and stores 0.6 as the new threshold.
 		if (info.mHideTime > 0 && bloodFill < info.mBloodFill)

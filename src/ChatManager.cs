@@ -2052,7 +2052,7 @@ public class ChatManager
         array = new byte[dataArray.Length + 4];
         for (int j = 0; j < 3; ++j)
         {
-            array[j] = (byte)255;
+            array[j] = 255;
         }
         array[3] = (byte)(int)type;
         dataArray.CopyTo(array, 4);

@@ -56,7 +56,7 @@ public class ContinueTimeTip : MonoBehaviour
         UIPropItem.setIcon(wardItem.mIcon, cur.iconName, null);
 
         costItem.FastSetClickDefault();
-        costItem.Init(Item.CreateItem(cur.TimeExpendStuffItem), 0, (uint)int.MaxValue);
+        costItem.Init(Item.CreateItem(cur.TimeExpendStuffItem), 0, int.MaxValue);
 
         int itemCount = ItemManager.instance.GetItemNumInBag(cur.TimeExpendStuffItem);
         if (itemCount < cur.TimeExpendStuffItemNum)

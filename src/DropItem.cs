@@ -23,10 +23,10 @@ public class DropItem : MonoBehaviour
     public static Color ColorFromStupidOldFormat(uint oldStyleColor)
     {
         Color nc = new Color();
-        nc.b = (float)(oldStyleColor & 0x000000FF) / 255.0f;
-        nc.g = (float)((oldStyleColor & 0x0000FF00) >> 8) / 255.0f;
-        nc.r = (float)((oldStyleColor & 0x00FF0000) >> 16) / 255.0f;
-        nc.a = (float)((oldStyleColor & 0xFF000000) >> 24) / 255.0f;
+        nc.b = (oldStyleColor & 0x000000FF) / 255.0f;
+        nc.g = ((oldStyleColor & 0x0000FF00) >> 8) / 255.0f;
+        nc.r = ((oldStyleColor & 0x00FF0000) >> 16) / 255.0f;
+        nc.a = ((oldStyleColor & 0xFF000000) >> 24) / 255.0f;
         return nc;
     }
 
@@ -331,7 +331,7 @@ public class DropItem : MonoBehaviour
 		dropRotCurve = new AnimationCurve();
 		dropRotCurve.AddKey(0f, 0f);
 		// Spins 3 or 4 full turns, since the integer Range excludes the upper bound.
-		dropRotCurve.AddKey(1f, (float)(UnityEngine.Random.Range(3, 5) * 360));
+		dropRotCurve.AddKey(1f, UnityEngine.Random.Range(3, 5) * 360);
 
 		modelDropRotateAxis = UnityEngine.Random.insideUnitSphere;
 		// Biasing toward the x axis keeps the spin mostly a forward tumble.

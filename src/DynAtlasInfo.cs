@@ -136,7 +136,7 @@ public class DynAtlasInfo
     private void InitWhitePlace(int idx)
     {
         List<int> sameIdxs = new List<int>();
-        int iconSpace = (int)Mathf.Sqrt((float)this.mCount);
+        int iconSpace = (int)Mathf.Sqrt(this.mCount);
         int x = idx % iconSpace;
         int y = idx / iconSpace;
         // x is a remainder modulo iconSpace, so this test is always true, and neighbour indices
