@@ -655,7 +655,7 @@ public class ChatManager
         info.mChatType = ChatType.OneSay;
         info.mFamilyPostion = string.Empty;
 
-        if ((int)data.redPacketCustomType == 0)
+        if (data.redPacketCustomType == RedPacketMgr.eCustomRedPacketType.World)
             info.mChannelType = ChannelType.World;
         else
         {
