@@ -44,18 +44,18 @@ public class AddPointItem : UnityEngine.MonoBehaviour {
     public void addValue(bool add,int addNum = 1)
     {
         // Steps from the temporary value set by ValueChange, so repeated clicks accumulate.
-        int num = tempFinal;
+        int added = tempFinal;
         if (!add)//减潜力
         {
-            num -= addNum;
+            added -= addNum;
         }
         else
         {
-            num += addNum;
+            added += addNum;
         }
         
         // Moving the slider fires ValueChange, which recomputes useNum and clamps the position.
-        mAddSlider.value = (num + final) / total;
+        mAddSlider.value = (added + final) / total;
     }
     //不加点时，根据限制条件进行设置
     public void InitSlider(int petid, int basePotecy, int finalPotency, int npotency)
@@ -89,9 +89,9 @@ public class AddPointItem : UnityEngine.MonoBehaviour {
 
     public void ValueChange(UISlider slider)
     {
-        float temp = total * slider.value;
+        float potencyAtSlider = total * slider.value;
         // Added points are the slider position scaled to the cap minus the committed value.
-        useNum = UIHelper.floatToInt(temp - final);
+        useNum = UIHelper.floatToInt(potencyAtSlider - final);
         tempFinal = useNum;
         if (useNum <= 0)
         {
@@ -121,9 +121,9 @@ public class AddPointItem : UnityEngine.MonoBehaviour {
                 if (panel.GetUsedNum() >= petItem.GetLeftPotency())
                 {
                     panel.ShowAddBtn(false);
-                    int temp1 = panel.GetUsedNum() - petItem.GetLeftPotency();
+                    int excess = panel.GetUsedNum() - petItem.GetLeftPotency();
                     // Example: with 5 unspent and 7 used in total, this row loses 2 points.
-                    slider.value = (final + (useNum - temp1)) / total;
+                    slider.value = (final + (useNum - excess)) / total;
                 }
                 else
                 {
@@ -144,16 +144,16 @@ public class AddPointItem : UnityEngine.MonoBehaviour {
     /// </summary>
     public int getTargetPotency()
     {
-        int flag = 0;
+        int target = 0;
         if (useNum > 0)
         {
-            flag = useNum + potency;
+            target = useNum + potency;
         }
         else
         {
-            flag = potency;
+            target = potency;
         }
-        return flag;
+        return target;
     }
 
     public PetItem GetCurItem()

@@ -1285,7 +1285,7 @@ public class ChatManager
             int j = i + 4;
             if (j < str.Length)
             {
-                bool flag = true;
+                bool onlyLettersDigitsDots = true;
                 int dotCount = 0;
                 for (int k = i; k <= j; ++k)
                 {
@@ -1301,7 +1301,7 @@ public class ChatManager
                                 }
                                 else
                                 {
-                                    flag = false;
+                                    onlyLettersDigitsDots = false;
                                     break;
                                 }
                             }
@@ -1309,7 +1309,7 @@ public class ChatManager
                     }
                 }
 
-                if (flag && dotCount <= 2)
+                if (onlyLettersDigitsDots && dotCount <= 2)
                 {
                     return true;
                 }
