@@ -68,8 +68,8 @@ public class AchieveBtnItem : MonoBehaviour
 			return;
 		// Selects child 1, not child 0, so at least two children must exist; with only one child
 		// this throws.
-		Transform obj = mBtnGrid.transform.GetChild(1);
-		BtnItem btn = obj.GetComponent<BtnItem>();
+		Transform child = mBtnGrid.transform.GetChild(1);
+		BtnItem btn = child.GetComponent<BtnItem>();
 		btn.SelectThis(true);
 	}
 

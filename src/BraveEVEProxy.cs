@@ -51,24 +51,24 @@ public class BraveEVEProxy
         /// </summary>
         public int CompareTo(object obj)
         {
-            int num = 0;
+            int result = 0;
             try
             {
                 RankItem info = (RankItem)obj;
                 if (this.nQueue > info.nQueue)
                 {
-                    num = 1;
+                    result = 1;
                 }
                 else if (this.nQueue < info.nQueue)
                 {
-                    num = -1;
+                    result = -1;
                 }
             }
             catch (Exception ex)
             {
                 throw new Exception("比較異常", ex.InnerException);
             }
-            return num;
+            return result;
         }
     }
 
@@ -85,18 +85,18 @@ public class BraveEVEProxy
         EVERankInfo eVERankInfo = new EVERankInfo();
         if (table != null)
         {
-            LuaInterface.LuaTable table2 = table[1] as LuaInterface.LuaTable;
+            LuaInterface.LuaTable rankRows = table[1] as LuaInterface.LuaTable;
             eVERankInfo.nSuccessCampId = (int)((double)table[2]);
             eVERankInfo.campOneRecord = (int)((double)table[3]);
             eVERankInfo.campTwoRecord = (int)((double)table[4]);
             eVERankInfo.myRealName = (string)table[5];
 
-            for (int i = 0; i < table2.Count; i++)
+            for (int i = 0; i < rankRows.Count; i++)
             {
                 RankItem item = new RankItem();
-                string str = (string) table2[i + 1];
+                string row = (string) rankRows[i + 1];
                 item.nQueue = i + 1;
-                string[] strArry = str.Split(',');
+                string[] strArry = row.Split(',');
                 item.strName = strArry[0];
                 item.kinName = strArry[1];
                 item.braveLv = int.Parse(strArry[2]);

@@ -6,14 +6,14 @@ public class BuyEnergyInfo
 
 	public BuyEnergyInfo(string col)
 	{
-		string[] array = col.Split(new char[]
+		string[] costs = col.Split(new char[]
 		{
 			';'
 		});
-		this.mBuyEnergyDiamond = new short[array.Length];
+		this.mBuyEnergyDiamond = new short[costs.Length];
 		for (int i = 0; i < this.mBuyEnergyDiamond.Length; i++)
 		{
-			this.mBuyEnergyDiamond[i] = short.Parse(array[i]);
+			this.mBuyEnergyDiamond[i] = short.Parse(costs[i]);
 		}
 	}
 

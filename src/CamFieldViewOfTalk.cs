@@ -25,13 +25,13 @@ public class CamFieldViewOfTalk : Singleton<CamFieldViewOfTalk>
 		// id overwrites the earlier row.
 		for (int i = 1; i < lines.Count; ++i)
 		{
-			string[] item = lines[i];
-			if (string.IsNullOrEmpty(item[0]))
+			string[] row = lines[i];
+			if (string.IsNullOrEmpty(row[0]))
 				continue;
-			int templateId = int.Parse(item[0]);
-			float field = float.Parse(item[1], System.Globalization.CultureInfo.InvariantCulture);
-			Vector3 vec = Utils.VectorParse(item[2]);
-			Vector3 npcRotate = Utils.VectorParse(item[3]);
+			int templateId = int.Parse(row[0]);
+			float field = float.Parse(row[1], System.Globalization.CultureInfo.InvariantCulture);
+			Vector3 vec = Utils.VectorParse(row[2]);
+			Vector3 npcRotate = Utils.VectorParse(row[3]);
 			CamFieldViewOfTalk.CameraData cameraData = new CamFieldViewOfTalk.CameraData(field, vec, npcRotate);
 			_mView[templateId] = cameraData;
 		}
