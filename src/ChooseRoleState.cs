@@ -56,17 +56,17 @@ public class ChooseRoleState : GameState
             }
             else
             {
-                float num = this.curProgress * 100f;
-                if (num < 100f)
+                float percent = this.curProgress * 100f;
+                if (percent < 100f)
                 {
-                    num += 1f;
+                    percent += 1f;
                 }
                 else
                 {
                     this.curProgress = 100f;
                     this._mLoadingLevel.allowSceneActivation = true;
                 }
-                this.curProgress = num / 100f;
+                this.curProgress = percent / 100f;
             }
         }
         SceneLoading.Instance.SetProgress(this.curProgress);

@@ -69,10 +69,10 @@ public class CoupleFightSettlementItem : SettlementBase
     private void InitAward(List<RewardData> lstRewards)
     {
         //需要增加的prop数量
-        int tmp = awardGrid.transform.childCount;
+        int slotCount = awardGrid.transform.childCount;
         // Adds prop slots until there are as many as rewards; existing extra slots are reused or
         // hidden later.
-        while (tmp++ < lstRewards.Count)
+        while (slotCount++ < lstRewards.Count)
         {
             UIPropItem propItem = UIPropItemMgr.Instance.GetPropItem(mUiBase, awardGrid.transform, Vector3.zero, "prop");
             propItem.gameObject.SetActive(true);

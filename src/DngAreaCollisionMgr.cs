@@ -111,10 +111,10 @@ public class DngAreaCollisionMgr : Singleton<DngAreaCollisionMgr>
     {
         // Pooled objects come back inactive and without a parent; the caller must activate and
         // place them.
-        GameObject temp = null;
+        GameObject particle = null;
         if (m_AreaCollisionParticle.Count > 0)
         {
-            temp = m_AreaCollisionParticle.Pop();
+            particle = m_AreaCollisionParticle.Pop();
         }
         else
         {
@@ -124,10 +124,10 @@ public class DngAreaCollisionMgr : Singleton<DngAreaCollisionMgr>
                 // instantiations.
                 m_ParticleTemp = Resources.Load<GameObject>("Effect/kongqiqiang");
             }
-            temp = GameObject.Instantiate(m_ParticleTemp);
+            particle = GameObject.Instantiate(m_ParticleTemp);
         }
 
-        return temp;
+        return particle;
     }
 
     /// <summary>

@@ -64,34 +64,34 @@ namespace Card
         //购买了某个商品
         public void GoodSellPro(int goodIndex, int goodId, int state)
         {
-            CardShopItemData temp = null;
+            CardShopItemData shopItem = null;
             int index = -1;
             for (int i = 0; i < mShopItemDatas.Count; i++)
             {
                 CardShopItemData wrapData = mShopItemDatas[i];
                 if (wrapData.GoodIndex == goodIndex && wrapData.GoodId == goodId)
                 {
-                    temp = wrapData;
+                    shopItem = wrapData;
                     index = i;
                     break;
                 }
             }
-            if (temp != null)
+            if (shopItem != null)
             {
                 if (state == 1)
                 {
-                    temp.IsSelled = true;
+                    shopItem.IsSelled = true;
                     Messenger<int>.Broadcast("Key_CardShopDataRefresh", index);
                 }
                 else if (state == -1)
                 {
                     // State -2 also falls back to the first currency type when it builds its tip,
                     // because the parser only fills the first way to pay.
-                    UIManager.Instance.PushScreenTip(string.Format("{0}不足", GameUtils.GetECName((int)(temp.WayOneCurType))));
+                    UIManager.Instance.PushScreenTip(string.Format("{0}不足", GameUtils.GetECName((int)(shopItem.WayOneCurType))));
                 }
                 else if (state == -2)
                 {
-                    UIManager.Instance.PushScreenTip(string.Format("{0}不足", GameUtils.GetECName((int)(temp.WayTwoCurType))));
+                    UIManager.Instance.PushScreenTip(string.Format("{0}不足", GameUtils.GetECName((int)(shopItem.WayTwoCurType))));
                 }
             }
         }
@@ -152,23 +152,23 @@ namespace Card
 
             // 刷新所需货币信息
             RefreshCount = Convert.ToInt32(table["nRt"]);
-            LuaTable table2 = table["tbCn"] as LuaTable;
-            if (table2 != null)
+            LuaTable refreshCost = table["tbCn"] as LuaTable;
+            if (refreshCost != null)
             {
-                int currency = Convert.ToInt32(table2[1]);
-                int num = Convert.ToInt32(table2[2]);
+                int currency = Convert.ToInt32(refreshCost[1]);
+                int price = Convert.ToInt32(refreshCost[2]);
                 // A negative currency code collapses to -1.
                 RefreshCurType = (eCurrencyType)(currency >= 0 ? currency : -1);
 
                 // The server's -2 becomes -1, kept apart from the other negative values, which
                 // become 0. Callers can therefore tell this one case from a free refresh.
-                if (num == -2)
+                if (price == -2)
                 {
                     RefreshCurNum = -1;
                 }
                 else
                 {
-                    RefreshCurNum = num >= 0 ? num : 0;
+                    RefreshCurNum = price >= 0 ? price : 0;
                 }
             }
             else
@@ -189,7 +189,7 @@ namespace Card
                 // The server time is shifted by the time-zone offset in hours so that the modulo
                 // gives seconds into the local day, not the UTC day.
                 var now = (int)ServerTime.GetCurTime() + Utils.TimeZone * 3600;
-                var now2 = now % totalSecond;       //当天已经过去多长时间
+                var secondsToday = now % totalSecond;       //当天已经过去多长时间
                 for (int i = 1; i <= next.Count; ++i)
                 {
                     var val = Convert.ToInt32(next[i]);
@@ -203,9 +203,9 @@ namespace Card
                     // Takes the first entry at or after the current time of day. This assumes tbNt
                     // is listed in ascending order; an unsorted list can skip an earlier slot
                     // later in the day.
-                    if (now2 <= val)
+                    if (secondsToday <= val)
                     {
-                        NextRefreshTime = (int)ServerTime.GetCurTime() + (val - now2);
+                        NextRefreshTime = (int)ServerTime.GetCurTime() + (val - secondsToday);
                         break;
                     }
                 }
@@ -215,7 +215,7 @@ namespace Card
                 // the value 0 and is scheduled too; only an empty list leaves NextRefreshTime at 0.
                 if (NextRefreshTime == 0 && mindValue < totalSecond)
                 {
-                    NextRefreshTime = mindValue + totalSecond - now2 + (int)ServerTime.GetCurTime();
+                    NextRefreshTime = mindValue + totalSecond - secondsToday + (int)ServerTime.GetCurTime();
                 }
             }
             Messenger<int>.Broadcast("Key_CardShopDataRefresh", -1);
