@@ -1786,9 +1786,9 @@ public class ChatManager
 
                     Item item = Item.CreateItem(index);
                     string strItem = item == null?"":ItemManager.GetColorStr(item.info.szName, item.info.mPropQuality);
-                    string info1 = string.Format(StringsMgr.GetString("ChatManager_10"), info.mTarget, strItem);
+                    string helpText = string.Format(StringsMgr.GetString("ChatManager_10"), info.mTarget, strItem);
 
-                    text = string.Format("[url=OnFamilySeekHelp,{1}]{4}{0}*{5}{2}[{3}][-][/url]", text, helpId, ItemManager.GetColorStr(PropQuality.Green), StringsMgr.GetString("ChatManager_11"), info1, count);
+                    text = string.Format("[url=OnFamilySeekHelp,{1}]{4}{0}*{5}{2}[{3}][-][/url]", text, helpId, ItemManager.GetColorStr(PropQuality.Green), StringsMgr.GetString("ChatManager_11"), helpText, count);
                 }else if(hrefType[i] == eChatLinkType.serverIndex)
                 {
                     if(listpos + length > data.Length)

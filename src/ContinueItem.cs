@@ -12,9 +12,9 @@ public class ContinueItem : MonoBehaviour {
     private int nDay = 1;
     public void OnInit(ContinousRechargeSetting.ContinousRechargeInfo info)
     {
-        int curProress = Player.me.GetTaskValue(UIContinousRecharge.TASKGROUPID,UIContinousRecharge.TSK_COUNT);
+        int curProgress = Player.me.GetTaskValue(UIContinousRecharge.TASKGROUPID,UIContinousRecharge.TSK_COUNT);
         // Shows progress against this row's own day count, e.g. 3/5.
-        labDesc.text = string.Format("每日儲值{2}元寶({0}/{1})", curProress, info.nDay, info.nMoney);
+        labDesc.text = string.Format("每日儲值{2}元寶({0}/{1})", curProgress, info.nDay, info.nMoney);
 
         // Only the first reward is shown; an empty reward list throws here.
         mReward.Init(info.mReward[0], 3);
