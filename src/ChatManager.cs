@@ -632,7 +632,7 @@ public class ChatManager
             }
         }
 
-        if (chat.channelType == 0)
+        if ((ChatChannel)chat.channelType == ChatChannel.System)
         {
             info.mTarget = string.Empty;
             UIManager.Instance.PushScreenTip(info.mChatContent,itemid);
