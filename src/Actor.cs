@@ -621,8 +621,8 @@ public class Actor : MonoBehaviour
         int currX, currY;
 
         gridMap.GetCellIndex(currPos, out currX, out currY);
-        var c1 = gridMap.GetCellAt(currX, currY);
-        if (c1.layer == 1)
+        var cell = gridMap.GetCellAt(currX, currY);
+        if (cell.layer == 1)
         {
             return true;
         }
@@ -715,8 +715,8 @@ public class Actor : MonoBehaviour
                 }
                 else
                 {
-                    var c1 = gridMap.GetCellAt(nearestDstX, nearestDstY);
-                    if (c1.layer != 1)
+                    var cell = gridMap.GetCellAt(nearestDstX, nearestDstY);
+                    if (cell.layer != 1)
                     {
                         Debug.LogError("Not walable");
                         gridMap.RaycastGrid(currPos, finalDstPos, 1, out dstX, out dstY, out nearestDstX, out nearestDstY);
@@ -728,8 +728,8 @@ public class Actor : MonoBehaviour
         }
         else
         {
-            var c1 = gridMap.GetCellAt(tmpX, tmpY);
-            if (c1.layer != 1)
+            var cell = gridMap.GetCellAt(tmpX, tmpY);
+            if (cell.layer != 1)
             {
                 dstPos = currPos;
             }
@@ -1597,8 +1597,7 @@ public class Actor : MonoBehaviour
 
         if (!_mJumpState.reached)
         {
-            float perc = 0;
-            perc = GetJumpTravelPercent();
+            float perc = GetJumpTravelPercent();
             jumpHeight = _mJumpState.curve.Evaluate(perc);
             if (_mJumpState.curTime > _mJumpState.totalTime)
             {
@@ -1674,8 +1673,7 @@ public class Actor : MonoBehaviour
 
         if (!_mDodgeState.reached)
         {
-            float perc = 0;
-            perc = Mathf.Clamp(_mDodgeState.curTime / _mDodgeState.totalTime, 0, 1);
+            float perc = Mathf.Clamp(_mDodgeState.curTime / _mDodgeState.totalTime, 0, 1);
             jumpHeight = _mDodgeState.curve.Evaluate(perc);
             if (_mDodgeState.curTime >= _mDodgeState.totalTime)
             {

@@ -315,8 +315,7 @@ public abstract class DailyTaskBase
             // so the result can have fewer steps than the range size.
             for (int i = TASK_STEP_RAND_STEP_BEGIN; i <= TASK_STEP_RAND_STEP_END; ++i)
             {
-                int targetId = -1;
-                targetId = Player.me.GetTaskValue(TASK_GROUP_ID, i);
+                int targetId = Player.me.GetTaskValue(TASK_GROUP_ID, i);
                 TaskStep taskStep = null;
                 // The same TaskStep instance is shared by every call and every slot holding that
                 // id, not copied.
