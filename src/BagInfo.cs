@@ -346,19 +346,19 @@ public class BagInfo
                                         continue;
                                     }
 
-                                    uint id2 = room.GetCell(m, k);
-                                    if (id2 > 0)
+                                    uint targetId = room.GetCell(m, k);
+                                    if (targetId > 0)
                                     {
                                        
-                                        Item item2 = ItemManager.instance.GetItemByID(id2);
-                                        if (item.CanStack(item2))
+                                        Item targetItem = ItemManager.instance.GetItemByID(targetId);
+                                        if (item.CanStack(targetItem))
                                         {
-                                            var baseProp2 = item2.info as ItemSetting.BASICPROP_OTHER;
-                                            if (null != baseProp2 && item2.count != baseProp2.nStackMax)
+                                            var targetProp = targetItem.info as ItemSetting.BASICPROP_OTHER;
+                                            if (null != targetProp && targetItem.count != targetProp.nStackMax)
                                             {
                                                 // This is the room left in the target. With a stack
-                                                // max of 20 and a target holding 15, value is 5.
-                                                int value = baseProp2.nStackMax - item2.count;
+                                                // max of 20 and a target holding 15, space is 5.
+                                                int space = targetProp.nStackMax - targetItem.count;
                                               
                                                 StackItem stackItem = new StackItem();
                                                 stackItem.byDropRoom = (byte)type;
@@ -373,9 +373,9 @@ public class BagInfo
                                                 // all and the source is removed locally. Example:
                                                 // source 3 into room 5 gives a target of 18 and no
                                                 // source.
-                                                if (item.count <= value)
+                                                if (item.count <= space)
                                                 {
-                                                    item2.count += item.count;
+                                                    targetItem.count += item.count;
                                                     PlayerItem.Remove(item.id);
                                                     item = null;
                                                     break;
@@ -383,11 +383,11 @@ public class BagInfo
                                                 else
                                                 {
                                                     // The source is larger than the room. It gives up
-                                                    // value and the target becomes full. Example: source
+                                                    // space and the target becomes full. Example: source
                                                     // 8 into room 5 leaves a source of 3 and a full
                                                     // target, and the scan goes on for another target.
-                                                    item.count -= (ushort)value;
-                                                    item2.count = (ushort)baseProp2.nStackMax;
+                                                    item.count -= (ushort)space;
+                                                    targetItem.count = (ushort)targetProp.nStackMax;
                                                 }
                                             }
                                         }

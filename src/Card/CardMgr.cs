@@ -117,10 +117,10 @@ namespace Card
                     MagicAttrib tmpAtt = new MagicAttrib();
                     tmpAtt.attribType = MagicDesc.GetIdFormString(magicname);
                     tmpAtt.value = new int[3];
-                    for (int i1 = 0; i1 < tmpAtt.value.Length; i1++)
+                    for (int valueIndex = 0; valueIndex < tmpAtt.value.Length; valueIndex++)
                     {
-                        string name1 = string.Format("Magic{0}Value{1}", i, i1 + 1);
-                        tmpAtt.value[i1] = tabFile.GetInteger(row, name1);
+                        string columnName = string.Format("Magic{0}Value{1}", i, valueIndex + 1);
+                        tmpAtt.value[valueIndex] = tabFile.GetInteger(row, columnName);
                     }
 
                     attList.Add(tmpAtt);
@@ -190,10 +190,10 @@ namespace Card
                     MagicAttrib tmpAtt = new MagicAttrib();
                     tmpAtt.attribType = MagicDesc.GetIdFormString(magicname);
                     tmpAtt.value = new int[3];
-                    for (int i1 = 0; i1 < tmpAtt.value.Length; i1++)
+                    for (int valueIndex = 0; valueIndex < tmpAtt.value.Length; valueIndex++)
                     {
-                        string name1 = string.Format("Magic{0}Value{1}", i, i1 + 1);
-                        tmpAtt.value[i1] = tabFile.GetInteger(row, name1);
+                        string columnName = string.Format("Magic{0}Value{1}", i, valueIndex + 1);
+                        tmpAtt.value[valueIndex] = tabFile.GetInteger(row, columnName);
                     }
 
                     attList.Add(tmpAtt);

@@ -102,10 +102,10 @@ namespace Card
             mShopItemDatas.Clear();
 
             // 商品信息
-            LuaTable table1 = table["tbGoods"] as LuaTable;
-            if (table1 != null)
+            LuaTable goods = table["tbGoods"] as LuaTable;
+            if (goods != null)
             {
-                var enumerator = table1.GetEnumerator();
+                var enumerator = goods.GetEnumerator();
                 while (enumerator.MoveNext())
                 {
                     LuaTable itemData = enumerator.Value as LuaTable;
