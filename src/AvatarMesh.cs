@@ -1351,7 +1351,7 @@ public class AvatarMesh : MonoBehaviour
                 GameObject o = desc.holder.bindObjects[i].bindObject;
                 if (o != null)
                 {
-                    GameObject m = UnityEngine.Object.Instantiate(desc.holder.bindObjects[i].bindObject) as GameObject;
+                    GameObject m = UnityEngine.Object.Instantiate(desc.holder.bindObjects[i].bindObject);
                     desc.binded[i] = m;
 
                     if (bone != null && m != null)
@@ -1763,7 +1763,7 @@ public class AvatarMesh : MonoBehaviour
                     {
                         if (binded.Value.binded[i] == null)
                         {
-                            binded.Value.binded[i] = UnityEngine.Object.Instantiate(holder.bindObjects[i].bindObject) as GameObject;
+                            binded.Value.binded[i] = UnityEngine.Object.Instantiate(holder.bindObjects[i].bindObject);
                         }
 
                         binded.Value.binded[i].transform.parent = GetBone(holder.bindObjects[i].boneName);

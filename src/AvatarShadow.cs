@@ -60,7 +60,7 @@ public class AvatarShadow : MonoBehaviour
         if (shadowPlate==null)
         {
             Object obj = Resources.Load(ShadowName);
-            shadowPlate = (GameObject) GameObject.Instantiate(obj as GameObject);
+            shadowPlate = GameObject.Instantiate(obj as GameObject);
             shadowPlate.transform.parent = actor.transform;
             shadowPlate.transform.localRotation = Quaternion.identity;
             shadowPlate.transform.localPosition = Vector3.zero;

@@ -31,7 +31,7 @@ public class AvatarShadowMesh : MonoBehaviour {
             // stays removed.
             if (LoadMaterial())
             {
-                GameObject go = GameObject.Instantiate(avatarmesh) as GameObject;
+                GameObject go = GameObject.Instantiate(avatarmesh);
                 go.name = string.Format("ms_{0}", part);
                 go.transform.SetParent(avatarmesh.transform.parent);
                 go.transform.localPosition = avatarmesh.transform.localPosition;

@@ -122,7 +122,7 @@ public class BundleManager
         {
             string uiName = Path.GetFileName(path);
             LoadUIAtlas(uiName);
-            btnUI = UnityEngine.Object.Instantiate(LoadBundleSync<T>(path)) as T;
+            btnUI = UnityEngine.Object.Instantiate(LoadBundleSync<T>(path));
             GameObject go = btnUI as GameObject;
             ChangeShader(go);
             btnUI = go as T;

@@ -313,7 +313,7 @@ public class CutScene : MonoBehaviour
 	
 	public void OpenDialogUI()
 	{
-		_mCutSceneUICreated = UnityEngine.Object.Instantiate(cutSceneUI.gameObject) as GameObject;
+		_mCutSceneUICreated = UnityEngine.Object.Instantiate(cutSceneUI.gameObject);
 		_mCutSceneUICreated.SetActive(true);
 		_mCutSceneUICreated.GetComponent<CutSceneUI>().ShowSkipBtn(showPassBtn);
         _mCutSceneUICreated.GetComponent<CutSceneUI>().cutSceneOwner = this;
