@@ -45,9 +45,9 @@ public class AutoMedicine
 		if(mItem == null)
 			return;
 
-		ItemSetting.BASICPROP_OTHER  temp = mItem.info as ItemSetting.BASICPROP_OTHER;
+		ItemSetting.BASICPROP_OTHER  baseProp = mItem.info as ItemSetting.BASICPROP_OTHER;
 		// Skips potions the character is too low level for, and cooldown items still cooling down.
-		if((temp != null && Player.me.GetNpc().level < temp.nReqLevel) || ((mItem.timeOutType == 1 && mItem.CurCDTime > 0.0f)))
+		if((baseProp != null && Player.me.GetNpc().level < baseProp.nReqLevel) || ((mItem.timeOutType == (int)item_timeout_type.Time_CD && mItem.CurCDTime > 0.0f)))
 			return;
 
 		ItemPos mItempos = PlayerItem.GetItemPos(mItem.id);
@@ -125,7 +125,7 @@ public class AutoMedicine
 	private static void InitAutoMedicine()
 	{
 		string key = "AutoAutoMedicineData" + Player.me.GetNpc().name + ItemManager.GetJobString(Player.me.GetNpc().job);
-		string temp = "";
+		string saved = "";
 		if (!PlayerPrefs.HasKey(key))
 		{
 			// A character with no saved settings starts enabled, with no potion and a 75 percent
@@ -135,10 +135,10 @@ public class AutoMedicine
 			mnMedicineNum = 75;
 			return;
 		}
-		string[] strs = new string[]{""};
-		temp = PlayerPrefs.GetString(key, string.Empty);
-		strs = temp.Split(new char[]{'$'});
-		if(strs[1]=="1")
+		string[] fields = new string[]{""};
+		saved = PlayerPrefs.GetString(key, string.Empty);
+		fields = saved.Split(new char[]{'$'});
+		if(fields[1]=="1")
 		{
 		    mbAutoMedicine = true;
 		}
@@ -146,8 +146,8 @@ public class AutoMedicine
 		{
 			mbAutoMedicine = false;
 		}
-		mMedicineId = int.Parse(strs[0]);
-		mnMedicineNum = int.Parse(strs[2]);
+		mMedicineId = int.Parse(fields[0]);
+		mnMedicineNum = int.Parse(fields[2]);
 	
 		return;
 	}
