@@ -39,15 +39,15 @@ public class AutoLoadTexRes : MonoBehaviour
     /// </summary>
     static void OnLoadDone(Object rObj, string abName, string resName, object arg)
     {
-        Texture obj = rObj as Texture;
+        Texture tex = rObj as Texture;
         AutoLoadTexRes comp = arg as AutoLoadTexRes;
-        if (comp != null && obj != null)
+        if (comp != null && tex != null)
         {
-            comp.texture.mainTexture = obj;
+            comp.texture.mainTexture = tex;
         }
         else
         {
-            ResourceManager<Texture, TextureManager>.GetInstance().Release(abName, resName, obj);
+            ResourceManager<Texture, TextureManager>.GetInstance().Release(abName, resName, tex);
         }
     }
 }

@@ -1253,14 +1253,14 @@ public class ChatManager
         {
             foreach (string word in lines[i])
             {
-                string tmp = word.Trim();
-                if (!string.IsNullOrEmpty(tmp))
+                string trimmed = word.Trim();
+                if (!string.IsNullOrEmpty(trimmed))
                 {
-                    if (!chatFilter.ContainsKey(tmp[0]))
+                    if (!chatFilter.ContainsKey(trimmed[0]))
                     {
-                        chatFilter[tmp[0]] = new System.Collections.Generic.List<string>();
+                        chatFilter[trimmed[0]] = new System.Collections.Generic.List<string>();
                     }
-                    chatFilter[tmp[0]].Add(tmp);
+                    chatFilter[trimmed[0]].Add(trimmed);
                 }
             }
         }

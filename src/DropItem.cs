@@ -317,8 +317,8 @@ public class DropItem : MonoBehaviour
 	private float dropTime;
 	void EnterDrop()
 	{
-		Vector3 temp = dropPos - dropStart;
-		float dist = temp.magnitude;
+		Vector3 dropOffset = dropPos - dropStart;
+		float dist = dropOffset.magnitude;
 		// Arc peak rises with distance: for a 4 unit drop the peak is 0.5*4+2+1 = 5 above the
 		// midpoint height.
 		float cjumpHeight = 0.5f * dist + 2;
@@ -396,14 +396,14 @@ public class DropItem : MonoBehaviour
         flyTime += Time.deltaTime;
 
         Vector3 target = targetActor.transform.position + Vector3.up * 0.7f;
-		Vector3 temp = target - transform.position;
+		Vector3 toTarget = target - transform.position;
 
 		// Moves at 10 units per second toward a point 0.7 above the actor; 0.2 arrival radius
 		// covers steps of about 0.17 at 60 frames.
-		transform.position = transform.position + temp.normalized * Time.deltaTime * 10;
+		transform.position = transform.position + toTarget.normalized * Time.deltaTime * 10;
 		model.SetActive(false);
 
-		float length = temp.magnitude;
+		float length = toTarget.magnitude;
 		
 		if (length <= 0.2f)
 		{
