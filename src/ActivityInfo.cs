@@ -100,21 +100,21 @@ public class ActivityInfo : IComparable
                     int.TryParse(mTimeParam2, out validTime);
                     for (int idx = 0; idx < timers.Length; idx++)
                     {
-                        int timStr = 0;
-                        if (int.TryParse(timers[idx], out timStr))
+                        int openTime = 0;
+                        if (int.TryParse(timers[idx], out openTime))
                         {
-                            System.DateTime sTime = ActivityMgr.Instance.ParseToDateTime(currTime, timStr);
-                            System.DateTime eTime = ActivityMgr.Instance.ParseToDateTime(currTime, timStr + validTime);
+                            System.DateTime sTime = ActivityMgr.Instance.ParseToDateTime(currTime, openTime);
+                            System.DateTime eTime = ActivityMgr.Instance.ParseToDateTime(currTime, openTime + validTime);
                             // Takes the first slot that has not yet ended, whether upcoming or
                             // running. e.g. slots 1200;1900 at 13:00 give 1140.
                             if (currTime < sTime)
                             {
-                                time = timStr / 100 * 60 + timStr % 100;
+                                time = openTime / 100 * 60 + openTime % 100;
                                 break;
                             }
                             else if (currTime >= sTime && currTime < eTime)
                             {
-                                time = timStr / 100 * 60 + timStr % 100;
+                                time = openTime / 100 * 60 + openTime % 100;
                                 break;
                             }
                         }
@@ -266,10 +266,10 @@ public class ActivityInfo : IComparable
         List<int> openTimeList = new List<int>();
         for (int idx = 0; idx < timers.Length; idx++)
         {
-            int timeStr = 0;
-            if (int.TryParse(timers[idx], out timeStr))
+            int openTime = 0;
+            if (int.TryParse(timers[idx], out openTime))
             {
-                openTimeList.Add(timeStr);
+                openTimeList.Add(openTime);
             }
         }
         // No parseable slot means never open.
@@ -304,11 +304,11 @@ public class ActivityInfo : IComparable
                 // earlier ones have ended.
                 for (int idx = 0; idx < openTimeList.Count; idx++)
                 {
-                    int timeStr = openTimeList[idx];
-                    System.DateTime sTime = currDateTime.Date.AddHours(timeStr / 100).AddMinutes(timeStr % 100);
+                    int openTime = openTimeList[idx];
+                    System.DateTime sTime = currDateTime.Date.AddHours(openTime / 100).AddMinutes(openTime % 100);
                     // When validTime pushes past midnight, e's hour wraps, so the in-progress test
                     // can fail for that slot.
-                    System.DateTime eTime = currDateTime.Date.AddHours(timeStr / 100).AddMinutes(timeStr % 100).AddMinutes(validTime);
+                    System.DateTime eTime = currDateTime.Date.AddHours(openTime / 100).AddMinutes(openTime % 100).AddMinutes(validTime);
                     int s = sTime.Hour * 60 + sTime.Minute % 100;
                     int e = eTime.Hour * 60 + eTime.Minute % 100;
                     if (currTime >= s && currTime <= e)
@@ -329,9 +329,9 @@ public class ActivityInfo : IComparable
             }
             else if (openTimeList.Count == 1)
             {
-                int timeStr = openTimeList[0];
-                System.DateTime sTime = currDateTime.Date.AddHours(timeStr / 100).AddMinutes(timeStr % 100);
-                System.DateTime eTime = currDateTime.Date.AddHours(timeStr / 100).AddMinutes(timeStr % 100).AddMinutes(validTime);
+                int openTime = openTimeList[0];
+                System.DateTime sTime = currDateTime.Date.AddHours(openTime / 100).AddMinutes(openTime % 100);
+                System.DateTime eTime = currDateTime.Date.AddHours(openTime / 100).AddMinutes(openTime % 100).AddMinutes(validTime);
                 if (isTomorrow)
                 {
                     if (DateTime.Compare(currDateTime, eTime) > 0)

@@ -812,10 +812,10 @@ public class ChatManager
         {
             if (names.Length > 5)
             {
-                int postion = 0;
-                int.TryParse(names[5], out postion);
+                int position = 0;
+                int.TryParse(names[5], out position);
 
-                string posDesc = FamilyHelper.GetFamilyPostionDesc((FendeDex.FamilyPosition)postion);
+                string posDesc = FamilyHelper.GetFamilyPostionDesc((FendeDex.FamilyPosition)position);
 
                 if (!string.IsNullOrEmpty(posDesc))
                 {

@@ -118,10 +118,10 @@ public class ContinousRechargeSetting:Singleton<ContinousRechargeSetting>
     {
         TabFileEx tab = new TabFileEx(bytes);
         mDicTotalRechargeList.Clear();
-        int nHeigth = tab.GetHeight();
+        int nHeight = tab.GetHeight();
 
         // Rows start at 2, and the height is inclusive.
-        for (int i = 2; i <= nHeigth;i++ )
+        for (int i = 2; i <= nHeight;i++ )
         {
             ContinousRechargeInfo mInfo = new ContinousRechargeInfo();
             int nTabId = tab.GetInteger(i,"AwardId");
@@ -155,8 +155,8 @@ public class ContinousRechargeSetting:Singleton<ContinousRechargeSetting>
         TabFileEx tab = new TabFileEx(bytes);
         // This table is cleared first, so loading it again replaces the previous rows.
         mSurpriseRechargeList.Clear();
-        int nHeigth = tab.GetHeight();
-        for (int i = 2; i <= nHeigth; i++)
+        int nHeight = tab.GetHeight();
+        for (int i = 2; i <= nHeight; i++)
         {
             int awardId = tab.GetInteger(i, "AwardId");
             int day = tab.GetInteger(i, "Day");
@@ -189,8 +189,8 @@ public class ContinousRechargeSetting:Singleton<ContinousRechargeSetting>
     {
         TabFileEx tab = new TabFileEx(bytes);
         mTodayRechargeList.Clear();
-        int nHeigth = tab.GetHeight();
-        for (int i = 2; i <= nHeigth; i++)
+        int nHeight = tab.GetHeight();
+        for (int i = 2; i <= nHeight; i++)
         {
             ContinousRechargeInfo mInfo = new ContinousRechargeInfo();
             int nTabId = tab.GetInteger(i, "AwardId");
