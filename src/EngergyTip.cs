@@ -12,7 +12,7 @@ public class EngergyTip : MonoBehaviour
     {
         // Runs once, when the popup is first enabled. It needs the tip table to be loaded before
         // then, and needs row key 0 to exist. If either is missing, the lookup throws.
-        Dictionary<int, EngergyTipInfo.EnergyTxt> mTxtDic = EngergyTipInfo.Instance.GetEngeryTxt();
+        Dictionary<int, EngergyTipInfo.EnergyTxt> mTxtDic = EngergyTipInfo.Instance.GetEnergyTxt();
         mTitleLabel.text = mTxtDic[0].Title;
         string tempTxt = mTxtDic[0].Txt;
         // The table stores line breaks as the two characters backslash and n. They are turned into

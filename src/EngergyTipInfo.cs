@@ -59,7 +59,7 @@ public class EngergyTipInfo
     /// The field is initialised at declaration, so this returns the same dictionary. The dictionary
     /// may be empty, but callers can read it freely.
     /// </summary>
-    public Dictionary<int, EnergyTxt> GetEngeryTxt()
+    public Dictionary<int, EnergyTxt> GetEnergyTxt()
     {
         if (EnergyTxtDic != null)
         {
