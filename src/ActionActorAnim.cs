@@ -7,8 +7,7 @@ public class ActionActorAnim : ActionMonoGeneric<ActionNodeActorAnim, ActionActo
 {
 	public override string GetDescString()
 	{
-		string str = string.Format("播放actor {0}動畫 {1}", GetMonoObjName(node.actor),node.varName);
-		return str;
+		return string.Format("播放actor {0}動畫 {1}", GetMonoObjName(node.actor),node.varName);
 	}
 }
 

@@ -4,8 +4,7 @@ public class ActionAnimatorParam : ActionMonoGeneric<ActionAnimatorParamNode, Ac
 {
 	public override string GetDescString ()
 	{
-		string str = string.Format ("設置animator {0} 的參數：{1} 為 {2}", node.o, node.paramName, node.paramValue);
-		return str;
+		return string.Format ("設置animator {0} 的參數：{1} 為 {2}", node.o, node.paramName, node.paramValue);
 	}
 }
 

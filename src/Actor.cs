@@ -612,8 +612,7 @@ public class Actor : MonoBehaviour
         Vector3 tmpPos = gridMap.GetCellPos(tmpX, tmpY);
         if (gridMap.TestMovePos(currPos, tmpPos, out dstX, out dstY))
         {
-            Vector3 res = gridMap.GetCellPos(dstX, dstY);
-            jumPos = res;
+            jumPos = gridMap.GetCellPos(dstX, dstY);
             return true;
         }
 
@@ -641,8 +640,7 @@ public class Actor : MonoBehaviour
         Vector3 tmpPos = gridMap.GetCellPos(tmpX, tmpY);
         if (gridMap.TestDodgeMovePos(currPos, tmpPos, out dstX, out dstY))
         {
-            Vector3 res = gridMap.GetCellPos(dstX, dstY);
-            return res;
+            return gridMap.GetCellPos(dstX, dstY);
         }
 
         return currPos;

@@ -805,8 +805,7 @@ public class DepotMgr : Singleton<DepotMgr>
     /// </summary>
     public ItemIndex GetResetData(int idx)
     {
-        ItemIndex value = DepotMgrTip[idx].index;
-        return value;
+        return DepotMgrTip[idx].index;
     }
 }
 /// <summary>
