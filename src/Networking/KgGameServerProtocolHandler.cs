@@ -321,7 +321,7 @@ namespace Networking
                 // Ground objects are cleared before the level load so objects from the old map do
                 // not remain.
                 ObjManager.Instance.RemoveAll();
-                LevelManager.LoadLevel(proto.nMapCopyID, proto.SubWorld, (int)proto.ServerId, (int)proto.Status);
+                LevelManager.LoadLevel(proto.nMapCopyID, proto.SubWorld, proto.ServerId, proto.Status);
             }
             finally
             {
@@ -1044,13 +1044,13 @@ namespace Networking
                             // A zero field means unchanged, so a real value of zero cannot be set
                             // through this message.
                             if (proto.nCurrentLifeMax != 0)
-                                myNpc.currentLifeMax = (long)proto.nCurrentLifeMax;
+                                myNpc.currentLifeMax = proto.nCurrentLifeMax;
                             if (proto.nCurrentManaMax != 0)
                                 myNpc.currentManaMax = proto.nCurrentManaMax;
                             if (proto.nCurrentStamMax != 0)
                                 myNpc.currentStaminaMax = proto.nCurrentStamMax;
                             if (proto.nCurrentLife != 0)
-                                myNpc.currentLife = (long)proto.nCurrentLife;
+                                myNpc.currentLife = proto.nCurrentLife;
                             if (proto.nCurrentMana != 0)
                                 myNpc.currentMana = proto.nCurrentMana;
                             if (proto.nCurrentStam != 0)
@@ -1184,7 +1184,7 @@ namespace Networking
                 {
                     // The address is passed to IPAddress as a number, which reads its lowest byte
                     // as the first octet.
-                    IPAddress ip = new IPAddress((long)proto.ipAddr);
+                    IPAddress ip = new IPAddress(proto.ipAddr);
                     // The token is set before connecting so the new connection can present it.
                     KgNetAgent.Instance.GameServerToken = proto.guid;
                     KgNetAgent.Instance.ConnectGameServer(ip.ToString(), proto.port, true);

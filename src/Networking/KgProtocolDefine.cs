@@ -30,7 +30,7 @@ namespace Networking
             Data1 = pd.UnpackUInt();
             Data2 = pd.UnpackUShort();
             Data3 = pd.UnpackUShort();
-            Data4 = pd.UnpackByteArray((int)8);
+            Data4 = pd.UnpackByteArray(8);
         }
     }
 
