@@ -276,7 +276,7 @@ public class ExchangeMgr : Singleton<ExchangeMgr>
 
     public bool CanSelForDisplay(PetItem pet)
     {
-        return pet != null && !pet.summoned && GetCommodityData((ulong)pet.petID) != null;
+        return pet != null && !pet.summoned && GetCommodityData(pet.petID) != null;
     }
 
     public bool IsValuableCommodity(CommodityItem item)

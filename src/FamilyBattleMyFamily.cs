@@ -288,7 +288,7 @@ public class FamilyBattleMyFamily : MonoBehaviour
     {
         // Example: 3725 s gives 01:02:05.
         int rHour = (int)(time / 3600);
-        int rMinute = (int)((time - (int)(rHour * 3600)) / 60);
+        int rMinute = (int)((time - rHour * 3600) / 60);
         int rSecond = (int)(time % 60);
 
         string rLeftTime = string.Format("{0:D2}:{1:D2}:{2:D2}", rHour, rMinute, rSecond);

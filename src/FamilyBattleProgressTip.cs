@@ -101,7 +101,7 @@ public class FamilyBattleProgressTip : MonoBehaviour
     public void OnUpdateTime(float rTime)
     {
         int rHour = (int)(rTime / 3600);
-        int rMinute = (int)((rTime - (int)(rHour * 3600)) / 60);
+        int rMinute = (int)((rTime - rHour * 3600) / 60);
         int rSecond = (int)(rTime%60);
 
         string rLeftTime = string.Format("{0:D2}:{1:D2}:{2:D2}", rHour, rMinute, rSecond);

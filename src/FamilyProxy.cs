@@ -433,7 +433,7 @@ public class FamilyProxy
                 Messenger<FamilyDonateData>.Broadcast("FamilyMsg_ShowDonateInfo", data);
                 FamilyDataChange();
             }
-            Messenger<int>.Broadcast("FamilyMsg_NotifyDonateCount", (int)(data.currentCnt ));
+            Messenger<int>.Broadcast("FamilyMsg_NotifyDonateCount", data.currentCnt);
         }
     }
     /// <summary>

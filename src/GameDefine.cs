@@ -160,6 +160,6 @@ internal struct GameDefine
 	/// </summary>
 	public static int MakeInt(int a, int b)
 	{
-		return (int)(ushort)(a & 65535) | (int)(ushort)(b & 65535) << 16;
+		return (ushort)(a & 65535) | (ushort)(b & 65535) << 16;
 	}
 }

@@ -12,7 +12,7 @@ public static class GameObjectUtil
     {
         scale = Mathf.Clamp01(scale);
         Rect full = new Rect(0, 0, Screen.width, Screen.height);
-        Texture2D full_texture = new Texture2D((int)Screen.width, (int)Screen.height, TextureFormat.RGB24, false);
+        Texture2D full_texture = new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, false);
         int width = Mathf.CeilToInt(Screen.width * scale);
         int height = Mathf.CeilToInt(Screen.height * scale);
         // Reads from the active render target, so call this after rendering, such as at end of

@@ -66,7 +66,7 @@ public class GameUtils
     {
         // Converts a server length, such as a collision or attack radius, without any map offset:
         // 256 gives 2 scene units.
-        return (float)pixel / GameUtils.ServerToUnityScale;
+        return pixel / GameUtils.ServerToUnityScale;
     }    
 
     /// <summary>
@@ -301,7 +301,7 @@ public class GameUtils
         }
         uint scope = max - min;
         // Adds 1 so max itself can be drawn; min 0 and max uint.MaxValue wraps the range to 0.
-        int widthNum = (int)GameRandom.Random(scope + ((uint)1));
+        int widthNum = (int)GameRandom.Random(scope + 1);
         // Adds in long so the sum does not overflow before the final cast to int.
         int randomNum = (int)(widthNum + (long)min);
         return randomNum;
@@ -490,7 +490,7 @@ public class GameUtils
     {
         UnityEngine.Color32 color32 = (UnityEngine.Color32)color;
         // Packs as 0xRRGGBBAA; Uint2Color below unpacks the same order.
-        return ((uint)color32.r << 24) | ((uint)color32.g << 16) | ((uint)color32.b << 8) | ((uint)color32.a);
+        return ((uint)color32.r << 24) | ((uint)color32.g << 16) | ((uint)color32.b << 8) | color32.a;
     }
 
     public static UnityEngine.Color Uint2Color(uint c32)

@@ -360,7 +360,7 @@ public class GemFastSynthesis : MonoBehaviour
 								// mNeedCount is left as the raw DailyLimit, while DailyLimit above
 								// was mapped from -1 for the sum. Only this branch reaches here,
 								// with the sum still at or below the target.
-								mi.mNeedCount = (float)mMarketGems[market_index].mCommdityData.DailyLimit;
+								mi.mNeedCount = mMarketGems[market_index].mCommdityData.DailyLimit;
 							}
 							mCurCalGemCount += (float)(DailyLimit * (int)Mathf.Pow(UIGemSynthesis.NextGemNeedGemCount, (mMarketGems[market_index].mItem.info.nLevel - 1)));
 						}

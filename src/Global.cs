@@ -28,7 +28,7 @@ public class Global
     /// </summary>
     public static long LeftTimeSecond(int time)
     {
-        return time - (long)GameUtils.GetTime();
+        return time - GameUtils.GetTime();
     }
 
     public static string GetNpcIconPath(string batch_icon)

@@ -244,7 +244,7 @@ public class GroupItemDataMgr
         for (int row = 2; row <= height; row++)
         {
             GroupItemData data = new GroupItemData();
-            int id = (int)file.GetInteger(row, "ID");
+            int id = file.GetInteger(row, "ID");
             data.nid = id;
             data.nGroupId1 = file.GetString(row, "ITEM1");
             data.nGroupId1Num = file.GetInteger(row, "NUM1");

@@ -203,7 +203,7 @@ public class HelpSubItem : MonoBehaviour
 				UIManager.Instance.OpenUI(rTarget[0]);
 				break;	
 			case "UIPets":
-				Dictionary<int, PetItem> dicAllPetData = Player.me.mPets.GetDicAllPetData() as Dictionary<int, PetItem>;
+				Dictionary<int, PetItem> dicAllPetData = Player.me.mPets.GetDicAllPetData();
 				// With no pets, opens the pet screen on its default page and ignores the shortcut
 				// arguments.
 				if (dicAllPetData.Count == 0)

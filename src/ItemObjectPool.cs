@@ -25,7 +25,7 @@ public class ItemObjectPool<T> where T : Component
 
     T Create()
     {
-        GameObject go = Object.Instantiate(mTemplate, mParent) as GameObject;
+        GameObject go = Object.Instantiate(mTemplate, mParent);
         go.transform.localScale = mTemplate.transform.localScale;
         go.SetActive(false);
         return go.GetComponent<T>();

@@ -101,7 +101,7 @@ public static class LevelManager
             bool bDynamic = CheckNoNeedLoadMapRes(mapId, dynMapId);
             if (bDynamic)
             {
-                DngWorldManager dngManager = (DngWorldManager)ResourceManager<DngWorldData, DngWorldManager>.GetInstance();
+                DngWorldManager dngManager = ResourceManager<DngWorldData, DngWorldManager>.GetInstance();
 
                 //音效
                 dngManager.ReleaseDngEffets();
@@ -244,7 +244,7 @@ public static class LevelManager
 
         if (mapInfo != null && mapInfo.exitAniId != 0)
         {
-            DngWorldManager dngManager = (DngWorldManager)ResourceManager<DngWorldData, DngWorldManager>.GetInstance();
+            DngWorldManager dngManager = ResourceManager<DngWorldData, DngWorldManager>.GetInstance();
             // LoadMap is passed as the completion callback, so the scene loads only after the exit
             // animation.
             dngManager.PlayCurDngAniWithCheckAndSave(mapInfo.exitAniId, mapInfo.exitAniCount, LoadMap);
@@ -264,7 +264,7 @@ public static class LevelManager
             // scene ends loading.
             if (loadMapInfo.enterAniId != 0)
             {
-                DngWorldManager dngManager = (DngWorldManager)ResourceManager<DngWorldData, DngWorldManager>.GetInstance();
+                DngWorldManager dngManager = ResourceManager<DngWorldData, DngWorldManager>.GetInstance();
                 dngManager.PlayCurDngAniWithCheckAndSave(loadMapInfo.enterAniId, loadMapInfo.enterAniCount, null);
             }
         }
@@ -353,7 +353,7 @@ public static class LevelManager
         {
             if (loadMapInfo != null && loadMapInfo.lightPath != null)
             {
-                SimpleGeneralResMgr lightResMgr = (SimpleGeneralResMgr)ResourceManager<UObject, SimpleGeneralResMgr>.GetInstance();
+                SimpleGeneralResMgr lightResMgr = ResourceManager<UObject, SimpleGeneralResMgr>.GetInstance();
                 lightResMgr.Load(loadMapInfo.lightPath.ToLower(), loadMapInfo.lightPath.Replace("SceneLight/", "").ToLower(), OnSceneLightLoaded, null);
                 float factor = 0.6f;
 				RenderSettings.ambientMode = AmbientMode.Flat;
@@ -366,7 +366,7 @@ public static class LevelManager
     {
         if (loadMapInfo.lightPath != null)
         {
-            SimpleGeneralResMgr lightResMgr = (SimpleGeneralResMgr)ResourceManager<UObject, SimpleGeneralResMgr>.GetInstance();
+            SimpleGeneralResMgr lightResMgr = ResourceManager<UObject, SimpleGeneralResMgr>.GetInstance();
             // The light bundle is released as soon as it is loaded, so its handle is not kept.
             lightResMgr.Release(abName, resName);
         }

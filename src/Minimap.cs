@@ -345,7 +345,7 @@ public class Minimap : MonoBehaviour
         s.depth = NPCDEPTH;
         // Alpha 0 hides the marker but keeps it registered, so a later state change can show it
         // again.
-        byte alpha = (byte)1;
+        byte alpha = 1;
         switch (state)
         {
             case MinimapNpcState.enemy: v = "enemy"; break;
@@ -355,7 +355,7 @@ public class Minimap : MonoBehaviour
                 s.depth = PLAYERDEPTH;
                 break;
             case MinimapNpcState.hide:
-                alpha = (byte)0;
+                alpha = 0;
                 break;
             default: break;
         }

@@ -74,7 +74,7 @@ public class MyDebug : MonoBehaviour
 		if (this.mShowScroll)
 		{
 			// The label area is a fixed 1000 by 6400 region, so longer pages are cut off.
-			this.scrollViewVector = GUI.BeginScrollView(new Rect(0f, 200f, 800f, (float)(Screen.height - 200)), this.scrollViewVector, new Rect(0f, 0f, 1000f, 6400f));
+			this.scrollViewVector = GUI.BeginScrollView(new Rect(0f, 200f, 800f, Screen.height - 200), this.scrollViewVector, new Rect(0f, 0f, 1000f, 6400f));
 			GUI.Label(new Rect(0f, 0f, 1000f, 6400f), MyDebug.mDebugLogList[MyDebug.mCurDebugLogPage]);
 			GUI.EndScrollView();
 			if (GUI.Button(new Rect(0f, 200f - 50f * this.mScale, 50f * this.mScale, 50f * this.mScale), "X"))
@@ -105,11 +105,11 @@ public class MyDebug : MonoBehaviour
 		}
 		else
 		{
-			if (GUI.Button(new Rect(0f, (float)Screen.height - 50f * this.mScale, 50f * this.mScale, 50f * this.mScale), "Log"))
+			if (GUI.Button(new Rect(0f, Screen.height - 50f * this.mScale, 50f * this.mScale, 50f * this.mScale), "Log"))
 			{
 				this.mShowScroll = true;
 			}
-			if (GUI.Button(new Rect(60f * this.mScale, (float)Screen.height - 50f * this.mScale, 50f * this.mScale, 50f * this.mScale), "Clear"))
+			if (GUI.Button(new Rect(60f * this.mScale, Screen.height - 50f * this.mScale, 50f * this.mScale, 50f * this.mScale), "Clear"))
 			{
 				MyDebug.ClearLog();
 			}

@@ -207,7 +207,7 @@ namespace Mall
             CommodityItem item = new CommodityItem();
             item.CommodityId = commodity.Id;
             item.eCurrencyType = (eCurrencyType)commodity.CurrencyType;
-            item.Currency = (int)commodity.Currency;
+            item.Currency = commodity.Currency;
             item.FavoriteCount = commodity.FavoriteCount;
             item.CommodityStatus = (eCommodityStatus)commodity.Status;
             item.IsFavorite = (commodity.IsMyFavorite > 0);

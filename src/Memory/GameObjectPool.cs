@@ -161,7 +161,7 @@ namespace Memory
             }
             else
             {
-                var go = Instantiate(resAsset,Vector3.zero,Quaternion.identity, transform) as GameObject;
+                var go = Instantiate(resAsset,Vector3.zero,Quaternion.identity, transform);
                 var goPoolItem = go.AddComponent<GameObjectPoolItem>();// or find it on component is a little better than add it
                 goPoolItem.AssetIndex = assetIndex;
                 _poolSpawns[assetIndex].AddLast(go);
