@@ -322,9 +322,9 @@ public class GameUtils
     /// </summary>
     public static long StringToSecond(string[] configTime)
     {
-        int temp = 0;
-        int temph = 0;
-        int tempd = 0;
+        int temp;
+        int temph;
+        int tempd;
         if (configTime.Length == 1)
         {
             temp = Int32.Parse(configTime[0]);
@@ -378,7 +378,7 @@ public class GameUtils
     /// <returns></returns>
     public static string GetChineseTime(long _seconds)
     {
-    	string strResult = string.Empty;	
+    	string strResult;	
     	// Despite the names, lHour holds days, lMinute hours and lSecond minutes; 90061 seconds
     	// gives 1, 1, 1, and leftover seconds are dropped except when under a minute.
     	long lHour = _seconds / 60 / 60 / 24;
@@ -450,15 +450,12 @@ public class GameUtils
 
     public static string ColorByQuality(int qlt)
     {
-        int type = (int)qlt;
         return "[00ff00]{0}[-]";
     }
 
     public static UnityEngine.Vector4 ColorToRGBA(UnityEngine.Color col)
     {
-        UnityEngine.Vector4 vec = UnityEngine.Vector4.one;
-        vec = new UnityEngine.Vector4(col.r, col.g, col.b, col.a);
-        return vec;
+        return new UnityEngine.Vector4(col.r, col.g, col.b, col.a);
     }
 
     public static UnityEngine.Color RGBAToColor(UnityEngine.Vector4 vec)
@@ -470,20 +467,17 @@ public class GameUtils
 
     public static UnityEngine.Vector3 ColorToHSV(UnityEngine.Color color)
     {
-        UnityEngine.Vector3 vec = UnityEngine.Vector3.zero;
-        float h = 0;
-        float s = 0;
-        float b = 0;
+        float h;
+        float s;
+        float b;
 
         UnityEngine.Color.RGBToHSV(color, out h, out s, out b);
-        vec = new UnityEngine.Vector3(h, s, b);
-        return vec;
+        return new UnityEngine.Vector3(h, s, b);
     }
 
     public static UnityEngine.Color HSVToColor(UnityEngine.Vector3 vec)
     {
-        UnityEngine.Color col = UnityEngine.Color.HSVToRGB(vec.x, vec.y, vec.z);
-        return col;
+        return UnityEngine.Color.HSVToRGB(vec.x, vec.y, vec.z);
     }
 
     public static uint Color2Uint(UnityEngine.Color color)
@@ -556,8 +550,8 @@ public class GameUtils
 
     void arrrandom(ref int[] arr)
     {
-        int index = 0;
-        int temp = 0;
+        int index;
+        int temp;
         for (int i = 0; i < arr.Length; i++)
         {
             index = UnityEngine.Random.Range(0, arr.Length);
