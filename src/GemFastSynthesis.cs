@@ -442,7 +442,6 @@ public class GemFastSynthesis : MonoBehaviour
 				mCurCalGemCount -= surplus_count * (int)Mathf.Pow(UIGemSynthesis.NextGemNeedGemCount, (mMarketGems[i].mItem.info.nLevel - 1)); ;
 				if (mMarketGems[i].mCommdityData != null)
 					mCurBuyShopGemCost -= surplus_count * mMarketGems[i].mCommdityData.Price;
-				surplus_count = 0;
 			}
 		}
 	}

@@ -227,7 +227,7 @@ public class GridMap
 		// K is the z rise per cell step in x, scaled by cellSize; d tracks the crossing of z row
 		// edges relative to the x column edge.
 		float K = Mathf.Abs(dir.z / dir.x * cellSize);
-		float y = 0.0f;
+		float y;
 		if (stepw > 0)
 		{
 			// y is the distance from the start to the column edge it leaves from, measured along

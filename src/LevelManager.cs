@@ -121,7 +121,7 @@ public static class LevelManager
                 MapManager.Instance.PlayCurrSceneBGM(false);
 
                 // Layers are hidden again for the new map configuration.
-                bool bAddLayerInfo = SetCurMapLayerInfo();
+                SetCurMapLayerInfo();
                 Messenger.Broadcast("Key_OnSceneLoaded");
                 Messenger.Broadcast("Key_GridMapLoaded");
                 GameMessage<MSG_LevelLoaded>.Call(new MSG_LevelLoaded(){ isDungeonMap = MapManager.Instance.IsDngMap(currentMapId) });

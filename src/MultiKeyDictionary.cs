@@ -15,8 +15,8 @@ public class MultiKeyDictionary<T1, T2, T3> : Dictionary<T1, Dictionary<T2, T3>>
 		{
 			if (!ContainsKey(key))
 			{
-				Dictionary<T2, T3> dict = null;
-				Add(key, dict = new Dictionary<T2, T3>());
+				Dictionary<T2, T3> dict = new Dictionary<T2, T3>();
+				Add(key, dict);
 				return dict;
 			}
 			else
