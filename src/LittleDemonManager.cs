@@ -98,57 +98,57 @@ public class LittleDemonManager : IManager
 		for (int i = 3; i <= height; i++)
 		{
 			LittleDemonManager.LittleDemonData littleDemonData = new LittleDemonManager.LittleDemonData();
-			int @integer = tabFileEx.GetInteger(i, "ID", 0);
-			littleDemonData.id = @integer;
+			int demonId = tabFileEx.GetInteger(i, "ID", 0);
+			littleDemonData.id = demonId;
 			littleDemonData.name = tabFileEx.GetString(i, "Name", "");
 			littleDemonData.desc = tabFileEx.GetString(i, "Desc", "");
 			littleDemonData.timeOut = tabFileEx.GetInteger(i, "TimeOut", 0);
 			littleDemonData.renewTime = tabFileEx.GetInteger(i, "RenewTime", 0);
 			// Format "type,cost" with ';' trimmed from the ends, e.g. "1,200;" gives type 1 and
 			// cost 200. If empty, the type keeps its default and cost stays 0.
-			string text = tabFileEx.GetString(i, "RenewCost", null);
-			if (!string.IsNullOrEmpty(text))
+			string renewCost = tabFileEx.GetString(i, "RenewCost", null);
+			if (!string.IsNullOrEmpty(renewCost))
 			{
-				text = text.Trim(new char[]
+				renewCost = renewCost.Trim(new char[]
 				{
 					';'
 				});
-				string[] array = text.Split(new char[]
+				string[] renewCostParts = renewCost.Split(new char[]
 				{
 					','
 				});
-				littleDemonData.reNewCostType = (eCurrencyType)Convert.ToInt32(array[0]);
-				littleDemonData.cost = Convert.ToInt32(array[1]);
+				littleDemonData.reNewCostType = (eCurrencyType)Convert.ToInt32(renewCostParts[0]);
+				littleDemonData.cost = Convert.ToInt32(renewCostParts[1]);
 			}
-			string text2 = tabFileEx.GetString(i, "Item", null);
-			if (!string.IsNullOrEmpty(text2))
+			string itemKey = tabFileEx.GetString(i, "Item", null);
+			if (!string.IsNullOrEmpty(itemKey))
 			{
-				text2 = text2.Trim(new char[]
+				itemKey = itemKey.Trim(new char[]
 				{
 					';'
 				});
 				// A repeated item key is overwritten, so the later row wins.
-				this.mDicItem2DemonId[text2] = @integer;
+				this.mDicItem2DemonId[itemKey] = demonId;
 			}
 			littleDemonData.modelName = tabFileEx.GetString(i, "ModelName", "");
 			// Required on every row as two ';'-separated triples, e.g. "0,1.5,-3;10,180,0". A
 			// missing or short value throws. The decimal point is always '.'.
-			string @string = tabFileEx.GetString(i, "CameraParams", null);
-			string[] array2 = @string.Split(new char[]
+			string cameraParams = tabFileEx.GetString(i, "CameraParams", null);
+			string[] cameraParamParts = cameraParams.Split(new char[]
 			{
 				';'
 			});
-			littleDemonData.cameraPos = ConstDefineMgr.Instance.ParseVector3(array2[0]);
-			littleDemonData.cameraRot = ConstDefineMgr.Instance.ParseVector3(array2[1]);
-			string string2 = tabFileEx.GetString(i, "CameraParamsGot", null);
-			string[] array5 = string2.Split(new char[]
+			littleDemonData.cameraPos = ConstDefineMgr.Instance.ParseVector3(cameraParamParts[0]);
+			littleDemonData.cameraRot = ConstDefineMgr.Instance.ParseVector3(cameraParamParts[1]);
+			string cameraParamsGot = tabFileEx.GetString(i, "CameraParamsGot", null);
+			string[] cameraParamGotParts = cameraParamsGot.Split(new char[]
 			{
 				';'
 			});
-			littleDemonData.cameraPosGot = ConstDefineMgr.Instance.ParseVector3(array5[0]);
-			littleDemonData.cameraRotGot = ConstDefineMgr.Instance.ParseVector3(array5[1]);
+			littleDemonData.cameraPosGot = ConstDefineMgr.Instance.ParseVector3(cameraParamGotParts[0]);
+			littleDemonData.cameraRotGot = ConstDefineMgr.Instance.ParseVector3(cameraParamGotParts[1]);
 			// A duplicate ID throws here and stops loading the remaining rows.
-			this.mDicLittleDemonDatas.Add(@integer, littleDemonData);
+			this.mDicLittleDemonDatas.Add(demonId, littleDemonData);
 		}
 	}
 
