@@ -229,11 +229,11 @@ namespace FendeDex
             ChannelType family = ChannelType.Family;
             // The cooldown value is treated as an absolute Time.time deadline. For example, a
             // deadline of 105.2 at time 100.0 leaves 5.2, which the tip rounds up to 6 seconds.
-            float num = ChatManager.instance.GetChatCoolDownTime(family);
-            float num2 = num - Time.time;
-            if (num2 > 0f)
+            float coolDownEnd = ChatManager.instance.GetChatCoolDownTime(family);
+            float secondsLeft = coolDownEnd - Time.time;
+            if (secondsLeft > 0f)
             {
-                UIManager.Instance.PushScreenTip(string.Format("需要{0}秒之後才可再次招募", Mathf.CeilToInt(num2)));
+                UIManager.Instance.PushScreenTip(string.Format("需要{0}秒之後才可再次招募", Mathf.CeilToInt(secondsLeft)));
             }
             else
             {
