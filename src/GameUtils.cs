@@ -322,26 +322,26 @@ public class GameUtils
     /// </summary>
     public static long StringToSecond(string[] configTime)
     {
-        int temp;
-        int temph;
-        int tempd;
+        int seconds;
+        int minutes;
+        int hours;
         if (configTime.Length == 1)
         {
-            temp = Int32.Parse(configTime[0]);
-            return temp;
+            seconds = Int32.Parse(configTime[0]);
+            return seconds;
         }
         else if (configTime.Length == 2)
         {
-            temph = Int32.Parse(configTime[0]);
-            temp = Int32.Parse(configTime[1]);
-            return temp + 60 * temph;
+            minutes = Int32.Parse(configTime[0]);
+            seconds = Int32.Parse(configTime[1]);
+            return seconds + 60 * minutes;
         }
         else if (configTime.Length == 3)
         {
-            tempd = Int32.Parse(configTime[0]);
-            temph = Int32.Parse(configTime[1]);
-            temp = Int32.Parse(configTime[2]);
-            return tempd * 3600 + temph * 60 + temp;
+            hours = Int32.Parse(configTime[0]);
+            minutes = Int32.Parse(configTime[1]);
+            seconds = Int32.Parse(configTime[2]);
+            return hours * 3600 + minutes * 60 + seconds;
         }
         return 0;
     }
@@ -379,23 +379,23 @@ public class GameUtils
     public static string GetChineseTime(long _seconds)
     {
     	string strResult;	
-    	// Despite the names, lHour holds days, lMinute hours and lSecond minutes; 90061 seconds
-    	// gives 1, 1, 1, and leftover seconds are dropped except when under a minute.
-    	long lHour = _seconds / 60 / 60 / 24;
-    	long lMinute = (_seconds - lHour * 24*60*60 ) /60/60;
-    	long lSecond = (_seconds - lHour * 24 * 60 * 60 - lMinute*60*60 ) / 60;
+    	// 90061 seconds gives 1 day, 1 hour and 1 minute; leftover seconds are dropped except
+    	// when under a minute.
+    	long lDay = _seconds / 60 / 60 / 24;
+    	long lHour = (_seconds - lDay * 24*60*60 ) /60/60;
+    	long lMinute = (_seconds - lDay * 24 * 60 * 60 - lHour*60*60 ) / 60;
     
-    	if (lHour > 0 )
+    	if (lDay > 0 )
     	{
-    	    strResult = string.Format(StringsMgr.GetString("Time_Day"), lHour, lMinute, lSecond); 
+    	    strResult = string.Format(StringsMgr.GetString("Time_Day"), lDay, lHour, lMinute); 
     	}
-        else if (lMinute > 0)
+        else if (lHour > 0)
     	{
-    	    strResult = string.Format(StringsMgr.GetString("Time_Hour"),lMinute, lSecond);
+    	    strResult = string.Format(StringsMgr.GetString("Time_Hour"),lHour, lMinute);
     	}
-    	else if (lSecond > 0)
+    	else if (lMinute > 0)
     	{
-    	    strResult = string.Format(StringsMgr.GetString("Time_Minute"),lSecond);
+    	    strResult = string.Format(StringsMgr.GetString("Time_Minute"),lMinute);
     	}
     	else
     	{
