@@ -523,12 +523,12 @@ public class GemFastSynthesis : MonoBehaviour
             for (int y = 0; y < rRoom.height; y++)
             {
                 uint mItemID = rRoom.GetCell(x, y);
-                Item temp = ItemManager.instance.GetItemByID(mItemID);
+                Item bagItem = ItemManager.instance.GetItemByID(mItemID);
                 // A gem is collected only when genre, detail type and particular all match and its
                 // level is below the target's level.
-                if (temp != null && temp.index.nGenre == rItem.index.nGenre && temp.index.nDetailType == rItem.index.nDetailType && temp.index.nParticular == rItem.index.nParticular && temp.index.nLevel < rItem.index.nLevel)
+                if (bagItem != null && bagItem.index.nGenre == rItem.index.nGenre && bagItem.index.nDetailType == rItem.index.nDetailType && bagItem.index.nParticular == rItem.index.nParticular && bagItem.index.nLevel < rItem.index.nLevel)
                 {
-                    rBagItem.Add(temp);
+                    rBagItem.Add(bagItem);
                 }
             }
         }
@@ -581,15 +581,15 @@ public class GemFastSynthesis : MonoBehaviour
             for (int y = 0; y < rRoom.height; y++)
             {
                 uint mItemID = rRoom.GetCell(x, y);
-                Item temp = ItemManager.instance.GetItemByID(mItemID);
-                if (temp != null)
+                Item item = ItemManager.instance.GetItemByID(mItemID);
+                if (item != null)
                 {
-                    ItemIndex itemindex = ItemIndex.CreateNew(temp.index.nGenre, temp.index.nDetailType, temp.index.nParticular, temp.index.nLevel + 1);
+                    ItemIndex itemindex = ItemIndex.CreateNew(item.index.nGenre, item.index.nDetailType, item.index.nParticular, item.index.nLevel + 1);
                     // Genre 26 is checked for bag items only. The player's level must reach the
                     // unlock level for the next gem level.
-                    if (temp.info.nLevel < ConstDefineMgr.Instance.mGemMaxLevel && temp.index.nGenre == 26 && Player.me.GetLevel() >= ItemSetting.GetGemUpgradeLvlLimit(itemindex))
+                    if (item.info.nLevel < ConstDefineMgr.Instance.mGemMaxLevel && item.index.nGenre == 26 && Player.me.GetLevel() >= ItemSetting.GetGemUpgradeLvlLimit(itemindex))
                     {
-                        return temp;
+                        return item;
                     }
                 }
             }
@@ -604,15 +604,15 @@ public class GemFastSynthesis : MonoBehaviour
             for (int y = 0; y < rRoom.height; y++)
             {
                 uint mItemID = rRoom.GetCell(x, y);
-                Item temp = ItemManager.instance.GetItemByID(mItemID);
-                if (temp != null)
+                Item equip = ItemManager.instance.GetItemByID(mItemID);
+                if (equip != null)
                 {
-                    for (int i = 0; i < temp.gemData.Length; i++)
+                    for (int i = 0; i < equip.gemData.Length; i++)
                     {
 
-                        if (temp.gemData[i] != null && temp.gemData[i].mGem != null && temp.gemData[i].mGem.info.nLevel < ConstDefineMgr.Instance.mGemMaxLevel)
+                        if (equip.gemData[i] != null && equip.gemData[i].mGem != null && equip.gemData[i].mGem.info.nLevel < ConstDefineMgr.Instance.mGemMaxLevel)
                         {
-                            Item gem = temp.gemData[i].mGem;
+                            Item gem = equip.gemData[i].mGem;
                             ItemIndex itemindex = ItemIndex.CreateNew(gem.index.nGenre, gem.index.nDetailType, gem.index.nParticular, gem.index.nLevel + 1);
                             if (Player.me.GetLevel() >= ItemSetting.GetGemUpgradeLvlLimit(itemindex))
                             {
@@ -634,16 +634,16 @@ public class GemFastSynthesis : MonoBehaviour
             for (int y = 0; y < rRoom.height; y++)
             {
                 uint mItemID = rRoom.GetCell(x, y);
-                Item temp = ItemManager.instance.GetItemByID(mItemID);
-                if (temp != null)
+                Item equip = ItemManager.instance.GetItemByID(mItemID);
+                if (equip != null)
                 {
-                    for (int i = 0; i < temp.gemData.Length; i++)
+                    for (int i = 0; i < equip.gemData.Length; i++)
                     {
-                        if (temp.gemData[i] != null && temp.gemData[i].mGem != null && temp.gemData[i].mGem.index.nGenre == rItem.index.nGenre && temp.gemData[i].mGem.index.nDetailType == rItem.index.nDetailType && temp.gemData[i].mGem.index.nParticular == rItem.index.nParticular && temp.gemData[i].mGem.index.nLevel < rItem.index.nLevel)
+                        if (equip.gemData[i] != null && equip.gemData[i].mGem != null && equip.gemData[i].mGem.index.nGenre == rItem.index.nGenre && equip.gemData[i].mGem.index.nDetailType == rItem.index.nDetailType && equip.gemData[i].mGem.index.nParticular == rItem.index.nParticular && equip.gemData[i].mGem.index.nLevel < rItem.index.nLevel)
                         {
                             GemAndEquipment mGemAndEquipment = new GemAndEquipment();
-                            mGemAndEquipment.mGem = temp.gemData[i].mGem;
-                            mGemAndEquipment.mEquip = temp;
+                            mGemAndEquipment.mGem = equip.gemData[i].mGem;
+                            mGemAndEquipment.mEquip = equip;
                             rBagItem.Add(mGemAndEquipment);
                         }
                     }
