@@ -585,9 +585,9 @@ public class GemFastSynthesis : MonoBehaviour
                 if (item != null)
                 {
                     ItemIndex itemindex = ItemIndex.CreateNew(item.index.nGenre, item.index.nDetailType, item.index.nParticular, item.index.nLevel + 1);
-                    // Genre 26 is checked for bag items only. The player's level must reach the
+                    // The gem genre is checked for bag items only. The player's level must reach the
                     // unlock level for the next gem level.
-                    if (item.info.nLevel < ConstDefineMgr.Instance.mGemMaxLevel && item.index.nGenre == 26 && Player.me.GetLevel() >= ItemSetting.GetGemUpgradeLvlLimit(itemindex))
+                    if (item.info.nLevel < ConstDefineMgr.Instance.mGemMaxLevel && item.index.nGenre == (int)ITEM_GENRE.item_Gem && Player.me.GetLevel() >= ItemSetting.GetGemUpgradeLvlLimit(itemindex))
                     {
                         return item;
                     }
