@@ -126,18 +126,18 @@ namespace FendeDex
                     {
                         // At max level the cost labels keep their last values but are hidden, and
                         // the button is disabled.
-                        bool flag = lv >= setting.MaxLevel;
+                        bool isMaxLevel = lv >= setting.MaxLevel;
 
-                        if (flag == false)
+                        if (isMaxLevel == false)
                         {
                             // The format shows held/needed, e.g. "500/1200" with 500 family money
                             // against a cost of 1200.
                             mUpgradeCostMoney.text = string.Format("{1}/{0}", info.moneyNeed, family.FamilyMoney);
                             mUpgradeCostWood.text = string.Format("{1}/{0}", info.woodNeed, family.FamilyWood);
                         }
-                        mUpgradeButton.isEnabled = !flag;
-                        mMaxDesc.SetActive(flag);
-                        mNotMaxDesc.SetActive(!flag);
+                        mUpgradeButton.isEnabled = !isMaxLevel;
+                        mMaxDesc.SetActive(isMaxLevel);
+                        mNotMaxDesc.SetActive(!isMaxLevel);
                         desc = string.Format("{0}:\n{1}", StringsMgr.GetString("UIFamily_BuildingDesc1"), setting.GetDesc(lv));
                     }
                     // The next level's description is appended only while one more level exists.

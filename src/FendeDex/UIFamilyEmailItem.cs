@@ -34,11 +34,11 @@ namespace FendeDex
 
         public void OnClickEvent()
         {
-            bool flag = itemSelected.Contains(index);
+            bool wasSelected = itemSelected.Contains(index);
             // The broadcast goes out before this item's own list change, so other items deselect
             // themselves first.
-            Messenger<bool, int>.Broadcast("UITEmailItemSelectItem", !flag, index);
-            if (flag)
+            Messenger<bool, int>.Broadcast("UITEmailItemSelectItem", !wasSelected, index);
+            if (wasSelected)
             {
                 itemSelected.Remove(index);
             }
@@ -46,7 +46,7 @@ namespace FendeDex
             {
                 itemSelected.Add(index);
             }
-            mSelectObj.SetActive(!flag);
+            mSelectObj.SetActive(!wasSelected);
         }
 
         void OnSelctItem(bool state, int idx)

@@ -368,13 +368,13 @@ namespace FendeDex
         /// </summary>
         private void RefreshFigureBtn(FamilyRights selfRight, FamilyRights targetRight, UIButton btn)
         {
-            bool flag = false;
+            bool hasRights = false;
             if (this._curSelectMemberIdx != -1)
             {
-                flag = FamilyHelper.CheckSelfMemberRight((int) selfRight);
-                flag = flag && FamilyHelper.CheckMemberRight(this._mAllMemberDatas[this._curSelectMemberIdx], (int) targetRight);
+                hasRights = FamilyHelper.CheckSelfMemberRight((int) selfRight);
+                hasRights = hasRights && FamilyHelper.CheckMemberRight(this._mAllMemberDatas[this._curSelectMemberIdx], (int) targetRight);
             }
-            btn.isEnabled = flag;
+            btn.isEnabled = hasRights;
         }
 
         /// <summary>
