@@ -127,11 +127,11 @@ public class GodWeaponManager
     public bool GhostRedPointState()
     {
         Dictionary<int, GhostSoulManager.GhostSoulInfo> dic = GhostSoulManager.Instance.GetGhostSoulByType(GhostSoulManager.eGhostSoulType.eWeaponSoul);
-        foreach (var go in dic)
+        foreach (var soul in dic)
         {
-            int num = ItemManager.instance.GetItemNumInBag(go.Value.mCostItem);
-            int level = Player.me.GetTaskValue(GhostSoulManager.GhostSoulTaskGroup, go.Value.nId);
-            if (num >= 1 && level < go.Value.maxLevel)
+            int costItemCount = ItemManager.instance.GetItemNumInBag(soul.Value.mCostItem);
+            int level = Player.me.GetTaskValue(GhostSoulManager.GhostSoulTaskGroup, soul.Value.nId);
+            if (costItemCount >= 1 && level < soul.Value.maxLevel)
             {
                 return true;
             }
