@@ -559,9 +559,9 @@ namespace Networking
             try
             {
                 ItemPos pos;
-                // An item already in room 0 has its attributes removed before the new data
-                // replaces it, so its attributes are not counted twice.
-                if (PlayerItem.allItems.TryGetValue(proto.sViewInfo.dwID, out pos) && pos.room == 0) 
+                // An item already in the equipment room has its attributes removed before the new
+                // data replaces it, so its attributes are not counted twice.
+                if (PlayerItem.allItems.TryGetValue(proto.sViewInfo.dwID, out pos) && pos.room == ITEM_ROOM.EQUIP) 
                 {
                     // 更新背包的装备，先把原来的属性去掉
                     Item oldItem = ItemManager.instance.GetItemByID(proto.sViewInfo.dwID);
@@ -670,9 +670,9 @@ namespace Networking
                     PlayerItem.switchItem.ItemSwitch(new ItemPos((ITEM_ROOM)proto.byPickRoom, proto.byPickX, proto.byPickY), new ItemPos((ITEM_ROOM)proto.byDropRoom, proto.byDropX, proto.byDropY));
                     Messenger<ITEM_ROOM, ITEM_ROOM>.Broadcast("UpdateItemRoom", (ITEM_ROOM)proto.byPickRoom, (ITEM_ROOM)proto.byDropRoom);
                     
-                    // Only a move from room 2 into room 0 checks whether an inheritance prompt or
-                    // a salvage prompt should show for the moved item.
-                    if (proto.byPickRoom == 2 && proto.byDropRoom == 0)
+                    // Only a move from the main bag into the equipment room checks whether an
+                    // inheritance prompt or a salvage prompt should show for the moved item.
+                    if ((ITEM_ROOM)proto.byPickRoom == ITEM_ROOM.MAINBAG && (ITEM_ROOM)proto.byDropRoom == ITEM_ROOM.EQUIP)
                     {
                         uint nItemId = PlayerItem.GetRoom(ITEM_ROOM.MAINBAG).GetCell(proto.byPickX, proto.byPickY);
                         if (nItemId > 0)
