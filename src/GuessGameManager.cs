@@ -328,9 +328,9 @@ public class GuessGameManager : Singleton<GuessGameManager>
             questionId = CurQuestionId;
         }
 
-        var temp = GuessGameSetting.Get(questionId);
-        if (temp != null)
-            return temp.question;
+        var questionSetting = GuessGameSetting.Get(questionId);
+        if (questionSetting != null)
+            return questionSetting.question;
         return "";
     }
 
@@ -341,9 +341,9 @@ public class GuessGameManager : Singleton<GuessGameManager>
             questionId = CurQuestionId;
         }
 
-        var temp = GuessGameSetting.Get(questionId);
-        if (temp != null)
-            return temp.options;
+        var questionSetting = GuessGameSetting.Get(questionId);
+        if (questionSetting != null)
+            return questionSetting.options;
         return null;
     }
 
@@ -351,9 +351,9 @@ public class GuessGameManager : Singleton<GuessGameManager>
     {
         if (mDataTable != null)
         {
-            var tempTable = mDataTable["AWARD_BOX"] as LuaTable;
+            var awardBoxes = mDataTable["AWARD_BOX"] as LuaTable;
             // Lua arrays are 1-based, so box index 0 reads AWARD_BOX[1].
-            var itemTable = tempTable[index + 1] as LuaTable;
+            var itemTable = awardBoxes[index + 1] as LuaTable;
             if (itemTable != null)
             {
                 return (int)(double)itemTable["nRight"];
@@ -367,8 +367,8 @@ public class GuessGameManager : Singleton<GuessGameManager>
     {
         if (mDataTable != null)
         {
-            var tempTable = mDataTable["AWARD_BOX"] as LuaTable;
-            return tempTable.Count;
+            var awardBoxes = mDataTable["AWARD_BOX"] as LuaTable;
+            return awardBoxes.Count;
         }
         return 0;
     }
@@ -445,10 +445,10 @@ public class GuessGameManager : Singleton<GuessGameManager>
         // The list is cleared here because SetQuestionData appends rather than replaces.
         mQuestionIdList.Clear();
 
-        var temptableobj = dataList["tbPlayerRoundData"] as LuaTable;
-        if (temptableobj != null)
+        var roundData = dataList["tbPlayerRoundData"] as LuaTable;
+        if (roundData != null)
         {
-            SetQuestionData(temptableobj);
+            SetQuestionData(roundData);
 
             if (state == 2)
             {
@@ -522,15 +522,15 @@ public class GuessGameManager : Singleton<GuessGameManager>
         var itor = dataList.GetEnumerator();
         while (itor.MoveNext())
         {
-            var temp = ((System.Collections.DictionaryEntry)itor.Current).Value as LuaTable;
+            var rankRow = ((System.Collections.DictionaryEntry)itor.Current).Value as LuaTable;
             RankData rank = new RankData();
             // Positions come from enumeration order, starting at 1.
             rank.Rank = index++;
             int i = 1;
             // Fields are positional: 1 is the name, 2 the right-answer count, 3 the time taken.
-            rank.PlayerName = (string)temp[i++];
-            rank.RightAnswerCount = (int)(double)temp[i++];
-            rank.CostTime = (int)(double)temp[i++];
+            rank.PlayerName = (string)rankRow[i++];
+            rank.RightAnswerCount = (int)(double)rankRow[i++];
+            rank.CostTime = (int)(double)rankRow[i++];
             mRankDatas.Add(rank);
         }
         Messenger.Broadcast("Key_GameGuessRankInfo");
@@ -612,8 +612,8 @@ public class GuessGameManager : Singleton<GuessGameManager>
         var itor = questionList.GetEnumerator();
         while (itor.MoveNext())
         {
-            var temp = (int)(double)((System.Collections.DictionaryEntry)itor.Current).Value;
-            mQuestionIdList.Add(temp);
+            var questionId = (int)(double)((System.Collections.DictionaryEntry)itor.Current).Value;
+            mQuestionIdList.Add(questionId);
         }
 
         mRightAnswerCount = (int)(double)guessData["nCorrectCount"];
