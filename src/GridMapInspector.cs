@@ -135,13 +135,13 @@ public class GridMap
 		bool hasValid = false;
 		// Result is the last walkable sample, even past blocked cells, so this does not stop at
 		// walls.
-		Vector3 tmp = new Vector3(start.x, start.y, start.z);
+		Vector3 samplePos = new Vector3(start.x, start.y, start.z);
 		int tw;
 		int th;
 		for (int i = 0; i < stepcnt; i++)
 		{
-			tmp += new Vector3(sstepx, 0, sstepz);
-			GetCellIndex(tmp, out tw, out th);
+			samplePos += new Vector3(sstepx, 0, sstepz);
+			GetCellIndex(samplePos, out tw, out th);
 			if( IsWalkable(tw, th) )
 			{
 				w = tw;
@@ -164,15 +164,15 @@ public class GridMap
 		float sstepx = mov.x / d;
 		float sstepz = mov.z / d;
 		bool result = true;
-		Vector3 tmp = new Vector3(start.x, start.y, start.z);
+		Vector3 samplePos = new Vector3(start.x, start.y, start.z);
 		int tw;
 		int th;
 		// Unlike TestMovePos, stops at the first blocked sample and leaves w, h at the last
 		// walkable cell before it.
 		for (int i = 0; i < stepcnt; i++)
 		{
-			tmp += new Vector3(sstepx, 0, sstepz);
-			GetCellIndex(tmp, out tw, out th);
+			samplePos += new Vector3(sstepx, 0, sstepz);
+			GetCellIndex(samplePos, out tw, out th);
 			if (IsWalkable(tw, th))
 			{
 				w = tw;

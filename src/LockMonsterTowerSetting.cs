@@ -147,13 +147,13 @@ public class LockMonsterTowerSetting : Singleton<LockMonsterTowerSetting>
         TabFileEx tab = new TabFileEx(bytes);
         // Only the first data row is read; any further rows are ignored.
         int i = 2;
-        LockMonsterDefine tempd = new LockMonsterDefine();
-        tempd.nPassNeedVip = tab.GetInteger(i, "passneedvip");
-        tempd.nFreeNeedVip = tab.GetInteger(i, "freepassneedvip");
-        tempd.nCostMoneyType = tab.GetInteger(i, "costtype");
-        tempd.nCostMoneyNum = tab.GetInteger(i, "costNum");
-        tempd.nBuffId = tab.GetInteger(i, "npcbuffId");
-        mMonsterDefine = tempd;
+        LockMonsterDefine monsterDefine = new LockMonsterDefine();
+        monsterDefine.nPassNeedVip = tab.GetInteger(i, "passneedvip");
+        monsterDefine.nFreeNeedVip = tab.GetInteger(i, "freepassneedvip");
+        monsterDefine.nCostMoneyType = tab.GetInteger(i, "costtype");
+        monsterDefine.nCostMoneyNum = tab.GetInteger(i, "costNum");
+        monsterDefine.nBuffId = tab.GetInteger(i, "npcbuffId");
+        mMonsterDefine = monsterDefine;
     }
 
     public void LoadMissionConfig(byte[] bytes)

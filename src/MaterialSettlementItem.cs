@@ -88,8 +88,8 @@ public class MaterialSettlementItem : SettlementBase {
     private void InitAward(List<RewardData> lstRewards)
     {
         //需要增加的prop数量
-        int tmp = awardGrid.transform.childCount;
-        while (tmp++ < lstRewards.Count)
+        int propCount = awardGrid.transform.childCount;
+        while (propCount++ < lstRewards.Count)
         {
             UIPropItem propItem = UIPropItemMgr.Instance.GetPropItem(mUiBase, awardGrid.transform, Vector3.zero, "prop");
             propItem.gameObject.SetActive(true);

@@ -34,11 +34,11 @@ public class MultiKill : MonoBehaviour
         // mMaxScreenTipsOnScreen items in total (for example 3 means the template plus 2 clones).
         for (int i = 1; i < mMaxScreenTipsOnScreen; i++)
         {
-            Transform tmp = GameObject.Instantiate(mScreenTipsTmp.gameObject).transform;
-            tmp.parent = mScreenTipsTmp.transform.parent;
-            tmp.localScale = mScreenTipsTmp.transform.localScale;
-            tmp.localRotation = mScreenTipsTmp.transform.localRotation;
-            tmp.localPosition = mScreenTipsTmp.transform.localPosition;
+            Transform tipClone = GameObject.Instantiate(mScreenTipsTmp.gameObject).transform;
+            tipClone.parent = mScreenTipsTmp.transform.parent;
+            tipClone.localScale = mScreenTipsTmp.transform.localScale;
+            tipClone.localRotation = mScreenTipsTmp.transform.localRotation;
+            tipClone.localPosition = mScreenTipsTmp.transform.localPosition;
         }
     }
 

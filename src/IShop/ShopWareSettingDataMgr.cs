@@ -84,10 +84,10 @@ namespace IShop {
                     j++;
                 }
                 if (j <= max) {
-                    ShopWareSettingData tmpData = GetWareDataById(wareId);
-                    if (tmpData != null) {
-                        tmpData.NeedVipLvl = (byte)j;
-                        tmpData.VipBuyCount = (byte)value;
+                    ShopWareSettingData wareData = GetWareDataById(wareId);
+                    if (wareData != null) {
+                        wareData.NeedVipLvl = (byte)j;
+                        wareData.VipBuyCount = (byte)value;
                     }
                 }
             }
