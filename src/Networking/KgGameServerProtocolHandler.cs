@@ -680,35 +680,35 @@ namespace Networking
                             Item itemEquip = ItemManager.instance.GetItemByID(nItemId);
                             if (itemEquip != null)
                             {
-                                // flag stays true only when no inheritance prompt was shown; only
-                                // then may the salvage prompt follow.
-                                bool flag = true;
+                                // maySuggestSalvage stays true only when no inheritance prompt was
+                                // shown; only then may the salvage prompt follow.
+                                bool maySuggestSalvage = true;
                                 uint nEquipId = PlayerItem.GetRoom(ITEM_ROOM.EQUIP).GetCell(proto.byDropX, proto.byDropY);
                                 if (nEquipId > 0)
                                 {
-                                    Item itemEquip2 = ItemManager.instance.GetItemByID(nEquipId);
-                                    if (itemEquip2 != null)
+                                    Item equippedItem = ItemManager.instance.GetItemByID(nEquipId);
+                                    if (equippedItem != null)
                                     {
                                         // A higher enhance level or an added rune on the incoming
                                         // item prompts inheritance at once, and the gem checks are
                                         // skipped.
-                                        if (itemEquip.enhance > itemEquip2.enhance || itemEquip.HasAddedRune)
+                                        if (itemEquip.enhance > equippedItem.enhance || itemEquip.HasAddedRune)
                                         {
                                             Messenger<uint, bool>.Broadcast("Key_EquipInheritOpt", nItemId, false);
-                                            flag = false;
+                                            maySuggestSalvage = false;
                                         }
-                                        else for (int j = 0; j < itemEquip2.gemData.Length; ++j)
+                                        else for (int j = 0; j < equippedItem.gemData.Length; ++j)
                                         {
                                             // Only the first open, empty gem slot on the equipped
                                             // item is checked; the outer loop breaks after it
                                             // whether or not a gem was found.
-                                            if (itemEquip2.gemData[j].mGemSlotState == EquipGemSlotState.Open && itemEquip2.gemData[j].mGem == null)
+                                            if (equippedItem.gemData[j].mGemSlotState == EquipGemSlotState.Open && equippedItem.gemData[j].mGem == null)
                                             {
                                                 for (int k = 0; k < itemEquip.gemData.Length; ++k)
                                                     if (itemEquip.gemData[k].mGem != null)
                                                     {
                                                         Messenger<uint, bool>.Broadcast("Key_EquipInheritOpt", nItemId, false);
-                                                        flag = false;
+                                                        maySuggestSalvage = false;
                                                         break;
                                                     }
                                                 break;
@@ -717,7 +717,7 @@ namespace Networking
                                     }
                                 }
 
-                                if (flag && itemEquip.IsGarbageEquip)
+                                if (maySuggestSalvage && itemEquip.IsGarbageEquip)
                                     Messenger<uint>.Broadcast("Key_EquipGC",nItemId);
 
                             }
