@@ -48,10 +48,10 @@ public class LoginState : GameState
             }
             else
             {
-                float num = this.curProgress * 100f;
-                if (num < 100f)
+                float percent = this.curProgress * 100f;
+                if (percent < 100f)
                 {
-                    num += 1f;
+                    percent += 1f;
                 }
                 else if (!this._mLoadingLevel.allowSceneActivation)
                 {
@@ -59,7 +59,7 @@ public class LoginState : GameState
                     this._mLoadingLevel.allowSceneActivation = true;
                     GameMessage<MSG_LevelLoaded>.Call(default(MSG_LevelLoaded));
                 }
-                this.curProgress = num / 100f;
+                this.curProgress = percent / 100f;
             }
         }
         SceneLoading.Instance.SetProgress(this.curProgress);

@@ -205,16 +205,16 @@ public class MyDebug : MonoBehaviour
 
 	private void ProcessExceptionReport(string condition, string stackTrace, UnityEngine.LogType type)
 	{
-		bool flag = false;
+		bool shouldLog = false;
 		if (this.mLogType == MyDebug.MyLogType.Log_All)
 		{
-			flag = true;
+			shouldLog = true;
 		}
 		else if (this.mLogType == MyDebug.MyLogType.Log_Error && (type == UnityEngine.LogType.Error || type == UnityEngine.LogType.Exception))
 		{
-			flag = true;
+			shouldLog = true;
 		}
-		if (flag)
+		if (shouldLog)
 		{
 			string arg = string.Format("{0}: {1} {2}", type, condition, stackTrace);
 			MyDebug.AddDebugLog(arg, true);

@@ -61,14 +61,14 @@ namespace FendeDex
                     // A red dot on building 0 depends only on whether it can be upgraded; other
                     // buildings also need to be below building 0's level, e.g. hall 3 and shop 3
                     // shows no dot.
-                    bool b = Singleton<FamilySettingMgr>.Instance.CheckBuildCanUpgrade(i, FamilyManager.Instance.SelfFamily.BuildingLv[i]);
+                    bool canUpgrade = Singleton<FamilySettingMgr>.Instance.CheckBuildCanUpgrade(i, FamilyManager.Instance.SelfFamily.BuildingLv[i]);
                     if (i == 0)
                     {
-                        RedNotices[i].SetActive(b);
+                        RedNotices[i].SetActive(canUpgrade);
                     }
                     else
                     {
-                        RedNotices[i].SetActive(b && FamilyManager.Instance.SelfFamily.BuildingLv[0] > FamilyManager.Instance.SelfFamily.BuildingLv[i]);
+                        RedNotices[i].SetActive(canUpgrade && FamilyManager.Instance.SelfFamily.BuildingLv[0] > FamilyManager.Instance.SelfFamily.BuildingLv[i]);
                     }
                 }
             }
