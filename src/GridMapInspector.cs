@@ -532,33 +532,33 @@ public class GridMap
 			{
 				GridData newGrid = new GridData();
 				newGrid.avgHeight = 0;
-				int num = 0;
+				int walkableCount = 0;
 				if (IsWalkable(GetCellAt(j, i).layer))
 				{
 					newGrid.avgHeight += GetCellAt(j, i).avgHeight;
-					num++;
+					walkableCount++;
 				}
 				if (IsWalkable(GetCellAt(j + 1, i).layer))
 				{
 					newGrid.avgHeight += GetCellAt(j + 1, i).avgHeight;
-					num++;
+					walkableCount++;
 				}
 				if (IsWalkable(GetCellAt(j, i + 1).layer))
 				{
 					newGrid.avgHeight += GetCellAt(j, i + 1).avgHeight;
-					num++;
+					walkableCount++;
 				}
 				if (IsWalkable(GetCellAt(j + 1, i + 1).layer))
 				{
 					newGrid.avgHeight += GetCellAt(j + 1, i + 1).avgHeight;
-					num++;
+					walkableCount++;
 				}
 				// All four cells blocked gives height 0 instead of dividing by zero.
-				if (num == 0)
+				if (walkableCount == 0)
 				{
-					num = 1;
+					walkableCount = 1;
 				}
-				newGrid.avgHeight /= num
+				newGrid.avgHeight /= walkableCount
 					;
 				// The merged cell is walkable only when all four source cells are; one blocked
 				// cell blocks the whole block.
@@ -908,7 +908,7 @@ public class GridMap
 				else
 				
 				{
-					uint flag = 0;
+					uint blockedMask = 0;
 
 					for ( int id = 0; id < 8; ++id )
 					{
@@ -920,46 +920,46 @@ public class GridMap
 							// outside the grid.
 							if (GetCellAt(nextw, nexth).layer != 1)
 							{
-								flag |= (uint)(1 << id);
+								blockedMask |= (uint)(1 << id);
 							}
 						}
 						else
 						{
-							flag |= (uint)( 1 << id );
+							blockedMask |= (uint)( 1 << id );
 						}
 
 					}
 					// Flag sets are tested exactly, in order top, right, bottom, left; any other
 					// pattern gets 0x11.
-					if (flag == top[0] ||
-						flag == top[1] ||
-						flag == top[2] ||
-						flag == top[3]
+					if (blockedMask == top[0] ||
+						blockedMask == top[1] ||
+						blockedMask == top[2] ||
+						blockedMask == top[3]
 						)
 					{
 						writer.Write((byte)0x21);
 					}
-					else if (flag == right[0] ||
-						flag == right[1] ||
-						flag == right[2] ||
-						flag == right[3]
+					else if (blockedMask == right[0] ||
+						blockedMask == right[1] ||
+						blockedMask == right[2] ||
+						blockedMask == right[3]
 						)
 					{
 						writer.Write((byte)0x31);
 					}
-					else if (flag == bottom[0] ||
-						flag == bottom[1] ||
-						flag == bottom[2] ||
-						flag == bottom[3]
+					else if (blockedMask == bottom[0] ||
+						blockedMask == bottom[1] ||
+						blockedMask == bottom[2] ||
+						blockedMask == bottom[3]
 						)
 					{
 						writer.Write((byte)0x41);
 					}
 					else if (
-						flag == left[0] ||
-						flag == left[1] ||
-						flag == left[2] ||
-						flag == left[3]
+						blockedMask == left[0] ||
+						blockedMask == left[1] ||
+						blockedMask == left[2] ||
+						blockedMask == left[3]
 						)
 					{
 						writer.Write((byte)0x51);
