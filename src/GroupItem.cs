@@ -59,10 +59,10 @@ public class GroupItem {
                 return false;
             }
 
-            int num = ItemManager.instance.GetItemNumInBag(index);
+            int countInBag = ItemManager.instance.GetItemNumInBag(index);
             // Keeps checking after a shortage instead of returning at once, so every material is
             // still validated against the item tables.
-            if (num < mItemNumList[i])
+            if (countInBag < mItemNumList[i])
             {
                 isCanGroup = false;
             }

@@ -792,8 +792,8 @@ public class ItemManager
     {
         if (data.materialType == eRewardType.REWARD_Type_Item)
         {
-            int num = ItemManager.instance.GetItemNumInBag(data.itemIndex);
-            return num >= data.materialNum;
+            int countInBag = ItemManager.instance.GetItemNumInBag(data.itemIndex);
+            return countInBag >= data.materialNum;
         }
         return HasEnoughNum(data.materialType, data.materialNum);
     }
