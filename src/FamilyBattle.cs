@@ -111,10 +111,10 @@ public class FamilyBattle : MonoBehaviour
         }
     }
 
-    public void ShowTip(FamilyBattleMapData rCityMapInfo, FamilyBattleCityInfomation rCityInfomation)
+    public void ShowTip(FamilyBattleMapData rCityMapInfo, FamilyBattleCityInfomation rCityInformation)
     {
         CityInformationTip.gameObject.SetActive(true);
-        CityInformationTip.Init(rCityMapInfo, rCityInfomation);
+        CityInformationTip.Init(rCityMapInfo, rCityInformation);
     }
 
     public void OnTipClick()

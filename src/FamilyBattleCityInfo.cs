@@ -18,11 +18,11 @@ public class FamilyBattleCityInfo : MonoBehaviour
     /// A null info or an empty owner name shows the city as unowned. Name, title colours, sprite
     /// and map position always come from the map data.
     /// </summary>
-    public void SetInfo(FamilyBattleMapData rMapData, FamilyBattleCityInfomation rCityInfomation)
+    public void SetInfo(FamilyBattleMapData rMapData, FamilyBattleCityInfomation rCityInformation)
     {
         mMapData = rMapData;
-        mCityInformation = rCityInfomation;
-        if (rCityInfomation == null || string.IsNullOrEmpty(rCityInfomation.mOwnerFamilyName))
+        mCityInformation = rCityInformation;
+        if (rCityInformation == null || string.IsNullOrEmpty(rCityInformation.mOwnerFamilyName))
         {
             NoFamilyCompeteGO.SetActive(true);
             HaveFamilyCompeteGO.SetActive(false);
@@ -32,7 +32,7 @@ public class FamilyBattleCityInfo : MonoBehaviour
             HaveFamilyCompeteGO.SetActive(true);
             NoFamilyCompeteGO.SetActive(false);
 
-            FamilyName.text = rCityInfomation.mOwnerFamilyName;
+            FamilyName.text = rCityInformation.mOwnerFamilyName;
 
             CityType.spriteName = rMapData.mCityTypeSpriteName;
         }

@@ -20,7 +20,7 @@ public class FamilyBattleTip : MonoBehaviour
     public GameObject ReminderGO;
     public FamilyBattleMyFamily BattleMyFamily;
     private FamilyBattleMapData mCityMapData;
-    private FamilyBattleCityInfomation mCityInfomation;
+    private FamilyBattleCityInfomation mCityInformation;
 
     /// <summary>
     /// Listeners are added before the requests go out, so replies are handled as soon as they
@@ -56,19 +56,19 @@ public class FamilyBattleTip : MonoBehaviour
         // Replies for other cities are ignored.
         if (rCityID == mCityMapData.mID)
         {
-            if (mCityInfomation == null || mCityInfomation.mRelativeFamily == null)
+            if (mCityInformation == null || mCityInformation.mRelativeFamily == null)
             {
                 AttacfendeDexName1.text = FamilyManager.Instance.SelfFamily.Name;
             }
-            else if (mCityInfomation != null && mCityInfomation.mRelativeFamily.Count < 1)
+            else if (mCityInformation != null && mCityInformation.mRelativeFamily.Count < 1)
             {
                 AttacfendeDexName1.text = FamilyManager.Instance.SelfFamily.Name;
             }
-            else if (mCityInfomation != null && mCityInfomation.mRelativeFamily.Count == 1)
+            else if (mCityInformation != null && mCityInformation.mRelativeFamily.Count == 1)
             {
                 AttacfendeDexName2.text = FamilyManager.Instance.SelfFamily.Name;
             }
-            else if ((mCityInfomation != null && mCityInfomation.mRelativeFamily.Count == 2))
+            else if ((mCityInformation != null && mCityInformation.mRelativeFamily.Count == 2))
             {
                 AttacfendeDexName3.text = FamilyManager.Instance.SelfFamily.Name;
             }
@@ -85,17 +85,17 @@ public class FamilyBattleTip : MonoBehaviour
         SetFamilyInfo(mCityMapData, FamilyProxy.GetFamilyBattleCityInfo(mCityMapData.mID));
     }
 
-    public void Init(FamilyBattleMapData rCityInfo, FamilyBattleCityInfomation rCityInfomation)
+    public void Init(FamilyBattleMapData rCityInfo, FamilyBattleCityInfomation rCityInformation)
     {
         mCityMapData = rCityInfo;
-        mCityInfomation = rCityInfomation;
+        mCityInformation = rCityInformation;
         CityName.text = rCityInfo.mCityName;
         CityTypeName.text = rCityInfo.mCityTypeName;
         CityOfficialJob.text = rCityInfo.mCityOfficialName;
         MyFamilyCityTitleInfo.SetCityName(CityTypeName, rCityInfo.mCityTypeUpColor, rCityInfo.mCityTypeDownColor);
-        if (rCityInfomation != null)
+        if (rCityInformation != null)
         {
-            FamilyName.text = string.IsNullOrEmpty(rCityInfomation.mOwnerFamilyName) ? "無" : rCityInfomation.mOwnerFamilyName;
+            FamilyName.text = string.IsNullOrEmpty(rCityInformation.mOwnerFamilyName) ? "無" : rCityInformation.mOwnerFamilyName;
         }
         else
         {
@@ -106,32 +106,32 @@ public class FamilyBattleTip : MonoBehaviour
     /// <summary>
     /// 根据城市的等級显示相关信息
     /// </summary>
-    void SetFamilyInfo(FamilyBattleMapData rCityInfo, FamilyBattleCityInfomation rCityInfomation)
+    void SetFamilyInfo(FamilyBattleMapData rCityInfo, FamilyBattleCityInfomation rCityInformation)
     {
         // Only level-one cities can be declared on; every other type shows a reminder only.
         if (rCityInfo.mCityType == (int)SFamilyCityType.FAMILY_CITY_LV1)
         {
-            if (rCityInfomation != null && rCityInfomation.mRelativeFamily != null)
+            if (rCityInformation != null && rCityInformation.mRelativeFamily != null)
             {
-                if (rCityInfomation.mRelativeFamily.Count == 1)
+                if (rCityInformation.mRelativeFamily.Count == 1)
                 {
-                    SetAttacfendeDex(rCityInfomation.mRelativeFamily[0].mFamilyName, "無", "無", "宣戰");
+                    SetAttacfendeDex(rCityInformation.mRelativeFamily[0].mFamilyName, "無", "無", "宣戰");
                 }
-                else if (rCityInfomation.mRelativeFamily.Count == 2 && FamilyProxy.FindMyFamilyCompeteInfo() <= 0)
+                else if (rCityInformation.mRelativeFamily.Count == 2 && FamilyProxy.FindMyFamilyCompeteInfo() <= 0)
                 {
-                    SetAttacfendeDex(rCityInfomation.mRelativeFamily[0].mFamilyName, rCityInfomation.mRelativeFamily[1].mFamilyName, "無", "宣戰");
+                    SetAttacfendeDex(rCityInformation.mRelativeFamily[0].mFamilyName, rCityInformation.mRelativeFamily[1].mFamilyName, "無", "宣戰");
                 }
-                else if (rCityInfomation.mRelativeFamily.Count == 2 && FamilyProxy.FindMyFamilyCompeteInfo() > 0)
+                else if (rCityInformation.mRelativeFamily.Count == 2 && FamilyProxy.FindMyFamilyCompeteInfo() > 0)
                 {
-                    SetAttacfendeDex(rCityInfomation.mRelativeFamily[0].mFamilyName, rCityInfomation.mRelativeFamily[1].mFamilyName, "無", "已宣戰");
+                    SetAttacfendeDex(rCityInformation.mRelativeFamily[0].mFamilyName, rCityInformation.mRelativeFamily[1].mFamilyName, "無", "已宣戰");
                 }
-                else if (rCityInfomation.mRelativeFamily.Count == 3 && FamilyProxy.FindMyFamilyCompeteInfo() <= 0)
+                else if (rCityInformation.mRelativeFamily.Count == 3 && FamilyProxy.FindMyFamilyCompeteInfo() <= 0)
                 {
-                    SetAttacfendeDex(rCityInfomation.mRelativeFamily[0].mFamilyName, rCityInfomation.mRelativeFamily[1].mFamilyName, rCityInfomation.mRelativeFamily[2].mFamilyName, "競標宣戰");
+                    SetAttacfendeDex(rCityInformation.mRelativeFamily[0].mFamilyName, rCityInformation.mRelativeFamily[1].mFamilyName, rCityInformation.mRelativeFamily[2].mFamilyName, "競標宣戰");
                 }
-                else if (rCityInfomation.mRelativeFamily.Count == 3 && FamilyProxy.FindMyFamilyCompeteInfo() > 0)
+                else if (rCityInformation.mRelativeFamily.Count == 3 && FamilyProxy.FindMyFamilyCompeteInfo() > 0)
                 {
-                    SetAttacfendeDex(rCityInfomation.mRelativeFamily[0].mFamilyName, rCityInfomation.mRelativeFamily[1].mFamilyName, rCityInfomation.mRelativeFamily[2].mFamilyName, "已宣戰");
+                    SetAttacfendeDex(rCityInformation.mRelativeFamily[0].mFamilyName, rCityInformation.mRelativeFamily[1].mFamilyName, rCityInformation.mRelativeFamily[2].mFamilyName, "已宣戰");
                 }
                 else
                 {
@@ -144,7 +144,7 @@ public class FamilyBattleTip : MonoBehaviour
                 SetAttacfendeDex("無", "無", "無", "宣戰");
             }
             // The cost is shown only for level-one cities.
-            SetCost(rCityInfo, rCityInfomation);
+            SetCost(rCityInfo, rCityInformation);
         }
         else
         {
@@ -223,11 +223,11 @@ public class FamilyBattleTip : MonoBehaviour
         AttackBtnGO.SetActive(rBtn);
     }
 
-    void SetCost(FamilyBattleMapData rCityInfo, FamilyBattleCityInfomation rCityInfomation)
+    void SetCost(FamilyBattleMapData rCityInfo, FamilyBattleCityInfomation rCityInformation)
     {
         // The cost scales with the round, with a floor of 1. Example: mAttackCost 500 and round 3
         // give 1500; round 0 or 1 gives 500.
-        int round = rCityInfomation == null ? 1 : rCityInfomation.mRound;
+        int round = rCityInformation == null ? 1 : rCityInformation.mRound;
         round = round < 2 ? 1 : round;
         int cost = rCityInfo.mAttackCost * round;
         if (FamilyManager.Instance.SelfFamily.FamilyMoney >= cost)
@@ -252,7 +252,7 @@ public class FamilyBattleTip : MonoBehaviour
     public void OnAttackClick()
     {
         // Sends round 0 when there is no city info.
-        FamilyManager.Instance.CompeteCity(mCityMapData.mID, mCityInfomation == null ? 0 : mCityInfomation.mRound);
+        FamilyManager.Instance.CompeteCity(mCityMapData.mID, mCityInformation == null ? 0 : mCityInformation.mRound);
     }
 
     public void Close()
