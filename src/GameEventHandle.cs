@@ -372,7 +372,7 @@ public class GameEventHandle
 		InitEvent();
         return true;
     }
-    public bool TirggerEventCheck(enTriggerBy eby,string param1, string param2)
+    public bool TriggerEventCheck(enTriggerBy eby,string param1, string param2)
     {
         return false;
     }

@@ -34,7 +34,7 @@ public class GridMap
 	/// Rows follow the order of eNeighbour, so (int)neighbour indexes the row directly; keep both
 	/// in step.
 	/// </summary>
-	static int[,] gridNeightbourOffsets = {
+	static int[,] gridNeighbourOffsets = {
 		{-1,0},
 		{-1,1},
 		{0,1},
@@ -89,8 +89,8 @@ public class GridMap
 		// the cell itself is never tested.
 		for (int i = 0; i != (int)eNeighbour.Num; ++i)
 		{
-			 ow = gridNeightbourOffsets[i, 0] + w;
-			 oh = gridNeightbourOffsets[i, 1] + h;
+			 ow = gridNeighbourOffsets[i, 0] + w;
+			 oh = gridNeighbourOffsets[i, 1] + h;
 			if (IsWalkable(GetCellAt(ow, oh).layer))
 				return true;
 		}
@@ -589,8 +589,8 @@ public class GridMap
 	/// </summary>
 	public bool GetNeighbour(int w, int h, eNeighbour neighbour, GridData data)
 	{
-		int neiw = gridNeightbourOffsets[(int)neighbour, 0] + w;
-		int neih = gridNeightbourOffsets[(int)neighbour, 1] + h;
+		int neiw = gridNeighbourOffsets[(int)neighbour, 0] + w;
+		int neih = gridNeighbourOffsets[(int)neighbour, 1] + h;
 		if ( neiw < 0 || neiw >= width)
 			return false;
 		if ( neih < 0 || neih >= height)
@@ -849,7 +849,7 @@ public class GridMap
 		writer.Write(width * height);
 		writer.Write(width);
 		writer.Write(height);
-		// This bit order differs from gridNeightbourOffsets: bit 0 is (-1,1) and bit 7 is (-1,0).
+		// This bit order differs from gridNeighbourOffsets: bit 0 is (-1,1) and bit 7 is (-1,0).
 		Vector2[] neighbourOff = 
 		{
 		new Vector2( -1, 1 ),

@@ -30,7 +30,7 @@ namespace FendeDex
         /// This is -1 while disabled; UpdateItem and OnClickBtn rely on a tab having been selected
         /// after enabling.
         /// </summary>
-        sbyte _mCurSelctIndex;
+        sbyte _mCurSelectIndex;
 
         public void Close()
         {
@@ -80,7 +80,7 @@ namespace FendeDex
             {
                 // sbyte.Parse throws if a toggle's name is not a number.
                 sbyte index = sbyte.Parse(toggle.name);
-                _mCurSelctIndex = index;
+                _mCurSelectIndex = index;
                 UpdageInfoPage(index);
             }
         }
@@ -97,7 +97,7 @@ namespace FendeDex
 			Messenger.RemoveListener("FamilyMsg_RefreshMainPage", UpdateItem);
 			// Clearing the selection makes a later refresh or click do nothing until a tab is
 			// picked again; GetBaseBuildingSetting(-1) is expected to give null.
-			_mCurSelctIndex = -1;
+			_mCurSelectIndex = -1;
 		}
 
 		public void Show(int index)
@@ -162,7 +162,7 @@ namespace FendeDex
 
         void UpdateItem()
         {
-            UpdageInfoPage(_mCurSelctIndex);
+            UpdageInfoPage(_mCurSelectIndex);
             UpdateBtnState();
             UpdateRedNotice();
         }
@@ -171,7 +171,7 @@ namespace FendeDex
         {
             // Index 0 is the family itself and needs the family-upgrade right; 1 to 4 need the
             // building right. Any other index sends nothing.
-            switch (_mCurSelctIndex)
+            switch (_mCurSelectIndex)
             {
                 case 0:
                     CheckMyRight(FamilyRights.UpgradeFamily);
@@ -189,7 +189,7 @@ namespace FendeDex
         {
             if (FamilyHelper.CheckSelfMemberRight((int)rRight))
             {
-                FamilyManager.Instance.UpgradeBuilding(_mCurSelctIndex);
+                FamilyManager.Instance.UpgradeBuilding(_mCurSelectIndex);
             }
             else
             {

@@ -17,13 +17,13 @@ namespace FendeDex
         protected override void OnEnable()
         {
             base.OnEnable();
-            Messenger<bool, int>.AddListener("UITEmailItemSelectItem", OnSelctItem);
+            Messenger<bool, int>.AddListener("UITEmailItemSelectItem", OnSelectItem);
         }
 
         protected override void OnDisable()
         {
             base.OnDisable();
-            Messenger<bool, int>.RemoveListener("UITEmailItemSelectItem", OnSelctItem);
+            Messenger<bool, int>.RemoveListener("UITEmailItemSelectItem", OnSelectItem);
         }
 
         public void UpdateShow(FamilyEmailData data)
@@ -49,7 +49,7 @@ namespace FendeDex
             mSelectObj.SetActive(!wasSelected);
         }
 
-        void OnSelctItem(bool state, int idx)
+        void OnSelectItem(bool state, int idx)
         {
             if (idx != index)
             {

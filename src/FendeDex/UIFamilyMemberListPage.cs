@@ -82,7 +82,7 @@ namespace FendeDex
             return false;
         }
 
-        private void MsgDissloveFamily(bool sure)
+        private void MsgDissolveFamily(bool sure)
         {
             if (sure)
             {
@@ -167,7 +167,7 @@ namespace FendeDex
             if (FamilyHelper.CheckSelfMemberRight((int) FamilyRights.ConfirmDissolveFamily))
             {
                 // The click only opens the confirmation box. The real request is sent in
-                // MsgDissloveFamily, which is registered under the same message key, and only when
+                // MsgDissolveFamily, which is registered under the same message key, and only when
                 // the player confirms.
                 UIManager.Instance.ShowMessageBox(StringsMgr.GetString("C_STR_CLAN_DISSLOVECLANTITLEDESC"), "FamilyMsg_MsgBox_DissloveFamily", eBtnType.Both, "確定", "取消", StringsMgr.GetString("C_STR_CLAN_DISSLOVECLANTITLE"), null);
             }
@@ -385,7 +385,7 @@ namespace FendeDex
         {
             Messenger.AddListener("FamilyMsg_RefreshMainPage", new Callback(this.OpenPage));
             Messenger<bool>.AddListener("FamilyMsg_MsgBox_QuitFamily", new Callback<bool>(this.MsgQuitFamily));
-            Messenger<bool>.AddListener("FamilyMsg_MsgBox_DissloveFamily", new Callback<bool>(this.MsgDissloveFamily));
+            Messenger<bool>.AddListener("FamilyMsg_MsgBox_DissloveFamily", new Callback<bool>(this.MsgDissolveFamily));
         }
 
         private void SetSortBtnType(int sortType)
@@ -456,7 +456,7 @@ namespace FendeDex
         {
             Messenger.RemoveListener("FamilyMsg_RefreshMainPage", new Callback(this.OpenPage));
             Messenger<bool>.RemoveListener("FamilyMsg_MsgBox_QuitFamily", new Callback<bool>(this.MsgQuitFamily));
-            Messenger<bool>.RemoveListener("FamilyMsg_MsgBox_DissloveFamily", new Callback<bool>(this.MsgDissloveFamily));
+            Messenger<bool>.RemoveListener("FamilyMsg_MsgBox_DissloveFamily", new Callback<bool>(this.MsgDissolveFamily));
         }
     }
 }
