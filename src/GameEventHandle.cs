@@ -42,8 +42,7 @@ public class GameEventHandle
     Dictionary<string, triggerByParam> mSystemOpenBy = new Dictionary<string,triggerByParam>();
     public string getSystemOpenBy(string sysname)
     {
-        string s = string.Empty;
-        return s;
+        return string.Empty;
     }
     /// <summary>
     /// A leading "!" inverts the rule, so "!task" means the condition must not hold; parseTriggerBy

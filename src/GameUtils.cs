@@ -517,8 +517,7 @@ public class GameUtils
         // Loads "UI/color/mask_" plus the numeric job value from a Resources folder; a missing
         // asset gives null.
         string path = string.Format("{0}{1}", "UI/color/mask_", (int)(job));
-        UnityEngine.Texture texture = UnityEngine.Resources.Load(path) as UnityEngine.Texture;
-        return texture;
+        return UnityEngine.Resources.Load(path) as UnityEngine.Texture;
     }
 
     public static string GetECName(int index)

@@ -185,8 +185,7 @@ public class HelpSubItem : MonoBehaviour
 			return null;	
 		}
 		
-		object objData = System.Activator.CreateInstance(data, rArgs);
-		return objData;
+		return System.Activator.CreateInstance(data, rArgs);
 	}
 	
 	private void GoToUIPanel(string[] rTarget, string rDataName, object[] rArgs)

@@ -268,8 +268,7 @@ public class cDownloadInfo
 
     private string getPathUrl(string path)
     {
-        string strUrl = LocalResMgr.m_strResUrl + path;
-        return strUrl;
+        return LocalResMgr.m_strResUrl + path;
     }
 
     /// <summary>

@@ -504,8 +504,7 @@ public class Missile : MonoBehaviour
     }
     private List<uint> __GetNpcSearcher(float nRange)
     {
-        List<uint> objReturn = new List<uint>();
-        return objReturn;
+        return new List<uint>();
     }
     bool StartChainLightting(uint dwFirstColNpc)
     {

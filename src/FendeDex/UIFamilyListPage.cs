@@ -108,8 +108,7 @@ namespace FendeDex
             if (x == null)
                 return 0;
 
-            int ret = 0;
-            return ret;
+            return 0;
         }
     }
     /// <summary>
