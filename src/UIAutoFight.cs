@@ -242,7 +242,7 @@ public class UIAutoFight : UIBase
                 }
                 else
                 {
-                    itemobj = GameObject.Instantiate(mGrid.transform.GetChild(0).gameObject) as GameObject;
+                    itemobj = GameObject.Instantiate(mGrid.transform.GetChild(0).gameObject);
                     itemobj.transform.parent = mGrid.transform;
                 }
                 itemobj.name = string.Format("itemobj_{0}", i);
@@ -288,7 +288,7 @@ public class UIAutoFight : UIBase
             mNearesItemList.Add(item);
             transitem.GetChild(3).GetComponent<UILabel>().text = item.info.szIntro;
             // A quality of zero is shown as black so the item has a border colour.
-            if((int)item.info.mPropQuality == 0)
+            if(item.info.mPropQuality == PropQuality.Normal)
             {
                 item.info.mPropQuality = PropQuality.black;
             }
@@ -359,7 +359,7 @@ public class UIAutoFight : UIBase
             // Added after the grid items, so its index is the table length and does not match the
             // item_{id} name given above.
             mNearesItemList.Add(item);
-            if ((int)item.info.mPropQuality == 0)
+            if (item.info.mPropQuality == PropQuality.Normal)
             {
                 item.info.mPropQuality = PropQuality.black;
             }
@@ -386,7 +386,7 @@ public class UIAutoFight : UIBase
         mAutoResurgence.value = AutoFight.GetAutoResurgence();
            Npc mainNpc = GameClient.Instance.mainPlayerNpc;
 
-          List<int> skillidlist = FactionSetting.Instance.GetRouteSkill((int)mainNpc.factionId, 1);//获取门派赠送技能列表
+          List<int> skillidlist = FactionSetting.Instance.GetRouteSkill(mainNpc.factionId, 1);//获取门派赠送技能列表
 
         UIMainGeneralItem tempitem = null;
         if(Player.me.normalSkills.Count>0)
