@@ -907,7 +907,7 @@ public class TeamMgr
         {
             currentLiftMax = 1;
         }
-        teammate.mCurLifeP = (float)((double)npc.currentLife / ((double)currentLiftMax));
+        teammate.mCurLifeP = (float)((double)npc.currentLife / currentLiftMax);
         // The main player's own health change does not broadcast the mini-info update.
         if (!npc.IsMainPlayer())
         {

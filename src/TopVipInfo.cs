@@ -57,7 +57,7 @@ public class TopVipInfo : MonoBehaviour
 
 
         // Progress is total exp over the next level's threshold, for example 120/300 = 0.4.
-        mProgress.value = (float) vipExp / (float) mNeedLvUpExp;
+        mProgress.value = (float) vipExp / mNeedLvUpExp;
         mProgressLab.text = String.Format("{0}/{1}", vipExp, mNeedLvUpExp);
     }
 }

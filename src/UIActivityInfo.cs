@@ -331,7 +331,7 @@ public class UIActivityInfo : MonoBehaviour {
             }
             else
             {
-                progressAward = progressAwardList[enumerator.Current.Key - 1] as ActivityProgressAward;
+                progressAward = progressAwardList[enumerator.Current.Key - 1];
             }
 
             progressAward.lbValue.text = valueData.value.ToString();

@@ -41,7 +41,7 @@ public class UIActivityWeek : MonoBehaviour
         DateTime dateTime = Utils.dateTime1970;
         // Server time is shifted by the TimeZone hours before the weekday is read, so the day
         // follows the server zone rather than the device.
-        dateTime = dateTime.AddSeconds((double)(GameUtils.GetTime() + Utils.TimeZone * 3600));
+        dateTime = dateTime.AddSeconds(GameUtils.GetTime() + Utils.TimeZone * 3600);
         int day = 0;
         // Monday is mapped to 0 so that index matches the day_N item names from OnWeekDayCallBack.
         switch (dateTime.DayOfWeek)

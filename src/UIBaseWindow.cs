@@ -619,7 +619,7 @@ public class UIBaseWindow : MonoBehaviour
         // The wing mesh comes from the profile's back-slot resource, resolved without a faction.
         int resId = _info.sFeature.wBackResId;
         string meshName = ItemSetting.ResId2Name(resId, 0, (int)ePlayerActorEquipPart.Back);
-        string path = ActorDefine.GetPlayerEquipmentBundleName((ePlayerDefId)(ePlayerDefId.None), (int)0, ePlayerActorEquipPart.Back, meshName);
+        string path = ActorDefine.GetPlayerEquipmentBundleName(ePlayerDefId.None, 0, ePlayerActorEquipPart.Back, meshName);
 
         m_OtherPlayerWingMesh.SetLayer(Layers.UIMesh);        
         m_OtherPlayerWingMesh.shadowMesh.Open(m_OtherPlayerMesh.shadowMesh.IsOpen());
@@ -698,18 +698,18 @@ public class UIBaseWindow : MonoBehaviour
                     continue;
 
                 
-                string meshName = ItemSetting.ResId2Name(resId, (int)info.realData.nSex, j);
+                string meshName = ItemSetting.ResId2Name(resId, info.realData.nSex, j);
                 if (string.IsNullOrEmpty(meshName))
                 {
                     if (j == (int)ePlayerActorEquipPart.Body)
                     {
                         // Body and weapon fall back to a faction default. Faction 2 gives
                         // "Body2_000". Other parts keep an empty name.
-                        meshName = string.Format("Body{0}_000", (int)info.baseData.faction);
+                        meshName = string.Format("Body{0}_000", info.baseData.faction);
                     }
                     else if (j == (int)ePlayerActorEquipPart.Weapon)
                     {
-                        meshName = string.Format("Weapon{0}_000", (int)info.baseData.faction);
+                        meshName = string.Format("Weapon{0}_000", info.baseData.faction);
                     }
                 }
                 string path = ActorDefine.GetPlayerEquipmentBundleName((ePlayerDefId)(info.baseData.faction), (int)(eNpcResPartLayer.Layer_Base),

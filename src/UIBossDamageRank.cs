@@ -247,7 +247,7 @@ public class UIBossDamageRank : MonoBehaviour
 				item.mExtObj.GetComponent<UILabel>().text = data.Rank.ToString();
 			}
 			item.mDes.text = data.Name;
-			item.mExtSpr.transform.localScale = new Vector3((float)data.Damage / (float)maxDamage, 1, 1);
+			item.mExtSpr.transform.localScale = new Vector3((float)data.Damage / maxDamage, 1, 1);
 		}
 		item.mExtLabel.text = string.Format("({0})", UIHelper.NormalizeCountFor8(data.Damage));
 	}
@@ -317,7 +317,7 @@ public class UIBossDamageRank : MonoBehaviour
 	{
 		// Needs at least one rival row besides the own row at index 0.
 		if (mRankItemCount < 2) return false;
-		Player npc = PlayerManager.Instance.GetPlayer((int)mRankDatas[1].AttackPlayerId);
+		Player npc = PlayerManager.Instance.GetPlayer(mRankDatas[1].AttackPlayerId);
 		if (npc == null)
 		{
 			UIManager.Instance.PushScreenTip(string.Format(StringsMgr.GetString("MSG_BOSSDAMAGERANK_NOTARGET")));
@@ -341,7 +341,7 @@ public class UIBossDamageRank : MonoBehaviour
 	{
 		mGoPending = false;
 		if (mRankItemCount < 2) return;
-		Player npc = PlayerManager.Instance.GetPlayer((int)mRankDatas[1].AttackPlayerId);
+		Player npc = PlayerManager.Instance.GetPlayer(mRankDatas[1].AttackPlayerId);
 		if (npc == null || npc.GetNpc() == null || Player.me.GetNpc() == null) return;
 		if (npc == Player.me || (npc.GetNpc().teamId > 0 && npc.GetNpc().teamId == Player.me.GetNpc().teamId)) return;
 		Player.me.target = npc.GetNpc();

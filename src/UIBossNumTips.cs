@@ -28,7 +28,7 @@ public class UIBossNumTips : MonoBehaviour
             {
                 // Extra rows are copies of the first child, so the grid must hold at least one
                 // template row whenever the count is above zero.
-                obj = Instantiate(mGrid.transform.GetChild(0).gameObject) as GameObject;
+                obj = Instantiate(mGrid.transform.GetChild(0).gameObject);
                 obj.transform.parent = mGrid.transform;
             }
 

@@ -35,7 +35,7 @@ public class UIBuff : MonoBehaviour
 				if (i < TeamMgr.Instance.Teammates.Count)
 				{
 					Teammate mate = TeamMgr.Instance.Teammates[i];
-					if ((long)mate.mPlayerId != Player.me.nId)
+					if (mate.mPlayerId != Player.me.nId)
 					{
 						int npcId = PlayerManager.Instance.SearchInPlayerID((int)mate.mPlayerId);
 						if (npcId > 0)
@@ -307,7 +307,7 @@ public class UIBuff : MonoBehaviour
 			int barIndex = 0;
 			for (int i = 0; i < 5 && i < TeamMgr.Instance.Teammates.Count; ++i)
 			{
-				if ((long)TeamMgr.Instance.Teammates[i].mPlayerId == Player.me.nId) continue;
+				if (TeamMgr.Instance.Teammates[i].mPlayerId == Player.me.nId) continue;
 				int npcId = PlayerManager.Instance.SearchInPlayerID((int)TeamMgr.Instance.Teammates[i].mPlayerId);
 				if (npcId <= 0) continue;
 				Npc npc = NpcSet.instance.GetNpc((uint)npcId);
