@@ -581,12 +581,12 @@ public class UICardInfo : MonoBehaviour
         }
         else
         {
-            totalNum = Player.me.GetNumOfRewardType((eRewardType)data.materialType);
+            totalNum = Player.me.GetNumOfRewardType(data.materialType);
             item.mPropName.text = UIHelper.NormalizeCountFor6(data.materialNum);
         }
         if (mMaterails.Count > index + 1)
         {
-            item.mUseNum.text = string.Format("{0}{1}", UIHelper.GetMoneyLableSprite((eRewardType)mMaterails[index + 1].materialType), UIHelper.NormalizeCountFor6(mMaterails[index + 1].materialNum));
+            item.mUseNum.text = string.Format("{0}{1}", UIHelper.GetMoneyLableSprite(mMaterails[index + 1].materialType), UIHelper.NormalizeCountFor6(mMaterails[index + 1].materialNum));
             item.mUseNum.gameObject.SetActive(true);
         }
     }
@@ -629,10 +629,10 @@ public class UICardInfo : MonoBehaviour
             }
             else
             {
-                num = Player.me.GetNumOfRewardType((eRewardType)data.materialType);
+                num = Player.me.GetNumOfRewardType(data.materialType);
                 if (num < data.materialNum)
                 {
-                    UIManager.Instance.ShowDirectExchange((eCurrencyType)UIHelper.RewardType2CurrencyType((eRewardType)data.materialType), data.materialNum - num);
+                    UIManager.Instance.ShowDirectExchange(UIHelper.RewardType2CurrencyType(data.materialType), data.materialNum - num);
                     return;
                 }
             }

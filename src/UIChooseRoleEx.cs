@@ -417,7 +417,7 @@ public class UIChooseRoleEx : UIBase {
 		if(!isNewRole) {
 			// Shown for an existing role: its own class, camp and name.
 			UpdateJobDesc(_mCurSelectRole.Value.faction);
-			UpdateCampSpr((int)(_mCurSelectRole.Value.byCampId));
+			UpdateCampSpr(_mCurSelectRole.Value.byCampId);
 			notSelectCamp.SetActive(false);
 			mAccountLabel.text = _mCurSelectRole.Value.roleName;
 		}else {

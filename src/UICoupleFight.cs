@@ -216,7 +216,7 @@ public class UICoupleFight : UIBase
             if (item != null)
             {
                 item.count = (ushort)lstRewards[i].lstParams[4];
-                pi.Init(item, 0, 2u, (UIAtlas)null);
+                pi.Init(item, 0, 2u, null);
             }
         }
 

@@ -653,7 +653,7 @@ public class UICoupleRing : UIBase
 
         // Each material is shown against a requirement of one. Counts below that are shown in red.
         int needCount = 1;
-        int curCount = (int)ItemManager.instance.GetItemNumInBag(itemIndex);
+        int curCount = ItemManager.instance.GetItemNumInBag(itemIndex);
         item.mDes.text = curCount >= needCount ? string.Format("[232323]{0}/{1}[-]", curCount, needCount) : string.Format("[cc1a1a]{0}[-][232323]/{1}[-]", curCount, needCount);
     }
 

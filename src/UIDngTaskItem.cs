@@ -317,7 +317,7 @@ public class UIDngTaskItem : MonoBehaviour
                 int type = (int)((double)data["nType"]);
                 // nType indexes itemTemplate directly, so it must be within 0..4 and that slot
                 // must hold a template.
-                GameObject trackInfoIns = (GameObject)UIBase.Instantiate(itemTemplate[type], itemTable.transform, "dngInfo_" + i);
+                GameObject trackInfoIns = UIBase.Instantiate(itemTemplate[type], itemTable.transform, "dngInfo_" + i);
                 taskInfo = trackInfoIns.GetComponent<DngTaskInfoBase>();
                 itemList.Add(i, taskInfo);
             }

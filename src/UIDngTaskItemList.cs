@@ -54,7 +54,7 @@ public class UIDngTaskItemList : MonoBehaviour
         }
         else
         {
-            item = ((GameObject)UIBase.Instantiate(itemTemplate, itemTable.transform, "dngitem_" + index)).GetComponent<UIDngTaskItem>();
+            item = UIBase.Instantiate(itemTemplate, itemTable.transform, "dngitem_" + index).GetComponent<UIDngTaskItem>();
             item.gameObject.SetActive(true);
         }
 

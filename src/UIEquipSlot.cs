@@ -343,7 +343,7 @@ public class UIEquipSlot : UIEquipDevelopEquipBase
                                 ItemSetting.BASICPROP_GEM info = item.info as ItemSetting.BASICPROP_GEM;
                                 for (int k = 0; k < info.arySlotEquipPos.Length; k++)
                                 {
-                                    if ((int)info.arySlotEquipPos[k] == equipItem.index.nDetailType)
+                                    if (info.arySlotEquipPos[k] == equipItem.index.nDetailType)
                                     {
                                         gems.Add(item);
                                         break;

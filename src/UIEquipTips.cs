@@ -284,7 +284,7 @@ public class UIEquipTips : UIPropTipsBase
 
                 // The state is compared as int here, while the other branches compare the enum
                 // directly. Either form yields the same result.
-                if ((int)EquipGemSlotState.Close == (int)data.mGemSlotState)
+                if ((int)EquipGemSlotState.Close == data.mGemSlotState)
                 {
                     uiProp.mIcon.atlas = null;
                     UIPropItem.setIconBg(uiProp.mExtSpr, PropQuality.Null);

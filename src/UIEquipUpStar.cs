@@ -414,7 +414,7 @@ public class UIEquipUpStar : UIEquipDevelopEquipBase
 			{
 				// Stars sit 26 degrees apart, centred on the top: with 10 stars b runs from -117
 				// to 117, on a radius of 150. 0.017453292 turns degrees into radians.
-				int b = (int)(i * 26 - (starCount - 1) * 13);
+				int b = i * 26 - (starCount - 1) * 13;
 				var angle = 0.017453292f * b;
 				mStars[i].transform.localPosition = new Vector3((int)(Mathf.Sin(angle) * 150), (int)(Mathf.Cos(angle) * 150));
 				mStars[i].transform.localRotation = Quaternion.AngleAxis(b, Vector3.back);
@@ -432,7 +432,7 @@ public class UIEquipUpStar : UIEquipDevelopEquipBase
 						attNames.Add(ss[i].Substring(0, j));
 						// The value is read by line index i, so the text lines from baseAtt must
 						// line up with item.baseAtt.
-						attValue.Add((int)item.baseAtt[i].value[0]);
+						attValue.Add(item.baseAtt[i].value[0]);
 					}
 				}
 			}

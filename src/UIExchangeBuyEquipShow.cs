@@ -102,7 +102,7 @@ public class UIExchangeBuyEquipShow : MonoBehaviour
     public void OnClickEvent(GameObject obj)
     {
         string[] sArray = obj.name.Split(new char[]{'_'});
-        switch ((string)sArray[0])
+        switch (sArray[0])
         {
             case "eSel":
                 eSelect.SetActive(true);

@@ -22,7 +22,7 @@ public class UIExchangePublicityItem : UIExchangeCommonItem {
 			// that clock. Example: 3725 seconds left gives 1:02:05.
 			float leftTime = CurItem.LeftTime - Time.realtimeSinceStartup;
 			int hour = (int)leftTime / 3600;
-			int min = (int)((int)leftTime % 3600) / 60;
+			int min = ((int)leftTime % 3600) / 60;
 			int sec = (int)leftTime % 60;
 			if(hour > 0)
 			{

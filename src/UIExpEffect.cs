@@ -268,7 +268,7 @@ public class UIExpEffect : MonoBehaviour
         }
         else
         {
-            obj = GameObject.Instantiate(mExpEffectFly) as GameObject;
+            obj = GameObject.Instantiate(mExpEffectFly);
         }
         return obj;
     }

@@ -35,7 +35,7 @@ public class UIExpTips : MonoBehaviour
         mScreenTipsPool.Add(mScreenTipsTmp);
         for (int i = 1; i < mMaxScreenTipsOnScreen; i++)
         {
-            Transform obj = (GameObject.Instantiate(mScreenTipsTmp.gameObject) as GameObject).transform;
+            Transform obj = GameObject.Instantiate(mScreenTipsTmp.gameObject).transform;
             obj.parent = mScreenTipsTmp.transform.parent;
             obj.localScale = mScreenTipsTmp.transform.localScale;
             obj.localRotation = mScreenTipsTmp.transform.localRotation;

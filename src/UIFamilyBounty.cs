@@ -261,7 +261,7 @@ public class UIFamilyBounty : UIBase
 
             byte flag = (byte)UIPropItem.ITEM_SHOW_STATE.NONE;
             flag |= (byte)UIPropItem.ITEM_SHOW_STATE.COUNT;
-            propItems_[index3].Init(item1, 0, (uint)flag);
+            propItems_[index3].Init(item1, 0, flag);
             propItems_[index3].FastSetClickDefault();
             index3++;
         }
