@@ -413,9 +413,9 @@ public class UIEquipUpStar : UIEquipDevelopEquipBase
 			for (int i = 0; i < starCount; i++)
 			{
 				// Stars sit 26 degrees apart, centred on the top: with 10 stars b runs from -117
-				// to 117, on a radius of 150. 0.017453292 turns degrees into radians.
+				// to 117, on a radius of 150.
 				int b = i * 26 - (starCount - 1) * 13;
-				var angle = 0.017453292f * b;
+				var angle = Mathf.Deg2Rad * b;
 				mStars[i].transform.localPosition = new Vector3((int)(Mathf.Sin(angle) * 150), (int)(Mathf.Cos(angle) * 150));
 				mStars[i].transform.localRotation = Quaternion.AngleAxis(b, Vector3.back);
 			}
