@@ -140,40 +140,40 @@ public class UIEquipBatchProcess : UIBase
 
     public void OnRecoverBtnClick()
     {
-        List<uint> list = new List<uint>();
+        List<uint> selIds = new List<uint>();
         // Active rows always come before inactive ones (Refresh hides the leftover rows at the
         // end), so the first inactive row ends the scan.
         for (int i = 0; i < this.ItemGrid.transform.childCount; i++)
         {
-            UIEquipBatchItem component = this.ItemGrid.transform.GetChild(i).GetComponent<UIEquipBatchItem>();
-            if (!component || !component.gameObject.activeSelf)
+            UIEquipBatchItem batchItem = this.ItemGrid.transform.GetChild(i).GetComponent<UIEquipBatchItem>();
+            if (!batchItem || !batchItem.gameObject.activeSelf)
             {
                 break;
             }
-            if (component.IsSel)
+            if (batchItem.IsSel)
             {
-                list.Add(component.CurItem.id);
+                selIds.Add(batchItem.CurItem.id);
             }
         }
-        if (list.Count > 0)
+        if (selIds.Count > 0)
         {
             // Ids are sent in chunks of at most 70 per request. For example, 150 selected ids go
             // out as 70, 70 and 10.
-            int i = 70;
+            int chunkSize = 70;
             while (true)
             {
-                List<uint> list2 = null;
-                if (list.Count > i)
+                List<uint> restIds = null;
+                if (selIds.Count > chunkSize)
                 {
-                    list2 = new List<uint>(list.GetRange(i, list.Count - i));
-                    list.RemoveRange(i, list.Count - i);
+                    restIds = new List<uint>(selIds.GetRange(chunkSize, selIds.Count - chunkSize));
+                    selIds.RemoveRange(chunkSize, selIds.Count - chunkSize);
                 }
-                PlayerItem.ApplyBreakUp(list);
-                if (list2 == null)
+                PlayerItem.ApplyBreakUp(selIds);
+                if (restIds == null)
                 {
                     return;
                 }
-                list = list2;
+                selIds = restIds;
             }
         }
         // Reached only when nothing is selected; every non-empty path returns inside the loop.
@@ -183,7 +183,7 @@ public class UIEquipBatchProcess : UIBase
     private List<Item> GetFilterItems()
     {
         PropQuality propQuality = PropQuality.Red3;
-        List<Item> list = new List<Item>();
+        List<Item> items = new List<Item>();
         ItemRoom room = PlayerItem.GetRoom(ITEM_ROOM.MAINBAG);
         for (int i = 0; i < room.width; i++)
         {
@@ -196,12 +196,12 @@ public class UIEquipBatchProcess : UIBase
                     // Only advanceable gear up to Red3 quality is listed.
                     if (itemByID != null && itemByID.CanBeAdvanced && itemByID.info.mPropQuality <= propQuality)
                     {
-                        list.Add(itemByID);
+                        items.Add(itemByID);
                     }
                 }
             }
         }
-        return list;
+        return items;
     }
 
     private void Refresh()
@@ -219,19 +219,19 @@ public class UIEquipBatchProcess : UIBase
             // higher level, then particular ascending.
             filterItems.Sort((Item x, Item y) =>
             {
-                bool flag;
-                if (!cache.TryGetValue(x.id, out flag))
+                bool xSpecial;
+                if (!cache.TryGetValue(x.id, out xSpecial))
                 {
-                    flag = this.IsSpecailEquip(x);
-                    cache[x.id] = flag;
+                    xSpecial = this.IsSpecailEquip(x);
+                    cache[x.id] = xSpecial;
                 }
-                bool flag2;
-                if (!cache.TryGetValue(y.id, out flag2))
+                bool ySpecial;
+                if (!cache.TryGetValue(y.id, out ySpecial))
                 {
-                    flag2 = this.IsSpecailEquip(y);
-                    cache[y.id] = flag2;
+                    ySpecial = this.IsSpecailEquip(y);
+                    cache[y.id] = ySpecial;
                 }
-                if (flag == flag2)
+                if (xSpecial == ySpecial)
                 {
                     if (x.info.mPropQuality == y.info.mPropQuality)
                     {
@@ -252,7 +252,7 @@ public class UIEquipBatchProcess : UIBase
                 }
                 else
                 {
-                    if (flag)
+                    if (xSpecial)
                     {
                         return -1;
                     }
@@ -269,13 +269,13 @@ public class UIEquipBatchProcess : UIBase
             }
         }
         int childCount = this.ItemGrid.transform.childCount;
-        int num = 0;
+        int rowIndex = 0;
         for (int j = 0; j < filterItems.Count; j++)
         {
             UIEquipBatchItem uiequipBatchItem;
-            if (num < childCount)
+            if (rowIndex < childCount)
             {
-                uiequipBatchItem = this.ItemGrid.transform.GetChild(num++).GetComponent<UIEquipBatchItem>();
+                uiequipBatchItem = this.ItemGrid.transform.GetChild(rowIndex++).GetComponent<UIEquipBatchItem>();
                 uiequipBatchItem.gameObject.SetActive(true);
             }
             else
@@ -283,12 +283,11 @@ public class UIEquipBatchProcess : UIBase
                 uiequipBatchItem = UIBase.Instantiate(this.BatchItem.gameObject, this.ItemGrid.transform, this.BatchItem.name).GetComponent<UIEquipBatchItem>();
             }
             Item item = filterItems[j];
-            // flag ends up true when the item should start unselected. Special gear is always
-            // unselected. Below mNotAutoSelQuality the matching tier toggle decides. At or above
-            // it the item is unselected.
-            bool flag = false;
-            cache.TryGetValue(item.id, out flag);
-            if (!flag)
+            // Special gear always starts unselected. Below mNotAutoSelQuality the matching tier
+            // toggle decides. At or above it the item is unselected.
+            bool unselected = false;
+            cache.TryGetValue(item.id, out unselected);
+            if (!unselected)
             {
                 if (item.info.mPropQuality < this.mNotAutoSelQuality)
                 {
@@ -296,27 +295,27 @@ public class UIEquipBatchProcess : UIBase
                     {
                         if (this.IsSamePropQuality(this.PropQualitys[i], item.info.mPropQuality))
                         {
-                            flag = !this.PropQualityToggles[i].value;
+                            unselected = !this.PropQualityToggles[i].value;
                             break;
                         }
                     }
                 }
                 else
                 {
-                    flag = !flag;
+                    unselected = !unselected;
                 }
             }
-            uiequipBatchItem.Set(this, item, !flag);
-            if (!flag)
+            uiequipBatchItem.Set(this, item, !unselected);
+            if (!unselected)
             {
                 // Totals are rebuilt from cleared lists, so only preselected items are added here.
                 this.RecoverMaterialsCalculate(uiequipBatchItem);
             }
         }
         // Leftover rows are hidden rather than destroyed so later refreshes can reuse them.
-        while (num < childCount)
+        while (rowIndex < childCount)
         {
-            this.ItemGrid.transform.GetChild(num++).gameObject.SetActive(false);
+            this.ItemGrid.transform.GetChild(rowIndex++).gameObject.SetActive(false);
         }
         this.ItemGrid.Reposition();
         this.BatchView.ResetPosition();
@@ -328,8 +327,8 @@ public class UIEquipBatchProcess : UIBase
     {
         // Creates prop widgets until the count covers the material entries. InitItem then fills
         // them by index.
-        int num = this.RecoverGrid.transform.childCount;
-        while (num++ < this.mRecoverMaterials.Count)
+        int propCount = this.RecoverGrid.transform.childCount;
+        while (propCount++ < this.mRecoverMaterials.Count)
         {
             UIPropItemMgr.Instance.GetPropItem(this, this.RecoverGrid.transform, Vector3.zero, "item", "NGUI", false);
         }
@@ -364,30 +363,30 @@ public class UIEquipBatchProcess : UIBase
     private void SelSpecifyEquip(PropQuality pq, bool sel)
     {
         int childCount = this.ItemGrid.transform.childCount;
-        int num = 0;
-        while (num < childCount)
+        int rowIndex = 0;
+        while (rowIndex < childCount)
         {
-            UIEquipBatchItem component = this.ItemGrid.transform.GetChild(num++).GetComponent<UIEquipBatchItem>();
-            if (!component.gameObject.activeSelf)
+            UIEquipBatchItem batchItem = this.ItemGrid.transform.GetChild(rowIndex++).GetComponent<UIEquipBatchItem>();
+            if (!batchItem.gameObject.activeSelf)
             {
                 break;
             }
-            if (this.IsSamePropQuality(pq, component.CurItem.info.mPropQuality))
+            if (this.IsSamePropQuality(pq, batchItem.CurItem.info.mPropQuality))
             {
-                bool isSel = component.IsSel;
+                bool isSel = batchItem.IsSel;
                 // Deselecting always applies. Selecting skips special gear, matching the default
                 // in Refresh. Totals change only when the toggle state actually changed.
                 if (!sel)
                 {
-                    component.SelToggle.value = sel;
+                    batchItem.SelToggle.value = sel;
                 }
-                else if (!this.IsSpecailEquip(component.CurItem))
+                else if (!this.IsSpecailEquip(batchItem.CurItem))
                 {
-                    component.SelToggle.value = sel;
+                    batchItem.SelToggle.value = sel;
                 }
-                if (isSel != component.IsSel)
+                if (isSel != batchItem.IsSel)
                 {
-                    this.OnItemSel(component);
+                    this.OnItemSel(batchItem);
                 }
             }
         }
@@ -464,10 +463,10 @@ public class UIEquipBatchProcess : UIBase
             // Two currency slots. -1 marks an empty slot.
             for (int i = 0; i < 2; i++)
             {
-                int num = basicprop_EQUIPMENT.aryEquipRecoverCurrency[i, 0];
-                if (num != -1)
+                int currencyType = basicprop_EQUIPMENT.aryEquipRecoverCurrency[i, 0];
+                if (currencyType != -1)
                 {
-                    eRewardType rType = UIHelper.CurrencyType2RewardType((eCurrencyType)num);
+                    eRewardType rType = UIHelper.CurrencyType2RewardType((eCurrencyType)currencyType);
                     int equipSellPrice = ItemSetting.GetEquipSellPrice(basicprop_EQUIPMENT, i);
                     this.MoneyCalculte(rType, equipSellPrice, item.IsSel);
                 }
