@@ -182,7 +182,6 @@ public class UIEquipBatchProcess : UIBase
 
     private List<Item> GetFilterItems()
     {
-        PropQuality propQuality = PropQuality.Red3;
         List<Item> items = new List<Item>();
         ItemRoom room = PlayerItem.GetRoom(ITEM_ROOM.MAINBAG);
         for (int i = 0; i < room.width; i++)
@@ -194,7 +193,7 @@ public class UIEquipBatchProcess : UIBase
                 {
                     Item itemByID = ItemManager.instance.GetItemByID(cell);
                     // Only advanceable gear up to Red3 quality is listed.
-                    if (itemByID != null && itemByID.CanBeAdvanced && itemByID.info.mPropQuality <= propQuality)
+                    if (itemByID != null && itemByID.CanBeAdvanced && itemByID.info.mPropQuality <= PropQuality.Red3)
                     {
                         items.Add(itemByID);
                     }
