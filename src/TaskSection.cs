@@ -143,9 +143,9 @@ public class TaskSectionSetting
     {
         if (func == null)
             return;
-        foreach (var temp in dics)
+        foreach (var pair in dics)
         {
-            func(Get(temp.Key));
+            func(Get(pair.Key));
         }
     }
 }

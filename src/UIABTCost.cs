@@ -44,15 +44,15 @@ public class UIABTCost : MonoBehaviour
                 {
                     _mCanUp = false;
                 }
-                UIMainGeneralItem tmp = _mObjPool.Get(false);
-                tmp.mDes.text = UIHelper.GetOwnCostNumShowString(curNum, it.cost);
+                UIMainGeneralItem costItem = _mObjPool.Get(false);
+                costItem.mDes.text = UIHelper.GetOwnCostNumShowString(curNum, it.cost);
                 Item baseItem = ItemSetting.CreateItem(it.index);
-                tmp.name = baseItem.index.ToString();
+                costItem.name = baseItem.index.ToString();
 
-                DynamicAtlasMgr.Instance.SetUISprite(tmp.mIcon, baseItem.info.szIconImage);
+                DynamicAtlasMgr.Instance.SetUISprite(costItem.mIcon, baseItem.info.szIconImage);
                 // costPos is counted but never read.
                 costPos++;
-                tmp.gameObject.SetActive(true);
+                costItem.gameObject.SetActive(true);
             }
 
             if (data.enhMatrial.Length <= 0)

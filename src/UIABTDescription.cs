@@ -85,9 +85,9 @@ public class UIABTDescription : MonoBehaviour
 
         foreach (MagicAttrib ma in _mCurABData.basicProData)
         {              
-            UIMainGeneralItem tmp = _mItemPool.Get(false);
-            tmp.mDes.text = UIHelper.GetMagicDesc(ma, false);
-            tmp.gameObject.SetActive(true);
+            UIMainGeneralItem descItem = _mItemPool.Get(false);
+            descItem.mDes.text = UIHelper.GetMagicDesc(ma, false);
+            descItem.gameObject.SetActive(true);
         }
         
         UIHelper.SetABTitle(mDescTitleBg, _mCurABData);

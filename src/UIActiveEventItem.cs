@@ -23,8 +23,8 @@ public class UIActiveEventItem : ScrollerViewItem {
         // previous event.
         titleGrid.ActiveChildren(false);
         for(int i = 0; i < data.ActivityTitles.Length; i++) {
-            GameObject temp = titleGrid.AddChildFromTemplate(titleTemp.gameObject, i.ToString(), false);
-            UIMainGeneralItem mainItem = temp.GetComponent<UIMainGeneralItem>();
+            GameObject titleObj = titleGrid.AddChildFromTemplate(titleTemp.gameObject, i.ToString(), false);
+            UIMainGeneralItem mainItem = titleObj.GetComponent<UIMainGeneralItem>();
             mainItem.mDes.text = data.ActivityTitles[i].titleName;
             mainItem.mIcon.spriteName = data.ActivityTitles[i].titleSp;
         }

@@ -352,23 +352,23 @@ public class UIActivityTreasure : MonoBehaviour
         }
         for (int i = 0; i < count; i++)
         {
-            UIPropItem component = rewardItem.mExtObj.transform.GetChild(i).GetComponent<UIPropItem>();
-            component.gameObject.SetActive(true);
-            component.Init(actTreasureRewardData.Rewards[i], 2u, 0, true);
-            component.FastSetClickDefault(this.RewardView.transform.parent.gameObject);
+            UIPropItem propItem = rewardItem.mExtObj.transform.GetChild(i).GetComponent<UIPropItem>();
+            propItem.gameObject.SetActive(true);
+            propItem.Init(actTreasureRewardData.Rewards[i], 2u, 0, true);
+            propItem.FastSetClickDefault(this.RewardView.transform.parent.gameObject);
         }
         while (count < childCount)
         {
             rewardItem.mExtObj.transform.GetChild(count++).gameObject.SetActive(false);
         }
-        UIGrid component2 = rewardItem.mExtObj.GetComponent<UIGrid>();
-        component2.Reposition();
-        UIButton component3 = rewardItem.mExtSpr.gameObject.GetComponent<UIButton>();
+        UIGrid rewardGrid = rewardItem.mExtObj.GetComponent<UIGrid>();
+        rewardGrid.Reposition();
+        UIButton getBtn = rewardItem.mExtSpr.gameObject.GetComponent<UIButton>();
         // The tween duration is zeroed while the enabled state is set, so the button changes look
         // at once, then it is restored to 0.2s.
-        component3.duration = 0f;
-        component3.isEnabled = actTreasureRewardData.CanGetReward;
-        component3.duration = 0.2f;
+        getBtn.duration = 0f;
+        getBtn.isEnabled = actTreasureRewardData.CanGetReward;
+        getBtn.duration = 0.2f;
         rewardItem.mExtLabel.text = (actTreasureRewardData.HasGotReward ? "已領取" : "領取");
     }
 

@@ -77,36 +77,36 @@ public class UIActivityWeek : MonoBehaviour
         // day % 6 + 7 gives sprites hd_7 to hd_12 for Monday to Saturday, and Sunday wraps back to
         // hd_7.
         item.mIcon.spriteName = string.Format("hd_{0}", day % 6 + 7);
-        string text = string.Empty;
+        string dayName = string.Empty;
         switch (day)
         {
             case 0:
-                text = "周一";
+                dayName = "周一";
                 break;
             case 1:
-                text = "周二";
+                dayName = "周二";
                 break;
             case 2:
-                text = "周三";
+                dayName = "周三";
                 break;
             case 3:
-                text = "周四";
+                dayName = "周四";
                 break;
             case 4:
-                text = "周五";
+                dayName = "周五";
                 break;
             case 5:
-                text = "周六";
+                dayName = "周六";
                 break;
             case 6:
-                text = "周日";
+                dayName = "周日";
                 break;
         }
-        item.mDes.text = string.Format("[ffffff]{0}[-]", text);
+        item.mDes.text = string.Format("[ffffff]{0}[-]", dayName);
         // The calendar lookup is 1-based (Monday = 1). Escaped "\n" in the data becomes a real
         // line break.
-        string text2 = ActivityMgr.Instance.GetWeekCalendarDescribe(day + 1);
-        item.mExtLabel.text = string.Format("[ffffff]{0}[-]", text2.Replace("\\n", "\n"));
+        string describe = ActivityMgr.Instance.GetWeekCalendarDescribe(day + 1);
+        item.mExtLabel.text = string.Format("[ffffff]{0}[-]", describe.Replace("\\n", "\n"));
         item.name = string.Format("day_{0}", day);
     }
 
@@ -117,7 +117,7 @@ public class UIActivityWeek : MonoBehaviour
     private void DisplayWeekDay(int day)
     {
         this.mCurDisplayDay = day;
-        int num = 0;
+        int actCount = 0;
         if (this.mCurDisplayData != null)
         {
             List<ActTimeFrameDisplayData> list = this.mCurDisplayData;
@@ -133,7 +133,7 @@ public class UIActivityWeek : MonoBehaviour
                     this.mCurDisplayData.Add(current);
                 }
             }
-            num = this.mCurDisplayData.Count;
+            actCount = this.mCurDisplayData.Count;
             this.mCurDisplayData.Sort(delegate (ActTimeFrameDisplayData x, ActTimeFrameDisplayData y)
             {
                 if (x.TimeFrame != y.TimeFrame)
@@ -143,43 +143,43 @@ public class UIActivityWeek : MonoBehaviour
                 return x.Id.CompareTo(y.Id);
             });
         }
-        UIHelper.InitItem<UIMainGeneralItem>(this.mActGrid.transform, this.mActItem, num, new Callback<UIMainGeneralItem, int>(this.OnActItemCallBack));
+        UIHelper.InitItem<UIMainGeneralItem>(this.mActGrid.transform, this.mActItem, actCount, new Callback<UIMainGeneralItem, int>(this.OnActItemCallBack));
         this.mActGrid.Reposition();
         this.mActView.ResetPosition();
-        this.mNoActObj.SetActive(num == 0);
-        Transform transform = this.mWeekGrid.transform.Find(string.Format("day_{0}", day));
-        if (transform)
+        this.mNoActObj.SetActive(actCount == 0);
+        Transform dayItem = this.mWeekGrid.transform.Find(string.Format("day_{0}", day));
+        if (dayItem)
         {
-            this.mDaySelObj.transform.parent = transform;
+            this.mDaySelObj.transform.parent = dayItem;
             this.mDaySelObj.transform.localPosition = Vector3.zero;
         }
         // The marker is hidden when no day_N child exists.
-        this.mDaySelObj.SetActive(transform);
+        this.mDaySelObj.SetActive(dayItem);
     }
 
     private void OnActItemCallBack(UIMainGeneralItem item, int index)
     {
         ActTimeFrameDisplayData actTimeFrameDisplayData = this.mCurDisplayData[index];
         item.mDes.text = string.Format("{0}", actTimeFrameDisplayData.Name);
-        int num = (int)GameUtils.GetTime();
-        int num2 = actTimeFrameDisplayData.TimeFrame - num;
+        int time = (int)GameUtils.GetTime();
+        int needTime = actTimeFrameDisplayData.TimeFrame - time;
         // Only the largest unit is shown, with integer division. For example, 90000s shows 1 day
         // and 7200s shows 02 hours.
-        if (num2 >= 86400)
+        if (needTime >= 86400)
         {
-            item.mExtLabel.text = string.Format("開啟時間：{0}天后", num2 / 86400);
+            item.mExtLabel.text = string.Format("開啟時間：{0}天后", needTime / 86400);
         }
-        else if (num2 >= 3600)
+        else if (needTime >= 3600)
         {
-            item.mExtLabel.text = string.Format("開啟時間：{0:00}小時後", num2 / 3600);
+            item.mExtLabel.text = string.Format("開啟時間：{0:00}小時後", needTime / 3600);
         }
-        else if (num2 >= 60)
+        else if (needTime >= 60)
         {
-            item.mExtLabel.text = string.Format("開啟時間：{0:00}分鐘後", num2 / 60);
+            item.mExtLabel.text = string.Format("開啟時間：{0:00}分鐘後", needTime / 60);
         }
         else
         {
-            item.mExtLabel.text = string.Format("開啟時間：{0:00}秒後", num2);
+            item.mExtLabel.text = string.Format("開啟時間：{0:00}秒後", needTime);
         }
         if (actTimeFrameDisplayData.TexName != null)
         {

@@ -331,10 +331,10 @@ public class UIAutoFight : UIBase
             // The name carries the row index that OnClickEvent reads back.
             togglesprite.name = string.Format("UIToggle_{0}", i);
 
-            Vector3 temp = togglesprite.GetComponent<BoxCollider>().size;
+            Vector3 size = togglesprite.GetComponent<BoxCollider>().size;
             // A z depth of 5 keeps the toggle collider hittable.
-            temp.z = 5;
-            togglesprite.GetComponent<BoxCollider>().size = temp;
+            size.z = 5;
+            togglesprite.GetComponent<BoxCollider>().size = size;
         }
         if (mAutoMedicineItem.transform.childCount == 1)
         {

@@ -378,16 +378,16 @@ public class UIBabelManager : Singleton<UIBabelManager>
 
     public List<float> FirstPlayerProgressValue()
     {
-        List<float> temp = new List<float>();
+        List<float> progressValues = new List<float>();
 
-        ProgressValue(ref temp, 1);
+        ProgressValue(ref progressValues, 1);
         List<float> values = new List<float>();
-        for (int i = 0; i < temp.Count; i++)
+        for (int i = 0; i < progressValues.Count; i++)
         {
-            if (temp[i] < 1)
+            if (progressValues[i] < 1)
             {
                 values.Add(i);
-                values.Add(temp[i]);
+                values.Add(progressValues[i]);
             }
         }
         return values;
@@ -395,7 +395,7 @@ public class UIBabelManager : Singleton<UIBabelManager>
 
     private void ProgressValue(ref List<float> progressValueTemp, int layer = -1)
     {
-        int temp = layer == -1 ? currLayer : firstPlayerLayer;
+        int shownLayer = layer == -1 ? currLayer : firstPlayerLayer;
 
         if (progressValueTemp == null)
             progressValueTemp = new List<float>();
@@ -403,24 +403,24 @@ public class UIBabelManager : Singleton<UIBabelManager>
             progressValueTemp.Clear();
 
         // Each bar fills between consecutive milestones: floor 45 with 30/40/50 gives 1, 1, 0.5.
-        if (temp < threeValue[0])
+        if (shownLayer < threeValue[0])
         {
-            progressValueTemp.Add((float)temp / threeValue[0]);
+            progressValueTemp.Add((float)shownLayer / threeValue[0]);
             progressValueTemp.Add(0);
             progressValueTemp.Add(0);
 
         }
-        else if (temp < threeValue[1])
+        else if (shownLayer < threeValue[1])
         {
             progressValueTemp.Add(1);
-            progressValueTemp.Add((float)(temp - threeValue[0]) / (threeValue[1] - threeValue[0]));
+            progressValueTemp.Add((float)(shownLayer - threeValue[0]) / (threeValue[1] - threeValue[0]));
             progressValueTemp.Add(0);
         }
         else
         {
             progressValueTemp.Add(1);
             progressValueTemp.Add(1);
-            progressValueTemp.Add((float)(temp - threeValue[1]) / (threeValue[2] - threeValue[1]));
+            progressValueTemp.Add((float)(shownLayer - threeValue[1]) / (threeValue[2] - threeValue[1]));
         }
     }
 

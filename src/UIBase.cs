@@ -145,27 +145,27 @@ public class UIBase : MonoBehaviour
 
     //------------------helper-----------------------
 
-    public static GameObject Instantiate(GameObject temp, Transform parent, string name)
+    public static GameObject Instantiate(GameObject template, Transform parent, string name)
     {
         // The local transform is saved before reparenting and written back after, so the clone
         // keeps its prefab position, scale and rotation under the new parent.
-        GameObject newRole = Instantiate(temp);
+        GameObject clone = Instantiate(template);
 
-        Vector3 position = newRole.transform.localPosition;
-        Vector3 scale = newRole.transform.localScale;
-        Quaternion rotation = newRole.transform.localRotation;
+        Vector3 position = clone.transform.localPosition;
+        Vector3 scale = clone.transform.localScale;
+        Quaternion rotation = clone.transform.localRotation;
 
-        newRole.transform.parent = parent;
+        clone.transform.parent = parent;
 
-        newRole.transform.localPosition = position;
-        newRole.transform.localScale = scale;
-        newRole.transform.localRotation = rotation;
+        clone.transform.localPosition = position;
+        clone.transform.localScale = scale;
+        clone.transform.localRotation = rotation;
 
-        newRole.SetActive(true);
+        clone.SetActive(true);
 
-        newRole.name = name;
+        clone.name = name;
 
-        return newRole;
+        return clone;
     }
 
     //手机方向不同   显示界面的特效有问题   UI添加特效的时候   需要执行一下   文字特效的大小随着UI REnderTexture大小缩小
