@@ -130,17 +130,17 @@ public class UICardInfo : MonoBehaviour
         bool att = Singleton<CardMgr>.Instance.HasEnoughMaterail(CurCardSetData, CurCardData);
         attTabTip.SetActive(att);
         var solders = CurCardSetData.SolderIds;
-        List<CardSolderData> temp = new List<CardSolderData>();
+        List<CardSolderData> solderDatas = new List<CardSolderData>();
         for (int i = 0; i < solders.Count; i++)
         {
             var solder = Singleton<CardMgr>.Instance.GetCardSolderData(solders[i]);
             if (solder != null)
             {
-                temp.Add(solder);
+                solderDatas.Add(solder);
             }
         }
-        bool solder2 = Singleton<CardMgr>.Instance.SolderCanActive(temp);
-        solderTabTip.SetActive(solder2);
+        bool canActive = Singleton<CardMgr>.Instance.SolderCanActive(solderDatas);
+        solderTabTip.SetActive(canActive);
     }
 
     private void RefreshHead()

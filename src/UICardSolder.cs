@@ -198,35 +198,35 @@ public class UICardSolder : MonoBehaviour
             }
             PlayerCardData cardData = Player.me.mCard.GetCardData(data.CardNeedIds[i]);
 
-            GameObject item1 = NGUITools.AddChild(cardGrid.gameObject,m_heroTemplate);
-            UIPropItem prop = item1.GetComponent<UIPropItem>();
+            GameObject cardObj = NGUITools.AddChild(cardGrid.gameObject,m_heroTemplate);
+            UIPropItem prop = cardObj.GetComponent<UIPropItem>();
             prop.Init(setData.m_index,3,0);
-            UISolderCardItem card = item1.AddComponent<UISolderCardItem>();
+            UISolderCardItem card = cardObj.AddComponent<UISolderCardItem>();
             card.CurCardSetData = setData;
             card.CurCardData = cardData;
 
             // The label under each card shows the set's needed star level, not the card's own
             // level.
-            UILabel starLabel = item1.transform.Find("Label").GetComponent<UILabel>();
+            UILabel starLabel = cardObj.transform.Find("Label").GetComponent<UILabel>();
             starLabel.text = data.NeedLevel.ToString();
 
             if (cardData == null)
             {
-                SetItemState(item1.transform, false);
+                SetItemState(cardObj.transform, false);
             }
             else
             {
                 if (cardData.Level >= data.NeedLevel)
                 {
-                    SetItemState(item1.transform, true);
+                    SetItemState(cardObj.transform, true);
                 }
                 else
                 {
-                    SetItemState(item1.transform, false);
+                    SetItemState(cardObj.transform, false);
                 }
             }
 
-            item1.SetActive(true);
+            cardObj.SetActive(true);
         }
         cardGrid.Reposition(); 
 

@@ -116,13 +116,13 @@ public class UIChatExpression : MonoBehaviour
         {
             // Truncation can give 0 with under a second left, e.g. 15.0 + 15 - 29.4 = 0.6 -> 0, so
             // the tip shows at least 1.
-            int temp = (int)(mSendTime + mSendInterval - Time.realtimeSinceStartup);
-            if (temp == 0)
+            int waitSeconds = (int)(mSendTime + mSendInterval - Time.realtimeSinceStartup);
+            if (waitSeconds == 0)
             {
-                temp = 1;
+                waitSeconds = 1;
             }
 
-            UIManager.Instance.PushScreenTip(string.Format("請等待{0}秒後重試", temp));
+            UIManager.Instance.PushScreenTip(string.Format("請等待{0}秒後重試", waitSeconds));
         }
     }
 
@@ -132,11 +132,11 @@ public class UIChatExpression : MonoBehaviour
     /// </summary>
     UIChatInputModule GetChatModule()
     {
-        var temp = UIManager.Instance.GetUIByName("UIRelations") as UIRelations;
+        var relations = UIManager.Instance.GetUIByName("UIRelations") as UIRelations;
         UIChatInputModule chatModule = null;
-        if (temp)
+        if (relations)
         {
-            chatModule = temp.mUIRelationsMain.FriendsPage.communicate;
+            chatModule = relations.mUIRelationsMain.FriendsPage.communicate;
         }
         else if (UIManager.Instance.mUIMain)
         {

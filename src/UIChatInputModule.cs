@@ -253,8 +253,8 @@ public class UIChatInputModule : MonoBehaviour {
 		}
 		// Example: "ab[Sword]" with a link of length 20 gives 9*3=27 against 2*3+20=26, so 27 is
 		// returned.
-		int num2 = text.Length * 3 + linkNum;
-		return Mathf.Max(normalStrNum, num2);
+		int linkStrNum = text.Length * 3 + linkNum;
+		return Mathf.Max(normalStrNum, linkStrNum);
 	}
 	protected int GetInputLength(string text, List<ChatInputLinkInfo> linkInfos,eChatLinkType type,object[] data = null) {
 		List<ChatInputLinkInfo> list = new List<ChatInputLinkInfo>(linkInfos);

@@ -129,16 +129,16 @@ public class UIChatSet : MonoBehaviour
     {
         // Clearing uses the inverted bit masked with int.MaxValue, which keeps the sign bit at
         // zero. For index 3, ~(1<<3)&MaxValue is 0x7FFFFFF7.
-        int temp = select ? (1 << index) : ~(1 << index) & int.MaxValue;
-        mMainMsgValue = select ? mMainMsgValue | temp : mMainMsgValue & temp;
+        int mask = select ? (1 << index) : ~(1 << index) & int.MaxValue;
+        mMainMsgValue = select ? mMainMsgValue | mask : mMainMsgValue & mask;
         PlayerPrefs.SetInt(mMainMsgKey, mMainMsgValue);
         PlayerPrefs.Save();
     }
 
     void SaveImPlayValue(int index, bool select)
     {
-        int temp = select ? (1 << index) : ~(1 << index) & int.MaxValue;
-        mImAutoPlayValue = select ? mImAutoPlayValue | temp : mImAutoPlayValue & temp;
+        int mask = select ? (1 << index) : ~(1 << index) & int.MaxValue;
+        mImAutoPlayValue = select ? mImAutoPlayValue | mask : mImAutoPlayValue & mask;
         PlayerPrefs.SetInt(mImAutoPlayKey, mImAutoPlayValue);
         PlayerPrefs.Save();
     }
@@ -170,17 +170,17 @@ public class UIChatSet : MonoBehaviour
 
     public bool CanDisplayChatMsg(ChannelType channel)
     {
-        int temp = 1 << (int)channel;
+        int mask = 1 << (int)channel;
         // Because of the int.MaxValue mask, a channel value of 31 or more never tests as set.
-        if ((temp & mMainMsgValue) > 0)
+        if ((mask & mMainMsgValue) > 0)
             return true;
         return false;
     }
 
     public bool AutoPlayIM(ChannelType channel)
     {
-        int temp = 1 << (int)channel;
-        if ((temp & mImAutoPlayValue) > 0)
+        int mask = 1 << (int)channel;
+        if ((mask & mImAutoPlayValue) > 0)
             return true;
         return false;
     }

@@ -100,24 +100,24 @@ public class UIContactItem : ScrollerViewItem
     {
         if (favor != 0)
         {
-            int num = favor;
+            int leftFavor = favor;
             List<int> favorLevelConfig = RelationsManager.Instance.GetFavorLevelConfig();
-            int num2 = -1;
+            int favorLevel = -1;
             for (int i = 0; i < favorLevelConfig.Count; i++)
             {
-                if (num <= favorLevelConfig[i])
+                if (leftFavor <= favorLevelConfig[i])
                 {
-                    num2 = i;
+                    favorLevel = i;
                     break;
                 }
-                num -= favorLevelConfig[i];
+                leftFavor -= favorLevelConfig[i];
             }
-            if (num2 == -1)
+            if (favorLevel == -1)
             {
-                num2 = favorLevelConfig.Count;
+                favorLevel = favorLevelConfig.Count;
             }
             // 24 px per favor level.
-            this.spFavor.width = (num2 + 1) * 0x18;
+            this.spFavor.width = (favorLevel + 1) * 0x18;
             this.spFavor.enabled = true;
         }
         else

@@ -569,11 +569,11 @@ public class UICoupleRing : UIBase
             proDes = UIHelper.ClearColorSymbol(proDes);
             // A description like "Name+Value" is split on '+'. If it splits into anything other
             // than two parts, that side is left blank.
-            string[] tmp = proDes.Split('+');
-            if (tmp.Length == 2)
+            string[] parts = proDes.Split('+');
+            if (parts.Length == 2)
             {
-                curProName = tmp[0];
-                curProValue = tmp[1];
+                curProName = parts[0];
+                curProValue = parts[1];
             }
         }
 
@@ -581,13 +581,13 @@ public class UICoupleRing : UIBase
         {
             string proDes = UIHelper.GetMagicDesc(NextLvlData.MagicAtts[index], false);
             proDes = UIHelper.ClearColorSymbol(proDes);
-            string[] tmp = proDes.Split('+');
-            if (tmp.Length == 2)
+            string[] parts = proDes.Split('+');
+            if (parts.Length == 2)
             {
                 // The next level's name overwrites the current one, so an attribute that exists
                 // only at the next level still gets a label.
-                curProName = tmp[0];
-                nextProValue = tmp[1];
+                curProName = parts[0];
+                nextProValue = parts[1];
             }
         }
         proertyItem.SetData(curProName, curProValue, nextProValue);

@@ -16,16 +16,16 @@ public class UIEquipDetailInfoTips : MonoBehaviour
 
         List<string> attKeys = new List<string>();
         List<int> attValues = new List<int>();
-        string des2 = NGUIText.StripSymbols(UIEquipTips.baseAtt(item, false));
-        string[] temp = des2.Split('\n');
-        for (int i = 0; i < temp.Length; ++i)
+        string baseDes = NGUIText.StripSymbols(UIEquipTips.baseAtt(item, false));
+        string[] lines = baseDes.Split('\n');
+        for (int i = 0; i < lines.Length; ++i)
         {
-            if (!string.IsNullOrEmpty(temp[i]))//取了string[0]的随机属性组，只第一次肯定就一个空数据
+            if (!string.IsNullOrEmpty(lines[i]))//取了string[0]的随机属性组，只第一次肯定就一个空数据
             {
-                int s = temp[i].IndexOf(' ');
-                if (s > 0)
+                int spaceIndex = lines[i].IndexOf(' ');
+                if (spaceIndex > 0)
                 {
-                    attKeys.Add(temp[i].Substring(0, s));
+                    attKeys.Add(lines[i].Substring(0, spaceIndex));
                     // The first value is the rolled value; the loop below subtracts the growth
                     // minimum to show the bonus above the base.
                     attValues.Add(item.baseAtt[i].value[0]);

@@ -343,29 +343,29 @@ public class UIEquipInherit : UIEquipDevelopEquipBase
     {
         // Five stars make one tier, and a full tier counts as the top of that tier. For example,
         // 10 gives "<star2>", 11 gives "<star3>" and 0 gives "<star1>".
-        int tmp = 5;
-        int num = enhance / tmp;
-        int flag = enhance % tmp;
+        int starsPerTier = 5;
+        int tier = enhance / starsPerTier;
+        int star = enhance % starsPerTier;
 
         if (enhance != 0)
         {
-            num = flag == 0 ? num - 1 : num;
+            tier = star == 0 ? tier - 1 : tier;
         }
 
-        return string.Format("<star{0}>", num + 1);
+        return string.Format("<star{0}>", tier + 1);
     }
 
     int GetDisplayStarCount(int enhance)
     {
         // This is the star count within the current tier, from 1 to 5, or 0 for no enhance. For
         // example, 10 gives 5 and 11 gives 1.
-        int tmp = 5;
-        int flag = enhance % tmp;
+        int starsPerTier = 5;
+        int starCount = enhance % starsPerTier;
         if (enhance != 0)
         {
-            flag = flag == 0 ? tmp : flag;
+            starCount = starCount == 0 ? starsPerTier : starCount;
         }
-        return flag;
+        return starCount;
     }
 
     void RefreshInheritEquipFromBag()

@@ -282,11 +282,11 @@ public class UIExchangeCommodityView : UIExchangeSubBase
 
         for (int i = 0; i < count; ++i)
         {
-            UIExchangeItemBase temp = mPropGrid.transform.GetChild(i).GetComponent<UIExchangeItemBase>();
-            if (temp != null && temp.gameObject.activeSelf && temp.CurItem != null
-                && temp.CurItem.CommodityId == id)
+            UIExchangeItemBase commodityItem = mPropGrid.transform.GetChild(i).GetComponent<UIExchangeItemBase>();
+            if (commodityItem != null && commodityItem.gameObject.activeSelf && commodityItem.CurItem != null
+                && commodityItem.CurItem.CommodityId == id)
             {
-                return temp;
+                return commodityItem;
             }
         }
 

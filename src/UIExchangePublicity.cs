@@ -125,9 +125,9 @@ public class UIExchangePublicity : UIExchangeSelBase {
 		// click and takes the selection path.
 		if(first)
 		{
-			UIExchangeBuyTypeItemBase temp = mCurSelItem;
+			UIExchangeBuyTypeItemBase defaultItem = mCurSelItem;
 			mCurSelItem = null;
-			OnTypeClick(temp.gameObject);
+			OnTypeClick(defaultItem.gameObject);
 			first = false;
 		}
 		else

@@ -162,10 +162,10 @@ public class UIExchangeSell : UIExchangeSubBase {
 					var id = room.GetCell(k, j);
 					if(id > 0)
 					{
-						Item temp = ItemManager.instance.GetItemByID(id);
-						if(Singleton<ExchangeMgr>.Instance.CanSelForDisplay(temp))
+						Item bagItem = ItemManager.instance.GetItemByID(id);
+						if(Singleton<ExchangeMgr>.Instance.CanSelForDisplay(bagItem))
 						{
-							listItem.Add(temp);
+							listItem.Add(bagItem);
 						}
 					}
 				}
@@ -189,12 +189,12 @@ public class UIExchangeSell : UIExchangeSubBase {
 				}
 				item.name = string.Format("propItem_{0}", listItem[j].id);
 				// Flag 0 for equipment, 2 otherwise, with bit 128 added for valuable items.
-				uint temp = (uint)(listItem[j].IsEquip ? 0 : 2);
+				uint showState = (uint)(listItem[j].IsEquip ? 0 : 2);
 				if(Singleton<ExchangeMgr>.Instance.IsValuableCommodity(listItem[j]))
 				{
-					temp |= 128u;
+					showState |= 128u;
 				}
-				item.Init(listItem[j], 0, temp);
+				item.Init(listItem[j], 0, showState);
 			}
 		}
 		while(i < count)

@@ -22,7 +22,7 @@ public class UIFamilyBattleShow : MonoBehaviour
     FamilyBattleLordInfo curLordInfo;
 
 
-    UIPropItem temp;
+    UIPropItem propTemplate;
     UITextureContext bgTexContent;
 
     private void Awake()
@@ -31,8 +31,8 @@ public class UIFamilyBattleShow : MonoBehaviour
         bgTexContent = UIHelper.LoadTex("textures/family/familybattleshowbg", "familybattleshowbg", bgTex);
         UIBase ui = UIManager.Instance.GetUIByName("UIFamily");
         // One hidden prop item serves as the template that ShowReward clones for each grid.
-        temp = UIPropItemMgr.Instance.GetPropItem(ui, transform, Vector3.zero, "temp");
-        temp.gameObject.SetActive(false);
+        propTemplate = UIPropItemMgr.Instance.GetPropItem(ui, transform, Vector3.zero, "temp");
+        propTemplate.gameObject.SetActive(false);
 
         // Type 2 needs no lord info, so it can load in Awake; the lord model waits for the server
         // reply.
@@ -133,7 +133,7 @@ public class UIFamilyBattleShow : MonoBehaviour
         mGrid.ShowChildren(false);
         for (int i = 0; i < info.mItemIndex.Count; i++)
         {
-            GameObject go = mGrid.AddChildFromTemplate(temp.gameObject, i.ToString());
+            GameObject go = mGrid.AddChildFromTemplate(propTemplate.gameObject, i.ToString());
             UIPropItem item = go.GetComponent<UIPropItem>();
             item.Init(info.mItemIndex[i]);
             // Item clicks are sent to the grid's grandparent object.

@@ -141,18 +141,18 @@ public class UIFamilyBonus : MonoBehaviour
 
         // When there is no bonus data for this bank level, both arrays stay as they were (null
         // after a disable), so the pickers will not open.
-        FamilyBankSettingData.BonusData temp = bankSetting.GetBonusData(data.bankLevel);
+        FamilyBankSettingData.BonusData bonusData = bankSetting.GetBonusData(data.bankLevel);
 
-        if (temp != null)
+        if (bonusData != null)
         {
             bonusArray = bankSetting.GetBonusData(data.bankLevel).bonusPercents;
             conditionArray = bankSetting.GetBonusData(data.bankLevel).contributionNeeds;
 
-            CurBounsMoneyIcon.spriteName     = temp.mBounMoneyIcon;
-            LastBounsMoneyIcon.spriteName    = temp.mBounMoneyIcon;
+            CurBounsMoneyIcon.spriteName     = bonusData.mBounMoneyIcon;
+            LastBounsMoneyIcon.spriteName    = bonusData.mBounMoneyIcon;
 
-            CurGetBounsMoneyIcon.spriteName  = temp.mGetMoneyIcon;
-            LastGetMoneyIcon.spriteName      = temp.mGetMoneyIcon;
+            CurGetBounsMoneyIcon.spriteName  = bonusData.mGetMoneyIcon;
+            LastGetMoneyIcon.spriteName      = bonusData.mGetMoneyIcon;
         }
 
         curBonusLb.text = GetBonusPercentDesc(data.bonusPercent);

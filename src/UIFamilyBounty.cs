@@ -252,16 +252,16 @@ public class UIFamilyBounty : UIBase
         {
             if(index3 >= 4){break;}
             ItemIndex itemIndex = ItemIndex.CreateNew(kv.rewardItemGenre, kv.rewardItemDetailType, kv.rewardParticular, kv.rewardItemLevel);
-            var item1 = Item.CreateItem(itemIndex);
-            item1.count = Convert.ToUInt16(kv.rewardItemCount);
+            var rewardItem = Item.CreateItem(itemIndex);
+            rewardItem.count = Convert.ToUInt16(kv.rewardItemCount);
             if (!propItems_.ContainsKey(index3))
             {
                 propItems_[index3] = UIPropItemMgr.Instance.GetPropItem(this, this.itemPositions[index3].transform, Vector3.zero);
             }
 
-            byte flag = (byte)UIPropItem.ITEM_SHOW_STATE.NONE;
-            flag |= (byte)UIPropItem.ITEM_SHOW_STATE.COUNT;
-            propItems_[index3].Init(item1, 0, flag);
+            byte showState = (byte)UIPropItem.ITEM_SHOW_STATE.NONE;
+            showState |= (byte)UIPropItem.ITEM_SHOW_STATE.COUNT;
+            propItems_[index3].Init(rewardItem, 0, showState);
             propItems_[index3].FastSetClickDefault();
             index3++;
         }
