@@ -74,7 +74,7 @@ public class UIActivityTreasure : MonoBehaviour
     /// </summary>
     private void OnTaskValueChange(int groupId, int taskId)
     {
-        if (groupId == 4456)
+        if (groupId == ActivityMgr.ActTreasureGroupId)
         {
             if (taskId == ActivityMgr.Instance.ActTreasureGotTaskId)
             {
