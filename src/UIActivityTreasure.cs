@@ -114,18 +114,18 @@ public class UIActivityTreasure : MonoBehaviour
 
     public void OnClickEvent(GameObject obj)
     {
-        string[] array = obj.name.Split(new char[]
+        string[] nameParts = obj.name.Split(new char[]
         {
             '_'
         });
-        string text;
-        if ((text = array[0]) != null)
+        string prefix;
+        if ((prefix = nameParts[0]) != null)
         {
-            if (text == "typeItem")
+            if (prefix == "typeItem")
             {
                 // The id comes from the row name set in OnTypeItemCallBack. A name without "_" and
                 // a number makes int.Parse throw.
-                int id = int.Parse(array[1]);
+                int id = int.Parse(nameParts[1]);
                 List<ActivityMgr.ActTreasureData> actTreasureDataList = ActivityMgr.Instance.ActTreasureDataList;
                 ActivityMgr.ActTreasureData actTreasureData = actTreasureDataList.Find((ActivityMgr.ActTreasureData x) => x.TypeInfo.Id == id);
                 if (actTreasureData != null)
@@ -134,10 +134,10 @@ public class UIActivityTreasure : MonoBehaviour
                 }
                 return;
             }
-            if (text == "rewardItem")
+            if (prefix == "rewardItem")
             {
-                int num = int.Parse(array[1]);
-                ActivityMgr.Instance.GetActTreasureReward(num);
+                int rewardId = int.Parse(nameParts[1]);
+                ActivityMgr.Instance.GetActTreasureReward(rewardId);
                 return;
             }
         }
@@ -149,16 +149,16 @@ public class UIActivityTreasure : MonoBehaviour
         {
             case eActBtnClickEventType.npcPos:
                 {
-                    bool flag = true;
+                    bool findNpc = true;
                     if (!string.IsNullOrEmpty(param2))
                     {
-                        TaskManager.TASK_TYPE task_TYPE = (TaskManager.TASK_TYPE)Enum.Parse(typeof(TaskManager.TASK_TYPE), param2);
-                        if (AutoTask.StartTask(task_TYPE))
+                        TaskManager.TASK_TYPE taskType = (TaskManager.TASK_TYPE)Enum.Parse(typeof(TaskManager.TASK_TYPE), param2);
+                        if (AutoTask.StartTask(taskType))
                         {
-                            flag = false;
+                            findNpc = false;
                         }
                     }
-                    if (flag)
+                    if (findNpc)
                     {
                         NpcPosLink.OnClick(param1);
                     }
@@ -171,10 +171,10 @@ public class UIActivityTreasure : MonoBehaviour
                     // When param2 is 0, UIMaterial opens with no data.
                     if (param1.Equals("UIMaterial"))
                     {
-                        int num = int.Parse(param2);
-                        if (num != 0)
+                        int openType = int.Parse(param2);
+                        if (openType != 0)
                         {
-                            tempData = new UIMaterialData(num);
+                            tempData = new UIMaterialData(openType);
                         }
                     }
                     else if (param1.Equals("UIGuessGame"))
@@ -380,13 +380,13 @@ public class UIActivityTreasure : MonoBehaviour
     {
         if (this.mActEndTime > 0)
         {
-            int value = (int)GameUtils.GetTime();
+            int now = (int)GameUtils.GetTime();
             if (this.mLastRefreshTime < Time.realtimeSinceStartup)
             {
-                string text = string.Format("[232323]剩餘時間:{0}[-]", GameUtils.GetChineseTime(Mathf.Max(this.mActEndTime - value, 0)));
+                string text = string.Format("[232323]剩餘時間:{0}[-]", GameUtils.GetChineseTime(Mathf.Max(this.mActEndTime - now, 0)));
                 this.TimeLabel.text = text;
                 this.mLastRefreshTime = Time.realtimeSinceStartup + 1f;
-                if (value > this.mActEndTime)
+                if (now > this.mActEndTime)
                 {
                     this.mActEndTime = 0;
                 }
