@@ -383,8 +383,7 @@ public class UIActivityTreasure : MonoBehaviour
             int now = (int)GameUtils.GetTime();
             if (this.mLastRefreshTime < Time.realtimeSinceStartup)
             {
-                string text = string.Format("[232323]剩餘時間:{0}[-]", GameUtils.GetChineseTime(Mathf.Max(this.mActEndTime - now, 0)));
-                this.TimeLabel.text = text;
+                this.TimeLabel.text = string.Format("[232323]剩餘時間:{0}[-]", GameUtils.GetChineseTime(Mathf.Max(this.mActEndTime - now, 0)));
                 this.mLastRefreshTime = Time.realtimeSinceStartup + 1f;
                 if (now > this.mActEndTime)
                 {
