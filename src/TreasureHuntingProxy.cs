@@ -106,15 +106,15 @@ public class TreasureHuntingProxy
 		TreasureHuntingProxy.dicRandtypeInfos.Clear();
 		while (enumerator.MoveNext())
 		{
-			int num = (int)((double)enumerator.Current);
-			LuaTable luaTable2 = luaTable[num] as LuaTable;
+			int type = (int)((double)enumerator.Current);
+			LuaTable typeTable = luaTable[type] as LuaTable;
 			TreasureHuntingProxy.RandTypeInfo randTypeInfo = new TreasureHuntingProxy.RandTypeInfo();
-			randTypeInfo.nType = num;
-			randTypeInfo.nNextFreeTimeTaskId = (int)((double)luaTable2["nNextFreeTimeTaskId"]);
-			randTypeInfo.nBuyCountTaskId = (int)((double)luaTable2["nBuyCountTaskId"]);
-			randTypeInfo.nFreeTime = (int)((double)luaTable2["nFreeTime"]);
-			randTypeInfo.nCost = (int)((double)luaTable2["nCost"]);
-			randTypeInfo.nCount = (int)((double)luaTable2["nCount"]);
+			randTypeInfo.nType = type;
+			randTypeInfo.nNextFreeTimeTaskId = (int)((double)typeTable["nNextFreeTimeTaskId"]);
+			randTypeInfo.nBuyCountTaskId = (int)((double)typeTable["nBuyCountTaskId"]);
+			randTypeInfo.nFreeTime = (int)((double)typeTable["nFreeTime"]);
+			randTypeInfo.nCost = (int)((double)typeTable["nCost"]);
+			randTypeInfo.nCount = (int)((double)typeTable["nCount"]);
 			TreasureHuntingProxy.dicRandtypeInfos.Add(randTypeInfo.nType, randTypeInfo);
 		}
 		return TreasureHuntingProxy.dicRandtypeInfos;

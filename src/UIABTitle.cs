@@ -47,8 +47,8 @@ public class AbilityTitleMgr
     public static void Load(byte[] bytes)
     {
         TabFileEx te = new TabFileEx(bytes);
-        int num = te.GetHeight();
-        for (int i = 2; i <= num ; i++ )
+        int rows = te.GetHeight();
+        for (int i = 2; i <= rows ; i++ )
         {
             AbilityTitle  curAB = new AbilityTitle();
 
@@ -111,9 +111,9 @@ public class AbilityTitleMgr
     public static void LoadMagic(byte[] bytes)
     {
         TabFileEx te = new TabFileEx(bytes);
-        int num = te.GetHeight();
+        int rows = te.GetHeight();
 
-        for (int i = 2; i <= num; i++)
+        for (int i = 2; i <= rows; i++)
         {
             int lv = te.GetInteger(i, "Level", 1);
 

@@ -183,23 +183,23 @@ public class UIActivityItem : MonoBehaviour
                         }
                         return;
                     }
-                    bool flag = false;
+                    bool canSweep = false;
                     // Sweep appears as soon as any task has a value above zero. In that case
                     // openTime is cleared so the text does not sit under the button.
                     for (int i = 0; i < info.mTaskIdList.Count; i++)
                     {
                         int taskValue = Player.me.GetTaskValue(info.mTaskGroup, info.mTaskIdList[i]);
-                        flag = (taskValue > 0);
-                        if (flag)
+                        canSweep = (taskValue > 0);
+                        if (canSweep)
                         {
                             break;
                         }
                     }
                     if (SweepBtn != null)
                     {
-                        SweepBtn.gameObject.SetActive(flag);
+                        SweepBtn.gameObject.SetActive(canSweep);
                     }
-                    openTime.text = (flag ? "" : ActivityMgr.Instance.ParseTimeParam(info));
+                    openTime.text = (canSweep ? "" : ActivityMgr.Instance.ParseTimeParam(info));
                     return;
                 }
                 else if (SweepBtn != null)
@@ -278,25 +278,25 @@ public class UIActivityItem : MonoBehaviour
     /// </summary>
     private void BtnDisplayControl(ActivityInfo info)
     {
-        bool flag = false;
+        bool showAddTimes = false;
         if (info.mCanAddTimes)
         {
             if (info.mTaskIdList.Count == 1)
             {
                 int taskValue = Player.me.GetTaskValue(info.mTaskGroup, info.mTaskIdList[0]);
-                flag = (taskValue == 0);
+                showAddTimes = (taskValue == 0);
             }
-            if (flag)
+            if (showAddTimes)
             {
                 int functionType = ActivityMgr.Instance.GetFunctionType(info.mActId);
                 if (functionType != 0)
                 {
                     MaterialVip materialVip;
-                    flag = UIMaterialInfo.Instance.TryGetMaterialVip(functionType, out materialVip);
+                    showAddTimes = UIMaterialInfo.Instance.TryGetMaterialVip(functionType, out materialVip);
                 }
             }
         }
-        AddTimeObj.gameObject.SetActive(flag);
+        AddTimeObj.gameObject.SetActive(showAddTimes);
     }
 
     /// <summary>

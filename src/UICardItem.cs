@@ -168,14 +168,14 @@ public class UICardItem : MonoBehaviour
                  // Only the first material group is read, and in it only the first item-type
                  // entry. If there is none, the label shows 0/0.
                  CommonMaterialData[] achieveRewards = CurCardSetData.Materails[0];
-                 int num = 0;
+                 int needNum = 0;
                  int curNum = 0;
                  for (int i = 0; i < achieveRewards.Length; i++)
                  {
                      CommonMaterialData dataReward = achieveRewards[i];
                      if (dataReward.materialType == eRewardType.REWARD_Type_Item)
                      {
-                         num = dataReward.materialNum;
+                         needNum = dataReward.materialNum;
                          curNum = ItemManager.instance.GetItemNumInBag(dataReward.itemIndex);
                          break;
                      }
@@ -183,7 +183,7 @@ public class UICardItem : MonoBehaviour
 
                  // The owned count turns red while below the requirement and green once reached,
                  // for example red 3/10 and green 10/10.
-                 mCardNumLabel.text = string.Format("{0}/{1}", curNum < num ? ItemManager.GetColorStr(curNum.ToString(), PropQuality.Red1, false) : ItemManager.GetColorStr(curNum.ToString(), PropQuality.Green, false), num);
+                 mCardNumLabel.text = string.Format("{0}/{1}", curNum < needNum ? ItemManager.GetColorStr(curNum.ToString(), PropQuality.Red1, false) : ItemManager.GetColorStr(curNum.ToString(), PropQuality.Green, false), needNum);
             }
         }
     }

@@ -469,16 +469,16 @@ public class UIChooseRoleEx : UIBase {
 	private void UpdateCampSpr(int camp) {
 		// A camp of 0 or less counts as unchosen and shows the random-camp marker instead of the
 		// camp sprites.
-		bool flag = camp > 0;
-		if(flag) {
+		bool chosen = camp > 0;
+		if(chosen) {
 			campSps[0].spriteName = string.Format("dl_camp_{0}", camp);
 			campSps[1].spriteName = string.Format("dl_c{0}", camp);
 			campSps[2].spriteName = string.Format("dl_c{0}1", camp);
 		}
 
-		randomCampShow.SetActive(!flag);
+		randomCampShow.SetActive(!chosen);
 		for(int i=0; i < campSps.Length; i++) {
-			campSps[i].enabled = flag;
+			campSps[i].enabled = chosen;
 		}
 	}
 #endregion

@@ -52,13 +52,13 @@ public class UIContactItem : ScrollerViewItem
         this.UpdateFavor(favor);
         // The offline outline shows for any online value other than 1, and the child label
         // "labOnline" is the reverse; mail mode always hides the outline.
-        bool flag = contactData.online != 1;
-        this.outlineObj.SetActive(flag);
+        bool offline = contactData.online != 1;
+        this.outlineObj.SetActive(offline);
         foreach (UILabel label in this.lblName.GetComponentsInChildren<UILabel>(true))
         {
             if (label.name == "labOnline")
             {
-                label.gameObject.SetActive(!flag);
+                label.gameObject.SetActive(!offline);
             }
         }
         if (IsMail)

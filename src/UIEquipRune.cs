@@ -105,8 +105,8 @@ public class UIEquipRune : UIEquipDevelopEquipBase
                         for (int i = 0; i < mCostMaterails.Length; i++)
                         {
                             CommonMaterialData data = mCostMaterails[i];
-                            int num = ItemManager.instance.GetItemNumInBag(data.itemIndex);
-                            if (num < data.materialNum)
+                            int bagNum = ItemManager.instance.GetItemNumInBag(data.itemIndex);
+                            if (bagNum < data.materialNum)
                             {
                                 UIManager.Instance.ShowSearchItemTip(data.itemIndex);
                                 meetLimit = false;
@@ -379,8 +379,8 @@ public class UIEquipRune : UIEquipDevelopEquipBase
 
     void SetMaterialItem()
     {
-        int num = mCostMaterails == null ? 0 : mCostMaterails.Length;
-        UIHelper.InitItem<UIMainGeneralItem>(MaterialGrid.transform, MaterialItem, num, OnMaterailItemCallBack);
+        int materialCount = mCostMaterails == null ? 0 : mCostMaterails.Length;
+        UIHelper.InitItem<UIMainGeneralItem>(MaterialGrid.transform, MaterialItem, materialCount, OnMaterailItemCallBack);
 
         MaterialGrid.Reposition();
     }
@@ -395,8 +395,8 @@ public class UIEquipRune : UIEquipDevelopEquipBase
         UIPropItem.setIcon(item.mIcon, it.info);
         UIPropItem.setIconBg(item.mExtSpr, it.info);
 
-        int num = ItemManager.instance.GetItemNumInBag(data.itemIndex);
+        int bagNum = ItemManager.instance.GetItemNumInBag(data.itemIndex);
         // Counts below the requirement are shown in red with NGUI colour markup.
-        item.mDes.text = num >= data.materialNum ? string.Format("{0}/{1}", num, data.materialNum) : string.Format("[ff0000]{0}[-]/{1}", num, data.materialNum);
+        item.mDes.text = bagNum >= data.materialNum ? string.Format("{0}/{1}", bagNum, data.materialNum) : string.Format("[ff0000]{0}[-]/{1}", bagNum, data.materialNum);
     }
 }

@@ -393,17 +393,17 @@ public class UIExchangeSpecialSearch : UIExchangeSubBase
             case Mall.eSpecialSearchConditionType.StarLvl:
                 int defaultPart = Singleton<ExchangeMgr>.Instance.GetDefaultConditionValue(Mall.eSpecialSearchType.SpecialEquip,Mall.eSpecialSearchConditionType.Part);
                 list.Add("不限");
-                int num = 0;
+                int maxStarLvl = 0;
                 // Counts star levels for the default part by probing until the lookup returns
-                // null; num then holds the highest valid star level.
-                ItemSetting.EquipStarInfo starInfo = ItemSetting.GetEquipStarInfo(defaultPart, ++num);
+                // null; maxStarLvl then holds the highest valid star level.
+                ItemSetting.EquipStarInfo starInfo = ItemSetting.GetEquipStarInfo(defaultPart, ++maxStarLvl);
                 while (starInfo != null)
                 {
-                    starInfo = ItemSetting.GetEquipStarInfo(defaultPart, ++num);
+                    starInfo = ItemSetting.GetEquipStarInfo(defaultPart, ++maxStarLvl);
                 }
-                num--;
+                maxStarLvl--;
                 // Bands are 5 wide: a highest level of 12 gives "1—5", "6—10", "11—15".
-                for (int i = 1; i <= num; i += 5)
+                for (int i = 1; i <= maxStarLvl; i += 5)
                 {
                     int min;
                     int max;

@@ -186,19 +186,19 @@ public class UIExpEffect : MonoBehaviour
     void SetSprite(float fill, bool invert = false)
     {
         fill = (invert ? 1 - fill : fill) * 10;
-        int num = (int)(fill / 1);
-        // A fill of 1 gives num 10 and mod 0, so every bar is full and none is partial.
-        if (num >= 10)
-            num = 10;
+        int fullBars = (int)(fill / 1);
+        // A fill of 1 gives fullBars 10 and mod 0, so every bar is full and none is partial.
+        if (fullBars >= 10)
+            fullBars = 10;
         float mod = fill % 1;
         mod = invert ? 1 - mod : mod;
         for (int i = 0; i < mExpBars.Length; i++)
         {
-            if (i < num)
+            if (i < fullBars)
             {
                 mExpBars[i].fillAmount = invert ? 0 : 1;
             }
-            else if (i == num)
+            else if (i == fullBars)
             {
                 mExpBars[i].fillAmount = mod;
             }
