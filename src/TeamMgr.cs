@@ -900,14 +900,14 @@ public class TeamMgr
             return;
         }
 
-        long currentLiftMax = npc.currentLifeMax;
+        long currentLifeMax = npc.currentLifeMax;
         // A maximum life of 0 is replaced by 1 to avoid division by zero. For example, 300 of 1200
         // gives 0.25.
-        if (currentLiftMax == 0)
+        if (currentLifeMax == 0)
         {
-            currentLiftMax = 1;
+            currentLifeMax = 1;
         }
-        teammate.mCurLifeP = (float)((double)npc.currentLife / currentLiftMax);
+        teammate.mCurLifeP = (float)((double)npc.currentLife / currentLifeMax);
         // The main player's own health change does not broadcast the mini-info update.
         if (!npc.IsMainPlayer())
         {

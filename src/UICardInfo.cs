@@ -31,7 +31,7 @@ public class UICardInfo : MonoBehaviour
 
     public PlayerCardData CurCardData { get; private set; }
 
-    private List<CommonMaterialData> mMaterails;
+    private List<CommonMaterialData> mMaterials;
     private GameObject mStarEffectObj;
     private bool mStarEffectOrderApplied;
 
@@ -552,16 +552,16 @@ public class UICardInfo : MonoBehaviour
         int curLv = CurCardData == null ? 0 : CurCardData.Level + 1;
         if (curLv < CurCardSetData.Materails.Count)
         {
-            mMaterails = new List<CommonMaterialData>(CurCardSetData.Materails[curLv]);
+            mMaterials = new List<CommonMaterialData>(CurCardSetData.Materails[curLv]);
         }
         else
         {
-            mMaterails = new List<CommonMaterialData>();
+            mMaterials = new List<CommonMaterialData>();
         }
 
         // Only one cell is created whatever the material count; the first material is shown there
         // and the second as its extra cost in mUseNum.
-        UIHelper.InitItem<UIPropItem>(mMaterialGrid.transform, mMaterialItem, mMaterails.Count > 0 ? 1 : 0, OnMaterialCallBack);
+        UIHelper.InitItem<UIPropItem>(mMaterialGrid.transform, mMaterialItem, mMaterials.Count > 0 ? 1 : 0, OnMaterialCallBack);
         mMaterialGrid.Reposition();
 
         mOperateBtnTips.SetActive(Singleton<CardMgr>.Instance.HasEnoughMaterail(CurCardSetData, CurCardData));
@@ -569,7 +569,7 @@ public class UICardInfo : MonoBehaviour
 
     private void OnMaterialCallBack(UIPropItem item, int index)
     {
-        CommonMaterialData data = mMaterails[index];
+        CommonMaterialData data = mMaterials[index];
         item.Init(data, 1, 0, false);
         item.FastSetClickDefault(null);
 
@@ -584,9 +584,9 @@ public class UICardInfo : MonoBehaviour
             totalNum = Player.me.GetNumOfRewardType(data.materialType);
             item.mPropName.text = UIHelper.NormalizeCountFor6(data.materialNum);
         }
-        if (mMaterails.Count > index + 1)
+        if (mMaterials.Count > index + 1)
         {
-            item.mUseNum.text = string.Format("{0}{1}", UIHelper.GetMoneyLableSprite(mMaterails[index + 1].materialType), UIHelper.NormalizeCountFor6(mMaterails[index + 1].materialNum));
+            item.mUseNum.text = string.Format("{0}{1}", UIHelper.GetMoneyLableSprite(mMaterials[index + 1].materialType), UIHelper.NormalizeCountFor6(mMaterials[index + 1].materialNum));
             item.mUseNum.gameObject.SetActive(true);
         }
     }
@@ -614,9 +614,9 @@ public class UICardInfo : MonoBehaviour
     /// </summary>
     public void OnOperateClick()
     {
-        for (int i = 0; i < mMaterails.Count; ++i)
+        for (int i = 0; i < mMaterials.Count; ++i)
         {
-            CommonMaterialData data = mMaterails[i];
+            CommonMaterialData data = mMaterials[i];
             int num = 0;
             if (data.materialType == eRewardType.REWARD_Type_Item)
             {

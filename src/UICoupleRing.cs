@@ -45,7 +45,7 @@ public class UICoupleRing : UIBase
     public UILabel SkillInfoDes;
 
     private int mSelectSlotIndex = -1;
-    private int mSelectMaterailIndex = -1;
+    private int mSelectMaterialIndex = -1;
     private CoupleRingMgr.DirectionData CurDirectionData { get; set; }
     private CoupleRingMgr.DirectionLvlData CurLvlData { get; set; }
     private CoupleRingMgr.DirectionLvlData NextLvlData { get; set; }
@@ -221,7 +221,7 @@ public class UICoupleRing : UIBase
             case "material":
                 {
                     int index = int.Parse(objName[1]);
-                    OnSelectMaterail(index);
+                    OnSelectMaterial(index);
                     break;
                 }
             case "skill":
@@ -255,7 +255,7 @@ public class UICoupleRing : UIBase
                         // The grid child j is assumed to line up with material j.
                         // OnSelectDirection sizes the grid to Materials.Count.
                         UIMainGeneralItem matItem = MaterialGrid.transform.GetChild(j).GetComponent<UIMainGeneralItem>();
-                        RefreshMaterail(matItem, j);
+                        RefreshMaterial(matItem, j);
                     }
                     isPop = true;
                     break;
@@ -281,7 +281,7 @@ public class UICoupleRing : UIBase
             for (int i = 0; i < mMaterials.Count; i++)
             {
                 UIMainGeneralItem matItem = MaterialGrid.transform.GetChild(i).GetComponent<UIMainGeneralItem>();
-                RefreshMaterail(matItem, i);
+                RefreshMaterial(matItem, i);
             }
         }
     }
@@ -387,17 +387,17 @@ public class UICoupleRing : UIBase
         mSelectSlotIndex = index;
         CurDirectionData = CoupleRingMgr.Instance.AllTrainData[index];
         DynamicAtlasMgr.Instance.SetUISprite(DirectionInfoIcon, CurDirectionData.Icon);
-        UIHelper.InitItem(MaterialGrid.transform, MaterialItem, CurDirectionData.Materials.Count, RefreshMaterail);
+        UIHelper.InitItem(MaterialGrid.transform, MaterialItem, CurDirectionData.Materials.Count, RefreshMaterial);
 
         // Setting the fill to -1 makes SetExp jump the bar straight to the new slot's value
         // instead of animating from the previous slot.
         mCurExpFillMount = -1;
         RefreshDirectionInfo();
 
-        // Clearing the material index first makes OnSelectMaterail(0) count as a change, so it
+        // Clearing the material index first makes OnSelectMaterial(0) count as a change, so it
         // moves the frame instead of opening item tips.
-        mSelectMaterailIndex = -1;
-        OnSelectMaterail(0);
+        mSelectMaterialIndex = -1;
+        OnSelectMaterial(0);
     }
 
     private void RefreshDirectionItem()
@@ -608,13 +608,13 @@ public class UICoupleRing : UIBase
         DynamicAtlasMgr.Instance.SetUISprite(item.mIcon, skill.GetSkillIcon());
     }
 
-    private void OnSelectMaterail(int index)
+    private void OnSelectMaterial(int index)
     {
         // The first click selects the material and a second click on the same one shows its item
         // tips.
-        if (mSelectMaterailIndex != index)
+        if (mSelectMaterialIndex != index)
         {
-            mSelectMaterailIndex = index;
+            mSelectMaterialIndex = index;
             MaterialSelectObj.transform.parent = MaterialGrid.transform.GetChild(index);
             MaterialSelectObj.transform.localPosition = Vector3.zero;
             MaterialSelectObj.SetActive(true);
@@ -629,7 +629,7 @@ public class UICoupleRing : UIBase
 
     }
 
-    private void RefreshMaterail(UIMainGeneralItem item, int index)
+    private void RefreshMaterial(UIMainGeneralItem item, int index)
     {
         ItemIndex itemIndex = CurDirectionData.Materials[index];
         UIPropItem propItem = null;
@@ -693,7 +693,7 @@ public class UICoupleRing : UIBase
         {
             // A normal upgrade sends the selected material index. A quick upgrade sends only the
             // slot.
-            CoupleRingMgr.Instance.C2SCoupleRingUpgrade(mSelectSlotIndex, mSelectMaterailIndex);
+            CoupleRingMgr.Instance.C2SCoupleRingUpgrade(mSelectSlotIndex, mSelectMaterialIndex);
         }
     }
 

@@ -221,13 +221,13 @@ public class UIEquipBatchProcess : UIBase
                 bool xSpecial;
                 if (!cache.TryGetValue(x.id, out xSpecial))
                 {
-                    xSpecial = this.IsSpecailEquip(x);
+                    xSpecial = this.IsSpecialEquip(x);
                     cache[x.id] = xSpecial;
                 }
                 bool ySpecial;
                 if (!cache.TryGetValue(y.id, out ySpecial))
                 {
-                    ySpecial = this.IsSpecailEquip(y);
+                    ySpecial = this.IsSpecialEquip(y);
                     cache[y.id] = ySpecial;
                 }
                 if (xSpecial == ySpecial)
@@ -264,7 +264,7 @@ public class UIEquipBatchProcess : UIBase
             for (int i = 0; i < filterItems.Count; i++)
             {
                 Item item = filterItems[i];
-                cache[item.id] = this.IsSpecailEquip(item);
+                cache[item.id] = this.IsSpecialEquip(item);
             }
         }
         int childCount = this.ItemGrid.transform.childCount;
@@ -379,7 +379,7 @@ public class UIEquipBatchProcess : UIBase
                 {
                     batchItem.SelToggle.value = sel;
                 }
-                else if (!this.IsSpecailEquip(batchItem.CurItem))
+                else if (!this.IsSpecialEquip(batchItem.CurItem))
                 {
                     batchItem.SelToggle.value = sel;
                 }
@@ -452,7 +452,7 @@ public class UIEquipBatchProcess : UIBase
                 }
                 else
                 {
-                    this.MoneyCalculte(mCycleMaterials[i].materialType, mCycleMaterials[i].materialNum, item.IsSel);
+                    this.MoneyCalculate(mCycleMaterials[i].materialType, mCycleMaterials[i].materialNum, item.IsSel);
                 }
             }
         }
@@ -467,7 +467,7 @@ public class UIEquipBatchProcess : UIBase
                 {
                     eRewardType rType = UIHelper.CurrencyType2RewardType((eCurrencyType)currencyType);
                     int equipSellPrice = ItemSetting.GetEquipSellPrice(basicprop_EQUIPMENT, i);
-                    this.MoneyCalculte(rType, equipSellPrice, item.IsSel);
+                    this.MoneyCalculate(rType, equipSellPrice, item.IsSel);
                 }
             }
         }
@@ -479,18 +479,18 @@ public class UIEquipBatchProcess : UIBase
                 this.MaterialsCalculate(equipGemData.mGem.index, equipGemData.mGem.count, item.IsSel);
             }
         }
-        List<CommonMaterialData> runeRecyleMaterail = Singleton<SuitManager>.Instance.GetRuneRecyleMaterail(item.CurItem);
-        if (runeRecyleMaterail != null)
+        List<CommonMaterialData> runeRecycleMaterial = Singleton<SuitManager>.Instance.GetRuneRecyleMaterail(item.CurItem);
+        if (runeRecycleMaterial != null)
         {
-            for (int i = 0; i < runeRecyleMaterail.Count; i++)
+            for (int i = 0; i < runeRecycleMaterial.Count; i++)
             {
-                if (runeRecyleMaterail[i].materialType == eRewardType.REWARD_Type_Item)
+                if (runeRecycleMaterial[i].materialType == eRewardType.REWARD_Type_Item)
                 {
-                    this.MaterialsCalculate(runeRecyleMaterail[i].itemIndex, runeRecyleMaterail[i].materialNum, item.IsSel);
+                    this.MaterialsCalculate(runeRecycleMaterial[i].itemIndex, runeRecycleMaterial[i].materialNum, item.IsSel);
                 }
                 else
                 {
-                    this.MoneyCalculte(runeRecyleMaterail[i].materialType, runeRecyleMaterail[i].materialNum, item.IsSel);
+                    this.MoneyCalculate(runeRecycleMaterial[i].materialType, runeRecycleMaterial[i].materialNum, item.IsSel);
                 }
             }
         }
@@ -577,7 +577,7 @@ public class UIEquipBatchProcess : UIBase
         }
     }
 
-    private void MoneyCalculte(eRewardType type, int money, bool add)
+    private void MoneyCalculate(eRewardType type, int money, bool add)
     {
         // Zero amounts are ignored, so no empty currency entry is ever created.
         if (money == 0)
@@ -625,7 +625,7 @@ public class UIEquipBatchProcess : UIBase
     /// Special gear is never preselected: gear that cannot be advanced, or that has stars, set
     /// gems, or refinement attributes relative to the gear equipped in that slot.
     /// </summary>
-    private bool IsSpecailEquip(Item item)
+    private bool IsSpecialEquip(Item item)
     {
         return !item.CanBeAdvanced || this.HasStar(item) || this.HasGem(item) || this.CanRefinement(item);
     }

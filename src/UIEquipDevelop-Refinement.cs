@@ -229,7 +229,7 @@ public class UIEquipRefinementItem : UIEquipDevelopItemBase
     /// Converts a row's world position, or the highlight's position when idx is negative, into the
     /// parent's local space for placing the tweens.
     /// </summary>
-    public Vector3 GetSelectPostion(Transform parent, int idx = -1)
+    public Vector3 GetSelectPosition(Transform parent, int idx = -1)
     {
         if (idx >= 0)
         {
@@ -238,7 +238,7 @@ public class UIEquipRefinementItem : UIEquipDevelopItemBase
         }
         return parent.worldToLocalMatrix.MultiplyPoint3x4(mAttSelectObj.transform.position);
     }
-    public Vector3 GetEquipPostion(Transform parent)
+    public Vector3 GetEquipPosition(Transform parent)
     {
         return parent.worldToLocalMatrix.MultiplyPoint3x4(mProp.transform.position);
     }

@@ -146,16 +146,16 @@ public class UIEquipRefinement : UIEquipDevelopEquipBase
             mTuoWei.gameObject.SetActive(true);
             TweenPosition tp = mTuoWei.GetComponent<TweenPosition>();
             tp.ResetToBeginning();
-            tp.from = mMaterialItem.GetSelectPostion(mTuoWei.transform.parent);
+            tp.from = mMaterialItem.GetSelectPosition(mTuoWei.transform.parent);
             // An index of 0 or more targets a specific attribute row on the equipped item; -1
             // falls back to the item icon itself.
             if (mSelEquipAttrIndex >= 0)
             {
-                tp.to = mEquipItem.GetSelectPostion(mTuoWei.transform.parent, mSelEquipAttrIndex);
+                tp.to = mEquipItem.GetSelectPosition(mTuoWei.transform.parent, mSelEquipAttrIndex);
             }
             else
             {
-                tp.to = mEquipItem.GetEquipPostion(mTuoWei.transform.parent);
+                tp.to = mEquipItem.GetEquipPosition(mTuoWei.transform.parent);
             }
             tp.enabled = true;
         }
@@ -170,11 +170,11 @@ public class UIEquipRefinement : UIEquipDevelopEquipBase
             ta.enabled = true;
             if (mSelEquipAttrIndex >= 0)
             {
-                mHuiJu.transform.localPosition = mEquipItem.GetSelectPostion(mHuiJu.transform.parent, mSelEquipAttrIndex);
+                mHuiJu.transform.localPosition = mEquipItem.GetSelectPosition(mHuiJu.transform.parent, mSelEquipAttrIndex);
             }
             else
             {
-                mHuiJu.transform.localPosition = mEquipItem.GetEquipPostion(mHuiJu.transform.parent);
+                mHuiJu.transform.localPosition = mEquipItem.GetEquipPosition(mHuiJu.transform.parent);
             }
         }
         else
@@ -220,7 +220,7 @@ public class UIEquipRefinement : UIEquipDevelopEquipBase
     private void BeginAnim()
     {
         mIsAnimtion = true;
-        mXiaoSan.transform.localPosition = mMaterialItem.GetSelectPostion(mXiaoSan.transform.parent);
+        mXiaoSan.transform.localPosition = mMaterialItem.GetSelectPosition(mXiaoSan.transform.parent);
         mXiaoSan.SetActive(true);
 
         TweenAlpha ta = mXiaoSan.GetComponent<TweenAlpha>();

@@ -33,7 +33,7 @@ public class UIEquipRune : UIEquipDevelopEquipBase
     RuneInfo mCurRuneInfo;
     eRuneLevel mCurRuneLevel;
     int mSuitCount;
-    CommonMaterialData[] mCostMaterails;
+    CommonMaterialData[] mCostMaterials;
 
     bool mHasLoadEffect;
     GameObject mAttachRuneEffect;
@@ -98,13 +98,13 @@ public class UIEquipRune : UIEquipDevelopEquipBase
                 {
                     // Every missing material gets its own search tip, so several tips can appear
                     // from one click; the request is only sent when all counts are met.
-                    if (mCostMaterails != null && mCanClick)
+                    if (mCostMaterials != null && mCanClick)
                     {
                         bool meetLimit = true;
 
-                        for (int i = 0; i < mCostMaterails.Length; i++)
+                        for (int i = 0; i < mCostMaterials.Length; i++)
                         {
-                            CommonMaterialData data = mCostMaterails[i];
+                            CommonMaterialData data = mCostMaterials[i];
                             int bagNum = ItemManager.instance.GetItemNumInBag(data.itemIndex);
                             if (bagNum < data.materialNum)
                             {
@@ -127,9 +127,9 @@ public class UIEquipRune : UIEquipDevelopEquipBase
             case "materialItem":
                 {
                     int index = int.Parse(strs[1]);
-                    if (mCostMaterails != null && mCostMaterails.Length > index)
+                    if (mCostMaterials != null && mCostMaterials.Length > index)
                     {
-                        Item item = Item.CreateItem(mCostMaterails[index].itemIndex);
+                        Item item = Item.CreateItem(mCostMaterials[index].itemIndex);
                         UIManager.Instance.ShowTips(item);
                     }
                 }
@@ -355,7 +355,7 @@ public class UIEquipRune : UIEquipDevelopEquipBase
         if (equip.CanAddRune)
         {
             // The item's rune already meets or exceeds the viewed tier, so nothing remains to pay;
-            // mCostMaterails keeps its previous value here.
+            // mCostMaterials keeps its previous value here.
             if ((int)equip.RuneLevel >= (int)mCurRuneLevel)
             {
                 MaterialObj.SetActive(false);
@@ -364,7 +364,7 @@ public class UIEquipRune : UIEquipDevelopEquipBase
             else
             {
                 MaterialObj.SetActive(true);
-                mCostMaterails = Singleton<SuitManager>.Instance.GetRuneAttachCostMaterails(equip.index.nDetailType, equip.index.nLevel, mCurRuneLevel);
+                mCostMaterials = Singleton<SuitManager>.Instance.GetRuneAttachCostMaterails(equip.index.nDetailType, equip.index.nLevel, mCurRuneLevel);
                 SetMaterialItem();
 
                 NoMaterialDesLabel.text = "";
@@ -379,17 +379,17 @@ public class UIEquipRune : UIEquipDevelopEquipBase
 
     void SetMaterialItem()
     {
-        int materialCount = mCostMaterails == null ? 0 : mCostMaterails.Length;
-        UIHelper.InitItem<UIMainGeneralItem>(MaterialGrid.transform, MaterialItem, materialCount, OnMaterailItemCallBack);
+        int materialCount = mCostMaterials == null ? 0 : mCostMaterials.Length;
+        UIHelper.InitItem<UIMainGeneralItem>(MaterialGrid.transform, MaterialItem, materialCount, OnMaterialItemCallBack);
 
         MaterialGrid.Reposition();
     }
 
-    void OnMaterailItemCallBack(UIMainGeneralItem item, int index)
+    void OnMaterialItemCallBack(UIMainGeneralItem item, int index)
     {
         item.name = string.Format("materialItem_{0}", index);
 
-        CommonMaterialData data = mCostMaterails[index];
+        CommonMaterialData data = mCostMaterials[index];
         Item it = Item.CreateItem(data.itemIndex);
 
         UIPropItem.setIcon(item.mIcon, it.info);

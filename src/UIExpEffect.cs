@@ -62,9 +62,9 @@ public class UIExpEffect : MonoBehaviour
         // 10个格
         int width = mWidth - 18;
         int num = width % 10;
-        int postion = width / 10;// 相等区域的长度
+        int position = width / 10;// 相等区域的长度
         if (num > 0)
-            postion++;
+            position++;
         num = 1; // 带黄移动的粒子的大小
 
         int left = -mWidth / 2;
@@ -72,12 +72,12 @@ public class UIExpEffect : MonoBehaviour
         {
             mExpBars[i].transform.localPosition = Vector3.right * left;
             if (i == mExpArray.Length - 1)
-                postion += num;
-            mExpBars[i].width = postion;
-            mExpArray[i].first.from = Vector3.right * (left + postion / 2);
+                position += num;
+            mExpBars[i].width = position;
+            mExpArray[i].first.from = Vector3.right * (left + position / 2);
             mExpArray[i].first.to = Vector3.zero;
 
-            left += postion + num;
+            left += position + num;
 
             mExpArray[i].second.from = Vector3.zero;
             mExpArray[i].second.to = Vector3.up * (height / 2 - 20);

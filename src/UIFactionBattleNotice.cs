@@ -52,7 +52,7 @@ public class UIFactionBattleNotice : MonoBehaviour
         {
             mTopLable.text = string.Format("武道會已圓滿結束");
             mMidleLabel.text = string.Format("會場關閉倒計時");
-            SetLableColorAndPostion(false);
+            SetLabelColorAndPosition(false);
             return;
         }
 
@@ -64,7 +64,7 @@ public class UIFactionBattleNotice : MonoBehaviour
         {
             mTopLable.text = string.Format("您沒有獲得{0}參賽資格", roundName);
             mMidleLabel.text = string.Format("請在場內觀摩比賽");
-            SetLableColorAndPostion(false);
+            SetLabelColorAndPosition(false);
         }
         else if (FactionBattleMgr.Instance.MyRound == FactionBattleMgr.Instance.CurRound)
         {
@@ -76,18 +76,18 @@ public class UIFactionBattleNotice : MonoBehaviour
                 {
                     mTopLable.text = string.Format("您獲得了{0}參賽資格", roundName);
                     mMidleLabel.text = string.Format("請做好比賽准備");
-                    SetLableColorAndPostion(false);
+                    SetLabelColorAndPosition(false);
                 }
                 else
                 {
                     // During the player's own live match the top two lines are left to
                     // RefreshDamage.
-                    SetLableColorAndPostion(true);
+                    SetLabelColorAndPosition(true);
                 }
             }
             else
             {
-                SetLableColorAndPostion(false);
+                SetLabelColorAndPosition(false);
                 mTopLable.text = "";
                 mMidleLabel.text = "等待報名中。。。";
             }
@@ -96,14 +96,14 @@ public class UIFactionBattleNotice : MonoBehaviour
         {
             mTopLable.text = "您晉級了下一輪";
             mMidleLabel.text = "請等待其他比賽場次結束";
-            SetLableColorAndPostion(false);
+            SetLabelColorAndPosition(false);
         }
     }
 
     /// <summary>
     /// Only the colors differ between the two modes; the pivots and positions are the same.
     /// </summary>
-    void SetLableColorAndPostion(bool battle)
+    void SetLabelColorAndPosition(bool battle)
     {
         if(battle)
         {
