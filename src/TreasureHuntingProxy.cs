@@ -147,18 +147,18 @@ public class TreasureHuntingProxy
 	/// </summary>
 	public static int GetFreeCount(int nType)
 	{
-		int taskValue = Player.me.GetTaskValue(TreasureHuntingProxy.TASK_GROUP, TreasureHuntingProxy.dicRandtypeInfos[nType].nBuyCountTaskId);
+		int buyCount = Player.me.GetTaskValue(TreasureHuntingProxy.TASK_GROUP, TreasureHuntingProxy.dicRandtypeInfos[nType].nBuyCountTaskId);
 		int nFreeTime = TreasureHuntingProxy.dicRandtypeInfos[nType].nFreeTime;
 		if (nFreeTime <= 0)
 		{
-			return taskValue;
+			return buyCount;
 		}
-		int taskValue2 = Player.me.GetTaskValue(TreasureHuntingProxy.TASK_GROUP, TreasureHuntingProxy.dicRandtypeInfos[nType].nNextFreeTimeTaskId);
-		if (taskValue2 == 0 || taskValue2 <= GameUtils.GetTime())
+		int nextFreeTime = Player.me.GetTaskValue(TreasureHuntingProxy.TASK_GROUP, TreasureHuntingProxy.dicRandtypeInfos[nType].nNextFreeTimeTaskId);
+		if (nextFreeTime == 0 || nextFreeTime <= GameUtils.GetTime())
 		{
-			return taskValue + 1;
+			return buyCount + 1;
 		}
-		return taskValue;
+		return buyCount;
 	}
 
 	public static void ApplyReward(int nType)

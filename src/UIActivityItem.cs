@@ -237,15 +237,15 @@ public class UIActivityItem : MonoBehaviour
     /// </summary>
     public void OnClickEvent(string arg)
     {
-        string[] array = arg.Split('_');
-        string text;
-        if ((text = array[0]) != null)
+        string[] argParts = arg.Split('_');
+        string prefix;
+        if ((prefix = argParts[0]) != null)
         {
-            if (!(text == "go") && !(text == "addTimeBtn"))
+            if (!(prefix == "go") && !(prefix == "addTimeBtn"))
             {
                 return;
             }
-            if (text != "go")
+            if (prefix != "go")
             {
                 ShowAddTimeUI();
                 return;

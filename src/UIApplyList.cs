@@ -31,8 +31,8 @@ public class UIApplyList : MonoBehaviour
                 ReplyApply(name, true);
                 break;
             case "btnDecline":
-                string name2 = arg1.GetComponent<UILabel>().text;
-                ReplyApply(name2, false);
+                string declinedName = arg1.GetComponent<UILabel>().text;
+                ReplyApply(declinedName, false);
                 break;
             case "btnReturn":
                 Messenger.Broadcast(MessengerKeyDefine.NoneFriendApplications);

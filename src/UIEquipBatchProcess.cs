@@ -334,21 +334,21 @@ public class UIEquipBatchProcess : UIBase
         UIHelper.InitItem<UIPropItem>(this.RecoverGrid.transform, null, this.mRecoverMaterials.Count, new Callback<UIPropItem, int>(this.OnRecoverPropCallBack));
         this.RecoverGrid.Reposition();
         this.RecoverView.ResetPosition();
-        string text = string.Empty;
+        string moneyText = string.Empty;
         for (int i = 0; i < this.mRecoverMoneys.Count; i++)
         {
-            string str = string.Format("{0}{1}", UIHelper.GetMoneyLableSprite(this.mRecoverMoneys[i].materialType), this.mRecoverMoneys[i].materialNum);
-            if (string.IsNullOrEmpty(text))
+            string moneyStr = string.Format("{0}{1}", UIHelper.GetMoneyLableSprite(this.mRecoverMoneys[i].materialType), this.mRecoverMoneys[i].materialNum);
+            if (string.IsNullOrEmpty(moneyText))
             {
-                text = str;
+                moneyText = moneyStr;
             }
             else
             {
                 // Currency entries are joined with five spaces.
-                text = string.Format("{0}     {1}", text, str);
+                moneyText = string.Format("{0}     {1}", moneyText, moneyStr);
             }
         }
-        this.MoneyLabel.text = text;
+        this.MoneyLabel.text = moneyText;
     }
 
     private void OnRecoverPropCallBack(UIPropItem item, int index)

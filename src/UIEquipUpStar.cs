@@ -239,8 +239,8 @@ public class UIEquipUpStar : UIEquipDevelopEquipBase
 	public void OnClickEvent(GameObject obj)
 	{
 		var split = obj.name.Split('_');
-		var a0 = split[0];
-		if (a0.Equals("upstarBtn"))
+		var prefix = split[0];
+		if (prefix.Equals("upstarBtn"))
 		{
 			if (mEquipDevelop.CurSelectItem && mCanClick)
 			{
@@ -270,7 +270,7 @@ public class UIEquipUpStar : UIEquipDevelopEquipBase
 				}
 			}
 		}
-		else if (a0.Equals("prop"))
+		else if (prefix.Equals("prop"))
 		{
 			// int.Parse throws if the name has no number after '_'.
 			var i = int.Parse(split[1]);
@@ -279,15 +279,15 @@ public class UIEquipUpStar : UIEquipDevelopEquipBase
 				UIManager.Instance.ShowTips(mUpStarMaterial[i]);
 			}
 		}
-		else if (a0.Equals("curEquip"))
+		else if (prefix.Equals("curEquip"))
 		{
 			UIManager.Instance.ShowTips(ItemManager.instance.GetItemByID(mEquipDevelop.CurSelectItem.ItemId));
 		}
-		else if (a0.Equals("upstarAwardBtn"))
+		else if (prefix.Equals("upstarAwardBtn"))
 		{
 			UIManager.Instance.OpenUI("UIAwardMagicTips", new UIAwardMagicTipsData(AwardMagicType.UpStar), "");
 		}
-		else if (a0.Equals("upstarEffectBtn"))
+		else if (prefix.Equals("upstarEffectBtn"))
 		{
 			UIManager.Instance.OpenUI("UIAwardMagicTips", new UIAwardMagicTipsData(AwardMagicType.UpStarEffect), "");
 		}
@@ -461,10 +461,10 @@ public class UIEquipUpStar : UIEquipDevelopEquipBase
 				ItemSetting.BASICPROP_EQUIPMENT el = item.info as ItemSetting.BASICPROP_EQUIPMENT;
 				for (int i = 0; i < item.baseAtt.Length; i++)
 				{
-					int n1 = ItemSetting.GetGrowthValue(el.aryBasic[i].growID, item.enhance).nMin;
-					int n2 = ItemSetting.GetGrowthValue(el.aryBasic[i].growID, item.enhance + 1).nMin;
-					int n3 = n2 - n1;
-					addValue.Add(n3);
+					int curMin = ItemSetting.GetGrowthValue(el.aryBasic[i].growID, item.enhance).nMin;
+					int nextMin = ItemSetting.GetGrowthValue(el.aryBasic[i].growID, item.enhance + 1).nMin;
+					int growth = nextMin - curMin;
+					addValue.Add(growth);
 
 				}
 

@@ -39,14 +39,14 @@ public class UIExchangeBuyEquipShow : MonoBehaviour
         }
         for (int i = 0; i < mSearchDetailTypes.Length; i++)
         {
-            GameObject i1 = eGrid.AddChildFromTemplate(itemTemp, string.Format("part_{0}", i), false);
-            if (i1 != null)
+            GameObject partItem = eGrid.AddChildFromTemplate(itemTemp, string.Format("part_{0}", i), false);
+            if (partItem != null)
             {
-                i1.SetActive(true);
-                UILabel lable1 = i1.GetComponentInChildren<UILabel>(true);
-                if (lable1 != null)
+                partItem.SetActive(true);
+                UILabel label = partItem.GetComponentInChildren<UILabel>(true);
+                if (label != null)
                 {
-                    lable1.text = ItemManager.GetPartDes((int)mSearchDetailTypes[i]);
+                    label.text = ItemManager.GetPartDes((int)mSearchDetailTypes[i]);
                 }
             }
         }
@@ -70,14 +70,14 @@ public class UIExchangeBuyEquipShow : MonoBehaviour
         // 0 means no tier filter.
         for (int i = 0; i < 16; i++)
         {
-            GameObject i1 = lvlGrid.AddChildFromTemplate(itemTemp, string.Format("lv_{0}", i + 1), false);
-            if (i1 != null)
+            GameObject lvItem = lvlGrid.AddChildFromTemplate(itemTemp, string.Format("lv_{0}", i + 1), false);
+            if (lvItem != null)
             {
-                i1.SetActive(true);
-                UILabel lable1 = i1.GetComponentInChildren<UILabel>(true);
-                if (lable1 != null)
+                lvItem.SetActive(true);
+                UILabel label = lvItem.GetComponentInChildren<UILabel>(true);
+                if (label != null)
                 {
-                    lable1.text = string.Format("{0}階", i + 1);
+                    label.text = string.Format("{0}階", i + 1);
                 }
             }
         }

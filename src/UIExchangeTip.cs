@@ -113,11 +113,11 @@ public class UIExchangeTip : MonoBehaviour {
                 int my = Player.me.GetMyECNum(select);
                 // Source amount is target need divided by rate, e.g. need 250 at rate 100 gives
                 // 2.5, rounded up to 3 when exchanging.
-                float need2 = (float)need / rate;
+                float sourceNeed = (float)need / rate;
                 //货币足够
-                if (my >= need2)
+                if (my >= sourceNeed)
                 {
-					DoExchange((int)select,Mathf.CeilToInt( need2));
+					DoExchange((int)select,Mathf.CeilToInt( sourceNeed));
                     return;
                 }
                 else
@@ -270,19 +270,19 @@ public class UIExchangeTip : MonoBehaviour {
                     int my = Player.me.GetMyECNum((eCurrencyType)iter.Current);
                     // Needed source amount is rounded up so the exchange always covers the
                     // shortfall.
-                    float need2 = Mathf.CeilToInt((float)nNeedNum / rate);
-                    need2 = Mathf.CeilToInt(need2);
-                    if (my < need2)
+                    float sourceNeed = Mathf.CeilToInt((float)nNeedNum / rate);
+                    sourceNeed = Mathf.CeilToInt(sourceNeed);
+                    if (my < sourceNeed)
                     {
                         // Button names carry the action and arguments that OnClickEvent splits on
                         // underscores, e.g. ExchangeBtn_source_amount.
                         item.name = "NotEnough_" + iter.Current;
-                        item.mDes.text = string.Format("[ff0000]{0}[-]", need2);
+                        item.mDes.text = string.Format("[ff0000]{0}[-]", sourceNeed);
                     }
                     else
                     {
-                        item.mDes.text = string.Format("[5D0923]{0}[-]", need2);
-                        item.name = string.Format("ExchangeBtn_{0}_{1}", iter.Current, need2);
+                        item.mDes.text = string.Format("[5D0923]{0}[-]", sourceNeed);
+                        item.name = string.Format("ExchangeBtn_{0}_{1}", iter.Current, sourceNeed);
                     }
                     item.mExtLabel.text = string.Format(StringsMgr.MoneyNotEnoughTip[4],GameUtils.GetECName((int)iter.Current) );
                     item.mIcon.spriteName = UIHelper.GetEC_IconName((eCurrencyType)iter.Current);
