@@ -17,8 +17,7 @@ public class TaskCompleteStep_Fourth
     {
         get
         {
-			string s = string.Format("weapon_sc");
-            return s;
+			return string.Format("weapon_sc");
         }
     }
     public static string abName
@@ -27,8 +26,7 @@ public class TaskCompleteStep_Fourth
         {
 			// Bundle path depends on the player's faction, e.g. faction 3 gives
 			// "actorskeleton/weapons/class3/weapon_sc".
-			string s = string.Format("actorskeleton/weapons/class{0}/weapon_sc", Player.me.GetFactionId ()); 
-			return s;
+			return string.Format("actorskeleton/weapons/class{0}/weapon_sc", Player.me.GetFactionId ());
 		}
     }
     public static string resName_2
@@ -36,8 +34,7 @@ public class TaskCompleteStep_Fourth
         get
         {
 			// Faction padded to three digits, e.g. faction 2 gives "weapon_002".
-			string s = string.Format ("weapon_{0:D3}", Player.me.GetFactionId ()); 
-            return s;
+			return string.Format ("weapon_{0:D3}", Player.me.GetFactionId ());
 		}
     }
     public static string abName_2
@@ -45,8 +42,7 @@ public class TaskCompleteStep_Fourth
         get
         {
 			// Built from resName, not resName_2, so the second bundle path is the same as abName.
-			string s = string.Format ("actorskeleton/weapons/class{0}/{1}", Player.me.GetFactionId (), resName.ToLower ()); 
-            return s;
+			return string.Format ("actorskeleton/weapons/class{0}/{1}", Player.me.GetFactionId (), resName.ToLower ());
         }
     }
 	/// <summary>
@@ -79,16 +75,14 @@ public class TaskCompleteStep_Fourth
     {
         get
         {
-			string s = string.Format("");
-			return s;
+			return string.Format("");
         }
     }
     public static string effectAbName
     {
         get
         {
-			string s = string.Format("");
-			return s;
+			return string.Format("");
         }
     }
 

@@ -426,8 +426,7 @@ public class UIBaseWindow : MonoBehaviour
     {
         if (mRole == null)
             return null;
-        AvatarMesh mesh = mRole.transform.GetChild(0).GetComponent<AvatarMesh>();
-        return mesh;
+        return mRole.transform.GetChild(0).GetComponent<AvatarMesh>();
     }
 
     public void RefreshRoleMesh(ePlayerActorEquipPart part)
