@@ -101,11 +101,11 @@ public class TelescopicPanelItem : MonoBehaviour
         SpriteBtnState(IsShowPanel());  
         //根据特殊地图显示隐藏功能按钮
 
-        string str = SpecialMap();
+        string specialMap = SpecialMap();
         // The panel is read after the click has changed its state, so this follows the new fold
         // state. The flag is not toggled here.
         mapPanel.SetActive(IsShowPanel());
-        if (!string.IsNullOrEmpty(str))
+        if (!string.IsNullOrEmpty(specialMap))
             Messenger<bool>.Broadcast("Key_ActiveNoticeTime", true);
     }
 

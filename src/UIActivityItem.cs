@@ -145,8 +145,8 @@ public class UIActivityItem : MonoBehaviour
         titleGrid.ActiveChildren(false);
         for (int i = 0; i < info.mTitles.Length; i++)
         {
-            GameObject gameObject = titleGrid.AddChildFromTemplate(titleTemp.gameObject, i.ToString(), false);
-            SetTitleItem(gameObject.GetComponent<UIMainGeneralItem>(), info.mTitles[i]);
+            GameObject titleObj = titleGrid.AddChildFromTemplate(titleTemp.gameObject, i.ToString(), false);
+            SetTitleItem(titleObj.GetComponent<UIMainGeneralItem>(), info.mTitles[i]);
         }
         if (newexpobj != null)
         {

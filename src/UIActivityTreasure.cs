@@ -200,11 +200,11 @@ public class UIActivityTreasure : MonoBehaviour
                         // Clicks the function tab whose name ends with param2 and returns without
                         // closing this panel. UIButton.current is cleared first so the handler
                         // does not read a stale sender.
-                        UIGrid mFuncGrid = (this.BaseUI as UIActivity).mBaseWindow.mFuncGrid;
-                        Transform transform = mFuncGrid.transform;
-                        for (int i = 0; i < transform.childCount; i++)
+                        UIGrid funcGrid = (this.BaseUI as UIActivity).mBaseWindow.mFuncGrid;
+                        Transform funcGridTrans = funcGrid.transform;
+                        for (int i = 0; i < funcGridTrans.childCount; i++)
                         {
-                            Transform child = transform.GetChild(i);
+                            Transform child = funcGridTrans.GetChild(i);
                             if (child.name.EndsWith(param2))
                             {
                                 UIButton.current = null;
@@ -220,8 +220,8 @@ public class UIActivityTreasure : MonoBehaviour
                     }
                     else if (param1.Equals("UIIBShop"))
                     {
-                        eFunctionType functionType2 = (eFunctionType)Enum.Parse(typeof(eFunctionType), param2);
-                        tempData = new UIIBshopData(functionType2, "");
+                        eFunctionType functionType = (eFunctionType)Enum.Parse(typeof(eFunctionType), param2);
+                        tempData = new UIIBshopData(functionType, "");
                     }
                     this.BaseUI.Close();
                     UIManager.Instance.OpenUI(param1, tempData, "");

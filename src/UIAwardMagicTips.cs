@@ -194,8 +194,8 @@ public class UIAwardMagicTips : UIBase
         UIHelper.InitItem(mEffectGrid.transform, mEffectBtn, mEffectList.Count, OnBtnDisplayCallBack);
         mEffectGrid.Reposition();
 
-        AwardMagicEnhance data1 = mEffectList[mEffectSelIndex];
-        if (data1 == null)
+        AwardMagicEnhance selEffect = mEffectList[mEffectSelIndex];
+        if (selEffect == null)
         {
             mEffectActivateObj.SetActive(false);
             return;

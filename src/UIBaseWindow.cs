@@ -794,9 +794,9 @@ public class UIBaseWindow : MonoBehaviour
         Vector3 maxOld = diplayAera.localPosition + Vector3.right * sizeX / 2 + Vector3.up * sizeY / 2;
         Vector3 minOldP = diplayAeraParent.TransformPoint(minOld);
         Vector3 maxOldP = diplayAeraParent.TransformPoint(maxOld);
-        Vector3 min2 = UIManager.Instance.uicamera.WorldToScreenPoint(minOldP);
-        Vector3 max2 = UIManager.Instance.uicamera.WorldToScreenPoint(maxOldP);
-        cam.rect = ScreenInfo.Instance.GetSpecifideRect(min2, max2);
+        Vector3 minScreen = UIManager.Instance.uicamera.WorldToScreenPoint(minOldP);
+        Vector3 maxScreen = UIManager.Instance.uicamera.WorldToScreenPoint(maxOldP);
+        cam.rect = ScreenInfo.Instance.GetSpecifideRect(minScreen, maxScreen);
     }
 
     /// <summary>

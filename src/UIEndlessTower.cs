@@ -74,13 +74,13 @@ public class UIEndlessTower : UIBase
 	/// </summary>
 	private void ShowRightTop()
 	{
-		int result = Player.me.GetTaskValue(EndlessTowerMgr.TaskGroupId, 3);
-		if (result == 0)
+		int claimState = Player.me.GetTaskValue(EndlessTowerMgr.TaskGroupId, 3);
+		if (claimState == 0)
 		{
 			mGetBtn.GetComponent<UIButton>().isEnabled = true;
 			mGetBtn.mDes.text = "領取";
 		}
-		else if (result == 1)
+		else if (claimState == 1)
 		{			
 			mGetBtn.GetComponent<UIButton>().isEnabled = false;
 			mGetBtn.mDes.text = "已領取"; 
