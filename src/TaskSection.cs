@@ -392,8 +392,8 @@ public class TaskSection
         List<TaskSectionSetting.ItemReward> tempItemAward = null;
         if (GetAwardTaskConfig(out tempsectionId, out tempIndex))
         {
-            var tempsetion = TaskSectionSetting.Get(tempsectionId);
-            tempDesc = tempsetion.minfo[tempIndex];
+            var tempSection = TaskSectionSetting.Get(tempsectionId);
+            tempDesc = tempSection.minfo[tempIndex];
             tempProgress = 100;
             tempItemAward = GetAward(tempsectionId, tempIndex);
         }

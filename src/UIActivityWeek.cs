@@ -183,27 +183,27 @@ public class UIActivityWeek : MonoBehaviour
         }
         if (actTimeFrameDisplayData.TexName != null)
         {
-            UITextureContext uITextureContext = null;
+            UITextureContext texContext = null;
             // A texture already held by a reused item is released before the new load, so each
             // item keeps at most one loaded texture.
-            if (this.mTextureContextCache.TryGetValue(item, out uITextureContext))
+            if (this.mTextureContextCache.TryGetValue(item, out texContext))
             {
-                uITextureContext.Release();
-                uITextureContext = null;
+                texContext.Release();
+                texContext = null;
             }
-            UITexture component = item.mExtObj.GetComponent<UITexture>();
-            if (component != null)
+            UITexture texture = item.mExtObj.GetComponent<UITexture>();
+            if (texture != null)
             {
                 string path = string.Format("textures/huodong/{0}", actTimeFrameDisplayData.TexName);
-                uITextureContext = UIHelper.LoadTex(path, actTimeFrameDisplayData.TexName, component, true);
+                texContext = UIHelper.LoadTex(path, actTimeFrameDisplayData.TexName, texture, true);
             }
-            if (uITextureContext == null)
+            if (texContext == null)
             {
                 this.mTextureContextCache.Remove(item);
             }
             else
             {
-                this.mTextureContextCache[item] = uITextureContext;
+                this.mTextureContextCache[item] = texContext;
             }
         }
     }

@@ -520,23 +520,23 @@ public class UIChatItemBase : UIPlayerHeadInfoBase
     public virtual void CalculateHeight()
     {
         var widgets = GetComponentsInChildren<UIWidget>();
-        var tempMat = transform.worldToLocalMatrix;
+        var worldToLocal = transform.worldToLocalMatrix;
         var max = int.MinValue;
         var min = int.MaxValue;
         for (int i = 0; i < widgets.Length; ++i)
         {
             var worldCorners = widgets[i].worldCorners;
             // Corner 1 is top-left and corner 0 bottom-left, giving each widget's top and bottom.
-            var v0 = tempMat.MultiplyPoint3x4(worldCorners[1]);
-            var v1 = tempMat.MultiplyPoint3x4(worldCorners[0]);
-            if (max < (int)v0.y)
+            var topLeft = worldToLocal.MultiplyPoint3x4(worldCorners[1]);
+            var bottomLeft = worldToLocal.MultiplyPoint3x4(worldCorners[0]);
+            if (max < (int)topLeft.y)
             {
-                max = (int)v0.y;
+                max = (int)topLeft.y;
             }
 
-            if (min > (int)v1.y)
+            if (min > (int)bottomLeft.y)
             {
-                min = (int)v1.y;
+                min = (int)bottomLeft.y;
             }
         }
 

@@ -118,7 +118,7 @@ public class UIEquipUpStar : UIEquipDevelopEquipBase
 			mCurStarLvlEffect = null;
 		}
 
-		var transform = mCurEquip.transform;
+		var equipTrans = mCurEquip.transform;
 		if (mCurEquip.mItem == null)
 		{
 			return;
@@ -134,14 +134,14 @@ public class UIEquipUpStar : UIEquipDevelopEquipBase
 		// The tier is worked out again here from the current item, so an effect that arrives for
 		// another tier is replaced.
 		obj.SetActive(true);
-		obj.transform.parent = transform;
+		obj.transform.parent = equipTrans;
 		obj.transform.localPosition = Vector3.zero;
 		obj.transform.localScale = Vector3.one * 6;
 
 		var renderer = obj.GetComponent<Renderer>();
 		if (renderer)
 		{
-			var panel = NGUITools.FindInParents<UIPanel>(transform);
+			var panel = NGUITools.FindInParents<UIPanel>(equipTrans);
 			if (panel)
 			{
 				// One above the panel's sorting order so the particles draw over the NGUI widgets.
