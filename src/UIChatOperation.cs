@@ -178,41 +178,41 @@ public class UIChatOperation : MonoBehaviour {
 
     public void OnClickEvent(GameObject obj)
     {
-        // Names are split on '_'. A name with no '_' makes str[1] throw, and wardrobe and pet
-        // entries also need str[2].
-        string[] str = obj.name.Split('_');
+        // Names are split on '_'. A name with no '_' makes nameParts[1] throw, and wardrobe and pet
+        // entries also need nameParts[2].
+        string[] nameParts = obj.name.Split('_');
 
-        switch (str[0])
+        switch (nameParts[0])
         {
             case "OperateBtn":
                 {
-                    eChatOperateType type = (eChatOperateType)Enum.Parse(typeof(eChatOperateType), str[1]);
+                    eChatOperateType type = (eChatOperateType)Enum.Parse(typeof(eChatOperateType), nameParts[1]);
                     Init(type);
                 }
                 break;
             case "chatOperateItem":
                 {
-                    uint i = 0;
+                    uint itemId = 0;
                     UIChatInputModule ins = GetChatModule();
-                    if (uint.TryParse(str[1], out i) && ins)
+                    if (uint.TryParse(nameParts[1], out itemId) && ins)
                     {
-                        ins.SetLinkToContent(eChatLinkType.item, i);
+                        ins.SetLinkToContent(eChatLinkType.item, itemId);
                     }
                 }
                 break;
             case "history":
                 {
-                    int num = 0;
-                    if (int.TryParse(str[1], out num))
+                    int fromEnd = 0;
+                    if (int.TryParse(nameParts[1], out fromEnd))
                     {
 						// Buttons are named with the count of entries from the end, so
-						// "history_01" is the newest, i.e. HistoryInput[total - 1]. num 0 would
+						// "history_01" is the newest, i.e. HistoryInput[total - 1]. fromEnd 0 would
 						// index past the end.
 						int total =ChatManager.instance.HistoryInput.Count;
                         UIChatInputModule ins = GetChatModule();
-                        if (total >= num && ins)
+                        if (total >= fromEnd && ins)
                         {
-							ins.SetHistoryInput(ChatManager.instance.HistoryInput[total - num]);
+							ins.SetHistoryInput(ChatManager.instance.HistoryInput[total - fromEnd]);
                         }
                     }
                  }
@@ -220,10 +220,10 @@ public class UIChatOperation : MonoBehaviour {
             case "wardrobeItem":
                 {
                     uint tId = 0;
-                    if (uint.TryParse(str[1], out tId))
+                    if (uint.TryParse(nameParts[1], out tId))
                     {
                         UIChatInputModule ins = GetChatModule();
-                        ins.SetLinkToContent(eChatLinkType.wardrobe, tId, int.Parse(str[2]));
+                        ins.SetLinkToContent(eChatLinkType.wardrobe, tId, int.Parse(nameParts[2]));
                     }
                     else
                     {
@@ -236,7 +236,7 @@ public class UIChatOperation : MonoBehaviour {
                     int petid = 0;
                     uint nID = 0;
 
-                    if (int.TryParse(str[1], out petid) && uint.TryParse(str[2], out nID))
+                    if (int.TryParse(nameParts[1], out petid) && uint.TryParse(nameParts[2], out nID))
                     {
                         UIChatInputModule ins = GetChatModule();
                         ins.SetLinkToContent(eChatLinkType.pet, petid, nID);
@@ -251,7 +251,7 @@ public class UIChatOperation : MonoBehaviour {
                 {
 
                     int commodityId = 0;
-                    if (int.TryParse(str[1], out commodityId))
+                    if (int.TryParse(nameParts[1], out commodityId))
                     {
                         UIChatInputModule ins = GetChatModule();
                         var data = Singleton<ExchangeMgr>.Instance.CurStallData;
@@ -405,7 +405,7 @@ public class UIChatOperation : MonoBehaviour {
             item.ResetUI();
 
             var wardr = list[i];
-            // Name carries id and type, which OnClickEvent reads back as str[1] and str[2].
+            // Name carries id and type, which OnClickEvent reads back as nameParts[1] and nameParts[2].
             item.gameObject.name = string.Format("wardrobeItem_{0}_{1}", wardr.id, (int)wardr.mType);
 
             var clothData = WardrobeSetting.GetData(wardr.mType, wardr.id);
@@ -527,7 +527,7 @@ public class UIChatOperation : MonoBehaviour {
                 item = UIPropItemMgr.Instance.GetPropItem(UIManager.Instance.mUIMain, mPropGrid.transform, Vector3.zero, "", "Top", false);
                 item.FastSetClickEvent(this, "OnClickEvent", mScrollView.transform.parent.gameObject);
             }
-            // OnClickEvent parses str[1] as int and str[2] as uint.
+            // OnClickEvent parses nameParts[1] as int and nameParts[2] as uint.
             item.gameObject.name = string.Format("petItem_{0}_{1}", pets[i].nId, pets[i].petID);
 
             item.ResetUI();
