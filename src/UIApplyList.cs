@@ -8,7 +8,7 @@ public class UIApplyList : MonoBehaviour
     public GameObject tipsObj;
     List<KRELATION_S2C_REQUEST_ADD_FRIEND> _applyList;
 
-    public void OnClickEvent(GameObject sender, GameObject arg1)
+    public void OnClickEvent(GameObject sender, GameObject nameLabelObj)
     {
         switch(sender.name)
         {
@@ -22,7 +22,7 @@ public class UIApplyList : MonoBehaviour
                 DeclineAll();
                 break;
             case "btnAccept":
-                string name = arg1.GetComponent<UILabel>().text;
+                string name = nameLabelObj.GetComponent<UILabel>().text;
                 if (Relations.KRelationList.Instance.HasRelation(Relations.KEPLAYERRELATION_TYPE.emKPLAYERRELATION_TYPE_BLACKLIST, name))
                 {
                     UIManager.Instance.PushScreenTip("該好友已被拉黑，不能添加！");
@@ -31,7 +31,7 @@ public class UIApplyList : MonoBehaviour
                 ReplyApply(name, true);
                 break;
             case "btnDecline":
-                string declinedName = arg1.GetComponent<UILabel>().text;
+                string declinedName = nameLabelObj.GetComponent<UILabel>().text;
                 ReplyApply(declinedName, false);
                 break;
             case "btnReturn":
@@ -108,9 +108,9 @@ public class UIApplyList : MonoBehaviour
         tipsObj.SetActive(_applyList.Count == 0);
     }
 
-    void OnUpdateItem(GameObject arg0,int i)
+    void OnUpdateItem(GameObject itemObj,int i)
     {
-        UIApplyListItem item = arg0.GetComponent<UIApplyListItem>();
+        UIApplyListItem item = itemObj.GetComponent<UIApplyListItem>();
         item.UpdateContent(_applyList[i]);
     }
 

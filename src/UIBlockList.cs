@@ -63,9 +63,9 @@ public class UIBlockList : MonoBehaviour
     {
         Refresh();
     }
-    private void OnUpdateItem(GameObject arg0, int i)
+    private void OnUpdateItem(GameObject itemObj, int i)
     {
-        var item = arg0.GetComponent<UIBlockListItem>();
+        var item = itemObj.GetComponent<UIBlockListItem>();
         // Items may be requested before the first Refresh has loaded the list.
         if (_blockList != null)
             item.UpdateContent(_blockList[i]);

@@ -60,9 +60,9 @@ public class UIEnemies : MonoBehaviour
         Refresh();
     }
 
-    void OnUpdateItem(GameObject arg0, int i)
+    void OnUpdateItem(GameObject itemObj, int i)
     {
-        UIEnemyItem item = arg0.GetComponent<UIEnemyItem>();
+        UIEnemyItem item = itemObj.GetComponent<UIEnemyItem>();
         if (_enemies != null) item.UpdateContent(_enemies[i]);
     }
 }

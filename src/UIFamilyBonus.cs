@@ -162,12 +162,12 @@ public class UIFamilyBonus : MonoBehaviour
         UpdateBtnState();
     }
 
-    public void OnClickEvent(GameObject arg1, GameObject arg2, GameObject arg3)
+    public void OnClickEvent(GameObject sender, GameObject bonusPercentObj, GameObject conditionObj)
     {
         // Buttons are routed by the part of the object name before the first '_', e.g. "btnEdit_1"
         // maps to "btnEdit". Split always returns at least one element, so the length check never
         // returns.
-        string[] names = arg1.name.Split('_');
+        string[] names = sender.name.Split('_');
         if (names.Length < 1) return;
         switch (names[0])
         {
@@ -184,7 +184,7 @@ public class UIFamilyBonus : MonoBehaviour
                 OpenEditPage();
                 break;
             case "btnSave":
-                SavePlayerSetting(arg2,arg3);
+                SavePlayerSetting(bonusPercentObj,conditionObj);
                 break;
             case "btnSetBonus":
                 OpenBonusEdition();

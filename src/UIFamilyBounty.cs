@@ -363,9 +363,9 @@ public class UIFamilyBounty : UIBase
         Messenger<uint, ushort>.AddListener("Key_SyncItemCount", ItemCount);
     }
 
-    private void OnNotifyUIClosedByTrack(string arg1)
+    private void OnNotifyUIClosedByTrack(string trackName)
     {
-        UIManager.Instance.PushUITrackData("UIFamilyBounty", arg1);
+        UIManager.Instance.PushUITrackData("UIFamilyBounty", trackName);
     }
 
     private void UnRegMsg()

@@ -139,9 +139,9 @@ public class UIFamilyBountySeekHelp : UIBase
         Messenger<uint, ushort>.AddListener("Key_SyncItemCount", ItemCount);
     }
 
-    private void OnNotifyUIClosedByTrack(string arg1)
+    private void OnNotifyUIClosedByTrack(string trackName)
     {
-        UIManager.Instance.PushUITrackData("UIFamilyBountySeekHelp", arg1);
+        UIManager.Instance.PushUITrackData("UIFamilyBountySeekHelp", trackName);
     }
 
     private void UnRegMsg()
