@@ -207,63 +207,63 @@ public class UIFamilyBounty : UIBase
         }
         
         // 首先更新貨幣的數量及圖標
-        int index2 = 0;
+        int moneyIndex = 0;
         // Currency slots are filled in dictionary order and stop at the shorter of moneys and
         // icons. Unused slots keep their previous text.
         foreach (var kv in id2Count)
         {
-            moneys[index2].text = kv.Value.ToString();
+            moneys[moneyIndex].text = kv.Value.ToString();
             var type = UIHelper.RewardType2CurrencyType((eRewardType)kv.Key);
-            icons[index2].spriteName = UIHelper.GetEC_IconName(type);
-            index2++;
-            if(index2 >= moneys.Count || index2 >= icons.Count){break;}
+            icons[moneyIndex].spriteName = UIHelper.GetEC_IconName(type);
+            moneyIndex++;
+            if(moneyIndex >= moneys.Count || moneyIndex >= icons.Count){break;}
         }
         totalProcess.text = string.Format("{0}/{1}", process, data.Count);
         process_ = process;
         totalTaskCount_ = data.Count;
        
-        int index1 = 0;
+        int taskSlot = 0;
         foreach (var kv in itemid2Count)
         {
             // Task item rewards use prop slots 0 and 1. Slots 2 and 3 are reserved for the finish
             // rewards below, so itemPositions needs at least four entries.
-            if(index1 >= 2){break;}
+            if(taskSlot >= 2){break;}
             var splites = kv.Key.Split(',');
             ItemIndex index = ItemIndex.CreateNew(Convert.ToInt32(splites[0]), Convert.ToInt32(splites[1]), Convert.ToInt32(splites[2]), Convert.ToInt32(splites[3]));
             var item = Item.CreateItem(index);
             // Convert.ToUInt16 throws OverflowException if a summed count goes above 65535 or is
             // negative.
             item.count = Convert.ToUInt16(kv.Value);
-            if (!propItems_.ContainsKey(index1))
+            if (!propItems_.ContainsKey(taskSlot))
             {
                 // Prop items are created once per slot and reused on later refreshes.
-                propItems_[index1] = UIPropItemMgr.Instance.GetPropItem(this, this.itemPositions[index1].transform, Vector3.zero);
+                propItems_[taskSlot] = UIPropItemMgr.Instance.GetPropItem(this, this.itemPositions[taskSlot].transform, Vector3.zero);
             }
 
-            propItems_[index1].Init(item, 0, (uint)UIPropItem.ITEM_SHOW_STATE.COUNT);
-            propItems_[index1].FastSetClickDefault();
-            index1++;
+            propItems_[taskSlot].Init(item, 0, (uint)UIPropItem.ITEM_SHOW_STATE.COUNT);
+            propItems_[taskSlot].FastSetClickDefault();
+            taskSlot++;
         }
         
-        int index3 = 2;
+        int finishSlot = 2;
         List<FamilyBountyFinishReward> tmpfinishRewards = FamilyBountySetting.Instance.GetFinishReward();
         
         foreach (var kv in tmpfinishRewards)
         {
-            if(index3 >= 4){break;}
+            if(finishSlot >= 4){break;}
             ItemIndex itemIndex = ItemIndex.CreateNew(kv.rewardItemGenre, kv.rewardItemDetailType, kv.rewardParticular, kv.rewardItemLevel);
             var rewardItem = Item.CreateItem(itemIndex);
             rewardItem.count = Convert.ToUInt16(kv.rewardItemCount);
-            if (!propItems_.ContainsKey(index3))
+            if (!propItems_.ContainsKey(finishSlot))
             {
-                propItems_[index3] = UIPropItemMgr.Instance.GetPropItem(this, this.itemPositions[index3].transform, Vector3.zero);
+                propItems_[finishSlot] = UIPropItemMgr.Instance.GetPropItem(this, this.itemPositions[finishSlot].transform, Vector3.zero);
             }
 
             byte showState = (byte)UIPropItem.ITEM_SHOW_STATE.NONE;
             showState |= (byte)UIPropItem.ITEM_SHOW_STATE.COUNT;
-            propItems_[index3].Init(rewardItem, 0, showState);
-            propItems_[index3].FastSetClickDefault();
-            index3++;
+            propItems_[finishSlot].Init(rewardItem, 0, showState);
+            propItems_[finishSlot].FastSetClickDefault();
+            finishSlot++;
         }
 
         // The button's visibility follows the manager's posted state, not the local posted_ flag.
