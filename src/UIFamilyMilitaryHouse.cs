@@ -619,7 +619,7 @@ public class UIFamilyMilitaryHouse : MonoBehaviour
 
             for (int i = 0; i < effect.transform.childCount; ++i)
             {
-                ParticleSystem ps = (ParticleSystem)effect.transform.GetChild(i).GetComponent<ParticleSystem>();
+                ParticleSystem ps = effect.transform.GetChild(i).GetComponent<ParticleSystem>();
 
                 if (ps)
                 {

@@ -80,7 +80,7 @@ public class UIGhostEggTip : UIPropTipsBase
 
         // 道具使用等级限制      
         int usedMaxLvl = Player.me.GetTaskValue(3174, temp.nId);
-        string lvlLimitStr = string.Format("使用上限：{0}/{1}", usedMaxLvl, (object)temp.maxLevel);
+        string lvlLimitStr = string.Format("使用上限：{0}/{1}", usedMaxLvl, temp.maxLevel);
         mPropLvlLimit.text = lvlLimitStr;
 
         //出售信息

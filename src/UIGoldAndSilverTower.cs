@@ -420,7 +420,7 @@ public class UIGoldAndSilverTower : UIBase
         if (!mIsPlayAnim)
         {
             GoldAndSilverTowerMgr.DrawLevelData data = Singleton<GoldAndSilverTowerMgr>.Instance.PrizeDrawMoneyList[level];
-            int hasNum = Player.me.GetMyECNum((eCurrencyType)data.CurrencyType);
+            int hasNum = Player.me.GetMyECNum(data.CurrencyType);
             int costNum = data.Cost;
             if (Singleton<GoldAndSilverTowerMgr>.Instance.CanFreeDraw(level) || hasNum >= costNum)
             {

@@ -49,7 +49,7 @@ public class UIHongmengAmulet : UIBase
             {
                 HongmengAmuletLocalData hongEffectData = UIHongMengData.GetHongmengAmuletLocalData(data.mapId);
 
-                Transform t = UnityEngine.Object.Instantiate(item, gride.transform) as Transform;
+                Transform t = UnityEngine.Object.Instantiate(item, gride.transform);
                 t.gameObject.SetActive(true);
                 UIHongmengAmuletItem uiHong = t.GetComponent<UIHongmengAmuletItem>();
 
@@ -98,7 +98,7 @@ public class UIHongmengAmulet : UIBase
 
         for (int i = 0; i < datas.Count; i++)
         {
-            Transform t = UnityEngine.Object.Instantiate(item, gride.transform) as Transform;
+            Transform t = UnityEngine.Object.Instantiate(item, gride.transform);
             t.gameObject.SetActive(true);
             UIHongmengAmuletItem uiHong = t.GetComponent<UIHongmengAmuletItem>();
 

@@ -282,7 +282,7 @@ public class UIMainTips : Singleton<UIMainTips>
             if(UIDurTips.Instance.CheckEndurance() && Player.me.GetNpc().fightState == NpcFightState.eNFS_FIGHT)
             {
                 UIManager.Instance.mUIMain.mChat.AddQuickChatUITip(ChannelType.eCT_Equip);
-                UIScreenTips.Instance.AddScreenMsg((string) StringsMgr.GetString("UIRepairRemindInfo"));
+                UIScreenTips.Instance.AddScreenMsg(StringsMgr.GetString("UIRepairRemindInfo"));
             }
             else if(UIDurTips.Instance.CheckEndurance())
             {

@@ -75,7 +75,7 @@ public class UINewAutoMedicine : MonoBehaviour {
                 }
                 else
                 {
-                    obj = GameObject.Instantiate(mGrid.transform.GetChild(0).gameObject) as GameObject;
+                    obj = GameObject.Instantiate(mGrid.transform.GetChild(0).gameObject);
                     obj.transform.parent = mGrid.transform;
                 }
 

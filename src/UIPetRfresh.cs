@@ -201,7 +201,7 @@ public class UIPetRfresh : MonoBehaviour
         refreshCostItem.FastSetClickDefault(null);
         Item cItem = Item.CreateItem(obj.sophisticationItem);
         // The cost item is shown as a display only; its click handler was cleared just above.
-        refreshCostItem.Init(cItem, 0, 2147483647u, (UIAtlas)null);
+        refreshCostItem.Init(cItem, 0, 2147483647u, null);
         //洗髓消耗道具数量
         int hasCount = ItemManager.instance.GetItemNumInBag(obj.sophisticationItem);
         int needCount = obj.sophisticationCount;

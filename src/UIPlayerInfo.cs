@@ -181,7 +181,7 @@ public class UIPlayerInfo : MonoBehaviour
         // previous sprites stay.
         if (GameClient.Instance.mainPlayerNpc != null)
         {
-            Npc npc = (Npc)GameClient.Instance.mainPlayerNpc;
+            Npc npc = GameClient.Instance.mainPlayerNpc;
             UIHelper.SetJobHeadSprite(mRoleHeadSpr, (int)npc.job);
             UIHelper.SetJobSmallIcon(mFactionSpr, npc.factionId);
         }

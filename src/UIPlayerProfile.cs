@@ -434,7 +434,7 @@ public class UIPlayerProfile : MonoBehaviour
         // Level -1, or a pool entry not yet loaded, leaves the slot with no effect.
         if (mEffectPools.ContainsKey(lvl))
         {
-            GameObject temp = (GameObject)Instantiate(mEffectPools[lvl]);
+            GameObject temp = Instantiate(mEffectPools[lvl]);
             temp.SetActive(true);
             temp.transform.parent = parent;
             temp.transform.localPosition = Vector3.zero;
