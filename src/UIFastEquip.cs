@@ -145,7 +145,7 @@ public class UIFastEquip : UIBase
         mModelCamera.transform.parent = mRoot.transform;
         mModelCamera.transform.localPosition = data.m_activeModelCameraPos;
         mModelCamera.transform.localRotation = Quaternion.Euler(data.m_activeModelCameraRot);
-        mModelCamera.fieldOfView = (float)data.camField;
+        mModelCamera.fieldOfView = data.camField;
         mModelCamera.cullingMask = LayerMasks.UIMesh | LayerMasks.Vfx;
         // Clears to a transparent colour each frame, so the UI behind the texture shows through.
         mModelCamera.clearFlags = CameraClearFlags.SolidColor;
@@ -190,7 +190,7 @@ public class UIFastEquip : UIBase
         mModelCamera.transform.parent = mRoot.transform;
         mModelCamera.transform.localPosition = data.m_activeModelCameraPos;
         mModelCamera.transform.localRotation = Quaternion.Euler(data.m_activeModelCameraRot);
-        mModelCamera.fieldOfView = (float)data.camField;
+        mModelCamera.fieldOfView = data.camField;
         mModelCamera.cullingMask = LayerMasks.UIMesh | LayerMasks.Vfx;
         mModelCamera.clearFlags = CameraClearFlags.SolidColor;
         mModelCamera.backgroundColor = Color.clear;
@@ -227,7 +227,7 @@ public class UIFastEquip : UIBase
         mModelCamera.transform.parent = mRoot.transform;
         mModelCamera.transform.localPosition = data.m_activeModelCameraPos;
         mModelCamera.transform.localRotation = Quaternion.Euler(data.m_activeModelCameraRot);
-        mModelCamera.fieldOfView = (float)data.camField;
+        mModelCamera.fieldOfView = data.camField;
         mModelCamera.cullingMask = LayerMasks.UIMesh | LayerMasks.Vfx;
         mModelCamera.clearFlags = CameraClearFlags.SolidColor;
         mModelCamera.backgroundColor = Color.clear;
@@ -301,7 +301,7 @@ public class UIFastEquip : UIBase
         mModelCamera.transform.parent = mRoot.transform;
         mModelCamera.transform.localPosition = data.m_activeModelCameraPos;
         mModelCamera.transform.localRotation = Quaternion.Euler(data.m_activeModelCameraRot);
-        mModelCamera.fieldOfView = (float)data.camField;
+        mModelCamera.fieldOfView = data.camField;
         mModelCamera.cullingMask = LayerMasks.UIMesh | LayerMasks.Vfx;
         mModelCamera.clearFlags = CameraClearFlags.SolidColor;
         mModelCamera.backgroundColor = Color.clear;
@@ -440,7 +440,7 @@ public class UIFastEquip : UIBase
             return;
         }
 
-        GameObject gObj = GameObject.Instantiate(obj as GameObject) as GameObject;
+        GameObject gObj = GameObject.Instantiate(obj as GameObject);
         gObj.transform.parent = target.transform;
         gObj.transform.localPosition = Vector3.zero;
         gObj.transform.localRotation = Quaternion.identity;

@@ -217,7 +217,7 @@ public class UIGodEquipmentOpen : UIBase
 	private void RefreshProgressBar()
 	{
 		// Fill is clamped to 0..1, so activity above the cap still shows a full bar.
-		this.mNextExpFillMount = Mathf.Clamp01((float)this.GetActiveValue() / (float)ConstDefineMgr.Instance.MaxGodEquipActiveValue);
+		this.mNextExpFillMount = Mathf.Clamp01((float)this.GetActiveValue() / ConstDefineMgr.Instance.MaxGodEquipActiveValue);
 		this.ProgressLabel.text = string.Format("{0}/{1}", this.GetActiveValue(), ConstDefineMgr.Instance.MaxGodEquipActiveValue);
 		if (this.mCurExpFillMount < 0f)
 		{
@@ -357,7 +357,7 @@ public class UIGodEquipmentOpen : UIBase
 					num -= 360f;
 				}
 				ItemSetting.BPT_RANGE selIndexRange = this.GetSelIndexRange();
-				if (num >= (float)selIndexRange.nMin && num <= (float)selIndexRange.nMax)
+				if (num >= selIndexRange.nMin && num <= selIndexRange.nMax)
 				{
 					this.mAnimState = 3;
 				}
@@ -408,7 +408,7 @@ public class UIGodEquipmentOpen : UIBase
 					this.mExpEffect.SetActive(true);
 				}
 				// The glow effect follows the bar's leading edge across the widget width.
-				this.mExpEffect.transform.localPosition = Vector3.right * this.mCurExpFillMount * (float)this.ProgressBar.width;
+				this.mExpEffect.transform.localPosition = Vector3.right * this.mCurExpFillMount * this.ProgressBar.width;
 			}
 		}
 		else if (this.mExpEffect && this.mExpEffect.activeSelf)

@@ -632,7 +632,7 @@ public class UIGodRideEquipment : MonoBehaviour
         int totalExp = nextEquipData != null ? nextEquipData.Exp : exp;
         // Worked example: 30 server experience plus a preview offset of 20, against a total of
         // 100, fills the bar to 0.5.
-        ProgressBar.mIcon.fillAmount = totalExp == 0 ? 1 : (float)exp / (float)totalExp;
+        ProgressBar.mIcon.fillAmount = totalExp == 0 ? 1 : (float)exp / totalExp;
         ProgressBar.mExtObj.GetComponent<UILabel>().text = totalExp == 0 ? string.Empty : string.Format("{0}/{1}", exp, totalExp);
         ProgressBar.mDes.transform.localPosition = totalExp == 0 ? new Vector3(0, 32, 0) : new Vector3(-70, 32, 0);
     }

@@ -53,7 +53,7 @@ public class UIGoldSilverTowerPrizeShow : MonoBehaviour
         // Offsets center the block of prizes on the grid origin, e.g. 3 prizes with 5 per line
         // give column index 2, shifting left by one cell width.
         int maxColIndex = prizeList.Count > PrizeGrid.maxPerLine ? PrizeGrid.maxPerLine - 1 : prizeList.Count - 1;
-        int maxRowIndex = Mathf.CeilToInt((float)prizeList.Count / (float)PrizeGrid.maxPerLine) - 1;
+        int maxRowIndex = Mathf.CeilToInt((float)prizeList.Count / PrizeGrid.maxPerLine) - 1;
         float offsetX = -PrizeGrid.cellWidth * maxColIndex / 2;
         float offsetY = PrizeGrid.cellHeight * maxRowIndex / 2;
         for (var i = 0; i < prizeList.Count; i++ )

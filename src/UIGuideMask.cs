@@ -166,7 +166,7 @@ public class UIGuideMask : MonoBehaviour
 			}
 			// The texture is scaled by maskTexScale, e.g. a 1280x720 widget at scale 1 gives a
 			// 1280x720 target with no depth buffer.
-			RenderTexture renderTexture = new RenderTexture((int)((float)this.mUINewbie.mMaskFull.width * this.maskTexScale), (int)((float)this.mUINewbie.mMaskFull.height * this.maskTexScale), 0);
+			RenderTexture renderTexture = new RenderTexture((int)(this.mUINewbie.mMaskFull.width * this.maskTexScale), (int)(this.mUINewbie.mMaskFull.height * this.maskTexScale), 0);
 			this.mUINewbie.mMaskFull.GetComponent<UITexture>().mainTexture = renderTexture;
 			this.rtTex = renderTexture;
 			this.maskCamera.targetTexture = renderTexture;

@@ -297,7 +297,7 @@ public class UIHUDTitle : MonoBehaviour
         progressLab.text = string.Format("{0}/{1}", curTitleNum, maxTitleNum);
         // Fraction of collected titles, e.g. 3 of 12 gives 0.25. If TitleMaxNum returns 0, float
         // division gives NaN or Infinity instead of throwing.
-        titleNumeProgress.value = (float)curTitleNum/(float)maxTitleNum;
+        titleNumeProgress.value = (float)curTitleNum/maxTitleNum;
 
         if (Player.me.mTitle.GetCurTitleData() == null)
         {

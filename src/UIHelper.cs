@@ -1139,7 +1139,7 @@ public static class UIHelper
                 g = Convert.ToInt32("0x" + strColor.Substring(2, 2), 16);
                 b = Convert.ToInt32("0x" + strColor.Substring(4, 2), 16);
                 a = Convert.ToInt32("0x" + strColor.Substring(6, 2), 16);
-                currColor = new Color((float)r / 255.0f, (float)g / 255.0f, (float)b / 255.0f, (float)a / 255.0f);
+                currColor = new Color(r / 255.0f, g / 255.0f, b / 255.0f, a / 255.0f);
             }
             else
             {

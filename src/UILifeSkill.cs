@@ -362,7 +362,7 @@ public class LifeSkillItem: MonoBehaviour
             maxexp = skill.GetBaseExp(skill_data.skillLevel);
         }
         mCurLevelLabel.text = string.Format(StringsMgr.GetString("LifeSkillItem_1"), level);
-        mExpSlider.value = (float)exp / (float)maxexp;
+        mExpSlider.value = (float)exp / maxexp;
         mExpSliderText.text = string.Format("{0}/{1}", exp, maxexp);
         return level;
     }

@@ -328,7 +328,7 @@ public class UIMainPetPanel : MonoBehaviour {
 
         // Grow rate colour comes from the fraction of the first upper limit reached, e.g. 600 of
         // 800 gives 0.75; a limit of 0 gives infinity or NaN.
-        float temp = (float)petItem.growLimit / (float)petSetting.growUpperLimit[0].maxLimit;
+        float temp = (float)petItem.growLimit / petSetting.growUpperLimit[0].maxLimit;
 
         string lab = UIHelper.ShowLabColor(petItem.growLimit.ToString(), temp);
 
@@ -342,7 +342,7 @@ public class UIMainPetPanel : MonoBehaviour {
         List<MagicAttrib> curList = petItem.GetTotalMagic();
         // The next-level list is built from base data at level + 1 and goes in the middle column
         // beside the current value.
-        List<MagicAttrib> nextLevel = PetsSetting.GetTotalMagic((int)petItem.petID, (int)(petItem.level + 1));
+        List<MagicAttrib> nextLevel = PetsSetting.GetTotalMagic((int)petItem.petID, petItem.level + 1);
 
         for (int i = 0; i < curList.Count && i < listPetAttrItems.Length; i++)
         {

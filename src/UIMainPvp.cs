@@ -166,7 +166,7 @@ public class UIMainPvp : MonoBehaviour
     void UpdateBlood(UIMainGeneralItem item, Npc npc)
     {
         // A life maximum of zero gives a non-finite fill value.
-        item.mExtSpr.fillAmount = (float)npc.currentLife / (float)npc.currentLifeMax;
+        item.mExtSpr.fillAmount = (float)npc.currentLife / npc.currentLifeMax;
     }
 
     public void OnCloseTarget(GameObject obj)

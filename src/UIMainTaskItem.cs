@@ -97,7 +97,7 @@ public class UIMainTaskItem : UITaskItem
 
         Transform sprite = transform.Find("Sprite");
         // Keeps the "Sprite" child pinned to the bottom edge of the resized box.
-        sprite.localPosition = this.mTaskBoxSpr.transform.localPosition - new Vector3(0, (float)this.mTaskBoxSpr.height, 0);
+        sprite.localPosition = this.mTaskBoxSpr.transform.localPosition - new Vector3(0, this.mTaskBoxSpr.height, 0);
 
         // Auto Task
         AutoTaskInfo newAutoTaskInfo = AutoTask.GetAutoTaskInfo();

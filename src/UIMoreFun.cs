@@ -202,7 +202,7 @@ public class UIMoreFun : UIBase
         {
             // Screen position of the picture's bottom-left corner. Touch positions are made
             // relative to it to get pixel coordinates.
-            Vector3 left = erase.transform.localPosition - Vector3.right * (float)erase.width / 2 - Vector3.up * (float)erase.height / 2;
+            Vector3 left = erase.transform.localPosition - Vector3.right * erase.width / 2 - Vector3.up * erase.height / 2;
             Vector3 leftWorld = erase.transform.parent.TransformPoint(left);
             var leftScreen = UIManager.Instance.uicamera.GetComponent<Camera>().WorldToScreenPoint(leftWorld);
             offset = new Vector2(leftScreen.x, leftScreen.y);

@@ -23,8 +23,8 @@ public class UINewbieFigerGuide : MonoBehaviour
 		}
 		// Flip mirrors the finger horizontally and moves the hint to the other side, -15 or 15 on
 		// x.
-		this.mFiger.localScale = new Vector3((float)((!flip) ? 1 : -1), 1f, 1f);
-		base.transform.localPosition = new Vector3((float)((!flip) ? -15 : 15), 20f, 0f);
+		this.mFiger.localScale = new Vector3((!flip) ? 1 : -1, 1f, 1f);
+		base.transform.localPosition = new Vector3((!flip) ? -15 : 15, 20f, 0f);
 	}
 
 	private void OnEnable()

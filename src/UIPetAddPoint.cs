@@ -223,7 +223,7 @@ public class UIPetAddPoint : UIBase
         {
             // Example: allot weights 3 of 10 with maxPotency 100 give a target of 30; 22 points so
             // far leave 8.
-            float temp1 = (float)petSetting.PotencyAllot[i] / (float)totleAllot * petItem.maxPotency;
+            float temp1 = (float)petSetting.PotencyAllot[i] / totleAllot * petItem.maxPotency;
             int propItemNum = petItem.potencyList[i] + PointItems[i].useNum;
             if (PointItems[i].getTargetPotency() < petItem.maxPotency * 0.6f)
             {

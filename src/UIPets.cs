@@ -1268,11 +1268,11 @@ public class UIPets : UIBase
 
         labLevel.text = string.Format(StringsMgr.GetString("UIPets_PetLevel"), petItem.level);
         // maxExp of 0 makes this division give NaN or infinity.
-        mExpSlider.value = (float)petItem.exp / (float)petItem.maxExp;
+        mExpSlider.value = (float)petItem.exp / petItem.maxExp;
         expProgress.text = string.Format("{0}/{1}", petItem.exp, petItem.maxExp);
 
         curPetLife = petItem.life;
-        mLifeSlider.value = (float)petItem.life / (float)PetsSetting.mFightPetDefineData.BasicLife;
+        mLifeSlider.value = (float)petItem.life / PetsSetting.mFightPetDefineData.BasicLife;
         lifeProgress.text = string.Format("{0}/{1}", petItem.life, PetsSetting.mFightPetDefineData.BasicLife);
         addTips[0].SetActive(canShowAddTip(petId));
 

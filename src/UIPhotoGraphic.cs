@@ -432,7 +432,7 @@ public class UIPhotoGraphic : UIBase
                 // Captures the main camera at full screen size. UI is not included, so this is the
                 // bare scene image.
                 if (mSampleTexture.mainTexture) Destroy(mSampleTexture.mainTexture);
-                mSampleTexture.mainTexture = GameObjectUtil.CaptureCamera(Camera.main, new Rect(0f, 0f, (float)Screen.width, (float)Screen.height));
+                mSampleTexture.mainTexture = GameObjectUtil.CaptureCamera(Camera.main, new Rect(0f, 0f, Screen.width, Screen.height));
 				mPreviewObj.SetActive(true);
 				mNormalObj.SetActive(false);
 

@@ -309,7 +309,7 @@ public class UIProfilePetInfo : MonoBehaviour
 						obj = mCloneAttrRows[cloneIndex];
 					else
 					{
-						obj = UIBase.Instantiate(AttrLabList[0].gameObject, attrLabGrid.transform, i + "") as GameObject;
+						obj = UIBase.Instantiate(AttrLabList[0].gameObject, attrLabGrid.transform, i + "");
 						mCloneAttrRows.Add(obj);
 					}
 					PetAttrItem attrItem = obj.GetComponent<PetAttrItem>();
@@ -355,7 +355,7 @@ public class UIProfilePetInfo : MonoBehaviour
 		PetsSetting.FightPetDefine fightDef = PetsSetting.mFightPetDefineData;
 
 		// Growth is coloured by its share of the first upper limit, e.g. 900 of 1200 gives 0.75.
-		float rate = (float)petItem.growLimit / (float)petData.growUpperLimit [0].maxLimit;
+		float rate = (float)petItem.growLimit / petData.growUpperLimit [0].maxLimit;
 		string strRateValue = UIHelper.ShowLabColor (petItem.growLimit.ToString (), rate);
 		labGrowRate.text = strRateValue;
 		labBattlePoint.text = petItem.fightPower.ToString();
@@ -372,7 +372,7 @@ public class UIProfilePetInfo : MonoBehaviour
 				listPetAttrItems[i].labMiddleValue.text = aptitudeValue.ToString () + "/" + petItem.aptitudesULList [i].ToString ();
                 // The background colour is driven by how close this pet's own cap is to the
                 // species maximum, while the bar shows current value over this pet's cap.
-                float limitRate = (float)petItem.aptitudesULList [i] / (float)petData.aptitudeLimit [i].maxLimit;
+                float limitRate = (float)petItem.aptitudesULList [i] / petData.aptitudeLimit [i].maxLimit;
                 listPetAttrItems[i].labRightValue.text = "";
 
                 rate = aptitudeValue / (float)petItem.aptitudesULList[i];
