@@ -78,7 +78,7 @@ public class UIIBShop : UIWareShopBase
         {
             // Tab enums from IBShop_HotZone onward map in order onto the zone list, so the offset
             // is the index into that list.
-            int keyId = (int)(e - eFunctionType.IBShop_HotZone);
+            int keyId = e - eFunctionType.IBShop_HotZone;
             List<byte> listData = Singleton<IBShopWareSettingMgr>.Instance.GetZoneTypeList();
             if (listData.Count > keyId)
             {

@@ -50,7 +50,7 @@ public class UIInteractBase : MonoBehaviour
         mBtnGrid.Reposition();
         // Rows are the count divided by maxPerLine, rounded up. Example: 5 buttons with 2 per line
         // gives 2 + 1 = 3 rows, so height is offset + 3 × cellHeight.
-        mUIBg.height = (int)(mBtnGridOffset + (btns.Count / (int)mBtnGrid.maxPerLine + (btns.Count % (int)mBtnGrid.maxPerLine == 0 ? 0 : 1)) * mBtnGrid.cellHeight);
+        mUIBg.height = (int)(mBtnGridOffset + (btns.Count / mBtnGrid.maxPerLine + (btns.Count % mBtnGrid.maxPerLine == 0 ? 0 : 1)) * mBtnGrid.cellHeight);
         if (mUIBgBox)
         {
             mUIBgBox.height = mUIBg.height - 20;

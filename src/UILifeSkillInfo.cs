@@ -380,7 +380,7 @@ public class UILifeSkillInfo : MonoBehaviour
                     var num = ItemManager.instance.GetItemNumInBag(stuffs[i].index);
                     // The count turns red when the bag holds fewer than required, e.g. "3/5" red
                     // and "5/5" green.
-                    item.mNumLabel.text = string.Format("{2}{0}[-]/[FFFFFF]{1}[-]", num, stuffs[i].count, num < ((int)stuffs[i].count) ? "[ff2020]" : "[1cff77]");
+                    item.mNumLabel.text = string.Format("{2}{0}[-]/[FFFFFF]{1}[-]", num, stuffs[i].count, num < stuffs[i].count ? "[ff2020]" : "[1cff77]");
                     item.mNumSpr.width = item.mNumLabel.width + 30;
                 }
             }

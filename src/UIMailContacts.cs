@@ -33,7 +33,7 @@ public class UIMailContacts : MonoBehaviour
         this.lblNumber.text = string.Format("({0}/{1})",  _friendContacts.Count,  99);
         // The scroll view is sized from the same cache that OnUpdateItem reads from, so
         // CachedShowList must run first.
-        this.scrollViewEx.Init((int) _friendContacts.Count, true);
+        this.scrollViewEx.Init(_friendContacts.Count, true);
         this.scrollViewEx.mScrollView.ResetPosition();
         Messenger<bool>.Broadcast(MessengerKeyDefine.NotifyChatTips, true);
     }

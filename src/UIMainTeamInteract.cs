@@ -26,7 +26,7 @@ public class UIMainTeamInteract : UIInteractBase
                 Teammate cur = TeamMgr.Instance.Teammates[i];
                 // The local player is skipped, so offsetIdx counts other members only; the arrow
                 // row is (offsetIdx - 1) cells down.
-                if ((long)cur.mPlayerId != Player.me.nId)
+                if (cur.mPlayerId != Player.me.nId)
                 {
                     offsetIdx++;
                 }

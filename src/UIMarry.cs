@@ -263,7 +263,7 @@ public class UIMarry : MonoBehaviour
                         // A part with resId -1 is left without a mesh.
                         if (resId != -1)
                         {
-                            string meshName = ItemSetting.ResId2Name(resId, (int)info.realData.nSex, j);
+                            string meshName = ItemSetting.ResId2Name(resId, info.realData.nSex, j);
 
                             if (string.IsNullOrEmpty(meshName))
                             {

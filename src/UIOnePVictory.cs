@@ -49,7 +49,7 @@ public class UIOnePVictory : UIBase
         battleResult = dataInfo.nResult;
         // Only a result of exactly 0 counts as a loss; any other value, including negatives, shows
         // the victory panel.
-        if (dataInfo.nResult == (int)0)
+        if (dataInfo.nResult == 0)
         {
             InitLose(dataInfo);
         }

@@ -159,7 +159,7 @@ public class UIPetLearnSkill : MonoBehaviour
     }
     void S2cGetSkillInfo(PlayerPets.PetLearnSkillInfo info , bool init = true)
     {
-        Player.me.mPets.GetPet((int)info.nId);
+        Player.me.mPets.GetPet(info.nId);
         // Keeps the previous state so the animation code can compare before and after a learn.
         m_oldPetSkillInfo = petSkillInfo;
         petSkillInfo = info;
@@ -313,12 +313,12 @@ public class UIPetLearnSkill : MonoBehaviour
                     }
                     else
                     {
-                        Player.me.mPets.LearnSkill((int)petItem.nId, curSelectSkillId);
+                        Player.me.mPets.LearnSkill(petItem.nId, curSelectSkillId);
                     }
                 }
                 else
                 {
-                    Player.me.mPets.LearnSkill((int)petItem.nId, curSelectSkillId);
+                    Player.me.mPets.LearnSkill(petItem.nId, curSelectSkillId);
                 }
 
                 break;
@@ -332,7 +332,7 @@ public class UIPetLearnSkill : MonoBehaviour
 
                 if (costLockItem <= countHaveLockItem)
                 {
-                    Player.me.mPets.LockLearnSkill((int)petItem.nId, curRightSelectSkillIndex);
+                    Player.me.mPets.LockLearnSkill(petItem.nId, curRightSelectSkillIndex);
                 }
                 else
                 {
@@ -378,7 +378,7 @@ public class UIPetLearnSkill : MonoBehaviour
     {
         if (_isOK)
         {
-            Player.me.mPets.LearnSkill((int)petItem.nId, curSelectSkillId);
+            Player.me.mPets.LearnSkill(petItem.nId, curSelectSkillId);
         }
     }
 
@@ -1000,7 +1000,7 @@ public class UIPetLearnSkill : MonoBehaviour
     {
         if (_isOk)
         {
-            Player.me.mPets.UnlockLearnSkill((int)petItem.nId, curRightSelectSkillIndex);
+            Player.me.mPets.UnlockLearnSkill(petItem.nId, curRightSelectSkillIndex);
         }
     }
 }
