@@ -167,7 +167,7 @@ public class UIGodEquipment : UIGodBase
 		this.SkillDesLabel.text = skill.GetStaticDes();
 		// The skill description can begin with newlines, which are trimmed so the label starts
 		// with text.
-		string text = UIHelper.GetSklDescWithChild(curSkillData.SkillId, curSkillData.SkillLvl, null).TrimStart(new char[]
+		string skillDesc = UIHelper.GetSklDescWithChild(curSkillData.SkillId, curSkillData.SkillLvl, null).TrimStart(new char[]
 		{
 			'\n'
 		});
@@ -175,12 +175,12 @@ public class UIGodEquipment : UIGodBase
 		// level; the next-level panel is hidden.
 		if (curSkillData.UnlockLvl > this.GetLvl())
 		{
-			this.CurSkillMagicLabel.text = string.Format("[ff0000]神器{0}級解鎖[-]\n{1}", curSkillData.UnlockLvl, text);
+			this.CurSkillMagicLabel.text = string.Format("[ff0000]神器{0}級解鎖[-]\n{1}", curSkillData.UnlockLvl, skillDesc);
 			this.NextSkillInfoObj.SetActive(false);
 		}
 		else
 		{
-			this.CurSkillMagicLabel.text = text;
+			this.CurSkillMagicLabel.text = skillDesc;
 			this.NextSkillInfoObj.SetActive(true);
 			GodEquipmentManager.SkillData nextSkillData = Singleton<GodEquipmentManager>.Instance.GetNextSkillData(slot);
 			// A null next skill means the slot is at its top level.
@@ -190,11 +190,11 @@ public class UIGodEquipment : UIGodBase
 			}
 			else
 			{
-				text = UIHelper.GetSklDescWithChild(nextSkillData.SkillId, nextSkillData.SkillLvl, null).TrimStart(new char[]
+				skillDesc = UIHelper.GetSklDescWithChild(nextSkillData.SkillId, nextSkillData.SkillLvl, null).TrimStart(new char[]
 				{
 					'\n'
 				});
-				this.NextSkillMagicLabel.text = string.Format("[ff0000]神器{0}級解鎖[-]\n{1}", nextSkillData.UnlockLvl, text);
+				this.NextSkillMagicLabel.text = string.Format("[ff0000]神器{0}級解鎖[-]\n{1}", nextSkillData.UnlockLvl, skillDesc);
 			}
 			// Scroll views are reset after the text changes so a new description starts at the
 			// top.
@@ -205,16 +205,16 @@ public class UIGodEquipment : UIGodBase
 
 	public void OnClickEvent(GameObject obj)
 	{
-		string[] array = obj.name.Split(new char[]
+		string[] nameParts = obj.name.Split(new char[]
 		{
 			'_'
 		});
-		string text = array[0];
-		int num;
-		if (text != null && text == "skillItem")
+		string buttonName = nameParts[0];
+		int index;
+		if (buttonName != null && buttonName == "skillItem")
 		{
-			num = int.Parse(array[1]);
-			this.OnClickSkillItem(++num);
+			index = int.Parse(nameParts[1]);
+			this.OnClickSkillItem(++index);
 			return;
 		}
 	}

@@ -61,13 +61,13 @@ public class UIGodEquipmentOpen : UIBase
 		Messenger<int, int>.AddListener("Key_TaskValueChange", new Callback<int, int>(this.OnTaskValueChange));
 		for (int i = 0; i < this.RewardItems.Length; i++)
 		{
-			UIMainGeneralItem uIMainGeneralItem = this.RewardItems[i];
-			UIPropItem propItem = UIPropItemMgr.Instance.GetPropItem(this, uIMainGeneralItem.transform, Vector3.zero, string.Empty, "NGUI", false);
+			UIMainGeneralItem rewardItem = this.RewardItems[i];
+			UIPropItem propItem = UIPropItemMgr.Instance.GetPropItem(this, rewardItem.transform, Vector3.zero, string.Empty, "NGUI", false);
 			propItem.FastSetClickDefault(null);
-			uIMainGeneralItem.mExtObj = propItem.gameObject;
+			rewardItem.mExtObj = propItem.gameObject;
 			// Each reward slot gets its own prop item, held in mExtObj, which Start later fills
 			// with the roll rewards.
-			uIMainGeneralItem.mExtObj.transform.localScale = Vector3.one * 0.8f;
+			rewardItem.mExtObj.transform.localScale = Vector3.one * 0.8f;
 		}
 		this.RefreshProgressBar();
 		this.RefreshCountInfo();
@@ -89,11 +89,11 @@ public class UIGodEquipmentOpen : UIBase
 		}
 		while (i < godRollSettingData.Count && i < this.RewardItems.Length)
 		{
-			UIMainGeneralItem uIMainGeneralItem = this.RewardItems[i];
-			UIPropItem component = uIMainGeneralItem.mExtObj.GetComponent<UIPropItem>();
+			UIMainGeneralItem rewardItem = this.RewardItems[i];
+			UIPropItem propItem = rewardItem.mExtObj.GetComponent<UIPropItem>();
 			// Only the first reward of each roll row is displayed.
-			component.Init(godRollSettingData[i].Rewards[0], 2u, 0, true);
-			uIMainGeneralItem.mDes.text = string.Format("覺醒+{0}", godRollSettingData[i].DisplayValue);
+			propItem.Init(godRollSettingData[i].Rewards[0], 2u, 0, true);
+			rewardItem.mDes.text = string.Format("覺醒+{0}", godRollSettingData[i].DisplayValue);
 			i++;
 		}
 		this.LoadModel();
@@ -109,16 +109,16 @@ public class UIGodEquipmentOpen : UIBase
 
 	public override void OnClickEvent(GameObject obj)
 	{
-		string[] array = obj.name.Split(new char[]
+		string[] nameParts = obj.name.Split(new char[]
 		{
 			'_'
 		});
-		string text = array[0];
-		if (text != null)
+		string buttonName = nameParts[0];
+		if (buttonName != null)
 		{
-			if (!(text == "trainBtn"))
+			if (!(buttonName == "trainBtn"))
 			{
-				if (!(text == "addTrainCountBtn"))
+				if (!(buttonName == "addTrainCountBtn"))
 				{
 					return;
 				}
@@ -151,28 +151,28 @@ public class UIGodEquipmentOpen : UIBase
 
 	private static void EffectResourceLoadCallback(UnityEngine.Object obj, string abName, string resName, object arg)
 	{
-		UIGodEquipmentOpen uIGodEquipmentOpen = arg as UIGodEquipmentOpen;
+		UIGodEquipmentOpen window = arg as UIGodEquipmentOpen;
 		// The window may have been destroyed before the load finished; the loaded object is then
 		// destroyed so it does not leak.
-		if (uIGodEquipmentOpen)
+		if (window)
 		{
-			GameObject gameObject = obj as GameObject;
-			gameObject.transform.parent = uIGodEquipmentOpen.ProgressBar.transform;
-			uIGodEquipmentOpen.mExpEffect = gameObject;
-			gameObject.transform.localScale = Vector3.one;
-			gameObject.SetActive(false);
-			UIPanel uIPanel = NGUITools.FindInParents<UIPanel>(gameObject);
-			for (int i = 0; i < gameObject.transform.childCount; i++)
+			GameObject effectObj = obj as GameObject;
+			effectObj.transform.parent = window.ProgressBar.transform;
+			window.mExpEffect = effectObj;
+			effectObj.transform.localScale = Vector3.one;
+			effectObj.SetActive(false);
+			UIPanel panel = NGUITools.FindInParents<UIPanel>(effectObj);
+			for (int i = 0; i < effectObj.transform.childCount; i++)
 			{
-				ParticleSystem component = gameObject.transform.GetChild(i).GetComponent<ParticleSystem>();
-				if (component)
+				ParticleSystem particle = effectObj.transform.GetChild(i).GetComponent<ParticleSystem>();
+				if (particle)
 				{
 					// Particle renderers are raised above the owning panel's sorting order so they
 					// draw over the NGUI progress bar.
-					component.GetComponent<Renderer>().sortingOrder += uIPanel.sortingOrder + 2;
+					particle.GetComponent<Renderer>().sortingOrder += panel.sortingOrder + 2;
 				}
 			}
-			UIBase.resetUIParticleSize(gameObject.transform, 1f);
+			UIBase.resetUIParticleSize(effectObj.transform, 1f);
 		}
 		else
 		{
@@ -257,19 +257,19 @@ public class UIGodEquipmentOpen : UIBase
 
 	private int GetAddCountVip()
 	{
-		int num = -1;
+		int vipLevel = -1;
 		int vipBuyNum = VipManager.Instance.GetVipBuyNum(16, Player.me.curVipLevel);
 		int maxVipLevel = VipManager.Instance.GetMaxVipLevel();
 		for (int i = Player.me.curVipLevel + 1; i < maxVipLevel; i++)
 		{
-			int vipBuyNum2 = VipManager.Instance.GetVipBuyNum(16, i);
-			if (vipBuyNum2 > vipBuyNum)
+			int levelBuyNum = VipManager.Instance.GetVipBuyNum(16, i);
+			if (levelBuyNum > vipBuyNum)
 			{
-				num = i;
+				vipLevel = i;
 				break;
 			}
 		}
-		return num;
+		return vipLevel;
 	}
 
 	private void StartAnim()
@@ -342,22 +342,22 @@ public class UIGodEquipmentOpen : UIBase
 				// The indicator's angle is converted to clockwise degrees from the point where the
 				// remaining deceleration run would have started, so stopping lands on the chosen
 				// slot.
-				float num = this.Indicator.transform.localRotation.eulerAngles.z - this.mEndRotateLength % 360f;
-				if (num < 0f)
+				float angle = this.Indicator.transform.localRotation.eulerAngles.z - this.mEndRotateLength % 360f;
+				if (angle < 0f)
 				{
-					num = -num;
+					angle = -angle;
 				}
-				else if (num > 0f)
+				else if (angle > 0f)
 				{
-					num = 360f - num;
+					angle = 360f - angle;
 				}
 				// Angles from 337.5 up wrap to negative, so slot 0's window of -15..15 can match.
-				if (num >= 337.5f)
+				if (angle >= 337.5f)
 				{
-					num -= 360f;
+					angle -= 360f;
 				}
 				ItemSetting.BPT_RANGE selIndexRange = this.GetSelIndexRange();
-				if (num >= selIndexRange.nMin && num <= selIndexRange.nMax)
+				if (angle >= selIndexRange.nMin && angle <= selIndexRange.nMax)
 				{
 					this.mAnimState = 3;
 				}
@@ -368,12 +368,12 @@ public class UIGodEquipmentOpen : UIBase
 			this.mAnimFactor -= Time.deltaTime;
 			// The factor has a floor so the last degrees still move and the spin always ends.
 			this.mAnimFactor = ((this.mAnimFactor <= 0.01f) ? 0.01f : this.mAnimFactor);
-			float num2 = 360f * Time.deltaTime * this.mAnimFactor;
+			float step = 360f * Time.deltaTime * this.mAnimFactor;
 			// The last step is clamped so the total rotation never overshoots the remaining
 			// length.
-			num2 = ((num2 <= this.mEndRotateLength) ? num2 : this.mEndRotateLength);
-			this.Indicator.transform.Rotate(0f, 0f, -num2);
-			this.mEndRotateLength -= num2;
+			step = ((step <= this.mEndRotateLength) ? step : this.mEndRotateLength);
+			this.Indicator.transform.Rotate(0f, 0f, -step);
+			this.mEndRotateLength -= step;
 			if (this.mEndRotateLength <= 0f)
 			{
 				this.EndAnim();
@@ -382,22 +382,22 @@ public class UIGodEquipmentOpen : UIBase
 		if (this.mCurExpFillMount != this.mNextExpFillMount)
 		{
 			// The bar moves at about a third of full width per second.
-			float num3 = Time.deltaTime * 0.33f;
+			float fillStep = Time.deltaTime * 0.33f;
 			// A full bar restarts from near zero toward the new target, which shows a wrap-around
 			// after activation.
 			if (this.mCurExpFillMount >= 1f)
 			{
-				this.mCurExpFillMount = num3;
+				this.mCurExpFillMount = fillStep;
 				this.mCurExpFillMount = ((this.mCurExpFillMount <= this.mNextExpFillMount) ? this.mCurExpFillMount : this.mNextExpFillMount);
 			}
 			else if (this.mCurExpFillMount > this.mNextExpFillMount)
 			{
-				this.mCurExpFillMount += num3;
+				this.mCurExpFillMount += fillStep;
 				this.mCurExpFillMount = ((this.mCurExpFillMount <= 1f) ? this.mCurExpFillMount : 1f);
 			}
 			else
 			{
-				this.mCurExpFillMount += num3;
+				this.mCurExpFillMount += fillStep;
 				this.mCurExpFillMount = ((this.mCurExpFillMount <= this.mNextExpFillMount) ? this.mCurExpFillMount : this.mNextExpFillMount);
 			}
 			this.ProgressBar.fillAmount = this.mCurExpFillMount;
@@ -422,13 +422,13 @@ public class UIGodEquipmentOpen : UIBase
 		// The preview always shows the first-stage model.
 		WingSystemSettingData godEquipmentData = Singleton<GodEquipmentManager>.Instance.GetGodEquipmentData(0);
 		int sex = (Player.me.GetNpc() == null) ? 0 : Player.me.GetNpc().sex;
-		string text = ItemSetting.ResId2Name(godEquipmentData.Model, sex, 7);
-		string playerEquipmentBundleName = ActorDefine.GetPlayerEquipmentBundleName((ePlayerDefId)Player.me.GetFactionId(), 1, ePlayerActorEquipPart.Mask, text);
+		string meshName = ItemSetting.ResId2Name(godEquipmentData.Model, sex, 7);
+		string playerEquipmentBundleName = ActorDefine.GetPlayerEquipmentBundleName((ePlayerDefId)Player.me.GetFactionId(), 1, ePlayerActorEquipPart.Mask, meshName);
 		UIAddModelWithEffect.ModelWithEffectData loadData = new UIAddModelWithEffect.ModelWithEffectData
 		{
 			ModelTex = this.ModelTex,
 			ModelAbName = playerEquipmentBundleName,
-			ModelResName = string.Format("{0}_ui", text),
+			ModelResName = string.Format("{0}_ui", meshName),
 			Pos = UIAddModelWithEffect.eModelDisplayPos.GodEquipment
 		};
 		this.ModelLoader.LoadModelAndEffect(loadData);

@@ -18,15 +18,15 @@ public class UIGodEquipmentSystem : UIBase
 		this.BaseWindow.RefreshEvent = new Action<eFunctionType>(this.RefreshEvent);
 		// Data pushed by OnNotifyUIClosedByTrack takes priority over the caller's UI data,
 		// restoring the tab that was open.
-		object[] array = UIManager.Instance.PopUITrackCustomData("UIGodEquipmentSystem");
-		if (array != null)
+		object[] trackData = UIManager.Instance.PopUITrackCustomData("UIGodEquipmentSystem");
+		if (trackData != null)
 		{
-			info.mUIData = new UIGodEquipmentSystemData((eFunctionType)array[0]);
+			info.mUIData = new UIGodEquipmentSystemData((eFunctionType)trackData[0]);
 		}
-		UIGodEquipmentSystemData uIGodEquipmentSystemData = info.mUIData as UIGodEquipmentSystemData;
-		if (uIGodEquipmentSystemData != null)
+		UIGodEquipmentSystemData openData = info.mUIData as UIGodEquipmentSystemData;
+		if (openData != null)
 		{
-			this.BaseWindow.Init(uIGodEquipmentSystemData.WhichOpen, false);
+			this.BaseWindow.Init(openData.WhichOpen, false);
 		}
 		else
 		{
