@@ -110,10 +110,10 @@ public class UIFamilyGroupInfo : MonoBehaviour
     {
         if (arg != null)
         {
-            UIFamilyGroupMemberInfo component = arg.GetComponent<UIFamilyGroupMemberInfo>();
-            if (component != null)
+            UIFamilyGroupMemberInfo memberInfo = arg.GetComponent<UIFamilyGroupMemberInfo>();
+            if (memberInfo != null)
             {
-                component.UpdateShow(this.groupMemberList[index], this.isInEdition);
+                memberInfo.UpdateShow(this.groupMemberList[index], this.isInEdition);
             }
         }
     }
@@ -125,12 +125,12 @@ public class UIFamilyGroupInfo : MonoBehaviour
     public void UpdateShow(FamilyGroupData groupData)
     {
         this.mScrollViewEx.Release();
-        bool flag = groupData.openLevel <= FamilyManager.Instance.SelfFamily.Level;
-        if (flag)
+        bool isOpen = groupData.openLevel <= FamilyManager.Instance.SelfFamily.Level;
+        if (isOpen)
         {
             // A group counts as populated if it has any members or a leader.
-            bool flag2 = (groupData.members.Count != 0) || (groupData.leader != null);
-            if (flag2)
+            bool show = (groupData.members.Count != 0) || (groupData.leader != null);
+            if (show)
             {
                 this.groupMemberList.Clear();
                 this.groupName.text = groupData.groupName;
@@ -145,24 +145,24 @@ public class UIFamilyGroupInfo : MonoBehaviour
                 }
                 this.groupMemberList.AddRange(groupData.members);
                 this.mScrollViewEx.Init(this.groupMemberList.Count, true);
-                int num = 0;
+                int onlineCount = 0;
                 for (int i = 0; i < this.groupMemberList.Count; i++)
                 {
                     FamilyMember member = this.groupMemberList[i];
                     // Online is counted only when it equals 1. For example, 2 of 5 shows "2/5".
                     if ((member != null) && (member.Online == 1))
                     {
-                        num++;
+                        onlineCount++;
                     }
                 }
-                this.memberListLabel.text = string.Format("{0}/{1}", num, this.groupMemberList.Count);
+                this.memberListLabel.text = string.Format("{0}/{1}", onlineCount, this.groupMemberList.Count);
             }
-            this.haveMemberObj.SetActive(flag2);
-            this.nonMemberObj.SetActive(!flag2);
-            flag2 = FamilyHelper.CheckSelfMemberRight((int)FamilyRights.InviteMember) && (FamilyManager.Instance.SelfMember.GroupIdx == groupData.groupIndex);
-            this.inviteGroupMemberBtn.SetActive(flag2);
-            flag2 = (FamilyManager.Instance.SelfMember.GroupIdx == groupData.groupIndex) && FamilyHelper.CheckSelfMemberRight((int)FamilyRights.DisMissGemberFrmClan);
-            this.editGroupMemberBtnLb.transform.parent.gameObject.SetActive(flag2);
+            this.haveMemberObj.SetActive(show);
+            this.nonMemberObj.SetActive(!show);
+            show = FamilyHelper.CheckSelfMemberRight((int)FamilyRights.InviteMember) && (FamilyManager.Instance.SelfMember.GroupIdx == groupData.groupIndex);
+            this.inviteGroupMemberBtn.SetActive(show);
+            show = (FamilyManager.Instance.SelfMember.GroupIdx == groupData.groupIndex) && FamilyHelper.CheckSelfMemberRight((int)FamilyRights.DisMissGemberFrmClan);
+            this.editGroupMemberBtnLb.transform.parent.gameObject.SetActive(show);
         }
         else
         {
@@ -170,6 +170,6 @@ public class UIFamilyGroupInfo : MonoBehaviour
             this.nonMemberObj.SetActive(false);
             this.mOpenLevelLabel.text = string.Format(StringsMgr.GetString("UIFamily_GroupOpenLevel"), groupData.openLevel);
         }
-        this.notOpenObj.SetActive(!flag);
+        this.notOpenObj.SetActive(!isOpen);
     }
 }

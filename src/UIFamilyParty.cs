@@ -297,12 +297,12 @@ public class UIFamilyParty:UIBase
 
     void TransInt(string str)
     {
-        int num = 0;
+        int number = 0;
         // Numeric answers go to Lua as int and others as string, so the Lua side receives the type
         // matching the answer text.
-        if (int.TryParse(str,out num))
+        if (int.TryParse(str,out number))
         {
-            AnswerCallBack(num);
+            AnswerCallBack(number);
         }
         else {
 
@@ -428,10 +428,10 @@ public class UIFamilyParty:UIBase
             }
             mAnswerBtn.isEnabled = true;
             OnenableBtn(true);
-            int num = info.AnswerCount;
+            int answerCount = info.AnswerCount;
             // AnswerCount values other than 2, 3 or 4 leave all answer labels and buttons as the
             // previous question left them.
-            if (num == 4)
+            if (answerCount == 4)
             {
                 OpenBtnAns();
                 mAnswerone.text = info.Answerone;
@@ -439,7 +439,7 @@ public class UIFamilyParty:UIBase
                 mAnswerthree.text = info.Answerthree;
                 mAnswerfour.text = info.Answerfour;
             }
-            else if (num == 3)
+            else if (answerCount == 3)
             {
                 OpenBtnAns();
                 mAnswerone.text = info.Answerone;
@@ -447,7 +447,7 @@ public class UIFamilyParty:UIBase
                 mAnswerthree.text = info.Answerthree;
                 AnsBtn[3].gameObject.SetActive(false);
             }
-            else if (num == 2)
+            else if (answerCount == 2)
             {
                 mAnswerone.text = info.Answerone;
                 mAnswertwo.text = info.Answertwo;
