@@ -286,8 +286,8 @@ public class UIGemSynthesis : MonoBehaviour {
                     // Only item materials are counted here; other cost types pass this check
                     // unchecked.
                     if (mList[i].materialType == eRewardType.REWARD_Type_Item) {
-                        int num = ItemManager.instance.GetItemNumInBag(mList[i].itemIndex);
-                        if (num < mList[i].materialNum) {
+                        int bagCount = ItemManager.instance.GetItemNumInBag(mList[i].itemIndex);
+                        if (bagCount < mList[i].materialNum) {
                             ConditionNotEnoughRemind(mList[i].itemIndex);
                             return;
                         }

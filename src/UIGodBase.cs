@@ -485,14 +485,14 @@ public abstract class UIGodBase : MonoBehaviour
             mCostPropItem.Init(item);
             mCostPropItem.FastSetClickDefault();
             
-            int num = ItemManager.instance.GetItemNumInBag(itemIndex);
-            if (num < data.Count)
+            int bagCount = ItemManager.instance.GetItemNumInBag(itemIndex);
+            if (bagCount < data.Count)
             {
-                CostItemNumLabel.text = string.Format("[FF0000]{0}/{1}[-]", num, data.Count);
+                CostItemNumLabel.text = string.Format("[FF0000]{0}/{1}[-]", bagCount, data.Count);
             }
             else
             {
-                CostItemNumLabel.text = string.Format("[FFFFFF]{0}/{1}[-]", num, data.Count);
+                CostItemNumLabel.text = string.Format("[FFFFFF]{0}/{1}[-]", bagCount, data.Count);
             }
         }
         else
@@ -553,10 +553,10 @@ public abstract class UIGodBase : MonoBehaviour
         {
             var vec = NextConfigData.GDPL.Split(',');
             ItemIndex itemIndex = UIHelper.Parse2ItemIndex(vec);
-            int num = ItemManager.instance.GetItemNumInBag(itemIndex);
+            int bagCount = ItemManager.instance.GetItemNumInBag(itemIndex);
             // Without auto-buy, a material shortfall opens the item tips instead of sending a
             // request; with auto-buy the request goes out anyway.
-            if(num < NextConfigData.Count)
+            if(bagCount < NextConfigData.Count)
             {
                 if (!mIsAutoBuy)
                 {

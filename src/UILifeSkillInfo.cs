@@ -377,10 +377,10 @@ public class UILifeSkillInfo : MonoBehaviour
                     item.Init(ItemSetting.CreateItem(stuffs[i].index));
                     item.FastSetClickDefault(null);
                     item.mNumSpr.gameObject.SetActive(true);
-                    var num = ItemManager.instance.GetItemNumInBag(stuffs[i].index);
+                    var bagCount = ItemManager.instance.GetItemNumInBag(stuffs[i].index);
                     // The count turns red when the bag holds fewer than required, e.g. "3/5" red
                     // and "5/5" green.
-                    item.mNumLabel.text = string.Format("{2}{0}[-]/[FFFFFF]{1}[-]", num, stuffs[i].count, num < stuffs[i].count ? "[ff2020]" : "[1cff77]");
+                    item.mNumLabel.text = string.Format("{2}{0}[-]/[FFFFFF]{1}[-]", bagCount, stuffs[i].count, bagCount < stuffs[i].count ? "[ff2020]" : "[1cff77]");
                     item.mNumSpr.width = item.mNumLabel.width + 30;
                 }
             }
@@ -714,9 +714,9 @@ public class UILifeSkillInfo : MonoBehaviour
             //材料背包数量检查
             for (int i = 0; i < stuffs.Count; ++i)
             {
-                var num = ItemManager.instance.GetItemNumInBag(stuffs[i].index);
+                var bagCount = ItemManager.instance.GetItemNumInBag(stuffs[i].index);
                 //显示缺什么
-                if (num < stuffs[i].count)
+                if (bagCount < stuffs[i].count)
                 {
                     UIManager.Instance.ShowSearchItemTip(stuffs[i].index);
                     return;

@@ -255,13 +255,13 @@ public class UIPetAptitudePanel : MonoBehaviour
 
         // Mode true uses item type 0 (aptitude), false uses type 1 (cap).
         int index = show ? 0 : 1;
-        List<PetsSetting.PetItemInfo> temp = PetsSetting.GetPetItemInfoListByType(index);
-        int num = 0;
-        if (temp.Count >= 1)
+        List<PetsSetting.PetItemInfo> itemInfos = PetsSetting.GetPetItemInfoListByType(index);
+        int bagCount = 0;
+        if (itemInfos.Count >= 1)
         {
-            num = ItemManager.instance.GetItemNumInBag(temp[0].mItemIndex);
+            bagCount = ItemManager.instance.GetItemNumInBag(itemInfos[0].mItemIndex);
         }
-        if (num >= 1)
+        if (bagCount >= 1)
         {
             if (show)
             {
@@ -276,11 +276,11 @@ public class UIPetAptitudePanel : MonoBehaviour
             else
             {
                 int curLimitLevel = 0;
-                if (PetItem.itemLimit.ContainsKey(temp[0].CountGroup))
+                if (PetItem.itemLimit.ContainsKey(itemInfos[0].CountGroup))
                 {
-                    curLimitLevel = PetItem.itemLimit[temp[0].CountGroup];
+                    curLimitLevel = PetItem.itemLimit[itemInfos[0].CountGroup];
                 }
-                PetsSetting.PetItemCount tempItemCount = PetsSetting.GetPetItemCountByGroupId(temp[0].CountGroup);
+                PetsSetting.PetItemCount tempItemCount = PetsSetting.GetPetItemCountByGroupId(itemInfos[0].CountGroup);
                 // A maxCount of 0 or less is not checked; below 0 it means unlimited uses, as in
                 // ShowBottomInfo.
                 if (tempItemCount.maxCount > 0 && (tempItemCount.maxCount - curLimitLevel <= 0))
@@ -306,10 +306,10 @@ public class UIPetAptitudePanel : MonoBehaviour
 
         int index = show ? 0 : 1;
         m_selectType = index;
-        List<PetsSetting.PetItemInfo> temp = PetsSetting.GetPetItemInfoListByType(index);
-        if (temp.Count > 0)
+        List<PetsSetting.PetItemInfo> itemInfos = PetsSetting.GetPetItemInfoListByType(index);
+        if (itemInfos.Count > 0)
         {
-            mCurItemIndex = temp[0].mItemIndex;
+            mCurItemIndex = itemInfos[0].mItemIndex;
             Item item = Item.CreateItem(mCurItemIndex);
             mItem.Init(item, 0, int.MaxValue);
             
@@ -326,18 +326,18 @@ public class UIPetAptitudePanel : MonoBehaviour
             }
             if (show)
             {
-                AptitudeCount.text = string.Format("提升資質點數：{0}", temp[0].nValue);
+                AptitudeCount.text = string.Format("提升資質點數：{0}", itemInfos[0].nValue);
             }
             else
             {
-                AptitudeCount.text = string.Format("提升上限點數：{0}", temp[0].nValue);
+                AptitudeCount.text = string.Format("提升上限點數：{0}", itemInfos[0].nValue);
             }
             int curLimitLevel = 0;
-            if (PetItem.itemLimit.ContainsKey(temp[0].CountGroup))
+            if (PetItem.itemLimit.ContainsKey(itemInfos[0].CountGroup))
             {
-                curLimitLevel = PetItem.itemLimit[temp[0].CountGroup];
+                curLimitLevel = PetItem.itemLimit[itemInfos[0].CountGroup];
             }
-            PetsSetting.PetItemCount tempItemCount = PetsSetting.GetPetItemCountByGroupId(temp[0].CountGroup);
+            PetsSetting.PetItemCount tempItemCount = PetsSetting.GetPetItemCountByGroupId(itemInfos[0].CountGroup);
             // A negative maxCount means unlimited uses, so the AddLimit check never refuses.
             leftAddLimtCount = tempItemCount.maxCount < 0 ? int.MaxValue : tempItemCount.maxCount - curLimitLevel;
             if (tempItemCount.maxCount < 0)
@@ -364,8 +364,8 @@ public class UIPetAptitudePanel : MonoBehaviour
     void RefreshCostGoods()
     {
         // Needs ShowBottomInfo to have set m_selectType and the list to be non-empty.
-        List<PetsSetting.PetItemInfo> temp = PetsSetting.GetPetItemInfoListByType(m_selectType);
-        mCurItemIndex = temp[0].mItemIndex;
+        List<PetsSetting.PetItemInfo> itemInfos = PetsSetting.GetPetItemInfoListByType(m_selectType);
+        mCurItemIndex = itemInfos[0].mItemIndex;
         haveNum = ItemManager.instance.GetItemNumInBag(mCurItemIndex);
         needNum = 1;
         if (haveNum >= needNum)
