@@ -421,7 +421,7 @@ public class LifeSkillItem: MonoBehaviour
             // An empty strLabNum means every material is in stock. Otherwise it names the first
             // short material, and crafting opens a search for it.
             mSearchItemInfo.strLabNum = string.Empty;
-            Item tmpItem;
+            Item stuffItem;
             int stuffCount = recipe.stuffList.Count;
             for (int i = 0; i < mStuffTmpItems.Length; ++i)
             {
@@ -430,10 +430,10 @@ public class LifeSkillItem: MonoBehaviour
                 if (i < stuffCount)
                 {
                     propItem.mNumSpr.gameObject.SetActive(true);
-                    tmpItem = ItemSetting.CreateItem(recipe.stuffList[i].index);
-                    mStuffItemList.Add(tmpItem);
-                    UIPropItem.setIcon(propItem.mIcon, tmpItem.info);
-                    ShowRoundBoxQuality(propItem, tmpItem);
+                    stuffItem = ItemSetting.CreateItem(recipe.stuffList[i].index);
+                    mStuffItemList.Add(stuffItem);
+                    UIPropItem.setIcon(propItem.mIcon, stuffItem.info);
+                    ShowRoundBoxQuality(propItem, stuffItem);
                     // Counts below the needed amount show red and the rest show green. For
                     // example, having 3 of 5 gives a red 3/5.
                     int curNum = ItemManager.instance.GetItemNumInBag(recipe.stuffList[i].index);
@@ -531,9 +531,9 @@ public class LifeSkillItem: MonoBehaviour
         }
     }
 
-    void ShowRoundBoxQuality(UIPropItem propItem, Item tmpItem)
+    void ShowRoundBoxQuality(UIPropItem propItem, Item item)
     {
-        switch (tmpItem.info.mPropQuality)
+        switch (item.info.mPropQuality)
         {
             case PropQuality.Green:
                 UIPropItem.setIconBg(propItem.mQltBg, RoundBoxQuality.Green);
@@ -601,24 +601,24 @@ public class LifeSkillItem: MonoBehaviour
                 // Each row gets its prop item once, and it is reused on later calls.
                 if (uiMainGeneralItem.mExtObj == null)
                 {
-                    UIPropItem tmp = UIPropItemMgr.Instance.GetPropItem(mUILifeSkill, uiMainGeneralItem.transform, Vector3.zero);
-                    uiMainGeneralItem.mExtObj = tmp.gameObject;
-                    tmp.FastSetClickDefault();
+                    UIPropItem propItem = UIPropItemMgr.Instance.GetPropItem(mUILifeSkill, uiMainGeneralItem.transform, Vector3.zero);
+                    uiMainGeneralItem.mExtObj = propItem.gameObject;
+                    propItem.FastSetClickDefault();
                 }
             }
 
-            int num = recipe.productList.Count;
-            for (int i = 0; i < num; ++i)
+            int productCount = recipe.productList.Count;
+            for (int i = 0; i < productCount; ++i)
             {
                 UIMainGeneralItem uiMainGeneralItem = mProductGrid.transform.GetChild(i).GetComponent<UIMainGeneralItem>();
                 UIPropItem propItem = uiMainGeneralItem.mExtObj.GetComponent<UIPropItem>();
                 uiMainGeneralItem.gameObject.SetActive(true);
 
-                Item tmpItem = ItemSetting.CreateItem(recipe.productList[i].index);
-                propItem.Init(tmpItem, 0, 0u);
+                Item productItem = ItemSetting.CreateItem(recipe.productList[i].index);
+                propItem.Init(productItem, 0, 0u);
                 propItem.FastSetClickDefault();
             }
-            for (int i = num; i < mProductGrid.transform.childCount; ++i)
+            for (int i = productCount; i < mProductGrid.transform.childCount; ++i)
             {
                 mProductGrid.transform.GetChild(i).gameObject.SetActive(false);
             }
@@ -723,11 +723,11 @@ public class LifeSkillItem: MonoBehaviour
                 break;
             case "btnJobLv":
                 {
-                    int num = int.Parse(names[1]);
+                    int jobLevel = int.Parse(names[1]);
                     UILifeSkill.lifeSkRecordTrack.IsTrack = false;
-                    SetJobLv(num);
+                    SetJobLv(jobLevel);
                     mSelMenu3.SetActive(false);
-                    Init(skill, num, 0, UILifeSkill.lifeSkRecord, UILifeSkill.lifeSkRecordTrack, false, true, true);
+                    Init(skill, jobLevel, 0, UILifeSkill.lifeSkRecord, UILifeSkill.lifeSkRecordTrack, false, true, true);
                 }
                 break;
             case "closeSel":
@@ -809,16 +809,16 @@ public class LifeSkillItem: MonoBehaviour
             }
             // Returns true only while the recorded use count for this group and task is still
             // below the cap.
-            int tmp = Player.me.GetTaskValue(groupid, taskid);
-            if (tmp < value)
+            int useCount = Player.me.GetTaskValue(groupid, taskid);
+            if (useCount < value)
             {
                 return true;
             }
         }
         else
         {
-            int tmp = Player.me.GetTaskValue(groupid, taskid);
-            if (tmp < maxNum)
+            int useCount = Player.me.GetTaskValue(groupid, taskid);
+            if (useCount < maxNum)
             {
                 return true;
             }
@@ -832,24 +832,24 @@ public class LifeSkillItem: MonoBehaviour
     {
         // The energy table is read by keys 0, 1 and 2, which match skilEnergy. So it must hold the
         // potions in that order, and key 0 must exist.
-        Dictionary<int, LifeSkillManager.Energy> re = new Dictionary<int, LifeSkillManager.Energy>();
-        re = LifeSkillManager.Instance.GetEnergy();
+        Dictionary<int, LifeSkillManager.Energy> energies = new Dictionary<int, LifeSkillManager.Energy>();
+        energies = LifeSkillManager.Instance.GetEnergy();
         Item item =null;
-        Item t =null;
-        int num = 0;
-        ItemIndex index=re[0].Gdpl;
+        Item potionTemplate =null;
+        int bagCount = 0;
+        ItemIndex index=energies[0].Gdpl;
         // Tries normal, then middle, then high potions. The first one that is in the bag and still
         // under its daily use cap is used, and the loop stops there.
-        for (int i = 0; i < re.Count; i++)
+        for (int i = 0; i < energies.Count; i++)
         {
-            index = re[i].Gdpl;
-            num = ItemManager.instance.GetItemNumInBag(index);
-             item = ItemManager.instance.GetItemByIndex(re[i].Gdpl, ITEM_ROOM.MAINBAG);
-             t = Item.CreateItem(re[i].Gdpl);
+            index = energies[i].Gdpl;
+            bagCount = ItemManager.instance.GetItemNumInBag(index);
+             item = ItemManager.instance.GetItemByIndex(energies[i].Gdpl, ITEM_ROOM.MAINBAG);
+             potionTemplate = Item.CreateItem(energies[i].Gdpl);
             // Ext param 1 of the potion is its daily use limit. When it is 0, ItemNum falls back
             // to the default caps.
-            int useNum = t.GetExtParam(1);
-            if (num > 0)
+            int useNum = potionTemplate.GetExtParam(1);
+            if (bagCount > 0)
             {
                 if (i == (int)skilEnergy.norma && ItemNum(mGroupID, 2, useNum))
                 {
@@ -894,22 +894,22 @@ public class LifeSkillItem: MonoBehaviour
                 }
             }
         }
-        // num holds the bag count of the last potion checked before the loop ended. When that
+        // bagCount holds the bag count of the last potion checked before the loop ended. When that
         // count is zero, the search tip opens for the first potion kind whose default cap is not
         // yet reached.
-        if (num <= 0)
+        if (bagCount <= 0)
         {
             if (ItemNum(mGroupID, 2, 0))
             {
-                UIManager.Instance.ShowSearchItemTip(re[(int)skilEnergy.norma].Gdpl);
+                UIManager.Instance.ShowSearchItemTip(energies[(int)skilEnergy.norma].Gdpl);
             }
             else if (ItemNum(mGroupID, 6, 0))
             {
-                UIManager.Instance.ShowSearchItemTip(re[(int)skilEnergy.high].Gdpl);
+                UIManager.Instance.ShowSearchItemTip(energies[(int)skilEnergy.high].Gdpl);
             }
             else if (ItemNum(mGroupID, 14, 0))
             {
-                UIManager.Instance.ShowSearchItemTip(re[(int)skilEnergy.Solid].Gdpl);
+                UIManager.Instance.ShowSearchItemTip(energies[(int)skilEnergy.Solid].Gdpl);
             }
         }
     }
@@ -948,23 +948,23 @@ public class LifeSkillItem: MonoBehaviour
     {
         // The first existing child serves as the template for extra buttons. Rows beyond the kind
         // count are hidden, not destroyed.
-        GameObject tmpCell = null;
-        int num = btnSel1.transform.childCount;
+        GameObject templateCell = null;
+        int cellCount = btnSel1.transform.childCount;
         for (int i = 0; i < kinds.Count; ++i)
         {
             GameObject kindItem;
-            if (i < num)
+            if (i < cellCount)
             {
                 kindItem = btnSel1.transform.GetChild(i).gameObject;
                 kindItem.name = string.Format("btnKind_{0}", kinds[i]);
-                if (tmpCell == null)
+                if (templateCell == null)
                 {
-                    tmpCell = kindItem;
+                    templateCell = kindItem;
                 }
             }
             else
             {
-                kindItem = UIBase.Instantiate(tmpCell, btnSel1.transform, string.Format("btnKind_{0}", kinds[i]));
+                kindItem = UIBase.Instantiate(templateCell, btnSel1.transform, string.Format("btnKind_{0}", kinds[i]));
             }
             UILabel label = kindItem.GetComponentInChildren<UILabel>();
             if (label != null)
@@ -977,7 +977,7 @@ public class LifeSkillItem: MonoBehaviour
             }
             kindItem.SetActive(true);
         }
-        for (int i = kinds.Count; i < num; ++i)
+        for (int i = kinds.Count; i < cellCount; ++i)
         {
             btnSel1.transform.GetChild(i).gameObject.SetActive(false);
         }
@@ -1006,24 +1006,24 @@ public class LifeSkillItem: MonoBehaviour
     //-----------------JOB
     void CreateJob(List<Job> jobs)
     {
-        GameObject tmpCell = null;
+        GameObject templateCell = null;
         bool hasMyJob = false;
-        int num = btnSel2.transform.childCount;
+        int cellCount = btnSel2.transform.childCount;
         for (int i = 0; i < jobs.Count; ++i)
         {
             GameObject jobItem;
-            if (i < num)
+            if (i < cellCount)
             {
                 jobItem = btnSel2.transform.GetChild(i).gameObject;
                 jobItem.name = string.Format("btnJob_{0}", (int)jobs[i]);
-                if (tmpCell == null)
+                if (templateCell == null)
                 {
-                    tmpCell = jobItem;
+                    templateCell = jobItem;
                 }
             }
             else
             {
-                jobItem = UIBase.Instantiate(tmpCell, btnSel2.transform, string.Format("btnJob_{0}", (int)jobs[i]));
+                jobItem = UIBase.Instantiate(templateCell, btnSel2.transform, string.Format("btnJob_{0}", (int)jobs[i]));
             }
             UILabel label = jobItem.GetComponentInChildren<UILabel>();
             if (label != null)
@@ -1041,7 +1041,7 @@ public class LifeSkillItem: MonoBehaviour
                 hasMyJob = true;
             }
         }
-        for (int i = jobs.Count; i < num; ++i)
+        for (int i = jobs.Count; i < cellCount; ++i)
         {
             btnSel2.transform.GetChild(i).gameObject.SetActive(false);
         }
