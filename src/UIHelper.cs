@@ -273,11 +273,11 @@ public static class UIHelper
         table.Dispose();
         if (strDesc != null && strDesc.Length > 0)
         {
-            string str = (string)strDesc[0];
+            string desc = (string)strDesc[0];
             // The newline-free copy serves only to test for blank output. The value returned keeps
             // its line breaks and has its "<...>" tags removed.
-            str = str.Replace("\r", "").Replace("\n", "");//去处空行成功为止,在此在多的空行
-            if (!string.IsNullOrEmpty(str))
+            desc = desc.Replace("\r", "").Replace("\n", "");//去处空行成功为止,在此在多的空行
+            if (!string.IsNullOrEmpty(desc))
             {
                 attrDesc = simpleClearColorSymbol(strDesc[0].ToString());
             }
@@ -359,13 +359,13 @@ public static class UIHelper
     {
         // Needs at least three parts, and each must parse as 0..255, or byte.Parse throws. Alpha
         // defaults to 255. Parts after the fourth are ignored when there are more than four.
-        string[] tmp = val.Split(',');
-        if (tmp.Length == 4)
+        string[] parts = val.Split(',');
+        if (parts.Length == 4)
         {
-            return new Color32(byte.Parse(tmp[0]), byte.Parse(tmp[1]), byte.Parse(tmp[2]), byte.Parse(tmp[3]));
+            return new Color32(byte.Parse(parts[0]), byte.Parse(parts[1]), byte.Parse(parts[2]), byte.Parse(parts[3]));
         }
         else
-            return new Color32(byte.Parse(tmp[0]), byte.Parse(tmp[1]), byte.Parse(tmp[2]), 255);
+            return new Color32(byte.Parse(parts[0]), byte.Parse(parts[1]), byte.Parse(parts[2]), 255);
     }
 
     //"1,-1"==>vector2
@@ -375,10 +375,10 @@ public static class UIHelper
         // point is always '.', whatever the device's culture.
         if (string.IsNullOrEmpty(val))
             return Vector2.zero;
-        string[] tmp = val.Split(',');
-        if (tmp.Length != 2)
+        string[] parts = val.Split(',');
+        if (parts.Length != 2)
             return Vector2.zero;
-        return new Vector2(float.Parse(tmp[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(tmp[1], System.Globalization.CultureInfo.InvariantCulture));
+        return new Vector2(float.Parse(parts[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(parts[1], System.Globalization.CultureInfo.InvariantCulture));
     }
 
     //"1,-1,1"==>vector3
@@ -387,31 +387,31 @@ public static class UIHelper
         if (string.IsNullOrEmpty(val))
             return Vector3.zero;
         // Fewer than three parts gives zero, and extra parts are ignored.
-        string[] tmp = val.Split(',');
-        if (tmp.Length < 3)
+        string[] parts = val.Split(',');
+        if (parts.Length < 3)
             return Vector3.zero;
-        return new Vector3(float.Parse(tmp[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(tmp[1], System.Globalization.CultureInfo.InvariantCulture), float.Parse(tmp[2], System.Globalization.CultureInfo.InvariantCulture));
+        return new Vector3(float.Parse(parts[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(parts[1], System.Globalization.CultureInfo.InvariantCulture), float.Parse(parts[2], System.Globalization.CultureInfo.InvariantCulture));
     }
 
     public static string GetOwnCostNumShowString(int ownNum, int costNum)
     {
         // Red owned count when short, otherwise blue. The "/cost" part is always grey.
-        string str = "[0096ff]{0}[-][454545]/{1}[-]";
+        string format = "[0096ff]{0}[-][454545]/{1}[-]";
         if (costNum > ownNum)
         {
-            str = "[e83232]{0}[-][454545]/{1}[-]";
+            format = "[e83232]{0}[-][454545]/{1}[-]";
         }
-        return string.Format(str, ownNum, costNum);
+        return string.Format(format, ownNum, costNum);
     }
 
     public static string NotEnoughWhiteAndRedString(int ownNum, int costNum)
     {
-        string str = "[00ff00]{0}/{1}[-]";
+        string format = "[00ff00]{0}/{1}[-]";
         if (costNum > ownNum)
         {
-            str = "[ff0000]{0}[-]/{1}";
+            format = "[ff0000]{0}[-]/{1}";
         }
-        return string.Format(str, ownNum, costNum);
+        return string.Format(format, ownNum, costNum);
     }
 
     //通过货币类型不然拿到图片名称
@@ -866,12 +866,12 @@ public static class UIHelper
     }
 
     /// <summary>
-    /// Reuses the existing children of parent in order, activating each one, and clones tmp only
+    /// Reuses the existing children of parent in order, activating each one, and clones template only
     /// for the slots beyond them. Children left over are deactivated. childCount is read before the
     /// loop, so the clones made here are never counted as reused children. callback receives each
     /// item with its index, 0..totalCount-1.
     /// </summary>
-    public static void InitItem<T>(Transform parent, T tmp, int totalCount, Callback<T, int> callback) where T:Component
+    public static void InitItem<T>(Transform parent, T template, int totalCount, Callback<T, int> callback) where T:Component
     {
         int childCount = parent.childCount;
         int childIndex = 0;
@@ -886,7 +886,7 @@ public static class UIHelper
             }
             else
             {
-                item = UIBase.Instantiate(tmp.gameObject, parent, "").GetComponent<T>();
+                item = UIBase.Instantiate(template.gameObject, parent, "").GetComponent<T>();
             }
 
 
