@@ -57,12 +57,12 @@ public class UIHongMengData
                 double d = (double)iterator.Key;
                 if (iterator.Value.GetType() == typeof(LuaTable))
                 {
-                    IDictionaryEnumerator iterator1 = ((LuaTable)iterator.Value).GetEnumerator();
-                    while (iterator1.MoveNext())
+                    IDictionaryEnumerator mapIter = ((LuaTable)iterator.Value).GetEnumerator();
+                    while (mapIter.MoveNext())
                     {
                         // Nested layout is outer entry, then map id, then line id mapped to a
                         // value.
-                        int mapId = (int)(double)iterator1.Key;
+                        int mapId = (int)(double)mapIter.Key;
 
                         if (!hongmengAmuletDataDic.ContainsKey(mapId))
                         {
@@ -71,18 +71,16 @@ public class UIHongMengData
                             mapIds.Add(mapId);
                         }
 
-                        IDictionaryEnumerator iterator2 = ((LuaTable)iterator1.Value).GetEnumerator();
-                        while (iterator2.MoveNext())
+                        IDictionaryEnumerator lineIter = ((LuaTable)mapIter.Value).GetEnumerator();
+                        while (lineIter.MoveNext())
                         {
-                            int lineId = (int)(double)iterator2.Key;
-                            // Despite the variable name, this value is stored as the remaining
-                            // count.
-                            int restMinute = (int)(double)iterator2.Value;
+                            int lineId = (int)(double)lineIter.Key;
+                            int restCount = (int)(double)lineIter.Value;
                             hongmengAmuletDataList.Add(new HongmengAmuletData()
                             {
                                 mapId = mapId,
                                 lineId = lineId,
-                                number = restMinute
+                                number = restCount
                             });
                             // The same object is shared by the flat list and the per-map list.
                             hongmengAmuletDataDic[mapId].Add(hongmengAmuletDataList[hongmengAmuletDataList.Count-1]);

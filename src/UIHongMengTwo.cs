@@ -177,9 +177,9 @@ public class UIHongMengTwo :UIBase
     {
         // Sec2Min24Format output is split on ':' into two parts for the message; a leading '0' is
         // then stripped, e.g. "05" minutes shows as "5".
-        var temp = UIHelper.Sec2Min24Format((uint)arg0).Split(':');
-        var str = string.Format(StringsMgr.GetString("HongMengMsg1"),temp[0], temp[1]);
-        downTimeUI.transform.Find("time").GetComponent<UILabel>().text =  str.StartsWith("0") ? str.Substring(1):str;
+        var timeParts = UIHelper.Sec2Min24Format((uint)arg0).Split(':');
+        var msg = string.Format(StringsMgr.GetString("HongMengMsg1"),timeParts[0], timeParts[1]);
+        downTimeUI.transform.Find("time").GetComponent<UILabel>().text =  msg.StartsWith("0") ? msg.Substring(1):msg;
 
     }
     public override void OnClickEvent(GameObject obj)

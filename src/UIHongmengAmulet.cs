@@ -131,9 +131,9 @@ public class UIHongmengAmulet : UIBase
                 time = "0" + time;
             }
         }
-        string str1 = time.Substring(0, 2);
-        string str2 = time.Substring(2, 2);
-        return string.Format("{0}:{1}", str1, str2);
+        string hourText = time.Substring(0, 2);
+        string minuteText = time.Substring(2, 2);
+        return string.Format("{0}:{1}", hourText, minuteText);
     }
 
     /// <summary>
@@ -154,14 +154,14 @@ public class UIHongmengAmulet : UIBase
 
         for (int i = 0; i < localData.time.Length; i++)
         {
-            string str1 = localData.time[i].Substring(0, 2);
-            string str2 = localData.time[i].Substring(2, 2);
+            string hourText = localData.time[i].Substring(0, 2);
+            string minuteText = localData.time[i].Substring(2, 2);
 
-            if (int.Parse(str1) > hour)
+            if (int.Parse(hourText) > hour)
             {
                 return localData.time[i];
             }
-            else if (int.Parse(str1) == hour && int.Parse(str2) >= minute)
+            else if (int.Parse(hourText) == hour && int.Parse(minuteText) >= minute)
             {
                 return localData.time[i];
             }
@@ -171,11 +171,11 @@ public class UIHongmengAmulet : UIBase
 
     public override void OnClickEvent(GameObject obj)
     {
-        string[] str = obj.name.Split('_');
-        switch (str[0])
+        string[] nameParts = obj.name.Split('_');
+        switch (nameParts[0])
         {
             case hongmeng:
-                ShowAutoPath(int.Parse(str[1]), int.Parse(str[2]));
+                ShowAutoPath(int.Parse(nameParts[1]), int.Parse(nameParts[2]));
                 break;
         }
     }

@@ -33,10 +33,9 @@ public class UIHongmengAmuletItem : MonoBehaviour
     public void IsSetGray(bool isGray)
     {
         // A black gray in the Inspector means unset, so a fixed light gray is used.
-        Color color = gray == Color.black ? new Color(180 / 255f, 182 / 255f, 185 / 255f, 1f) : gray;
+        Color grayColor = gray == Color.black ? new Color(180 / 255f, 182 / 255f, 185 / 255f, 1f) : gray;
 
-        Color color2  = Color.white;
-        Color resultColor = isGray ? color: color2;
+        Color resultColor = isGray ? grayColor: Color.white;
 
         placeName.color = resultColor;
         numberUILabel.color = resultColor;
@@ -63,8 +62,8 @@ public class UIHongmengAmuletItem : MonoBehaviour
         }
 
         // The asset name is the part after the last slash, so "a/b/icon" gives "icon".
-        string text = abName.Substring(abName.LastIndexOf('/') + 1);
-        textureContent = UIHelper.LoadTex(abName, text, spriteIcon);
+        string resName = abName.Substring(abName.LastIndexOf('/') + 1);
+        textureContent = UIHelper.LoadTex(abName, resName, spriteIcon);
     }
 
     public void OnDestroy()
