@@ -90,8 +90,8 @@ public class UIMailContacts : MonoBehaviour
         List<KRelationList.RoleRelation> relationByType = KRelationList.Instance.GetRelationByType(KEPLAYERRELATION_TYPE.emKPLAYERRELATION_TYPE_BINDFRIEND);
         _friendContacts.Clear();
         KRelationList.RoleRelation info = null;
-        int num2 = relationByType.Count;
-        for (int i = 0; i < num2; i++)
+        int count = relationByType.Count;
+        for (int i = 0; i < count; i++)
         {
             info = relationByType[i];
             // Only entries with nRole 0 whose kin name equals the player's own family name are
@@ -109,8 +109,8 @@ public class UIMailContacts : MonoBehaviour
         List<KRelationList.RoleRelation> relationByType = KRelationList.Instance.GetRelationByType(KEPLAYERRELATION_TYPE.emKPLAYERRELATION_TYPE_BINDFRIEND);
         _friendContacts.Clear();
         KRelationList.RoleRelation info = null;
-        int num2 = relationByType.Count;
-        for (int i = 0; i < num2; i++)
+        int count = relationByType.Count;
+        for (int i = 0; i < count; i++)
         {
             info = relationByType[i];
             if (info.nRole == 0)
@@ -138,7 +138,7 @@ public class UIMailContacts : MonoBehaviour
     /// </summary>
     private void OnUpdateItem(GameObject arg0, int i)
     {
-        UIContactItem component = arg0.GetComponent<UIContactItem>();
+        UIContactItem contactItem = arg0.GetComponent<UIContactItem>();
         Dictionary<string, RelationContactData>.Enumerator enumerator = _friendContacts.GetEnumerator();
         for (int k = 0; k <= i; k++)
         {
@@ -150,12 +150,12 @@ public class UIMailContacts : MonoBehaviour
                     // selection through OnClickMember.
                     if (zsSelectName == enumerator.Current.Value.name)
                     {
-                        component.UpdateContent(enumerator.Current.Value, true, true);
+                        contactItem.UpdateContent(enumerator.Current.Value, true, true);
                         continue;
                     }
                     if (_friendContacts != null)
                     {
-                        component.UpdateContent(enumerator.Current.Value, false, true);
+                        contactItem.UpdateContent(enumerator.Current.Value, false, true);
                     }
                 }
             }
@@ -184,8 +184,8 @@ public class UIMailContacts : MonoBehaviour
         {
             // The name is read from child 2 of the clicked item's transform, not from its data, so
             // the item prefab's child order matters.
-            string text = sender.transform.GetChild(2).GetComponent<UILabel>().text;
-            this.SetInput(text);
+            string contactName = sender.transform.GetChild(2).GetComponent<UILabel>().text;
+            this.SetInput(contactName);
         }
     }
 
@@ -221,8 +221,8 @@ public class UIMailContacts : MonoBehaviour
         // Buttons are dispatched on the part of the object name before the first underscore, e.g.
         // "send_btn" gives "send".
         string[] parts = arg0.name.Split(new char[] { '_' });
-        string str2 = parts[0];
-        if ((str2 != null) && (str2 == "send"))
+        string buttonName = parts[0];
+        if ((buttonName != null) && (buttonName == "send"))
         {
             this.Send();
         }

@@ -455,15 +455,15 @@ public class UIMailRecentContacts : MonoBehaviour
         // mails at 100 become 100 and 101, changing the stored MailSimple's time too.
         Dictionary<int, MailSimple> mail = new Dictionary<int, MailSimple>();
 
-        int num = 1;
+        int timeOffset = 1;
 
         foreach (int val in simple)
         {
             MailSimple ms = MailManager.Instance.GetMailSimple(val);
             if (mail.ContainsKey(ms.time))
             {
-                ms.time += num;
-                num++;
+                ms.time += timeOffset;
+                timeOffset++;
             }
 
             mail[ms.time] = ms;
@@ -569,15 +569,15 @@ public class UIMailRecentContacts : MonoBehaviour
         if (id == null)
             return;
 
-        int num = 0;
+        int unreadCount = 0;
 
         foreach (int ms in id)
         {
             MailSimple simple = MailManager.Instance.GetMailSimple(ms);
             if (simple != null && simple.state == 0)
-                num++;
+                unreadCount++;
         }
-        mMailNun.text = string.Format("{0}/{1}", num, id.Count);
+        mMailNun.text = string.Format("{0}/{1}", unreadCount, id.Count);
     }
     //boolIsMaxmailNum  检测邮件数量
     void IsMaxMailNum()
