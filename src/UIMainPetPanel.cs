@@ -328,9 +328,9 @@ public class UIMainPetPanel : MonoBehaviour {
 
         // Grow rate colour comes from the fraction of the first upper limit reached, e.g. 600 of
         // 800 gives 0.75; a limit of 0 gives infinity or NaN.
-        float temp = (float)petItem.growLimit / petSetting.growUpperLimit[0].maxLimit;
+        float growRate = (float)petItem.growLimit / petSetting.growUpperLimit[0].maxLimit;
 
-        string lab = UIHelper.ShowLabColor(petItem.growLimit.ToString(), temp);
+        string lab = UIHelper.ShowLabColor(petItem.growLimit.ToString(), growRate);
 
         labGrowRate.text = lab;
         labBattlePoint.text = petItem.fightPower.ToString();
@@ -346,18 +346,18 @@ public class UIMainPetPanel : MonoBehaviour {
 
         for (int i = 0; i < curList.Count && i < listPetAttrItems.Length; i++)
         {
-            string temp1 = UIHelper.ClearColorSymbol(UIHelper.GetMagicDesc(curList[i]));
-            int k = temp1.IndexOf(' ');
-            listPetAttrItems[i].labLeftTitle.text = temp1.Substring(0, k);
-            listPetAttrItems[i].labRightValue.text = temp1.Substring(k).Replace("+", "");
+            string attrDesc = UIHelper.ClearColorSymbol(UIHelper.GetMagicDesc(curList[i]));
+            int k = attrDesc.IndexOf(' ');
+            listPetAttrItems[i].labLeftTitle.text = attrDesc.Substring(0, k);
+            listPetAttrItems[i].labRightValue.text = attrDesc.Substring(k).Replace("+", "");
             listPetAttrItems[i].gameObject.SetActive(true);
 
             if (i < nextLevel.Count)
             {
-                temp1 = UIHelper.ClearColorSymbol(UIHelper.GetMagicDesc(nextLevel[i]));
+                attrDesc = UIHelper.ClearColorSymbol(UIHelper.GetMagicDesc(nextLevel[i]));
                 // Reuses the space position k found in the current-level text, so both
                 // descriptions must put their first space at the same place.
-                listPetAttrItems[i].labMiddleValue.text = temp1.Substring(k).Replace("+", "");
+                listPetAttrItems[i].labMiddleValue.text = attrDesc.Substring(k).Replace("+", "");
             }
             else
             {

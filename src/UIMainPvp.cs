@@ -171,21 +171,21 @@ public class UIMainPvp : MonoBehaviour
 
     public void OnCloseTarget(GameObject obj)
     {
-        string[] tmp = obj.name.Split('_');
-        uint tmpId = 0;
-        if (uint.TryParse(tmp[1], out tmpId))
+        string[] nameParts = obj.name.Split('_');
+        uint npcId = 0;
+        if (uint.TryParse(nameParts[1], out npcId))
         {
-            AddOrRemovePlayer(tmpId, false);
+            AddOrRemovePlayer(npcId, false);
         }
     }
 
     public void OnSelTarget(GameObject obj)
     {
-        string[] tmp = obj.name.Split('_');
-        uint tmpId = 0;
-        if (uint.TryParse(tmp[1], out tmpId))
+        string[] nameParts = obj.name.Split('_');
+        uint npcId = 0;
+        if (uint.TryParse(nameParts[1], out npcId))
         {
-            Npc npc = NpcSet.instance.GetNpc(tmpId);
+            Npc npc = NpcSet.instance.GetNpc(npcId);
             if (npc != null && Player.me.GetNpc() != null)
             {
                 // Targeting uses the same 20-unit range as the list; an NPC that can no longer be
@@ -201,7 +201,7 @@ public class UIMainPvp : MonoBehaviour
             }
             else
             {
-                AddOrRemovePlayer(tmpId, false);
+                AddOrRemovePlayer(npcId, false);
             }
         }
     }

@@ -28,13 +28,13 @@ public class UIMainTaskContainer : UIBase
     {
         if (m_TaskItemDict.ContainsKey(taskId))
         {
-            UIMainTaskItem temp = m_TaskItemDict[taskId];
+            UIMainTaskItem taskItem = m_TaskItemDict[taskId];
             m_TaskItemDict.Remove(taskId);
-            if (temp != null)
+            if (taskItem != null)
             {
                 // Items go back to the pool hidden, not destroyed. GetTaskItem reuses them.
-                m_TaskItemStack.Push(temp);
-                temp.gameObject.SetActive(false);
+                m_TaskItemStack.Push(taskItem);
+                taskItem.gameObject.SetActive(false);
             }
         }
         //停掉任务会触发关闭任务节点的动画，而停掉主线任务，动画会异常的加速。
@@ -107,11 +107,11 @@ public class UIMainTaskContainer : UIBase
 
         foreach (KeyValuePair<int, UIMainTaskItem> i in m_TaskItemDict)
         {
-            UIMainTaskItem temp = i.Value;
-            if (temp != null)
+            UIMainTaskItem taskItem = i.Value;
+            if (taskItem != null)
             {
-                m_TaskItemStack.Push(temp);
-                temp.gameObject.SetActive(false);
+                m_TaskItemStack.Push(taskItem);
+                taskItem.gameObject.SetActive(false);
             }
         }
 
@@ -184,10 +184,10 @@ public class UIMainTaskContainer : UIBase
     {
         if (isNone)
         {
-            UITaskItem temp = taskItemTemp.GetComponent<UITaskItem>();
-            temp.Refresh();
-            temp.transform.parent = itemTable.transform;
-            temp.transform.localScale = Vector3.one;
+            UITaskItem placeholder = taskItemTemp.GetComponent<UITaskItem>();
+            placeholder.Refresh();
+            placeholder.transform.parent = itemTable.transform;
+            placeholder.transform.localScale = Vector3.one;
         }
 
         // The placeholder item is shown only when no quests are tracked.

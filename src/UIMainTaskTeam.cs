@@ -384,23 +384,23 @@ public class UIMainTaskTeam : MonoBehaviour
             // 65, 1 -> 150, 2 -> 225, 3 -> 300 + 5 = 305. The button row sits 10 above the bottom
             // edge.
             idx = idx > 3 ? 3 : idx;
-            int h1 = 0;
+            int bgHeight = 0;
             if (idx == 0)
             {
-                h1 = 65;
+                bgHeight = 65;
             }
             else
             {
-                h1 = (idx + 1) * 75;
+                bgHeight = (idx + 1) * 75;
             }
 
             if (idx == 3)
             {
-                h1 += 5;
+                bgHeight += 5;
             }
 
-            mTeamBtns.transform.localPosition = Vector3.down * (h1 - 10);
-            mTeamBg.height = h1;
+            mTeamBtns.transform.localPosition = Vector3.down * (bgHeight - 10);
+            mTeamBg.height = bgHeight;
 
             SetFollowBtn();
         }

@@ -372,9 +372,9 @@ public class UIMainTips : Singleton<UIMainTips>
     void OnPrivateChatMsgNumChange()
     {
         var reviewDict = ChatManager.instance.GetPrivateChatReview();
-        foreach(var num in reviewDict)
+        foreach(var review in reviewDict)
         {
-            if(num.Value > 0)
+            if(review.Value > 0)
             {
                 InvokeStateFunc(MainTipType.PrivateChat, true);
                 return;
@@ -408,9 +408,9 @@ public class UIMainTips : Singleton<UIMainTips>
     {
         var reviewDict = ChatManager.instance.GetPrivateChatReview();
         bool tip = false;
-        foreach(var num in reviewDict)
+        foreach(var review in reviewDict)
         {
-            if(num.Value > 0)
+            if(review.Value > 0)
             {
                 tip = true;
                 break;
@@ -576,25 +576,25 @@ public class UIMainTips : Singleton<UIMainTips>
         {
             for(int i = 0; i < Singleton<FamilySettingMgr>.Instance.GetBuildSettingCount(); ++ i)
             {
-                var temp = Singleton<FamilySettingMgr>.Instance.CheckBuildCanUpgrade(i, FamilyManager.Instance.SelfFamily.BuildingLv[i]);
+                var canUpgrade = Singleton<FamilySettingMgr>.Instance.CheckBuildCanUpgrade(i, FamilyManager.Instance.SelfFamily.BuildingLv[i]);
 
                 if(i == 0)
                 {
-                    if(temp)
+                    if(canUpgrade)
                     {
-                        state = temp;
+                        state = canUpgrade;
                     }
                 }
-                else if(temp == true && FamilyManager.Instance.SelfFamily.BuildingLv[0] > FamilyManager.Instance.SelfFamily.BuildingLv[i])
+                else if(canUpgrade == true && FamilyManager.Instance.SelfFamily.BuildingLv[0] > FamilyManager.Instance.SelfFamily.BuildingLv[i])
                 {
-                    state = temp && FamilyManager.Instance.SelfFamily.BuildingLv[0] > FamilyManager.Instance.SelfFamily.BuildingLv[i];
+                    state = canUpgrade && FamilyManager.Instance.SelfFamily.BuildingLv[0] > FamilyManager.Instance.SelfFamily.BuildingLv[i];
                 }
 
                 // This check sets the final result. The loop stops at the first building that can
                 // be upgraded, so state is true exactly when any building can be upgraded.
-                if(temp == true)
+                if(canUpgrade == true)
                 {
-                    state = temp;
+                    state = canUpgrade;
                     break;
                 }
             }
