@@ -268,20 +268,20 @@ public class UILockMonsterTower : UIBase {
             if (kv.Value.needMission > nMaxLevel)
             {
                 var obj = viewGrid.AddChildFromTemplate(mTempItem.gameObject, kv.Key.ToString());
-                var temp = obj.GetComponent<BattleLvRewardItem>();
-                temp.namLab.text = string.Format("第{0}波",kv.Value.needMission);
+                var rewardRow = obj.GetComponent<BattleLvRewardItem>();
+                rewardRow.namLab.text = string.Format("第{0}波",kv.Value.needMission);
                 // Each row has a fixed number of item slots; extra rewards are cut off and unused
                 // slots are hidden.
-                for (int i = 0; i < kv.Value.rewardList.Count && i < temp.rewardItems.Length; i++)
+                for (int i = 0; i < kv.Value.rewardList.Count && i < rewardRow.rewardItems.Length; i++)
                 {
-                    temp.rewardItems[i].Init(kv.Value.rewardList[i]);
-                    temp.rewardItems[i].FastSetClickDefault();
-                    temp.rewardItems[i].gameObject.SetActive(true);
+                    rewardRow.rewardItems[i].Init(kv.Value.rewardList[i]);
+                    rewardRow.rewardItems[i].FastSetClickDefault();
+                    rewardRow.rewardItems[i].gameObject.SetActive(true);
                 }
 
-                for (int i = kv.Value.rewardList.Count; i < temp.rewardItems.Length; i++)
+                for (int i = kv.Value.rewardList.Count; i < rewardRow.rewardItems.Length; i++)
                 {
-                    temp.rewardItems[i].gameObject.SetActive(false);
+                    rewardRow.rewardItems[i].gameObject.SetActive(false);
                 }
             }
         }

@@ -223,11 +223,11 @@ public class UILogin : UIBase
         if (!string.IsNullOrEmpty(value))
         {
             // The stored value is "account$password". A value with no '$' has no second element,
-            // and info1[1] would throw.
-            string[] info1 = value.Split(new char[1] {'$'});
+            // and accountAndPwd[1] would throw.
+            string[] accountAndPwd = value.Split(new char[1] {'$'});
 
-            mInputAccount.value = info1[0];
-            mInputPwd.value = info1[1];
+            mInputAccount.value = accountAndPwd[0];
+            mInputPwd.value = accountAndPwd[1];
         }
         float width = ScreenInfo.Instance.GetUIFullScreenWidth() * 1.0f / ScreenInfo.mDevelopWidth;
         float height = ScreenInfo.Instance.GetUIFullScreenHeight() * 1.0f / ScreenInfo.mDevelopHeight;

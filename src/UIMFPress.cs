@@ -54,11 +54,11 @@ public class UIMFPress : MonoBehaviour
 
 
         // The bottom-left corner of mUp in screen space becomes the origin for touch coordinates.
-        Vector3 v = this.mUp.transform.localPosition - Vector3.right * mUp.width / 2.0f - Vector3.up * mUp.height / 2.0f;
+        Vector3 cornerLocal = this.mUp.transform.localPosition - Vector3.right * mUp.width / 2.0f - Vector3.up * mUp.height / 2.0f;
 
-        Vector3 p = this.mUp.transform.parent.TransformPoint(v);
-        Vector3 p2 = UIManager.Instance.uicamera.GetComponent<Camera>().WorldToScreenPoint(p);
-        this.offset = new Vector2(p2.x, p2.y);
+        Vector3 cornerWorld = this.mUp.transform.parent.TransformPoint(cornerLocal);
+        Vector3 cornerScreen = UIManager.Instance.uicamera.GetComponent<Camera>().WorldToScreenPoint(cornerWorld);
+        this.offset = new Vector2(cornerScreen.x, cornerScreen.y);
     }
 
     void OnPress(bool isPressed)

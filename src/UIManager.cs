@@ -154,8 +154,8 @@ public class UIManager
         {
             if(phoneModle.Contains(tab.GetString(i,"phonevender","")) && phoneModle.Contains(tab.GetString(i, "version", "")))
             {
-                string[] temp = tab.GetString(i,"distance", "0,0,0,0").Split(new char[] { ',' });
-                SpecialMobilePhoneScreen = new Rect(int.Parse(temp[0]), int.Parse(temp[1]), int.Parse(temp[2]), int.Parse(temp[3]));
+                string[] distance = tab.GetString(i,"distance", "0,0,0,0").Split(new char[] { ',' });
+                SpecialMobilePhoneScreen = new Rect(int.Parse(distance[0]), int.Parse(distance[1]), int.Parse(distance[2]), int.Parse(distance[3]));
                 return;
             }
         }

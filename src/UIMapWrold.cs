@@ -160,7 +160,7 @@ public class UIMapWrold : MonoBehaviour
                 // therefore removes at most one stale entry and then restarts, and the loop ends
                 // when a full pass finds nothing to remove.
                 var npcLst = mServerNpc.GetEnumerator();
-                bool flag = true;
+                bool noneRemoved = true;
                 while (npcLst.MoveNext())
                 {
                     bool has = false;
@@ -177,11 +177,11 @@ public class UIMapWrold : MonoBehaviour
                         var info = mServerNpc[npcLst.Current.Key];
                         ReleaseResource(info);
                         mServerNpc.Remove(npcLst.Current.Key);
-                        flag = false;
+                        noneRemoved = false;
                         break;
                     }
                 }
-                if (flag) break;
+                if (noneRemoved) break;
             }
             //添加新组队的Npc
             for (int i = 0; i < listNpcId.Count; i++)
@@ -612,13 +612,13 @@ public class UIMapWrold : MonoBehaviour
     //摸拟跑去一个Npc
     void GotoNpc(int tempId, int index = 0)
     {
-        var enum1 = MapManager.Instance.dicMapNpcPos;
-        if (enum1.ContainsKey(LevelManager.currentMapId))
+        var mapNpcPos = MapManager.Instance.dicMapNpcPos;
+        if (mapNpcPos.ContainsKey(LevelManager.currentMapId))
         {
-            var enum2 = enum1[LevelManager.currentMapId];
-            if (enum2.ContainsKey(tempId))
+            var npcPosByTemplate = mapNpcPos[LevelManager.currentMapId];
+            if (npcPosByTemplate.ContainsKey(tempId))
             {
-                if (enum2[tempId].Count > index)
+                if (npcPosByTemplate[tempId].Count > index)
                 {
                     var npc = NpcSetting.LoadNpcTemplateData(tempId);
                     AutoPathCallBack.Callback_AutoPath fp = null;
@@ -632,7 +632,7 @@ public class UIMapWrold : MonoBehaviour
                     {
                         fp = FinishAutoPath;
                     }
-                    GotoPos(LevelManager.currentMapId, (int)enum2[tempId][index].posX, (int)enum2[tempId][index].posY, new AutoPathCallBack(fp, tempId, eAutoPathTargetType.npc));
+                    GotoPos(LevelManager.currentMapId, (int)npcPosByTemplate[tempId][index].posX, (int)npcPosByTemplate[tempId][index].posY, new AutoPathCallBack(fp, tempId, eAutoPathTargetType.npc));
                 }
             }
         }
@@ -721,7 +721,7 @@ public class UIMapWrold : MonoBehaviour
                 myPos = cache[0];
                 need = true;
             }
-            Vector3 temp = GetWorldToUIPos(myPos);
+            Vector3 uiPos = GetWorldToUIPos(myPos);
             // Steps taken when already within 0.1 of the waypoint add no marker.
             if (dis > 0.1f)
             {
@@ -729,20 +729,20 @@ public class UIMapWrold : MonoBehaviour
                 {
                     Vector3 curr = allPos[allPos.Count - 1];
                     Vector3 prev = allPos[allPos.Count - 2];
-                    float angle = Vector3.Angle(curr - prev, temp - curr);
+                    float angle = Vector3.Angle(curr - prev, uiPos - curr);
                     // When a marker would lie nearly in line with the previous two and closer than
                     // 10 UI units, the last marker is replaced rather than stacked. This keeps
                     // straight runs sparse.
                     if (angle < 5.0f)//角度很小的时候就不用一直存加载过的
                     {
                         //距离小于10，移除
-                        if ((temp - curr).magnitude < 10.0f)
+                        if ((uiPos - curr).magnitude < 10.0f)
                         {
                             allPos.RemoveAt(allPos.Count - 1);
                         }
                     }
                 }
-                allPos.Add(temp);
+                allPos.Add(uiPos);
             }
             if (need)
             {

@@ -97,8 +97,8 @@ public class UIMaterial : UIBase
 
 		for(; i < lstTypes.Count; i++)
 		{
-			MaterialType data2;
-			if(UIMaterialInfo.Instance.TryGetMaterialType(lstTypes[i], out data2))
+			MaterialType materialType;
+			if(UIMaterialInfo.Instance.TryGetMaterialType(lstTypes[i], out materialType))
 			{
 				MaterialFBType item = GetFbItem(i, lstTypes[i]);
 
@@ -158,9 +158,9 @@ public class UIMaterial : UIBase
 		}
 		else
 		{
-			GameObject tmp = Instantiate(mFbItem, mFbGrid.transform, "fbItem_" + nId);
+			GameObject fbObj = Instantiate(mFbItem, mFbGrid.transform, "fbItem_" + nId);
 			
-			item = tmp.GetComponent<MaterialFBType>();
+			item = fbObj.GetComponent<MaterialFBType>();
 			
 			item.gameObject.SetActive(true);
 		}

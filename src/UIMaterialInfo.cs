@@ -94,16 +94,16 @@ public class UIMaterialInfo
             //vip价格
             for (int j = 0; j < 3; ++j)
             {
-                MaterialVip data1 = new MaterialVip();
-                data1.vipLevel = tabFile.GetInteger(i, "VipLevel" + (j + 1), 0);
+                MaterialVip vipData = new MaterialVip();
+                vipData.vipLevel = tabFile.GetInteger(i, "VipLevel" + (j + 1), 0);
                 string vipCost = tabFile.GetString(i, "VipCost" + (j + 1), "").Trim(';');
                 string[] vipCostArr = vipCost.Split(',');
                 if (vipCostArr.Length == 2)
                 {
-                    data1.type = (eCurrencyType)(Convert.ToInt32(vipCostArr[0]));
-                    data1.cost = Convert.ToInt32(vipCostArr[1]);
-                    data1.times = j + 1;
-                    materialType.vipReq.Add(data1);
+                    vipData.type = (eCurrencyType)(Convert.ToInt32(vipCostArr[0]));
+                    vipData.cost = Convert.ToInt32(vipCostArr[1]);
+                    vipData.times = j + 1;
+                    materialType.vipReq.Add(vipData);
                 }
             }
 
