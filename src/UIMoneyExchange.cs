@@ -80,35 +80,35 @@ public class UIMoneyExchange : UIBase
     /// </summary>
     public void OnClickNumKey(KeyChar s)
     {
-        int num;
-        if (int.TryParse(s.value, out num))
+        int digit;
+        if (int.TryParse(s.value, out digit))
         {
             // The first digit replaces zero. The setter then clamps it to the balance.
             if (this.buyNum == 0)
             {
-                if (num >= Player.me.GetMyECNum(mEc_SelectType))
+                if (digit >= Player.me.GetMyECNum(mEc_SelectType))
                 {
                     UIManager.Instance.PushScreenTip(GameUtils.GetECName((int)mEc_SelectType) + "不足");
                 }
 
-                this.buyNum = num;
+                this.buyNum = digit;
                 return;
             }
             // Example: amount 12 plus key 5 gives 125, which must not exceed the balance and,
             // times the rate, must stay within 200,000,000.
-            if (this.buyNum * 10 + num > Player.me.GetMyECNum(mEc_SelectType))
+            if (this.buyNum * 10 + digit > Player.me.GetMyECNum(mEc_SelectType))
             {
                 UIManager.Instance.PushScreenTip(GameUtils.GetECName((int)mEc_SelectType) + StringsMgr.MoneyNotEnoughTip[2]);
                 return;
             }
-            else if (mRate * (this.buyNum * 10 + num) > 200000000)
+            else if (mRate * (this.buyNum * 10 + digit) > 200000000)
             {
                 UIManager.Instance.PushScreenTip("每次兌換不能超過2億");
                 return;
             }
             else
             {
-                this.buyNum = this.buyNum * 10 + num;
+                this.buyNum = this.buyNum * 10 + digit;
             }
         }
     }
@@ -184,9 +184,9 @@ public class UIMoneyExchange : UIBase
             return;
         }
 
-        int num = Player.me.GetMyECNum(mTargetType);
+        int ownedNum = Player.me.GetMyECNum(mTargetType);
         // Example: 899,000,000 owned plus 1,000,000 incoming reaches 900,000,000 and is refused.
-        if (num + _mBuyNum * mRate >= 900000000)
+        if (ownedNum + _mBuyNum * mRate >= 900000000)
         {
             UIManager.Instance.PushScreenTip("貨幣已達上限");
             return;
@@ -272,18 +272,18 @@ public class UIMoneyExchange : UIBase
         while (iter.MoveNext())
         {
             int key = (int)(double)iter.Current;
-            Dictionary<int, int> temp = new Dictionary<int, int>();
-            LuaInterface.LuaTable t = luataleEc[key] as LuaInterface.LuaTable;
-            var iter1 = t.Keys.GetEnumerator();
+            Dictionary<int, int> rates = new Dictionary<int, int>();
+            LuaInterface.LuaTable rateTable = luataleEc[key] as LuaInterface.LuaTable;
+            var rateIter = rateTable.Keys.GetEnumerator();
             int j = 0;
-            while (iter1.MoveNext())
+            while (rateIter.MoveNext())
             {
-                int k = (int)(double)iter1.Current;
-                int value = (int)(double)t[k];
-                temp.Add(k, value);
+                int k = (int)(double)rateIter.Current;
+                int value = (int)(double)rateTable[k];
+                rates.Add(k, value);
                 j++;
             }
-            mDicECNum.Add(key, temp);
+            mDicECNum.Add(key, rates);
         }
         ShowRateLabs();
         InitTitle();

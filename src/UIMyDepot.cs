@@ -91,19 +91,19 @@ public class UIMyDepot : MonoBehaviour
     {
         // Every clickable widget is routed here by its name: a prefix, then an underscore and a
         // payload. Slot names hold the item id, with 0 meaning an empty slot. Names without an
-        // underscore, such as "btnOk" or "depotBagbtn", match on the whole name, and temp[1] is
+        // underscore, such as "btnOk" or "depotBagbtn", match on the whole name, and nameParts[1] is
         // only read in branches whose names carry a payload.
-        string[] temp = obj.name.Split('_');
-        if (temp[0].Equals("bag"))
+        string[] nameParts = obj.name.Split('_');
+        if (nameParts[0].Equals("bag"))
         {
             uint id;
-            if (uint.TryParse(temp[1], out id))
+            if (uint.TryParse(nameParts[1], out id))
             {
                 // An id of 0 comes from an empty slot and does not replace the current selection.
                 // It can still reach ShowTips below.
-                if (temp[0].Equals("bag") && id > 0)
+                if (nameParts[0].Equals("bag") && id > 0)
                 {
-                    mBtnDepotName = temp[0].ToString();
+                    mBtnDepotName = nameParts[0].ToString();
                     mid = id;
                 }
 
@@ -113,48 +113,48 @@ public class UIMyDepot : MonoBehaviour
                 }
             }
         }
-        else if (temp[0].Equals("equipment"))
+        else if (nameParts[0].Equals("equipment"))
         {
             uint id;
-            if (uint.TryParse(temp[1], out id) && id > 0)
+            if (uint.TryParse(nameParts[1], out id) && id > 0)
             {
                 UIManager.Instance.ShowTips(id, null, false);
             }
         }
-        else if (temp[0].Equals("bagfilter"))
+        else if (nameParts[0].Equals("bagfilter"))
         {
             mBagFilterObj.SetActive(false);
-            if (mCurFilter.Equals(temp[1]))
+            if (mCurFilter.Equals(nameParts[1]))
             {
                 return;
             }
-            mCurFilter = temp[1];
+            mCurFilter = nameParts[1];
             mBagFileterBtn.mDes.text = mCurFilter;
             RefreshDepot();
         }
-        else if (temp[0].Equals("sortBtn"))
+        else if (nameParts[0].Equals("sortBtn"))
         {
             BagInfo.Instance.SortBag();
             Messenger<bool>.Broadcast("Key_ShowResetBag",true);
             RefreshDepot();
         }
-        else if (temp[0].Equals("depotBtn"))
+        else if (nameParts[0].Equals("depotBtn"))
         {
             BagInfo.Instance.DepotBag();
             leftDepotbox();
         }
-        else if (temp[0].Equals("filterBtn")) 
+        else if (nameParts[0].Equals("filterBtn")) 
         {
             ShowBagFilterObj();
         }
-        else if (temp[0].Equals(mUIid))
+        else if (nameParts[0].Equals(mUIid))
         {
             uint id;
-            if (uint.TryParse(temp[1], out id))
+            if (uint.TryParse(nameParts[1], out id))
             {
-                if (temp[0].Equals(mUIid) && id > 0)
+                if (nameParts[0].Equals(mUIid) && id > 0)
                 {
-                    mBtnDepotName = temp[0].ToString();
+                    mBtnDepotName = nameParts[0].ToString();
                     mid = id;
                 }
                 if (numberF)
@@ -166,16 +166,16 @@ public class UIMyDepot : MonoBehaviour
             }
         }
 		
-		else if(temp[0].Equals("btnOk"))
+		else if(nameParts[0].Equals("btnOk"))
 		{
 			OnBag();
             mBtnPanel.SetActive(false);
 		}
-		else if(temp[0].Equals("btnCancel"))
+		else if(nameParts[0].Equals("btnCancel"))
 		{
             mBtnPanel.SetActive(false);
 		}
-		else if(temp[0].Equals("depotBagbtn"))
+		else if(nameParts[0].Equals("depotBagbtn"))
 		{
 		    string strbag = "bag";
 			OnClickBag(strbag);
@@ -184,14 +184,14 @@ public class UIMyDepot : MonoBehaviour
 			// unlock material.
 			mItemPosType = 1;
 		}
-		else if(temp[0].Equals("leftdepot"))
+		else if(nameParts[0].Equals("leftdepot"))
 		{
 		    string strLeftDepot = "depot";
 			OnClickBag(strLeftDepot);
 			mItemPosType = 2;
 		}
         
-        else if (temp[0].Equals("item"))
+        else if (nameParts[0].Equals("item"))
         {
             switch (mItemPosType)
             {
@@ -273,8 +273,8 @@ public class UIMyDepot : MonoBehaviour
                     {
                         for (int x = 0; x < itemRoomm.width; x++)
                         {
-                            uint tmp = itemRoomm.GetCell(x, y);
-                            if (tmp == 0)
+                            uint cellItemId = itemRoomm.GetCell(x, y);
+                            if (cellItemId == 0)
                             {
                                 // The client only sends the switch request here; the grids are
                                 // redrawn later, when the UpdateItemRoom message arrives.
@@ -310,8 +310,8 @@ public class UIMyDepot : MonoBehaviour
                     {
                         for (int x = 0; x < itemRoomm.width; x++)
                         {
-                            uint tmp = itemRoomm.GetCell(x, y);
-                            if (tmp == 0)
+                            uint cellItemId = itemRoomm.GetCell(x, y);
+                            if (cellItemId == 0)
                             {
                                 ProtocolFuns.ItemSwitch(pos, new ItemPos() { room = ITEM_ROOM.MAINBAG, x = x, y = y });
                                 found = true;
@@ -508,7 +508,7 @@ public class UIMyDepot : MonoBehaviour
                     {
                         index = lieShu;
                     }
-                    UIPropItem temp = mDepotGrid.transform.GetChild(index).GetComponent<UIPropItem>();
+                    UIPropItem cell = mDepotGrid.transform.GetChild(index).GetComponent<UIPropItem>();
                     uint id = itemRoom.GetCell(x, y);
                     bool isbox = true;
                     if (id > 0)
@@ -516,9 +516,9 @@ public class UIMyDepot : MonoBehaviour
                         Item item = ItemManager.instance.GetItemByID(id);
                         if (CanShowInBag(item,lis))
                         {
-                            SetPropItemDisplayInfo(item, temp);
-                            temp.name = string.Format("bag_{0}", id);
-                            temp.CanClick = true;
+                            SetPropItemDisplayInfo(item, cell);
+                            cell.name = string.Format("bag_{0}", id);
+                            cell.CanClick = true;
                             lieShu++;
                         }
                         else
@@ -535,9 +535,9 @@ public class UIMyDepot : MonoBehaviour
                     // index. That slot is filled again by the next match, or cleared below.
                     if (!isbox)
                     {
-                        temp.ResetUI();
-                        temp.name = string.Format("bag_{0}", 0);
-                        temp.CanClick = false; 
+                        cell.ResetUI();
+                        cell.name = string.Format("bag_{0}", 0);
+                        cell.CanClick = false; 
                     }
                 }
             }
@@ -547,10 +547,10 @@ public class UIMyDepot : MonoBehaviour
                 // leaves any final row of placeholders untouched.
                 while (lieShu < itemRoom.maxWidth * (itemRoom.maxHeight - mingiens))
                 {
-                    UIPropItem temp = mDepotGrid.transform.GetChild(lieShu++).GetComponent<UIPropItem>();
-                    temp.ResetUI();
-                    temp.name = string.Format("bag_{0}", 0);
-                    temp.CanClick = false;
+                    UIPropItem cell = mDepotGrid.transform.GetChild(lieShu++).GetComponent<UIPropItem>();
+                    cell.ResetUI();
+                    cell.name = string.Format("bag_{0}", 0);
+                    cell.CanClick = false;
                 }
             }
     }
@@ -608,15 +608,15 @@ public class UIMyDepot : MonoBehaviour
                 // Storage ignores the filter when choosing what to show: every occupied cell is
                 // drawn and counted. Only the packing and the trailing clear below depend on the
                 // filter.
-                UIPropItem temp = mLeftDepotGrid.transform.GetChild(index).GetComponent<UIPropItem>();
+                UIPropItem cell = mLeftDepotGrid.transform.GetChild(index).GetComponent<UIPropItem>();
                 uint id = itemRoom.GetCell(x, y);
                 bool isbox = true;
                 if (id > 0)
                 {
                     Item item = ItemManager.instance.GetItemByID(id);
-                    SetPropItemDisplayInfo(item, temp);
-                    temp.name = string.Format("depot_{0}", id);
-                    temp.CanClick = true;
+                    SetPropItemDisplayInfo(item, cell);
+                    cell.name = string.Format("depot_{0}", id);
+                    cell.CanClick = true;
                     lieShu++;
                 }
                 else
@@ -626,9 +626,9 @@ public class UIMyDepot : MonoBehaviour
 
                 if (!isbox)
                 {
-                    temp.ResetUI();
-                    temp.name = string.Format("depot_{0}", 0);
-                    temp.CanClick = false;
+                    cell.ResetUI();
+                    cell.name = string.Format("depot_{0}", 0);
+                    cell.CanClick = false;
                 }
             }
         }
@@ -646,10 +646,10 @@ public class UIMyDepot : MonoBehaviour
             }
             while (lieShu < depotMaxCount)
             {
-                UIPropItem temp = mLeftDepotGrid.transform.GetChild(lieShu++).GetComponent<UIPropItem>();
-                temp.ResetUI();
-                temp.name = string.Format("depot_{0}", 0);
-                temp.CanClick = false;
+                UIPropItem cell = mLeftDepotGrid.transform.GetChild(lieShu++).GetComponent<UIPropItem>();
+                cell.ResetUI();
+                cell.name = string.Format("depot_{0}", 0);
+                cell.CanClick = false;
             }
         }
     }
@@ -749,15 +749,15 @@ public class UIMyDepot : MonoBehaviour
             if(pos.room == ITEM_ROOM.MAINBAG)
             {
                 ItemRoom itemRoom = PlayerItem.GetRoom(pos.room);
-                UIPropItem temp = mDepotGrid.transform.GetChild(pos.y * itemRoom.maxWidth + pos.x).GetComponent<UIPropItem>();
+                UIPropItem cell = mDepotGrid.transform.GetChild(pos.y * itemRoom.maxWidth + pos.x).GetComponent<UIPropItem>();
                 if (id > 0)
                 {
                     Item item = ItemManager.instance.GetItemByID(id);
                     if (item != null)
                     {
-                        SetPropItemDisplayInfo(item, temp);
-                        temp.name = string.Format("bag_{0}", id);
-                        temp.CanClick = true;
+                        SetPropItemDisplayInfo(item, cell);
+                        cell.name = string.Format("bag_{0}", id);
+                        cell.CanClick = true;
                     }
                 }
             }
@@ -843,10 +843,10 @@ public class UIMyDepot : MonoBehaviour
                 // rebuilt.
                 if (lis.Count == 0)
                 {
-                    UIPropItem temp = mDepotGrid.transform.GetChild(i).GetComponent<UIPropItem>();
-                    temp.ResetUI();
-                    temp.name = string.Format("bag_{0}", 0);
-                    temp.CanClick = false;
+                    UIPropItem cell = mDepotGrid.transform.GetChild(i).GetComponent<UIPropItem>();
+                    cell.ResetUI();
+                    cell.name = string.Format("bag_{0}", 0);
+                    cell.CanClick = false;
                 }
                 else
                 {
