@@ -33,7 +33,7 @@ public class UINewAutoFignt : MonoBehaviour {
         FactionSetting setting = FactionSetting.Instance;
         var skillid = setting.GetRouteSkill(player.factionId, 1);
 
-        UIMainGeneralItem obj = null;
+        UIMainGeneralItem skillItem = null;
 
         // Entries 0 and 5 both show the first normal skill; the loop below skips entry 5 so that
         // icon stays.
@@ -42,11 +42,11 @@ public class UINewAutoFignt : MonoBehaviour {
             FightSkill s = FightSkillManager.instance.GetSkill(Player.me.normalSkills[0], 1);
             if (s != null)
             {
-                obj = mSkillObjs[0];
-                DynamicAtlasMgr.Instance.SetUISprite(obj.mIcon, s.GetSkillIcon());
+                skillItem = mSkillObjs[0];
+                DynamicAtlasMgr.Instance.SetUISprite(skillItem.mIcon, s.GetSkillIcon());
 
-                obj = mSkillObjs[5];
-                DynamicAtlasMgr.Instance.SetUISprite(obj.mIcon, s.GetSkillIcon());
+                skillItem = mSkillObjs[5];
+                DynamicAtlasMgr.Instance.SetUISprite(skillItem.mIcon, s.GetSkillIcon());
             }
         }
 
@@ -55,21 +55,21 @@ public class UINewAutoFignt : MonoBehaviour {
         // the loop resumes at 7, so slot 7 is never read.
         for (int i = 1; i < 10; i++)
         {
-            int skillid2 = FightSkillShortCut.Instance.GetSkillIdBySlot(i + 1);
-            FightSkill skill = FightSkillManager.instance.GetSkill(skillid2, 1);
+            int slotSkillId = FightSkillShortCut.Instance.GetSkillIdBySlot(i + 1);
+            FightSkill skill = FightSkillManager.instance.GetSkill(slotSkillId, 1);
             if (skill != null)
             {
                 if (i == 5)
                     i += 1;
 
-                obj = mSkillObjs[i];
-                UIToggle toggle = obj.transform.GetChild(1).GetComponent<UIToggle>();
+                skillItem = mSkillObjs[i];
+                UIToggle toggle = skillItem.transform.GetChild(1).GetComponent<UIToggle>();
                 // A missing toggle ends the whole refresh, leaving later entries as they were.
                 if (toggle == null) return;
 
-                if (Player.me.GetNpc().skillList.HasLearnSkill(skillid2))
+                if (Player.me.GetNpc().skillList.HasLearnSkill(slotSkillId))
                 {
-                    DynamicAtlasMgr.Instance.SetUISprite(obj.mIcon, skill.GetSkillIcon());
+                    DynamicAtlasMgr.Instance.SetUISprite(skillItem.mIcon, skill.GetSkillIcon());
 
                     // Stored toggle states are applied only while the saved list is shorter than
                     // the entry array.
@@ -80,11 +80,11 @@ public class UINewAutoFignt : MonoBehaviour {
                         else
                             toggle.value = false;
                     }
-                    obj.gameObject.SetActive(true);
+                    skillItem.gameObject.SetActive(true);
                 }
                 else
                 {
-                    obj.gameObject.SetActive(false);
+                    skillItem.gameObject.SetActive(false);
                     toggle.value = false;
                 }
             }
@@ -98,13 +98,13 @@ public class UINewAutoFignt : MonoBehaviour {
     /// </summary>
     public void OnClickSkillSave()
     {
-        UIMainGeneralItem obj = null;
+        UIMainGeneralItem skillItem = null;
         for (int i = 1; i < mSkillObjs.Length; i++)
         {
-            obj = mSkillObjs[i];
-            if (obj.transform.childCount > 1)
+            skillItem = mSkillObjs[i];
+            if (skillItem.transform.childCount > 1)
             {
-                UIToggle toggle = obj.transform.GetChild(1).GetComponent<UIToggle>();
+                UIToggle toggle = skillItem.transform.GetChild(1).GetComponent<UIToggle>();
                 if (toggle == null) return;
 
                 if (UIButton.current && UIButton.current.gameObject == toggle.gameObject)

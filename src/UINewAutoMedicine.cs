@@ -41,25 +41,25 @@ public class UINewAutoMedicine : MonoBehaviour {
         mNearesItemList.Clear();
         int i = 0;
 
-        Transform childs = mAutoMedicineButtom.transform.GetChild(0);
-        Transform childs2 = mAutoMedicineButtom.transform.GetChild(3);
-        if (childs == null || childs2 == null) return;
+        Transform switchKnob = mAutoMedicineButtom.transform.GetChild(0);
+        Transform switchFill = mAutoMedicineButtom.transform.GetChild(3);
+        if (switchKnob == null || switchFill == null) return;
 
         // Puts the switch knob (±40) and fill width (114 or 0) straight at the end state, then
         // plays the tween in the matching direction.
         if (!AutoMedicine.GetAutoMedicine())
         {
-            childs.transform.localPosition = new Vector3(40, 0);
-            childs.GetComponent<TweenPosition>().PlayReverse();
-            childs2.GetComponent<UISprite>().width = 114;
-            childs2.GetComponent<TweenWidth>().PlayReverse();
+            switchKnob.transform.localPosition = new Vector3(40, 0);
+            switchKnob.GetComponent<TweenPosition>().PlayReverse();
+            switchFill.GetComponent<UISprite>().width = 114;
+            switchFill.GetComponent<TweenWidth>().PlayReverse();
         }
         else
         {
-            childs.transform.localPosition = new Vector3(-40, 0);
-            childs.GetComponent<TweenPosition>().PlayForward();
-            childs2.GetComponent<UISprite>().width = 0;
-            childs2.GetComponent<TweenWidth>().PlayForward();
+            switchKnob.transform.localPosition = new Vector3(-40, 0);
+            switchKnob.GetComponent<TweenPosition>().PlayForward();
+            switchFill.GetComponent<UISprite>().width = 0;
+            switchFill.GetComponent<TweenWidth>().PlayForward();
         }
 
         if (mGrid.transform.childCount <= 1)
@@ -103,8 +103,8 @@ public class UINewAutoMedicine : MonoBehaviour {
         {
             Transform sigleTran = mGrid.GetChild(j);
             Transform child = sigleTran.GetChild(1);
-            Transform child2 = sigleTran.GetChild(2);
-            child2.GetComponent<UIButton>().dragTarget = mScrollView.gameObject;
+            Transform toggleTran = sigleTran.GetChild(2);
+            toggleTran.GetComponent<UIButton>().dragTarget = mScrollView.gameObject;
             GameObject itemobj = sigleTran.GetChild(6).gameObject;
             Transform child3 = itemobj.transform.GetChild(4);
             Vector3 localpos = itemobj.transform.localPosition;
@@ -161,18 +161,18 @@ public class UINewAutoMedicine : MonoBehaviour {
 
             if (j == AutoMedicine.GetMedicineId())
             {
-                child2.GetComponent<UIToggle>().value = true;
+                toggleTran.GetComponent<UIToggle>().value = true;
             }
             else
             {
-                child2.GetComponent<UIToggle>().value = false;
+                toggleTran.GetComponent<UIToggle>().value = false;
             }
-            child2.name = string.Format("UIToggle_{0}", j);
+            toggleTran.name = string.Format("UIToggle_{0}", j);
             // The collider depth is set to 5 so the toggle can be hit above the overlapping
             // widgets.
-            localpos = child2.GetComponent<BoxCollider>().size;
+            localpos = toggleTran.GetComponent<BoxCollider>().size;
             localpos.z = 5;
-            child2.GetComponent<BoxCollider>().size = localpos;
+            toggleTran.GetComponent<BoxCollider>().size = localpos;
         }
 
         // Preview of the currently chosen potion. It is appended last, after the rows, in
@@ -368,21 +368,21 @@ public class UINewAutoMedicine : MonoBehaviour {
     /// </summary>
     public void OnClickAutoMedicineBtnSave(GameObject obj)
     {
-        TweenPosition childs = mAutoMedicineButtom.transform.GetChild(0).GetComponent<TweenPosition>();
-        TweenWidth childs2 = mAutoMedicineButtom.transform.GetChild(3).GetComponent<TweenWidth>();
-        if (childs == null || childs2 == null) return;
+        TweenPosition switchKnob = mAutoMedicineButtom.transform.GetChild(0).GetComponent<TweenPosition>();
+        TweenWidth switchFill = mAutoMedicineButtom.transform.GetChild(3).GetComponent<TweenWidth>();
+        if (switchKnob == null || switchFill == null) return;
 
         if (!AutoMedicine.GetAutoMedicine())
         {
             Messenger<bool>.Broadcast("Key_CheckAutoMedicineCount", AutoMedicine.GetAutoMedicineNum() <= Singleton<FastReminderMgr>.Instance.mFastReminderInfo.mAutoMedinceCount);
-            childs.PlayForward();
-            childs2.PlayForward();
+            switchKnob.PlayForward();
+            switchFill.PlayForward();
         }
         else
         {
             Messenger<bool>.Broadcast("Key_CheckAutoMedicineCount", false);
-            childs.PlayReverse();
-            childs2.PlayReverse();
+            switchKnob.PlayReverse();
+            switchFill.PlayReverse();
         }
         AutoMedicine.SetAutoMedicine();
         AutoMedicine.SaveAutoMedicine();
