@@ -166,18 +166,18 @@ public class UIPetAddPoint : UIBase
                 string dStr = UIHelper.GetMagicDesc(magicItem, false);
                 // Strips the zero value and colons from the description so the scaled number can
                 // be put in front.
-                string temp = dStr.Replace("]0[", "][").Replace(":", "").Replace("：", "");
+                string attrText = dStr.Replace("]0[", "][").Replace(":", "").Replace("：", "");
                 // Each point's effect scales with the pet's growth limit and is rounded to two
                 // decimals.
-                float num  = define.mPotencyMagicList[i].nNum * petItem.growLimit;
-                num = (float)Math.Round(num, 2);
+                float amount  = define.mPotencyMagicList[i].nNum * petItem.growLimit;
+                amount = (float)Math.Round(amount, 2);
                 if (desc != "")
                 {
-                    desc += "、" + num.ToString() + temp;
+                    desc += "、" + amount.ToString() + attrText;
                 }
                 else
                 {
-                    desc = num.ToString() + temp;
+                    desc = amount.ToString() + attrText;
                 }
                 
             }
@@ -223,11 +223,11 @@ public class UIPetAddPoint : UIBase
         {
             // Example: allot weights 3 of 10 with maxPotency 100 give a target of 30; 22 points so
             // far leave 8.
-            float temp1 = (float)petSetting.PotencyAllot[i] / totleAllot * petItem.maxPotency;
+            float targetPoints = (float)petSetting.PotencyAllot[i] / totleAllot * petItem.maxPotency;
             int propItemNum = petItem.potencyList[i] + PointItems[i].useNum;
             if (PointItems[i].getTargetPotency() < petItem.maxPotency * 0.6f)
             {
-                lerpDic.Add(i, temp1 - propItemNum);
+                lerpDic.Add(i, targetPoints - propItemNum);
             }
         }
         return lerpDic;
@@ -329,8 +329,8 @@ public class UIPetAddPoint : UIBase
         string[] attnameList = PetsSetting.attName;
         for (int i = 0; i < attnameList.Length; i++)
         {
-            GameObject temp = leftGrid.AddChildFromTemplate(tempPetAttr.gameObject, i.ToString());
-            PetAttrItem item = temp.GetComponent<PetAttrItem>();
+            GameObject attrObj = leftGrid.AddChildFromTemplate(tempPetAttr.gameObject, i.ToString());
+            PetAttrItem item = attrObj.GetComponent<PetAttrItem>();
             item.labLeftTitle.text = attnameList[i];
             LeftPetAttrList.Add(item);
         }
@@ -340,13 +340,13 @@ public class UIPetAddPoint : UIBase
     }
     private int GetpotencyValue(int index, float num)
     {
-        int temp = 0;
+        int potency = 0;
         if (index < petItem.finalPotencyList.Count)
         {
             // Truncated to int after scaling by num and the growth limit.
-            temp = (int)(petItem.finalPotencyList[index] * num * petItem.growLimit);
+            potency = (int)(petItem.finalPotencyList[index] * num * petItem.growLimit);
         }
-        return temp;
+        return potency;
     }
 
     //刷新右边
@@ -381,16 +381,16 @@ public class UIPetAddPoint : UIBase
     }
     public int GetUsedNum()
     {
-        int num = 0;
+        int usedNum = 0;
         for (int i = 0; i < PointItems.Length; i++)
         {
             // Counts only positive additions; ValueChange already clamps negatives to 0.
             if (PointItems[i].useNum > 0)
             {
-                num = num + PointItems[i].useNum;
+                usedNum = usedNum + PointItems[i].useNum;
             }
         }
-        return num;
+        return usedNum;
     }
 
     

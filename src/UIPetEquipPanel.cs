@@ -287,18 +287,18 @@ public class UIPetEquipPanel : MonoBehaviour
             tempList1 = CollectionsExtension.AsList(tempDic);
             for (int i = 0; i < tempList1.Count; i++)
             {
-                string str = NGUIText.StripSymbols(UIHelper.GetMagicDesc(tempList1[i]));
+                string attrDesc = NGUIText.StripSymbols(UIHelper.GetMagicDesc(tempList1[i]));
                 // Splits the description at its first space so the name and value line up in tab
                 // columns; a description with no space gives -1 and Substring throws.
-                int index = str.IndexOf(' ');
-                str = string.Format("{0}\t{1}", str.Substring(0, index), str.Substring(index));
+                int index = attrDesc.IndexOf(' ');
+                attrDesc = string.Format("{0}\t{1}", attrDesc.Substring(0, index), attrDesc.Substring(index));
                 if (tempStr == "")
                 {
-                    tempStr = str;
+                    tempStr = attrDesc;
                 }
                 else
                 {
-                    tempStr = string.Format("{0}\n{1}", tempStr, str);
+                    tempStr = string.Format("{0}\n{1}", tempStr, attrDesc);
                 }
             }
             petAttrLab.text = tempStr;
@@ -334,16 +334,16 @@ public class UIPetEquipPanel : MonoBehaviour
             tempList1 = CollectionsExtension.AsList(tempDic);
             for (int i = 0; i < tempList1.Count; i++)
             {
-                string str = NGUIText.StripSymbols(UIHelper.GetMagicDesc(tempList1[i]));
-                int index = str.IndexOf(' ');
-                str = string.Format("{0}\t{1}", str.Substring(0, index), str.Substring(index));
+                string attrDesc = NGUIText.StripSymbols(UIHelper.GetMagicDesc(tempList1[i]));
+                int index = attrDesc.IndexOf(' ');
+                attrDesc = string.Format("{0}\t{1}", attrDesc.Substring(0, index), attrDesc.Substring(index));
                 if (tempStr == "")
                 {
-                    tempStr = str;
+                    tempStr = attrDesc;
                 }
                 else
                 {
-                    tempStr = string.Format("{0}\n{1}", tempStr, str);
+                    tempStr = string.Format("{0}\n{1}", tempStr, attrDesc);
                 }
             }
             mMasterAttrLab.text = tempStr;

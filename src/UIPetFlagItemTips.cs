@@ -67,9 +67,9 @@ public class UIPetFlagItemTips : UIPropTipsBase
 
     private void ShowPetFlag()
     {
-        PetsSetting.PetFlag temp = PetsSetting.GetPetFlagById(CurItem.info.aryExtParam[0]);
+        PetsSetting.PetFlag petFlag = PetsSetting.GetPetFlagById(CurItem.info.aryExtParam[0]);
 
-        if (temp == null)
+        if (petFlag == null)
         {
             Debug.LogError("Pls check your Flag.txt!");
             return;
@@ -77,9 +77,9 @@ public class UIPetFlagItemTips : UIPropTipsBase
 
         //属性信息
         string attrDesc = "";
-        for (int i = 0; i < temp.listPetMagic.Count; i++)
+        for (int i = 0; i < petFlag.listPetMagic.Count; i++)
         {
-            string desc = NGUIText.StripSymbols(UIHelper.GetMagicDesc(temp.listPetMagic[i], false));
+            string desc = NGUIText.StripSymbols(UIHelper.GetMagicDesc(petFlag.listPetMagic[i], false));
 
             // Each attribute text is expected to contain a space. The first word is split off with
             // a tab, so "A +5" becomes "A\t +5".
@@ -99,12 +99,12 @@ public class UIPetFlagItemTips : UIPropTipsBase
         mAttrLab.text = attrDesc;
 
         //战斗力
-        mBattlePointLab.text = string.Format("上陣戰力：{0}", temp.nPetFightPower);
+        mBattlePointLab.text = string.Format("上陣戰力：{0}", petFlag.nPetFightPower);
 
         attrDesc = "";
-        for (int i = 0; i < temp.listMasterMagic.Count; i++)
+        for (int i = 0; i < petFlag.listMasterMagic.Count; i++)
         {
-            string desc = NGUIText.StripSymbols(UIHelper.GetMagicDesc(temp.listMasterMagic[i], false));
+            string desc = NGUIText.StripSymbols(UIHelper.GetMagicDesc(petFlag.listMasterMagic[i], false));
 
             int index = desc.IndexOf(' ');
 
@@ -122,15 +122,15 @@ public class UIPetFlagItemTips : UIPropTipsBase
         mMasterAttrLab.text = attrDesc;
 
         //战斗力
-        mMasterBattlePointLab.text = string.Format("護主戰力：{0}", temp.nMasterFightPower);
+        mMasterBattlePointLab.text = string.Format("護主戰力：{0}", petFlag.nMasterFightPower);
     }
 
     private void ShowPetWeapon()
     {
         // Always shows the level 1 weapon of the group given by the first extension parameter.
-        PetsSetting.PetWeapon temp = PetsSetting.GetPetWeaponByGroupAndLv(CurItem.info.aryExtParam[0], 1);
+        PetsSetting.PetWeapon petWeapon = PetsSetting.GetPetWeaponByGroupAndLv(CurItem.info.aryExtParam[0], 1);
 
-        if (temp == null)
+        if (petWeapon == null)
         {
             Debug.LogError("Pls check your Flag.txt!");
             return;
@@ -138,9 +138,9 @@ public class UIPetFlagItemTips : UIPropTipsBase
 
         //属性信息
         string attrDesc = "";
-        for (int i = 0; i < temp.listPetMagic.Count; i++)
+        for (int i = 0; i < petWeapon.listPetMagic.Count; i++)
         {
-            string desc = NGUIText.StripSymbols(UIHelper.GetMagicDesc(temp.listPetMagic[i], false));
+            string desc = NGUIText.StripSymbols(UIHelper.GetMagicDesc(petWeapon.listPetMagic[i], false));
 
             int index = desc.IndexOf(' ');
 
@@ -158,12 +158,12 @@ public class UIPetFlagItemTips : UIPropTipsBase
         mAttrLab.text = attrDesc;
 
         //战斗力
-        mBattlePointLab.text = string.Format("上陣戰力：{0}", temp.nPetFightPower);
+        mBattlePointLab.text = string.Format("上陣戰力：{0}", petWeapon.nPetFightPower);
 
         attrDesc = "";
-        for (int i = 0; i < temp.listMasterMagic.Count; i++)
+        for (int i = 0; i < petWeapon.listMasterMagic.Count; i++)
         {
-            string desc = NGUIText.StripSymbols(UIHelper.GetMagicDesc(temp.listMasterMagic[i], false));
+            string desc = NGUIText.StripSymbols(UIHelper.GetMagicDesc(petWeapon.listMasterMagic[i], false));
 
             int index = desc.IndexOf(' ');
 
@@ -181,7 +181,7 @@ public class UIPetFlagItemTips : UIPropTipsBase
         mMasterAttrLab.text = attrDesc;
 
         //战斗力
-        mMasterBattlePointLab.text = string.Format("護主戰力：{0}", temp.nMasterFightPower);
+        mMasterBattlePointLab.text = string.Format("護主戰力：{0}", petWeapon.nMasterFightPower);
     }
 
     protected override void SetBtnLayout()

@@ -254,18 +254,18 @@ public class UIPetFlagPage : MonoBehaviour
 			List<MagicAttrib> mMajgicList = nextFlag.listPetMagic;
 			for (int i = 0; i < mMajgicList.Count; i++)
 			{
-				string temp = NGUIText.StripSymbols(UIHelper.GetMagicDesc(mMajgicList[i]));
+				string attrDesc = NGUIText.StripSymbols(UIHelper.GetMagicDesc(mMajgicList[i]));
 				// Each line is split at its first space into "name<TAB>value". A description with
 				// no space makes IndexOf return -1, and Substring throws.
-				int id = temp.IndexOf(' '); temp = string.Format("{0}\t{1}", temp.Substring(0, id), temp.Substring(id));
+				int id = attrDesc.IndexOf(' '); attrDesc = string.Format("{0}\t{1}", attrDesc.Substring(0, id), attrDesc.Substring(id));
 				// Lines are joined with '\n' and there is no trailing newline.
 				if (sAttr == "")
 				{
-					sAttr = temp;
+					sAttr = attrDesc;
 				}
 				else
 				{
-					sAttr = string.Format("{0}\n{1}", sAttr, temp);
+					sAttr = string.Format("{0}\n{1}", sAttr, attrDesc);
 				}
 			}
 			nextPetAttrLab.text = sAttr;
@@ -275,15 +275,15 @@ public class UIPetFlagPage : MonoBehaviour
 			mMajgicList = nextFlag.listMasterMagic;
 			for (int i = 0; i < mMajgicList.Count; i++)
 			{
-				string temp = NGUIText.StripSymbols(UIHelper.GetMagicDesc(mMajgicList[i]));
-				int id = temp.IndexOf(' '); temp = string.Format("{0}\t{1}", temp.Substring(0, id), temp.Substring(id));
+				string attrDesc = NGUIText.StripSymbols(UIHelper.GetMagicDesc(mMajgicList[i]));
+				int id = attrDesc.IndexOf(' '); attrDesc = string.Format("{0}\t{1}", attrDesc.Substring(0, id), attrDesc.Substring(id));
 				if (sAttr == "")
 				{
-					sAttr = temp;
+					sAttr = attrDesc;
 				}
 				else
 				{
-					sAttr = string.Format("{0}\n{1}", sAttr, temp);
+					sAttr = string.Format("{0}\n{1}", sAttr, attrDesc);
 				}
 			}
 			nextMasterAttrLab.text = sAttr;
@@ -320,15 +320,15 @@ public class UIPetFlagPage : MonoBehaviour
 		List<MagicAttrib> mMajgicList = curFlag.listPetMagic;
 		for (int i = 0; i < mMajgicList.Count; i++)
 		{
-			string temp = NGUIText.StripSymbols(UIHelper.GetMagicDesc(mMajgicList[i]));
-			int id = temp.IndexOf(' '); temp = string.Format("{0}\t{1}", temp.Substring(0, id), temp.Substring(id));
+			string attrDesc = NGUIText.StripSymbols(UIHelper.GetMagicDesc(mMajgicList[i]));
+			int id = attrDesc.IndexOf(' '); attrDesc = string.Format("{0}\t{1}", attrDesc.Substring(0, id), attrDesc.Substring(id));
 			if (sAttr == "")
 			{
-				sAttr = temp;
+				sAttr = attrDesc;
 			}
 			else
 			{
-				sAttr = string.Format("{0}\n{1}", sAttr, temp);
+				sAttr = string.Format("{0}\n{1}", sAttr, attrDesc);
 			}
 		}
 		curPetAttrLab.text = sAttr;
@@ -337,15 +337,15 @@ public class UIPetFlagPage : MonoBehaviour
 		mMajgicList = curFlag.listMasterMagic;
 		for (int i = 0; i < mMajgicList.Count; i++)
 		{
-			string temp = NGUIText.StripSymbols(UIHelper.GetMagicDesc(mMajgicList[i]));
-			int id = temp.IndexOf(' '); temp = string.Format("{0}\t{1}", temp.Substring(0, id), temp.Substring(id));
+			string attrDesc = NGUIText.StripSymbols(UIHelper.GetMagicDesc(mMajgicList[i]));
+			int id = attrDesc.IndexOf(' '); attrDesc = string.Format("{0}\t{1}", attrDesc.Substring(0, id), attrDesc.Substring(id));
 			if (sAttr == "")
 			{
-				sAttr = temp;
+				sAttr = attrDesc;
 			}
 			else
 			{
-				sAttr = string.Format("{0}\n{1}", sAttr, temp);
+				sAttr = string.Format("{0}\n{1}", sAttr, attrDesc);
 			}
 		}
 		curMasterAttrLab.text = sAttr;

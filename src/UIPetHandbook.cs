@@ -78,12 +78,12 @@ public class UIPetHandbook : MonoBehaviour
         // are hidden below.
         for (int i = 0; i < magicList.Count && i < attrItemList.Length; i++)
         {
-            string temp = UIHelper.ClearColorSymbol(UIHelper.GetMagicDesc(magicList[i]));
-            int k = temp.IndexOf(' ');
+            string attrDesc = UIHelper.ClearColorSymbol(UIHelper.GetMagicDesc(magicList[i]));
+            int k = attrDesc.IndexOf(' ');
             // Title is everything before the first space, value is the rest with "+" removed; a
             // description with no space gives k = -1 and Substring(0, -1) throws.
-            attrItemList[i].labLeftTitle.text = temp.Substring(0, k);
-            attrItemList[i].labRightValue.text = temp.Substring(k).Replace("+", "");
+            attrItemList[i].labLeftTitle.text = attrDesc.Substring(0, k);
+            attrItemList[i].labRightValue.text = attrDesc.Substring(k).Replace("+", "");
             attrItemList[i].gameObject.SetActive(true);
         }
 
@@ -209,13 +209,13 @@ public class UIPetHandbook : MonoBehaviour
         mPetName.text = ItemManager.GetColorStr(petSetting.petName, petSetting.qlt);
         mgetway.text = string.Format("{0}", petSetting.getway);
 
-        string temp = ("上陣" + Global.BattlePointChange(petSetting.nFightPower, 2));
+        string fightPowerText = ("上陣" + Global.BattlePointChange(petSetting.nFightPower, 2));
         // Guard power depends on the player's level, so this label changes with the player even
         // for the same pet.
         PetsSetting.GiveMasterInfo guardPolicy = PetsSetting.GetMasterInfo(petSetting.nNameGroup, Player.me.GetLevel());
-        string temp1 = "護主" + Global.BattlePointChange(guardPolicy.nBattlePoint, 2);
-        xiuweiLab.text = temp;
-        xiuweiLabhuzhu.text = temp1;
+        string guardPowerText = "護主" + Global.BattlePointChange(guardPolicy.nBattlePoint, 2);
+        xiuweiLab.text = fightPowerText;
+        xiuweiLabhuzhu.text = guardPowerText;
 
         PetsSetting.PetRace petRaceData = PetsSetting.GetRaceDataById(petSetting.raceId);
         mRaceIcon.GetComponent<UIButton>().normalSprite = petRaceData.iconName;

@@ -242,8 +242,8 @@ public class UIPetTips : UIBase
 
                 // Bar fill is current over cap, e.g. 900 / 1200 = 0.75; a cap of 0 gives NaN or
                 // infinity.
-                var rate2 = value / (float)petItem.aptitudesULList[i];
-                listPetAttrItems[i].mProgress.value = rate2;
+                var fillRate = value / (float)petItem.aptitudesULList[i];
+                listPetAttrItems[i].mProgress.value = fillRate;
 
                 if (listPetAttrItems[i].mBg)
                 {
@@ -440,10 +440,10 @@ public class UIPetTips : UIBase
         role.updateWhenOffscreen = true;
 
         int npcId = PetsSetting.GetDicPetBaseDataById(petItem.petID).npcID;
-        NpcTemplate temp = NpcSetting.LoadNpcTemplateData(npcId);
-        string resName = temp.res;
+        NpcTemplate npcTemplate = NpcSetting.LoadNpcTemplateData(npcId);
+        string resName = npcTemplate.res;
         string skeletonPath = string.Format("actorskeleton/{0}", resName);
-        string meshPath = string.Format("{0}_Mesh", temp.res);
+        string meshPath = string.Format("{0}_Mesh", npcTemplate.res);
         role.SetSkeletonPath(skeletonPath, meshPath, eAssetLoadQueue.Front);
         role.SetLayer(Layers.UIMesh);
 

@@ -152,15 +152,15 @@ public class UIPetWeaponPage : MonoBehaviour
             List<MagicAttrib> mMajgicList = curWeapon.listPetMagic;
             for (int i = 0; i < mMajgicList.Count; i++)
             {
-                string temp = NGUIText.StripSymbols(UIHelper.GetMagicDesc(mMajgicList[i]));
-                int id = temp.IndexOf(' '); temp = string.Format("{0}\t{1}", temp.Substring(0, id), temp.Substring(id));
+                string attrDesc = NGUIText.StripSymbols(UIHelper.GetMagicDesc(mMajgicList[i]));
+                int id = attrDesc.IndexOf(' '); attrDesc = string.Format("{0}\t{1}", attrDesc.Substring(0, id), attrDesc.Substring(id));
                 if (sAttr == "")
                 {
-                    sAttr = temp;
+                    sAttr = attrDesc;
                 }
                 else
                 {
-                    sAttr = string.Format("{0}\n{1}", sAttr, temp);
+                    sAttr = string.Format("{0}\n{1}", sAttr, attrDesc);
                 }
             }
             curPetAttr.text = sAttr;
@@ -169,15 +169,15 @@ public class UIPetWeaponPage : MonoBehaviour
             mMajgicList = curWeapon.listMasterMagic;
             for (int i = 0; i < mMajgicList.Count; i++)
             {
-                string temp = NGUIText.StripSymbols(UIHelper.GetMagicDesc(mMajgicList[i]));
-                int id = temp.IndexOf(' '); temp = string.Format("{0}\t{1}", temp.Substring(0, id), temp.Substring(id));
+                string attrDesc = NGUIText.StripSymbols(UIHelper.GetMagicDesc(mMajgicList[i]));
+                int id = attrDesc.IndexOf(' '); attrDesc = string.Format("{0}\t{1}", attrDesc.Substring(0, id), attrDesc.Substring(id));
                 if (sAttr == "")
                 {
-                    sAttr = temp;
+                    sAttr = attrDesc;
                 }
                 else
                 {
-                    sAttr = string.Format("{0}\n{1}", sAttr, temp);
+                    sAttr = string.Format("{0}\n{1}", sAttr, attrDesc);
                 }
             }
             curMasterAttr.text = sAttr;
@@ -229,16 +229,16 @@ public class UIPetWeaponPage : MonoBehaviour
             List<MagicAttrib> mMajgicList = nextWeapon.listPetMagic;
             for (int i = 0; i < mMajgicList.Count; i++)
             {
-                string temp = NGUIText.StripSymbols(UIHelper.GetMagicDesc(mMajgicList[i]));
-                int id = temp.IndexOf(' '); temp = string.Format("{0}\t{1}", temp.Substring(0, id), temp.Substring(id));
+                string attrDesc = NGUIText.StripSymbols(UIHelper.GetMagicDesc(mMajgicList[i]));
+                int id = attrDesc.IndexOf(' '); attrDesc = string.Format("{0}\t{1}", attrDesc.Substring(0, id), attrDesc.Substring(id));
 
                 if (sAttr == "")
                 {
-                    sAttr = temp;
+                    sAttr = attrDesc;
                 }
                 else
                 {
-                    sAttr = string.Format("{0}\n{1}", sAttr, temp);
+                    sAttr = string.Format("{0}\n{1}", sAttr, attrDesc);
                 }
             }
             this.nextPetAttr.text = sAttr;
@@ -248,16 +248,16 @@ public class UIPetWeaponPage : MonoBehaviour
             mMajgicList = nextWeapon.listMasterMagic;
             for (int i = 0; i < mMajgicList.Count; i++)
             {
-                string temp = NGUIText.StripSymbols(UIHelper.GetMagicDesc(mMajgicList[i]));
-                int id = temp.IndexOf(' '); temp = string.Format("{0}\t{1}", temp.Substring(0, id), temp.Substring(id));
+                string attrDesc = NGUIText.StripSymbols(UIHelper.GetMagicDesc(mMajgicList[i]));
+                int id = attrDesc.IndexOf(' '); attrDesc = string.Format("{0}\t{1}", attrDesc.Substring(0, id), attrDesc.Substring(id));
 
                 if (sAttr == "")
                 {
-                    sAttr = temp;
+                    sAttr = attrDesc;
                 }
                 else
                 {
-                    sAttr = string.Format("{0}\n{1}", sAttr, temp);
+                    sAttr = string.Format("{0}\n{1}", sAttr, attrDesc);
                 }
             }
             nextMasterAttr.text = sAttr;

@@ -281,7 +281,7 @@ public class UIPets : UIBase
         // -1 marks an empty battle-queue slot.
         if (listBattleQueue.Contains(-1))
         {
-            int num = 0;
+            int openSlotCount = 0;
             for (int i = 0; i < listBattleQueue.Count; i++)
             {
                 int vipLevel = 0;
@@ -303,12 +303,12 @@ public class UIPets : UIBase
                 }
                 if (listBattleQueue[i] == -1 && Player.me.curVipLevel >= vipLevel)
                 {
-                    num++;
+                    openSlotCount++;
                 }
             }
-            // For example, queue [5, -1, -1] at VIP 1 gives num 1: slot 1 counts, slot 2 needs VIP
+            // For example, queue [5, -1, -1] at VIP 1 gives openSlotCount 1: slot 1 counts, slot 2 needs VIP
             // 4.
-            if (num > 0)
+            if (openSlotCount > 0)
             {
                 var petEnum = mDicData.GetEnumerator();
                 while (petEnum.MoveNext())
@@ -395,21 +395,21 @@ public class UIPets : UIBase
     /// </summary>
     public static float GetBattleQueueAvergeLevel()
     {
-        float num = 0;
-        int num2 = 0;
+        float levelSum = 0;
+        int petCount = 0;
         List<int> listBattleQueue = Player.me.mPets.GetListBattleQueue();
         for (int i = 0; i < listBattleQueue.Count; i++)
         {
             PetItem petData = Player.me.mPets.GetPetItemData(listBattleQueue[i]);
             if (petData != null)
             {
-                num += petData.level;
-                num2++;
+                levelSum += petData.level;
+                petCount++;
             }
         }
-        if (num2 != 0)
+        if (petCount != 0)
         {
-            return num / num2;
+            return levelSum / petCount;
         }
         return 0;
     }
@@ -420,7 +420,7 @@ public class UIPets : UIBase
     /// </summary>
     public static float GetBattleQueueAvergeSkill()
     {
-        float num = 0;
+        float skillCount = 0;
         List<int> listBattleQueue = Player.me.mPets.GetListBattleQueue();
         for (int i = 0; i < listBattleQueue.Count; i++)
         {
@@ -431,12 +431,12 @@ public class UIPets : UIBase
                 {
                     if (petData.extraSkillsList[j] > 0)
                     {
-                        num++;
+                        skillCount++;
                     }
                 }
             }
         }
-        return num;
+        return skillCount;
     }
 
     /// <summary>
