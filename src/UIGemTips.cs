@@ -46,7 +46,7 @@ public class UIGemTips : UIPropTipsBase
         mOnEquiped.SetActive(item.IsEquip);
 
         //如果他是一件已裝備的裝備,那麼需要取得到正確的寶石信息 
-        Item temp = item;
+        Item originalItem = item;
         // For an equipped item the tip shows the gem in socket Index. An out-of-range index or an
         // empty socket closes the tip instead of initialising it.
         if (item.IsEquip)
@@ -68,7 +68,7 @@ public class UIGemTips : UIPropTipsBase
         // base.Init receives the gem, and only afterwards is CurItem set back to the item passed
         // in. Keep this order if it is changed.
         base.Init(item, list, data);
-        CurItem = temp;
+        CurItem = originalItem;
 
     }
 

@@ -40,9 +40,9 @@ public class UIGhostEggTip : UIPropTipsBase
         ItemSetting.BASICPROP_BASEDATA info = item.info;
 
         //魂魄信息
-        GhostSoulManager.GhostSoulInfo temp = GhostSoulManager.Instance.GetSoulInfoById(info.aryExtParam[0]);
+        GhostSoulManager.GhostSoulInfo soulInfo = GhostSoulManager.Instance.GetSoulInfoById(info.aryExtParam[0]);
 
-        if (temp == null)
+        if (soulInfo == null)
         {
             Debug.LogError("Pls check your GhostEgg.txt!");
             return;
@@ -54,9 +54,9 @@ public class UIGhostEggTip : UIPropTipsBase
 
         //属性信息
         string attrDesc = "";
-        for (int i = 0; i < temp.MagicAttrList.Length; i++ )
+        for (int i = 0; i < soulInfo.MagicAttrList.Length; i++ )
         {
-            string desc = NGUIText.StripSymbols(UIHelper.GetMagicDesc(temp.MagicAttrList[i], false));
+            string desc = NGUIText.StripSymbols(UIHelper.GetMagicDesc(soulInfo.MagicAttrList[i], false));
 
             // Each attribute text is expected to contain a space. The first word is split off with
             // a tab, so "A +5" becomes "A\t +5".
@@ -76,11 +76,11 @@ public class UIGhostEggTip : UIPropTipsBase
         mAttrLab.text = attrDesc;
 
         //战斗力
-        mBattlePointLab.text = string.Format("戰力加成：{0}",temp.nBattlePoint);
+        mBattlePointLab.text = string.Format("戰力加成：{0}",soulInfo.nBattlePoint);
 
         // 道具使用等级限制      
-        int usedMaxLvl = Player.me.GetTaskValue(3174, temp.nId);
-        string lvlLimitStr = string.Format("使用上限：{0}/{1}", usedMaxLvl, temp.maxLevel);
+        int usedMaxLvl = Player.me.GetTaskValue(3174, soulInfo.nId);
+        string lvlLimitStr = string.Format("使用上限：{0}/{1}", usedMaxLvl, soulInfo.maxLevel);
         mPropLvlLimit.text = lvlLimitStr;
 
         //出售信息

@@ -216,10 +216,10 @@ public class UIGrandceremonyRank : UIBase
         LeftView.ResetPosition();
 
         // Set by GoUIRank before leaving for UIRank, so coming back reselects the same category.
-        var data2 = UIManager.Instance.PopUITrackCustomData(MsgString);
-        if (data2 != null && data2.Length > 0)
+        var trackData = UIManager.Instance.PopUITrackCustomData(MsgString);
+        if (trackData != null && trackData.Length > 0)
         {
-            var customData = data2[0] as int[];
+            var customData = trackData[0] as int[];
             mCurClientIndex = customData[0];
         }
 

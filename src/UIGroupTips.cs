@@ -123,10 +123,10 @@ public class UIGroupTips : UIPropTipsBase
     {
         base.SetContentLayout();
 
-        int num = SetGroupItemData();
+        int itemCount = SetGroupItemData();
         for (int n = 0; n < mItemList.Length; n++)
         {
-            if(n < num)
+            if(n < itemCount)
             {
                 mItemList[n].gameObject.SetActive(true);
                 // The ID must hold four '_'-separated integers (genre, detail type, particular,

@@ -73,9 +73,9 @@ public class UIGuideMask : MonoBehaviour
 	/// </summary>
 	public void AnimOver()
 	{
-		int num = this.mAnimCountPerCycle * this.mAnimCycleCount;
+		int totalAnimCount = this.mAnimCountPerCycle * this.mAnimCycleCount;
 		this.mAnimCount++;
-		if (this.mAnimCount < num)
+		if (this.mAnimCount < totalAnimCount)
 		{
 			if (this.mAnimCount % this.mAnimCountPerCycle == 0)
 			{

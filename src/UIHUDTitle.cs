@@ -433,14 +433,14 @@ public class UIHUDTitle : MonoBehaviour
     }
     private int GetCurTitleNum()
     {
-        int num = 0;
+        int titleCount = 0;
         foreach (var group in Player.me.mTitle.GetTitleFullData()) // item1 is group Id, item2 is lit of title in this group
         {
             // Each group's list holds its owned titles, so the count is the sum of the list sizes.
-            num += group.Value.Count;
+            titleCount += group.Value.Count;
         }
 
-        return num;
+        return titleCount;
     }
 
     private int GetTotalCultivationAdd()

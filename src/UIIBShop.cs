@@ -256,8 +256,8 @@ public class UIIBShop : UIWareShopBase
                     {
                         if (costMoneyLab != null)
                         {
-                            int num = keyboardInput.CurValue * serverData.ServerPrice;
-                            if (num > Player.me.GetMyECNum((eCurrencyType)settingData.CurrencyType))
+                            int totalCost = keyboardInput.CurValue * serverData.ServerPrice;
+                            if (totalCost > Player.me.GetMyECNum((eCurrencyType)settingData.CurrencyType))
                             {
                                 costMoneyLab.color = Color.red;
                             }
@@ -265,7 +265,7 @@ public class UIIBShop : UIWareShopBase
                             {
                                 costMoneyLab.color = Color.white;
                             }
-                            costMoneyLab.text = num.ToString();
+                            costMoneyLab.text = totalCost.ToString();
                         }
                         buyButton.defaultColor = Color.white;
                         buyBtnLabel.text = StringsMgr.GetString("Recharge_BuyVipBtn");

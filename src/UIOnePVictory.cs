@@ -178,19 +178,19 @@ public class UIOnePVictory : UIBase
             string str = scrData.szAward;
             // szAward is "type,amount" pairs joined by ';', e.g. "1,500;2,300"; entries without
             // exactly two fields are skipped, and a non-numeric type throws in Convert.ToInt32.
-            foreach (string str1 in str.Split(';'))
+            foreach (string award in str.Split(';'))
             {
-                string[] temInfo = str1.Split(',');
-                if (temInfo.Length == 2)
+                string[] fields = award.Split(',');
+                if (fields.Length == 2)
                 {
-                    int typee = Convert.ToInt32(temInfo[0]);
-                    if (typee == (int)eCurrencyType.EC_TYPE_Exp)
+                    int currencyType = Convert.ToInt32(fields[0]);
+                    if (currencyType == (int)eCurrencyType.EC_TYPE_Exp)
                     {
-                        mExp.text = string.Format("+{0}", temInfo[1]);
+                        mExp.text = string.Format("+{0}", fields[1]);
                     }
-                    else if (typee == (int)eCurrencyType.EC_TYPE_JINBI)
+                    else if (currencyType == (int)eCurrencyType.EC_TYPE_JINBI)
                     {
-                        mMoney.text = string.Format("+{0}", temInfo[1]);
+                        mMoney.text = string.Format("+{0}", fields[1]);
                     }
                 }
             }

@@ -434,35 +434,35 @@ public class UIPlayerProfile : MonoBehaviour
         // Level -1, or a pool entry not yet loaded, leaves the slot with no effect.
         if (mEffectPools.ContainsKey(lvl))
         {
-            GameObject temp = Instantiate(mEffectPools[lvl]);
-            temp.SetActive(true);
-            temp.transform.parent = parent;
-            temp.transform.localPosition = Vector3.zero;
-            temp.transform.localScale = Vector3.one * 6;
-            mEffectProject[parentId] = temp;
+            GameObject effect = Instantiate(mEffectPools[lvl]);
+            effect.SetActive(true);
+            effect.transform.parent = parent;
+            effect.transform.localPosition = Vector3.zero;
+            effect.transform.localScale = Vector3.one * 6;
+            mEffectProject[parentId] = effect;
 
-            Renderer[] renders = temp.GetComponentsInChildren<Renderer>(true);
+            Renderer[] renders = effect.GetComponentsInChildren<Renderer>(true);
             UIPanel zhuUI = NGUITools.FindInParents<UIPanel>(parent);
             // Renderers are drawn one above the slot's panel so the glow shows over the NGUI item.
             for (int i = 0; i < renders.Length; i++)
                 renders[i].sortingOrder = zhuUI.sortingOrder + 1;
-            temp.name = string.Format("ef_{0}", lvl);
+            effect.name = string.Format("ef_{0}", lvl);
         }
     }
 
     void releaseEffect()
     {
-        var etor1 = mEffectPools.GetEnumerator();
-        while (etor1.MoveNext())
+        var poolIter = mEffectPools.GetEnumerator();
+        while (poolIter.MoveNext())
         {
-            Destroy(etor1.Current.Value);
+            Destroy(poolIter.Current.Value);
         }
-        var etor2 = mEffectProject.GetEnumerator();
-        while (etor2.MoveNext())
+        var effectIter = mEffectProject.GetEnumerator();
+        while (effectIter.MoveNext())
         {
-            if (etor2.Current.Value)
+            if (effectIter.Current.Value)
             {
-                Destroy(etor2.Current.Value);
+                Destroy(effectIter.Current.Value);
             }
         }
     }

@@ -256,11 +256,11 @@ public class UIProfileTitlePage : MonoBehaviour
             var main = obj.GetComponent<UIMainGeneralItem>();
             main.mDes.text = content;
             UIHelper.FixedBgSizeByLabel(main.mDes, main.mIcon, new Vector2(40f,18f));
-            var tmp = main.mExtObj.transform.localPosition;
+            var extPos = main.mExtObj.transform.localPosition;
 
             // Places the extra object near the background's right edge, 3 units inward.
-            tmp.x = main.mIcon.width * 0.5f - 3f;
-            main.mExtObj.transform.localPosition = tmp;
+            extPos.x = main.mIcon.width * 0.5f - 3f;
+            main.mExtObj.transform.localPosition = extPos;
            
             obj.SetActive(true);
             selectedTab.repositionNow = true;
