@@ -147,8 +147,7 @@ public class UIGoldenEgg : UIBase
 		item.gameObject.SetActive(true);
 		int all = Player.me.GetTaskValue(GoldenEggMgr.TaskGroupId, GoldenEggMgr.TASK_ID_ZaDanTotalNum);
 		// Progress text compares the total smash count against this milestone's threshold.
-		string str = UIHelper.NotEnoughWhiteAndRedString(all, mRightItemData[nIndex].nNeedNum);
-		item.mDes.text = str;
+		item.mDes.text = UIHelper.NotEnoughWhiteAndRedString(all, mRightItemData[nIndex].nNeedNum);
 		// Hide all reward slots first so a shorter reward list leaves no stale icons from a reused
 		// item.
 		item.mExtObj.GetComponent<UIGrid>().ShowChildren(false);

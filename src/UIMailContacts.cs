@@ -272,8 +272,7 @@ public class UIMailContacts : MonoBehaviour
         {
             // Assumes a non-empty value: with characterLimit positive, the byte check can only
             // pass when the length is at least 1.
-            string str = this.mInputTilet.value.Substring(0, length - 1);
-            this.mInputTilet.value = str;
+            this.mInputTilet.value = this.mInputTilet.value.Substring(0, length - 1);
         }
     }
 

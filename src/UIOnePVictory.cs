@@ -175,10 +175,9 @@ public class UIOnePVictory : UIBase
             }
             mTimeText.text = string.Empty;
             mBossName.text = string.Format("[ffffff]恭喜您挑戰[69ff55]{0}[-]成功[-]", scrData.BossName);
-            string str = scrData.szAward;
             // szAward is "type,amount" pairs joined by ';', e.g. "1,500;2,300"; entries without
             // exactly two fields are skipped, and a non-numeric type throws in Convert.ToInt32.
-            foreach (string award in str.Split(';'))
+            foreach (string award in scrData.szAward.Split(';'))
             {
                 string[] fields = award.Split(',');
                 if (fields.Length == 2)

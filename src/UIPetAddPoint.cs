@@ -470,8 +470,7 @@ public class UIPetAddPoint : UIBase
 					{
 						// The preview gain is added points times the per-point amount times the
 						// growth limit, truncated.
-						int temp = (int)(PointItems[j].useNum * templist[j].mPotencyMagicList[i].nNum * petItem.growLimit);
-						return temp;
+						return (int)(PointItems[j].useNum * templist[j].mPotencyMagicList[i].nNum * petItem.growLimit);
 					}
 				}
 			}

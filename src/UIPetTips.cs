@@ -218,8 +218,7 @@ public class UIPetTips : UIBase
         // Growth shown against the first tier's cap, e.g. 1200 / 1500 = 0.8, which ShowLabColor
         // turns into a colour.
         float rateVal = petItem.growLimit / (float)mShowData.growUpperLimit[0].maxLimit;
-        string str = UIHelper.ShowLabColor(petItem.growLimit.ToString(), rateVal);
-        labGrowRate.text = str;
+        labGrowRate.text = UIHelper.ShowLabColor(petItem.growLimit.ToString(), rateVal);
         labBattlePoint.text = petItem.fightPower.ToString();
 
         // 设置属性项

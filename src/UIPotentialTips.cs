@@ -46,8 +46,7 @@ public class UIPotentialTips : MonoBehaviour
         root.SetActive(true);
         rootJob.SetActive(false);
 
-        string text = string.Format("您的職業是{0}推薦加點比例為：",FactionSetting.Instance.GetFactionName((byte) nFactionId));
-        mLaJob.text = text;
+        mLaJob.text = string.Format("您的職業是{0}推薦加點比例為：",FactionSetting.Instance.GetFactionName((byte) nFactionId));
         AutoPropertyData data = AutoPropertyDataMgr.Get(nFactionId);
         // If the faction has no recommendation data, the job line stays updated but the number
         // labels keep whatever values they last held.
