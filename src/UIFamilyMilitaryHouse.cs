@@ -452,9 +452,6 @@ public class UIFamilyMilitaryHouse : MonoBehaviour
             }
             if (cfgData.militaryHouseLevel > 0)
             {
-                // Reused buffer, cleared so a player-level string is not appended twice.
-                playerStr = string.Empty;
-
                 if (FendeDex.FamilyManager.Instance.SelfFamily.BuildingLv[4] >= cfgData.militaryHouseLevel)
                 {
                     playerStr = getText1ColorHex(string.Format("{0}[007A33FF] {1}[-] {2}", StringsMgr.GetString("C_STR_FAMILY_MilitaryHouse"), cfgData.militaryHouseLevel.ToString(), StringsMgr.GetString("G_STR_LEVEL")));

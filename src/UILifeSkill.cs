@@ -832,8 +832,7 @@ public class LifeSkillItem: MonoBehaviour
     {
         // The energy table is read by keys 0, 1 and 2, which match skilEnergy. So it must hold the
         // potions in that order, and key 0 must exist.
-        Dictionary<int, LifeSkillManager.Energy> energies = new Dictionary<int, LifeSkillManager.Energy>();
-        energies = LifeSkillManager.Instance.GetEnergy();
+        Dictionary<int, LifeSkillManager.Energy> energies = LifeSkillManager.Instance.GetEnergy();
         Item item =null;
         Item potionTemplate =null;
         int bagCount = 0;
@@ -1204,8 +1203,7 @@ public class LifeSkillItem: MonoBehaviour
 
     public string skTip(int id,int Lv)
     {
-        Dictionary<int, LifeSkillManager.NoticeInfo> re = new Dictionary<int, LifeSkillManager.NoticeInfo>();
-        re = LifeSkillManager.Instance.GetNotice();
+        Dictionary<int, LifeSkillManager.NoticeInfo> re = LifeSkillManager.Instance.GetNotice();
         for (int i = 0; i < re.Count; i++)
         {
             if (re[i].ID == id&& re[i].Lv ==Lv)

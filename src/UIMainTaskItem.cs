@@ -75,7 +75,6 @@ public class UIMainTaskItem : UITaskItem
             }
             panel.clipSoftness = new Vector2(0,0);
 
-            Vector4 tempV = panel.baseClipRegion;
             // The clip centre sits half a box right and half a box down (2 pixels lower), so the
             // clip covers the box anchored at its top-left.
             panel.baseClipRegion = new Vector4(this.mTaskBoxSpr.width / 2f, -this.mTaskBoxSpr.height / 2f - 2f, //x,y偏移

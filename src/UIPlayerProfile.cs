@@ -352,7 +352,6 @@ public class UIPlayerProfile : MonoBehaviour
                             Destroy(old);
                         }
                     }
-                    old = go;
                     page.mEffectPools[i] = go;
                     go.SetActive(false);
                 }
@@ -428,7 +427,6 @@ public class UIPlayerProfile : MonoBehaviour
             else
             {
                 Destroy(dest);
-                dest = null;
             }
         }
         // Level -1, or a pool entry not yet loaded, leaves the slot with no effect.
