@@ -166,14 +166,14 @@ public class UIHongMengTwo :UIBase
             return;
         }
         downTimeUI.SetActive(true);
-       Singleton<TimeListener>.Instance.AddTimeListener(UIHongMengTwoData.HongmengTwoDownTimeKey, EndDownTime, cd, OnUpdataDownTime);
+       Singleton<TimeListener>.Instance.AddTimeListener(UIHongMengTwoData.HongmengTwoDownTimeKey, EndDownTime, cd, OnUpdateDownTime);
     }
 
     void EndDownTime()
     {
         downTimeUI.SetActive(false);
     }
-    void OnUpdataDownTime(float arg0)
+    void OnUpdateDownTime(float arg0)
     {
         // Sec2Min24Format output is split on ':' into two parts for the message; a leading '0' is
         // then stripped, e.g. "05" minutes shows as "5".

@@ -12,7 +12,7 @@ public class UIMFPress : MonoBehaviour
 
     private Vector2 offset;
 
-    private int totle = 0;      //总像素
+    private int total = 0;      //总像素
     private int curColor = 0;  //当前半透明的像素个数
 
     public UIMF myMF;
@@ -39,7 +39,7 @@ public class UIMFPress : MonoBehaviour
     }
     void Start()
     {
-        totle = mUp.mainTexture.width * mUp.mainTexture.height;        
+        total = mUp.mainTexture.width * mUp.mainTexture.height;        
         mMask2D = mMask.mainTexture as Texture2D;        
 
        
@@ -130,7 +130,7 @@ public class UIMFPress : MonoBehaviour
         // The reveal finishes after more than 1% of the pixels are counted. For example, a 256x256
         // texture needs over 655. Finishing can run again on later drags, since nothing clears
         // mCurrPressed.
-        if (this.totle * 0.01f < this.curColor)
+        if (this.total * 0.01f < this.curColor)
         {
             myMF.Finish();
             this.mUp.gameObject.SetActive(false);

@@ -160,7 +160,7 @@ public class UIManager
             }
         }
     }
-    void OnUICommonAltasCallBack(UnityEngine.Object obj, string path, string itname, object custom)
+    void OnUICommonAtlasCallBack(UnityEngine.Object obj, string path, string itname, object custom)
     {
         if (obj != null)
         {
@@ -200,7 +200,7 @@ public class UIManager
             ms_uicommon_atlas = null;
         }
 
-        ResourceManager<UnityEngine.Object, SimpleGeneralResMgr>.GetInstance().Load(commonpath, Path.GetFileNameWithoutExtension(commonpath), OnUICommonAltasCallBack);
+        ResourceManager<UnityEngine.Object, SimpleGeneralResMgr>.GetInstance().Load(commonpath, Path.GetFileNameWithoutExtension(commonpath), OnUICommonAtlasCallBack);
 
         //称号图集
         if (ms_title_atlas != null)
@@ -209,14 +209,14 @@ public class UIManager
             ms_title_atlas = null;
         }
 
-        ResourceManager<UnityEngine.Object, SimpleGeneralResMgr>.GetInstance().Load("ui/titlesatlas", "titlesatlas", OnTitlesAltasCallBack);
+        ResourceManager<UnityEngine.Object, SimpleGeneralResMgr>.GetInstance().Load("ui/titlesatlas", "titlesatlas", OnTitlesAtlasCallBack);
 
         //加载表情字体
         ResourceManager<UnityEngine.Object, SimpleGeneralResMgr>.GetInstance().Load("ui/emotionfont", "EmotionFont", OnEmotionFontCallBack);
     }
 
 
-    void OnTitlesAltasCallBack(UnityEngine.Object obj, string abName, string resName, object arg)
+    void OnTitlesAtlasCallBack(UnityEngine.Object obj, string abName, string resName, object arg)
     {
         if (obj != null)
         {

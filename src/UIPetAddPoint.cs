@@ -217,13 +217,13 @@ public class UIPetAddPoint : UIBase
     /// </summary>
     private Dictionary<int, float> GetlerpDic()
     {
-        int totleAllot = petSetting.GetTotleAllot();
+        int totalAllot = petSetting.GetTotleAllot();
         Dictionary<int, float> lerpDic = new Dictionary<int, float>();
         for (int i = 0; i < petSetting.PotencyAllot.Length; i++)
         {
             // Example: allot weights 3 of 10 with maxPotency 100 give a target of 30; 22 points so
             // far leave 8.
-            float targetPoints = (float)petSetting.PotencyAllot[i] / totleAllot * petItem.maxPotency;
+            float targetPoints = (float)petSetting.PotencyAllot[i] / totalAllot * petItem.maxPotency;
             int propItemNum = petItem.potencyList[i] + PointItems[i].useNum;
             if (PointItems[i].getTargetPotency() < petItem.maxPotency * 0.6f)
             {
@@ -335,7 +335,7 @@ public class UIPetAddPoint : UIBase
             LeftPetAttrList.Add(item);
         }
         //左下显示潜能加的属性
-        ShowAddtiveAttr(false);
+        ShowAdditiveAttr(false);
         leftGrid.Reposition();
     }
     private int GetpotencyValue(int index, float num)
@@ -442,7 +442,7 @@ public class UIPetAddPoint : UIBase
 
     public void ShowLeftQuecy()
     {
-        ShowAddtiveAttr();
+        ShowAdditiveAttr();
         // Shown as 0 rather than negative while the slider is being clamped.
         if (petItem.GetLeftPotency() - GetUsedNum() < 0)
         {
@@ -483,7 +483,7 @@ public class UIPetAddPoint : UIBase
     /// 显示左方显示潜能加的属性
     /// </summary>
     /// <param name="showRight">显示右侧加由多少潜能得来</param>
-    void ShowAddtiveAttr(bool showRight = true)//在 ShowAddBtn() 调用之前，useNum的结果数就已经计算出来了
+    void ShowAdditiveAttr(bool showRight = true)//在 ShowAddBtn() 调用之前，useNum的结果数就已经计算出来了
     {
         if (petItem == null)
         {
