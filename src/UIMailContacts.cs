@@ -276,9 +276,9 @@ public class UIMailContacts : MonoBehaviour
         }
     }
 
-    private void SendResult(int nResult, int nResaon)
+    private void SendResult(int nResult, int nReason)
     {
-        // 1 = sent: the prompts are restored to both labels and inputs. 0 = failed, and nResaon
+        // 1 = sent: the prompts are restored to both labels and inputs. 0 = failed, and nReason
         // picks the message; other reasons show nothing.
         if (nResult == 1)
         {
@@ -290,23 +290,23 @@ public class UIMailContacts : MonoBehaviour
         }
         else if (nResult == 0)
         {
-            if (nResaon == 1)
+            if (nReason == 1)
             {
                 UIManager.Instance.ShowMessageBox("發送郵件失敗,郵件已滿", "", eBtnType.Single, "確定", "取消", "提 示", null);
             }
-            else if (nResaon == 2)
+            else if (nReason == 2)
             {
                 UIManager.Instance.ShowMessageBox("發送郵件失敗,收件人錯誤", "", eBtnType.Single, "確定", "取消", "提 示", null);
             }
-            else if (nResaon == 3)
+            else if (nReason == 3)
             {
                 UIManager.Instance.ShowMessageBox("發送郵件失敗,金錢不足", "", eBtnType.Single, "確定", "取消", "提 示", null);
             }
-            else if (nResaon == 4)
+            else if (nReason == 4)
             {
                 UIManager.Instance.ShowMessageBox("發送郵件失敗,物品錯誤", "", eBtnType.Single, "確定", "取消", "提 示", null);
             }
-            else if (nResaon == 5)
+            else if (nReason == 5)
             {
                 UIManager.Instance.ShowMessageBox("發送郵件失敗,幫會金錢不足", "", eBtnType.Single, "確定", "取消", "提 示", null);
             }

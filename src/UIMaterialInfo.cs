@@ -529,11 +529,11 @@ public class UIMaterialInfo
     public Item FindItem(ItemIndex itemIndex)
     {
         //先找装备的
-        int nPostion = ItemManager.GetEquipPos(itemIndex.nDetailType);
+        int nPosition = ItemManager.GetEquipPos(itemIndex.nDetailType);
         // The equip slot is checked first. Any item found there is returned, even one that does
         // not match itemIndex.
         ItemRoom room = PlayerItem.GetRoom(ITEM_ROOM.EQUIP);
-        uint itemId = room.GetCell(nPostion, 0);
+        uint itemId = room.GetCell(nPosition, 0);
         if (itemId > 0)
         {
             return ItemManager.instance.GetItemByID(itemId);

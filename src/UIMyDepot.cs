@@ -411,8 +411,8 @@ public class UIMyDepot : MonoBehaviour
             // name to the filter name, so the filter name must be unique in the scene.
             GameObject ob = GameObject.Find(mCurFilter);
             GameObject tree = ob.transform.Find("Label").gameObject;
-            UILabel lable = tree.GetComponent<UILabel>();
-            lable.text = string.Format("[404040]{0}[-]", mCurFilter);
+            UILabel label = tree.GetComponent<UILabel>();
+            label.text = string.Format("[404040]{0}[-]", mCurFilter);
         }
 
 

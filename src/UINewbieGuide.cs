@@ -844,22 +844,22 @@ public class UINewbieGuide : UIBase
             }
         }
 
-        bool tmpFilp = false;
+        bool flipped = false;
         if (tmpInfo != null)
         {
             mContentLabel.text = content.mContentText;
 
             // The bubble is flipped when the step's flip flag differs from the box default, so a
             // box laid out facing left is mirrored by a step that asks for the other side.
-            tmpFilp = tmpInfo.mFilpBox != content.mFilpBox;
+            flipped = tmpInfo.mFilpBox != content.mFilpBox;
             // The head slides in from x = -75, mirrored to +75 when flipped, to its configured x,
             // which is mirrored too. For example, a head x of 200 flipped gives a slide from 75 to
             // -200.
             mForwardTP.from = 
-                new Vector3(-75 * (tmpFilp ? -1 : 1),
+                new Vector3(-75 * (flipped ? -1 : 1),
                 tmpInfo.mHeadSprLocPos.y, tmpInfo.mHeadSprLocPos.z);
             mForwardTP.to = 
-                new Vector3(tmpInfo.mHeadSprLocPos.x * (tmpFilp ? -1 : 1),
+                new Vector3(tmpInfo.mHeadSprLocPos.x * (flipped ? -1 : 1),
                 tmpInfo.mHeadSprLocPos.y, tmpInfo.mHeadSprLocPos.z);
 
             mContentBg.spriteName = tmpInfo.mBoxSpriteName;
@@ -871,7 +871,7 @@ public class UINewbieGuide : UIBase
             mForwardTW.from = 110;
             mForwardTW.to = (int)tmpInfo.mBoxSize.x;
 
-            if (tmpFilp)
+            if (flipped)
             {
                 mContentBg.transform.localScale = new Vector3(-1, 1, 1);
                 mContentLabel.pivot = UIWidget.Pivot.Right;
@@ -916,7 +916,7 @@ public class UINewbieGuide : UIBase
                 // Image boxes sit beside the circle, half its width plus a 10 unit gap away, on
                 // the left unless flipped. For example, a circle 100 wide at x 0 puts the box at x
                 // -60.
-                tmpPos.x = mCircleSpr.transform.localPosition.x + (mCircleSpr.width / 2 + 10) * (tmpFilp ? 1 : -1);
+                tmpPos.x = mCircleSpr.transform.localPosition.x + (mCircleSpr.width / 2 + 10) * (flipped ? 1 : -1);
                 tmpPos.y = mCircleSpr.transform.localPosition.y;
 
                 break;
@@ -930,7 +930,7 @@ public class UINewbieGuide : UIBase
                 // mBackTW.to still holds the forward start width (110) taken from the previous
                 // retreat, or 0 if no retreat has run yet. For example, with 110 the text box is
                 // offset by (110 - 112) / 2 = -1 toward the unflipped side.
-                tmpPos.x = mCircleSpr.transform.localPosition.x + (mBackTW.to - 112) / 2 * (tmpFilp ? 1 : -1);
+                tmpPos.x = mCircleSpr.transform.localPosition.x + (mBackTW.to - 112) / 2 * (flipped ? 1 : -1);
                 // Text boxes sit above (Text_Up) or below the circle, separated by half the circle
                 // height, half the box height and a 10 unit gap. The value is truncated to a whole
                 // number.

@@ -149,18 +149,18 @@ public class UIPetFlagPage : MonoBehaviour
 
 			Item item = ItemManager.instance.GetItemByIndex(allFlagList[i].mCostItem.itemIndex);
 
-			UILabel mlable = mItem.mIcon.transform.GetChild(0).GetComponent<UILabel>();
+			UILabel label = mItem.mIcon.transform.GetChild(0).GetComponent<UILabel>();
 			// The button name encodes action_type_itemId, which OnClickEvent splits on '_'. For
 			// example, "replaceBtn_2_1005" unequips type 2 and then equips item 1005.
 			if (mPetItem.mFlagList[nType - 1] > 0)
 			{
-				mlable.text = "替換";
+				label.text = "替換";
 				mItem.mIcon.gameObject.name = string.Format("replaceBtn_{0}_{1}", nType, item.id);
 			}
 			else
 			{
 				mItem.mIcon.gameObject.name = string.Format("euipBtn_{0}_{1}", nType, item.id);
-				mlable.text = "裝備";
+				label.text = "裝備";
 			}
 		}
 		leftGrid.Reposition();
@@ -251,10 +251,10 @@ public class UIPetFlagPage : MonoBehaviour
 			nextMasterBattlePoint.text = "護主戰力：" + nextFlag.nMasterFightPower;
 
 			string sAttr = "";
-			List<MagicAttrib> mMajgicList = nextFlag.listPetMagic;
-			for (int i = 0; i < mMajgicList.Count; i++)
+			List<MagicAttrib> magicList = nextFlag.listPetMagic;
+			for (int i = 0; i < magicList.Count; i++)
 			{
-				string attrDesc = NGUIText.StripSymbols(UIHelper.GetMagicDesc(mMajgicList[i]));
+				string attrDesc = NGUIText.StripSymbols(UIHelper.GetMagicDesc(magicList[i]));
 				// Each line is split at its first space into "name<TAB>value". A description with
 				// no space makes IndexOf return -1, and Substring throws.
 				int id = attrDesc.IndexOf(' '); attrDesc = string.Format("{0}\t{1}", attrDesc.Substring(0, id), attrDesc.Substring(id));
@@ -272,10 +272,10 @@ public class UIPetFlagPage : MonoBehaviour
 
 
 			sAttr = "";
-			mMajgicList = nextFlag.listMasterMagic;
-			for (int i = 0; i < mMajgicList.Count; i++)
+			magicList = nextFlag.listMasterMagic;
+			for (int i = 0; i < magicList.Count; i++)
 			{
-				string attrDesc = NGUIText.StripSymbols(UIHelper.GetMagicDesc(mMajgicList[i]));
+				string attrDesc = NGUIText.StripSymbols(UIHelper.GetMagicDesc(magicList[i]));
 				int id = attrDesc.IndexOf(' '); attrDesc = string.Format("{0}\t{1}", attrDesc.Substring(0, id), attrDesc.Substring(id));
 				if (sAttr == "")
 				{
@@ -317,10 +317,10 @@ public class UIPetFlagPage : MonoBehaviour
 		curMasterBattlePoint.text = "護主戰力：" + curFlag.nMasterFightPower.ToString();
 
 		string sAttr = "";
-		List<MagicAttrib> mMajgicList = curFlag.listPetMagic;
-		for (int i = 0; i < mMajgicList.Count; i++)
+		List<MagicAttrib> magicList = curFlag.listPetMagic;
+		for (int i = 0; i < magicList.Count; i++)
 		{
-			string attrDesc = NGUIText.StripSymbols(UIHelper.GetMagicDesc(mMajgicList[i]));
+			string attrDesc = NGUIText.StripSymbols(UIHelper.GetMagicDesc(magicList[i]));
 			int id = attrDesc.IndexOf(' '); attrDesc = string.Format("{0}\t{1}", attrDesc.Substring(0, id), attrDesc.Substring(id));
 			if (sAttr == "")
 			{
@@ -334,10 +334,10 @@ public class UIPetFlagPage : MonoBehaviour
 		curPetAttrLab.text = sAttr;
 
 		sAttr = "";
-		mMajgicList = curFlag.listMasterMagic;
-		for (int i = 0; i < mMajgicList.Count; i++)
+		magicList = curFlag.listMasterMagic;
+		for (int i = 0; i < magicList.Count; i++)
 		{
-			string attrDesc = NGUIText.StripSymbols(UIHelper.GetMagicDesc(mMajgicList[i]));
+			string attrDesc = NGUIText.StripSymbols(UIHelper.GetMagicDesc(magicList[i]));
 			int id = attrDesc.IndexOf(' '); attrDesc = string.Format("{0}\t{1}", attrDesc.Substring(0, id), attrDesc.Substring(id));
 			if (sAttr == "")
 			{

@@ -149,10 +149,10 @@ public class UIPetWeaponPage : MonoBehaviour
             this.curMasterAttrAddRate.text = string.Format("整體提升護主屬性加成 {0}%", curWeapon.nMasterPoint);
 
             string sAttr = "";
-            List<MagicAttrib> mMajgicList = curWeapon.listPetMagic;
-            for (int i = 0; i < mMajgicList.Count; i++)
+            List<MagicAttrib> magicList = curWeapon.listPetMagic;
+            for (int i = 0; i < magicList.Count; i++)
             {
-                string attrDesc = NGUIText.StripSymbols(UIHelper.GetMagicDesc(mMajgicList[i]));
+                string attrDesc = NGUIText.StripSymbols(UIHelper.GetMagicDesc(magicList[i]));
                 int id = attrDesc.IndexOf(' '); attrDesc = string.Format("{0}\t{1}", attrDesc.Substring(0, id), attrDesc.Substring(id));
                 if (sAttr == "")
                 {
@@ -166,10 +166,10 @@ public class UIPetWeaponPage : MonoBehaviour
             curPetAttr.text = sAttr;
 
             sAttr = "";
-            mMajgicList = curWeapon.listMasterMagic;
-            for (int i = 0; i < mMajgicList.Count; i++)
+            magicList = curWeapon.listMasterMagic;
+            for (int i = 0; i < magicList.Count; i++)
             {
-                string attrDesc = NGUIText.StripSymbols(UIHelper.GetMagicDesc(mMajgicList[i]));
+                string attrDesc = NGUIText.StripSymbols(UIHelper.GetMagicDesc(magicList[i]));
                 int id = attrDesc.IndexOf(' '); attrDesc = string.Format("{0}\t{1}", attrDesc.Substring(0, id), attrDesc.Substring(id));
                 if (sAttr == "")
                 {
@@ -226,10 +226,10 @@ public class UIPetWeaponPage : MonoBehaviour
             this.nextMasterAttrAddRate.text = string.Format("整體提升護主屬性加成 {0}%", nextWeapon.nMasterPoint);
 
             string sAttr = "";
-            List<MagicAttrib> mMajgicList = nextWeapon.listPetMagic;
-            for (int i = 0; i < mMajgicList.Count; i++)
+            List<MagicAttrib> magicList = nextWeapon.listPetMagic;
+            for (int i = 0; i < magicList.Count; i++)
             {
-                string attrDesc = NGUIText.StripSymbols(UIHelper.GetMagicDesc(mMajgicList[i]));
+                string attrDesc = NGUIText.StripSymbols(UIHelper.GetMagicDesc(magicList[i]));
                 int id = attrDesc.IndexOf(' '); attrDesc = string.Format("{0}\t{1}", attrDesc.Substring(0, id), attrDesc.Substring(id));
 
                 if (sAttr == "")
@@ -245,10 +245,10 @@ public class UIPetWeaponPage : MonoBehaviour
 
 
             sAttr = "";
-            mMajgicList = nextWeapon.listMasterMagic;
-            for (int i = 0; i < mMajgicList.Count; i++)
+            magicList = nextWeapon.listMasterMagic;
+            for (int i = 0; i < magicList.Count; i++)
             {
-                string attrDesc = NGUIText.StripSymbols(UIHelper.GetMagicDesc(mMajgicList[i]));
+                string attrDesc = NGUIText.StripSymbols(UIHelper.GetMagicDesc(magicList[i]));
                 int id = attrDesc.IndexOf(' '); attrDesc = string.Format("{0}\t{1}", attrDesc.Substring(0, id), attrDesc.Substring(id));
 
                 if (sAttr == "")
