@@ -79,7 +79,7 @@ public class UIGhostEggTip : UIPropTipsBase
         mBattlePointLab.text = string.Format("戰力加成：{0}",soulInfo.nBattlePoint);
 
         // 道具使用等级限制      
-        int usedMaxLvl = Player.me.GetTaskValue(3174, soulInfo.nId);
+        int usedMaxLvl = Player.me.GetTaskValue(GhostSoulManager.GhostSoulTaskGroup, soulInfo.nId);
         string lvlLimitStr = string.Format("使用上限：{0}/{1}", usedMaxLvl, soulInfo.maxLevel);
         mPropLvlLimit.text = lvlLimitStr;
 

@@ -186,18 +186,18 @@ public class UIGodEquipmentOpen : UIBase
 	/// </summary>
 	private void OnTaskValueChange(int nGroupId, int nTaskId)
 	{
-		if (nGroupId == 2113)
+		if (nGroupId == GodEquipmentManager.GroupId)
 		{
-			if (nTaskId == 15)
+			if (nTaskId == GodEquipmentManager.GodEquipmentActiveValueTaskId)
 			{
 				this.RefreshProgressBar();
 				this.RefreshCountInfo();
 			}
-			else if (nTaskId == 16)
+			else if (nTaskId == GodEquipmentManager.GodEquipmentTrainCountTaskId)
 			{
 				this.RefreshCountInfo();
 			}
-			else if (nTaskId == 13)
+			else if (nTaskId == GodEquipmentManager.GodEquipmentLvlTaskId)
 			{
 				base.Close();
 			}
@@ -206,12 +206,12 @@ public class UIGodEquipmentOpen : UIBase
 
 	private int GetActiveValue()
 	{
-		return Player.me.GetTaskValue(2113, 15);
+		return Player.me.GetTaskValue(GodEquipmentManager.GroupId, GodEquipmentManager.GodEquipmentActiveValueTaskId);
 	}
 
 	public static int GetUsedTrainCount()
 	{
-		return Player.me.GetTaskValue(2113, 16);
+		return Player.me.GetTaskValue(GodEquipmentManager.GroupId, GodEquipmentManager.GodEquipmentTrainCountTaskId);
 	}
 
 	private void RefreshProgressBar()

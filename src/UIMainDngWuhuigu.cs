@@ -123,13 +123,13 @@ public class UIMainDngWuhuigu : MonoBehaviour
     {
         // Only task group 4404 matters here; its slot 1 is the kill count and slot 15 is the boss
         // state.
-        if (nGroup != 4404)
+        if (nGroup != Wuhuigu.TASK_GROUP)
         {
             return;
         }
         switch (nTaskId)
         {
-            case 1:
+            case Wuhuigu.TASK_KILL_PLAYER_SCORE:
                 {
                     int count = Wuhuigu.GetKillCount();
                     int max = Wuhuigu.GetKillCountMax();
@@ -147,7 +147,7 @@ public class UIMainDngWuhuigu : MonoBehaviour
                     needResetTable = true;
                 }
                 break;
-            case 15:
+            case Wuhuigu.TASK_BOSS_APPEAR:
                 //名将状态变化，update的时候再更新布局
                 needResetTable = true;
                 break;
@@ -169,7 +169,7 @@ public class UIMainDngWuhuigu : MonoBehaviour
         uint now = (uint)GameUtils.GetTime();
         // Task values 4404/14 and 4404/9 hold absolute server times; unsigned subtraction is done
         // only when the stored time is later than now.
-        uint remainTime = (uint)Player.me.GetTaskValue(4404, 14);
+        uint remainTime = (uint)Player.me.GetTaskValue(Wuhuigu.TASK_GROUP, Wuhuigu.TASK_CLOSE_TIME);
         if (remainTime > now)
         {
             // Only hours, minutes and seconds are shown, so waits of a day or more lose their day
@@ -182,17 +182,17 @@ public class UIMainDngWuhuigu : MonoBehaviour
             labelCloseTime.text = "[ffff00]00:00:00[-]";
         }
 
-        bossUpdateTime = (uint)Player.me.GetTaskValue(4404, 9);
+        bossUpdateTime = (uint)Player.me.GetTaskValue(Wuhuigu.TASK_GROUP, Wuhuigu.TASK_BOSS_TIME);
 
         // When slot 15 is set, the boss rows list the true form and then slot-16 clones, each with
         // its health percentage from slot 20 onward.
-        bool isMulti = Player.me.GetTaskValue(4404, 15) > 0;
+        bool isMulti = Player.me.GetTaskValue(Wuhuigu.TASK_GROUP, Wuhuigu.TASK_BOSS_APPEAR) > 0;
         if (isMulti)
         {
             labelTime.text = "";
             StringBuilder stringBuilder = new StringBuilder();
             int index = 0;
-            int bossCount = Player.me.GetTaskValue(4404, 16) + 1;
+            int bossCount = Player.me.GetTaskValue(Wuhuigu.TASK_GROUP, Wuhuigu.TASK_SUB_BOSS_COUNT) + 1;
             for (; index < bossCount; ++index)
             {
                 if (index == 0)
@@ -203,7 +203,7 @@ public class UIMainDngWuhuigu : MonoBehaviour
                 {
                     stringBuilder.Append("[FFFF00]名將·分身：[-]");
                 }
-                int hpPerent = Player.me.GetTaskValue(4404, 20 + index);
+                int hpPerent = Player.me.GetTaskValue(Wuhuigu.TASK_GROUP, Wuhuigu.TASK_BOSS_HP_RATE1 + index);
                 // A health value of zero or below reads as defeated.
                 if (hpPerent <= 0)
                 {
