@@ -65,10 +65,10 @@ public class UIMainTaskTeam : MonoBehaviour
     {
         if(mFollowBtnLabel == null)
         {
-            var obj = mTeamBtns.transform.Find("followBtn");
-            if (obj != null && obj.childCount > 0)
+            var followBtn = mTeamBtns.transform.Find("followBtn");
+            if (followBtn != null && followBtn.childCount > 0)
             {
-                mFollowBtnLabel = obj.GetChild(0).GetComponent<UILabel>();
+                mFollowBtnLabel = followBtn.GetChild(0).GetComponent<UILabel>();
             }
         }
         Messenger.AddListener("UpdateTeammateInfo", RefreshTeam);

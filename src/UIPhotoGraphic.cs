@@ -386,18 +386,18 @@ public class UIPhotoGraphic : UIBase
 			Npc npc = Player.me.GetNpc();
 			if (npc != null && npc.IsRideHorse())
 			{
-				var obj = mRideBtn.GetComponent<UIButton>();
-				if (obj != null)
+				var rideButton = mRideBtn.GetComponent<UIButton>();
+				if (rideButton != null)
 				{
-					obj.normalSprite = "icon_s_qima2";
+					rideButton.normalSprite = "icon_s_qima2";
 				}
 			}
 			else
 			{
-				var obj = mRideBtn.GetComponent<UIButton>();
-				if (obj != null)
+				var rideButton = mRideBtn.GetComponent<UIButton>();
+				if (rideButton != null)
 				{
-					obj.normalSprite = "icon_s_qima";
+					rideButton.normalSprite = "icon_s_qima";
 				}
 			}
 		}
