@@ -238,7 +238,7 @@ public class UIPrompt : UIBase
             // entry left to btn1 itself.
             for (int z = 1; z < buttonList.Count; z++)
             {
-                GameObject child = Instantiate(btn1) as GameObject;
+                GameObject child = Instantiate(btn1);
                 child.transform.parent = btn1.transform.parent;
                 child.transform.localPosition = child.transform.localPosition + new Vector3(0, 0, 0);
 
@@ -256,7 +256,7 @@ public class UIPrompt : UIBase
         {
             foreach (KeyValuePair<int, int> itemMsgKvp in itemMsgList)
             {
-                GameObject child = Instantiate(itemIconList) as GameObject;
+                GameObject child = Instantiate(itemIconList);
                 child.transform.parent = itemIconList.transform.parent;
                 child.transform.localScale = new Vector3(1.5f, 1.5f, 1f);
                 child.transform.localPosition = new Vector3(0f, 0f, -6f);
@@ -329,7 +329,7 @@ public class UIPrompt : UIBase
             GameObject btn = null;
             if (i >= mUIMsgBoxBtnLst.Count)
             {
-                btn = Instantiate(mMsgBtnTep) as GameObject;
+                btn = Instantiate(mMsgBtnTep);
                 btn.transform.parent = mMsgBtns.transform;
                 btn.transform.localPosition = Vector3.zero;
                 btn.transform.localScale = mMsgBtnTep.transform.localScale;

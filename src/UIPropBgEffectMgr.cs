@@ -38,7 +38,7 @@ public class UIPropBgEffectMgr : MonoBehaviour
                 yield return null;
             }
 
-            GameObject gb = GameObject.Instantiate(mTemp.gameObject) as GameObject;
+            GameObject gb = GameObject.Instantiate(mTemp.gameObject);
             gb.transform.parent = transform;
             gb.SetActive(false);
 
@@ -67,7 +67,7 @@ public class UIPropBgEffectMgr : MonoBehaviour
         }
         if (uiItem == null)
         {
-            GameObject gb = GameObject.Instantiate(mTemp.gameObject) as GameObject;
+            GameObject gb = GameObject.Instantiate(mTemp.gameObject);
             Quaternion q = gb.transform.localRotation;
             gb.transform.parent = transform;
             gb.transform.localRotation = q;

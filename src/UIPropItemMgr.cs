@@ -49,7 +49,7 @@ public class UIPropItemMgr : MonoBehaviour
                 yield return null;
             }
 
-            GameObject gb = GameObject.Instantiate(mTemp.gameObject) as GameObject;
+            GameObject gb = GameObject.Instantiate(mTemp.gameObject);
             gb.transform.parent = transform;
             gb.SetActive(false);
             UIPropItem item = gb.GetComponent<UIPropItem>();
@@ -94,7 +94,7 @@ public class UIPropItemMgr : MonoBehaviour
         }
         if (uiItem == null)
         {
-            GameObject gb = GameObject.Instantiate(mTemp.gameObject) as GameObject;
+            GameObject gb = GameObject.Instantiate(mTemp.gameObject);
             Quaternion q = gb.transform.localRotation;
             gb.transform.parent = transform;
             gb.transform.localRotation = q;

@@ -110,7 +110,7 @@ public class UISeriesLearn : MonoBehaviour
 
         if(seriesLvlData != null)
         {
-             UIMainGeneralItem item = SeriesItems[index] as UIMainGeneralItem;
+             UIMainGeneralItem item = SeriesItems[index];
 
             DynamicAtlasMgr.Instance.SetUISprite(item.mIcon, seriesLvlData.SeriesIcon
                 , null);

@@ -223,7 +223,7 @@ public class UIServerLstEx : MonoBehaviour
             if(!enableDisplayServer(itr.Current.Value))
                 continue;
             
-            indexDic[(int)itr.Current.Value.nSvrIdx] = true;
+            indexDic[itr.Current.Value.nSvrIdx] = true;
             if (itr.Current.Value.nSvrIdx > MaxGroupID)
             {
                 MaxGroupID = itr.Current.Value.nSvrIdx;
@@ -334,7 +334,7 @@ public class UIServerLstEx : MonoBehaviour
                     }
                     else
                     {
-                        GameObject obj = UIBase.Instantiate(mServerTemp.gameObject, mServerGrid.transform, "") as GameObject;
+                        GameObject obj = UIBase.Instantiate(mServerTemp.gameObject, mServerGrid.transform, "");
 
                         uitem = obj.GetComponent<UIMainGeneralItem>();
                     }
@@ -384,7 +384,7 @@ public class UIServerLstEx : MonoBehaviour
                     }
                     else
                     {
-                        GameObject obj = UIBase.Instantiate(mServerTemp.gameObject, mServerGrid.transform, "") as GameObject;
+                        GameObject obj = UIBase.Instantiate(mServerTemp.gameObject, mServerGrid.transform, "");
 
                         uitem = obj.GetComponent<UIMainGeneralItem>();
                     }

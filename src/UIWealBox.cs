@@ -260,7 +260,7 @@ public class UIWealBox : UIBase
                             }
                             else
                             {
-                                effect = Instantiate(mEffectLiuGuangs[0]) as GameObject;
+                                effect = Instantiate(mEffectLiuGuangs[0]);
                                 mEffectLiuGuangs.Add(effect);
                             }
                             if (!effect.activeSelf)
@@ -314,7 +314,7 @@ public class UIWealBox : UIBase
     private void OnMaterialsCallBack(UISprite material,int index)
     {
         var materialItem = Item.CreateItem(mMaterialsData[index].itemIndex);
-        UIPropItem.setIcon(material, materialItem.info, (UIAtlas)null);
+        UIPropItem.setIcon(material, materialItem.info, null);
         material.name = string.Format("materialItem_{0}", index);
     }
 

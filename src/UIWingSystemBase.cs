@@ -451,7 +451,7 @@ public class UIWingSystemBase : UIBase
             return;
         }
 
-        var effect = GameObject.Instantiate(obj as GameObject) as GameObject;
+        var effect = GameObject.Instantiate(obj as GameObject);
 
         effect.transform.parent = parent.transform;
         effect.transform.localPosition = Vector3.zero;
@@ -461,7 +461,7 @@ public class UIWingSystemBase : UIBase
 
     private void OnClose()
     {
-        UIManager.Instance.CloseUI((this as UIBase).name, true);
+        UIManager.Instance.CloseUI(name, true);
     }
 
     public override void CloseWindow()
