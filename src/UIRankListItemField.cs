@@ -33,7 +33,7 @@ public class UIRankListItemField : MonoBehaviour
                         contentItem.mIcon.pivot = rPivot;
                         // Coordinates are rounded up to whole units so the sprite lands on whole
                         // pixels.
-                        contentItem.mIcon.transform.localPosition = new Vector3((float)Mathf.CeilToInt(rPos.x), (float)Mathf.CeilToInt(rPos.y), (float)Mathf.CeilToInt(rPos.z));
+                        contentItem.mIcon.transform.localPosition = new Vector3(Mathf.CeilToInt(rPos.x), Mathf.CeilToInt(rPos.y), Mathf.CeilToInt(rPos.z));
                         contentItem.mIcon.spriteName = mRankAward.mSpriteName;
                         contentItem.mIcon.gameObject.SetActive(value: true);
                         // Clear removes this handler again; without that, a pooled field would

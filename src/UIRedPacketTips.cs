@@ -504,7 +504,7 @@ public class UIRedPacketTips : MonoBehaviour {
     {      
         // Packs the type as custom*2 + input + 1, e.g. Family with Password gives 1*2+1+1 = 4 when
         // those enum values are 1.
-        Singleton<RedPacketMgr>.Instance.C2SSendRedPacket((int)mCurCustomType * 2 + (int)mCurInputType + 1, mSendContent.value, mSendCount.CurValue, (int)mSendTotalMoney.CurValue);
+        Singleton<RedPacketMgr>.Instance.C2SSendRedPacket((int)mCurCustomType * 2 + (int)mCurInputType + 1, mSendContent.value, mSendCount.CurValue, mSendTotalMoney.CurValue);
         UIManager.Instance.PushScreenTip("紅包已發送");
         NextOpt();
     }

@@ -190,7 +190,7 @@ public class UITaskModelDisplay : UIBase
 
     private void DoAction()
     {
-        int length = (int)mModelDisplayData.mEventDatas.Count;
+        int length = mModelDisplayData.mEventDatas.Count;
         if (mEventIndex < length)
         {
             if (mDurationTime == 0)
@@ -253,7 +253,7 @@ public class UITaskModelDisplay : UIBase
                 // plays.
                 if (mEventIndex < mModelDisplayData.mEventDatas.Count - 1)
                 {
-                    mEventIndex = (int)mModelDisplayData.mEventDatas.Count - 1;
+                    mEventIndex = mModelDisplayData.mEventDatas.Count - 1;
                     mDurationTime = 0;
                 }
             }

@@ -107,7 +107,7 @@ public class UITaskSelect : UIBase
                         {
                             // Default layout fans the models from -15 to +15 degrees, 15 degrees
                             // per slot, e.g. slot 2 at +15.
-                            go.transform.rotation = Quaternion.AngleAxis(-15f + ((float)Index) * 30f, Vector3.up);
+                            go.transform.rotation = Quaternion.AngleAxis(-15f + Index * 30f, Vector3.up);
                             go.transform.position = new Vector3(0.56f - Index, 0.0f, 0.0f);
                         }
                         else
@@ -149,7 +149,7 @@ public class UITaskSelect : UIBase
                     if (!mSetPos)
                     {
                         go.transform.position = new Vector3(2.20f - Index * 4.40f, 0.0f, 0.0f);
-                        go.transform.rotation = Quaternion.AngleAxis(-15f + ((float)Index) * 30f, Vector3.up);
+                        go.transform.rotation = Quaternion.AngleAxis(-15f + Index * 30f, Vector3.up);
                     }
                     else 
                     {
@@ -188,7 +188,7 @@ public class UITaskSelect : UIBase
                     if (!mSetPos)
                     {
                         go.transform.position = new Vector3(2.20f - Index * 4.40f, 0.0f, 0.0f);
-                        go.transform.rotation = Quaternion.AngleAxis(-15f + ((float)Index) * 30f, Vector3.up);
+                        go.transform.rotation = Quaternion.AngleAxis(-15f + Index * 30f, Vector3.up);
                     }
                     else 
                     {

@@ -221,7 +221,7 @@ public class UITeamInfo : MonoBehaviour
                 if (item.CurTeammate != null)
                 {
                     // Clicking one's own slot opens no interaction menu.
-                    if ((long)item.CurTeammate.mPlayerId == Player.me.nId)
+                    if (item.CurTeammate.mPlayerId == Player.me.nId)
                         break;
 
                     mTeammateInteractBtns.Open(item);

@@ -158,7 +158,7 @@ public class UITeamSearch : UITeamTargetSelBase
                 {
                     break;
                 }
-                component.text = string.Format("{0}秒", (int)((num - (float)((int)num) <= 0f) ? ((float)((int)num)) : ((float)((int)num) + 1f)));
+                component.text = string.Format("{0}秒", (int)((num - (int)num <= 0f) ? ((int)num) : ((int)num + 1f)));
                 flag = true;
                 if (!btn.isEnabled)
                 {

@@ -20,7 +20,7 @@ public class UITeammateItem : UITeammateItemBase
         get 
         {
             // Player ids are widened to long to compare with the local player's id.
-            if (CurTeammate != null && Player.me.nId == (long)CurTeammate.mPlayerId)
+            if (CurTeammate != null && Player.me.nId == CurTeammate.mPlayerId)
             {
                 return true;
             }

@@ -81,7 +81,7 @@ public class UITrading : UIBase
         var commodityItem = ITrading.TradingMarket.GetItem(data.CommodityId);
         if (commodityItem != null)
         {
-            float percent = (float)(data.NewPrice - data.OldPrice);
+            float percent = data.NewPrice - data.OldPrice;
             // No alert is shown when the price did not change.
             if (percent != 0)
             {

@@ -47,7 +47,7 @@ public class SoulItem: MonoBehaviour
 
 		int level = Player.me.GetTaskValue( GhostSoulManager.GhostSoulTaskGroup, info.nId );
 		// Fill ratio of level to maxLevel. A maxLevel of 0 gives an infinite or NaN slider value.
-		mSlider.value = (float)level/(float)info.maxLevel;
+		mSlider.value = (float)level/info.maxLevel;
 		mSliderValueLab.text = string.Format ("{0}/{1}", level, info.maxLevel);
 
 		mItem.mPropName.text = info.strName;

@@ -68,7 +68,7 @@ public class WardrobeSetting
         {
             // Type 0 marks an unused slot. Because the loader always fills ten slots, unused ones
             // are skipped here rather than counted.
-            if ((int)wardData.sReqActiveCond[j].eType != (int)KE_WardrobeReqActiveType.emWardrobe_ReqType_None)
+            if (wardData.sReqActiveCond[j].eType != KE_WardrobeReqActiveType.emWardrobe_ReqType_None)
             {
                 string numberDesc = GetNumString(wardData.sReqActiveCond[j]);
                 if (!numberDesc.Equals("true"))
