@@ -677,42 +677,42 @@ public class UIPropertyPanel : MonoBehaviour {
         // Overlay child 2 is scaled to the spent-plus-pending fraction of the bar's full range,
         // which is base value plus cap. With strength 80, 30 spent, 5 pending and cap 60, the
         // range is 50 + 60 = 110 and the scale is 35/110.
-        v.x = (float)(m_CurStrengthNum + m_StrengthNum) / (float)(fRemainPotential + Player.me.strength - m_StrengthNum);
+        v.x = (m_CurStrengthNum + m_StrengthNum) / (float)(fRemainPotential + Player.me.strength - m_StrengthNum);
         m_CurStrengthSlider.transform.GetChild(2).localScale = v;
         v = m_CurStrengthSlider.transform.GetChild(2).localPosition;
         // Shifts the overlay to start where the base value ends. Half the width is subtracted
         // because the bar is positioned from its centre. With width 200 and base 50 of 110:
         // 200*50/110 - 100 ≈ -9.1.
-        v.x = ((float)m_CurStrengthSlider.transform.GetChild(0).GetComponent<UIWidget>().width * ((float)(Player.me.strength - m_StrengthNum) / (float)(fRemainPotential + Player.me.strength - m_StrengthNum)));
+        v.x = (m_CurStrengthSlider.transform.GetChild(0).GetComponent<UIWidget>().width * ((Player.me.strength - m_StrengthNum) / (float)(fRemainPotential + Player.me.strength - m_StrengthNum)));
         v.x = v.x - m_CurStrengthSlider.transform.GetChild(0).GetComponent<UIWidget>().width / 2;
         m_CurStrengthSlider.transform.GetChild(2).localPosition = v;
 
 
         m_CurDexteritySlider.value = (float)m_CurDexterityValue;
         v = m_CurDexteritySlider.transform.GetChild(2).localScale;
-        v.x = (float)(m_CurDexterityNum + m_DexterityNum) / (float)(fRemainPotential + Player.me.dexterity - m_DexterityNum);
+        v.x = (m_CurDexterityNum + m_DexterityNum) / (float)(fRemainPotential + Player.me.dexterity - m_DexterityNum);
         m_CurDexteritySlider.transform.GetChild(2).localScale = v;
         v = m_CurDexteritySlider.transform.GetChild(2).localPosition;
-        v.x = ((float)m_CurDexteritySlider.transform.GetChild(0).GetComponent<UIWidget>().width * ((float)(Player.me.dexterity - m_DexterityNum) / (float)(fRemainPotential + Player.me.dexterity - m_DexterityNum)));
+        v.x = (m_CurDexteritySlider.transform.GetChild(0).GetComponent<UIWidget>().width * ((Player.me.dexterity - m_DexterityNum) / (float)(fRemainPotential + Player.me.dexterity - m_DexterityNum)));
         v.x = v.x - m_CurDexteritySlider.transform.GetChild(0).GetComponent<UIWidget>().width / 2;
         m_CurDexteritySlider.transform.GetChild(2).localPosition = v;
 
 
         m_CurVitalitySlider.value = (float)m_CurVitalityValue;
         v = m_CurVitalitySlider.transform.GetChild(2).localScale;
-        v.x = (float)(m_CurVitalityNum + m_VitalityNum) / (float)(fRemainPotential + Player.me.vitality - m_VitalityNum);
+        v.x = (m_CurVitalityNum + m_VitalityNum) / (float)(fRemainPotential + Player.me.vitality - m_VitalityNum);
         m_CurVitalitySlider.transform.GetChild(2).localScale = v;
         v = m_CurVitalitySlider.transform.GetChild(2).localPosition;
-        v.x = ((float)m_CurVitalitySlider.transform.GetChild(0).GetComponent<UIWidget>().width * ((float)(Player.me.vitality - m_VitalityNum) / (float)(fRemainPotential + Player.me.vitality - m_VitalityNum)));
+        v.x = (m_CurVitalitySlider.transform.GetChild(0).GetComponent<UIWidget>().width * ((Player.me.vitality - m_VitalityNum) / (float)(fRemainPotential + Player.me.vitality - m_VitalityNum)));
         v.x = v.x - m_CurVitalitySlider.transform.GetChild(0).GetComponent<UIWidget>().width / 2;
         m_CurVitalitySlider.transform.GetChild(2).localPosition = v;
 
         m_CurEnergySlider.value = (float)m_CurEnergyValue;
         v = m_CurEnergySlider.transform.GetChild(2).localScale;
-        v.x = (float)(m_CurEnergyNum + m_EnergyNum) / (float)(fRemainPotential + Player.me.energy - m_EnergyNum);
+        v.x = (m_CurEnergyNum + m_EnergyNum) / (float)(fRemainPotential + Player.me.energy - m_EnergyNum);
         m_CurEnergySlider.transform.GetChild(2).localScale = v;
         v = m_CurEnergySlider.transform.GetChild(2).localPosition;
-        v.x = ((float)m_CurEnergySlider.transform.GetChild(0).GetComponent<UIWidget>().width * ((float)(Player.me.energy - m_EnergyNum) / (float)(fRemainPotential + Player.me.energy - m_EnergyNum)));
+        v.x = (m_CurEnergySlider.transform.GetChild(0).GetComponent<UIWidget>().width * ((Player.me.energy - m_EnergyNum) / (float)(fRemainPotential + Player.me.energy - m_EnergyNum)));
         v.x = v.x - m_CurEnergySlider.transform.GetChild(0).GetComponent<UIWidget>().width / 2;
         m_CurEnergySlider.transform.GetChild(2).localPosition = v;
 

@@ -384,7 +384,7 @@ public class UIScreenTips : MonoBehaviour
         {
             return;
         }
-        Vector3 pos = new Vector3((float)mCurWithLocaltionMsg.mapX, 0.0f, (float)mCurWithLocaltionMsg.mapY);
+        Vector3 pos = new Vector3(mCurWithLocaltionMsg.mapX, 0.0f, mCurWithLocaltionMsg.mapY);
         MapSettingInfo info = MapManager.Instance.dicMapList[mCurWithLocaltionMsg.mapId];
         pos.x += info.offsetX;
         pos.z += info.offsetY;
