@@ -37,18 +37,18 @@ public class UIRankListTitle : MonoBehaviour
             }
         }
         fields = new UIRankListTitleField[rt.fields.Length];
-        float num = tfLeft.localPosition.x;
+        float nextFromX = tfLeft.localPosition.x;
         for (int j = 0; j < rt.fields.Length; j++)
         {
             UIRankListTitleField component = fieldTemplate.Clone(base.gameObject).GetComponent<UIRankListTitleField>();
             component.gameObject.SetActive(value: true);
-            float num2 = rt.fields[j].wide / 100f * totalLen;
-            float fromX = num;
-            float num3 = fromX + num2;
+            float width = rt.fields[j].wide / 100f * totalLen;
+            float fromX = nextFromX;
+            float toX = fromX + width;
             // Every header except the last gets a split line at its right edge.
-            component.Set(rt.fields[j].title, fromX, num3, j != rt.fields.Length - 1);
+            component.Set(rt.fields[j].title, fromX, toX, j != rt.fields.Length - 1);
             fields[j] = component;
-            num = num3;
+            nextFromX = toX;
         }
     }
 }

@@ -14,12 +14,12 @@ public class UIRankListTitleField : MonoBehaviour
         label.text = content;
         label.pivot = UIWidget.Pivot.Center;
         _ = Vector3.zero;
-        int num = Mathf.CeilToInt(fromX);
-        int num2 = Mathf.CeilToInt(toX);
-        base.transform.localPosition = new Vector3(num, 0f, 0f);
+        int left = Mathf.CeilToInt(fromX);
+        int right = Mathf.CeilToInt(toX);
+        base.transform.localPosition = new Vector3(left, 0f, 0f);
         // Integer division, so an odd width rounds the centre down by half a unit.
-        label.transform.localPosition = new Vector3((num2 - num) / 2, 0f, 0f);
+        label.transform.localPosition = new Vector3((right - left) / 2, 0f, 0f);
         spSplitLine.gameObject.SetActive(showSplit);
-        spSplitLine.transform.localPosition = new Vector3(num2 - num, 0f, 0f);
+        spSplitLine.transform.localPosition = new Vector3(right - left, 0f, 0f);
     }
 }

@@ -335,14 +335,14 @@ public class UIScreening : UIBase
 
 			mScreeningAward[i].SetActive (true);
 
-			string[] item1 = aitem[i].Split(',');
+			string[] awardFields = aitem[i].Split(',');
 			
-			Item item2 = ItemSetting.CreateItem(new ItemIndex() {nGenre = int.Parse(item1[0]), nDetailType = int.Parse(item1[1]), nParticular = int.Parse(item1[2]), nLevel = int.Parse(item1[3])});
+			Item award = ItemSetting.CreateItem(new ItemIndex() {nGenre = int.Parse(awardFields[0]), nDetailType = int.Parse(awardFields[1]), nParticular = int.Parse(awardFields[2]), nLevel = int.Parse(awardFields[3])});
 			
-			if (item2 != null)
+			if (award != null)
 			{
-				item2.count = 1;
-				uip.Init(item2, 0, (uint)UIPropItem.ITEM_SHOW_STATE.COUNT);
+				award.count = 1;
+				uip.Init(award, 0, (uint)UIPropItem.ITEM_SHOW_STATE.COUNT);
 				uip.FastSetClickDefault();
 			}
 		}

@@ -52,25 +52,25 @@ public class UIShowUplevelEfxOnClick : MonoBehaviour
         }
         else
         {
-            UIShowUplevelEfxOnClick obj2 = arg as UIShowUplevelEfxOnClick;
-            if (obj2 != null)
+            UIShowUplevelEfxOnClick owner = arg as UIShowUplevelEfxOnClick;
+            if (owner != null)
             {
                 GameObject effect = (obj as GameObject);
                 if (effect != null)
                 {
 
-                    effect.transform.parent = obj2.ShowParent;
+                    effect.transform.parent = owner.ShowParent;
                     effect.transform.localPosition = Vector3.zero;
                     effect.transform.localScale = Vector3.one;
-                    obj2.objInstansce = effect;
+                    owner.objInstansce = effect;
                     //effect
                     UIBase.resetUIParticleSize(effect.transform, 1f);
-                    slevellist.Add(obj2.objInstansce);
-                    if (obj2.callback != null)
+                    slevellist.Add(owner.objInstansce);
+                    if (owner.callback != null)
                     {
                         // The callback runs once, when the effect is ready, and is then cleared.
-                        obj2.callback(true);
-                        obj2.callback = null;
+                        owner.callback(true);
+                        owner.callback = null;
                     }
                 }
                 else

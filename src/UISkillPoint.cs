@@ -353,10 +353,10 @@ public class UISkillPoint : MonoBehaviour
         if (tipsObj.activeSelf)
         {
             ClearSkillCostMgr.ResetData data = Singleton<ClearSkillCostMgr>.Instance.GetResetData(currentSklId);
-            Item item2 = ItemManager.instance.GetItemByID(id);
+            Item addedItem = ItemManager.instance.GetItemByID(id);
             // While the cost dialog is open, getting the reset material rebuilds it so the
             // owned/needed count stays current.
-            if (data.index == item2.index)
+            if (data.index == addedItem.index)
             {
                 OnClickResetPoint();
             }

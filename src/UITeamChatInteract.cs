@@ -71,36 +71,36 @@ public class UITeamChatInteract : UIInteractBase
         text = ((string.IsNullOrEmpty(curTargetInfo.mSubActDes)) ? string.Format("[{0}]", ChatManager.GetChatLinkDes(info)) : "");
         if (string.IsNullOrEmpty(text))
         {
-            string text2 = "";
+            string jobNames = "";
             List<int> curTargetFactionNeed = TeamMgr.Instance.CurTargetFactionNeed;
             // When no faction is required, or all 5 are, the text says all jobs instead of listing
             // them.
             if (curTargetFactionNeed.Count == 0 || curTargetFactionNeed.Count == 5)
             {
-                text2 = "全職業";
+                jobNames = "全職業";
             }
             else
             {
                 for (int i = 0; i < curTargetFactionNeed.Count; i++)
                 {
                     string factionName = FactionSetting.Instance.GetFactionName((byte)curTargetFactionNeed[i]);
-                    if (string.IsNullOrEmpty(text2))
+                    if (string.IsNullOrEmpty(jobNames))
                     {
-                        text2 = factionName;
+                        jobNames = factionName;
                     }
                     else
                     {
-                        text2 = string.Format("{0}、{1}", text2, factionName);
+                        jobNames = string.Format("{0}、{1}", jobNames, factionName);
                     }
                 }
             }
             // Example: a range of 30 to 45 becomes "30-45".
-            string text3 = string.Format("{0}-{1}", curTargetInfo.mLevelRange.nMin, curTargetInfo.mLevelRange.nMax);
+            string levelRange = string.Format("{0}-{1}", curTargetInfo.mLevelRange.nMin, curTargetInfo.mLevelRange.nMax);
             text = string.Format("{0}組隊中，需求{1}級{2}玩家[{3}]", new object[]
             {
                 curTargetInfo.mSubActDes,
-                text3,
-                text2,
+                levelRange,
+                jobNames,
                 ChatManager.GetChatLinkDes(info)
             });
         }

@@ -418,33 +418,33 @@ public class UITreasureHunting : UIBase
 			// Each result cell expects child 0 to hold the item and child 1 to hold the rare
 			// effect. The grid needs at least as many cells as there are prizes, or GetChild
 			// throws.
-			GameObject gameObject = this.endGrid.transform.GetChild(j).gameObject;
-			GameObject gameObject2 = gameObject.transform.GetChild(0).gameObject;
-			UIPropItem uIPropItem = null;
-			if (gameObject2.transform.childCount == 0)
+			GameObject cell = this.endGrid.transform.GetChild(j).gameObject;
+			GameObject itemSlot = cell.transform.GetChild(0).gameObject;
+			UIPropItem propItem = null;
+			if (itemSlot.transform.childCount == 0)
 			{
-				uIPropItem = UIPropItemMgr.Instance.GetPropItem(this, gameObject2.transform, Vector3.zero, "itemR_" + j, "NGUI", false);
+				propItem = UIPropItemMgr.Instance.GetPropItem(this, itemSlot.transform, Vector3.zero, "itemR_" + j, "NGUI", false);
 			}
 			else
 			{
-				uIPropItem = gameObject2.transform.GetChild(0).GetComponent<UIPropItem>();
+				propItem = itemSlot.transform.GetChild(0).GetComponent<UIPropItem>();
 			}
-			uIPropItem.Init(list[j].mReward, 2u, 0, false);
-			uIPropItem.FastSetClickDefault(null);
-			gameObject.gameObject.SetActive(true);
-			GameObject gameObject3 = gameObject.transform.GetChild(1).gameObject;
+			propItem.Init(list[j].mReward, 2u, 0, false);
+			propItem.FastSetClickDefault(null);
+			cell.gameObject.SetActive(true);
+			GameObject rareEffect = cell.transform.GetChild(1).gameObject;
 			if (list[j].isRare)
 			{
-				if (gameObject3.transform.childCount == 0)
+				if (rareEffect.transform.childCount == 0)
 				{
-					UIWealLoadEffect1 component = gameObject3.GetComponent<UIWealLoadEffect1>();
+					UIWealLoadEffect1 component = rareEffect.GetComponent<UIWealLoadEffect1>();
 					component.InitEffect("effects/ui/dazhuanpan/ui_xuanzhong", "ui_xuanzhong", 1f, Vector3.zero, true, 100, 9);
 				}
-				gameObject3.SetActive(true);
+				rareEffect.SetActive(true);
 			}
 			else
 			{
-				gameObject3.SetActive(false);
+				rareEffect.SetActive(false);
 			}
 		}
 		for (int k = list.Count; k < this.endGrid.transform.childCount; k++)

@@ -164,11 +164,11 @@ public class UIWulinRank : UIWulinActBase
         {
             UIPropItemMgr.Instance.GetPropItem(BaseUI, item.mExtObj.transform);
         }
-        var index2 = rankData.RewardList.Count;
+        var extraIndex = rankData.RewardList.Count;
         childCount = item.mExtObj.transform.childCount;
-        while (index2 < childCount)
+        while (extraIndex < childCount)
         {
-            item.mExtObj.transform.GetChild(index2++).gameObject.SetActive(false);
+            item.mExtObj.transform.GetChild(extraIndex++).gameObject.SetActive(false);
         }
 
         // Children hidden by a previous fill are reactivated before reuse.
