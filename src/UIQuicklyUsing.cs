@@ -209,20 +209,20 @@ public class UIQuicklyUsing : MonoBehaviour
             List<int> all = TabItemMgr<QuicklyItem>.GetKeys();
             for (int i = 0; i < all.Count; i++)
             {
-                var temp = TabItemMgr<QuicklyItem>.Get(all[i]);
-                if (temp != null)
+                var item = TabItemMgr<QuicklyItem>.Get(all[i]);
+                if (item != null)
                 {
                     if (_mCurSelectedIdx == 0)
                     {
                         // Genre 17 lists go to slot 0, all other genres to the other slots.
-                        if (temp.itemIndex.nGenre == 17)
+                        if (item.itemIndex.nGenre == 17)
                         {
-                            allItems.Add(temp);
+                            allItems.Add(item);
                         }
                     }
-                    else if (temp.itemIndex.nGenre != 17)
+                    else if (item.itemIndex.nGenre != 17)
                     {
-                        allItems.Add(temp);
+                        allItems.Add(item);
                     }
                 }
             }

@@ -566,69 +566,69 @@ public class UIRoleAtt : MonoBehaviour
 		string jobName = string.Format("您的職業是[00ffff]{0}[-],推薦加點比例為：", FactionSetting.Instance.GetFactionName((byte)Player.me.GetFactionId()));
         string s_des = "";
 		for (int i = 0; i < rates.Length; i++) {
-			string temp = string.Format("{0}：[00ff00]{1:00}%[-]", mTalentDes[i], rates[i] / totalRates * 100);
+			string entry = string.Format("{0}：[00ff00]{1:00}%[-]", mTalentDes[i], rates[i] / totalRates * 100);
 			if (string.IsNullOrEmpty(s_des)) {
-				s_des = temp;
+				s_des = entry;
 			}
 			else {
-				s_des = string.Format("{0}   {1}", s_des, temp);
+				s_des = string.Format("{0}   {1}", s_des, entry);
 			}
 		}
 
         s_des = "";
-        int[] temp3 = new int[] {
+        int[] curTalents = new int[] {
 			Player.me.curStrength,
 			Player.me.curDexterity,
 			Player.me.curVitality,
 			Player.me.curEnergy		
 		};
-		for (int i = 0; i < temp3.Length; i++) {
-			string temp = string.Format("{0}：[00ff00]{1}[-]", mTalentDes[i], temp3[i]);
+		for (int i = 0; i < curTalents.Length; i++) {
+			string entry = string.Format("{0}：[00ff00]{1}[-]", mTalentDes[i], curTalents[i]);
 			if (string.IsNullOrEmpty(s_des)) {
-				s_des = temp;
+				s_des = entry;
 			}
 			else {
-				s_des = string.Format("{0}   {1}", s_des, temp);
+				s_des = string.Format("{0}   {1}", s_des, entry);
 			}
 		}
 
         s_des = "";
         int[] baseAtt = new int[6];
-        for (int i = 0; i < temp3.Length; i++)
+        for (int i = 0; i < curTalents.Length; i++)
         {
-            if (temp3[i] > 0)
+            if (curTalents[i] > 0)
             {
                 for (int j = 0; j < mTalentMapBaseAtt[i].Length; j++)
                 {
                     TalentMapBaseAtt mapInfo = mTalentMapBaseAtt[i][j];
-                    baseAtt[mapInfo.baseAttIndex] += (int)mapInfo.callBack((byte)Player.me.GetFactionId(), 1, temp3[i]);
+                    baseAtt[mapInfo.baseAttIndex] += (int)mapInfo.callBack((byte)Player.me.GetFactionId(), 1, curTalents[i]);
                 }
             }
         }
         for (int i = 0; i < mBaseAttInfo.Count; i++)
         {
-            string temp = string.Format("{0}：[00ff00]{1}[-]", mBaseAttInfo[i].mAttDes, i == mBaseAttInfo.Count - 1 ? 0 : baseAtt[i]);
+            string entry = string.Format("{0}：[00ff00]{1}[-]", mBaseAttInfo[i].mAttDes, i == mBaseAttInfo.Count - 1 ? 0 : baseAtt[i]);
             if (string.IsNullOrEmpty(s_des))
             {
-                s_des = temp;
+                s_des = entry;
             }
             else
             {
-                s_des = string.Format("{0}\n{1}", s_des, temp);
+                s_des = string.Format("{0}\n{1}", s_des, entry);
             }
         }
         int extra = baseAtt[baseAtt.Length - 1];
         s_des = "";
         for (int i = 0; i < mBaseAttInfo.Count; i++)
         {
-            string temp = string.Format("{0}：[00ff00]{1}[-]", m5kxInfo[i].mAttDes, extra);
+            string entry = string.Format("{0}：[00ff00]{1}[-]", m5kxInfo[i].mAttDes, extra);
             if (string.IsNullOrEmpty(s_des))
             {
-                s_des = temp;
+                s_des = entry;
             }
             else
             {
-                s_des = string.Format("{0}\n{1}", s_des, temp);
+                s_des = string.Format("{0}\n{1}", s_des, entry);
             }
         }
     }

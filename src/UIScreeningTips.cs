@@ -37,12 +37,10 @@ public class UIScreeningTips : MonoBehaviour
 			propItem.gameObject.SetActive(true);
 
 
-			ItemIndex temp = new ItemIndex();
-			
-			temp = data.szAward[i].index; 
+			ItemIndex awardIndex = data.szAward[i].index;
 			
 			
-			Item newItem = ItemSetting.CreateItem(temp);
+			Item newItem = ItemSetting.CreateItem(awardIndex);
 			
 			if (newItem != null)
 			{

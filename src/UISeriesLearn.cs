@@ -120,11 +120,11 @@ public class UISeriesLearn : MonoBehaviour
             // here.
             item.mExtLabel.text = seriesLvlData.SeriesDes.Replace("\\n", "\n");
 
-            UILabel tmpLabel = item.mExtObj.GetComponent<UILabel>();
-            if (tmpLabel)
+            UILabel battlePointLabel = item.mExtObj.GetComponent<UILabel>();
+            if (battlePointLabel)
             {
-                tmpLabel.bitmapFont = UIManager.Instance.mFightFont;
-                tmpLabel.text = string.Format("戰鬥力\n {0}", seriesLvlData.BattlePoint);
+                battlePointLabel.bitmapFont = UIManager.Instance.mFightFont;
+                battlePointLabel.text = string.Format("戰鬥力\n {0}", seriesLvlData.BattlePoint);
             }
         }
 

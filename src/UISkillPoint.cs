@@ -412,13 +412,13 @@ public class UISkillPoint : MonoBehaviour
         UISkillData sklData = _mAllSklDataDit[currentSklId];
         mCurSklNameLabel.text = string.Format(StringsMgr.GetString("UISKILLPOINTSKLNAME"), sklData.sklName, sklData.curLevel);
         mCurSklDesc.text = sklData.staticDesc;
-        int tmp = sklData.sklId;
+        int descSklId = sklData.sklId;
         //猴子的长生诀和猴子的二技能使用相同描述
-        if (tmp == 408)
+        if (descSklId == 408)
         {
-            tmp = 403;
+            descSklId = 403;
         }
-        mCurSklMagicDesc.text = GetSklDesc(tmp, sklData.curLevel);
+        mCurSklMagicDesc.text = GetSklDesc(descSklId, sklData.curLevel);
         UIPanel pan = mCurDescScroll.GetComponent<UIPanel>();
         pan.clipOffset = Vector2.zero;
         mCurDescScroll.transform.localPosition = Vector3.zero;
@@ -430,7 +430,7 @@ public class UISkillPoint : MonoBehaviour
         }
         else
         {
-            mNextSklMagicDesc.text = GetSklDesc(tmp, sklData.curLevel + 1);
+            mNextSklMagicDesc.text = GetSklDesc(descSklId, sklData.curLevel + 1);
             UIPanel pan2 = mNextDescScroll.GetComponent<UIPanel>();
             pan2.clipOffset = Vector2.zero;
             mNextDescScroll.transform.localPosition = Vector3.zero;
@@ -453,10 +453,10 @@ public class UISkillPoint : MonoBehaviour
     {
         //刷新技能点
         mLeftPointLabel.text = string.Format("{0}/{1}", Player.me.GetRemainSkillPoint(), _mTotalPoint);
-        Vector3 tmp = mPonintDescTrans.localPosition;
+        Vector3 descPos = mPonintDescTrans.localPosition;
         // Keeps the description text to the left of the label's printed width.
-        tmp.x = mLeftPointLabel.transform.localPosition.x - mLeftPointLabel.printedSize.x;
-        mPonintDescTrans.localPosition = tmp;
+        descPos.x = mLeftPointLabel.transform.localPosition.x - mLeftPointLabel.printedSize.x;
+        mPonintDescTrans.localPosition = descPos;
         PlayPanelAlphaTween(mPointPanelTween, false);
     }
 

@@ -165,10 +165,10 @@ public class UITaskItem : MonoBehaviour
                     }
                     else
                     {
-                        NpcTemplate temp = NpcSet.instance.GetNpcTemplate(m_CurTask.referData.replyNpcId, SERIES_TYPE.series_none, 0);
-                        if (temp != null)
+                        NpcTemplate replyNpc = NpcSet.instance.GetNpcTemplate(m_CurTask.referData.replyNpcId, SERIES_TYPE.series_none, 0);
+                        if (replyNpc != null)
                         {
-                            m_CurTaskAllTargetsContent = string.Format(StringsMgr.GetString("C_STR_TASK_GETREWARDDESC"), temp.szName);
+                            m_CurTaskAllTargetsContent = string.Format(StringsMgr.GetString("C_STR_TASK_GETREWARDDESC"), replyNpc.szName);
                         }
                     }
                 }

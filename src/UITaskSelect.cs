@@ -98,8 +98,8 @@ public class UITaskSelect : UIBase
                 PetsSetting.PetsData petData = PetsSetting.GetDicPetBaseDataById((uint)data.lstIDs[Index]);
                 if (petData != null)
                 {
-                    NpcTemplate temp = NpcSetting.LoadNpcTemplateData(petData.npcID);
-                    if (temp != null)
+                    NpcTemplate petNpc = NpcSetting.LoadNpcTemplateData(petData.npcID);
+                    if (petNpc != null)
                     {
                         var go = new GameObject(string.Format("mesh_{0}", Index));
 
@@ -120,9 +120,9 @@ public class UITaskSelect : UIBase
                         // mAvatarMeshs is indexed by card slot, so this holds only while no
                         // earlier slot was skipped by a missing template.
                         this.mAvatarMeshs.Add(go.AddComponent<AvatarMesh>());
-                        string mAssetPath = temp.res;
+                        string mAssetPath = petNpc.res;
                         string mAssetSKeletonPath = string.Format("actorskeleton/{0}", mAssetPath);
-                        string mAssetMeshPath = string.Format("{0}_Mesh", temp.res);
+                        string mAssetMeshPath = string.Format("{0}_Mesh", petNpc.res);
                         this.mAvatarMeshs[Index].SetSkeletonPath(mAssetSKeletonPath, mAssetMeshPath);
                         this.mAvatarMeshs[Index].SetLayer(Layers.UIMesh);
 

@@ -76,9 +76,9 @@ public class UIWealItem : UIBase
         System.Collections.Generic.List<UIPropItem> lightList = new System.Collections.Generic.List<UIPropItem>();
         for (int i=0; i< disruptedItemList.Length; i++)
         {
-            string[] temp = disruptedItemList[i].name.Split('_');
+            string[] nameParts = disruptedItemList[i].name.Split('_');
             //根据名字判断该物品是否亮起
-            if (temp[0].Equals("show"))
+            if (nameParts[0].Equals("show"))
             {
                 lightList.Add(disruptedItemList[i]);
             }
@@ -148,8 +148,8 @@ public class UIWealItem : UIBase
         }
         for (int i = 0; i < disruptedItemList.Length; i++)
         {
-            string[] temp = disruptedItemList[i].name.Split('_');
-            if (temp[1].Equals(reward.ToString()))
+            string[] nameParts = disruptedItemList[i].name.Split('_');
+            if (nameParts[1].Equals(reward.ToString()))
             {
                 disruptedItemList[i].mCanCombineObj.SetActive(true);
                 break;

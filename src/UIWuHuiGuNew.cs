@@ -88,14 +88,14 @@ public class UIWuHuiGu : UIBase
 
 		// A rank of zero or less means the player is not ranked. It shows as text, not as a
 		// number.
-		string tmp = msg.score.nKillRank > 0 ? msg.score.nKillRank.ToString() : "未上榜";
-		string tmp2 = msg.score.nTeamRank > 0 ? msg.score.nTeamRank.ToString() : "未上榜";
+		string killRank = msg.score.nKillRank > 0 ? msg.score.nKillRank.ToString() : "未上榜";
+		string teamRank = msg.score.nTeamRank > 0 ? msg.score.nTeamRank.ToString() : "未上榜";
 		StringBuilder builder = new StringBuilder();
 		
 		builder.Append("擊敗敵人：").Append(msg.score.nKillPlayer).Append("\n\n");
 		builder.Append("擊殺小兵：").Append(msg.score.nKillNpc).Append("\n\n");
-		builder.Append("殺敵排名：").Append(tmp).Append("\n\n");
-		builder.Append("隊伍排名：").Append(tmp2).Append("\n\n");
+		builder.Append("殺敵排名：").Append(killRank).Append("\n\n");
+		builder.Append("隊伍排名：").Append(teamRank).Append("\n\n");
 		builder.Append("對領主造成傷害：").Append(msg.score.nBossDamage).Append("\n\n");
 		
 		normalDesc = builder.ToString();

@@ -61,17 +61,17 @@ public class WardrobeScrolview : MonoBehaviour {
     private void ShowStarInfo(uint nId) {
         if (starLv == null || curWardBase == null)
             return;
-        WardrobeItem temp = curWardBase.GetItem(nId);
-        if (temp != null) {
-            if (temp.GetLevel() > 0) {
+        WardrobeItem wardItem = curWardBase.GetItem(nId);
+        if (wardItem != null) {
+            if (wardItem.GetLevel() > 0) {
                 starLv.gameObject.SetActive(true);
                 isActiveLab.gameObject.SetActive(false);
 
                 // Levels are shown within a band of five, with the sprite telling the band: levels
                 // 5 and 10 show x5, level 7 shows x2.
-                int level = temp.GetLevel() % 5 == 0 ? 5 : temp.GetLevel() % 5;
+                int level = wardItem.GetLevel() % 5 == 0 ? 5 : wardItem.GetLevel() % 5;
                 starLv.text = "x" + level;
-                starLv.transform.GetChild(0).GetComponent<UISprite>().spriteName = WardrobeSetting.GetStarName(temp.GetLevel());
+                starLv.transform.GetChild(0).GetComponent<UISprite>().spriteName = WardrobeSetting.GetStarName(wardItem.GetLevel());
             } else {
                 starLv.gameObject.SetActive(false);
                 isActiveLab.gameObject.SetActive(true);

@@ -198,10 +198,10 @@ public class WealItemSetting : Singleton<WealItemSetting>
     {
         for (int i = 0; i < mWealBoxItems.Count; i++)
         {
-            WealItem tmp = mWealBoxItems[i];
-            if (tmp.nAwardPool == poolId && tmp.nAwardId == awardId)
+            WealItem item = mWealBoxItems[i];
+            if (item.nAwardPool == poolId && item.nAwardId == awardId)
             {
-                return tmp;
+                return item;
             }
         }
         return null;

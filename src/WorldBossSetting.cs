@@ -463,8 +463,8 @@ public class WorldBossSetting:Singleton<WorldBossSetting>
             {
                 if (!string.IsNullOrEmpty(itemstr[j]))
                 {
-                    string[] temp = itemstr[j].Split(',');
-                    CommonMaterialData info = ItemSetting.ParseCommonMaterialData(temp);
+                    string[] materialFields = itemstr[j].Split(',');
+                    CommonMaterialData info = ItemSetting.ParseCommonMaterialData(materialFields);
                     dataList.Add(info);
                 }
             }
@@ -473,9 +473,9 @@ public class WorldBossSetting:Singleton<WorldBossSetting>
 
         // prase camera data
         string CameraParams = tabFile.GetString(i, "CameraParams");
-        string[] temp1 = CameraParams.Split(';');
-        item.m_cameraPos = ConstDefineMgr.Instance.ParseVector3(temp1[0]);
-        item.m_cameraRot = ConstDefineMgr.Instance.ParseVector3(temp1[1]);
+        string[] cameraParts = CameraParams.Split(';');
+        item.m_cameraPos = ConstDefineMgr.Instance.ParseVector3(cameraParts[0]);
+        item.m_cameraRot = ConstDefineMgr.Instance.ParseVector3(cameraParts[1]);
 
         // noticeLvl
         item.noticeLvlRange.nMin = tabFile.GetInteger(i, "NoticeLevelLowLimit");
@@ -590,8 +590,8 @@ public class WorldBossSetting:Singleton<WorldBossSetting>
             item.RefreshTimeList.Add(time);
             item.levelSection = tabFile.GetInteger(i, "LEVELSECTION");
 
-            string[] temp = tabFile.GetString(i, "COSTITEM", "").Split(',');
-            item.costItem = ItemSetting.ParseCommonItemData(temp);
+            string[] costFields = tabFile.GetString(i, "COSTITEM", "").Split(',');
+            item.costItem = ItemSetting.ParseCommonItemData(costFields);
             item.freeCostVipLevel = tabFile.GetInteger(i, "FREECOST");
             string cost = tabFile.GetString(i, "COST");
             if (!string.IsNullOrEmpty(cost))
