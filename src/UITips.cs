@@ -1878,11 +1878,11 @@ public class UITips : UIBase
                         item_tmp.byPickX = (byte)firstRoom.x;
                         item_tmp.byPickY = (byte)firstRoom.y;
                         _list.Add(item_tmp);
-                        var tmp = new DealWithStackItems();
-                        tmp.byCount = (byte)_list.Count;
+                        var packet = new DealWithStackItems();
+                        packet.byCount = (byte)_list.Count;
 
-                        tmp.asStackItems = _list.ToArray();
-                        KgNetAgent.Instance.Send(tmp);
+                        packet.asStackItems = _list.ToArray();
+                        KgNetAgent.Instance.Send(packet);
                     }
                 }
             }
@@ -2067,10 +2067,10 @@ public class UITips : UIBase
     {
         if (rLimitLevel > Player.me.GetLevel())
         {
-            ItemIndex temp = rItem.index;
+            ItemIndex nextGemIndex = rItem.index;
             // The next tier is the same index with level plus one.
-            temp.nLevel += 1;
-            Item nextGem = Item.CreateItem(temp);
+            nextGemIndex.nLevel += 1;
+            Item nextGem = Item.CreateItem(nextGemIndex);
             if (null != nextGem)
             {
                 UIManager.Instance.PushScreenTip(string.Format("合成{0}需要角色達到{1}級", ItemManager.GetColorStr(nextGem.info.szName, nextGem.info.mPropQuality), rLimitLevel));
@@ -2388,17 +2388,17 @@ public class UITips : UIBase
 
         if(data.TrackKJShop != null && data.TrackKJShop.mShopType.Count != 0)
         {
-            var temp = ItemTrackDataMgr.Get(1);
-            if(temp != null)
+            var trackData = ItemTrackDataMgr.Get(1);
+            if(trackData != null)
             {
                 var btn = mItemUIButton[num];
                 var lb_quick = btn.transform.GetChild(0).GetComponent<UILabel>();
                 var sp = btn.transform.GetChild(1).GetComponent<UISprite>();
                 lb_quick.text = "快捷購買";
                 // Track button names are "kind,argument"; OnClickTrackEvent splits on the comma.
-                btn.name = "KJShop," + temp.nSeekWayID4;
+                btn.name = "KJShop," + trackData.nSeekWayID4;
                 sp.atlas = UIManager.ms_uicommon_atlas;
-                sp.spriteName = temp.nActivityIcon4;
+                sp.spriteName = trackData.nActivityIcon4;
 
                 btn.gameObject.SetActive(true);
                 btn.enabled = true;
@@ -2408,16 +2408,16 @@ public class UITips : UIBase
         //滙通
         if (data.Trading1)
         {
-            var temp = ItemTrackDataMgr.Get(1);
-            if(temp != null)
+            var trackData = ItemTrackDataMgr.Get(1);
+            if(trackData != null)
             {
                 var btn = mItemUIButton[num];
                 var lb_train1 = btn.transform.GetChild(0).GetComponent<UILabel>();
                 var sp_train1 = btn.transform.GetChild(1).GetComponent<UISprite>();
-                lb_train1.text = temp.szActivityName1;
-                btn.name = "track," + temp.nSeekWayID1;
+                lb_train1.text = trackData.szActivityName1;
+                btn.name = "track," + trackData.nSeekWayID1;
                 sp_train1.atlas = UIManager.ms_uicommon_atlas;
-                sp_train1.spriteName = temp.nActivityIcon1;
+                sp_train1.spriteName = trackData.nActivityIcon1;
 
                 btn.gameObject.SetActive(true);
                 btn.enabled = true;
@@ -2427,16 +2427,16 @@ public class UITips : UIBase
         //商行
         if (data.Trading2)
         {
-            var temp = ItemTrackDataMgr.Get(1);
-            if(temp != null)
+            var trackData = ItemTrackDataMgr.Get(1);
+            if(trackData != null)
             {
                 var btn = mItemUIButton[num];
                 var lb_train2 = btn.transform.GetChild(0).GetComponent<UILabel>();
                 var sp_train2 = btn.transform.GetChild(1).GetComponent<UISprite>();
-                lb_train2.text = temp.szActivityName2;
+                lb_train2.text = trackData.szActivityName2;
                 btn.name = "tracknpc2";
                 sp_train2.atlas = UIManager.ms_uicommon_atlas;
-                sp_train2.spriteName = temp.nActivityIcon2;
+                sp_train2.spriteName = trackData.nActivityIcon2;
 
                 btn.gameObject.SetActive(true);
                 btn.enabled = true;
@@ -2447,8 +2447,8 @@ public class UITips : UIBase
 
         if (data.Activiy)
         {
-            var temp = ItemTrackDataMgr.Get(1);
-            if (temp != null)
+            var trackData = ItemTrackDataMgr.Get(1);
+            if (trackData != null)
             {
                 var btn = mItemUIButton[num];
                 var lb_Activiy = btn.transform.GetChild(0).GetComponent<UILabel>();
@@ -2456,7 +2456,7 @@ public class UITips : UIBase
                 lb_Activiy.text = data.mActName;
                 btn.name = "Activiy," + data.Activiyid2;
                 sp_train2.atlas = UIManager.ms_uicommon_atlas;
-                sp_train2.spriteName = temp.nActivityIcon3;
+                sp_train2.spriteName = trackData.nActivityIcon3;
 
                 btn.gameObject.SetActive(true);
                 btn.enabled = true;
@@ -2467,16 +2467,16 @@ public class UITips : UIBase
         // B Shop
         if (data.BShop)
         {
-            var temp = ItemTrackDataMgr.Get(1);
-            if(temp != null)
+            var trackData = ItemTrackDataMgr.Get(1);
+            if(trackData != null)
             {
                 var btn = mItemUIButton[num];
                 var lb_train3 = btn.transform.GetChild(0).GetComponent<UILabel>();
                 var sp_train3 = btn.transform.GetChild(1).GetComponent<UISprite>();
-                lb_train3.text = temp.szActivityName4;
-                btn.name = "BShop," + temp.nSeekWayID4;
+                lb_train3.text = trackData.szActivityName4;
+                btn.name = "BShop," + trackData.nSeekWayID4;
                 sp_train3.atlas = UIManager.ms_uicommon_atlas;
-                sp_train3.spriteName = temp.nActivityIcon4;
+                sp_train3.spriteName = trackData.nActivityIcon4;
 
                 btn.gameObject.SetActive(true);
                 btn.enabled = true;
@@ -2486,16 +2486,16 @@ public class UITips : UIBase
         // J Shop
         if (data.JShop)
         {
-            var temp = ItemTrackDataMgr.Get(1);
-            if(temp != null)
+            var trackData = ItemTrackDataMgr.Get(1);
+            if(trackData != null)
             {
                 var btn = mItemUIButton[num];
                 var lb_train3 = btn.transform.GetChild(0).GetComponent<UILabel>();
                 var sp_train3 = btn.transform.GetChild(1).GetComponent<UISprite>();
-                lb_train3.text = temp.szActivityName5;
-                btn.name = "JShop," + temp.nSeekWayID5;
+                lb_train3.text = trackData.szActivityName5;
+                btn.name = "JShop," + trackData.nSeekWayID5;
                 sp_train3.atlas = UIManager.ms_uicommon_atlas;
-                sp_train3.spriteName = temp.nActivityIcon5;
+                sp_train3.spriteName = trackData.nActivityIcon5;
                 btn.gameObject.SetActive(true);
                 btn.enabled = true;
                 ++num;
@@ -2610,12 +2610,12 @@ public class UITips : UIBase
         else if(splits[0].Equals("tracknpc2"))
         {
             // mItem is used without a null check in this branch.
-            var tmp = Singleton<ExchangeMgr>.Instance.GetCommodityData(new ItemIndex { nGenre = mItem.info.nItemGenre, nDetailType = mItem.info.nDetailType, nParticular = mItem.info.nParticular, nLevel = mItem.info.nLevel });   
-            if(tmp!=null)
+            var commodity = Singleton<ExchangeMgr>.Instance.GetCommodityData(new ItemIndex { nGenre = mItem.info.nItemGenre, nDetailType = mItem.info.nDetailType, nParticular = mItem.info.nParticular, nLevel = mItem.info.nLevel });   
+            if(commodity!=null)
             {
                 if (OpenSystemManager.Instance.IsOpened(eFunctionType.Exchange))
                 {
-                    UIManager.Instance.OpenUI("UITrading", new UITradingData(eFunctionType.Exchange,eExchangeState.Buy, tmp));
+                    UIManager.Instance.OpenUI("UITrading", new UITradingData(eFunctionType.Exchange,eExchangeState.Buy, commodity));
                 }
                 else
                 {
@@ -2631,10 +2631,10 @@ public class UITips : UIBase
             if (mItem != null)
             {
                 int id = int.Parse(splits[1]);
-                ActivityInfo temp = ActivityMgr.Instance.GetActivityInfo(id);
-                if (temp != null)
+                ActivityInfo activity = ActivityMgr.Instance.GetActivityInfo(id);
+                if (activity != null)
                 {
-                    ActivityMgr.ParseClickEvent(temp.mSignType, temp.mSignInfo, "UIActiveEventTips", temp);
+                    ActivityMgr.ParseClickEvent(activity.mSignType, activity.mSignInfo, "UIActiveEventTips", activity);
                     UIManager.Instance.CloseAllUI(false);
                 }
             }
@@ -2680,13 +2680,13 @@ public class UITips : UIBase
             if (mItem != null)
             {
                 int id = int.Parse(splits[1]);
-                ActivityInfo temp = ActivityMgr.Instance.GetActivityInfo(id);
-                if (temp != null)
+                ActivityInfo activity = ActivityMgr.Instance.GetActivityInfo(id);
+                if (activity != null)
                 {
-                    if(ActivityMgr.Instance.CanShowActivity(temp))
+                    if(ActivityMgr.Instance.CanShowActivity(activity))
                     {
                         UIManager.Instance.CloseAllUI(false);
-                        ActivityMgr.ParseClickEvent(temp.mSignType, temp.mSignInfo, "UIActiveEventTips", temp);
+                        ActivityMgr.ParseClickEvent(activity.mSignType, activity.mSignInfo, "UIActiveEventTips", activity);
                     }
                     else
                     {
@@ -2896,8 +2896,8 @@ public class UITips : UIBase
 
             // Items sold on the exchange get their stall shortcut flagged here, when the tooltip
             // opens.
-            var tmp = Singleton<ExchangeMgr>.Instance.GetCommodityData(new ItemIndex { nGenre = item.info.nItemGenre, nDetailType = item.info.nDetailType, nParticular = item.info.nParticular, nLevel = item.info.nLevel  });   
-            if (item != null && tmp != null)
+            var commodity = Singleton<ExchangeMgr>.Instance.GetCommodityData(new ItemIndex { nGenre = item.info.nItemGenre, nDetailType = item.info.nDetailType, nParticular = item.info.nParticular, nLevel = item.info.nLevel  });   
+            if (item != null && commodity != null)
             {
                 sID = GDPLToStringID(item.index.nGenre, item.index.nDetailType, item.index.nParticular, item.index.nLevel);
                 AddDataItemTrading2(sID, true);

@@ -137,10 +137,10 @@ public class UIWardrobeEx : UIBase
         LoadEffect();
         for (int i = 0; i < leftTabs.Length; i++)
         {
-            UIMainGeneralItem temp = leftTabs[i].GetComponent<UIMainGeneralItem>();
-            if (temp != null && temp.mExtSpr != null)
+            UIMainGeneralItem tab = leftTabs[i].GetComponent<UIMainGeneralItem>();
+            if (tab != null && tab.mExtSpr != null)
             {
-                temp.mExtSpr.enabled = false;
+                tab.mExtSpr.enabled = false;
             }
         }
         if (mActiveCondition.mExtObj)
@@ -304,8 +304,8 @@ public class UIWardrobeEx : UIBase
                 }
                 else
                 {
-                    System.DateTime temp = GameUtils.UnixTimeToDateTime(item.timeOut);
-                    mTimeLab.text = "有效期:" + GameUtils.ShowYMDTimeString(temp);
+                    System.DateTime expiry = GameUtils.UnixTimeToDateTime(item.timeOut);
+                    mTimeLab.text = "有效期:" + GameUtils.ShowYMDTimeString(expiry);
                 }
                 mContinueTimeBtn.gameObject.SetActive(true);
                 mContinueTimeBtn.name = "DoTime";
@@ -511,9 +511,9 @@ public class UIWardrobeEx : UIBase
                     SkillList[i].mExtSpr.gameObject.SetActive(true);
                     // Converts the required unlock level to a star count within its tier of five:
                     // 7 needs 2 stars, 10 needs 5, shown next to that tier's star sprite.
-                    int temp = sdata.nReqUnLockLevel % 5 == 0 ? 5 : sdata.nReqUnLockLevel % 5;
+                    int starCount = sdata.nReqUnLockLevel % 5 == 0 ? 5 : sdata.nReqUnLockLevel % 5;
                     SkillList[i].mExtLabel.gameObject.SetActive(true);
-                    SkillList[i].mExtLabel.text = "x" + temp + " 可解鎖";
+                    SkillList[i].mExtLabel.text = "x" + starCount + " 可解鎖";
                     SkillList[i].mExtObj.GetComponent<UISprite>().spriteName = WardrobeSetting.GetStarName(sdata.nReqUnLockLevel);
                 }
                 else
@@ -521,9 +521,9 @@ public class UIWardrobeEx : UIBase
                     SkillList[i].mExtSpr.gameObject.SetActive(level < sdata.nReqUnLockLevel);
                     if (sdata.nReqUnLockLevel > level)
                     {
-                        int temp = sdata.nReqUnLockLevel%5==0? 5:sdata.nReqUnLockLevel%5;
+                        int starCount = sdata.nReqUnLockLevel%5==0? 5:sdata.nReqUnLockLevel%5;
                         SkillList[i].mExtLabel.gameObject.SetActive(true);
-                        SkillList[i].mExtLabel.text = "x" + temp + " 可解鎖";
+                        SkillList[i].mExtLabel.text = "x" + starCount + " 可解鎖";
                         SkillList[i].mExtObj.GetComponent<UISprite>().spriteName = WardrobeSetting.GetStarName(sdata.nReqUnLockLevel);
                     }
                     else
@@ -592,13 +592,13 @@ public class UIWardrobeEx : UIBase
             else
             {
                 string nextInfo = (UIHelper.GetSklDescWithChild(rData.nSkillId, rData.nSkillLevel) as string).TrimStart(new char[] { '\n' });
-                int temp = level + 1;
+                int nextLevel = level + 1;
                 // Level plus one folded into 1 to 5: current level 4 shows "x5", level 5 shows
                 // "x1".
-                int unlockCount1 = temp>0&&  temp % 5 == 0 ? 5 : temp%5;
+                int unlockCount1 = nextLevel>0&&  nextLevel % 5 == 0 ? 5 : nextLevel%5;
                 NextSkillMagicLabel.text = "[ff0000]外觀        x" + unlockCount1 + "解鎖[-]\n" + nextInfo;
                 NextSkillMagicLabel.transform.GetChild(0).gameObject.SetActive(true);
-                NextSkillMagicLabel.transform.GetChild(0).GetComponent<UISprite>().spriteName = WardrobeSetting.GetStarName(temp);
+                NextSkillMagicLabel.transform.GetChild(0).GetComponent<UISprite>().spriteName = WardrobeSetting.GetStarName(nextLevel);
             }
             NextSkillInfoView.ResetPosition();
         }
@@ -1615,12 +1615,12 @@ public class UIWardrobeEx : UIBase
         // Always reads the clothes wardrobe, which is right only because this coroutine is started
         // from ShowClothes alone.
         WardrobeBase wb = Player.me.mWardrobe.GetWardrobe((byte)KE_WardrobeType.emWARDROBE_CLOTHES);
-        WardrobeItem temp = wb.GetItem((uint)data.nId);
-        if (temp != null)
+        WardrobeItem wardItem = wb.GetItem((uint)data.nId);
+        if (wardItem != null)
         {
-            Color col = GameUtils.Uint2Color(temp.GetColorScheme());
+            Color col = GameUtils.Uint2Color(wardItem.GetColorScheme());
             _mBodyMesh.SetClothColor(col);
-            col = GameUtils.Uint2Color(temp.GetColorScheme2());
+            col = GameUtils.Uint2Color(wardItem.GetColorScheme2());
             _mBodyMesh.SetClothSecondColor(col);
         }
         else

@@ -259,11 +259,11 @@ public class UIWingExBase : MonoBehaviour
         {
             return;
         }
-        WardrobeBase temp = Player.me.mWardrobe.GetWardrobe((byte) _curType);
+        WardrobeBase wardrobe = Player.me.mWardrobe.GetWardrobe((byte) _curType);
         RefreshMiddleInfo(tempData);
         if (_curSelectItem != null)
         {
-            _curSelectItem.UpdateShow(tempData, temp);
+            _curSelectItem.UpdateShow(tempData, wardrobe);
         }
     }
 
@@ -275,7 +275,7 @@ public class UIWingExBase : MonoBehaviour
             return; 
         }
         //刷新左侧红点
-        WardrobeBase temp = Player.me.mWardrobe.GetWardrobe((byte) _curType);
+        WardrobeBase wardrobe = Player.me.mWardrobe.GetWardrobe((byte) _curType);
         Dictionary<uint, WardrobeSetting.KWardrobeData> wardDic =
             WardrobeSetting.GetWardrobeByJob(_curType, (int) Player.me.GetNpc().job);
         var itemArray = mLeftGrid.GetComponentsInChildren<WardrobeScrolview>();
@@ -287,7 +287,7 @@ public class UIWingExBase : MonoBehaviour
                 // Names follow "btnItem_<id>", so p[1] is the id. Children without an underscore
                 // are skipped.
                 var id = uint.Parse(p[1]);
-                WardrobeItem wardItem = temp.GetItem(id);
+                WardrobeItem wardItem = wardrobe.GetItem(id);
                 if (wardItem == null)
                 {
                     // A red dot on an entry that is not activated means it can be activated. On an
@@ -311,7 +311,7 @@ public class UIWingExBase : MonoBehaviour
         //刷新激活计数显示
         if (mActiveCostItem.gameObject.activeInHierarchy)
         {
-            WardrobeItem wardItem = temp.GetItem((uint)nSelectId);
+            WardrobeItem wardItem = wardrobe.GetItem((uint)nSelectId);
             var wardData = WardrobeSetting.GetData(_curType,(uint)nSelectId);
             if (wardItem != null)
             {
@@ -402,7 +402,7 @@ public class UIWingExBase : MonoBehaviour
             UIManager.Instance.PushScreenTip("當前沒有該類型外觀");
             return;
         }
-        WardrobeBase temp = Player.me.mWardrobe.GetWardrobe((byte) _curType);
+        WardrobeBase wardrobe = Player.me.mWardrobe.GetWardrobe((byte) _curType);
         dataList = new List<WardrobeSetting.KWardrobeData>(wardDic.Values);
         dataList = WardrobeSetting.Sort(dataList,_curType);
         mLeftGrid.ShowChildren(false);
@@ -410,7 +410,7 @@ public class UIWingExBase : MonoBehaviour
         {
             var go = mLeftGrid.AddChildFromTemplate(mTempItem.gameObject, "btnItem_" + dataList[i].nId, false);
             WardrobeScrolview item = go.GetComponent<WardrobeScrolview>();
-            item.UpdateShow(dataList[i], temp);
+            item.UpdateShow(dataList[i], wardrobe);
         }
         mLeftGrid.Reposition();
         mScrollView.ResetPosition();
@@ -442,8 +442,8 @@ public class UIWingExBase : MonoBehaviour
 
     void RefreshMiddleInfo(WardrobeSetting.KWardrobeData data)
     {
-        WardrobeBase temp = Player.me.mWardrobe.GetWardrobe((byte) _curType);
-        WardrobeItem item = temp.GetItem((uint) data.nId);
+        WardrobeBase wardrobe = Player.me.mWardrobe.GetWardrobe((byte) _curType);
+        WardrobeItem item = wardrobe.GetItem((uint) data.nId);
         //item中的timeOut是时间点字段，data的timeOut是有效期天数
         if (item != null)//已激活
         {
@@ -470,7 +470,7 @@ public class UIWingExBase : MonoBehaviour
                 // Button names double as the action keys dispatched by OnClickEvent.
                 mContinueTimeBtn.name = "DoTime";
             }
-            if (temp.mCurEquipItem != null && item.id == temp.mCurEquipItem.id)//已激活的，而且是装备中的
+            if (wardrobe.mCurEquipItem != null && item.id == wardrobe.mCurEquipItem.id)//已激活的，而且是装备中的
             {
                 // An equipped weapon gets no unequip button.
                 if (_curType == KE_WardrobeType.emWARDROBE_WEAPON) //永久存在的，不显示装备按钮
@@ -561,8 +561,8 @@ public class UIWingExBase : MonoBehaviour
            return;
         }
        
-        WardrobeBase temp = Player.me.mWardrobe.GetWardrobe((byte) _curType);
-        WardrobeItem item = temp.GetItem((uint) data.nId);
+        WardrobeBase wardrobe = Player.me.mWardrobe.GetWardrobe((byte) _curType);
+        WardrobeItem item = wardrobe.GetItem((uint) data.nId);
         if (item == null)
         {
             StarList[0].transform.parent.gameObject.SetActive(false);
@@ -645,8 +645,8 @@ public class UIWingExBase : MonoBehaviour
             }
             return;
         }
-        WardrobeBase temp = Player.me.mWardrobe.GetWardrobe((byte)_curType);
-        WardrobeItem item = temp.GetItem((uint)data.nId);
+        WardrobeBase wardrobe = Player.me.mWardrobe.GetWardrobe((byte)_curType);
+        WardrobeItem item = wardrobe.GetItem((uint)data.nId);
         // An item that is not yet activated is treated as level 1 when looking up skills, so every
         // skill shows its unlock requirement.
         int curLevel = item != null ? item.GetLevel() : 1;
@@ -657,9 +657,9 @@ public class UIWingExBase : MonoBehaviour
             {
                 SkillList[index].gameObject.SetActive(false); continue;
             }
-            FightSkill temp1 = FightSkillManager.instance.GetSkill(skillData.nSkillId, 1);
-            DynamicAtlasMgr.Instance.SetUISprite(SkillList[index].mIcon, temp1.GetSkillIcon());
-            SkillList[index].mDes.text = temp1.GetFightSkillName();
+            FightSkill skill = FightSkillManager.instance.GetSkill(skillData.nSkillId, 1);
+            DynamicAtlasMgr.Instance.SetUISprite(SkillList[index].mIcon, skill.GetSkillIcon());
+            SkillList[index].mDes.text = skill.GetFightSkillName();
             if (item == null)
             {
                 SkillList[index].mExtSpr.gameObject.SetActive(true);
@@ -700,15 +700,15 @@ public class UIWingExBase : MonoBehaviour
     {
         
         var wardData = WardrobeSetting.GetData(_curType, (uint)_curSelectItem.nId);
-        WardrobeBase temp = Player.me.mWardrobe.GetWardrobe((byte)_curType);
-        WardrobeItem item = temp.GetItem((uint)nSelectId);
+        WardrobeBase wardrobe = Player.me.mWardrobe.GetWardrobe((byte)_curType);
+        WardrobeItem item = wardrobe.GetItem((uint)nSelectId);
         int curLevel = item != null ? item.GetLevel() : 1;
         SkillInfoObj.SetActive(true);
         var skillData = WardrobeSetting.GetSKillDataByLevel(wardData.nMagicType, slot, curLevel, false);
-        FightSkill temp1 = FightSkillManager.instance.GetSkill(skillData.nSkillId, 1);
+        FightSkill skill = FightSkillManager.instance.GetSkill(skillData.nSkillId, 1);
         //技能名称跟着增加
-        SkillNameLabel.text = string.Format(StringsMgr.GetString("UISKILLPOINTSKLNAME"),temp1.GetFightSkillName(),skillData.nSkillLevel);
-        SkillDesLabel.text = temp1.GetStaticDes();
+        SkillNameLabel.text = string.Format(StringsMgr.GetString("UISKILLPOINTSKLNAME"),skill.GetFightSkillName(),skillData.nSkillLevel);
+        SkillDesLabel.text = skill.GetStaticDes();
         string desc = UIHelper.GetSklDescWithChild(skillData.nSkillId, skillData.nSkillLevel).TrimStart(new[] { '\n' });
         // Same tier mapping for the current level. Level 5 gives 5 and level 0 gives 0. An item
         // that is not yet activated is forced to 0 below.
@@ -759,8 +759,8 @@ public class UIWingExBase : MonoBehaviour
 
     void RefreshRightInfo(WardrobeSetting.KWardrobeData data)
     {
-        WardrobeBase temp = Player.me.mWardrobe.GetWardrobe((byte) _curType);
-        WardrobeItem item = temp.GetItem((uint) data.nId);
+        WardrobeBase wardrobe = Player.me.mWardrobe.GetWardrobe((byte) _curType);
+        WardrobeItem item = wardrobe.GetItem((uint) data.nId);
         if (item != null)//已激活
         {
             curAttrTitle.spriteName = "font_dqdj";
@@ -855,7 +855,7 @@ public class UIWingExBase : MonoBehaviour
     #region  btn item
     void SetActiveCostItem(WardrobeSetting.KWardrobeData data)
     {
-        var temp = Player.me.mWardrobe.GetWardrobe((byte) _curType);
+        var wardrobe = Player.me.mWardrobe.GetWardrobe((byte) _curType);
         if (data.ActiveStuffItem.nGenre > 0)
         {
             mActiveCostItem.gameObject.SetActive(true);
@@ -1072,12 +1072,12 @@ public class UIWingExBase : MonoBehaviour
                 UIManager.Instance.OpenUI("UIWeaponAndWingSoul", new UIWeaponAndWingSoulData(GhostSoulType), "");
                 break;
             case "DoUpgrade":  //升星按钮
-                WardrobeBase temp = Player.me.mWardrobe.GetWardrobe((byte) _curType);
-                WardrobeItem item1 = temp.GetItem((uint) nSelectId);
+                WardrobeBase wardrobe = Player.me.mWardrobe.GetWardrobe((byte) _curType);
+                WardrobeItem selectedItem = wardrobe.GetItem((uint) nSelectId);
                 var wardData = WardrobeSetting.GetData(_curType, (uint) nSelectId);
-                if (item1 != null)
+                if (selectedItem != null)
                 {
-                    var costData = WardrobeSetting.GetMagicData(wardData.nMagicType, (byte)(item1.GetLevel()+1));
+                    var costData = WardrobeSetting.GetMagicData(wardData.nMagicType, (byte)(selectedItem.GetLevel()+1));
                     var itemCount = ItemManager.instance.GetItemNumInBag(costData.mCostItem.itemIndex);
                     // When materials are short, the item search tip opens and no upgrade request
                     // is sent.
@@ -1404,11 +1404,11 @@ public class UIWingExBase : MonoBehaviour
             mModelCamera = new GameObject("Camera").AddComponent<Camera>();
         }
         mModelCamera.transform.parent = mRoot.transform;
-        var temp = Player.me.mWardrobe.GetWardrobe(0);
+        var wardrobe = Player.me.mWardrobe.GetWardrobe(0);
         WardrobeSetting.KWardrobeData data1 = null; //获取衣服的卡
-        if (temp!=null)
+        if (wardrobe!=null)
         {
-            data1 = WardrobeSetting.GetData(KE_WardrobeType.emWARDROBE_CLOTHES, temp.mCurEquipItem.id);
+            data1 = WardrobeSetting.GetData(KE_WardrobeType.emWARDROBE_CLOTHES, wardrobe.mCurEquipItem.id);
         }
         // The camera for wing and mask on the body uses the equipped clothes entry, read from
         // wardrobe 0, instead of the item's own camera values.
@@ -1524,11 +1524,11 @@ public class UIWingExBase : MonoBehaviour
             mModelCamera = new GameObject("Camera").AddComponent<Camera>();
         }
         mModelCamera.transform.parent = mRoot.transform;
-        var temp = Player.me.mWardrobe.GetWardrobe(0);
+        var wardrobe = Player.me.mWardrobe.GetWardrobe(0);
         WardrobeSetting.KWardrobeData data1 = null; //获取衣服的卡
-        if (temp != null)
+        if (wardrobe != null)
         {
-            data1 = WardrobeSetting.GetData(KE_WardrobeType.emWARDROBE_CLOTHES, temp.mCurEquipItem.id);
+            data1 = WardrobeSetting.GetData(KE_WardrobeType.emWARDROBE_CLOTHES, wardrobe.mCurEquipItem.id);
         }
         mModelCamera.transform.localPosition = data1.camPos;
         mModelCamera.transform.localRotation = Quaternion.Euler(data1.camRot);
