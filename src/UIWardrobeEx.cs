@@ -557,7 +557,7 @@ public class UIWardrobeEx : UIBase
         SkillNameLabel.text = string.Format(StringsMgr.GetString("UISKILLPOINTSKLNAME"), skill.GetFightSkillName(), sdata.nSkillLevel);
         SkillDesLabel.text = skill.GetStaticDes();
 
-        string curInfo = (UIHelper.GetSklDescWithChild(sdata.nSkillId, sdata.nSkillLevel) as string).TrimStart(new char[] { '\n' });
+        string curInfo = UIHelper.GetSklDescWithChild(sdata.nSkillId, sdata.nSkillLevel).TrimStart(new char[] { '\n' });
         int unlockCount = 0;
         if (level > 0)
         {
@@ -591,7 +591,7 @@ public class UIWardrobeEx : UIBase
             }
             else
             {
-                string nextInfo = (UIHelper.GetSklDescWithChild(rData.nSkillId, rData.nSkillLevel) as string).TrimStart(new char[] { '\n' });
+                string nextInfo = UIHelper.GetSklDescWithChild(rData.nSkillId, rData.nSkillLevel).TrimStart(new char[] { '\n' });
                 int nextLevel = level + 1;
                 // Level plus one folded into 1 to 5: current level 4 shows "x5", level 5 shows
                 // "x1".

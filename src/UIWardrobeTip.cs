@@ -218,7 +218,7 @@ public class UIWardrobeTip : UIBase
             _mBodyMesh.SetMesh(1, 
                 ActorDefine.GetPlayerEquipmentBundleName((ePlayerDefId)wardSetting.nFactionLimit,1,ePlayerActorEquipPart.Body,wardSetting.szResMale), 
                 wardSetting.szResMale);
-            string weaponRes = string.Format("Weapon{0}_{1:D3}", (int)wardSetting.nFactionLimit, 1);
+            string weaponRes = string.Format("Weapon{0}_{1:D3}", wardSetting.nFactionLimit, 1);
             _mBodyMesh.SetMesh(2, 
                 ActorDefine.GetPlayerEquipmentBundleName((ePlayerDefId)wardSetting.nFactionLimit, 1, ePlayerActorEquipPart.Weapon, weaponRes), 
                 weaponRes);
@@ -231,7 +231,7 @@ public class UIWardrobeTip : UIBase
             // Weapon previews wear the faction's first body model, coloured like the default
             // clothes entry.
             int mMainClothes = 1;
-            string modeRes = string.Format("Body{0}_{1:D3}", (int)wardSetting.nFactionLimit, mMainClothes);
+            string modeRes = string.Format("Body{0}_{1:D3}", wardSetting.nFactionLimit, mMainClothes);
             _mBodyMesh.SetMesh(1,
                 ActorDefine.GetPlayerEquipmentBundleName((ePlayerDefId)wardSetting.nFactionLimit, 1, ePlayerActorEquipPart.Body, modeRes),
                 modeRes);
@@ -244,11 +244,11 @@ public class UIWardrobeTip : UIBase
         else if (type == KE_WardrobeType.emWARDROBE_BACK)
         {
             int mMainClothes = 1;
-            string resName = string.Format("Body{0}_{1:D3}", (int)wardSetting.nFactionLimit, mMainClothes);
+            string resName = string.Format("Body{0}_{1:D3}", wardSetting.nFactionLimit, mMainClothes);
             _mBodyMesh.SetMesh(1, 
                 ActorDefine.GetPlayerEquipmentBundleName((ePlayerDefId)wardSetting.nFactionLimit, 1, ePlayerActorEquipPart.Body, resName),
                 resName);
-            string weaponRes = string.Format("Weapon{0}_{1:D3}", (int)wardSetting.nFactionLimit, 1);
+            string weaponRes = string.Format("Weapon{0}_{1:D3}", wardSetting.nFactionLimit, 1);
             _mBodyMesh.SetMesh(2, 
                 ActorDefine.GetPlayerEquipmentBundleName((ePlayerDefId)wardSetting.nFactionLimit, 1, ePlayerActorEquipPart.Weapon, weaponRes),
                 weaponRes);
@@ -256,8 +256,8 @@ public class UIWardrobeTip : UIBase
             // are attached by a coroutine.
             StartCoroutine(WaitForWingBone(wardSetting));
         }
-        string modeClass = string.Format("Class{0:D2}", (int)wardSetting.nFactionLimit);
-        string modelPath = string.Format("actorskeleton/player_{0:D2}/{1}", (int)wardSetting.nFactionLimit, modeClass.ToLower());
+        string modeClass = string.Format("Class{0:D2}", wardSetting.nFactionLimit);
+        string modelPath = string.Format("actorskeleton/player_{0:D2}/{1}", wardSetting.nFactionLimit, modeClass.ToLower());
         _mBodyMesh.SetSkeletonPath(modelPath, modeClass);
         _mBodyMesh.SetLayer(Layers.UIMesh);
 
