@@ -145,21 +145,21 @@ public class UITeamSearch : UITeamTargetSelBase
     private void RefeshBtnLabel(Dictionary<int, float> cd, UIButton btn, string defaultLabel, int[] hideTargets = null)
     {
         Dictionary<int, float>.Enumerator enumerator = cd.GetEnumerator();
-        bool flag = false;
-        UILabel component = btn.transform.GetChild(0).GetComponent<UILabel>();
+        bool keepDisabled = false;
+        UILabel label = btn.transform.GetChild(0).GetComponent<UILabel>();
         while (enumerator.MoveNext())
         {
             if (enumerator.Current.Key == this.mCurSel.CurTeamTargetInfo.mTargetId)
             {
                 // Example: a request at t=100 gives 1.6 remaining at t=103.4, and the ceiling
                 // shows "2秒".
-                float num = enumerator.Current.Value + UITeamSearch.RefreshTimeCD - Time.realtimeSinceStartup;
-                if (!component || num <= 0f)
+                float secondsLeft = enumerator.Current.Value + UITeamSearch.RefreshTimeCD - Time.realtimeSinceStartup;
+                if (!label || secondsLeft <= 0f)
                 {
                     break;
                 }
-                component.text = string.Format("{0}秒", (int)((num - (int)num <= 0f) ? ((int)num) : ((int)num + 1f)));
-                flag = true;
+                label.text = string.Format("{0}秒", (int)((secondsLeft - (int)secondsLeft <= 0f) ? ((int)secondsLeft) : ((int)secondsLeft + 1f)));
+                keepDisabled = true;
                 if (!btn.isEnabled)
                 {
                     break;
@@ -172,21 +172,21 @@ public class UITeamSearch : UITeamTargetSelBase
                 break;
             }
         }
-        if (!flag && component)
+        if (!keepDisabled && label)
         {
-            component.text = defaultLabel;
+            label.text = defaultLabel;
             if (hideTargets != null)
             {
                 for (int i = 0; i < hideTargets.Length; i++)
                 {
                     if (hideTargets[i] == this.mCurSel.CurTeamTargetInfo.mTargetId)
                     {
-                        flag = true;
+                        keepDisabled = true;
                         break;
                     }
                 }
             }
-            if (flag)
+            if (keepDisabled)
             {
                 if (btn.isEnabled)
                 {
@@ -214,20 +214,20 @@ public class UITeamSearch : UITeamTargetSelBase
     /// </summary>
     public void OnClickEvent(GameObject obj)
     {
-        string[] array = obj.transform.name.Split(new char[]
+        string[] nameParts = obj.transform.name.Split(new char[]
         {
             '_'
         });
-        string text;
-        if ((text = array[0]) != null)
+        string btnName;
+        if ((btnName = nameParts[0]) != null)
         {
-            if (!(text == "refreshBtn"))
+            if (!(btnName == "refreshBtn"))
             {
-                if (!(text == "createBtn"))
+                if (!(btnName == "createBtn"))
                 {
-                    if (!(text == "act") && !(text == "target"))
+                    if (!(btnName == "act") && !(btnName == "target"))
                     {
-                        if (!(text == "fastMatchBtn"))
+                        if (!(btnName == "fastMatchBtn"))
                         {
                             return;
                         }

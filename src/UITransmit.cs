@@ -15,31 +15,31 @@ public class UITransmit : UIBase
 	public override void OpenWindow(UIFont font, UIInfo info)
 	{
 		base.OpenWindow(font, info);
-		int num = 0;
+		int slot = 0;
 		int childCount = this.mOptionTable.transform.childCount;
-		while (num < childCount)
+		while (slot < childCount)
 		{
-			this.mOptionTable.transform.GetChild(num++).gameObject.SetActive(false);
+			this.mOptionTable.transform.GetChild(slot++).gameObject.SetActive(false);
 		}
-		num = 0;
+		slot = 0;
 		int nCamp = Player.me.GetNpc().nCamp;
 		List<ChuanSongFuData> chuanSongFuData = MapManager.Instance.GetChuanSongFuData(nCamp);
 		for (int i = 0; i < chuanSongFuData.Count; i++)
 		{
-			UIMainGeneralItem uIMainGeneralItem = null;
-			if (num < childCount)
+			UIMainGeneralItem row = null;
+			if (slot < childCount)
 			{
-				uIMainGeneralItem = this.mOptionTable.transform.GetChild(num++).GetComponent<UIMainGeneralItem>();
-				uIMainGeneralItem.gameObject.SetActive(true);
+				row = this.mOptionTable.transform.GetChild(slot++).GetComponent<UIMainGeneralItem>();
+				row.gameObject.SetActive(true);
 				// Row names carry the 1-based list index after "item_" so OnClickEvent can recover
 				// it by splitting on '_'; "item_3" maps to chuanSongFuData[2].
-				uIMainGeneralItem.name = string.Format("item_{0}", i + 1);
+				row.name = string.Format("item_{0}", i + 1);
 			}
 			else
 			{
-				uIMainGeneralItem = UIBase.Instantiate(this.mOptionTempItem.gameObject, this.mOptionTable.transform, string.Format("item_{0}", i + 1)).GetComponent<UIMainGeneralItem>();
+				row = UIBase.Instantiate(this.mOptionTempItem.gameObject, this.mOptionTable.transform, string.Format("item_{0}", i + 1)).GetComponent<UIMainGeneralItem>();
 			}
-			uIMainGeneralItem.mDes.text = chuanSongFuData[i].name;
+			row.mDes.text = chuanSongFuData[i].name;
 		}
 		this.mOptionTable.Reposition();
 	}
@@ -50,16 +50,16 @@ public class UITransmit : UIBase
 	/// </summary>
 	public override void OnClickEvent(GameObject obj)
 	{
-		string[] array = obj.name.Split(new char[]
+		string[] nameParts = obj.name.Split(new char[]
 		{
 			'_'
 		});
-		string text = array[0];
-		if (text != null)
+		string btnName = nameParts[0];
+		if (btnName != null)
 		{
-			if (!(text == "btnClose"))
+			if (!(btnName == "btnClose"))
 			{
-				if (!(text == "item"))
+				if (!(btnName == "item"))
 				{
 					return;
 				}
@@ -71,7 +71,7 @@ public class UITransmit : UIBase
 			}
 			int index = 0;
 			// A row name without a numeric suffix does nothing.
-			if (int.TryParse(array[1], out index))
+			if (int.TryParse(nameParts[1], out index))
 			{
 				this.OnClickOptions(index);
 			}

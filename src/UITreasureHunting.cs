@@ -118,13 +118,13 @@ public class UITreasureHunting : UIBase
 	private void ApplyAwardResult(LuaTable tab)
 	{
 		this.listRewardId.Clear();
-		int num = 1;
+		int luaIndex = 1;
 		int count = tab.Count;
-		while (num <= count)
+		while (luaIndex <= count)
 		{
-			int item = (int)((double)tab[num]);
-			this.listRewardId.Add(item);
-			num++;
+			int rewardId = (int)((double)tab[luaIndex]);
+			this.listRewardId.Add(rewardId);
+			luaIndex++;
 		}
 		this.ShowRewardInfo();
 		this.lightCount = 0;
@@ -208,34 +208,34 @@ public class UITreasureHunting : UIBase
 				spriteName = "money_1";
 			}
 			int freeCount = TreasureHuntingProxy.GetFreeCount(i);
-			string text = string.Format("購買{0}次", nCount);
+			string btnText = string.Format("購買{0}次", nCount);
 			if (freeCount > 0)
 			{
-				text = string.Format("免費抽取({0})", freeCount);
+				btnText = string.Format("免費抽取({0})", freeCount);
 			}
 			bool active = TreasureHuntingProxy.CheckCanFree(i);
 			this.AwardEndBtn[i - 1].mIcon.spriteName = spriteName;
 			this.AwardEndBtn[i - 1].mExtObj.GetComponent<UILabel>().text = randTypeInfo.nCost.ToString();
-			this.AwardEndBtn[i - 1].mDes.text = text;
+			this.AwardEndBtn[i - 1].mDes.text = btnText;
 			this.AwardEndBtn[i - 1].mExtSpr.gameObject.SetActive(active);
 			switch (i)
 			{
 			case 1:
 				this.mOneceBtn.mIcon.spriteName = spriteName;
 				this.mOneceBtn.mExtObj.GetComponent<UILabel>().text = randTypeInfo.nCost.ToString();
-				this.mOneceBtn.mDes.text = text;
+				this.mOneceBtn.mDes.text = btnText;
 				this.mOneceBtn.mExtSpr.gameObject.SetActive(active);
 				break;
 			case 2:
 				this.mFiveBtn.mIcon.spriteName = spriteName;
 				this.mFiveBtn.mExtObj.GetComponent<UILabel>().text = randTypeInfo.nCost.ToString();
-				this.mFiveBtn.mDes.text = text;
+				this.mFiveBtn.mDes.text = btnText;
 				this.mFiveBtn.mExtSpr.gameObject.SetActive(active);
 				break;
 			case 3:
 				this.mFiftyBtn.mIcon.spriteName = spriteName;
 				this.mFiftyBtn.mExtObj.GetComponent<UILabel>().text = randTypeInfo.nCost.ToString();
-				this.mFiftyBtn.mDes.text = text;
+				this.mFiftyBtn.mDes.text = btnText;
 				this.mFiftyBtn.mExtSpr.gameObject.SetActive(active);
 				break;
 			}
@@ -244,28 +244,28 @@ public class UITreasureHunting : UIBase
 
 	public override void OnClickEvent(GameObject obj)
 	{
-		string[] array = obj.name.Split(new char[]
+		string[] nameParts = obj.name.Split(new char[]
 		{
 			'_'
 		});
-		string text = array[0];
-		if (text != null)
+		string btnName = nameParts[0];
+		if (btnName != null)
 		{
-			if (!(text == "GoShop"))
+			if (!(btnName == "GoShop"))
 			{
-				if (!(text == "mbtn"))
+				if (!(btnName == "mbtn"))
 				{
-					if (text == "BtnOk")
+					if (btnName == "BtnOk")
 					{
 						this.awardEnd.SetActive(false);
 						return;
 					}
-					if (text == "pageUpBtn")
+					if (btnName == "pageUpBtn")
 					{
 						this.OnBtnPageUp();
 						return;
 					}
-					if (!(text == "pageDownBtn"))
+					if (!(btnName == "pageDownBtn"))
 					{
 						return;
 					}
@@ -281,11 +281,11 @@ public class UITreasureHunting : UIBase
 			}
 			// Draw buttons are named "mbtn_<x>_<type>"; the third part is the draw type, and it is
 			// remembered so that ShowResult can pick the matching free item.
-			int num = int.Parse(array[2]);
-			TreasureHuntingProxy.ApplyReward(num);
+			int drawType = int.Parse(nameParts[2]);
+			TreasureHuntingProxy.ApplyReward(drawType);
 			ResourceManager<AudioClip, SoundEffectMgr>.GetInstance().PlayUIAudio(4011);
 			this.awardEnd.SetActive(false);
-			this.nCurSelectType = num;
+			this.nCurSelectType = drawType;
 		}
 	}
 
@@ -489,43 +489,43 @@ public class UITreasureHunting : UIBase
 		for (int i = 1; i <= 3; i++)
 		{
 			TreasureHuntingProxy.RandTypeInfo randTypeInfo = TreasureHuntingProxy.dicRandtypeInfos[i];
-			bool flag = false;
-			string text = "";
+			bool waitingForFree = false;
+			string freeTimeText = "";
 			if (randTypeInfo.nFreeTime > 0 && !TreasureHuntingProxy.CheckCanFree(i))
 			{
-				flag = true;
+				waitingForFree = true;
 			}
 			else
 			{
-				flag = false;
+				waitingForFree = false;
 			}
-			if (flag)
+			if (waitingForFree)
 			{
 				// Seconds left until the next timed free draw, formatted for display.
-				int num = TreasureHuntingProxy.GetNextFreeTime(i) - (int)GameUtils.GetTime();
-				text = string.Format("{0}後免費購買", UIHelper.Sec2Hour24Format(num));
+				int secondsLeft = TreasureHuntingProxy.GetNextFreeTime(i) - (int)GameUtils.GetTime();
+				freeTimeText = string.Format("{0}後免費購買", UIHelper.Sec2Hour24Format(secondsLeft));
 			}
 			switch (i)
 			{
 			case 1:
-				this.mOneceBtn.mExtLabel.gameObject.SetActive(flag);
-				if (flag)
+				this.mOneceBtn.mExtLabel.gameObject.SetActive(waitingForFree);
+				if (waitingForFree)
 				{
-					this.mOneceBtn.mExtLabel.text = text;
+					this.mOneceBtn.mExtLabel.text = freeTimeText;
 				}
 				break;
 			case 2:
-				this.mFiveBtn.mExtLabel.gameObject.SetActive(flag);
-				if (flag)
+				this.mFiveBtn.mExtLabel.gameObject.SetActive(waitingForFree);
+				if (waitingForFree)
 				{
-					this.mFiveBtn.mExtLabel.text = text;
+					this.mFiveBtn.mExtLabel.text = freeTimeText;
 				}
 				break;
 			case 3:
-				this.mFiftyBtn.mExtLabel.gameObject.SetActive(flag);
-				if (flag)
+				this.mFiftyBtn.mExtLabel.gameObject.SetActive(waitingForFree);
+				if (waitingForFree)
 				{
-					this.mFiftyBtn.mExtLabel.text = text;
+					this.mFiftyBtn.mExtLabel.text = freeTimeText;
 				}
 				break;
 			}
