@@ -24,9 +24,9 @@ public class UIScenceChangeTips : MonoBehaviour {
     }
     void OnLoadingDisable()
     {
-        bool flag = c_scensechangecfg.GetThis(LevelManager.currentMapId);
+        bool showName = c_scensechangecfg.GetThis(LevelManager.currentMapId);
         
-        if (!flag) return;
+        if (!showName) return;
         // Delayed by half a second after loading ends before the name appears.
         Invoke("Play", 0.5f);
     }

@@ -163,8 +163,8 @@ public class UITeam : UIBase
                     mTargetUI = this.mTeamObj.gameObject
                 });
             }
-            bool flag = TeamMgr.Instance.IsCaptain();
-            if (flag)
+            bool isCaptain = TeamMgr.Instance.IsCaptain();
+            if (isCaptain)
             {
                 UITeamData uITeamData = UIManager.Instance.GetUIData("UITeam") as UITeamData;
                 if (uITeamData != null)

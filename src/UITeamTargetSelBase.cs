@@ -47,7 +47,7 @@ public class UITeamTargetSelBase : MonoBehaviour
         // The first list entry becomes the fallback selection. The list is never empty, because
         // the default is always added.
         this.mDefaultTargetId = targetList[0];
-        bool flag = false;
+        bool selTargetFound = false;
         for (int i = 0; i < targetList.Count; i++)
         {
             List<TeamTargetInfo> teamTargetInfos = Singleton<TeamSetting>.Instance.GetTeamTargetInfos(targetList[i]);
@@ -55,13 +55,13 @@ public class UITeamTargetSelBase : MonoBehaviour
             if (teamTargetInfos != null)
             {
                 this.mTeamTargetActList.Add(targetList[i]);
-                if (!flag)
+                if (!selTargetFound)
                 {
                     for (int j = 0; j < teamTargetInfos.Count; j++)
                     {
                         if (teamTargetInfos[j].mTargetId == this.mSelTargetId)
                         {
-                            flag = true;
+                            selTargetFound = true;
                             break;
                         }
                     }
@@ -69,7 +69,7 @@ public class UITeamTargetSelBase : MonoBehaviour
             }
         }
         // A preset id that no configured target has is replaced with the default.
-        if (!flag)
+        if (!selTargetFound)
         {
             this.mSelTargetId = this.mDefaultTargetId;
         }

@@ -14,8 +14,8 @@ public class c_scensechangecfg {
         {
             int id = file.GetInteger(i, "TemplateId");
             // Any nonzero value in "show" counts as true.
-            bool b = (file.GetInteger(i, "show") == 0) ? false : true;
-            dic[id] = b;
+            bool shown = (file.GetInteger(i, "show") == 0) ? false : true;
+            dic[id] = shown;
         }
     }
 
@@ -24,8 +24,8 @@ public class c_scensechangecfg {
     /// </summary>
     public static bool GetThis(int mapid)
     {
-        bool b = false;
-        dic.TryGetValue(mapid, out b);
-        return b;
+        bool shown = false;
+        dic.TryGetValue(mapid, out shown);
+        return shown;
     }
 }
