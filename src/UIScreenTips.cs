@@ -20,7 +20,7 @@ public class UIScreenTips : MonoBehaviour
     public float mSpeakerSpeedRate=0;
     public UIPanel mClipPanel;
 
-    //message of localtion
+    //message of location
     public UIMainGeneralItem mWithLocaltionItem;
     public float mWithLocaltionSpeedRate;
 
@@ -257,14 +257,14 @@ public class UIScreenTips : MonoBehaviour
         s.mapId = mapId;
         s.mapX = mapX;
         s.mapY = mapY;
-        if (mCurWithLocaltionMsg == null)
+        if (mCurWithLocationMsg == null)
         {
-            mCurWithLocaltionMsg = s;
-            showWithLocaltionMsg();
+            mCurWithLocationMsg = s;
+            showWithLocationMsg();
         }
         else
         {
-            mWithLocaltionMsgs.Enqueue(s);
+            mWithLocationMsgs.Enqueue(s);
         }
     }
 
@@ -347,19 +347,19 @@ public class UIScreenTips : MonoBehaviour
     }
     #endregion
 
-    Queue<ScreenTipsWithLocaltion> mWithLocaltionMsgs = new Queue<ScreenTipsWithLocaltion>();
-    ScreenTipsWithLocaltion mCurWithLocaltionMsg = null;
+    Queue<ScreenTipsWithLocaltion> mWithLocationMsgs = new Queue<ScreenTipsWithLocaltion>();
+    ScreenTipsWithLocaltion mCurWithLocationMsg = null;
 
-    void showWithLocaltionMsg()
+    void showWithLocationMsg()
     {
-        if (mCurWithLocaltionMsg != null)
+        if (mCurWithLocationMsg != null)
         {
             if (!mWithLocaltionItem.gameObject.activeSelf)
             {
                 mWithLocaltionItem.gameObject.SetActive(true);
             }
             mWithLocaltionItem.mDes.color = Color.white;
-            mWithLocaltionItem.mDes.text = string.Format("{0}", mCurWithLocaltionMsg.msg);
+            mWithLocaltionItem.mDes.text = string.Format("{0}", mCurWithLocationMsg.msg);
             TweenPosition t = mWithLocaltionItem.mDes.GetComponent<TweenPosition>();
             t.from = Vector3.right * (this.mClipPanel.baseClipRegion.z / 2);
             t.to = Vector3.left * (mWithLocaltionItem.mDes.width + this.mClipPanel.baseClipRegion.z / 2);
@@ -376,21 +376,21 @@ public class UIScreenTips : MonoBehaviour
     /// </summary>
     public void WithLocaltionMsgOnClick()
     {
-        if(mCurWithLocaltionMsg==null)
+        if(mCurWithLocationMsg==null)
         {
             return;
         }
-        if(!MapManager.Instance.dicMapList.ContainsKey(mCurWithLocaltionMsg.mapId))
+        if(!MapManager.Instance.dicMapList.ContainsKey(mCurWithLocationMsg.mapId))
         {
             return;
         }
-        Vector3 pos = new Vector3(mCurWithLocaltionMsg.mapX, 0.0f, mCurWithLocaltionMsg.mapY);
-        MapSettingInfo info = MapManager.Instance.dicMapList[mCurWithLocaltionMsg.mapId];
+        Vector3 pos = new Vector3(mCurWithLocationMsg.mapX, 0.0f, mCurWithLocationMsg.mapY);
+        MapSettingInfo info = MapManager.Instance.dicMapList[mCurWithLocationMsg.mapId];
         pos.x += info.offsetX;
         pos.z += info.offsetY;
 
         MapPos mp = new MapPos();
-        mp.mapId = mCurWithLocaltionMsg.mapId;
+        mp.mapId = mCurWithLocationMsg.mapId;
         mp.posX = (int)pos.x;
         mp.posY = (int)pos.z;
 
@@ -450,23 +450,23 @@ public class UIScreenTips : MonoBehaviour
         }
         else if (obj == mWithLocaltionItem.mDes.gameObject)
         {
-            if (mCurWithLocaltionMsg != null)
+            if (mCurWithLocationMsg != null)
             {
                 // A location message always plays a single pass.
-                mCurWithLocaltionMsg = null;
+                mCurWithLocationMsg = null;
             }
-            if (mCurWithLocaltionMsg == null)
+            if (mCurWithLocationMsg == null)
             {
-                if (mWithLocaltionMsgs.Count > 0)
+                if (mWithLocationMsgs.Count > 0)
                 {
-                    mCurWithLocaltionMsg = mWithLocaltionMsgs.Dequeue();
+                    mCurWithLocationMsg = mWithLocationMsgs.Dequeue();
                 }
                 else
                 {
                     mWithLocaltionItem.gameObject.SetActive(false);
                 }
             }
-            showWithLocaltionMsg();
+            showWithLocationMsg();
         }
     }
 

@@ -11,7 +11,7 @@ public class UITardingMMainItem : MonoBehaviour {
     public UITable table;
     private TweenScale ts;
     private UIToggle defaultToggle;
-    private UIToggle fristToggle;
+    private UIToggle firstToggle;
 
     void Awake()
     {
@@ -38,9 +38,9 @@ public class UITardingMMainItem : MonoBehaviour {
             {
                 nToggle = goi.GetComponent<UIToggle>();
             }
-            // fristToggle keeps the first minor built and is used once no default remains.
-            if (fristToggle == null)
-                fristToggle = goi.GetComponent<UIToggle>();
+            // firstToggle keeps the first minor built and is used once no default remains.
+            if (firstToggle == null)
+                firstToggle = goi.GetComponent<UIToggle>();
 
             goi.SetActive(true);
         }
@@ -73,15 +73,15 @@ public class UITardingMMainItem : MonoBehaviour {
        if (toggle.value)
        {
             // The default is consumed on the first expansion, and later expansions select
-            // fristToggle.
+            // firstToggle.
             if (defaultToggle != null)
             {
                 defaultToggle.value = true;
                 defaultToggle = null;
             }
-            else if (fristToggle != null)
+            else if (firstToggle != null)
             {
-                fristToggle.value = true;
+                firstToggle.value = true;
             }
        }
     }
