@@ -180,16 +180,16 @@ public class UIRankListItem : MonoBehaviour {
             }
             else if ( setting.fields[ i ].name == "job" ) {
                 JSONObject _val = rankData[ setting.fields[ i ].name ];
-                int num = 0;
+                int jobId = 0;
 
                 if ( null != _val && _val.n > 0f ) {
-                    num = (int)_val.n;
+                    jobId = (int)_val.n;
                 }
                 string ss = "";
 
                 rField.Set( rank, ss, (UIWidget.Pivot)setting.fields[ i ].align, left, right,
                     setting.fields[ i ].name,
-                    UIHelper.GetJobSmallIcon( num ) );
+                    UIHelper.GetJobSmallIcon( jobId ) );
             }
             else if ( setting.fields[ i ].name == "l" ) {  //level
                 JSONObject _val = rankData[ setting.fields[ i ].name ];

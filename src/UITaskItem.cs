@@ -140,10 +140,10 @@ public class UITaskItem : MonoBehaviour
                         m_CurTaskTarget = tempAwardItem;
                     }
 
-                    string text = tempAwardItem.GetStaticDesc();
-                    if (!String.IsNullOrEmpty(text))
+                    string targetDesc = tempAwardItem.GetStaticDesc();
+                    if (!String.IsNullOrEmpty(targetDesc))
                     {
-                        m_CurTaskAllTargetsContent += text;
+                        m_CurTaskAllTargetsContent += targetDesc;
                         // Checking the index against the last entry can leave a trailing newline
                         // when the last target is skipped.
                         if (i != tarList.Count - 1)

@@ -93,11 +93,11 @@ public class UITeamItem : MonoBehaviour
             this.mCaptianSpr.transform.parent.gameObject.SetActive(true);
             // Only positive results are looked up as an NPC. A teammate that is present as an NPC
             // counts as nearby even when on another map.
-            int num = PlayerManager.Instance.SearchInPlayerID((int)this.CurTeammate.mPlayerId);
+            int npcId = PlayerManager.Instance.SearchInPlayerID((int)this.CurTeammate.mPlayerId);
             Npc npc = null;
-            if (num > 0)
+            if (npcId > 0)
             {
-                npc = NpcSet.instance.GetNpc((uint)num);
+                npc = NpcSet.instance.GetNpc((uint)npcId);
             }
             // A life bar is shown only for online members on the same map or loaded nearby. Other
             // online members show their map name instead.
