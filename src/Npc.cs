@@ -112,7 +112,7 @@ public class Npc : IPoolObjectInterface
 	{
 		get
 		{
-            return (int)ItemSetting.GetSexByFaction(this.factionId);
+            return ItemSetting.GetSexByFaction(this.factionId);
 		}
 		set
 		{
@@ -1277,7 +1277,7 @@ public class Npc : IPoolObjectInterface
 				// display only.
 				int x = (int)pos.x - LevelManager.loadMapInfo.offsetX;
 				int y = (int)pos.z - LevelManager.loadMapInfo.offsetY;
-				return new Vector3((float)x, 0f, (float)y);
+				return new Vector3(x, 0f, y);
 			}
 			return Vector3.zero;
 		}
@@ -1499,7 +1499,7 @@ public class Npc : IPoolObjectInterface
 
     public void ClearMutiRideData()
     {
-        mMultiRideData.byPos = (byte)0;
+        mMultiRideData.byPos = 0;
         mMultiRideData.dwDriverPlayerId = 0;
     }
 	
@@ -4106,7 +4106,7 @@ public class Npc : IPoolObjectInterface
             {
                 // Player animation speed is scaled against the level 1 run speed of the faction,
                 // so a run speed of twice that plays at 2x.
-                mActor.SetMoveRate((float)speed / (float)PlayerSetting.GetLevelRunSpeed(1, this.factionId));
+                mActor.SetMoveRate((float)speed / PlayerSetting.GetLevelRunSpeed(1, this.factionId));
             }
             else
             {
@@ -4996,7 +4996,7 @@ public class Npc : IPoolObjectInterface
             return;
         for (int i = 0; i < stateInfo.Length; ++i)
         {
-            int stateId = (int)stateInfo[i];
+            int stateId = stateInfo[i];
             // States from the server are added with no time limit. int.MaxValue ms counts as never
             // expiring.
             if (!dicStateGraphics.ContainsKey(stateId))
@@ -5011,7 +5011,7 @@ public class Npc : IPoolObjectInterface
             bool needRemove = true;
             for (int i = 0; i < stateInfo.Length; ++i)
             {
-                if (pair.Key == (int)stateInfo[i])
+                if (pair.Key == stateInfo[i])
                 {
                     needRemove = false;
                     break;

@@ -63,13 +63,13 @@ public class NpcFeature
 
         public KNPCRESPART_BASE()
         {
-            nResId = (int)-1;
+            nResId = -1;
             nChangeColorScheme = 0;
             nChangeColorScheme2 = 0;
         }
         public virtual void ResetAll()
         {
-            nResId = (int)-1;
+            nResId = -1;
             nChangeColorScheme = 0;
             nChangeColorScheme2 = 0;
         }

@@ -31,7 +31,7 @@ public class NpcProtocol
                 // value / 1,000,000. For example, 250000 with a max of 8000 gives 2000. The
                 // product is computed in float, so very large max values lose precision before the
                 // cast back to long.
-                long currentLife = (long)(npc.currentLifeMax * (long)info.dwCurrentLifePerCent / (1000.0f * 1000.0f));
+                long currentLife = (long)(npc.currentLifeMax * info.dwCurrentLifePerCent / (1000.0f * 1000.0f));
                 npc.currentLife = currentLife;
                 //血量变化更新队伍
                 if (oldLife != npc.currentLife)
@@ -258,7 +258,7 @@ public class NpcProtocol
                 // only refresh the name, title and title data at the end.
                 npc = NpcSet.instance.Add(info.dwId, info.byFactionId,
                                         (NpcKind)info.byKind, (SERIES_TYPE)info.bySeries,
-                                        info.wTemplateId, (int)info.wLevel,
+                                        info.wTemplateId, info.wLevel,
                                         LevelManager.currentMapId,
                                         position);
 
@@ -281,7 +281,7 @@ public class NpcProtocol
                     npc.SetMoveSpeed(info.byCurrentRunSpeed);
                     if (npc.kind == NpcKind.Player)
                     {
-                        PlayerManager.Instance.AttachPlayer((int)info.dwId, (int)info.nOwnerId, npc);
+                        PlayerManager.Instance.AttachPlayer((int)info.dwId, info.nOwnerId, npc);
                     }
                     if (npc.IsMainPlayer() == false)
                     {
@@ -304,11 +304,11 @@ public class NpcProtocol
                     npc.SetDirection(info.byDir);
                     npc.mOldFaceRotation = npc.GetDirection();
                     npc.mapId = LevelManager.currentMapId;
-                    npc.SetCamp((int)info.byCamp);
-                    npc.SetCurrentCamp((int)info.byCurrentCamp);
+                    npc.SetCamp(info.byCamp);
+                    npc.SetCurrentCamp(info.byCurrentCamp);
                     npc.SetAlliance(info.AlliedCamp);
 
-                    npc.SetMoveArea((int)info.nMoveArea);
+                    npc.SetMoveArea(info.nMoveArea);
                     npc.npcGold.SetGoldType(info.nNpcEnchant);
                     if (npc.kind == NpcKind.Pet)
                     {
@@ -578,11 +578,11 @@ public class NpcProtocol
                     // when the cast is played.
                     if (!npc.skillList.HasLearnSkill(skillId))
                     {
-                        npc.skillList.AddSkill(skillId, (int)curSkillLevel, 0, NpcSkill.ENPCFIGHTSKILL_SLOTINDEX.emKNPCFIGHTSKILL_TYPE_NONE);
+                        npc.skillList.AddSkill(skillId, curSkillLevel, 0, NpcSkill.ENPCFIGHTSKILL_SLOTINDEX.emKNPCFIGHTSKILL_TYPE_NONE);
                     }
                     else
                     {
-                        npc.skillList.SetSkillLevel(skillId, (int)curSkillLevel);
+                        npc.skillList.SetSkillLevel(skillId, curSkillLevel);
                     }
                     // The current action is cleared before the skill command is given.
                     npc.SendCommand(NPC_DOING.do_none);
@@ -781,8 +781,8 @@ public class NpcProtocol
                 return;
             }
             // The base camp and the current camp are both set to the same value.
-            npc.SetCamp((int)info.Camp);
-            npc.SetCurrentCamp((int)info.Camp);
+            npc.SetCamp(info.Camp);
+            npc.SetCurrentCamp(info.Camp);
 
             npc.syncSignal = Time.time;
         }
@@ -853,7 +853,7 @@ public class NpcProtocol
             }
 
             npc.isBreakAnim = (info.bBreak > 0);
-            npc.SetDoAnim(info.szAnim, (int)info.nFrame, true, info.bNeedHideWeapon);
+            npc.SetDoAnim(info.szAnim, info.nFrame, true, info.bNeedHideWeapon);
         }
         finally
         {

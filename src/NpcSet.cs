@@ -375,7 +375,7 @@ public class NpcSet
         // Packs squared ground distance into the high 32 bits and the id into the low 32, so the
         // sorted map iterates nearest first and equal distances stay distinct.
         // Example: distance 9, id 7 gives key 38654705671.
-        ulong key = ((ulong)distance << 32) | (ulong)dwNpcId;
+        ulong key = ((ulong)distance << 32) | dwNpcId;
         mDictNpcDistance[key] = dwNpcId;
         mID2DistanceKey[dwNpcId] = key;
     }

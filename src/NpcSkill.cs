@@ -63,7 +63,7 @@ public class NpcSkill
     /// 增加技能
     /// </summary>
     /// <returns></returns>
-    public bool AddSkill(int nSkillId, int nLevel, int nSkillExp = 0, ENPCFIGHTSKILL_SLOTINDEX eSlot = 0, bool bTemp = false, uint dwNextCastTime=(uint)0)
+    public bool AddSkill(int nSkillId, int nLevel, int nSkillExp = 0, ENPCFIGHTSKILL_SLOTINDEX eSlot = 0, bool bTemp = false, uint dwNextCastTime=0)
     {
         if (nSkillId <= 0 || nLevel < 0)
         {
