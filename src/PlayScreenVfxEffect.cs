@@ -44,7 +44,7 @@ public class PlayScreenVfxEffect : MonoBehaviour
         {
             // When the effect is already pooled, toggling it inactive and active again restarts it
             // instead of loading it again.
-            GameObject morecobj = (GameObject)vfxPool[strAbName].cloneObj;
+            GameObject morecobj = vfxPool[strAbName].cloneObj;
             morecobj.SetActive(false);
             morecobj.SetActive(true);
             if (autoDispose) ResetTime(strAbName); else vfxPool[strAbName].time = float.MaxValue;
@@ -56,7 +56,7 @@ public class PlayScreenVfxEffect : MonoBehaviour
     /// </summary>
     private void ResetTime(string strAbName)
     {
-        GameObject cobj = (GameObject)vfxPool[strAbName].cloneObj;
+        GameObject cobj = vfxPool[strAbName].cloneObj;
         if (cobj)
         {
             ParticleSystem particleSys = cobj.GetComponent<ParticleSystem>();
@@ -71,7 +71,7 @@ public class PlayScreenVfxEffect : MonoBehaviour
     }
     void OnVfxCollectionLoaded(UnityEngine.Object obj, string abName, string resName, object arg)
     {
-        GameObject clone = (GameObject)Instantiate(obj as GameObject);
+        GameObject clone = Instantiate(obj as GameObject);
         if (clone != null)
         {
             vfxInfo newvfx = new vfxInfo();

@@ -1395,7 +1395,7 @@ public class Player
             GameObject lockAccount = bEnemy ? _mTargetSignObj[0] : _mTargetSignObj[1];
             if (lockAccount == null)
             {
-                lockAccount = GameObject.Instantiate(Resources.Load<GameObject>(bEnemy ? "NpcSign/NpcSign_2" : "NpcSign/NpcSign")) as GameObject;
+                lockAccount = GameObject.Instantiate(Resources.Load<GameObject>(bEnemy ? "NpcSign/NpcSign_2" : "NpcSign/NpcSign"));
                 if (bEnemy)
                 {
                     _mTargetSignObj[0] = lockAccount;

@@ -19,7 +19,7 @@ public static class PrefabManager
         {
             return null;
         }
-        T obj = UnityEngine.Object.Instantiate(prefab) as T;
+        T obj = UnityEngine.Object.Instantiate(prefab);
         if(!obj)
         {
             Debug.LogError(string.Format("Failed to instantiate prefab with type {0} at {1}", typeof(T).Name, path));
@@ -69,7 +69,7 @@ public static class PrefabManager
         }
 
         // Only loads made with noDestroy are cached, and GetOrLoad itself never reads the cache.
-        UnityEngine.Object obj = Resources.Load<T>(path) as UnityEngine.Object;
+        UnityEngine.Object obj = Resources.Load<T>(path);
         if (obj)
         {            
             if (noDestroy)

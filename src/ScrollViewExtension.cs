@@ -88,7 +88,7 @@ public class ScrollViewExtension : MonoBehaviour
         if (grid != null) grid.enabled = false;
         while (mItems.Count < want)
         {
-            GameObject go = (GameObject)Object.Instantiate(itemTemp, parent);
+            GameObject go = Object.Instantiate(itemTemp, parent);
             go.name = itemTemp.name + mItems.Count;
             mItems.Add(go);
             mItemIndexes.Add(-1);

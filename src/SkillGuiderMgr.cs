@@ -61,8 +61,8 @@ public class SkillGuiderMgr : MonSingleton<SkillGuiderMgr> {
 
 	void LoadOuterRing()
 	{
-		mOuterRingObj = GameObject.Instantiate(Resources.Load<GameObject>("SkillGuider/outerRingValid")) as GameObject;
-		mOuterRingInvalid = GameObject.Instantiate(Resources.Load<GameObject>("SkillGuider/outerRingInvalid")) as GameObject;
+		mOuterRingObj = GameObject.Instantiate(Resources.Load<GameObject>("SkillGuider/outerRingValid"));
+		mOuterRingInvalid = GameObject.Instantiate(Resources.Load<GameObject>("SkillGuider/outerRingInvalid"));
 		
 		ResetOuterRing(mOuterRingObj);
 		ResetOuterRing(mOuterRingInvalid);

@@ -225,7 +225,7 @@ public class UITaskList : UIBase
     {
         if (m_TaskItemStack.Count > 0)
             return m_TaskItemStack.Pop();
-        var go = GameObject.Instantiate(taskItemTemp) as GameObject;
+        var go = GameObject.Instantiate(taskItemTemp);
         return go.GetComponent<UITaskItem>();
     }
     #endregion
