@@ -974,7 +974,7 @@ public class NewbieGuideManager
                     // Only equipment slot 3 is checked. It qualifies when the next star level
                     // exists, the enhance limit is not yet reached, and the materials are present.
                     int pos = 3;
-                    uint id = room.GetCell((int)pos, 0);
+                    uint id = room.GetCell(pos, 0);
                     if (id > 0)
                     {
                         var item = ItemManager.instance.GetItemByID(id);
@@ -1065,7 +1065,7 @@ public class NewbieGuideManager
                                     uint id = bag.GetCell(j, k);
                                     if(id > 0)
                                     {
-                                        Item valItem = ItemManager.instance.GetItemByID(bag.GetCell(j, k)) as Item;
+                                        Item valItem = ItemManager.instance.GetItemByID(bag.GetCell(j, k));
                                         if (valItem != null && valItem.IsEquip && valItem.randMaAtt.Length > 0 && ItemManager.IsMatchReq((valItem.info as ItemSetting.BASICPROP_EQUIPMENT).aryReq, null))
                                         {
                                             valItems.Add(valItem);

@@ -78,7 +78,7 @@ public class PetsItemTemplate : MonoBehaviour
         else
         {
             Item petItem = ItemSetting.CreateItem(rData.mItemGDPL);
-            PropItem.Init(petItem, 0, (uint)int.MaxValue);
+            PropItem.Init(petItem, 0, int.MaxValue);
             Count.text = rData.mCount.ToString();
             PropItem.FastSetClickDefault(PropItem.gameObject);
         }

@@ -840,7 +840,7 @@ public class Player
         bool isCdCompleted = false;
         if (mNpc.skillList.dicFightSkill.ContainsKey(skillId))
         {
-            isCdCompleted = (float) mNpc.skillList.dicFightSkill[skillId].dwNextCastTime <= Time.time * 1000;
+            isCdCompleted = mNpc.skillList.dicFightSkill[skillId].dwNextCastTime <= Time.time * 1000;
         }
         if (mCooldownDicts.ContainsKey(skillId))
         {
@@ -1088,7 +1088,7 @@ public class Player
             mRemainPotential = info.wRemainPotential;
             // Assigning through the property already broadcasts the skill-point change.
             mRemainFightSkillPoint = info.wRemainFightSkillPoint;
-            mExp = (long)info.nExp;
+            mExp = info.nExp;
             mBagExtendCount = info.nBagExtendCount;
             mRepExtendCount = info.nRepExtendCount;
             mMakePoint = (int)info.dwMakePoint;
@@ -1115,7 +1115,7 @@ public class Player
                 UIManager.Instance.PushExpTip(tip);
             }
         }
-        mExp = (long)info.nExp;
+        mExp = info.nExp;
         Messenger.Broadcast("Key_PlayerExp");
     }
     //同步角色气劲值

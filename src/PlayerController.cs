@@ -104,7 +104,7 @@ public class PlayerController : MonoBehaviour
         if (null == cam || null == _mActor)
             return;
 
-        if (LevelManager.isLoadingMap || ((CutSceneMgr)(ResourceManager<GameObject, CutSceneMgr>.GetInstance())).IsPlaying)
+        if (LevelManager.isLoadingMap || ResourceManager<GameObject, CutSceneMgr>.GetInstance().IsPlaying)
         {
             _mActor.SetTargetDir(Vector2.zero);
             return;

@@ -271,7 +271,7 @@ public class PlayerItem
     public static bool Add(Item item, ItemPos pos)
     {
         bool bRet = false;
-        ITEM_ROOM type = (ITEM_ROOM)pos.room;
+        ITEM_ROOM type = pos.room;
         if (type == ITEM_ROOM.EQUIP)
         {
             bRet = _AddEquip(item, pos);

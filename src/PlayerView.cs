@@ -85,7 +85,7 @@ public class PlayerView : MonoBehaviour
 				int @int = PlayerPrefs.GetInt("LockMapCamera", 1);
 				// The map's cameraRotation is shifted by 90 degrees, so a map rotation of 0 gives
 				// a world angle of 90.
-				this.InitCamera((float)num + 90f, @int == 0);
+				this.InitCamera(num + 90f, @int == 0);
 			}
 		}
 		else

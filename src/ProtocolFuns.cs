@@ -647,7 +647,7 @@ public class ProtocolFuns
         proto.byCurrencyType = (byte)currencyType;
         proto.aItem = new IBSHOP_CARTITEM[1];
         proto.aItem[0] = new IBSHOP_CARTITEM();
-        proto.aItem[0].nID = (int)wareId;
+        proto.aItem[0].nID = wareId;
         proto.aItem[0].wCount = (ushort)count;
         KgNetAgent.Instance.Send(proto);
     }

@@ -436,7 +436,7 @@ public class SuitManager : Singleton<SuitManager>
                 }
                 else
                 {
-                    maxLvl = (eRuneLevel)(maxLvl - 1);
+                    maxLvl = maxLvl - 1;
                 }
             }
         }

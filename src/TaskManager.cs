@@ -1327,7 +1327,7 @@ public class TaskManager : IManager
 
         for (int i = ptbinfo.wTaskCount - 1; i >= 0; i--)
         {
-            Player.me.mTaskValue.SetTaskValueEx((nTaskGroup | (uint)ptbinfo.atpPairs[i].wTaskID), ptbinfo.atpPairs[i].nValue);
+            Player.me.mTaskValue.SetTaskValueEx((nTaskGroup | ptbinfo.atpPairs[i].wTaskID), ptbinfo.atpPairs[i].nValue);
         }
 
         return true;

@@ -166,7 +166,7 @@ namespace Networking
                 arryItem[i].DecodeFromEquip(pd);
             }
             // Reads exactly wContentLen bytes of text.
-            szContent = pd.UnpackString((int)wContentLen, true);
+            szContent = pd.UnpackString(wContentLen, true);
         }
     }
 
