@@ -196,7 +196,7 @@ public class NpcProtocol
             //如果玩家在站立或者idle的情况下被玩命地扯时候，会出现跑动玩家无法同步问题
             //这个方法会让玩家可以显示运动状态，可以被玩家操作
             else if (
-             ((int)npc.doing == 0 || npc.doing == NPC_DOING.do_stand) && (toDoing == (int)NPC_DOING.do_stand ||
+             (npc.doing == NPC_DOING.do_none || npc.doing == NPC_DOING.do_stand) && (toDoing == (int)NPC_DOING.do_stand ||
                                                                 toDoing == (int)NPC_DOING.do_idle))
             {
                 // A drift over 0.1 units means the npc moved on the server while standing here. It
