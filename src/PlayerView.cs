@@ -79,13 +79,13 @@ public class PlayerView : MonoBehaviour
 			if (MapManager.Instance.dicMapList.ContainsKey(LevelManager.currentMapId))
 			{
 				MapSettingInfo mapSettingInfo = MapManager.Instance.dicMapList[LevelManager.currentMapId];
-				int num = mapSettingInfo.cameraRotation;
+				int cameraRotation = mapSettingInfo.cameraRotation;
 				// A stored value of 0 locks the camera and the default of 1 leaves it free, so the
 				// flag is inverted when passed on.
-				int @int = PlayerPrefs.GetInt("LockMapCamera", 1);
+				int lockMapCamera = PlayerPrefs.GetInt("LockMapCamera", 1);
 				// The map's cameraRotation is shifted by 90 degrees, so a map rotation of 0 gives
 				// a world angle of 90.
-				this.InitCamera(num + 90f, @int == 0);
+				this.InitCamera(cameraRotation + 90f, lockMapCamera == 0);
 			}
 		}
 		else
