@@ -91,8 +91,8 @@ public class ServerLstMgr
 		if (File.Exists(this.mSaveFilePath))
 		{
 			byte[] bytes = Utils.ReadFile(this.mSaveFilePath);
-			string @string = Encoding.UTF8.GetString(bytes);
-			this.mLastLoginDic = CRecordDataParser.Parse(@string);
+			string lastLoginText = Encoding.UTF8.GetString(bytes);
+			this.mLastLoginDic = CRecordDataParser.Parse(lastLoginText);
 			if (this.mLastLoginDic == null)
 			{
 				MyDebug.LogWarning("config file error~!");
@@ -280,27 +280,26 @@ public class ServerLstMgr
 	{
 		this.mServerInfoLst = new Dictionary<int, ServerInfo>();
 		TableFile tableFile = new TableFile("serverlst");
-		List<string[]> list = tableFile.AnalyzeString(txt);
-		list.RemoveAt(0);
-		List<int> list2 = new List<int>();
-		List<string[]> list3 = list;
-		for (int i = 0; i < list3.Count; i++)
+		List<string[]> rows = tableFile.AnalyzeString(txt);
+		rows.RemoveAt(0);
+		List<int> recommendedIds = new List<int>();
+		for (int i = 0; i < rows.Count; i++)
 		{
-			string[] array = list3[i];
-			ServerInfo serverInfo = new ServerInfo(array);
+			string[] row = rows[i];
+			ServerInfo serverInfo = new ServerInfo(row);
 			if (this.enableDisplayServer(serverInfo))
 			{
 				this.mServerInfoLst[serverInfo.nSvrId] = serverInfo;
 				if (serverInfo.bRecommend)
 				{
-					list2.Add(serverInfo.nSvrId);
+					recommendedIds.Add(serverInfo.nSvrId);
 				}
 			}
 		}
-		if (!this.mServerInfoLst.ContainsKey(this.mServerLstIdx) && list2.Count > 0)
+		if (!this.mServerInfoLst.ContainsKey(this.mServerLstIdx) && recommendedIds.Count > 0)
 		{
-			int index = UnityEngine.Random.Range(0, list2.Count);
-			this.mServerLstIdx = list2[index];
+			int index = UnityEngine.Random.Range(0, recommendedIds.Count);
+			this.mServerLstIdx = recommendedIds[index];
 		}
 		this.SetRecommendServer();
 	}
