@@ -17,12 +17,12 @@ public class ObjectPools : MonoBehaviour
             PathologicalGames.PoolManager.Pools[poolNames[i]].group.localPosition = Vector3.zero;
         }
 
-        GameObject go1 = new GameObject("VisualEffectPool", typeof(Memory.VisualEffectPool));
-        go1.transform.parent = this.transform;
-        GameObject go2 = new GameObject("ModelPool", typeof(Memory.ModelPool));
-        go2.transform.parent = this.transform;
-        GameObject go3 = new GameObject("AvatarMeshPool", typeof(Memory.AvatarMeshPool));
-        go3.transform.parent = this.transform;
+        GameObject visualEffectPool = new GameObject("VisualEffectPool", typeof(Memory.VisualEffectPool));
+        visualEffectPool.transform.parent = this.transform;
+        GameObject modelPool = new GameObject("ModelPool", typeof(Memory.ModelPool));
+        modelPool.transform.parent = this.transform;
+        GameObject avatarMeshPool = new GameObject("AvatarMeshPool", typeof(Memory.AvatarMeshPool));
+        avatarMeshPool.transform.parent = this.transform;
 
     }
 

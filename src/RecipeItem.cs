@@ -131,12 +131,12 @@ public class RecipeItem : MonoBehaviour
 			string value = "btnItemTitle_";
 			if (name.Contains(value))
 			{
-				string[] array2 = name.Split(new char[]
+				string[] nameParts = name.Split(new char[]
 				{
 					'_'
 				});
 				this.mSkillItem.BtnNormalPt();
-				RecipeItem.Opentype = int.Parse(array2[1]);
+				RecipeItem.Opentype = int.Parse(nameParts[1]);
 				this.RedData();
 			}
 		}

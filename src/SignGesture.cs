@@ -89,11 +89,11 @@ internal class SignGesture
 								this.m_LineIdx %= 2;
 								this.m_LineDir[this.m_LineIdx] = lhs;
 								Vector3 vector = this.m_LineDir[this.m_LineIdx];
-								float num2 = Mathf.Acos(Mathf.Clamp(Vector3.Dot(vector, lhs2), -1f, 1f)) * 180f / 3.14159274f;
+								float turnAngle = Mathf.Acos(Mathf.Clamp(Vector3.Dot(vector, lhs2), -1f, 1f)) * 180f / 3.14159274f;
 								float z = Vector3.Cross(vector, lhs2).z;
 								// A turn outside tolerance ends the attempt until release; one
 								// that turns the other way is not counted.
-								if (Mathf.Abs(this.m_TurnAngle - num2) <= this.m_FaultTolerantAngle)
+								if (Mathf.Abs(this.m_TurnAngle - turnAngle) <= this.m_FaultTolerantAngle)
 								{
 									if (this.m_PrevPlane == 0f)
 									{
@@ -111,8 +111,8 @@ internal class SignGesture
 									this.m_BadMode = true;
 								}
 							}
-							Vector3 vector2 = this.m_LineDir[this.m_LineIdx] + lhs;
-							this.m_LineDir[this.m_LineIdx] = vector2.normalized;
+							Vector3 mergedDir = this.m_LineDir[this.m_LineIdx] + lhs;
+							this.m_LineDir[this.m_LineIdx] = mergedDir.normalized;
 						}
 						else
 						{
