@@ -66,31 +66,31 @@ internal class SignGesture
 			}
 			else
 			{
-				Vector3 lhs = mousePosition - this.m_PrevPos;
-				float magnitude = lhs.magnitude;
+				Vector3 moveDir = mousePosition - this.m_PrevPos;
+				float magnitude = moveDir.magnitude;
 				if (magnitude > this.m_FaultTolerantDist)
 				{
-					lhs /= magnitude;
+					moveDir /= magnitude;
 					if (this.m_PrevDir == Vector3.zero)
 					{
-						this.m_PrevDir = lhs;
+						this.m_PrevDir = moveDir;
 					}
 					else
 					{
-						float num = Mathf.Acos(Mathf.Clamp(Vector3.Dot(lhs, this.m_PrevDir), -1f, 1f)) * 180f / 3.14159274f;
+						float bendAngle = Mathf.Acos(Mathf.Clamp(Vector3.Dot(moveDir, this.m_PrevDir), -1f, 1f)) * 180f / 3.14159274f;
 						// Within 20 degrees, the move continues the current line; a larger change
 						// marks a turn, judged when the next straight segment starts.
-						if (Mathf.Abs(num) <= 20f)
+						if (Mathf.Abs(bendAngle) <= 20f)
 						{
 							if (this.m_TurnMode)
 							{
 								this.m_TurnMode = false;
-								Vector3 lhs2 = this.m_LineDir[this.m_LineIdx];
+								Vector3 prevLineDir = this.m_LineDir[this.m_LineIdx];
 								this.m_LineIdx %= 2;
-								this.m_LineDir[this.m_LineIdx] = lhs;
-								Vector3 vector = this.m_LineDir[this.m_LineIdx];
-								float turnAngle = Mathf.Acos(Mathf.Clamp(Vector3.Dot(vector, lhs2), -1f, 1f)) * 180f / 3.14159274f;
-								float z = Vector3.Cross(vector, lhs2).z;
+								this.m_LineDir[this.m_LineIdx] = moveDir;
+								Vector3 lineDir = this.m_LineDir[this.m_LineIdx];
+								float turnAngle = Mathf.Acos(Mathf.Clamp(Vector3.Dot(lineDir, prevLineDir), -1f, 1f)) * 180f / 3.14159274f;
+								float z = Vector3.Cross(lineDir, prevLineDir).z;
 								// A turn outside tolerance ends the attempt until release; one
 								// that turns the other way is not counted.
 								if (Mathf.Abs(this.m_TurnAngle - turnAngle) <= this.m_FaultTolerantAngle)
@@ -111,14 +111,14 @@ internal class SignGesture
 									this.m_BadMode = true;
 								}
 							}
-							Vector3 mergedDir = this.m_LineDir[this.m_LineIdx] + lhs;
+							Vector3 mergedDir = this.m_LineDir[this.m_LineIdx] + moveDir;
 							this.m_LineDir[this.m_LineIdx] = mergedDir.normalized;
 						}
 						else
 						{
 							this.m_TurnMode = true;
 						}
-						this.m_PrevDir = lhs;
+						this.m_PrevDir = moveDir;
 					}
 					this.m_PrevPos = mousePosition;
 				}
