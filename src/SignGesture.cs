@@ -77,7 +77,7 @@ internal class SignGesture
 					}
 					else
 					{
-						float bendAngle = Mathf.Acos(Mathf.Clamp(Vector3.Dot(moveDir, this.m_PrevDir), -1f, 1f)) * 180f / 3.14159274f;
+						float bendAngle = Mathf.Acos(Mathf.Clamp(Vector3.Dot(moveDir, this.m_PrevDir), -1f, 1f)) * 180f / Mathf.PI;
 						// Within 20 degrees, the move continues the current line; a larger change
 						// marks a turn, judged when the next straight segment starts.
 						if (Mathf.Abs(bendAngle) <= 20f)
@@ -89,7 +89,7 @@ internal class SignGesture
 								this.m_LineIdx %= 2;
 								this.m_LineDir[this.m_LineIdx] = moveDir;
 								Vector3 lineDir = this.m_LineDir[this.m_LineIdx];
-								float turnAngle = Mathf.Acos(Mathf.Clamp(Vector3.Dot(lineDir, prevLineDir), -1f, 1f)) * 180f / 3.14159274f;
+								float turnAngle = Mathf.Acos(Mathf.Clamp(Vector3.Dot(lineDir, prevLineDir), -1f, 1f)) * 180f / Mathf.PI;
 								float z = Vector3.Cross(lineDir, prevLineDir).z;
 								// A turn outside tolerance ends the attempt until release; one
 								// that turns the other way is not counted.
