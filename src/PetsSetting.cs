@@ -57,7 +57,7 @@ public class PetsSetting
         {
             for (int i = 0; i < curInfo.mMagicList.Length; i++)
             {
-                bool flag = false;
+                bool merged = false;
                 for (int j = 0; j < magicList.Count; j++)
                 {
                     if (magicList[j].attribType == curInfo.mMagicList[i].attribType)
@@ -65,12 +65,12 @@ public class PetsSetting
                         magicList[j].value[0] += curInfo.mMagicList[i].value[0];
                         magicList[j].value[1] += curInfo.mMagicList[i].value[1];
                         magicList[j].value[2] += curInfo.mMagicList[i].value[2];
-                        flag = true;
+                        merged = true;
                         break;
                     }
                 }
 
-                if (flag == false)
+                if (merged == false)
                 {
                     // An increment attribute not present in the base list is added as the same
                     // MagicAttrib instance taken from the level table, not a copy, so later edits

@@ -670,7 +670,7 @@ public class ProtocolFuns
         // The count is narrowed to byte.
         proto.byCount = (byte)items.Count;
         int i = 0;
-        bool flag = false;
+        bool allPlaced = false;
         if (items.Count > 0)
         {
             for (int y = 0; y < 4; ++y)
@@ -683,9 +683,9 @@ public class ProtocolFuns
                     proto.asItem[i].dwId = items[i];
                     ++i;
                     // Stops as soon as every id is placed, so later grid cells stay unset.
-                    if (i >= items.Count) { flag = true; break; }
+                    if (i >= items.Count) { allPlaced = true; break; }
                 }
-                if (flag) break;
+                if (allPlaced) break;
             }
             proto.byOption = 1;
         }

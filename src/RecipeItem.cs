@@ -18,7 +18,7 @@ public class RecipeItem : MonoBehaviour
 
 	public void Init(Recipe recipe, bool allow, int maxId, int ty, bool Isty, int xz, int count)
 	{
-		bool flag = false;
+		bool productMatches = false;
 		RecipeItem.Opentype = 1;
 		// Reset to 1 on every call; only the stall and track branches below replace it with
 		// LifeSkillItem._bz.
@@ -32,7 +32,7 @@ public class RecipeItem : MonoBehaviour
 			{
 				if (recipe.productList[i].index.nParticular == UILifeSkill.lifeSkRecord.Idx.nParticular)
 				{
-					flag = true;
+					productMatches = true;
 					break;
 				}
 			}
@@ -87,7 +87,7 @@ public class RecipeItem : MonoBehaviour
 		}
 		else
 		{
-			this.SelectThis(flag);
+			this.SelectThis(productMatches);
 		}
 		this.RedData();
 	}
@@ -102,14 +102,14 @@ public class RecipeItem : MonoBehaviour
 		{
 			return;
 		}
-		string[] array = go.name.Split(new char[]
+		string[] nameParts = go.name.Split(new char[]
 		{
 			'_'
 		});
-		string text;
-		if ((text = array[0]) != null)
+		string namePrefix;
+		if ((namePrefix = nameParts[0]) != null)
 		{
-			if (!(text == "taskitem"))
+			if (!(namePrefix == "taskitem"))
 			{
 				return;
 			}

@@ -22,17 +22,17 @@ public class TaskAwardItemHelper
         // An award is shown only when none of its Lua conditions returns null.
         foreach (TaskAward award in awards)
         {
-            bool flag = true;
+            bool conditionsMet = true;
             foreach (string condition in award.conditions)
             {
                 object[] objs = LuaScriptMgr.Instance.DoString(condition);
                 if (objs == null)
                 {
-                    flag = false;
+                    conditionsMet = false;
                     break;
                 }
             }
-            if (flag)
+            if (conditionsMet)
             {
                 if (award.type == "item")
                 {
