@@ -38,7 +38,7 @@ public class RecipeKindItem : MonoBehaviour
 			list = Player.me.GetLifeSkill().GetRecipeList(skillId, recipeKind);
 		}
 		int count = -1;
-		int num = 0;
+		int rowKind = 0;
 		this.usedCount = 0;
 		foreach (int current in list)
 		{
@@ -49,9 +49,9 @@ public class RecipeKindItem : MonoBehaviour
 			// index and the suffix of new "taskitem_" names.
 			if (job == recipe.jobLimit && recipe.highID != 0)
 			{
-				num = recipe.kind;
+				rowKind = recipe.kind;
 				hasItem = true;
-				recipeItem.Init(recipe, skillLv >= recipe.skillLevel, count, num, false, xz, this.usedCount);
+				recipeItem.Init(recipe, skillLv >= recipe.skillLevel, count, rowKind, false, xz, this.usedCount);
 				this.usedCount++;
 			}
 		}

@@ -42,19 +42,19 @@ public class RotateDiceIcon : MonoBehaviour
     /// <summary>
     /// Expects at least three icons; each value is 1 to 6.
     /// </summary>
-    public void ShowRandomResult(int num1, int num2, int num3)
+    public void ShowRandomResult(int dice1, int dice2, int dice3)
     {
-        setIcon(IconList[0].GetComponent<UISprite>(), num1);
-        setIcon(IconList[1].GetComponent<UISprite>(), num2);
-        setIcon(IconList[2].GetComponent<UISprite>(), num3);
+        setIcon(IconList[0].GetComponent<UISprite>(), dice1);
+        setIcon(IconList[1].GetComponent<UISprite>(), dice2);
+        setIcon(IconList[2].GetComponent<UISprite>(), dice3);
 
         beginBtn.mDes.text = StringsMgr.GetString("G_MSGCENTREPAD_2");
         beginBtn.name = "CloseRandom";
     }
     
-    void setIcon(UISprite icon, int num1)
+    void setIcon(UISprite icon, int points)
     {
-        switch (num1)
+        switch (points)
         {
             case 1:
                 icon.spriteName = "icon_1和5點";
