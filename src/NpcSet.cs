@@ -591,7 +591,7 @@ public class NpcSet
         }
 
         {
-            NpcTemplate temp = null;
+            NpcTemplate levelZeroTemplate = null;
             // The level-0 template is loaded once per id and series and cloned for each level, so
             // level data never alters the shared base.
             NpcMapTemplateKey levelzeroTempKey = key;
@@ -599,28 +599,28 @@ public class NpcSet
 
             if (!mDictTemplate.ContainsKey(levelzeroTempKey))
             {
-                temp = NpcSetting.LoadNpcTemplateData(nTemplateId);
+                levelZeroTemplate = NpcSetting.LoadNpcTemplateData(nTemplateId);
                 // The base entry keeps the series of its first request.
-                temp.eSeries = eSeries;
-                mDictTemplate.Add(levelzeroTempKey, temp);
+                levelZeroTemplate.eSeries = eSeries;
+                mDictTemplate.Add(levelzeroTempKey, levelZeroTemplate);
             }
 
-            temp = mDictTemplate[levelzeroTempKey];
+            levelZeroTemplate = mDictTemplate[levelzeroTempKey];
             if (nLevel == 0)
             {
-                return temp;
+                return levelZeroTemplate;
             }
 
-            NpcTemplate leveltemp;
-            leveltemp = (NpcTemplate)temp.Clone();
-            leveltemp.nLevel = nLevel;
-            if (!leveltemp.InitNpcLevelData())
+            NpcTemplate levelTemplate;
+            levelTemplate = (NpcTemplate)levelZeroTemplate.Clone();
+            levelTemplate.nLevel = nLevel;
+            if (!levelTemplate.InitNpcLevelData())
             {
                 return null;
             }
 
-            mDictTemplate[key] = leveltemp;
-            return leveltemp;
+            mDictTemplate[key] = levelTemplate;
+            return levelTemplate;
         }
     }
 
@@ -660,36 +660,36 @@ public class NpcSet
         }
 
         {
-            NpcTemplate temp;
-            temp = GetNpcTemplate(nTemplateId, eSeries, nLevel);
+            NpcTemplate plainTemplate;
+            plainTemplate = GetNpcTemplate(nTemplateId, eSeries, nLevel);
             // Level 0 returns the shared plain template, ignoring the special parameters and
             // caching nothing.
             if (nLevel == 0)
             {
-                return temp;
+                return plainTemplate;
             }
 
-            if (temp == null)
+            if (plainTemplate == null)
             {
                 return null;
             }
 
-            NpcTemplate leveltemp;
-            leveltemp = (NpcTemplate)temp.Clone();
+            NpcTemplate levelTemplate;
+            levelTemplate = (NpcTemplate)plainTemplate.Clone();
 
-            leveltemp.nLevel = nLevel;
-            leveltemp.eSeries = eSeries;
-            leveltemp.szAiParam = szAIParam;
-            leveltemp.szSkillParam = szSkillParam;
-            leveltemp.szPropParam = szPropParam;
+            levelTemplate.nLevel = nLevel;
+            levelTemplate.eSeries = eSeries;
+            levelTemplate.szAiParam = szAIParam;
+            levelTemplate.szSkillParam = szSkillParam;
+            levelTemplate.szPropParam = szPropParam;
 
-            if (!leveltemp.InitNpcLevelData())
+            if (!levelTemplate.InitNpcLevelData())
             {
                 return null;
             }
 
-            mDictSpTemplate[key][szMergedParam] = leveltemp;
-            return leveltemp;
+            mDictSpTemplate[key][szMergedParam] = levelTemplate;
+            return levelTemplate;
         }
     }
 
