@@ -89,7 +89,7 @@ public class RecipeItem : MonoBehaviour
 		{
 			this.SelectThis(productMatches);
 		}
-		this.RedData();
+		this.RecordData();
 	}
 
 	/// <summary>
@@ -114,7 +114,7 @@ public class RecipeItem : MonoBehaviour
 				return;
 			}
 			this.SelectThis(true);
-			this.RecipParent(go);
+			this.RecipeParent(go);
 		}
 	}
 
@@ -122,7 +122,7 @@ public class RecipeItem : MonoBehaviour
 	/// Climbs three parents to the container of the kind headers and takes the kind from each
 	/// "btnItemTitle_&lt;kind&gt;" name; the last match wins.
 	/// </summary>
-	public void RecipParent(GameObject ob)
+	public void RecipeParent(GameObject ob)
 	{
 		GameObject gameObject = ob.transform.parent.parent.parent.gameObject;
 		foreach (Transform transform in gameObject.transform)
@@ -137,7 +137,7 @@ public class RecipeItem : MonoBehaviour
 				});
 				this.mSkillItem.BtnNormalPt();
 				RecipeItem.Opentype = int.Parse(nameParts[1]);
-				this.RedData();
+				this.RecordData();
 			}
 		}
 	}
@@ -173,7 +173,7 @@ public class RecipeItem : MonoBehaviour
 	/// Mirrors the open state into the track record and sets IsTrack, so the next Init takes the
 	/// track branch.
 	/// </summary>
-	public void RedData()
+	public void RecordData()
 	{
 		UILifeSkill.lifeSkRecord.Openjob = LifeSkillItem.Occupation;
 		UILifeSkill.lifeSkRecord.OpenSkillLv = LifeSkillItem.OpenSkillLv;
@@ -187,7 +187,7 @@ public class RecipeItem : MonoBehaviour
 	/// <summary>
 	/// Writes only the main record and leaves the track record untouched.
 	/// </summary>
-	public void RedData(bool f)
+	public void RecordData(bool f)
 	{
 		UILifeSkill.lifeSkRecord.IsLifeSkillRecord = true;
 		UILifeSkill.lifeSkRecord.Openjob = LifeSkillItem.Occupation;
