@@ -882,12 +882,12 @@ public class PetsSetting
 
         for (int i = 3; i <= rows; i++)
         {
-            PetDelete temp = new PetDelete();
+            PetDelete petDelete = new PetDelete();
             // Rows are matched by (Colour, Level) in GetPetDelete; only the first matching row is
             // used.
-            temp.color = tabFile.GetString(i, "Colour", "");
-            temp.level = tabFile.GetInteger(i, "Level", 0);
-            temp.returnBookRate = tabFile.GetFloat(i, "ReturnBookProbability", 0);
+            petDelete.color = tabFile.GetString(i, "Colour", "");
+            petDelete.level = tabFile.GetInteger(i, "Level", 0);
+            petDelete.returnBookRate = tabFile.GetFloat(i, "ReturnBookProbability", 0);
 
             string tempString = tabFile.GetString(i, "ReturnItem", "");
 
@@ -901,12 +901,12 @@ public class PetsSetting
                     if (!string.IsNullOrEmpty(tp1[j]))
                     {
                         CommonMaterialData itemObj = ItemSetting.ParseCommonItemData(tp1[j].Split(','));
-                        temp.itemList.Add(itemObj);
+                        petDelete.itemList.Add(itemObj);
                     }
                 }
             }
 
-            _lisPetDelete.Add(temp);
+            _lisPetDelete.Add(petDelete);
         }
 
         return true;
@@ -1179,41 +1179,41 @@ public class PetsSetting
         // have a single header row.
         for (int i = 3; i <= rows; i++)
         {
-            PetsSetting.PetsData temp = new PetsSetting.PetsData();
+            PetsSetting.PetsData petData = new PetsSetting.PetsData();
 
-            temp.nId = tabFile.GetInteger(i, "PetId", -1);
-            temp.petName = tabFile.GetString(i, "Name", "");
-            temp.npcID = tabFile.GetInteger(i, "NpcID", -1);
-            temp.sophisticationCount = tabFile.GetInteger(i, "SophisticationCost", 1);
+            petData.nId = tabFile.GetInteger(i, "PetId", -1);
+            petData.petName = tabFile.GetString(i, "Name", "");
+            petData.npcID = tabFile.GetInteger(i, "NpcID", -1);
+            petData.sophisticationCount = tabFile.GetInteger(i, "SophisticationCost", 1);
             // Sophisticationitem must hold at least four numeric comma fields; unlike the other
             // item columns there is no length check, so a short cell throws and aborts the whole
             // pet table load.
             string[] itemId = tabFile.GetString(i, "Sophisticationitem").Split(',');
-            temp.sophisticationItem = ItemIndex.CreateNew(int.Parse(itemId[0]), int.Parse(itemId[1]), int.Parse(itemId[2]), int.Parse(itemId[3]));
-            temp.petDesc = tabFile.GetString(i, "desc", "");
-            temp.iconName = tabFile.GetString(i, "Icon", "");
-            temp.raceId = tabFile.GetInteger(i, "Race", -1);
-            temp.color = tabFile.GetString(i, "Colour", "");
-            temp.qlt = ItemManager.GetPropQuality(temp.color);
-            temp.IsGodPet = tabFile.GetInteger(i, "IsGodPet", -1) > 0;//如果是传奇宠物
-            temp.nDevelopLevel = tabFile.GetInteger(i, "IsDevelopTwice", 0);//是否可以一转二
-            temp.nDevelopChance = tabFile.GetInteger(i, "DevelopChance", -1);//一转二成功率
-            temp.nDevelopTo = tabFile.GetInteger(i, "DevelopTo", -1);//一转二成功后变成的宠物id
-            temp.nNomalAttack = tabFile.GetInteger(i, "NomalAttack", -1);//大招技能id
-            temp.nRaceSkillID = tabFile.GetInteger(i, "RaceSkill", -1);//小招技能id
-            temp.nFightPower = tabFile.GetInteger(i, "FightPower", -1);//一个宠物初始战力
-            temp.nLifeTimeCost = tabFile.GetInteger(i, "LifeTimeCost", -1);//一个宠物飞升遥寿消耗点
-            temp.nFightLevel = tabFile.GetInteger(i, "FightLevelNeed", -1);//降生需求等级
+            petData.sophisticationItem = ItemIndex.CreateNew(int.Parse(itemId[0]), int.Parse(itemId[1]), int.Parse(itemId[2]), int.Parse(itemId[3]));
+            petData.petDesc = tabFile.GetString(i, "desc", "");
+            petData.iconName = tabFile.GetString(i, "Icon", "");
+            petData.raceId = tabFile.GetInteger(i, "Race", -1);
+            petData.color = tabFile.GetString(i, "Colour", "");
+            petData.qlt = ItemManager.GetPropQuality(petData.color);
+            petData.IsGodPet = tabFile.GetInteger(i, "IsGodPet", -1) > 0;//如果是传奇宠物
+            petData.nDevelopLevel = tabFile.GetInteger(i, "IsDevelopTwice", 0);//是否可以一转二
+            petData.nDevelopChance = tabFile.GetInteger(i, "DevelopChance", -1);//一转二成功率
+            petData.nDevelopTo = tabFile.GetInteger(i, "DevelopTo", -1);//一转二成功后变成的宠物id
+            petData.nNomalAttack = tabFile.GetInteger(i, "NomalAttack", -1);//大招技能id
+            petData.nRaceSkillID = tabFile.GetInteger(i, "RaceSkill", -1);//小招技能id
+            petData.nFightPower = tabFile.GetInteger(i, "FightPower", -1);//一个宠物初始战力
+            petData.nLifeTimeCost = tabFile.GetInteger(i, "LifeTimeCost", -1);//一个宠物飞升遥寿消耗点
+            petData.nFightLevel = tabFile.GetInteger(i, "FightLevelNeed", -1);//降生需求等级
 
-            temp.skillGridOpenCount = tabFile.GetInteger(i, "SkillGridOpen", -1);
+            petData.skillGridOpenCount = tabFile.GetInteger(i, "SkillGridOpen", -1);
 
             #region 通用物品获取数量,潜能
-            temp.sophistiNeedLevel = tabFile.GetInteger(i, "Sophisticationneedlevel", -1);
-            temp.nNameGroup = tabFile.GetInteger(i, "Namegroup");
-            temp.nNameGroupItemCount = tabFile.GetInteger(i, "NameItemcount");
+            petData.sophistiNeedLevel = tabFile.GetInteger(i, "Sophisticationneedlevel", -1);
+            petData.nNameGroup = tabFile.GetInteger(i, "Namegroup");
+            petData.nNameGroupItemCount = tabFile.GetInteger(i, "NameItemcount");
             #endregion
 
-            temp.getway = tabFile.GetString(i, "getway", "");
+            petData.getway = tabFile.GetString(i, "getway", "");
 
             #region 身份属性
 
@@ -1254,7 +1254,7 @@ public class PetsSetting
 
             info.nBattlePoint = tabFile.GetInteger(i, "MasterBattlePoint");
 
-            temp.basicMasterInfo = info;
+            petData.basicMasterInfo = info;
             #endregion
 
             #region 潜能
@@ -1264,26 +1264,26 @@ public class PetsSetting
 
             // Reads at most four potency values; extra fields are ignored and missing ones stay 0.
             // An empty cell gives [""], and int.Parse("") throws.
-            for (int j = 0; j < temp.PotencyAllot.Length && j < potencyNum.Length; j++)
+            for (int j = 0; j < petData.PotencyAllot.Length && j < potencyNum.Length; j++)
             {
-                temp.PotencyAllot[j] = int.Parse(potencyNum[j]);
+                petData.PotencyAllot[j] = int.Parse(potencyNum[j]);
             }
 
             #endregion
 
             #region 上限
-            for (int j = 0; j < temp.growUpperLimit.Length; j++)
+            for (int j = 0; j < petData.growUpperLimit.Length; j++)
             {
                 // growUpperLimit has a single slot, so these column names do not depend on j.
                 int GrowUpperLimit = tabFile.GetInteger(i, "GrowUpperLimit", -1);
                 int GrowLowerLimit = tabFile.GetInteger(i, "GrowLowerLimit", -1);
 
                 Limit temptLimit = new Limit(GrowUpperLimit, GrowLowerLimit);
-                temp.growUpperLimit[j] = temptLimit;
+                petData.growUpperLimit[j] = temptLimit;
             }
 
 
-            for (int j = 0; j < temp.aptitudeLimit.Length; j++)
+            for (int j = 0; j < petData.aptitudeLimit.Length; j++)
             {
                 // The aptitude columns are Aptitude1LL/UL .. Aptitude6LL/UL, mapped to indices
                 // 0..5.
@@ -1291,7 +1291,7 @@ public class PetsSetting
                 int UL = tabFile.GetInteger(i, "Aptitude" + (j + 1) + "UL", -1);
 
                 Limit temptLimit = new Limit(UL, LL);
-                temp.aptitudeLimit[j] = temptLimit;
+                petData.aptitudeLimit[j] = temptLimit;
             }
             #endregion
 
@@ -1303,20 +1303,20 @@ public class PetsSetting
             // the "SkillCountLL" column, so maxLimit ends up with the upper count and minLimit
             // with the lower one, despite the local names.
             var t = new Limit(LLS, ULS);
-            temp.skillCountLimit = t;
+            petData.skillCountLimit = t;
 
             int hand = tabFile.GetInteger(i, "Hide", 0);
             // The "Hide" column is read as visibility: a value above 0 sets handBookShow, and only
             // those pets are returned by GetAllNotHidePets.
-            temp.handBookShow = hand > 0;
+            petData.handBookShow = hand > 0;
 
-            temp.nSkillGroup = tabFile.GetInteger(i, "SkillGroup", -1);
+            petData.nSkillGroup = tabFile.GetInteger(i, "SkillGroup", -1);
 
-            temp.nBookRank = tabFile.GetInteger(i, "BookRank", 0);
+            petData.nBookRank = tabFile.GetInteger(i, "BookRank", 0);
 
             // Dictionary.Add throws on a duplicate PetId, and rows without PetId all map to -1, so
             // a second such row throws as well.
-            _dicPetBaseData.Add(temp.nId, temp);
+            _dicPetBaseData.Add(petData.nId, petData);
         }
 
         return true;
@@ -1332,13 +1332,13 @@ public class PetsSetting
 
         for (int i = 2; i <= rows; i++)
         {
-            PetsSetting.PetRace temp = new PetsSetting.PetRace();
+            PetsSetting.PetRace race = new PetsSetting.PetRace();
 
-            temp.nId = tabFile.GetInteger(i, "RaceID", -1);
-            temp.raceName = tabFile.GetString(i, "RaceName", "");
-            temp.iconName = tabFile.GetString(i, "RaceIcon", "");
+            race.nId = tabFile.GetInteger(i, "RaceID", -1);
+            race.raceName = tabFile.GetString(i, "RaceName", "");
+            race.iconName = tabFile.GetString(i, "RaceIcon", "");
 
-            _dicRaceData.Add(temp.nId, temp);
+            _dicRaceData.Add(race.nId, race);
         }
 
         return true;
@@ -1707,13 +1707,13 @@ public class PetsSetting
             int ret = 0;
             try
             {
-                PetFlagSkill temp = (PetFlagSkill)obj;
+                PetFlagSkill other = (PetFlagSkill)obj;
 
-                if (nFlagLevelNeed > temp.nFlagLevelNeed)
+                if (nFlagLevelNeed > other.nFlagLevelNeed)
                 {
                     ret = 1;
                 }
-                else if (nFlagLevelNeed < temp.nFlagLevelNeed)
+                else if (nFlagLevelNeed < other.nFlagLevelNeed)
                 {
                     ret = -1;
                 }
@@ -1734,19 +1734,19 @@ public class PetsSetting
     /// </summary>
     public static List<PetFlagSkill> GetFlagSkillList(int groupId)
     {
-        List<PetFlagSkill> temp = new List<PetFlagSkill>();
+        List<PetFlagSkill> flagSkills = new List<PetFlagSkill>();
         for (int i = 0; i < listPetFlagSkill.Count; i++)
         {
             if (listPetFlagSkill[i].nNameGroup == groupId)
             {
-                temp.Add(listPetFlagSkill[i]);
+                flagSkills.Add(listPetFlagSkill[i]);
             }
         }
 
         // Sorted ascending by nFlagLevelNeed through PetFlagSkill.CompareTo; List.Sort is not
         // stable, so the order among equal levels is not fixed.
-        temp.Sort();
-        return temp;
+        flagSkills.Sort();
+        return flagSkills;
 
     }
 
