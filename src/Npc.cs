@@ -3877,10 +3877,10 @@ public class Npc : IPoolObjectInterface
 	/// <returns></returns>
 	public string GetCurABTitle()
 	{
-		AbilityTitle tmp = AbilityTitleMgr.Get(GetCurABTitleLevel());
-		if (tmp != null)
+		AbilityTitle abilityTitle = AbilityTitleMgr.Get(GetCurABTitleLevel());
+		if (abilityTitle != null)
 		{
-			return tmp.title;
+			return abilityTitle.title;
 		}
 		else
 		{

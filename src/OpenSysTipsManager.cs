@@ -43,24 +43,24 @@ public class UplevelShowData : System.IComparable
     /// </summary>
     public int CompareTo(object obj)
     {
-        int temp = 0;
+        int order = 0;
         try
         {
             UplevelShowData data = (UplevelShowData)obj;
             if (this.reqlevel > data.reqlevel)
             {
-                temp = 1;
+                order = 1;
             }
             else if (this.reqlevel < data.reqlevel)
             {
-                temp = -1;
+                order = -1;
             }
         }
         catch (System.Exception ex)
         {
             throw new System.Exception("比較異常", ex.InnerException);
         }
-        return temp;
+        return order;
     }
 }
 

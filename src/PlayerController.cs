@@ -61,10 +61,10 @@ public class PlayerController : MonoBehaviour
         if (Vector2.zero == _mMoveAxis)
             return Vector3.zero;
 
-        Vector3 temp = new Vector3(_mMoveAxis.x, 0, _mMoveAxis.y);
-        temp = cam.transform.TransformDirection(temp);
-        temp.y = 0;
-        return temp.normalized;
+        Vector3 moveDir = new Vector3(_mMoveAxis.x, 0, _mMoveAxis.y);
+        moveDir = cam.transform.TransformDirection(moveDir);
+        moveDir.y = 0;
+        return moveDir.normalized;
     }
 
     void Update()
@@ -114,9 +114,9 @@ public class PlayerController : MonoBehaviour
         if (_mMoveAxis != Vector2.zero)
             return;
 
-        Vector3 temp = new Vector3(evt.axis0.x, 0, evt.axis0.y);
-        temp = cam.transform.TransformDirection(temp);
-        if (temp != Vector3.zero && _mActor.GetUserData() != null)
+        Vector3 moveDir = new Vector3(evt.axis0.x, 0, evt.axis0.y);
+        moveDir = cam.transform.TransformDirection(moveDir);
+        if (moveDir != Vector3.zero && _mActor.GetUserData() != null)
         {
             //操作摇杆时，停止自动打怪
             AutoFight.instance.StopFightForSeconds(0.3f);
@@ -134,7 +134,7 @@ public class PlayerController : MonoBehaviour
         // The move direction is applied only in the normal or move-skill AI states; other states
         // keep their own movement.
         if (_mActor.AddOrRetrieveAIController().GetState() == AIBaseController.eAIState.idle || _mActor.AddOrRetrieveAIController().GetState() == AIBaseController.eAIState.moveskill)
-		_mActor.SetTargetDir(temp);
+		_mActor.SetTargetDir(moveDir);
     }
 
     /// <summary>

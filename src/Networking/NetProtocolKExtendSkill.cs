@@ -73,10 +73,10 @@ namespace Networking
             nSkillLevel = pd.UnpackInt();
             nSkillExp = pd.UnpackInt();
             // One packed int holds two values: the slot in the low 31 bits and the temp flag in
-            // the next bit. Both are read from tmp by ref in this order, slot first.
-            int tmp = pd.UnpackInt();
-            nSlot = (uint)Utils.GetLowBit(ref tmp, 31);
-            bTemp = Utils.GetLowBit(ref tmp, 1) == 1;
+            // the next bit. Both are read from packedSlot by ref in this order, slot first.
+            int packedSlot = pd.UnpackInt();
+            nSlot = (uint)Utils.GetLowBit(ref packedSlot, 31);
+            bTemp = Utils.GetLowBit(ref packedSlot, 1) == 1;
             // Must stay after the packed slot/temp int; each Unpack call advances the decoder by
             // the size it reads.
             dwNextCastTime = pd.UnpackUInt();
