@@ -62,21 +62,21 @@ public class RMBBoxSetting : Singleton<RMBBoxSetting>
             boxInfo.effectResName = rawData.GetString(r, "EffectName");
             boxInfo.bindPoint = rawData.GetString(r, "BindPoint");
 
-            string temp = rawData.GetString(r, "EffectPosOffset");
+            string vectorCell = rawData.GetString(r, "EffectPosOffset");
             // Empty vector cells keep Vector3.zero.
-            if (!string.IsNullOrEmpty(temp))
+            if (!string.IsNullOrEmpty(vectorCell))
             {
-                boxInfo.bindPos = UIHelper.String2Vector3(temp);
+                boxInfo.bindPos = UIHelper.String2Vector3(vectorCell);
             }
-            temp = rawData.GetString(r, "picpos");
-            if (!string.IsNullOrEmpty(temp))
+            vectorCell = rawData.GetString(r, "picpos");
+            if (!string.IsNullOrEmpty(vectorCell))
             {
-                boxInfo.picPos = UIHelper.String2Vector3(temp);
+                boxInfo.picPos = UIHelper.String2Vector3(vectorCell);
             }
-            temp = rawData.GetString(r, "picscale");
-            if (!string.IsNullOrEmpty(temp))
+            vectorCell = rawData.GetString(r, "picscale");
+            if (!string.IsNullOrEmpty(vectorCell))
             {
-                boxInfo.picScal = UIHelper.String2Vector3(temp);
+                boxInfo.picScal = UIHelper.String2Vector3(vectorCell);
             }
             boxInfo.picTweenOffset = rawData.GetInteger(r, "UpAndDown");
 

@@ -136,9 +136,9 @@ public class RankSetting
             RankAward ct = new RankAward();
             ct.mID = file.GetInteger(row, "Id", -1);
             ct.mParentID = file.GetInteger(row, "ParentID", -1);
-            string temp = file.GetString(row, "RankRange", "");
+            string rankRangeText = file.GetString(row, "RankRange", "");
             // RankRange must read "low,high"; a missing comma or a non-number throws.
-            string[] rankRange = temp.Split(',');
+            string[] rankRange = rankRangeText.Split(',');
             ct.mRankRange = new int[2] { int.Parse(rankRange[0]), int.Parse(rankRange[1]) };
             ct.mSpriteName = file.GetString(row, "SpriteName", "");
             string awardStr = file.GetString(row, "Award", "");

@@ -279,21 +279,21 @@ public class StateManager : MonoBehaviour {
         // find the state which need to return to up and pop all state above it
         while (_currentStates.Count > 0)
         {
-            GameState tmpState = _currentStates.Peek();
-            if (tmpState.IsState(name))
+            GameState topState = _currentStates.Peek();
+            if (topState.IsState(name))
             {
                 if (prestateCount == _currentStates.Count)//没发生弹栈
                     break;
 
                 if (resume)
                 {
-                    tmpState.OnResume();
+                    topState.OnResume();
                 }
                 return;
             }
             else
             {                
-                tmpState.OnExit();
+                topState.OnExit();
                 _currentStates.Pop();
             }
         }
