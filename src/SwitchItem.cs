@@ -60,19 +60,19 @@ public class SwitchItem
         Item toItem = ItemManager.instance.GetItemByID(to_id);
         // Room 0 is treated as the equipment room: the item leaving it loses its attributes and
         // the item entering it gains them.
-        if (from.room == 0)
+        if (from.room == ITEM_ROOM.EQUIP)
         {
             PlayerItem.ModifyAttrib(formItem, false);
             PlayerItem.ModifyAttrib(toItem, true);
         }
-        if (to.room == 0)
+        if (to.room == ITEM_ROOM.EQUIP)
         {
             PlayerItem.ModifyAttrib(toItem, false);
             PlayerItem.ModifyAttrib(formItem, true);
         }
         // Any change to room 0 refreshes the role attributes and triggers the set bonus
         // recalculation.
-        if (from.room == 0 || to.room == 0)
+        if (from.room == ITEM_ROOM.EQUIP || to.room == ITEM_ROOM.EQUIP)
         {
             Messenger.Broadcast("UpdateRoleAtt");
             Messenger.Broadcast("Key_UpdateSuitRuneAttrib");
