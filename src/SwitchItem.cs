@@ -56,19 +56,19 @@ public class SwitchItem
         if (from_id > 0) PlayerItem.allItems[from_id] = to;
         if (to_id > 0) PlayerItem.allItems[to_id] = from;
 
-        Item formItem = ItemManager.instance.GetItemByID(from_id);
+        Item fromItem = ItemManager.instance.GetItemByID(from_id);
         Item toItem = ItemManager.instance.GetItemByID(to_id);
         // Room 0 is treated as the equipment room: the item leaving it loses its attributes and
         // the item entering it gains them.
         if (from.room == ITEM_ROOM.EQUIP)
         {
-            PlayerItem.ModifyAttrib(formItem, false);
+            PlayerItem.ModifyAttrib(fromItem, false);
             PlayerItem.ModifyAttrib(toItem, true);
         }
         if (to.room == ITEM_ROOM.EQUIP)
         {
             PlayerItem.ModifyAttrib(toItem, false);
-            PlayerItem.ModifyAttrib(formItem, true);
+            PlayerItem.ModifyAttrib(fromItem, true);
         }
         // Any change to room 0 refreshes the role attributes and triggers the set bonus
         // recalculation.
