@@ -1878,10 +1878,10 @@ public class Npc : IPoolObjectInterface
         {
             int flySkillId = skill.GetFlySkillId();
             int eventSkillLevel = skill.GetEventSkillLevel();
-            FightSkill skill2 = skillList.GetFightSkill(flySkillId, eventSkillLevel);
-            if (skill2 != null && skill2.GetSkillType() == KE_SKILL_TYPE.emKSKILL_TYPE_MISSILE)
+            FightSkill flySkill = skillList.GetFightSkill(flySkillId, eventSkillLevel);
+            if (flySkill != null && flySkill.GetSkillType() == KE_SKILL_TYPE.emKSKILL_TYPE_MISSILE)
             {
-                SkillCast.Cast(this.id, flySkillId, curParam, skill2.GetLevel(), false);
+                SkillCast.Cast(this.id, flySkillId, curParam, flySkill.GetLevel(), false);
             }
         }
 		
@@ -2042,13 +2042,13 @@ public class Npc : IPoolObjectInterface
         SetProcessAI();
 
         int childSkill = skill.GetChildSkillId();
-        FightSkill skill2 = skillList.GetFightSkill(childSkill, skill.GetLevel());
-        if (skill2 != null && skill2.GetSkillType() == KE_SKILL_TYPE.emKSKILL_TYPE_MISSILE)
+        FightSkill childFightSkill = skillList.GetFightSkill(childSkill, skill.GetLevel());
+        if (childFightSkill != null && childFightSkill.GetSkillType() == KE_SKILL_TYPE.emKSKILL_TYPE_MISSILE)
         {
             CMD_PARAM p;
             p = new CMD_PARAM();
             p.pos = GetPosition();
-            SkillCast.Cast(this.id, childSkill, p, skill2.GetLevel(), false);
+            SkillCast.Cast(this.id, childSkill, p, childFightSkill.GetLevel(), false);
         }
 
     }
@@ -2102,10 +2102,10 @@ public class Npc : IPoolObjectInterface
 				int flySkillId = skill.GetFlySkillId();
 				
 				int eventSkillLevel = skill.GetEventSkillLevel();
-	            FightSkill skill2 = skillList.GetFightSkill(flySkillId, eventSkillLevel);
-	            if (skill2 != null && skill2.GetSkillType() == KE_SKILL_TYPE.emKSKILL_TYPE_MISSILE)
+	            FightSkill flySkill = skillList.GetFightSkill(flySkillId, eventSkillLevel);
+	            if (flySkill != null && flySkill.GetSkillType() == KE_SKILL_TYPE.emKSKILL_TYPE_MISSILE)
 	            {
-	                SkillCast.Cast(this.id, flySkillId, curParam, skill2.GetLevel(), false);
+	                SkillCast.Cast(this.id, flySkillId, curParam, flySkill.GetLevel(), false);
 	            }
 				
 			}
@@ -2122,10 +2122,10 @@ public class Npc : IPoolObjectInterface
             int deputySkillId = skill.GetChildSkillId();
             // The child skill here is looked up at any level (-1), unlike OnRunAttack, which uses
             // the parent skill's level.
-            FightSkill skill2 = skillList.GetFightSkill(deputySkillId, -1);
-            if (skill2 != null && skill2.GetSkillType() == KE_SKILL_TYPE.emKSKILL_TYPE_MISSILE)
+            FightSkill deputySkill = skillList.GetFightSkill(deputySkillId, -1);
+            if (deputySkill != null && deputySkill.GetSkillType() == KE_SKILL_TYPE.emKSKILL_TYPE_MISSILE)
             {
-                SkillCast.Cast(this.id, deputySkillId, curParam, skill2.GetLevel(), false);
+                SkillCast.Cast(this.id, deputySkillId, curParam, deputySkill.GetLevel(), false);
             }
         }
     }
