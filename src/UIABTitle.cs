@@ -1,203 +1,149 @@
 using UnityEngine;
-using Networking;
-using System.Collections.Generic;
 using System;
 
 /// <summary>
-/// One rank-title level loaded from the table, together with the stat bonuses attached by
-/// LoadMagic.
+/// Title window showing the current title, the next title, the upgrade cost and the list of all
+/// titles.
 /// </summary>
-public class AbilityTitle
+public class UIABTitle : UIBase
 {
-    public struct EnhMat
-    {
-        public ItemIndex index;
-        public int cost;
-    }
+    public UIABTDescription mCurABTDesc;
+    public UIABTDescription mNextABTDesc;
+    public UIABTCost mCurABCost;
+    public GameObject mTitleListObj;
+    public UIGrid mTitleLisGrid;
+    public GameObject mTitleBtnTemp;
+    public UIABTDescription mTitleListDesc;
+
+    int _mCurABTitleId = -1;
     
-    public int lv;
-    public int nextLv;
-    public string Titleicon;
-    public string title;
-    public int minPoint;
-    public EnhMat[] enhMatrial;
-    public int addPoint;
-    public Color topColor;
-    public Color bottomColor;
-    public Color outlineColor;
-    public Color descBgColor;
-    public Vector2 bgSizeOffset;
 
-    public List<MagicAttrib> basicProData;
-    
-    public AbilityTitle()
+    public override void OpenWindow(UIFont font, UIInfo info)
     {
-        basicProData = new List<MagicAttrib>();
-    }
-}
-
-public class AbilityTitleMgr
-{
-    static Dictionary<int, AbilityTitle> _mDict = new Dictionary<int, AbilityTitle>();
-
-    /// <summary>
-    /// Rows start at 2 because row 1 is the header. A later row with the same Level replaces the
-    /// earlier one.
-    /// </summary>
-    public static void Load(byte[] bytes)
-    {
-        TabFileEx te = new TabFileEx(bytes);
-        int rows = te.GetHeight();
-        for (int i = 2; i <= rows ; i++ )
+        base.OpenWindow(font, info);
+        // Other UI is hidden only when the role window is not open; CloseWindow mirrors this check
+        // when restoring it.
+        if (!UIManager.Instance.IsOpen("UIMyRole"))
         {
-            AbilityTitle  curAB = new AbilityTitle();
+            UIManager.Instance.HideAllUI(true);
+        }
+        UpdateMainPage();
+        // The listener is removed in CloseWindow so a closed window does not refresh.
+        Messenger<Npc>.AddListener("Key_UpdateABTitle", OnUpdateABTitleLv);
 
-            curAB.lv = te.GetInteger(i, "Level", 1);
-            curAB.nextLv = curAB.lv + 1;
-            curAB.title = te.GetString(i, "Title", "");
-            curAB.minPoint = te.GetInteger(i, "MinPoint", 0);
-            curAB.Titleicon = te.GetString(i, "Titleicon", "");
-            int count = te.GetInteger(i, "MaterialCnt", 0);
-            // The array is sized from MaterialCnt, so a malformed entry that is skipped leaves a
-            // default EnhMat with cost 0 in its slot.
-            curAB.enhMatrial = new AbilityTitle.EnhMat[count];
+        RefreshTitleListBtns();
+    }
 
-            for (int j = 0; j < count; j++ )
-            {
-                string macStr = te.GetString(i, string.Format("Material{0}", j + 1), "");
-                // The expected format is genre,detail,particular,level,cost; for example
-                // "1,2,3,4,10" means 10 of item 1/2/3/4. int.Parse throws on a non-numeric field.
-                string[] strs = macStr.Split(',');
-                if (strs.Length != 5)
-                {
-                    Debug.LogErrorFormat(" Setting Error!  [abilityTitle --- Row{0} Title{1}", i, string.Format("Material{0}", j + 1));
-                    continue;
-                }
+    public override void CloseWindow()
+    {
+        base.CloseWindow();
+        if (!UIManager.Instance.IsOpen("UIMyRole"))
+        {
+            UIManager.Instance.HideAllUI(false);
+        }
+        Messenger<Npc>.RemoveListener("Key_UpdateABTitle", OnUpdateABTitleLv);
+    }
 
-                ItemIndex itemId = new ItemIndex();
-                itemId.nGenre = int.Parse(strs[0]);
-                itemId.nDetailType = int.Parse(strs[1]);
-                itemId.nParticular = int.Parse(strs[2]);
-                itemId.nLevel = int.Parse(strs[3]);
-
-                AbilityTitle.EnhMat enh = new AbilityTitle.EnhMat();
-                enh.index = itemId;
-                enh.cost = int.Parse(strs[4]);
-
-                curAB.enhMatrial[j] = enh;
-            }
-
-            curAB.addPoint = te.GetInteger(i, "AddPoint", 0);
-            string tColor = te.GetString(i, "TopColor", "");
-            curAB.topColor = UIHelper.StringToRGBAColor(tColor);
-            string bColor = te.GetString(i, "BottomColor", "");
-            curAB.bottomColor = UIHelper.StringToRGBAColor(bColor);
-            string oColor = te.GetString(i, "OutlineColor", "");
-            curAB.outlineColor = UIHelper.StringToRGBAColor(oColor);
-            string descBgColor = te.GetString(i, "BgColor", "");
-            curAB.descBgColor = UIHelper.StringToRGBAColor(descBgColor);
-            
-            curAB.bgSizeOffset = UIHelper.String2Vector2(te.GetString(i, "SizeOffset", ""));
-            
-            
-            _mDict[curAB.lv] = curAB;
+    void OnUpdateABTitleLv(Npc npc)
+    {
+        if (npc.IsMainPlayer())
+        {
+            UpdateMainPage();
         }
     }
 
-    /// <summary>
-    /// Must run after Load, because bonuses attach only to levels already present; rows for unknown
-    /// levels are logged and dropped.
-    /// </summary>
-    public static void LoadMagic(byte[] bytes)
+    public override void OnClickEvent(GameObject obj)
     {
-        TabFileEx te = new TabFileEx(bytes);
-        int rows = te.GetHeight();
-
-        for (int i = 2; i <= rows; i++)
+        string[] clickName = obj.name.Split(new char[] { '_' });
+        switch (clickName[0])
         {
-            int lv = te.GetInteger(i, "Level", 1);
-
-            AbilityTitle curAB = Get(lv);
-            if (curAB != null)
-            {
-                string magicName = te.GetString(i, "MagicName", "");
-                MAGIC_ATTRIB m = MagicDesc.GetIdFormString(magicName);
-                int Value1 = te.GetInteger(i, "Value1", -1);
-                int Value2 = te.GetInteger(i, "Value2", -1);
-                int Value3 = te.GetInteger(i, "Value3", -1);
-                MagicAttrib curMagic = new MagicAttrib(m, Value1, Value2, Value3);
-                curAB.basicProData.Add(curMagic);
-            }
-            else
-            {
-                Debug.LogErrorFormat("Dont find AbilityTitle by lv:{0}", lv);
-            }
+            case "closeBtn":
+                UIManager.Instance.CloseUI(this.name);
+                break;
         }
     }
 
-    public static AbilityTitle Get(int lv)
+    void UpdateMainPage()
     {
-        if (_mDict.ContainsKey(lv))
-        {
-            return _mDict[lv];
-        }
-
-        return null;
-    }
-
-    /// <summary>
-    /// Checks the next level above the current one. With no next level, the upgrade is never
-    /// possible (maximum rank reached).
-    /// </summary>
-    public static bool AbTitleCanUp()
-    {
-        Npc me = Player.me.GetNpc();
-        if (!UIManager.Instance.UICanOpen("UIABTitle") || me == null)
-            return false;
-
-        bool can = true;
-        AbilityTitle data = AbilityTitleMgr.Get(me.GetCurABTitleLevel() + 1);
+        AbilityTitle data = AbilityTitleMgr.Get(Player.me.GetNpc().GetCurABTitleLevel());
         if (data != null)
         {
-            int num = Player.me.curBattlePoint;
-            if (data.minPoint > num)
-            {
-                can = false;
-            }
-            if (can)
-            {
-                // An entry with cost 0 always passes, since bag counts are not negative.
-                foreach (AbilityTitle.EnhMat it in data.enhMatrial)
-                {
-                    num = ItemManager.instance.GetItemNumInBag(it.index);
-                    if (it.cost > num)
-                    {
-                        can = false;
-                        break;
-                    }
-                }
-            }
+            mCurABTDesc.UpdateShow(data);
+            mNextABTDesc.UpdateShow(AbilityTitleMgr.Get(data.nextLv));
+            mCurABCost.UpdateShow(AbilityTitleMgr.Get(data.nextLv));
         }
         else
         {
-            can = false;
+            mCurABTDesc.UpdateShow(null);
+            mNextABTDesc.UpdateShow(AbilityTitleMgr.Get(1));
+            mCurABCost.UpdateShow(AbilityTitleMgr.Get(1));
         }
-
-        return can;
     }
 
-    /// <summary>
-    /// 获取配置中所有等级
-    /// </summary>
-    /// <returns></returns>
-    public static int[] GetAllLevels()
+    public void OnClickListBtn()
     {
-        List<int> keys = new List<int>();
-        foreach (int key in _mDict.Keys)
-        {
-            keys.Add(key);
-        }
+        mTitleListObj.SetActive(true);
+    }
 
-        return keys.ToArray();
+    public void OnCloseListPage()
+    {
+        mTitleListObj.SetActive(false);
+    }
+
+    void RefreshTitleListBtns()
+    {
+        int[] levels = AbilityTitleMgr.GetAllLevels();
+        if (levels.Length > 0)
+        {
+            bool first = false;
+            foreach (int it in levels)
+            {
+                // Buttons are instantiated on every open, so reopening the window adds a new set
+                // each time.
+                GameObject tmp = Instantiate(mTitleBtnTemp, mTitleLisGrid.transform, it.ToString());
+                UIMainGeneralItem item = tmp.GetComponent<UIMainGeneralItem>();
+                if (item != null)
+                {
+                    AbilityTitle tit = AbilityTitleMgr.Get(it);
+
+                    UIHelper.SetABTitle(item, tit);
+                }
+                // The name is the level number, which OnClickTitleListBtn parses back.
+                tmp.name = it.ToString();
+
+                if (!first)
+                {
+                    // Fills the list description with the first level. It does not update
+                    // _mCurABTitleId, so clicking that same button still triggers a refresh.
+                    onClickTitleListBtn(it);
+                    first = true;
+                }               
+            }
+
+            mTitleLisGrid.repositionNow = true;
+        }
+    }
+
+    public void OnClickTitleListBtn(UIToggle tog)
+    {
+        // Toggles fire on deselect as well; only the selected toggle is handled.
+        if (tog.value)
+        {
+            int index = 0;
+            if (int.TryParse(tog.gameObject.name, out index))
+            {
+                if (_mCurABTitleId != index)
+                {
+                    _mCurABTitleId = index;
+                    onClickTitleListBtn(index);
+                }
+            }
+        }
+    }
+
+    void onClickTitleListBtn(int id)
+    {
+        AbilityTitle data = AbilityTitleMgr.Get(id);
+        mTitleListDesc.UpdateShow(data);
     }
 }
