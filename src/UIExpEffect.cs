@@ -62,9 +62,9 @@ public class UIExpEffect : MonoBehaviour
         // 10个格
         int width = mWidth - 18;
         int num = width % 10;
-        int position = width / 10;// 相等区域的长度
+        int cellWidth = width / 10;// 相等区域的长度
         if (num > 0)
-            position++;
+            cellWidth++;
         num = 1; // 带黄移动的粒子的大小
 
         int left = -mWidth / 2;
@@ -72,12 +72,12 @@ public class UIExpEffect : MonoBehaviour
         {
             mExpBars[i].transform.localPosition = Vector3.right * left;
             if (i == mExpArray.Length - 1)
-                position += num;
-            mExpBars[i].width = position;
-            mExpArray[i].first.from = Vector3.right * (left + position / 2);
+                cellWidth += num;
+            mExpBars[i].width = cellWidth;
+            mExpArray[i].first.from = Vector3.right * (left + cellWidth / 2);
             mExpArray[i].first.to = Vector3.zero;
 
-            left += position + num;
+            left += cellWidth + num;
 
             mExpArray[i].second.from = Vector3.zero;
             mExpArray[i].second.to = Vector3.up * (height / 2 - 20);
