@@ -245,10 +245,10 @@ public class UIContinousRecharge : UIBase {
         // Throws when no cumulative table exists for this award id; the last entry is taken as the
         // final goal.
         List<ContinousRechargeSetting.ContinousRechargeInfo> valueList = mList.AsList();
-        int curProress = Player.me.GetTaskValue(TASKGROUPID, TSK_COUNT);
+        int curProgress = Player.me.GetTaskValue(TASKGROUPID, TSK_COUNT);
         ContinousRechargeSetting.ContinousRechargeInfo rewardInfo = valueList[valueList.Count - 1];
         labLeftDesc.text = string.Format("累計{0}天儲值{1}元寶", rewardInfo.nDay, rewardInfo.nMoney);
-        lebLeftProgress.text = string.Format("當前進度{0}/{1}", curProress, rewardInfo.nDay);
+        lebLeftProgress.text = string.Format("當前進度{0}/{1}", curProgress, rewardInfo.nDay);
         int state = Player.me.GetTaskValue(TASKGROUPID, GetTotalTaskId(rewardInfo.nDay));
         UISprite icon = leftBtnLab.transform.parent.GetComponent<UIMainGeneralItem>().mIcon;
         switch (state)
