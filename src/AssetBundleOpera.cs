@@ -114,17 +114,17 @@ public class AssetBundleReqOpera : AssetBundleOperaBase
 
     public override float GetProcess()
     {
-        // With no create request attached, progress is 1 before completion and 0 after it, the
-        // reverse of the flag.
+        // With no create request attached, progress follows the flag: 0 before completion and 1
+        // after it.
         if (_mWWW == null)
         {
             if (complete == false)
             {
-                return 1.0f;
+                return 0.0f;
             }
             else
             {
-                return 0.0f;
+                return 1.0f;
             }
         }
 
