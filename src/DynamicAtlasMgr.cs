@@ -257,6 +257,11 @@ public class DynamicAtlasMgr
 						Texture2D _icon = this.mIconAsset.LoadAsset(spriteName) as Texture2D;
 						this.ResourceCallback(spriteName, spriteName, _icon, spriteName);
 					}
+					// No bundle yet or no such icon: forget the name so that a later request loads it.
+					if (info.mDinfo == null)
+					{
+						this.mSpriteInfos.Remove(spriteName);
+					}
                 }
             }
         }
