@@ -57,8 +57,9 @@ public class ClientMissile : MonoBehaviour
 
     void OnTriggerEnter(Collider other)
     {
-        // Contacts during the start delay are ignored and are not caught up later.
-        if (elapsedTime < startDelay)
+        // Contacts during the start delay or after the duration are ignored and are not caught up
+        // later.
+        if (elapsedTime < startDelay || elapsedTime > duration)
         {
             return;
         }
