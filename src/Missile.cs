@@ -41,13 +41,14 @@ public class Missile : MonoBehaviour
     ParticleSystem.Particle[] m_DestroyParticles = null;
     public MissileRes arrMissileRes = new MissileRes();
     /// <summary>
-    /// Clears only per-flight scratch state. TempParam1, TempParam2, LifeTime and the hit counters
-    /// survive a pool reuse.
+    /// Clears only per-flight scratch state. TempParam2, LifeTime and the hit counters survive a
+    /// pool reuse.
     /// </summary>
     private void Init()
     {
         Param1 = 0;
         Param2 = 0;
+        TempParam1 = 0;
         isStartLifeTimeCondition = false;
         m_MissileTotalPos = Vector3.zero;
     }
@@ -240,7 +241,6 @@ public class Missile : MonoBehaviour
             case MissileDefine.eMissileMoveKind.MISSILE_MMK_RollBack:
                 {
                     // TempParam1 marks the turn as done so the 180 degree flip happens only once.
-                    // It is not reset by Init, so a reused missile keeps its old value.
                     if (TempParam1 <= 0 && TempParam2 <= BaseInfo.CurLifeTime)
                     {
                         TempParam1 = 1;
