@@ -807,9 +807,7 @@ public class MagicModifyHelper
 
     static void AttackSpeedV(Npc npc, ref MagicAttrib magic, Int32 nSkillId)
     {
-        // Writes currentAttackRating, the same field attack rating is stored under, although the
-        // id is attackspeed.
-        npc.currentAttackRating += magic.value[0];
+        npc.currentAttackSpeed += magic.value[0];
     }
 
     static void IgnoreDefenseEnhanceV(Npc npc, ref MagicAttrib magic, Int32 nSkillId)
