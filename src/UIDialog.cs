@@ -364,12 +364,6 @@ public class UIDialog : UITalkBase
                 int nTaskId = 0;
                 int lastIndex = 0;
                 int count = mDialogGrid.transform.childCount;
-                // If option rows from an earlier dialog are still there, a running auto-task is
-                // stopped.
-                if (count > 0)
-                {
-                    AutoTask.StopTask(false);
-                }
 
                 for (int i = 0 ; i < args.Length; i++) {
                     if (i == 0)
@@ -415,6 +409,12 @@ public class UIDialog : UITalkBase
                 while(lastIndex < count)
                 {
                     mDialogGrid.transform.GetChild(lastIndex++).gameObject.SetActive(false);
+                }
+                // If option rows from an earlier dialog are still there, a running auto-task is
+                // stopped, unless one of the options is the auto-task's, which is then picked.
+                if (count > 0 && nAutoSelectIndex == 0)
+                {
+                    AutoTask.StopTask(false);
                 }
 
                 // At most mDisplayNum rows are sized into view, and the rest scroll; e.g. 6

@@ -86,6 +86,8 @@ partial class Game
         // The photo (Photo.cs): its one step is done by the client's task value, and it is handed in at once.
         new TaskDef { Id = PhotoTask, Steps = new[] { ((ushort)0, "") }, Money = 100 },
         new TaskDef { Id = GiftTask, Steps = new[] { ((ushort)1002, "Here is the Iron Ore") }, ReplyNpc = 1002, Money = 300, Gift = new[] { 22, 1, 1, 1 } },
+        // A side task (type 2), given only by a test: the client's auto-task picks its option by itself.
+        new TaskDef { Id = 4, Steps = new[] { ((ushort)1002, "Your tongs are by the well") }, ReplyNpc = 1002, Money = 50 },
     };
 
     // The options of the dialog last sent: the task each answers (0 for leaving).

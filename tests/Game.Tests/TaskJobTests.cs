@@ -147,5 +147,21 @@ namespace Game.Tests
             Assert.True(BootedClient.RunUntil(() => TaskManager.Instance.GetTask(62).curStep == -1));
             Assert.Equal(count - 1, ItemManager.instance.GetItemNumInBag(ore));
         }
+
+        // A side task (task 4, type 2, at the Smith; the stand-in gives it here), walked to by its
+        // item after the earlier cases' dialogs: AutoTask picks its option in the Smith's dialog
+        // by itself, and the task waits to be handed in.
+        [Fact]
+        public void TheAutoTaskPicksTheOptionOfASideTask()
+        {
+            BootedClient.InWorld("tasker", "Tasker");
+            object game = EquipDevelopJobTests.Game();
+            object role = game.GetType().GetProperty("Role").GetValue(game);
+            ((System.Collections.Generic.Dictionary<int, int>)role.GetType().GetField("Tasks").GetValue(role))[4] = 1;
+            game.GetType().GetMethod("SyncTask", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(game, new object[] { 4, true });
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("task_99_04/task") != null && DialogClosed()));
+            BootedClient.Do("click task_99_04/task");
+            Assert.True(BootedClient.RunUntil(() => TaskManager.Instance.GetTask(4) == null || TaskManager.Instance.GetTask(4).curStep == -1));
+        }
     }
 }
