@@ -62,24 +62,24 @@ public class UIMsgBoxTips : MonoBehaviour
     }
 
     /// <summary>
-    /// The callback runs before the dialog hides; if the callback opens a new dialog through Show,
-    /// the SetActive(false) here closes it right away.
+    /// The dialog hides before the callback runs, so a new dialog that the callback opens through
+    /// Show stays up.
     /// </summary>
     public void OnClickSureBtn()
     {
+        root.SetActive(false);
         if (onClickSureBtn != null)
         {
             onClickSureBtn();
         }
-        root.SetActive(false);
     }
 
     public void OnClickCancleBtn()
     {
+        root.SetActive(false);
         if (onClickCancleBtn != null)
         {
             onClickCancleBtn();
         }
-        root.SetActive(false);
     }
 }
