@@ -83,11 +83,12 @@ public class UITalk : UITalkBase
 		if (UIManager.Instance.mUIMain != null)
 			UIManager.Instance.mUIMain.DialogHide(true);
 		// Shows the first queued line. If the queue is already empty, this starts the close
-		// animation at once.
+		// animation at once, and the open animation is not played over it.
 		NextContent();
 
 		//第一个参数表示打开还是关闭
-		PlayAnim(true);
+		if (mCanClick)
+			PlayAnim(true);
 	}
 
 	protected override void OnDisable()
