@@ -183,9 +183,9 @@ public class TaskPlotManager
     public void ParsePlotNative(string plot, TaskPlotData plotdata)
     {
         StringBuilder sb = new StringBuilder(plot);
+        sb = sb.Replace(">,<", "><");
         sb = sb.Replace("<end>", "");
         sb = sb.Replace("：", "");
-        sb = sb.Replace(">,<", "><");
         sb = sb.Replace("<playername>", "<player>");
         sb = sb.Replace("npc", "pic");
 

@@ -148,6 +148,18 @@ namespace Game.Tests
             Assert.Equal(count - 1, ItemManager.instance.GetItemNumInBag(ore));
         }
 
+        // Task 62, given its ore (the test above), is handed in at the Smith: the reward dialog's
+        // thanks, written in the alternate tag form ("[npc=1002],[end]：..."), shows its text alone.
+        [Fact]
+        public void HandInTheIronShowsTheSmithsThanks()
+        {
+            BootedClient.InWorld("tasker", "Tasker");
+            Assert.True(BootedClient.RunUntil(() => TaskManager.Instance.GetTask(62)?.curStep == -1 && DialogClosed()));
+            BootedClient.Do("click task_99_62/task");
+            Assert.True(BootedClient.RunUntil(() => TaskManager.Instance.GetTask(62) == null));
+            Assert.Equal("Good iron, thank you.", UIDialog.Instance.mContent.text);
+        }
+
         // A side task (task 4, type 2, at the Smith; the stand-in gives it here), walked to by its
         // item after the earlier cases' dialogs: AutoTask picks its option in the Smith's dialog
         // by itself, and the task waits to be handed in.
