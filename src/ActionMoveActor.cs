@@ -80,6 +80,10 @@ public class ActionNodeMoveActor : ActionNodeGeneric<ActionNodeMoveActor, Action
                 EndAction();
             }
         }
+        else
+        {
+            EndAction();
+        }
         base.OnUpdate();
     }
     #endregion
