@@ -377,12 +377,12 @@ public class UIExchangeCommodityView : UIExchangeSubBase
         {
             if (mCurType == eExchangeBuyType.Pet)
             {
-                // The pet query sends the value captured here. The default pet-name condition only
-                // fills mCurCommodityType for later queries and for IsThisTimeQuery.
+                // An unset commodity type takes the default pet-name condition, which the query
+                // sends and IsThisTimeQuery compares.
                 ulong commodityType = mCurCommodityType;
                 if (mCurCommodityType == 0)
                 {
-                    mCurCommodityType = (ulong)Singleton<ExchangeMgr>.Instance.GetDefaultConditionValue(eSpecialSearchType.Pet,eSpecialSearchConditionType.PetName);
+                    commodityType = mCurCommodityType = (ulong)Singleton<ExchangeMgr>.Instance.GetDefaultConditionValue(eSpecialSearchType.Pet,eSpecialSearchConditionType.PetName);
                 }
                 Singleton<ExchangeMgr>.Instance.C2SQueryPetCommodities(mCurType, mCurId, mCurStatus, (int)mCurPriceSort, mCurPage, commodityType,false);
             }

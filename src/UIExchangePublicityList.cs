@@ -100,12 +100,11 @@ public class UIExchangePublicityList : UIExchangeCommodityView {
 		}
 		else if(mCurType == eExchangeBuyType.Pet)
 		{
-			// commType is read before the default is filled in, so the first pet query still sends
-			// 0 and only later queries send the default pet name condition.
+			// An unset commodity type takes the default pet name condition, and the query sends it.
 			ulong commType = mCurCommodityType;
 			if(mCurCommodityType == 0)
 			{
-				mCurCommodityType = (ulong)Singleton<ExchangeMgr>.Instance.GetDefaultConditionValue(eSpecialSearchType.Pet, eSpecialSearchConditionType.PetName);
+				commType = mCurCommodityType = (ulong)Singleton<ExchangeMgr>.Instance.GetDefaultConditionValue(eSpecialSearchType.Pet, eSpecialSearchConditionType.PetName);
 			}
 			// Price and time sort options are combined into one value with bitwise OR.
 			Singleton<ExchangeMgr>.Instance.C2SQueryPetCommodities(mCurType, mCurId, mCurStatus, (int)mCurPriceSort | (int)mCurTimeSort, mCurPage, commType,imme );
