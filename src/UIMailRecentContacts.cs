@@ -451,8 +451,8 @@ public class UIMailRecentContacts : MonoBehaviour
             _mRecentContacts.Add(InitTarget);
         }
 
-        // Mail is keyed by time. On a clash, time is pushed forward by a growing offset, e.g. two
-        // mails at 100 become 100 and 101, changing the stored MailSimple's time too.
+        // Mail is keyed by time. On a clash, the key is pushed forward by a growing offset until it
+        // is free, e.g. two mails at 100 become 100 and 101; the stored MailSimple keeps its time.
         Dictionary<int, MailSimple> mail = new Dictionary<int, MailSimple>();
 
         int timeOffset = 1;
@@ -460,13 +460,14 @@ public class UIMailRecentContacts : MonoBehaviour
         foreach (int val in simple)
         {
             MailSimple ms = MailManager.Instance.GetMailSimple(val);
-            if (mail.ContainsKey(ms.time))
+            int time = ms.time;
+            while (mail.ContainsKey(time))
             {
-                ms.time += timeOffset;
+                time += timeOffset;
                 timeOffset++;
             }
 
-            mail[ms.time] = ms;
+            mail[time] = ms;
         }
 
 
