@@ -292,8 +292,8 @@ public class UIDngTaskItem : MonoBehaviour
 
     void OnDisable()
     {
-        // Only the lookup is cleared; the instantiated children stay under itemTable, so the next
-        // Init creates new ones beside them.
+        // The children go with the lookup, so the next Init creates each section afresh.
+        NGUITools.DestroyChildren(itemTable.transform);
         itemList.Clear();
     }
 
