@@ -285,8 +285,8 @@ public class UIDngTaskItem : MonoBehaviour
     public UITable itemTable;
     public GameObject[] itemTemplate = new GameObject[5];
     /// <summary>
-    /// Keyed by position, not type: a slot created for one nType is reused for whatever type later
-    /// arrives at that index.
+    /// Keyed by position: a slot created for one nType is reused while that type arrives at its
+    /// index.
     /// </summary>
     public Dictionary<int, DngTaskInfoBase> itemList = new Dictionary<int, DngTaskInfoBase>();
 
@@ -308,18 +308,22 @@ public class UIDngTaskItem : MonoBehaviour
         {
             LuaTable data = (LuaTable)param[i + 1];
             DngTaskInfoBase taskInfo = null;
-            if (itemList.ContainsKey(i))
+            int type = (int)((double)data["nType"]);
+            if (itemList.ContainsKey(i) && (int)itemList[i].GetDngTaskInfoType() == type)
             {
                 taskInfo = itemList[i];
             }
             else
             {
-                int type = (int)((double)data["nType"]);
+                // A slot made for another type is replaced at the same place among the children.
+                if (itemList.ContainsKey(i))
+                    NGUITools.Destroy(itemList[i].gameObject);
                 // nType indexes itemTemplate directly, so it must be within 0..4 and that slot
                 // must hold a template.
                 GameObject trackInfoIns = UIBase.Instantiate(itemTemplate[type], itemTable.transform, "dngInfo_" + i);
+                trackInfoIns.transform.SetSiblingIndex(i);
                 taskInfo = trackInfoIns.GetComponent<DngTaskInfoBase>();
-                itemList.Add(i, taskInfo);
+                itemList[i] = taskInfo;
             }
 
             if (taskInfo != null)

@@ -137,6 +137,13 @@ public static class NGUITools
         return null;
     }
 
+    // Taken off its parent at once, as DestroyChildren's children are.
+    public static void Destroy(GameObject go)
+    {
+        go.transform.parent = null;
+        UnityEngine.Object.Destroy(go);
+    }
+
     // Children are taken off at once, so the parent is empty before the deferred destroy runs.
     public static void DestroyChildren(Transform t)
     {

@@ -364,6 +364,7 @@ namespace UnityEngine
             if (go != null && go.activeSelf && wasActive != go.activeInHierarchy) go.HierarchyActiveChanged(!wasActive);
         }
         public void SetAsFirstSibling() { if (parentTf != null && parentTf.children.Remove(this)) parentTf.children.Insert(0, this); }
+        public void SetSiblingIndex(int index) { if (parentTf != null && parentTf.children.Remove(this)) parentTf.children.Insert(Mathf.Clamp(index, 0, parentTf.children.Count), this); }
         internal void DetachFromParent() { if (parentTf != null) parentTf.children.Remove(this); parentTf = null; }
 
         // A path that starts with '/' is taken from the scene's root objects.
