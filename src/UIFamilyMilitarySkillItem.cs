@@ -38,10 +38,10 @@ public class UIFamilyMilitarySkillItem : ScrollerViewItem {
 
         FendeDex.FamilyMilitarySettingData.MilitaryHouseSkillData cfgData = militaryHouse.GetSkillData(data.skillId, data.skillLevel);
 
-        mSkillName.text = cfgData.skillName;
-
         if (cfgData != null)
         {
+            mSkillName.text = cfgData.skillName;
+
             // A skill is open once the building reaches the configured level; closed rows show the
             // requirement instead of a level.
             bool isOpen = cfgData.militaryHouseLevel <= FendeDex.FamilyManager.Instance.SelfFamily.BuildingLv[4];
@@ -69,9 +69,9 @@ public class UIFamilyMilitarySkillItem : ScrollerViewItem {
 
             openObj.SetActive(isOpen);
             notOpenObj.SetActive(!isOpen);
-        }
 
-        DynamicAtlasMgr.Instance.SetUISprite(mSkillIcon, cfgData.skillIcon);
+            DynamicAtlasMgr.Instance.SetUISprite(mSkillIcon, cfgData.skillIcon);
+        }
 
         // Set last so CurSklId matches the data just drawn, which PlayUpgradeEffect uses to find
         // the row.
