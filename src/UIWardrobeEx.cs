@@ -151,11 +151,11 @@ public class UIWardrobeEx : UIBase
     }
     private void InitPage(eFunctionType t)
     {
-        _curSelectItem = null;
         // Reopening the same function type does nothing, so the player's current tab and selection
         // survive a RefreshEvent for that type.
         if (curOpenType == t)
             return;
+        _curSelectItem = null;
         curOpenType = t;
         switch (t)
         {
