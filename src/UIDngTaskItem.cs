@@ -119,6 +119,8 @@ public class DngTaskInfoAwards : DngTaskInfoBase
         for (int i = 0; i < idx; ++i)
         {
             UIPropItem item = awardGrid.transform.GetChild(i).GetComponent<UIPropItem>();
+            // A slot hidden by an earlier, shorter list is shown again.
+            item.gameObject.SetActive(true);
             // Item rewards need at least 5 params: genre, detail type, particular, level and
             // count.
             ItemIndex proIndex = new ItemIndex()
