@@ -546,7 +546,7 @@ public class UIWardrobeEx : UIBase
     }
     void OnClickSkillItem(int slot)
     {
-        WardrobeSetting.KWardrobeData data = WardrobeSetting.GetData(_curType, (uint)_curSelectItem.nId);
+        WardrobeSetting.KWardrobeData data = WardrobeSetting.GetData(_curType, (uint)nSelectId);
         WardrobeBase wb = Player.me.mWardrobe.GetWardrobe((byte)_curType);
         WardrobeItem item = wb.GetItem((uint)nSelectId);
         int level = item != null ? item.GetLevel() : 1;
@@ -845,7 +845,7 @@ public class UIWardrobeEx : UIBase
                     WardrobeScrolview item = obj.GetComponent<WardrobeScrolview>();
                     // Clicking the already selected entry does nothing, so the model is not
                     // rebuilt.
-                    if (_curSelectItem.nId != item.nId)
+                    if (_curSelectItem == null || _curSelectItem.nId != item.nId)
                         SelectItem(item);
                 }
                 break;

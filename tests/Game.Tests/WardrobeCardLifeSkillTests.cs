@@ -31,6 +31,28 @@ namespace Game.Tests
             Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIWardrobe")));
         }
 
+        // The priceless tab has no pieces (only a tip): the garments stay listed, and a click on one selects it.
+        [Fact]
+        public void EmptyPricelessTabKeepsTheListClickable()
+        {
+            BootedClient.InWorld("wardrobe", "Tailor");
+            BootedClient.Do("click UIWardrobe");
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIWardrobe/itemPage/scroll/grid/btnItem_102") != null));
+            // The window's tabs settle in its first frames.
+            BootedClient.RunUntil(() => false, 1);
+            BootedClient.Do("click UIWardrobe/itemPage/tab_2");
+            Assert.True(BootedClient.Find("UIWardrobe/itemPage/tab_2").GetComponent<UIToggle>().value);
+            var exceptions = new System.Collections.Generic.List<string>();
+            UnityEngine.Application.LogCallback log = (text, stack, type) => { if (type == UnityEngine.LogType.Exception) exceptions.Add(text); };
+            UnityEngine.Application.logMessageReceived += log;
+            BootedClient.Do("click UIWardrobe/itemPage/scroll/grid/btnItem_102");
+            UnityEngine.Application.logMessageReceived -= log;
+            Assert.Empty(exceptions);
+            Assert.True(BootedClient.RunUntil(() => BootedClient.Find("UIWardrobe/itemPage/scroll/grid/btnItem_102/select") != null));
+            BootedClient.Do("click UIWardrobe/Close");
+            Assert.True(BootedClient.RunUntil(() => !BootedClient.IsOpen("UIWardrobe")));
+        }
+
         // A mount's tips (as a chat link opens them) borrow no mesh camera: closing them leaves it as it was.
         [Fact]
         public void MountTipLeavesTheMeshCamera()
