@@ -537,9 +537,9 @@ public class ActorTitleShowMgr : MonoBehaviour
 					mTmpItem.mShowItem.TrickHide();
 				}
 
-				// Hidden monster titles still go through the checks below, so a monster coming
-				// back into range can be shown again.
-				if (mTmpItem.mShowItem.IsHide() && (mTmpItem.mNpc == null || mTmpItem.mNpc.kind != NpcKind.Normal))
+				// A hidden monster title stays hidden until HandleBlood shows it again; every other
+				// hidden title goes through the checks below, so it is shown again back in range.
+				if (mTmpItem.mShowItem.IsHide() && mTmpItem.mNpc != null && mTmpItem.mNpc.kind == NpcKind.Normal)
 				{
 					continue;
 				}
