@@ -216,9 +216,9 @@ public class UIMapWrold : MonoBehaviour
                 }
             }
             // Out of a team, only the main player's marker is kept; every other marker is returned
-            // to the pool. If the player had no entry, the value stored here is null.
+            // to the pool. If the player had no entry, a new marker is made, as InitWorldMap does.
             mServerNpc.Clear();
-            mServerNpc[mainPlayer.id] = main;
+            mServerNpc[mainPlayer.id] = main ?? GetTeammateInfo(mainPlayer);
         }
     }
 
