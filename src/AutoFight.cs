@@ -182,7 +182,7 @@ public class AutoFight
     int NextSkill(Player me, Npc self)
     {
         // The window's entries, as UIAutoFight.InitUIAutoFight lays them out: entry i is the
-        // quick-bar slot i + 1, except that slot 6 takes entry 6 (entry 5 shows the normal attack).
+        // quick-bar slot i + 1, and slot 6 is skipped (entry 5 shows the normal attack).
         for (int i = 1; i < 10; ++i)
         {
             int skillId = FightSkillShortCut.Instance.GetSkillIdBySlot(i + 1);
@@ -192,7 +192,7 @@ public class AutoFight
             }
             if (i == 5)
             {
-                i++;
+                continue;
             }
             if (GetSkillList(i) == 1 && self.skillList.HasLearnSkill(skillId) && me.CheckCooldown(skillId))
             {

@@ -402,8 +402,8 @@ public class UIAutoFight : UIBase
                 DynamicAtlasMgr.Instance.SetUISprite(tempitem.mIcon, skill.GetSkillIcon());
             }
         }
-        // Loop index i maps to shortcut slot i+1. Index 5 is reserved, so a skill that lands there
-        // moves to slot 6, which also moves the loop forward.
+        // Loop index i maps to shortcut slot i+1. Index 5 is reserved for the normal skill, so a
+        // skill in slot 6 is skipped, as one in slot 1 is.
         for(int i=1;i<10;i++)
         {
 
@@ -413,7 +413,7 @@ public class UIAutoFight : UIBase
             {
                 if (i == 5)
                 {
-                    i++;
+                    continue;
                 }
                 tempitem = mSkillObjs[i];
                 UIToggle toggle = tempitem.transform.GetChild(1).GetComponent<UIToggle>();

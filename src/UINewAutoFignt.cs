@@ -50,9 +50,8 @@ public class UINewAutoFignt : MonoBehaviour {
             }
         }
 
-        // Shortcut slots start at 2, so i=1 reads slot 2. When i reaches 5 it is bumped to 6,
-        // which maps slot 6 onto entry 6 and leaves entry 5 for the normal skill. After the bump
-        // the loop resumes at 7, so slot 7 is never read.
+        // Shortcut slots start at 2, so entry i shows slot i + 1. Slot 6, the first place of the
+        // second page, is skipped as slot 1 is, leaving entry 5 for the normal skill.
         for (int i = 1; i < 10; i++)
         {
             int slotSkillId = FightSkillShortCut.Instance.GetSkillIdBySlot(i + 1);
@@ -60,7 +59,7 @@ public class UINewAutoFignt : MonoBehaviour {
             if (skill != null)
             {
                 if (i == 5)
-                    i += 1;
+                    continue;
 
                 skillItem = mSkillObjs[i];
                 UIToggle toggle = skillItem.transform.GetChild(1).GetComponent<UIToggle>();
