@@ -316,9 +316,9 @@ public class GridMap
 		System.IO.StreamWriter sw = new System.IO.StreamWriter(path, false);
 		try
 		{
-			// Header is width height leftBot.x leftBot.z rightTop.x rightTop.z; Load reads them in
-			// this order.
-			sw.WriteLine(string.Format("{0} {1} {2} {3} {4} {5}",width,height,aabb.leftBot.x,aabb.leftBot.z,aabb.rightTop.x,aabb.rightTop.z));
+			// Header is width height leftBot.x leftBot.z rightTop.x rightTop.z cellSize; Load reads
+			// them in this order.
+			sw.WriteLine(string.Format("{0} {1} {2} {3} {4} {5} {6}",width,height,aabb.leftBot.x,aabb.leftBot.z,aabb.rightTop.x,aabb.rightTop.z,cellSize));
 			string normalizedLine = string.Empty;
 			string extraLine = string.Empty;
 			for (int i = 0; i != height; ++i)
@@ -410,8 +410,7 @@ public class GridMap
 			{
 				//init
 				aabb = new AABB();
-				// cellSize is not in the file and is always reset to 1, so a grid saved after
-				// MergeOptimze loads with the wrong scale.
+				// cellSize is 1 unless the header holds it as a seventh field (Save writes it).
 				cellSize = 1.0f;
 
 				int lineCounter = 0;
@@ -425,6 +424,8 @@ public class GridMap
 					height = int.Parse(sizeSplit[1]);
 					aabb.leftBot = new Vector3(float.Parse(sizeSplit[2]), 0.0f, float.Parse(sizeSplit[3]));
 					aabb.rightTop = new Vector3(float.Parse(sizeSplit[4]), 0.0f, float.Parse(sizeSplit[5]));
+					if (sizeSplit.Length > 6)
+						cellSize = float.Parse(sizeSplit[6]);
 					if (cells != null)
 					{
 						cells.Clear();

@@ -65,6 +65,24 @@ namespace Game.Tests
             if (BootedClient.IsOpen("UITransmit")) BootedClient.Do("click UITransmit/btnClose");
         }
 
+        // The map's grid, halved by MergeOptimze (cells twice the size) and saved, loads back at
+        // that cell size: cell (10, 10) centres at 21, not 10.5.
+        [Fact]
+        public void D_MergedGridLoadsBackAtItsCellSize()
+        {
+            BootedClient.InWorld("mapper", "Mapper");
+            Assert.True(BootedClient.RunUntil(() => ResourceManager<TextAsset, GridMapMgr>.GetInstance().GetCurrGridMap() != null, 5));
+            string path = System.IO.Path.GetTempFileName();
+            GridMap merged = new GridMap(), loaded = new GridMap();
+            ResourceManager<TextAsset, GridMapMgr>.GetInstance().GetCurrGridMap().Save(path);
+            merged.Load(System.IO.File.ReadAllBytes(path));
+            merged.MergeOptimze();
+            merged.Save(path);
+            loaded.Load(System.IO.File.ReadAllBytes(path));
+            System.IO.File.Delete(path);
+            Assert.Equal(21f, loaded.GetCellPos(10, 10).x, 2);
+        }
+
         // The map's scene has loaded, the client's script made it a new world (Map.lua) and the
         // first sync there placed the role.
         static bool Placed(float x, float z)
