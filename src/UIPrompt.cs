@@ -27,6 +27,8 @@ public class UIPrompt : UIBase
 
     private List<MsgBoxInfo> mUIMsgBoxInfoLst;
     private List<GameObject> mUIMsgBoxBtnLst;
+    private List<GameObject> mUIMsgBoxCloneLst;
+    private Vector3 mItemIconPos;
 
     public GameObject itemIconRoot;
     public GameObject itemIconList;
@@ -88,6 +90,8 @@ public class UIPrompt : UIBase
     {
         mUIMsgBoxInfoLst = new List<MsgBoxInfo>();
         mUIMsgBoxBtnLst = new List<GameObject>();
+        mUIMsgBoxCloneLst = new List<GameObject>();
+        mItemIconPos = itemIconList.transform.parent.localPosition;
         mMsgNext.SetActive(false);
         mMsgRoot.gameObject.SetActive(false);
     }
@@ -225,6 +229,12 @@ public class UIPrompt : UIBase
     {
         int btnMsgNum = 0;
         int iconMsgNum = 0;
+        // The buttons and icons cloned for the box added before are dropped, so only this box's stay.
+        foreach (GameObject clone in mUIMsgBoxCloneLst)
+        {
+            Destroy(clone);
+        }
+        mUIMsgBoxCloneLst.Clear();
 
         // With zero or one button, itemMsgList must hold key 0; a null dictionary or a missing key
         // throws here.
@@ -239,6 +249,7 @@ public class UIPrompt : UIBase
             for (int z = 1; z < buttonList.Count; z++)
             {
                 GameObject child = Instantiate(btn1);
+                mUIMsgBoxCloneLst.Add(child);
                 child.transform.parent = btn1.transform.parent;
                 child.transform.localPosition = child.transform.localPosition + new Vector3(0, 0, 0);
 
@@ -257,13 +268,16 @@ public class UIPrompt : UIBase
             foreach (KeyValuePair<int, int> itemMsgKvp in itemMsgList)
             {
                 GameObject child = Instantiate(itemIconList);
+                mUIMsgBoxCloneLst.Add(child);
+                // The template is hidden after the first box, and a clone keeps its state.
+                child.SetActive(true);
                 child.transform.parent = itemIconList.transform.parent;
                 child.transform.localScale = new Vector3(1.5f, 1.5f, 1f);
                 child.transform.localPosition = new Vector3(0f, 0f, -6f);
 
                 MsgItemIcomData iconbottom = child.GetComponent<MsgItemIcomData>();
             }
-            (itemIconList.transform.parent).transform.localPosition = (itemIconList.transform.parent).transform.localPosition + new Vector3(-85, 0, 0);
+            (itemIconList.transform.parent).transform.localPosition = mItemIconPos + new Vector3(-85, 0, 0);
             itemIconList.SetActive(false);
 
             itemIconRoot.SetActive(true);
