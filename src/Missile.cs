@@ -142,9 +142,9 @@ public class Missile : MonoBehaviour
             boxCollider.isTrigger = true;
             if (CollideRange != 0)
             {
-                // The box edge equals the range, which is half the sphere's diameter for the same
-                // value.
-                boxCollider.size = new Vector3(collideRange, collideRange, collideRange);
+                // The range is a half-extent, as it is the sphere's radius, so the box edge is
+                // twice the range.
+                boxCollider.size = new Vector3(collideRange * 2, collideRange * 2, collideRange * 2);
             }
         }
         return true;
