@@ -268,6 +268,9 @@ public class Npc : IPoolObjectInterface
         get;
         set;
     }
+
+	// The 500 ms mark on which ProcessState last cast the aura.
+	int auraMark;
 	
 	int _level = 0;
     public int level
@@ -4588,8 +4591,12 @@ public class Npc : IPoolObjectInterface
 	public bool ProcessState()
 	{
         //技能类
-        if ((int)(Time.time * 1000) % 500 == 0 && this.activeAuraId > 0)
+        // An aura casts on the first tick past each 500 ms mark of the game time, or past each
+        // 2000 ms mark if it does no damage: a float time seldom lands on a mark exactly.
+        int nAuraMark = (int)(Time.time * 1000) / 500;
+        if (nAuraMark != this.auraMark && this.activeAuraId > 0)
         {
+            this.auraMark = nAuraMark;
             FightSkill fightSkill = this.skillList.GetFightSkill(this.activeAuraId, -1);
             if(fightSkill!=null)
             {
@@ -4597,7 +4604,7 @@ public class Npc : IPoolObjectInterface
                 {
                     this.skillList.CastAuraSkill(this.activeAuraId,fightSkill.GetLevel());
                 }
-                else if((int)(Time.time*1000) % 2000 == 0)
+                else if(nAuraMark % 4 == 0)
                 {
                     this.skillList.CastAuraSkill(this.activeAuraId,fightSkill.GetLevel());
                 }
